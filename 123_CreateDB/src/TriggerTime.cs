@@ -1,0 +1,13 @@
+namespace CreateDB
+{
+    /// <summary>
+    /// StringValue holds the SQL keyword for when the trigger fires.
+    /// </summary>
+    public enum TriggerTime
+    {
+        [StringValue("BEFORE")]
+        BeforeAction,
+        [StringValue("AFTER")]
+        AfterAction
+    }
+}

@@ -1,0 +1,18 @@
+using System; 
+ 
+namespace System 
+{ 
+    class StringValueAttribute : Attribute
+    {
+        private string _value;
+
+        public StringValueAttribute(string value)
+        {
+            _value = value;
+        }
+        public string Value
+        {
+            get { return _value; }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using BRIRONO.Shared.UtilityLib;
+
+namespace serverlib.Kiosks.Notifications {
+    /// <summary>
+    /// Mirrors FailureAlertLevel, and the string values are the same.
+    /// </summary>
+    public enum NotifyItemType {
+        [StringValue( "Site" )]
+        Site,
+        [StringValue( "Group" )]
+        Group,
+        [StringValue( "Project" )]
+        Project,
+        [StringValue( "Kiosk" )]
+        Kiosk
+    }
+}
