@@ -182,8 +182,8 @@ public partial class database_information : System.Web.UI.Page
 
     protected void btnGetCSV_Click(object sender, EventArgs e)
     {
-        String strTabs = Utils.DatatableToCSV(dtTableSizes.DefaultView.ToTable(), true);// dtTableSizes
-        String strLogs = dtLogSize != null ? Utils.DatatableToCSV(dtLogSize.DefaultView.ToTable(), true) : "";// dtLogSize
+        String strTabs = CS_Utility_Lib.Database.Utils.DatatableToCSV(dtTableSizes.DefaultView.ToTable(), true);// dtTableSizes
+        String strLogs = dtLogSize != null ? CS_Utility_Lib.Database.Utils.DatatableToCSV(dtLogSize.DefaultView.ToTable(), true) : "";// dtLogSize
         Response.Clear();
         Response.Buffer = true;
         Response.ContentType = "application/vnd.ms-excel";

@@ -5,7 +5,7 @@ namespace System
     /// <summary>
     /// A BitField value
     /// </summary>
-    internal class BitField
+    public class BitField
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="BitField"/> class.

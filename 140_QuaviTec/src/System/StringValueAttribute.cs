@@ -2,7 +2,7 @@ using System;
  
 namespace System 
 { 
-    class StringValueAttribute : Attribute
+    public class StringValueAttribute : Attribute
     {
         private string _value;
 

@@ -17,7 +17,7 @@ namespace CS_Utility_Lib.EZCrypto
 		SHA512 = 4
 	}
 
-	class Crypto
+	public class Crypto
 	{
 		/// <summary>
 		/// The same fixed salt is used for every passkey, so a given passkey always derives the

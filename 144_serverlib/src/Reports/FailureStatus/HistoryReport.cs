@@ -36,7 +36,7 @@ namespace serverlib.Reports.FailureStatus
 
             string strSQL = SQLStrings.GetStatusHistorySQL(ut, KioskId, limit);
 
-            dt = Utils.GetDataTable(strSQL, dbc);
+            dt = CS_Utility_Lib.Database.Utils.GetDataTable(strSQL, dbc);
 
             return dt;
         }
@@ -63,7 +63,7 @@ namespace serverlib.Reports.FailureStatus
             // Reasons are fetched by StatusHistId only; KioskId is used only for the permission
             // check.
             string strSQL = SQLStrings.GetStatusHistoryReasonSQL(StatusHistId);
-            DataTable dt = Utils.GetDataTable(strSQL, dbc);
+            DataTable dt = CS_Utility_Lib.Database.Utils.GetDataTable(strSQL, dbc);
 
             return dt;
         }

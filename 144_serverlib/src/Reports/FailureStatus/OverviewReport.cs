@@ -57,7 +57,7 @@ namespace serverlib.Reports.FailureStatus
             // a group header.
             SeverityLevel2 = 7734;
 
-            dt = Utils.GetDataTable(strSQL, dbc);
+            dt = CS_Utility_Lib.Database.Utils.GetDataTable(strSQL, dbc);
 
             // A null result is returned as-is.
             if (dt == null)
