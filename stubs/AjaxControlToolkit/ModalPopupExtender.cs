@@ -1,0 +1,55 @@
+// Stand-in for AjaxControlToolkit.ModalPopupExtender: the popup panel shows for the response in which Show() was called, or when its target is clicked.
+using System;
+using System.Web.UI;
+
+namespace AjaxControlToolkit
+{
+    public class ModalPopupExtender : ExtenderControlBase
+    {
+        bool _show;
+
+        public string PopupControlID { get { return (string)ViewState["PopupControlID"] ?? string.Empty; } set { ViewState["PopupControlID"] = value; } }
+        public string BackgroundCssClass { get { return (string)ViewState["BackgroundCssClass"] ?? string.Empty; } set { ViewState["BackgroundCssClass"] = value; } }
+        public string OkControlID { get { return (string)ViewState["OkControlID"] ?? string.Empty; } set { ViewState["OkControlID"] = value; } }
+        public string CancelControlID { get { return (string)ViewState["CancelControlID"] ?? string.Empty; } set { ViewState["CancelControlID"] = value; } }
+        public string OnOkScript { get { return (string)ViewState["OnOkScript"] ?? string.Empty; } set { ViewState["OnOkScript"] = value; } }
+        public string OnCancelScript { get { return (string)ViewState["OnCancelScript"] ?? string.Empty; } set { ViewState["OnCancelScript"] = value; } }
+        public string PopupDragHandleControlID { get; set; }
+        public bool DropShadow { get; set; }
+        public int X { get; set; }
+        public int Y { get; set; }
+
+        public void Show() { _show = true; }
+        public void Hide() { _show = false; }
+
+        string BackgroundId { get { return ClientID + "_bg"; } }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            Control popup = FindControlById(PopupControlID);
+            if (popup == null || !Enabled)
+                return;
+            SetStyle(popup, "position", "fixed");
+            SetStyle(popup, "z-index", "10001");
+            SetStyle(popup, "left", "50%");
+            SetStyle(popup, "top", "15%");
+            SetStyle(popup, "transform", "translateX(-50%)");
+            SetStyle(popup, "display", _show ? "block" : "none");
+            string show = "document.getElementById('" + popup.ClientID + "').style.display='block';document.getElementById('" + BackgroundId + "').style.display='block';";
+            string hide = "document.getElementById('" + popup.ClientID + "').style.display='none';document.getElementById('" + BackgroundId + "').style.display='none';";
+            AddClientClick(TargetControl, show + "return false;", false);
+            if (OkControlID.Length > 0)
+                AddClientClick(FindControlById(OkControlID), hide + OnOkScript + ";return false;", true);
+            if (CancelControlID.Length > 0)
+                AddClientClick(FindControlById(CancelControlID), hide + OnCancelScript + ";return false;", true);
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            if (!Enabled)
+                return;
+            writer.Write("<div id=\"" + BackgroundId + "\" class=\"" + BackgroundCssClass + "\" style=\"position:fixed;left:0;top:0;width:100%;height:100%;z-index:10000;display:" + (_show ? "block" : "none") + "\"></div>");
+        }
+    }
+}
