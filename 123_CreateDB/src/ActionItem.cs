@@ -654,7 +654,7 @@ namespace CreateDB
 
     public class IndexAddAction : ActionItem
     {
-        public IndexAddAction(string IndexName, string IndexTable, string[] rgIndexFields)
+        public IndexAddAction(string IndexName, string IndexTable, params string[] rgIndexFields)
             : this(IndexName, IndexTable, false, false, rgIndexFields)
         {
         }
@@ -676,7 +676,7 @@ namespace CreateDB
         {
         }
 
-        public IndexAddAction(string IndexName, string IndexTable, bool isUnique, bool YesIKnowMyColumnIsNotTooLargeForUniqueness_250, string[] rgIndexFields)
+        public IndexAddAction(string IndexName, string IndexTable, bool isUnique, bool YesIKnowMyColumnIsNotTooLargeForUniqueness_250, params string[] rgIndexFields)
         {
             // A unique index needs this explicit confirmation, because MySQL with a UTF-8 charset
             // refuses unique indexes on columns longer than 250.
@@ -841,7 +841,7 @@ namespace CreateDB
 
     public class TriggerCreateAction : ActionItem
     {
-        public TriggerCreateAction(string trigger_name, string table_name, TriggerTime trigTime, TriggerEvent trigType, ActionItem[] trigger_actions, ActionItem insteadOfReplacementAction)
+        public TriggerCreateAction(string trigger_name, string table_name, TriggerTime trigTime, TriggerEvent trigType, ActionItem[] trigger_actions, ActionItem insteadOfReplacementAction = null)
         {
             OpType = OPTYPE.OPTYPE_CREATETRIGGER;
             SQL = "create trigger " + trigger_name + " ";

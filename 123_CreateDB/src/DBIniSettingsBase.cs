@@ -2,6 +2,7 @@ using System;
 using System.Runtime.Remoting;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
+using CS_Utility_Lib;
 
 namespace CreateDB
 {

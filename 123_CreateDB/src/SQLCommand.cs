@@ -5,7 +5,7 @@ namespace CreateDB
 		public TableCreateAction(TableDef td) : this(td, false) {
 		}
 
-		public TableCreateAction(string Name, ColumnDef[] rgColDef) : this(Name, rgColDef, false) {
+		public TableCreateAction(string Name, params ColumnDef[] rgColDef) : this(Name, rgColDef, false) {
 		}
 
 		public TableCreateAction(string Name, ColumnDef[] rgColDef, bool isTemp) : this(new TableDef(Name, rgColDef), isTemp) {

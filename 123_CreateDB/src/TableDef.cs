@@ -28,7 +28,7 @@ namespace CreateDB
             _Name = "";
             _ColDefList = new List<ColumnDef>();
         }
-        public TableDef(System.String Name, ColumnDef[] rgColDef) : this()
+        public TableDef(System.String Name, params ColumnDef[] rgColDef) : this()
         {
             _Name = Name;
             for (int i = 0; i < rgColDef.Length; i++)

@@ -6,6 +6,15 @@ namespace QuaviTec
 
     public class AddCustomCommandAction : RowDataInsertAction
     {
+        /// <summary>
+        /// Adds a shipped, server-wide client command to tbl_syscmd.
+        /// </summary>
+        public AddCustomCommandAction(string CommandName, string ScriptFile, CustomCommandMode Mode)
+            : base("tbl_syscmd", new string[] { "syscmd_desc", "syscmd_file", "syscmd_command", "isShipped" },
+                new string[] { "'" + CommandName + "'", "'" + ScriptFile + "'", "'" + Mode.ToString() + "'", "1" })
+        {
+        }
+
         public class CustomCommandMode
         {
             private string CommandName;
@@ -47,7 +56,7 @@ namespace QuaviTec
     {
         public DataStructuresUpgradeAction(Version NewDataStructureVersion)
         {
-            OpType = OPTYPE.OP_DB_STRUCT_UPGRADE;
+            OpType = OPTYPE.OPTYPE_DATASTRUCTVERSIONCHANGE;
             SQL = "UPDATE tbl_conf set description = '" + Utils.ProductDSVERSIONString(NewDataStructureVersion) + "' where parameter = 'ds_version'";
         }
     }

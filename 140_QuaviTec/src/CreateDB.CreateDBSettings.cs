@@ -7,7 +7,7 @@ namespace QuaviTec
     {
         private const string DefaultDBHost = "localhost";
         private const string DefaultDBName = "dormero_server";
-        private const CreateDB.DatabaseEngineTypes DefaultSQLType = CreateDB.DatabaseEngineTypes.MsSql;
+        private const CreateDB.DatabaseEngineTypes DefaultSQLType = CreateDB.DatabaseEngineTypes.MicrosoftSQLServer;
 
         public override string DBServerHostName
         {

@@ -39,7 +39,7 @@ namespace QuaviTec
         {
             Cat = cat;
 
-            OpType = OPTYPE.OP_CUSTOM_ACTION_CLASS;
+            OpType = OPTYPE.OPTYPE_CUSTOMACTION;
             SQL = String.Empty;
         }
 

@@ -2,7 +2,7 @@ using System;
 
 namespace QuaviTec {
     using CreateDB;
-    using CreateDB.Utils;
+    using static CreateDB.Utils;
 
     /// <summary>
     /// Adding new user mobile columns and mobile notification tables
@@ -14,7 +14,7 @@ namespace QuaviTec {
             #region Add new `android_push_id` column to `tbl_user_mobile` and index it
             // The new column is nullable, so existing mobile rows need no value. Indexing a
             // 1024-character string may exceed the key length limit on some engines.
-            ActionList.Add(new ColumnAddAction("tbl_user_mobile", new ColumnDef("android_push_id", COLTYPE.STRING, 1024, true)));
+            ActionList.Add(new ColumnAddAction("tbl_user_mobile", new ColumnDef("android_push_id", COLTYPE.COLTYPE_STRING, 1024, true)));
             ActionList.Add(new IndexAddAction("IX_tbl_user_mobile_android_push_id", "tbl_user_mobile", "android_push_id"));
             #endregion
 
@@ -23,59 +23,59 @@ namespace QuaviTec {
             // constraints below refer to these tables by name.
             ActionList.Add(new TableCreateAction(new TableDef(
                 "tbl_mobile_notify_group", new ColumnDef[] {
-                    new ColumnDef("notify_group_id", COLTYPE.GUID, 16, false, null, null, false, true, "PK_tbl_mobile_notify_group"),
-                    new ColumnDef("group_id", COLTYPE.INT, 4, false),
-                    new ColumnDef("user_id", COLTYPE.INT, 4, false),
-                    new ColumnDef("status_changes", COLTYPE.BIT, 1, false)
+                    new ColumnDef("notify_group_id", COLTYPE.COLTYPE_GUID, 16, false, null, null, false, true, "PK_tbl_mobile_notify_group"),
+                    new ColumnDef("group_id", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("status_changes", COLTYPE.COLTYPE_BIT, 1, false)
                 }
             )));
 
             ActionList.Add(new TableCreateAction(new TableDef(
                 "tbl_mobile_notify_kiosk", new ColumnDef[] {
-                    new ColumnDef("notify_kiosk_id", COLTYPE.GUID, 16, false, null, null, false, true, "PK_tbl_mobile_notify_kiosk"),
-                    new ColumnDef("kiosk_id", COLTYPE.INT, 4, false),
-                    new ColumnDef("user_id", COLTYPE.INT, 4, false),
-                    new ColumnDef("status_changes", COLTYPE.BIT, 1, false)
+                    new ColumnDef("notify_kiosk_id", COLTYPE.COLTYPE_GUID, 16, false, null, null, false, true, "PK_tbl_mobile_notify_kiosk"),
+                    new ColumnDef("kiosk_id", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("status_changes", COLTYPE.COLTYPE_BIT, 1, false)
                 }
             )));
 
             ActionList.Add(new TableCreateAction(new TableDef(
                 "tbl_mobile_notify_project", new ColumnDef[] {
-                    new ColumnDef("notify_project_id", COLTYPE.GUID, 16, false, null, null, false, true, "PK_tbl_mobile_notify_project"),
-                    new ColumnDef("project_id", COLTYPE.INT, 4, false),
-                    new ColumnDef("user_id", COLTYPE.INT, 4, false),
-                    new ColumnDef("status_changes", COLTYPE.BIT, 1, false)
+                    new ColumnDef("notify_project_id", COLTYPE.COLTYPE_GUID, 16, false, null, null, false, true, "PK_tbl_mobile_notify_project"),
+                    new ColumnDef("project_id", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("status_changes", COLTYPE.COLTYPE_BIT, 1, false)
                 }
             )));
 
             ActionList.Add(new TableCreateAction(new TableDef(
                 "tbl_mobile_notify_queue", new ColumnDef[] {
-                    new ColumnDef("notify_queue_id", COLTYPE.GUID, 16, false, null, null, false, true, "PK_tbl_mobile_notify_queue"),
-                    new ColumnDef("user_mobile_id", COLTYPE.INT, 4, false),
-                    new ColumnDef("notify_type", COLTYPE.INT, 4, false),
-                    new ColumnDef("notify_summary", COLTYPE.STRING, 500, false),
-                    new ColumnDef("notify_msg", COLTYPE.TEXT, 0, false),
-                    new ColumnDef("queue_ts", COLTYPE.DATETIME, 8, false),
-                    new ColumnDef("notify_ts", COLTYPE.DATETIME, 8, true),
-                    new ColumnDef("read_ts", COLTYPE.DATETIME, 8, true)
+                    new ColumnDef("notify_queue_id", COLTYPE.COLTYPE_GUID, 16, false, null, null, false, true, "PK_tbl_mobile_notify_queue"),
+                    new ColumnDef("user_mobile_id", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("notify_type", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("notify_summary", COLTYPE.COLTYPE_STRING, 500, false),
+                    new ColumnDef("notify_msg", COLTYPE.COLTYPE_TEXT, 0, false),
+                    new ColumnDef("queue_ts", COLTYPE.COLTYPE_DATETIME, 8, false),
+                    new ColumnDef("notify_ts", COLTYPE.COLTYPE_DATETIME, 8, true),
+                    new ColumnDef("read_ts", COLTYPE.COLTYPE_DATETIME, 8, true)
                 }
             )));
 
             ActionList.Add(new TableCreateAction(new TableDef(
                 "tbl_mobile_notify_queue_extras", new ColumnDef[] {
-                    new ColumnDef("extra_id", COLTYPE.GUID, 16, false, null, null, false, true, "PK_tbl_mobile_notify_queue_extras"),
-                    new ColumnDef("notify_queue_id", COLTYPE.GUID, 16, false),
-                    new ColumnDef("extra_key", COLTYPE.STRING, 50, false),
-                    new ColumnDef("extra_value", COLTYPE.STRING, 255, false)
+                    new ColumnDef("extra_id", COLTYPE.COLTYPE_GUID, 16, false, null, null, false, true, "PK_tbl_mobile_notify_queue_extras"),
+                    new ColumnDef("notify_queue_id", COLTYPE.COLTYPE_GUID, 16, false),
+                    new ColumnDef("extra_key", COLTYPE.COLTYPE_STRING, 50, false),
+                    new ColumnDef("extra_value", COLTYPE.COLTYPE_STRING, 255, false)
                 }
             )));
 
             ActionList.Add(new TableCreateAction(new TableDef(
                 "tbl_mobile_notify_site", new ColumnDef[] {
-                    new ColumnDef("notify_site_id", COLTYPE.GUID, 16, false, null, null, false, true, "PK_tbl_mobile_notify_site"),
-                    new ColumnDef("site_id", COLTYPE.INT, 4, false),
-                    new ColumnDef("user_id", COLTYPE.INT, 4, false),
-                    new ColumnDef("status_changes", COLTYPE.BIT, 1, false)
+                    new ColumnDef("notify_site_id", COLTYPE.COLTYPE_GUID, 16, false, null, null, false, true, "PK_tbl_mobile_notify_site"),
+                    new ColumnDef("site_id", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("status_changes", COLTYPE.COLTYPE_BIT, 1, false)
                 }
             )));
             #endregion
@@ -214,10 +214,10 @@ namespace QuaviTec {
         public bool Run() {
             // Existing sites get 600 through the named default constraint. The kiosk column below
             // is nullable, so existing kiosks keep NULL.
-            ActionList.Add(new ColumnAddAction("tbl_site", new ColumnDef("server_cmd_delta", COLTYPE.INT, 4, false, 600.ToString(), "DF_tbl_site_server_cmd_delta")));
-            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("server_cmd_delta", COLTYPE.INT, 4, true)));
+            ActionList.Add(new ColumnAddAction("tbl_site", new ColumnDef("server_cmd_delta", COLTYPE.COLTYPE_INT, 4, false, 600.ToString(), "DF_tbl_site_server_cmd_delta")));
+            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("server_cmd_delta", COLTYPE.COLTYPE_INT, 4, true)));
 
-            ActionList.Add(new ColumnAddAction("tbl_failtypes", new ColumnDef("new_status_default", COLTYPE.INT, 4, false, "0", "DF_tbl_failtypes_new_status_default")));
+            ActionList.Add(new ColumnAddAction("tbl_failtypes", new ColumnDef("new_status_default", COLTYPE.COLTYPE_INT, 4, false, "0", "DF_tbl_failtypes_new_status_default")));
             // Group 400 must exist before failtype 13 is inserted, because that failtype refers to
             // it through fail_group_id.
             ActionList.Add(new RowDataInsertAction("tbl_failtypes_group", new string[] { "fail_group_id", "fail_group_desc" }, new string[] { "400", "'Other'" }));
@@ -243,24 +243,24 @@ namespace QuaviTec {
             // corrects rows whose Change_ID appears in the trigger table. The MySQL form runs
             // before the write and rewrites NEW. Both turn a negative filelength into NULL.
             switch (Globals.DatabaseEngineType) {
-            case DatabaseEngineTypes.ODBC:
+            case DatabaseEngineTypes.MicrosoftSQLServer:
                 ActionList.Add(new TriggerCreateAction(
-                    "tbl_release_det_ins_check_file_length_tgr", "tbl_release_det", TriggerTime.AFTER, TriggerEvent.INSERT,
+                    "tbl_release_det_ins_check_file_length_tgr", "tbl_release_det", TriggerTime.AfterAction, TriggerEvent.OnInsert,
                     new ActionItem[] { new RowDataUpdate("tbl_release_det", "filelength", "NULL", "filelength < 0 AND Change_ID IN (SELECT Change_ID FROM " + Utils.Database.GetDBTriggerTable(true) + ")") }
                 ));
                 ActionList.Add(new TriggerCreateAction(
-                    "tbl_release_det_upd_check_file_length_tgr", "tbl_release_det", TriggerTime.AFTER, TriggerEvent.UPDATE,
+                    "tbl_release_det_upd_check_file_length_tgr", "tbl_release_det", TriggerTime.AfterAction, TriggerEvent.OnUpdate,
                     new ActionItem[] { new RowDataUpdate("tbl_release_det", "filelength", "NULL", "filelength < 0 AND Change_ID IN (SELECT Change_ID FROM " + Utils.Database.GetDBTriggerTable(true) + ")") }
                 ));
                 break;
 
-            case DatabaseEngineTypes.MySQL:
+            case DatabaseEngineTypes.MySQLServer:
                 ActionList.Add(new TriggerCreateAction(
-                    "tbl_release_det_ins_check_file_length_tgr", "tbl_release_det", TriggerTime.BEFORE, TriggerEvent.INSERT,
+                    "tbl_release_det_ins_check_file_length_tgr", "tbl_release_det", TriggerTime.BeforeAction, TriggerEvent.OnInsert,
                     new ActionItem[] { new GenericSQLStatementAction("IF NEW.filelength < 0 THEN set NEW.filelength = NULL; END IF;") }
                 ));
                 ActionList.Add(new TriggerCreateAction(
-                    "tbl_release_det_upd_check_file_length_tgr", "tbl_release_det", TriggerTime.BEFORE, TriggerEvent.UPDATE,
+                    "tbl_release_det_upd_check_file_length_tgr", "tbl_release_det", TriggerTime.BeforeAction, TriggerEvent.OnUpdate,
                     new ActionItem[] { new GenericSQLStatementAction("IF NEW.filelength < 0 THEN set NEW.filelength = NULL; END IF;") }
                 ));
                 break;
@@ -275,8 +275,8 @@ namespace QuaviTec {
             #region Add content lock columns
             // Both content lock columns are nullable, so existing kiosks start with no session and
             // no base path.
-            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("ContentUpdateSession", COLTYPE.GUID, 16, true)));
-            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("ContentUpdateBasePath", COLTYPE.STRING, 255, true)));
+            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("ContentUpdateSession", COLTYPE.COLTYPE_GUID, 16, true)));
+            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("ContentUpdateBasePath", COLTYPE.COLTYPE_STRING, 255, true)));
             #endregion
 
             return PerformUpdate();
@@ -290,16 +290,16 @@ namespace QuaviTec {
             #region Add schedule table
             ActionList.Add(new TableCreateAction(new TableDef(
                 "tbl_schedule", new ColumnDef[] {
-                    new ColumnDef("schedule_id", COLTYPE.GUID, 16, false, null, null, false, true, "PK_tbl_schedule"),
-                    new ColumnDef("description", COLTYPE.STRING, 255, true),
-                    new ColumnDef("mode", COLTYPE.TINYINT, 1, false, "0", "DF_tbl_schedule_mode"),
-                    new ColumnDef("interval", COLTYPE.TINYINT, 1, false, "0", "DF_tbl_schedule_interval"),
-                    new ColumnDef("active_start_date", COLTYPE.INT, 4, false),
-                    new ColumnDef("active_end_date", COLTYPE.DATETIME, 8, true),
-                    new ColumnDef("start_time", COLTYPE.INT, 4, false),
-                    new ColumnDef("duration", COLTYPE.INT, 4, false, "0", "DF_tbl_schedule_duration"),
-                    new ColumnDef("day_of_week", COLTYPE.TINYINT, 1, false, "0", "DF_tbl_schedule_day_of_week"),
-                    new ColumnDef("day_of_month", COLTYPE.TINYINT, 1, false, "1", "DF_tbl_schedule_day_of_month")
+                    new ColumnDef("schedule_id", COLTYPE.COLTYPE_GUID, 16, false, null, null, false, true, "PK_tbl_schedule"),
+                    new ColumnDef("description", COLTYPE.COLTYPE_STRING, 255, true),
+                    new ColumnDef("mode", COLTYPE.COLTYPE_TINYINT, 1, false, "0", "DF_tbl_schedule_mode"),
+                    new ColumnDef("interval", COLTYPE.COLTYPE_TINYINT, 1, false, "0", "DF_tbl_schedule_interval"),
+                    new ColumnDef("active_start_date", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("active_end_date", COLTYPE.COLTYPE_DATETIME, 8, true),
+                    new ColumnDef("start_time", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("duration", COLTYPE.COLTYPE_INT, 4, false, "0", "DF_tbl_schedule_duration"),
+                    new ColumnDef("day_of_week", COLTYPE.COLTYPE_TINYINT, 1, false, "0", "DF_tbl_schedule_day_of_week"),
+                    new ColumnDef("day_of_month", COLTYPE.COLTYPE_TINYINT, 1, false, "1", "DF_tbl_schedule_day_of_month")
                 }
             )));
             #endregion
@@ -309,7 +309,7 @@ namespace QuaviTec {
             // changed here to UNSIGNED on MySQL. Each MODIFY restates the default and NOT NULL
             // because MODIFY replaces the whole column definition. The defaults must stay equal to
             // those in the TableDef above.
-            if (Globals.DatabaseEngineType == DatabaseEngineTypes.MySQL) {
+            if (Globals.DatabaseEngineType == DatabaseEngineTypes.MySQLServer) {
                 ActionList.Add("ALTER TABLE tbl_schedule MODIFY mode TINYINT UNSIGNED DEFAULT 0 NOT NULL");
                 // `interval` is backtick-quoted because INTERVAL is a reserved word in MySQL.
                 ActionList.Add("ALTER TABLE tbl_schedule MODIFY `interval` TINYINT UNSIGNED DEFAULT 0 NOT NULL");
@@ -329,7 +329,7 @@ namespace QuaviTec {
             // This MODIFY depends on max_kiosk_screenshots, which is added in 4.5.7, so 4.5.7 must
             // have run first. The default of 5 is repeated because MODIFY replaces the whole
             // column definition, and it must match DF_tbl_site_max_kiosk_screenshots.
-            if (Globals.DatabaseEngineType == DatabaseEngineTypes.MySQL) {
+            if (Globals.DatabaseEngineType == DatabaseEngineTypes.MySQLServer) {
                 ActionList.Add("ALTER TABLE tbl_site MODIFY max_kiosk_screenshots TINYINT UNSIGNED DEFAULT 5 NOT NULL");
             }
 
@@ -363,17 +363,17 @@ namespace QuaviTec {
             // The column is NOT NULL, so existing site rows are filled through the default of 5. A
             // TINYINT can hold values up to 127 until 4.5.8 makes it unsigned on MySQL, which
             // raises the limit to 255.
-            ActionList.Add(new ColumnAddAction("tbl_site", new ColumnDef("max_kiosk_screenshots", COLTYPE.TINYINT, 1, false, "5", "DF_tbl_site_max_kiosk_screenshots")));
+            ActionList.Add(new ColumnAddAction("tbl_site", new ColumnDef("max_kiosk_screenshots", COLTYPE.COLTYPE_TINYINT, 1, false, "5", "DF_tbl_site_max_kiosk_screenshots")));
             #endregion
 
             #region Add kiosk screenshot bookeeping table
             ActionList.Add(new TableCreateAction(new TableDef(
                 "tbl_kiosk_screenshot", new ColumnDef[] {
-                    new ColumnDef("kiosk_screenshot_id", COLTYPE.GUID, 16, false, null, null, false, true, "PK_tbl_kiosk_screenshot"),
-                    new ColumnDef("kiosk_id", COLTYPE.INT, 4, false),
-                    new ColumnDef("server_ts", COLTYPE.DATETIME, 8, false),
-                    new ColumnDef("kiosk_ts", COLTYPE.DATETIME, 8, false),
-                    new ColumnDef("screenshot_path", COLTYPE.STRING, 1024, false)
+                    new ColumnDef("kiosk_screenshot_id", COLTYPE.COLTYPE_GUID, 16, false, null, null, false, true, "PK_tbl_kiosk_screenshot"),
+                    new ColumnDef("kiosk_id", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("server_ts", COLTYPE.COLTYPE_DATETIME, 8, false),
+                    new ColumnDef("kiosk_ts", COLTYPE.COLTYPE_DATETIME, 8, false),
+                    new ColumnDef("screenshot_path", COLTYPE.COLTYPE_STRING, 1024, false)
                 }
             )));
             #endregion
@@ -382,14 +382,14 @@ namespace QuaviTec {
             ActionList.Add(new TableCreateAction(new TableDef(
                 "tbl_server_cmd",
                 new ColumnDef[] {
-                    new ColumnDef("server_cmd_id", COLTYPE.GUID, 16, false, null, null, false, true, "PK_tbl_server_cmd"),
-                    new ColumnDef("kiosk_id", COLTYPE.INT, 4, false),
-                    new ColumnDef("cmd", COLTYPE.INT, 4, false),
-                    new ColumnDef("cmd_added_ts", COLTYPE.DATETIME, 8, false),
-                    new ColumnDef("cmd_runafter_ts", COLTYPE.DATETIME, 8, false),
-                    new ColumnDef("use_kiosk_time", COLTYPE.BIT, 1, false, "0", "DF_tbl_server_cmd_use_kiosk_time"),
-                    new ColumnDef("cmd_sent_server_ts", COLTYPE.DATETIME, 8, true),
-                    new ColumnDef("cmd_sent_kiosk_ts", COLTYPE.DATETIME, 8, true)
+                    new ColumnDef("server_cmd_id", COLTYPE.COLTYPE_GUID, 16, false, null, null, false, true, "PK_tbl_server_cmd"),
+                    new ColumnDef("kiosk_id", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("cmd", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("cmd_added_ts", COLTYPE.COLTYPE_DATETIME, 8, false),
+                    new ColumnDef("cmd_runafter_ts", COLTYPE.COLTYPE_DATETIME, 8, false),
+                    new ColumnDef("use_kiosk_time", COLTYPE.COLTYPE_BIT, 1, false, "0", "DF_tbl_server_cmd_use_kiosk_time"),
+                    new ColumnDef("cmd_sent_server_ts", COLTYPE.COLTYPE_DATETIME, 8, true),
+                    new ColumnDef("cmd_sent_kiosk_ts", COLTYPE.COLTYPE_DATETIME, 8, true)
                 }
             )));
             #endregion
@@ -435,19 +435,19 @@ namespace QuaviTec {
             #region tbl_update_history
             // The column is changed to a nullable string of 255 characters. Any existing values
             // longer than that may be truncated or rejected, depending on the engine.
-            ActionList.Add(new ColumnModAction("tbl_update_history", new ColumnDef("filename", COLTYPE.STRING, 255, true)));
+            ActionList.Add(new ColumnModAction("tbl_update_history", new ColumnDef("filename", COLTYPE.COLTYPE_STRING, 255, true)));
             #endregion
             
             #region tbl_kiosk_grouprev
-            ActionList.Add(new ColumnAddAction("tbl_kiosk_grouprev", new ColumnDef("Dl_GroupRevId_Cache", COLTYPE.INT, 4, true)));
+            ActionList.Add(new ColumnAddAction("tbl_kiosk_grouprev", new ColumnDef("Dl_GroupRevId_Cache", COLTYPE.COLTYPE_INT, 4, true)));
             #endregion
             
             #region tbl_kiosk
             // These cache columns are NOT NULL with a default of 0, so existing kiosk rows start
             // at 0. The group revision cache added above is nullable instead.
-            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("Dl_SiteRevId_Cache", COLTYPE.INT, 4, false, "0", "DF_tbl_kiosk_Dl_SiteRevId_Cache")));
-            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("download_rel_ID_Cache", COLTYPE.INT, 4, false, "0", "DF_tbl_kiosk_download_rel_ID_Cache")));
-            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("Dl_KioskRevId_Cache", COLTYPE.INT, 4, false, "0", "DF_tbl_kiosk_Dl_KioskRevId_Cache")));
+            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("Dl_SiteRevId_Cache", COLTYPE.COLTYPE_INT, 4, false, "0", "DF_tbl_kiosk_Dl_SiteRevId_Cache")));
+            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("download_rel_ID_Cache", COLTYPE.COLTYPE_INT, 4, false, "0", "DF_tbl_kiosk_download_rel_ID_Cache")));
+            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("Dl_KioskRevId_Cache", COLTYPE.COLTYPE_INT, 4, false, "0", "DF_tbl_kiosk_Dl_KioskRevId_Cache")));
             #endregion
             
             return PerformUpdate();
@@ -496,7 +496,7 @@ namespace QuaviTec {
             #region tbl_site_hyperlink_format
             // The column is changed to a nullable string of 500 characters. Any stored hyperlink
             // format longer than that may be truncated or rejected, depending on the engine.
-            ActionList.Add(new ColumnModAction("tbl_site", new ColumnDef("site_hyperlink_format", COLTYPE.STRING, 500, true)));
+            ActionList.Add(new ColumnModAction("tbl_site", new ColumnDef("site_hyperlink_format", COLTYPE.COLTYPE_STRING, 500, true)));
             #endregion
             
             return PerformUpdate();

@@ -50,21 +50,21 @@ namespace QuaviTec
                 "kiosk_id", "tbl_kiosk", "kiosk_id", true, true));
             // Existing projects get site_id 1 from the default, which matches the default site
             // inserted later.
-            ActionList.Add(new ColumnAddAction("tbl_project", new ColumnDef("site_id", COLTYPE.INT, 0, false, "1", null)));
+            ActionList.Add(new ColumnAddAction("tbl_project", new ColumnDef("site_id", COLTYPE.COLTYPE_INT, 0, false, "1", null)));
             ActionList.Add(new TableCreateAction(new TableDef("tbl_role",
                 new PriKeyIntColDef("role_id", true, "PK_tbl_role"),
-                new ColumnDef("role_name", COLTYPE.VARCHAR, 50, true),
-                new ColumnDef("role_longdesc", COLTYPE.TEXT, 0, true),
-                new ColumnDef("role_bitval", COLTYPE.BIGINT, 0, true),
-                new ColumnDef("site_id", COLTYPE.INT, 0, true))));
+                new ColumnDef("role_name", COLTYPE.COLTYPE_ASTRING, 50, true),
+                new ColumnDef("role_longdesc", COLTYPE.COLTYPE_TEXT, 0, true),
+                new ColumnDef("role_bitval", COLTYPE.COLTYPE_BIGINT, 0, true),
+                new ColumnDef("site_id", COLTYPE.COLTYPE_INT, 0, true))));
             ActionList.Add(new TableCreateAction(new TableDef("tbl_roleperm",
                 new PriKeyIntColDef("roleperm_id", true, "PK_tbl_roleperm"),
-                new ColumnDef("user_id", COLTYPE.INT, 0, true),
-                new ColumnDef("role_id", COLTYPE.INT, 0, true),
-                new ColumnDef("perms_bitval", COLTYPE.BIGINT, 0, false),
-                new ColumnDef("site_id", COLTYPE.INT, 0, true),
-                new ColumnDef("group_id", COLTYPE.INT, 0, true),
-                new ColumnDef("project_id", COLTYPE.INT, 0, true))));
+                new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 0, true),
+                new ColumnDef("role_id", COLTYPE.COLTYPE_INT, 0, true),
+                new ColumnDef("perms_bitval", COLTYPE.COLTYPE_BIGINT, 0, false),
+                new ColumnDef("site_id", COLTYPE.COLTYPE_INT, 0, true),
+                new ColumnDef("group_id", COLTYPE.COLTYPE_INT, 0, true),
+                new ColumnDef("project_id", COLTYPE.COLTYPE_INT, 0, true))));
 
             ActionList.Add(new FKConstraintAddAction("tbl_roleperm", "FK_tbl_roleperm_tbl_project", "project_id", "tbl_project", "Project_ID", true, true));
 
@@ -81,60 +81,60 @@ namespace QuaviTec
             
             ActionList.Add(new TableCreateAction(new TableDef("tbl_custom_info_name_type",
                 new PriKeyIntColDef("custom_info_name_type_id", false, "PK_tbl_custom_info_name_type"),
-                new ColumnDef("custom_info_name", COLTYPE.VARCHAR, 25, false))));
+                new ColumnDef("custom_info_name", COLTYPE.COLTYPE_ASTRING, 25, false))));
             ActionList.Add(new TableCreateAction(new TableDef("tbl_custom_info_names",
                 new PriKeyIntColDef("custom_info_name_id", true, "PK_tbl_custom_info_names"),
-                new ColumnDef("custom_info_name", COLTYPE.VARCHAR, 50, false),
-                new ColumnDef("site_id", COLTYPE.INT, 0, true),
-                new ColumnDef("custom_info_name_type_id", COLTYPE.INT, 0, false))));
+                new ColumnDef("custom_info_name", COLTYPE.COLTYPE_ASTRING, 50, false),
+                new ColumnDef("site_id", COLTYPE.COLTYPE_INT, 0, true),
+                new ColumnDef("custom_info_name_type_id", COLTYPE.COLTYPE_INT, 0, false))));
             ActionList.Add(new FKConstraintAddAction("tbl_custom_info_names", "FK_tbl_custom_info_names_tbl_custom_info_name_type", "custom_info_name_type_id",
                                                     "tbl_custom_info_name_type", "custom_info_name_type_id", true, true));
             ActionList.Add(new TableCreateAction(new TableDef("tbl_group",
                 new PriKeyIntColDef("group_id", true, "PK_tbl_group"),
-                new ColumnDef("group_name", COLTYPE.VARCHAR, 50, false),
-                new ColumnDef("group_type", COLTYPE.INT, 0, false),
-                new ColumnDef("owner_site_id", COLTYPE.INT, 0, true),
-                new ColumnDef("Dl_GroupRevId", COLTYPE.INT, 0, true))));
+                new ColumnDef("group_name", COLTYPE.COLTYPE_ASTRING, 50, false),
+                new ColumnDef("group_type", COLTYPE.COLTYPE_INT, 0, false),
+                new ColumnDef("owner_site_id", COLTYPE.COLTYPE_INT, 0, true),
+                new ColumnDef("Dl_GroupRevId", COLTYPE.COLTYPE_INT, 0, true))));
             ActionList.Add(new FKConstraintAddAction("tbl_roleperm", "FK_tbl_roleperm_tbl_group", "group_id", "tbl_group", "group_id", true, true));
 
             ActionList.Add(new TableCreateAction(new TableDef("tbl_group_group",
                 new PriKeyIntColDef("group_group_id", true, "PK_tbl_group_group"),
-                new ColumnDef("group_parent_id", COLTYPE.INT, 0, true),
-                new ColumnDef("group_child_id", COLTYPE.INT, 0, true))));
+                new ColumnDef("group_parent_id", COLTYPE.COLTYPE_INT, 0, true),
+                new ColumnDef("group_child_id", COLTYPE.COLTYPE_INT, 0, true))));
             ActionList.Add(new TableCreateAction(new TableDef("tbl_group_kiosk",
                 new PriKeyIntColDef("group_kiosk_id", true, "PK_tbl_group_kiosk"),
-                new ColumnDef("group_id", COLTYPE.INT, 0, true),
-                new ColumnDef("kiosk_id", COLTYPE.INT, 0, true))));
+                new ColumnDef("group_id", COLTYPE.COLTYPE_INT, 0, true),
+                new ColumnDef("kiosk_id", COLTYPE.COLTYPE_INT, 0, true))));
             ActionList.Add(new FKConstraintAddAction("tbl_group_kiosk", "FK_tbl_group_kiosk_tbl_kiosk", "kiosk_id", 
                 "tbl_kiosk", "kiosk_id", true, true));
             ActionList.Add(new FKConstraintAddAction("tbl_group_kiosk", "FK_tbl_group_kiosk_tbl_group", "group_id", 
                 "tbl_group", "group_id", true, true));
             ActionList.Add(new TableCreateAction(new TableDef("tbl_group_project",
                 new PriKeyIntColDef("group_project_id", true, "PK_tbl_group_project"),
-                new ColumnDef("group_id", COLTYPE.INT, 0, true),
-                new ColumnDef("project_id", COLTYPE.INT, 0, true))));
+                new ColumnDef("group_id", COLTYPE.COLTYPE_INT, 0, true),
+                new ColumnDef("project_id", COLTYPE.COLTYPE_INT, 0, true))));
             ActionList.Add(new TableCreateAction(new TableDef("tbl_group_release",
                 new PriKeyIntColDef("group_release_id", true, "PK_tbl_group_release"),
-                new ColumnDef("group_id", COLTYPE.INT, 0, false),
-                new ColumnDef("release_id", COLTYPE.INT, 0, false))));
+                new ColumnDef("group_id", COLTYPE.COLTYPE_INT, 0, false),
+                new ColumnDef("release_id", COLTYPE.COLTYPE_INT, 0, false))));
             ActionList.Add(new FKConstraintAddAction("tbl_group_release", "FK_tbl_group_release_tbl_release", "release_id", "tbl_release", "ID", true, true));
             ActionList.Add(new TableCreateAction(new TableDef("tbl_kiosk_custom_info",
                 new PriKeyIntColDef("kiosk_info_id", true, "PK_tbl_kiosk_custom_info"),
-                new ColumnDef("kiosk_id", COLTYPE.INT, 0, false),
-                new ColumnDef("item_name_id", COLTYPE.INT, 0, false),
-                new ColumnDef("item_data", COLTYPE.TEXT, 0, true))));
+                new ColumnDef("kiosk_id", COLTYPE.COLTYPE_INT, 0, false),
+                new ColumnDef("item_name_id", COLTYPE.COLTYPE_INT, 0, false),
+                new ColumnDef("item_data", COLTYPE.COLTYPE_TEXT, 0, true))));
             ActionList.Add(new FKConstraintAddAction("tbl_kiosk_custom_info", "FK_tbl_kiosk_custom_info_tbl_custom_info_names",
                                 "item_name_id", "tbl_custom_info_names", "custom_info_name_id", true, true));
             ActionList.Add(new TableCreateAction(new TableDef("tbl_kiosk_grouprev",
                 new PriKeyIntColDef("KioskGroupRevId", true, "PK_tbl_kiosk_grouprev"),
-                new ColumnDef("kiosk_id", COLTYPE.INT, 0, false),
-                new ColumnDef("group_id", COLTYPE.INT, 0, false),
-                new ColumnDef("Cur_GroupRevId", COLTYPE.INT, 0, true))));
+                new ColumnDef("kiosk_id", COLTYPE.COLTYPE_INT, 0, false),
+                new ColumnDef("group_id", COLTYPE.COLTYPE_INT, 0, false),
+                new ColumnDef("Cur_GroupRevId", COLTYPE.COLTYPE_INT, 0, true))));
             ActionList.Add(new TableCreateAction(new TableDef("tbl_user_custom_info",
                 new PriKeyIntColDef("user_info_id", true, "PK_tbl_user_custom_info"),
-                new ColumnDef("user_id", COLTYPE.INT, 0, false),
-                new ColumnDef("item_name_id", COLTYPE.INT, 0, false),
-                new ColumnDef("item_data", COLTYPE.TEXT, 0, true))));
+                new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 0, false),
+                new ColumnDef("item_name_id", COLTYPE.COLTYPE_INT, 0, false),
+                new ColumnDef("item_data", COLTYPE.COLTYPE_TEXT, 0, true))));
             ActionList.Add(new FKConstraintAddAction("tbl_user_custom_info", "FK_tbl_user_custom_info_tbl_user", "user_id",
                                 "tbl_user", "user_id", true, true));
             ActionList.Add(new FKConstraintAddAction("tbl_user_custom_info", "FK_tbl_user_custom_info_tbl_custom_info_names",
@@ -146,40 +146,40 @@ namespace QuaviTec
 
             ActionList.Add(new TableCreateAction(new TableDef("tbl_kiosk_release",
                 new PriKeyIntColDef("kiosk_release_id", true, "PK_tbl_kiosk_release"),
-                new ColumnDef("kiosk_id", COLTYPE.INT, 0, false),
-                new ColumnDef("release_id", COLTYPE.INT, 0, false))));
+                new ColumnDef("kiosk_id", COLTYPE.COLTYPE_INT, 0, false),
+                new ColumnDef("release_id", COLTYPE.COLTYPE_INT, 0, false))));
             ActionList.Add(new FKConstraintAddAction("tbl_kiosk_release", "FK_tbl_kiosk_release_tbl_release", "release_id", "tbl_release", "ID", true, true));
             
             ActionList.Add(new TableCreateAction(new TableDef("tbl_kiosk_syscmd",
                 new PriKeyIntColDef("KioskSyscmdId", true, "PK_tbl_kiosk_syscmd"),
-                new ColumnDef("kiosk_id", COLTYPE.INT, 0, false),
-                new ColumnDef("syscmd_id", COLTYPE.INT, 0, false),
-                new ColumnDef("PerformUpdateAfter", COLTYPE.DATETIME, 0, true),
-                new ColumnDef("SrvDownloadedAt", COLTYPE.DATETIME, 0, true),
-                new ColumnDef("SrvCompletedAt", COLTYPE.DATETIME, 0, true))));
+                new ColumnDef("kiosk_id", COLTYPE.COLTYPE_INT, 0, false),
+                new ColumnDef("syscmd_id", COLTYPE.COLTYPE_INT, 0, false),
+                new ColumnDef("PerformUpdateAfter", COLTYPE.COLTYPE_DATETIME, 0, true),
+                new ColumnDef("SrvDownloadedAt", COLTYPE.COLTYPE_DATETIME, 0, true),
+                new ColumnDef("SrvCompletedAt", COLTYPE.COLTYPE_DATETIME, 0, true))));
             ActionList.Add(new FKConstraintAddAction("tbl_kiosk_syscmd", "FK_tbl_kiosk_syscmd_tbl_kiosk", "kiosk_id",
                 "tbl_kiosk", "kiosk_id", true, true));
 
             ActionList.Add(new TableCreateAction(new TableDef("tbl_syscmd",
                 new PriKeyIntColDef("syscmd_id", true, "PK_tbl_syscmd"),
-                new ColumnDef("syscmd_desc", COLTYPE.VARCHAR, 50, true),
-                new ColumnDef("syscmd_file", COLTYPE.VARCHAR, 80, true),
-                new ColumnDef("syscmd_command", COLTYPE.VARCHAR, 20, true))));
+                new ColumnDef("syscmd_desc", COLTYPE.COLTYPE_ASTRING, 50, true),
+                new ColumnDef("syscmd_file", COLTYPE.COLTYPE_ASTRING, 80, true),
+                new ColumnDef("syscmd_command", COLTYPE.COLTYPE_ASTRING, 20, true))));
             ActionList.Add(new FKConstraintAddAction("tbl_kiosk_syscmd", "FK_tbl_kiosk_syscmd_tbl_syscmd", 
                 "syscmd_id", "tbl_syscmd", "syscmd_id", true, true));
             ActionList.Add(new TableCreateAction(new TableDef("tbl_site",
                 new PriKeyIntColDef("site_id", true, "PK_tbl_site"),
-                new ColumnDef("site_name", COLTYPE.VARCHAR, 50, true),
-                new ColumnDef("site_pass", COLTYPE.VARCHAR, 10, true),
-                new ColumnDef("site_smtp_server", COLTYPE.VARCHAR, 40, true),
-                new ColumnDef("site_from_email", COLTYPE.VARCHAR, 50, true),
-                new ColumnDef("site_hyperlink_format", COLTYPE.VARCHAR, 50, true),
-                new ColumnDef("site_server_url", COLTYPE.VARCHAR, 50, true),
-                new ColumnDef("default_project_id", COLTYPE.INT, 0, true),
-                new ColumnDef("group_id", COLTYPE.INT, 0, false),
-                new ColumnDef("file_server_host", COLTYPE.VARCHAR, 255, true),
-                new ColumnDef("url_base_path", COLTYPE.VARCHAR, 255, true),
-                new ColumnDef("active", COLTYPE.BOOLEAN, 0, false, "1", "DF_tbl_site_active"))));
+                new ColumnDef("site_name", COLTYPE.COLTYPE_ASTRING, 50, true),
+                new ColumnDef("site_pass", COLTYPE.COLTYPE_ASTRING, 10, true),
+                new ColumnDef("site_smtp_server", COLTYPE.COLTYPE_ASTRING, 40, true),
+                new ColumnDef("site_from_email", COLTYPE.COLTYPE_ASTRING, 50, true),
+                new ColumnDef("site_hyperlink_format", COLTYPE.COLTYPE_ASTRING, 50, true),
+                new ColumnDef("site_server_url", COLTYPE.COLTYPE_ASTRING, 50, true),
+                new ColumnDef("default_project_id", COLTYPE.COLTYPE_INT, 0, true),
+                new ColumnDef("group_id", COLTYPE.COLTYPE_INT, 0, false),
+                new ColumnDef("file_server_host", COLTYPE.COLTYPE_ASTRING, 255, true),
+                new ColumnDef("url_base_path", COLTYPE.COLTYPE_ASTRING, 255, true),
+                new ColumnDef("active", COLTYPE.COLTYPE_BIT, 0, false, "1", "DF_tbl_site_active"))));
             // The role-to-site link is not created on MySQL, so tbl_role.site_id is unconstrained
             // there.
             if (!Utils.IsMySQL())
@@ -200,65 +200,65 @@ namespace QuaviTec
 
             ActionList.Add(new TableCreateAction(new TableDef("tbl_project_release",
                 new PriKeyIntColDef("project_release_id", true, "PK_tbl_project_release"),
-                new ColumnDef("project_id", COLTYPE.INT, 0, false),
-                new ColumnDef("release_id", COLTYPE.INT, 0, false))));
+                new ColumnDef("project_id", COLTYPE.COLTYPE_INT, 0, false),
+                new ColumnDef("release_id", COLTYPE.COLTYPE_INT, 0, false))));
             ActionList.Add(new FKConstraintAddAction("tbl_project_release", "FK_tbl_project_release_tbl_release", "release_id", "tbl_release", "ID", true, true));
 
             ActionList.Add(new TableCreateAction(new TableDef("tblDevice",
                 new PriKeyIntColDef("lDeviceId", true, "PK_tblDevice"),
-                new ColumnDef("vcDeviceGuid", COLTYPE.CHAR, 40, false),
-                new ColumnDef("vcDesc", COLTYPE.VARCHAR, 50, true),
-                new ColumnDef("ISiteId", COLTYPE.INT, 0, false),
-                new ColumnDef("IUpdUserId", COLTYPE.INT, 0, true),
-                new ColumnDef("dtUpdDT", COLTYPE.TIMESTAMP, 0, !Utils.IsMySQL(), "CURRENT_TIMESTAMP", "DF_tblDevice_dtUpdDT"))));
+                new ColumnDef("vcDeviceGuid", COLTYPE.COLTYPE_CHAR, 40, false),
+                new ColumnDef("vcDesc", COLTYPE.COLTYPE_ASTRING, 50, true),
+                new ColumnDef("ISiteId", COLTYPE.COLTYPE_INT, 0, false),
+                new ColumnDef("IUpdUserId", COLTYPE.COLTYPE_INT, 0, true),
+                new ColumnDef("dtUpdDT", COLTYPE.COLTYPE_TIMESTAMP, 0, !Utils.IsMySQL(), "CURRENT_TIMESTAMP", "DF_tblDevice_dtUpdDT"))));
             ActionList.Add(new FKConstraintAddAction("tblDevice", "FK_tblDevice_tbl_site", "ISiteId", "tbl_site", "site_id", true, true));
 
             ActionList.Add(new TableCreateAction(new TableDef("tbl_chksum_queue",
                 new PriKeyIntColDef("chksum_queue_id", true, "PK_tbl_chksum_queue"),
-                new ColumnDef("release_det_id", COLTYPE.INT, 0, false),
-                new ColumnDef("local_file_path", COLTYPE.TEXT, 0, false),
-                new ColumnDef("date_added", COLTYPE.TIMESTAMP, 0, false, "CURRENT_TIMESTAMP", "DF_tbl_chksum_queue_date_added"))));
+                new ColumnDef("release_det_id", COLTYPE.COLTYPE_INT, 0, false),
+                new ColumnDef("local_file_path", COLTYPE.COLTYPE_TEXT, 0, false),
+                new ColumnDef("date_added", COLTYPE.COLTYPE_TIMESTAMP, 0, false, "CURRENT_TIMESTAMP", "DF_tbl_chksum_queue_date_added"))));
             
             // These indexes and links may be absent in a given database. A failure of this item is
             // tolerated, so the upgrade goes on without it.
-            ActionList.Add(new IndexDropAction("tbl_release", "tbl_release_project_id_idx"), ITEMFAILURETYPE.OK_IF_FAIL);
-            ActionList.Add(new IndexDropAction("tbl_release", "IX_tbl_release"), ITEMFAILURETYPE.OK_IF_FAIL);
-            ActionList.Add(new FKConstraintDropAction("tbl_release", "FK_tbl_release_tbl_project"), ITEMFAILURETYPE.OK_IF_FAIL);            
+            ActionList.Add(new IndexDropAction("tbl_release", "tbl_release_project_id_idx"), ITEMFAILURETYPE.ALLOWFAIL_ALLENGINES);
+            ActionList.Add(new IndexDropAction("tbl_release", "IX_tbl_release"), ITEMFAILURETYPE.ALLOWFAIL_ALLENGINES);
+            ActionList.Add(new FKConstraintDropAction("tbl_release", "FK_tbl_release_tbl_project"), ITEMFAILURETYPE.ALLOWFAIL_ALLENGINES);            
             
-            ActionList.Add(new IndexDropAction("tbl_release_det", "tbl_release_det_Comp_ID_idx"), ITEMFAILURETYPE.OK_IF_FAIL);
+            ActionList.Add(new IndexDropAction("tbl_release_det", "tbl_release_det_Comp_ID_idx"), ITEMFAILURETYPE.ALLOWFAIL_ALLENGINES);
 
-            ActionList.Add(new ColumnAddAction("tbl_release_det", new ColumnDef("Filename", COLTYPE.TEXT, 0, true)));
-            ActionList.Add(new ColumnAddAction("tbl_release_det", new ColumnDef("server_url", COLTYPE.TEXT, 0, true)));
-            ActionList.Add(new ColumnAddAction("tbl_release_det", new ColumnDef("client_path", COLTYPE.TEXT, 0, true)));
-            ActionList.Add(new ColumnAddAction("tbl_release_det", new ColumnDef("command", COLTYPE.VARCHAR, 20, true)));
-            ActionList.Add(new ColumnAddAction("tbl_release_det", new ColumnDef("full_server_url", COLTYPE.TEXT, 0, true)));
-            ActionList.Add(new ColumnAddAction("tbl_release_det", new ColumnDef("checksum", COLTYPE.CHAR, 32, true)));
-            ActionList.Add(new ColumnAddAction("tbl_release_det", new ColumnDef("filelength", COLTYPE.BIGINT, 0, true)));
+            ActionList.Add(new ColumnAddAction("tbl_release_det", new ColumnDef("Filename", COLTYPE.COLTYPE_TEXT, 0, true)));
+            ActionList.Add(new ColumnAddAction("tbl_release_det", new ColumnDef("server_url", COLTYPE.COLTYPE_TEXT, 0, true)));
+            ActionList.Add(new ColumnAddAction("tbl_release_det", new ColumnDef("client_path", COLTYPE.COLTYPE_TEXT, 0, true)));
+            ActionList.Add(new ColumnAddAction("tbl_release_det", new ColumnDef("command", COLTYPE.COLTYPE_ASTRING, 20, true)));
+            ActionList.Add(new ColumnAddAction("tbl_release_det", new ColumnDef("full_server_url", COLTYPE.COLTYPE_TEXT, 0, true)));
+            ActionList.Add(new ColumnAddAction("tbl_release_det", new ColumnDef("checksum", COLTYPE.COLTYPE_CHAR, 32, true)));
+            ActionList.Add(new ColumnAddAction("tbl_release_det", new ColumnDef("filelength", COLTYPE.COLTYPE_BIGINT, 0, true)));
             
             // The component link must be gone before tbl_component and Comp_ID are dropped later.
             // A failure here is tolerated when the link does not exist.
-            ActionList.Add(new FKConstraintDropAction("tbl_release_det", "FK_tbl_release_det_tbl_component"), ITEMFAILURETYPE.OK_IF_FAIL);
+            ActionList.Add(new FKConstraintDropAction("tbl_release_det", "FK_tbl_release_det_tbl_component"), ITEMFAILURETYPE.ALLOWFAIL_ALLENGINES);
     
-            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("device_id", COLTYPE.INT, 0, true)));
+            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("device_id", COLTYPE.COLTYPE_INT, 0, true)));
             ActionList.Add(new FKConstraintAddAction("tbl_kiosk", "FK_tbl_kiosk_tblDevice",
                                             "device_id",
                                             "tblDevice", "lDeviceId", true, true));
 
             // A failure here is tolerated, for example when the key already exists on tbl_soaplog.
-            ActionList.Add(new PKConstraintAddAction("tbl_soaplog", "PK_tbl_soaplog", "soaplog_id", false), ITEMFAILURETYPE.OK_IF_FAIL);
+            ActionList.Add(new PKConstraintAddAction("tbl_soaplog", "PK_tbl_soaplog", "soaplog_id", false), ITEMFAILURETYPE.ALLOWFAIL_ALLENGINES);
             // The default constraint and index on download_sys_ID are removed before the column
             // drops below. SQL Server refuses to drop a column that a default constraint or an
             // index still depends on.
-            ActionList.Add(new ConstraintDropAction("tbl_kiosk", "DF_tbl_kiosk_download_sys_ID"), ITEMFAILURETYPE.OK_IF_FAIL);
-            ActionList.Add(new FKConstraintDropAction("tbl_kiosk", "FK_tbl_kiosk_tbl_project"), ITEMFAILURETYPE.OK_IF_FAIL);
+            ActionList.Add(new ConstraintDropAction("tbl_kiosk", "DF_tbl_kiosk_download_sys_ID"), ITEMFAILURETYPE.ALLOWFAIL_ALLENGINES);
+            ActionList.Add(new FKConstraintDropAction("tbl_kiosk", "FK_tbl_kiosk_tbl_project"), ITEMFAILURETYPE.ALLOWFAIL_ALLENGINES);
             // The revision counters are NOT NULL with a default of 0, so existing kiosk rows get 0
             // when the columns are added.
-            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("Cur_KioskRevId", COLTYPE.INT, 0, false, "0", "DF_tbl_kiosk_Cur_KioskRevId")));
-            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("Dl_KioskRevId", COLTYPE.INT, 0, false, "0", "DF_tbl_kiosk_Dl_KioskRevId")));
-            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("Cur_SiteRevId", COLTYPE.INT, 0, false, "0", "DF_tbl_kiosk_Cur_SiteRevId")));
-            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("Dl_SiteRevId", COLTYPE.INT, 0, false, "0", "DF_tbl_kiosk_Dl_SiteRevId")));
+            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("Cur_KioskRevId", COLTYPE.COLTYPE_INT, 0, false, "0", "DF_tbl_kiosk_Cur_KioskRevId")));
+            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("Dl_KioskRevId", COLTYPE.COLTYPE_INT, 0, false, "0", "DF_tbl_kiosk_Dl_KioskRevId")));
+            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("Cur_SiteRevId", COLTYPE.COLTYPE_INT, 0, false, "0", "DF_tbl_kiosk_Cur_SiteRevId")));
+            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("Dl_SiteRevId", COLTYPE.COLTYPE_INT, 0, false, "0", "DF_tbl_kiosk_Dl_SiteRevId")));
 
-            ActionList.Add(new IndexDropAction("tbl_kiosk", "tbl_kiosk_download_sys_ID_idx"), ITEMFAILURETYPE.OK_IF_FAIL);
+            ActionList.Add(new IndexDropAction("tbl_kiosk", "tbl_kiosk_download_sys_ID_idx"), ITEMFAILURETYPE.ALLOWFAIL_ALLENGINES);
             ActionList.Add(new ColumnDropAction("tbl_kiosk", "cur_sys_ID"));
             ActionList.Add(new ColumnDropAction("tbl_kiosk", "download_sys_ID"));
 
@@ -277,19 +277,19 @@ namespace QuaviTec
             
             // Both engines have dropped their logon index by this point, and it is rebuilt after
             // the change.
-            ActionList.Add(new ColumnModAction("tbl_user", new ColumnDef("logon", COLTYPE.VARCHAR, 20, false)));
-            ActionList.Add(new ColumnModAction("tbl_user", new ColumnDef("password", COLTYPE.VARCHAR, 32, false)));
-            ActionList.Add(new ColumnAddAction("tbl_user", new ColumnDef("default_site_id", COLTYPE.INT, 0, true)));
+            ActionList.Add(new ColumnModAction("tbl_user", new ColumnDef("logon", COLTYPE.COLTYPE_ASTRING, 20, false)));
+            ActionList.Add(new ColumnModAction("tbl_user", new ColumnDef("password", COLTYPE.COLTYPE_ASTRING, 32, false)));
+            ActionList.Add(new ColumnAddAction("tbl_user", new ColumnDef("default_site_id", COLTYPE.COLTYPE_INT, 0, true)));
             // Existing users get site 1 as their default. No link is declared on this column, so
             // the value is set before site 1 is inserted.
             ActionList.Add(new RowDataUpdate("tbl_user", "default_site_id", "1"));
-            ActionList.Add(new ColumnAddAction("tbl_user", new ColumnDef("email_address", COLTYPE.VARCHAR, 80, true)));
-            ActionList.Add(new ColumnAddAction("tbl_user", new ColumnDef("salt", COLTYPE.CHAR, 40, true)));
+            ActionList.Add(new ColumnAddAction("tbl_user", new ColumnDef("email_address", COLTYPE.COLTYPE_ASTRING, 80, true)));
+            ActionList.Add(new ColumnAddAction("tbl_user", new ColumnDef("salt", COLTYPE.COLTYPE_CHAR, 40, true)));
             // Every existing user gets a salt from the database's new-identifier function before
             // the column is made NOT NULL on the next line. Without this fill, that change would
             // fail on any table with rows.
             ActionList.Add(new RowDataUpdate("tbl_user", "salt", Utils.Database.GetDBNewUIIDFunc()));
-            ActionList.Add(new ColumnModAction("tbl_user", new ColumnDef("salt", COLTYPE.CHAR, 40, false)));
+            ActionList.Add(new ColumnModAction("tbl_user", new ColumnDef("salt", COLTYPE.COLTYPE_CHAR, 40, false)));
 
             // Recreates the logon index that was dropped before the column change.
             ActionList.Add(new IndexAddAction("tbl_user_logon_idx", "tbl_user", true, 
@@ -360,7 +360,7 @@ namespace QuaviTec
             // type adds no action here, and the later drops still remove the component data.
             switch (Globals.DatabaseEngineType)
             {
-                case DatabaseEngineTypes.DE_SQLSERVER:
+                case DatabaseEngineTypes.MicrosoftSQLServer:
                     // CROSS JOIN filtered by equal Comp_ID acts as an inner join, so only detail
                     // rows with a matching component are updated. filename is bracketed so it is
                     // taken as a column name.
@@ -372,7 +372,7 @@ namespace QuaviTec
                                                                     " tbl_release_det.command = tbl_component.command " +
                                                                     " from tbl_release_det CROSS JOIN tbl_component Where tbl_release_det.Comp_ID = tbl_component.Comp_ID"));
                     break;
-                case DatabaseEngineTypes.DE_MYSQL:
+                case DatabaseEngineTypes.MySQLServer:
                     // MySQL has no UPDATE ... FROM, so the multi-table UPDATE form gives the same
                     // row matching as the SQL Server statement.
                     ActionList.Add(new GenericSQLStatementAction("update tbl_release_det, tbl_component set " +

@@ -32,9 +32,9 @@ namespace QuaviTec
 				                                        {
 				                                          // Columns for table
 				                                          new PriKeyIntColDef( "group_info_id", true, "PK_tbl_group_custom_info" ),
-				                                          new ColumnDef( "group_id", COLTYPE.INTEGER, 0, false),
-				                                          new ColumnDef( "item_name_id", COLTYPE.INTEGER, 0, false),
-                                                          new ColumnDef( "item_data", COLTYPE.VARCHAR,  -1, true)
+				                                          new ColumnDef( "group_id", COLTYPE.COLTYPE_INT, 0, false),
+				                                          new ColumnDef( "item_name_id", COLTYPE.COLTYPE_INT, 0, false),
+                                                          new ColumnDef( "item_data", COLTYPE.COLTYPE_ASTRING,  -1, true)
 				                                        }
 													)
 							   ));
@@ -70,9 +70,9 @@ namespace QuaviTec
 				                                        {
 				                                          // Columns for table
 				                                          new PriKeyIntColDef( "project_info_id", true, "PK_tbl_project_custom_info" ),
-				                                          new ColumnDef( "project_id", COLTYPE.INTEGER, 0, false),
-				                                          new ColumnDef( "item_name_id", COLTYPE.INTEGER, 0, false),
-                                                          new ColumnDef( "item_data", COLTYPE.VARCHAR,  -1, true)
+				                                          new ColumnDef( "project_id", COLTYPE.COLTYPE_INT, 0, false),
+				                                          new ColumnDef( "item_name_id", COLTYPE.COLTYPE_INT, 0, false),
+                                                          new ColumnDef( "item_data", COLTYPE.COLTYPE_ASTRING,  -1, true)
 				                                        }
 													)
 							   ));
@@ -104,8 +104,8 @@ namespace QuaviTec
 				                                        {
 				                                          // Columns for table
 				                                          new PriKeyIntColDef( "server_info_id", true, "PK_tbl_server_custom_info" ),
-				                                          new ColumnDef( "item_name_id", COLTYPE.INTEGER, 0, false),
-                                                          new ColumnDef( "item_data", COLTYPE.VARCHAR,  -1, true)
+				                                          new ColumnDef( "item_name_id", COLTYPE.COLTYPE_INT, 0, false),
+                                                          new ColumnDef( "item_data", COLTYPE.COLTYPE_ASTRING,  -1, true)
 				                                        }
 													)
 							   ));
@@ -131,9 +131,9 @@ namespace QuaviTec
 				                                        {
 				                                          // Columns for table
 				                                          new PriKeyIntColDef( "site_info_id", true, "PK_tbl_site_custom_info" ),
-				                                          new ColumnDef( "site_id", COLTYPE.INTEGER, 0, false),
-				                                          new ColumnDef( "item_name_id", COLTYPE.INTEGER, 0, false),
-                                                          new ColumnDef( "item_data", COLTYPE.VARCHAR,  -1, true)
+				                                          new ColumnDef( "site_id", COLTYPE.COLTYPE_INT, 0, false),
+				                                          new ColumnDef( "item_name_id", COLTYPE.COLTYPE_INT, 0, false),
+                                                          new ColumnDef( "item_data", COLTYPE.COLTYPE_ASTRING,  -1, true)
 				                                        }
 													)
 							   ));

@@ -29,8 +29,8 @@ namespace QuaviTec
                                                                  new ColumnDef[]
 	                                                                 {
 		                                                                 // Columns for table
-                                                                         new ColumnDef("p", COLTYPE.VARCHAR, 100, false),
-                                                                         new ColumnDef("d", COLTYPE.VARCHAR, 4000, true)
+                                                                         new ColumnDef("p", COLTYPE.COLTYPE_ASTRING, 100, false),
+                                                                         new ColumnDef("d", COLTYPE.COLTYPE_ASTRING, 4000, true)
 	                                                                 }
                                                      ), true)); // Create as a temporary table for a MSSQL only
 
@@ -55,11 +55,11 @@ namespace QuaviTec
 
             // parameter is made non-null at 100 characters first, since a primary key column
             // cannot be nullable.
-            ActionList.Add( new ColumnModAction( "tbl_conf", new ColumnDef( "parameter", COLTYPE.VARCHAR, 100, false ) ) );
+            ActionList.Add( new ColumnModAction( "tbl_conf", new ColumnDef( "parameter", COLTYPE.COLTYPE_ASTRING, 100, false ) ) );
 
             ActionList.Add( new PKConstraintAddAction( "tbl_conf", "PK_tbl_conf", "parameter", false ) );
 
-            ActionList.Add( new ColumnModAction( "tbl_site", new ColumnDef( "site_server_url", COLTYPE.VARCHAR, 500, true ) ) );
+            ActionList.Add( new ColumnModAction( "tbl_site", new ColumnDef( "site_server_url", COLTYPE.COLTYPE_ASTRING, 500, true ) ) );
 
 
             // Global cleanup defaults start at '0' for removal, CU and stats ages; a second insert
@@ -80,19 +80,19 @@ namespace QuaviTec
             // of their own.
             ActionList.Add( new ColumnAddAction( "tbl_site",
                                                  new ColumnDef( "dbclean_rm_days",
-                                                                COLTYPE.INTEGER,
+                                                                COLTYPE.COLTYPE_INT,
                                                                 0,
                                                                 true ) ) );
 
             ActionList.Add( new ColumnAddAction( "tbl_site",
                                                  new ColumnDef( "dbclean_cu_days",
-                                                                COLTYPE.INTEGER,
+                                                                COLTYPE.COLTYPE_INT,
                                                                 0,
                                                                 true ) ) );
 
             ActionList.Add( new ColumnAddAction( "tbl_site",
                                                  new ColumnDef( "dbclean_stats_days",
-                                                                COLTYPE.INTEGER,
+                                                                COLTYPE.COLTYPE_INT,
                                                                 0,
                                                                 true ) ) );
 
@@ -100,7 +100,7 @@ namespace QuaviTec
             // its named constraint; without them existing rows would have no value.
             ActionList.Add( new ColumnAddAction( "tbl_site",
                                                  new ColumnDef( "file_server_host_use_ssl",
-                                                                COLTYPE.BOOLEAN,
+                                                                COLTYPE.COLTYPE_BIT,
                                                                 0,
                                                                 false,
                                                                 "0",
@@ -108,7 +108,7 @@ namespace QuaviTec
 
             ActionList.Add( new ColumnAddAction( "tbl_project",
                                                  new ColumnDef( "file_server_host_use_ssl",
-                                                                COLTYPE.BOOLEAN,
+                                                                COLTYPE.COLTYPE_BIT,
                                                                 0,
                                                                 false,
                                                                 "0",

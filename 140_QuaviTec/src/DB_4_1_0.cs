@@ -27,11 +27,11 @@ namespace QuaviTec
 				                                        {
 				                                          // Columns for table
 				                                          new PriKeyIntColDef( "AuditGroupID", true, "PK_tblAudit_Group_1"  ),
-				                                          new ColumnDef("group_id", COLTYPE.INTEGER, 0, false),
-				                                          new ColumnDef("Filename", COLTYPE.VARCHAR, -1,  true),
-				                                          new ColumnDef("client_path", COLTYPE.VARCHAR, -1,  true),
-				                                          new ColumnDef("checksum", COLTYPE.CHAR, 32, true),
-				                                          new ColumnDef("filelength", COLTYPE.DOUBLE, 0, true)
+				                                          new ColumnDef("group_id", COLTYPE.COLTYPE_INT, 0, false),
+				                                          new ColumnDef("Filename", COLTYPE.COLTYPE_ASTRING, -1,  true),
+				                                          new ColumnDef("client_path", COLTYPE.COLTYPE_ASTRING, -1,  true),
+				                                          new ColumnDef("checksum", COLTYPE.COLTYPE_CHAR, 32, true),
+				                                          new ColumnDef("filelength", COLTYPE.COLTYPE_FLOAT, 0, true)
 				                                        }
 													)
 							   ));
@@ -54,11 +54,11 @@ namespace QuaviTec
 				                                        {
 				                                          // Columns for table
 				                                          new PriKeyIntColDef( "AuditKioskID", true, "PK_tblAudit_Kiosk" ),
-				                                          new ColumnDef("kiosk_id", COLTYPE.INTEGER, 0, false),
-				                                          new ColumnDef("Filename", COLTYPE.VARCHAR, -1,  true),
-				                                          new ColumnDef("client_path", COLTYPE.VARCHAR, -1,  true),
-				                                          new ColumnDef("checksum", COLTYPE.CHAR, 32, true),
-				                                          new ColumnDef("filelength", COLTYPE.DOUBLE, 0, true)
+				                                          new ColumnDef("kiosk_id", COLTYPE.COLTYPE_INT, 0, false),
+				                                          new ColumnDef("Filename", COLTYPE.COLTYPE_ASTRING, -1,  true),
+				                                          new ColumnDef("client_path", COLTYPE.COLTYPE_ASTRING, -1,  true),
+				                                          new ColumnDef("checksum", COLTYPE.COLTYPE_CHAR, 32, true),
+				                                          new ColumnDef("filelength", COLTYPE.COLTYPE_FLOAT, 0, true)
 				                                        }
 													)
 							   ));
@@ -77,11 +77,11 @@ namespace QuaviTec
 				                                      {
 				                                        // Columns for table
 				                                        new PriKeyIntColDef( "AuditProjectID", true, "PK_tblAudit_Project" ),
-				                                        new ColumnDef("Project_ID", COLTYPE.INTEGER, 0, false),
-				                                        new ColumnDef("Filename", COLTYPE.VARCHAR, -1,  true),
-				                                        new ColumnDef("client_path", COLTYPE.VARCHAR, -1,  true),
-				                                        new ColumnDef("checksum", COLTYPE.CHAR, 32, true),
-				                                        new ColumnDef("filelength", COLTYPE.DOUBLE, 0, true)
+				                                        new ColumnDef("Project_ID", COLTYPE.COLTYPE_INT, 0, false),
+				                                        new ColumnDef("Filename", COLTYPE.COLTYPE_ASTRING, -1,  true),
+				                                        new ColumnDef("client_path", COLTYPE.COLTYPE_ASTRING, -1,  true),
+				                                        new ColumnDef("checksum", COLTYPE.COLTYPE_CHAR, 32, true),
+				                                        new ColumnDef("filelength", COLTYPE.COLTYPE_FLOAT, 0, true)
 				                                      }
 												  )
                             ));
@@ -101,10 +101,10 @@ namespace QuaviTec
 				                            {
 				                              // Columns for table
 				                              new PriKeyIntColDef( "hb_addlinfo_id", true, "PK_tbl_heartbeat_addlinfo" ),
-				                              new ColumnDef( "heartbeat_id", COLTYPE.INTEGER, 0, false ),
-                                              new ColumnDef( "hb_wmi_class_id", COLTYPE.INTEGER, 0, true ),
-                                              new ColumnDef( "hb_property_id", COLTYPE.INTEGER, 0, false ),
-                                              new ColumnDef( "value", COLTYPE.VARCHAR, 256, true )                                              
+				                              new ColumnDef( "heartbeat_id", COLTYPE.COLTYPE_INT, 0, false ),
+                                              new ColumnDef( "hb_wmi_class_id", COLTYPE.COLTYPE_INT, 0, true ),
+                                              new ColumnDef( "hb_property_id", COLTYPE.COLTYPE_INT, 0, false ),
+                                              new ColumnDef( "value", COLTYPE.COLTYPE_ASTRING, 256, true )                                              
 				                            }
 										)
                    ));
@@ -136,9 +136,9 @@ namespace QuaviTec
 				                            {
 				                              // Columns for table
 				                              new PriKeyIntColDef( "hb_mon_dev_id", true, "PK_tbl_heartbeat_mon_devices" ),
-				                              new ColumnDef( "heartbeat_id", COLTYPE.INTEGER, 0, false ),
-                                              new ColumnDef( "hb_dev_name_id", COLTYPE.INTEGER, 0, false ),                                              
-                                              new ColumnDef( "device_status", COLTYPE.INTEGER, 0, true )
+				                              new ColumnDef( "heartbeat_id", COLTYPE.COLTYPE_INT, 0, false ),
+                                              new ColumnDef( "hb_dev_name_id", COLTYPE.COLTYPE_INT, 0, false ),                                              
+                                              new ColumnDef( "device_status", COLTYPE.COLTYPE_INT, 0, true )
 				                            }
 										)
                    ) );
@@ -165,7 +165,7 @@ namespace QuaviTec
 				                            {
 				                              // Columns for table
 				                              new PriKeyIntColDef( "hb_dev_name_id", true, "PK_tbl_heartbeat_mon_devices_name" ),
-                                              new ColumnDef( "device_name", COLTYPE.VARCHAR, 255, true )                                              
+                                              new ColumnDef( "device_name", COLTYPE.COLTYPE_ASTRING, 255, true )                                              
 				                            }
 										)
                    ) );
@@ -181,7 +181,7 @@ namespace QuaviTec
 				                            {
 				                              // Columns for table
 				                              new PriKeyIntColDef( "hb_mon_dev_valname_id", true, "PK_tbl_heartbeat_mon_devices_valnames" ),
-                                              new ColumnDef( "hb_mon_dev_valname", COLTYPE.VARCHAR, 255, true )                                              
+                                              new ColumnDef( "hb_mon_dev_valname", COLTYPE.COLTYPE_ASTRING, 255, true )                                              
 				                            }
 										)
                    ) );
@@ -198,9 +198,9 @@ namespace QuaviTec
 				                            {
 				                              // Columns for table
 				                              new PriKeyIntColDef( "hb_mon_dev_val_id", true, "PK_tbl_heartbeat_mon_devices_vals" ),
-				                              new ColumnDef( "hb_mon_dev_id", COLTYPE.INTEGER, 0, false),
-                                              new ColumnDef( "hb_mon_dev_valname_id", COLTYPE.INTEGER, 0, false),
-                                              new ColumnDef( "hb_mon_dev_value", COLTYPE.VARCHAR, 255, true ),
+				                              new ColumnDef( "hb_mon_dev_id", COLTYPE.COLTYPE_INT, 0, false),
+                                              new ColumnDef( "hb_mon_dev_valname_id", COLTYPE.COLTYPE_INT, 0, false),
+                                              new ColumnDef( "hb_mon_dev_value", COLTYPE.COLTYPE_ASTRING, 255, true ),
 				                            }
 										)
                    ));
@@ -234,7 +234,7 @@ namespace QuaviTec
 				                            {
 				                              // Columns for table
 				                              new PriKeyIntColDef( "hb_property_id", true, "PK_tbl_heartbeat_propertyname" ),
-                                              new ColumnDef( "property_name", COLTYPE.VARCHAR, 256, false )				                              
+                                              new ColumnDef( "property_name", COLTYPE.COLTYPE_ASTRING, 256, false )				                              
 				                            }
 										)
                    ) );
@@ -249,7 +249,7 @@ namespace QuaviTec
 				                            {
 				                              // Columns for table
 				                              new PriKeyIntColDef( "hb_wmi_class_id", true, "PK_tbl_heartbeat_classname" ),
-                                              new ColumnDef( "wmi_class_name", COLTYPE.VARCHAR, 256, false )				                              
+                                              new ColumnDef( "wmi_class_name", COLTYPE.COLTYPE_ASTRING, 256, false )				                              
 				                            }
 										)
                    ) );
@@ -292,7 +292,7 @@ namespace QuaviTec
             // intended to go out in 4.1).
             ActionList.Add( new ColumnAddAction("tbl_kiosk_email",
                                         new ColumnDef("statuschg_email",
-                                                        COLTYPE.INTEGER,
+                                                        COLTYPE.COLTYPE_INT,
                                                         0,
                                                         false,
                                                       "0",
@@ -305,12 +305,12 @@ namespace QuaviTec
 				                                    {
 				                                        // Columns for table
 				                                        new PriKeyIntColDef( "kiosk_journal_id", true, "PK_tbl_kiosk_journal" ),
-				                                        new ColumnDef( "user_id", COLTYPE.INTEGER, 0, false),
-				                                        new ColumnDef( "kiosk_id", COLTYPE.INTEGER, 0, false),
-				                                        new ColumnDef( "entry_date", COLTYPE.DATETIME, 0, false),
-				                                        new ColumnDef( "entry_summary", COLTYPE.VARCHAR, 50, true),
-				                                        new ColumnDef( "entry_text", COLTYPE.VARCHAR, -1,  true),
-				                                        new ColumnDef( "is_public", COLTYPE.BOOLEAN, 0, true)
+				                                        new ColumnDef( "user_id", COLTYPE.COLTYPE_INT, 0, false),
+				                                        new ColumnDef( "kiosk_id", COLTYPE.COLTYPE_INT, 0, false),
+				                                        new ColumnDef( "entry_date", COLTYPE.COLTYPE_DATETIME, 0, false),
+				                                        new ColumnDef( "entry_summary", COLTYPE.COLTYPE_ASTRING, 50, true),
+				                                        new ColumnDef( "entry_text", COLTYPE.COLTYPE_ASTRING, -1,  true),
+				                                        new ColumnDef( "is_public", COLTYPE.COLTYPE_BIT, 0, true)
 				                                     }
 												  )
                             ));
@@ -347,7 +347,7 @@ namespace QuaviTec
             // with the index around it dropped and restored.
             ActionList.Add( new ColumnModAction("tbl_user",
                 new ColumnDef( "logon",
-                COLTYPE.VARCHAR,
+                COLTYPE.COLTYPE_ASTRING,
                 80,
                 false )
             ));

@@ -30,13 +30,13 @@ namespace QuaviTec
             // DB engine. SQLServer and MySQL didn't require this however.  I believe this is due
             // to the fact that Microsoft assumed anyone moving to the next biggert size of column
             // wanted to also use the extra space.
-            ActionList.Add( new IndexDropAction( "tbl_user", "tbl_user_logon_idx" ), ITEMFAILURETYPE.STOP_SCRIPT );
+            ActionList.Add( new IndexDropAction( "tbl_user", "tbl_user_logon_idx" ), ITEMFAILURETYPE.ALLOWFAIL_NOENGINES );
             
             // The index on logon is dropped just before this, so the column can be changed while
             // nothing depends on it.
             ActionList.Add( new ColumnModAction( "tbl_user",
                 new ColumnDef( "logon",
-                COLTYPE.VARCHAR,
+                COLTYPE.COLTYPE_ASTRING,
                 80,
                 false )
             ) );
@@ -69,13 +69,13 @@ namespace QuaviTec
             // without patterns.
             ActionList.Add (new ColumnAddAction("tbl_project",
                 new ColumnDef("kiosk_name_regex",
-                COLTYPE.VARCHAR,
+                COLTYPE.COLTYPE_ASTRING,
                 500,
                 true)));
 
             ActionList.Add (new ColumnAddAction("tbl_project",
                 new ColumnDef("unit_name_regex",
-                COLTYPE.VARCHAR,
+                COLTYPE.COLTYPE_ASTRING,
                 500,
                 true)));
 

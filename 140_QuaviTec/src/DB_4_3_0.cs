@@ -154,7 +154,7 @@ namespace QuaviTec
                 new TableDef("tbl_email_address"
                 , new ColumnDef[] {
                     new PriKeyIntColDef("email_address_id", true, "PK_tbl_email_address"),
-                    new ColumnDef("email_address", COLTYPE.VARCHAR, 80, false)
+                    new ColumnDef("email_address", COLTYPE.COLTYPE_ASTRING, 80, false)
                 })
             ));
             // This is a unique index on the address, so inserting the same address twice fails.
@@ -167,8 +167,8 @@ namespace QuaviTec
                 new TableDef("tbl_email_kiosk"
                 , new ColumnDef[] {
                     new PriKeyIntColDef("email_kiosk_id", true, "PK_tbl_email_kiosk"),
-                    new ColumnDef("kiosk_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("email_address_id", COLTYPE.INT, 0, false)
+                    new ColumnDef("kiosk_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("email_address_id", COLTYPE.COLTYPE_INT, 0, false)
                 })
             ));
             base.ActionList.Add(new IndexAddAction(
@@ -189,8 +189,8 @@ namespace QuaviTec
                 new TableDef("tbl_email_project"
                 , new ColumnDef[] {
                     new PriKeyIntColDef("email_project_id", true, "PK_tbl_email_project"),
-                    new ColumnDef("project_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("email_address_id", COLTYPE.INT, 0, false)
+                    new ColumnDef("project_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("email_address_id", COLTYPE.COLTYPE_INT, 0, false)
                 })
             ));
             base.ActionList.Add(new IndexAddAction(
@@ -211,8 +211,8 @@ namespace QuaviTec
                 new TableDef("tbl_email_group"
                 , new ColumnDef[] {
                     new PriKeyIntColDef("email_group_id", true, "PK_tbl_email_group"),
-                    new ColumnDef("group_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("email_address_id", COLTYPE.INT, 0, false)
+                    new ColumnDef("group_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("email_address_id", COLTYPE.COLTYPE_INT, 0, false)
                 })
             ));
             base.ActionList.Add(new IndexAddAction(
@@ -233,8 +233,8 @@ namespace QuaviTec
                 new TableDef("tbl_email_site"
                 , new ColumnDef[] {
                     new PriKeyIntColDef("email_site_id", true, "PK_tbl_email_site"),
-                    new ColumnDef("site_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("email_address_id", COLTYPE.INT, 0, false)
+                    new ColumnDef("site_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("email_address_id", COLTYPE.COLTYPE_INT, 0, false)
                 })
             ));
             base.ActionList.Add(new IndexAddAction(
@@ -256,15 +256,15 @@ namespace QuaviTec
                 new TableDef("tbl_emailrules_kiosk"
                 , new ColumnDef[] {
                     new PriKeyIntColDef("emailrules_kiosk_id", true, "PK_tbl_emailrules_kiosk"),
-                    new ColumnDef("email_kiosk_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("use_string_match", COLTYPE.BIT, 0, true),
-                    new ColumnDef("substring_match", COLTYPE.VARCHAR, 50, true),
-                    new ColumnDef("event_type_info", COLTYPE.BIT, 0, true),
-                    new ColumnDef("event_type_warning", COLTYPE.BIT, 0, true),
-                    new ColumnDef("event_type_error", COLTYPE.BIT, 0, true),
-                    new ColumnDef("hb_miss", COLTYPE.BIT, 0, true),
-                    new ColumnDef("sms_device", COLTYPE.BIT, 0, true),
-                    new ColumnDef("statuschg_email", COLTYPE.BIT, 0, true)
+                    new ColumnDef("email_kiosk_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("use_string_match", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("substring_match", COLTYPE.COLTYPE_ASTRING, 50, true),
+                    new ColumnDef("event_type_info", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("event_type_warning", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("event_type_error", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("hb_miss", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("sms_device", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("statuschg_email", COLTYPE.COLTYPE_BIT, 0, true)
                 })
             ));
             base.ActionList.Add(new IndexAddAction(
@@ -279,15 +279,15 @@ namespace QuaviTec
                 new TableDef("tbl_emailrules_project"
                 , new ColumnDef[] {
                     new PriKeyIntColDef("emailrules_project_id", true, "PK_tbl_emailrules_project"),
-                    new ColumnDef("email_project_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("use_string_match", COLTYPE.BIT, 0, true),
-                    new ColumnDef("substring_match", COLTYPE.VARCHAR, 50, true),
-                    new ColumnDef("event_type_info", COLTYPE.BIT, 0, true),
-                    new ColumnDef("event_type_warning", COLTYPE.BIT, 0, true),
-                    new ColumnDef("event_type_error", COLTYPE.BIT, 0, true),
-                    new ColumnDef("hb_miss", COLTYPE.BIT, 0, true),
-                    new ColumnDef("sms_device", COLTYPE.BIT, 0, true),
-                    new ColumnDef("statuschg_email", COLTYPE.BIT, 0, true)
+                    new ColumnDef("email_project_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("use_string_match", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("substring_match", COLTYPE.COLTYPE_ASTRING, 50, true),
+                    new ColumnDef("event_type_info", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("event_type_warning", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("event_type_error", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("hb_miss", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("sms_device", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("statuschg_email", COLTYPE.COLTYPE_BIT, 0, true)
                 })
             ));
             base.ActionList.Add(new IndexAddAction(
@@ -302,15 +302,15 @@ namespace QuaviTec
                 new TableDef("tbl_emailrules_group"
                 , new ColumnDef[] {
                     new PriKeyIntColDef("emailrules_group_id", true, "PK_tbl_emailrules_group"),
-                    new ColumnDef("email_group_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("use_string_match", COLTYPE.BIT, 0, true),
-                    new ColumnDef("substring_match", COLTYPE.VARCHAR, 50, true),
-                    new ColumnDef("event_type_info", COLTYPE.BIT, 0, true),
-                    new ColumnDef("event_type_warning", COLTYPE.BIT, 0, true),
-                    new ColumnDef("event_type_error", COLTYPE.BIT, 0, true),
-                    new ColumnDef("hb_miss", COLTYPE.BIT, 0, true),
-                    new ColumnDef("sms_device", COLTYPE.BIT, 0, true),
-                    new ColumnDef("statuschg_email", COLTYPE.BIT, 0, true)
+                    new ColumnDef("email_group_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("use_string_match", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("substring_match", COLTYPE.COLTYPE_ASTRING, 50, true),
+                    new ColumnDef("event_type_info", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("event_type_warning", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("event_type_error", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("hb_miss", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("sms_device", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("statuschg_email", COLTYPE.COLTYPE_BIT, 0, true)
                 })
             ));
             base.ActionList.Add(new IndexAddAction(
@@ -325,15 +325,15 @@ namespace QuaviTec
                 new TableDef("tbl_emailrules_site"
                 , new ColumnDef[] {
                     new PriKeyIntColDef("emailrules_site_id", true, "PK_tbl_emailrules_site"),
-                    new ColumnDef("email_site_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("use_string_match", COLTYPE.BIT, 0, true),
-                    new ColumnDef("substring_match", COLTYPE.VARCHAR, 50, true),
-                    new ColumnDef("event_type_info", COLTYPE.BIT, 0, true),
-                    new ColumnDef("event_type_warning", COLTYPE.BIT, 0, true),
-                    new ColumnDef("event_type_error", COLTYPE.BIT, 0, true),
-                    new ColumnDef("hb_miss", COLTYPE.BIT, 0, true),
-                    new ColumnDef("sms_device", COLTYPE.BIT, 0, true),
-                    new ColumnDef("statuschg_email", COLTYPE.BIT, 0, true)
+                    new ColumnDef("email_site_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("use_string_match", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("substring_match", COLTYPE.COLTYPE_ASTRING, 50, true),
+                    new ColumnDef("event_type_info", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("event_type_warning", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("event_type_error", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("hb_miss", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("sms_device", COLTYPE.COLTYPE_BIT, 0, true),
+                    new ColumnDef("statuschg_email", COLTYPE.COLTYPE_BIT, 0, true)
                 })
             ));
             base.ActionList.Add(new IndexAddAction(
@@ -353,7 +353,7 @@ namespace QuaviTec
                 " and kiosk_id in (select kiosk_id from tbl_kiosk)"));
             // Add a column for the email_address_id column to tbl_kiosk_email
             base.ActionList.Add(new ColumnAddAction(
-                "tbl_kiosk_email", new ColumnDef("email_address_id", COLTYPE.INT, 0, true)));
+                "tbl_kiosk_email", new ColumnDef("email_address_id", COLTYPE.COLTYPE_INT, 0, true)));
             // Each kiosk/email row gets its address id from the distinct list. Rows whose address
             // was filtered out of that list (empty, NULL, or an unknown kiosk) keep a NULL id.
             base.ActionList.Add(new RowDataUpdate(
@@ -391,7 +391,7 @@ namespace QuaviTec
             base.ActionList.Add(new TableCreateAction(
                 new TableDef("tbl_permtype", new ColumnDef[] {
                     new PriKeyIntColDef("perm_type_id", false, "PK_tbl_permtype"),
-                    new ColumnDef("perm_type_name", COLTYPE.VARCHAR, 10, false),
+                    new ColumnDef("perm_type_name", COLTYPE.COLTYPE_ASTRING, 10, false),
                     })
                 ));
             // Fill it
@@ -411,10 +411,10 @@ namespace QuaviTec
             // Create tbl_permissions
             base.ActionList.Add(new TableCreateAction(
                 new TableDef("tbl_permissions", new ColumnDef[] {
-                    new ColumnDef("perm_guid", COLTYPE.VARCHAR, 40, false, null, null, false, true, "PK_tbl_permissions"),
-                    new ColumnDef("perm_name", COLTYPE.VARCHAR, 50, false),
-                    new ColumnDef("perm_desc", COLTYPE.VARCHAR, 255, false),
-                    new ColumnDef("perm_type", COLTYPE.INT, 0, false),
+                    new ColumnDef("perm_guid", COLTYPE.COLTYPE_ASTRING, 40, false, null, null, false, true, "PK_tbl_permissions"),
+                    new ColumnDef("perm_name", COLTYPE.COLTYPE_ASTRING, 50, false),
+                    new ColumnDef("perm_desc", COLTYPE.COLTYPE_ASTRING, 255, false),
+                    new ColumnDef("perm_type", COLTYPE.COLTYPE_INT, 0, false),
                     })
                 ));
             base.ActionList.Add(new IndexAddAction(
@@ -543,8 +543,8 @@ namespace QuaviTec
             base.ActionList.Add(new TableCreateAction(
                 new TableDef("tbl_permission_links", new ColumnDef[] {
                     new PriKeyIntColDef("perm_link_id", true, "PK_tbl_permission_links"),
-                    new ColumnDef("OverriderVal", COLTYPE.VARCHAR, 40, false),
-                    new ColumnDef("OverrideeVal", COLTYPE.VARCHAR, 40, false)
+                    new ColumnDef("OverriderVal", COLTYPE.COLTYPE_ASTRING, 40, false),
+                    new ColumnDef("OverrideeVal", COLTYPE.COLTYPE_ASTRING, 40, false)
                     })
                 ));
             // Both link columns must name an existing perm_guid, so each permission row has to be
@@ -609,9 +609,9 @@ namespace QuaviTec
             base.ActionList.Add(new TableCreateAction(
                 new TableDef("tbl_group_members", new ColumnDef[] {
                     new PriKeyIntColDef("group_member_id", true, "PK_tbl_group_members"),
-                    new ColumnDef("user_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("group_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("role_id", COLTYPE.INT, 0, true)
+                    new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("group_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("role_id", COLTYPE.COLTYPE_INT, 0, true)
                     })
                 ));
             base.ActionList.Add(new FKConstraintAddAction("tbl_group_members",
@@ -625,8 +625,8 @@ namespace QuaviTec
             // CASCADE for the second.
             base.ActionList.Add(new FKConstraintAddAction("tbl_group_members",
                 "FK_tbl_group_members_tbl_role", "role_id", "tbl_role",
-                "role_id", Utils.IsMSSQL2K() ? FKConstraintAddAction.FKActions.RESTRICT : FKConstraintAddAction.FKActions.SETNULL,
-              Utils.IsMSSQL2K() ? FKConstraintAddAction.FKActions.RESTRICT : FKConstraintAddAction.FKActions.CASCADE));
+                "role_id", Utils.IsMSSQL2K() ? FKConstraintAddAction.FKActions.NoAction : FKConstraintAddAction.FKActions.SetNull,
+              Utils.IsMSSQL2K() ? FKConstraintAddAction.FKActions.NoAction : FKConstraintAddAction.FKActions.Cascade));
             base.ActionList.Add(new IndexAddAction(
                     "IX_tbl_group_members_user_id", "tbl_group_members",
                         "user_id"));
@@ -638,9 +638,9 @@ namespace QuaviTec
             base.ActionList.Add(new TableCreateAction(
                 new TableDef("tbl_project_members", new ColumnDef[] {
                     new PriKeyIntColDef("project_member_id", true, "PK_tbl_project_members"),
-                    new ColumnDef("user_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("project_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("role_id", COLTYPE.INT, 0, true)
+                    new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("project_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("role_id", COLTYPE.COLTYPE_INT, 0, true)
                     })
                 ));
             base.ActionList.Add(new FKConstraintAddAction("tbl_project_members",
@@ -652,8 +652,8 @@ namespace QuaviTec
             // The same SQL Server 2000 fallback is used here as for tbl_group_members.
             base.ActionList.Add(new FKConstraintAddAction("tbl_project_members",
                 "FK_tbl_project_members_tbl_role", "role_id", "tbl_role",
-                "role_id", Utils.IsMSSQL2K() ? FKConstraintAddAction.FKActions.RESTRICT : FKConstraintAddAction.FKActions.SETNULL,
-              Utils.IsMSSQL2K() ? FKConstraintAddAction.FKActions.RESTRICT : FKConstraintAddAction.FKActions.CASCADE));
+                "role_id", Utils.IsMSSQL2K() ? FKConstraintAddAction.FKActions.NoAction : FKConstraintAddAction.FKActions.SetNull,
+              Utils.IsMSSQL2K() ? FKConstraintAddAction.FKActions.NoAction : FKConstraintAddAction.FKActions.Cascade));
             base.ActionList.Add(new IndexAddAction(
                     "IX_tbl_project_members_user_id", "tbl_project_members",
                         "user_id"));
@@ -665,9 +665,9 @@ namespace QuaviTec
             base.ActionList.Add(new TableCreateAction(
                 new TableDef("tbl_role_custom_group", new ColumnDef[] {
                     new PriKeyIntColDef("role_cstm_grp_id", true, "PK_tbl_role_custom_group"),
-                    new ColumnDef("user_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("group_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("perm_guid", COLTYPE.VARCHAR, 40, false)
+                    new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("group_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("perm_guid", COLTYPE.COLTYPE_ASTRING, 40, false)
                     })
                 ));
             base.ActionList.Add(new FKConstraintAddAction("tbl_role_custom_group",
@@ -690,9 +690,9 @@ namespace QuaviTec
             base.ActionList.Add(new TableCreateAction(
                 new TableDef("tbl_role_custom_project", new ColumnDef[] {
                     new PriKeyIntColDef("role_cstm_prjct_id", true, "PK_tbl_role_custom_project"),
-                    new ColumnDef("user_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("project_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("perm_guid", COLTYPE.VARCHAR, 40, false)
+                    new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("project_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("perm_guid", COLTYPE.COLTYPE_ASTRING, 40, false)
                     })
                 ));
             base.ActionList.Add(new FKConstraintAddAction("tbl_role_custom_project",
@@ -715,8 +715,8 @@ namespace QuaviTec
             base.ActionList.Add(new TableCreateAction(
                 new TableDef("tbl_role_custom_server", new ColumnDef[] {
                     new PriKeyIntColDef("role_cstm_svr_id", true, "PK_tbl_role_custom_server"),
-                    new ColumnDef("user_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("perm_guid", COLTYPE.VARCHAR, 40, false)
+                    new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("perm_guid", COLTYPE.COLTYPE_ASTRING, 40, false)
                     })
                 ));
             base.ActionList.Add(new FKConstraintAddAction("tbl_role_custom_server",
@@ -733,9 +733,9 @@ namespace QuaviTec
             base.ActionList.Add(new TableCreateAction(
                 new TableDef("tbl_role_custom_site", new ColumnDef[] {
                     new PriKeyIntColDef("role_cstm_site_id", true, "PK_tbl_role_custom_site"),
-                    new ColumnDef("user_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("site_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("perm_guid", COLTYPE.VARCHAR, 40, false)
+                    new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("site_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("perm_guid", COLTYPE.COLTYPE_ASTRING, 40, false)
                     })
                 ));
             base.ActionList.Add(new FKConstraintAddAction("tbl_role_custom_site",
@@ -758,8 +758,8 @@ namespace QuaviTec
             base.ActionList.Add(new TableCreateAction(
                 new TableDef("tbl_role_perm", new ColumnDef[] {
                     new PriKeyIntColDef("role_perm_id", true, "PK_tbl_role_perm"),
-                    new ColumnDef("role_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("perm_guid", COLTYPE.VARCHAR, 40, false)
+                    new ColumnDef("role_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("perm_guid", COLTYPE.COLTYPE_ASTRING, 40, false)
                     })
                 ));
             base.ActionList.Add(new FKConstraintAddAction("tbl_role_perm",
@@ -776,8 +776,8 @@ namespace QuaviTec
             base.ActionList.Add(new TableCreateAction(
                 new TableDef("tbl_server_members", new ColumnDef[] {
                     new PriKeyIntColDef("server_member_id", true, "PK_tbl_server_members"),
-                    new ColumnDef("user_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("role_id", COLTYPE.INT, 0, true)
+                    new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("role_id", COLTYPE.COLTYPE_INT, 0, true)
                     })
                 ));
             base.ActionList.Add(new FKConstraintAddAction("tbl_server_members",
@@ -786,8 +786,8 @@ namespace QuaviTec
             // The same SQL Server 2000 fallback is used here as for tbl_group_members.
             base.ActionList.Add(new FKConstraintAddAction("tbl_server_members",
                 "FK_tbl_server_members_tbl_role", "role_id", "tbl_role",
-                "role_id", Utils.IsMSSQL2K() ? FKConstraintAddAction.FKActions.RESTRICT : FKConstraintAddAction.FKActions.SETNULL,
-              Utils.IsMSSQL2K() ? FKConstraintAddAction.FKActions.RESTRICT : FKConstraintAddAction.FKActions.CASCADE));
+                "role_id", Utils.IsMSSQL2K() ? FKConstraintAddAction.FKActions.NoAction : FKConstraintAddAction.FKActions.SetNull,
+              Utils.IsMSSQL2K() ? FKConstraintAddAction.FKActions.NoAction : FKConstraintAddAction.FKActions.Cascade));
             // The unique index allows each user at most one server membership row.
             base.ActionList.Add(new IndexAddAction(
                     "IX_tbl_server_members_user_id", "tbl_server_members",
@@ -798,9 +798,9 @@ namespace QuaviTec
             base.ActionList.Add(new TableCreateAction(
                 new TableDef("tbl_site_members", new ColumnDef[] {
                     new PriKeyIntColDef("site_member_id", true, "PK_tbl_site_members"),
-                    new ColumnDef("user_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("site_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("role_id", COLTYPE.INT, 0, true)
+                    new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("site_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("role_id", COLTYPE.COLTYPE_INT, 0, true)
                     })
                 ));
             base.ActionList.Add(new FKConstraintAddAction("tbl_site_members",
@@ -813,7 +813,7 @@ namespace QuaviTec
             // actions, whatever the server version.
             base.ActionList.Add(new FKConstraintAddAction("tbl_site_members",
                 "FK_tbl_site_members_tbl_role", "role_id", "tbl_role",
-                "role_id", FKConstraintAddAction.FKActions.RESTRICT, FKConstraintAddAction.FKActions.RESTRICT));
+                "role_id", FKConstraintAddAction.FKActions.NoAction, FKConstraintAddAction.FKActions.NoAction));
             base.ActionList.Add(new IndexAddAction(
                     "IX_tbl_site_members_user_id", "tbl_site_members",
                         "user_id"));
@@ -1078,10 +1078,10 @@ namespace QuaviTec
             base.ActionList.Add(new TableCreateAction(
                 new TableDef("tbl_failalert_kiosk", new ColumnDef[] {
                     new PriKeyIntColDef("failalert_kiosk_id", true, "PK_tbl_failalert_kiosk"),
-                    new ColumnDef("kiosk_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("failtype_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("occur_count", COLTYPE.INT, 0, true),
-                    new ColumnDef("event_newstatus", COLTYPE.INT, 0, true),
+                    new ColumnDef("kiosk_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("failtype_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("occur_count", COLTYPE.COLTYPE_INT, 0, true),
+                    new ColumnDef("event_newstatus", COLTYPE.COLTYPE_INT, 0, true),
                     })
                 ));
             base.ActionList.Add(new FKConstraintAddAction("tbl_failalert_kiosk", "FK_tbl_failalert_kiosk_tbl_kiosk",
@@ -1106,12 +1106,12 @@ namespace QuaviTec
 
             // The new column is nullable, so existing device rows remain valid without a value.
             base.ActionList.Add(new ColumnAddAction("tbl_heartbeat_mon_devices",
-                new ColumnDef("device_type", COLTYPE.INT, 0, true)));
+                new ColumnDef("device_type", COLTYPE.COLTYPE_INT, 0, true)));
 
             #region [     ROLE DATA HARDCODE(S)     ]
 
             // Apply to newly created databases only
-            if (CreateDB.Globals.RunMode == RunModes.CREATEDB)
+            if (CreateDB.Globals.RunMode == RunModes.Create)
             {
                 // OK, conversion done, now fill in the new role/perm stuff for the default roles...
                 for (int nRoleLoop = 1; nRoleLoop < 5; nRoleLoop++)

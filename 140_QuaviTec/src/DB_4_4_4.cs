@@ -33,19 +33,19 @@ namespace QuaviTec
 				(new TableCreateAction(new TableDef("tbl_kiosk_timezone", new ColumnDef[]
 					{
 						new PriKeyBigIntColDef("kiosk_timezone_id", true, "PK_tbl_kiosk_timezone"),
-						new CreateDB.ColumnDef("kiosk_id", CreateDB.COLTYPE.INT, 0, false),
-						new CreateDB.ColumnDef("timezone_sys_id", CreateDB.COLTYPE.VARCHAR, 32, false),
-						new CreateDB.ColumnDef("timezone_disp_name", CreateDB.COLTYPE.VARCHAR, 512, false),
-						new CreateDB.ColumnDef("timezone_bias", CreateDB.COLTYPE.INT, 0, false),
-						new CreateDB.ColumnDef("timezone_resolved", CreateDB.COLTYPE.BIT, 0, false, "0", "DF_tbl_kiosk_timezone_timezone_resolved"),
-						new CreateDB.ColumnDef("server_time_recvd_utc", CreateDB.COLTYPE.SMALLDATETIME, 0, false, "CURRENT_TIMESTAMP", "DF_tbl_kiosk_timezone_server_time_recvd_utc"),
+						new CreateDB.ColumnDef("kiosk_id", CreateDB.COLTYPE.COLTYPE_INT, 0, false),
+						new CreateDB.ColumnDef("timezone_sys_id", CreateDB.COLTYPE.COLTYPE_ASTRING, 32, false),
+						new CreateDB.ColumnDef("timezone_disp_name", CreateDB.COLTYPE.COLTYPE_ASTRING, 512, false),
+						new CreateDB.ColumnDef("timezone_bias", CreateDB.COLTYPE.COLTYPE_INT, 0, false),
+						new CreateDB.ColumnDef("timezone_resolved", CreateDB.COLTYPE.COLTYPE_BIT, 0, false, "0", "DF_tbl_kiosk_timezone_timezone_resolved"),
+						new CreateDB.ColumnDef("server_time_recvd_utc", CreateDB.COLTYPE.COLTYPE_TIMESTAMP, 0, false, "CURRENT_TIMESTAMP", "DF_tbl_kiosk_timezone_server_time_recvd_utc"),
 					})));
 			// Cascading delete and update on the kiosk key means removing a kiosk also removes its
 			// timezone rows, which then runs into the heartbeat and stats links to those rows
 			// added below.
 			ActionList.Add
 				(new FKConstraintAddAction("tbl_kiosk_timezone", "FK_tbl_kiosk_timezone_tbl_kiosk", "kiosk_id",
-					"tbl_kiosk", "kiosk_id", FKConstraintAddAction.FKActions.CASCADE, FKConstraintAddAction.FKActions.CASCADE));
+					"tbl_kiosk", "kiosk_id", FKConstraintAddAction.FKActions.Cascade, FKConstraintAddAction.FKActions.Cascade));
 			// Timezone rows are looked up per kiosk and by receive time, so both columns get their
 			// own index.
 			ActionList.Add(new IndexAddAction("IX_tbl_kiosk_timezone_kiosk_id", "tbl_kiosk_timezone", "kiosk_id"));
@@ -54,11 +54,11 @@ namespace QuaviTec
 			// tbl_heartbeat
 
 			ActionList.Add(new ColumnAddAction("tbl_heartbeat",
-				new ColumnDef("kiosk_timestamp_local", CreateDB.COLTYPE.DATETIME, 8, true)));
+				new ColumnDef("kiosk_timestamp_local", CreateDB.COLTYPE.COLTYPE_DATETIME, 8, true)));
 			// Added as nullable so existing heartbeat rows, which carry no timezone, still satisfy
 			// the column without a default.
 			ActionList.Add(new ColumnAddAction("tbl_heartbeat",
-				new ColumnDef("kiosk_timezone_id", CreateDB.COLTYPE.BIGINT, 8, true)));
+				new ColumnDef("kiosk_timezone_id", CreateDB.COLTYPE.COLTYPE_BIGINT, 8, true)));
 			ActionList.Add(new IndexAddAction("IX_tbl_heartbeat_kiosk_timestamp_local", "tbl_heartbeat", "kiosk_timestamp_local"));
 			// Unlike the kiosk link above, this link is added with both flags false, so deleting a
 			// timezone row is not carried through to the heartbeats that point at it.
@@ -69,13 +69,13 @@ namespace QuaviTec
 			// tbl_kiosk_stats_master
 
 			ActionList.Add(new ColumnAddAction("tbl_kiosk_stats_master",
-				new ColumnDef("session_begin_ts_local", CreateDB.COLTYPE.DATETIME, 8, true)));
+				new ColumnDef("session_begin_ts_local", CreateDB.COLTYPE.COLTYPE_DATETIME, 8, true)));
 			// The local session times and timezone link are all nullable because sessions recorded
 			// before this step have no client-local time.
 			ActionList.Add(new ColumnAddAction("tbl_kiosk_stats_master",
-				new ColumnDef("session_end_ts_local", CreateDB.COLTYPE.DATETIME, 8, true)));
+				new ColumnDef("session_end_ts_local", CreateDB.COLTYPE.COLTYPE_DATETIME, 8, true)));
 			ActionList.Add(new ColumnAddAction("tbl_kiosk_stats_master",
-				new ColumnDef("kiosk_timezone_id", CreateDB.COLTYPE.BIGINT, 8, true)));
+				new ColumnDef("kiosk_timezone_id", CreateDB.COLTYPE.COLTYPE_BIGINT, 8, true)));
 			ActionList.Add(new IndexAddAction("IX_tbl_kiosk_stats_master_session_begin_ts_local", "tbl_kiosk_stats_master", "session_begin_ts_local"));
 			ActionList.Add(new IndexAddAction("IX_tbl_kiosk_stats_master_session_end_ts_local", "tbl_kiosk_stats_master", "session_end_ts_local"));
 			// Same non-cascading link as on tbl_heartbeat; stats rows keep their timezone id
@@ -87,10 +87,10 @@ namespace QuaviTec
 			// tbl_kiosk_stats_det
 
 			ActionList.Add(new ColumnAddAction("tbl_kiosk_stats_det",
-				new ColumnDef("screen_timestamp_local", CreateDB.COLTYPE.DATETIME, 8, true)));
+				new ColumnDef("screen_timestamp_local", CreateDB.COLTYPE.COLTYPE_DATETIME, 8, true)));
 			// Detail rows get their own timezone id instead of relying on the master row's.
 			ActionList.Add(new ColumnAddAction("tbl_kiosk_stats_det",
-				new ColumnDef("kiosk_timezone_id", CreateDB.COLTYPE.BIGINT, 8, true)));
+				new ColumnDef("kiosk_timezone_id", CreateDB.COLTYPE.COLTYPE_BIGINT, 8, true)));
 			ActionList.Add(new IndexAddAction("IX_tbl_kiosk_stats_det_screen_timestamp_local", "tbl_kiosk_stats_det", "screen_timestamp_local"));
 			ActionList.Add
 				(new FKConstraintAddAction("tbl_kiosk_stats_det", "FK_tbl_kiosk_stats_det_tbl_kiosk_timezone",
@@ -99,11 +99,11 @@ namespace QuaviTec
 			// tbl_event_entries
 
 			ActionList.Add(new ColumnAddAction("tbl_event_entries",
-				new ColumnDef("event_timestamp_utc", CreateDB.COLTYPE.DATETIME, 8, true)));
+				new ColumnDef("event_timestamp_utc", CreateDB.COLTYPE.COLTYPE_DATETIME, 8, true)));
 			// Both new event columns are nullable; older events keep only their original
 			// timestamp.
 			ActionList.Add(new ColumnAddAction("tbl_event_entries",
-				new ColumnDef("kiosk_timezone_id", CreateDB.COLTYPE.BIGINT, 8, true)));
+				new ColumnDef("kiosk_timezone_id", CreateDB.COLTYPE.COLTYPE_BIGINT, 8, true)));
 			ActionList.Add(new IndexAddAction("IX_tbl_event_entries_event_timestamp_utc", "tbl_event_entries", "event_timestamp_utc"));
 			// Added with both flags false, matching the other links to tbl_kiosk_timezone.
 			ActionList.Add
@@ -118,19 +118,19 @@ namespace QuaviTec
 			// pointer to tbl_kiosk.
 			ActionList.Add(new TableDropAction("tbl_kiosk_stats_working"));
 			ActionList.Add(new ColumnAddAction("tbl_kiosk",
-				new ColumnDef("last_hb_server_ts", CreateDB.COLTYPE.DATETIME, 8, true)));
+				new ColumnDef("last_hb_server_ts", CreateDB.COLTYPE.COLTYPE_DATETIME, 8, true)));
 			// The backfill needs different SQL for each engine: MySQL uses LIMIT 1 with
 			// multi-table UPDATE syntax, SQL Server uses TOP 1 with an UPDATE ... FROM join. Any
 			// other engine gets no backfill and last_hb_server_ts stays null.
 			switch (CreateDB.Globals.DatabaseEngineType)
 			{
-				case DatabaseEngineTypes.MYSQL:
+				case DatabaseEngineTypes.MySQLServer:
 					// Only kiosks with at least one heartbeat match the join; a kiosk with none
 					// keeps a null last_hb_server_ts. The subquery picks the newest
 					// server_timestamp for each kiosk.
 					ActionList.Add(new GenericSQLStatementAction("UPDATE tbl_kiosk k,tbl_heartbeat hb SET k.last_hb_server_ts = (SELECT server_timestamp FROM tbl_heartbeat hb2 WHERE hb2.kiosk_id=k.kiosk_id ORDER BY hb2.server_timestamp DESC LIMIT 1) WHERE k.kiosk_id = hb.kiosk_id;"));
 					break;
-				case DatabaseEngineTypes.MSSQL:
+				case DatabaseEngineTypes.MicrosoftSQLServer:
 					// Same rule as the MySQL branch: the join to tbl_heartbeat limits the update
 					// to kiosks that have heartbeats, and TOP 1 with descending order takes the
 					// latest one.
@@ -144,10 +144,10 @@ namespace QuaviTec
 			
 			// All four SMTP columns are nullable, so existing sites need no values. Each one is an
 			// optional login setting.
-			ActionList.Add(new ColumnAddAction("tbl_site", new CreateDB.ColumnDef("site_smtp_user", CreateDB.COLTYPE.VARCHAR, 80, true)));
-			ActionList.Add(new ColumnAddAction("tbl_site", new CreateDB.ColumnDef("site_smtp_pass", CreateDB.COLTYPE.VARCHAR, 50, true)));
-			ActionList.Add(new ColumnAddAction("tbl_site", new CreateDB.ColumnDef("site_smtp_port", CreateDB.COLTYPE.INT, 0, true)));
-			ActionList.Add(new ColumnAddAction("tbl_site", new CreateDB.ColumnDef("site_smtp_ssl", CreateDB.COLTYPE.BIT, 0, true)));
+			ActionList.Add(new ColumnAddAction("tbl_site", new CreateDB.ColumnDef("site_smtp_user", CreateDB.COLTYPE.COLTYPE_ASTRING, 80, true)));
+			ActionList.Add(new ColumnAddAction("tbl_site", new CreateDB.ColumnDef("site_smtp_pass", CreateDB.COLTYPE.COLTYPE_ASTRING, 50, true)));
+			ActionList.Add(new ColumnAddAction("tbl_site", new CreateDB.ColumnDef("site_smtp_port", CreateDB.COLTYPE.COLTYPE_INT, 0, true)));
+			ActionList.Add(new ColumnAddAction("tbl_site", new CreateDB.ColumnDef("site_smtp_ssl", CreateDB.COLTYPE.COLTYPE_BIT, 0, true)));
 			#endregion
 
 			// Nothing has been run up to this point; the queued actions are only executed here, in

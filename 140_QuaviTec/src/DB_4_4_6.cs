@@ -28,7 +28,7 @@ namespace QuaviTec
 			// row.
 			ActionList.Add(new IndexDropAction("tbl_heartbeat_mon_devices_name", "IX_hbdn_device_name"));
 			ActionList.Add(new RowDataUpdate("tbl_heartbeat_mon_devices_name", "device_name", "substring(device_name, 1, 250)"));
-			ActionList.Add(new ColumnModAction("tbl_heartbeat_mon_devices_name", new ColumnDef("device_name", COLTYPE.VARCHAR, 250, true)));
+			ActionList.Add(new ColumnModAction("tbl_heartbeat_mon_devices_name", new ColumnDef("device_name", COLTYPE.COLTYPE_ASTRING, 250, true)));
 			// The index is recreated as unique, so truncation that makes two names equal would
 			// make this step fail.
 			ActionList.Add(new IndexAddAction("IX_hbdn_device_name", "tbl_heartbeat_mon_devices_name", true, true, "device_name"));
@@ -36,7 +36,7 @@ namespace QuaviTec
 			// Same drop, truncate, shrink and reindex order as for device_name.
 			ActionList.Add(new IndexDropAction("tbl_heartbeat_mon_devices_valnames", "IX_hbdvn_hb_mon_dev_valname"));
 			ActionList.Add(new RowDataUpdate("tbl_heartbeat_mon_devices_valnames", "hb_mon_dev_valname", "substring(hb_mon_dev_valname, 1, 250)"));
-			ActionList.Add(new ColumnModAction("tbl_heartbeat_mon_devices_valnames", new ColumnDef("hb_mon_dev_valname", COLTYPE.VARCHAR, 250, true)));
+			ActionList.Add(new ColumnModAction("tbl_heartbeat_mon_devices_valnames", new ColumnDef("hb_mon_dev_valname", COLTYPE.COLTYPE_ASTRING, 250, true)));
 			ActionList.Add(new IndexAddAction("IX_hbdvn_hb_mon_dev_valname", "tbl_heartbeat_mon_devices_valnames", true, true, "hb_mon_dev_valname"));
 
 			#endregion

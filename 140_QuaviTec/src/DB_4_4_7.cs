@@ -12,10 +12,10 @@ namespace QuaviTec
             ActionList.Add(new CreateDB.TableCreateAction(new CreateDB.TableDef("tbl_release_category"
                 , new CreateDB.ColumnDef[]
                 {
-                    new CreateDB.ColumnDef("rel_cat_id", CreateDB.COLTYPE.UNIQUEIDENTIFIER, 0, false, 
+                    new CreateDB.ColumnDef("rel_cat_id", CreateDB.COLTYPE.COLTYPE_GUID, 0, false, 
                         String.Empty, String.Empty, false, true, "PK_tbl_release_category")
-                    , new CreateDB.ColumnDef("name", CreateDB.COLTYPE.STRING, 50, false)
-                    , new CreateDB.ColumnDef("display", CreateDB.COLTYPE.BOOLEAN, 0, false, "0", "DF_tbl_release_category_display")
+                    , new CreateDB.ColumnDef("name", CreateDB.COLTYPE.COLTYPE_STRING, 50, false)
+                    , new CreateDB.ColumnDef("display", CreateDB.COLTYPE.COLTYPE_BIT, 0, false, "0", "DF_tbl_release_category_display")
                 })));
             ActionList.Add(new CreateDB.IndexAddAction("IX_tbl_release_category_display", "tbl_release_category", "display"));
             ActionList.Add(new CreateDB.RowDataInsertAction("tbl_release_category"
@@ -24,7 +24,7 @@ namespace QuaviTec
                 );
 
             // Add a new column to tbl_release 
-            ActionList.Add(new CreateDB.ColumnAddAction("tbl_release", new CreateDB.ColumnDef("rel_cat_id", CreateDB.COLTYPE.UNIQUEIDENTIFIER, 0, false, 
+            ActionList.Add(new CreateDB.ColumnAddAction("tbl_release", new CreateDB.ColumnDef("rel_cat_id", CreateDB.COLTYPE.COLTYPE_GUID, 0, false, 
                 "'5C00C318-5EB2-4EDF-B103-C2963BA130AE'", "DF_tbl_release_rel_cat_id")));
             ActionList.Add(new CreateDB.RowDataUpdate("tbl_release", "rel_cat_id", "'5C00C318-5EB2-4EDF-B103-C2963BA130AE'"));
             ActionList.Add(new CreateDB.IndexAddAction("IX_tbl_release_cat_rel_id", "tbl_release", "rel_cat_id"));
@@ -32,7 +32,7 @@ namespace QuaviTec
                 , "rel_cat_id", "tbl_release_category", "rel_cat_id", CreateDB.FKConstraintAddAction.FKActions.Cascade, CreateDB.FKConstraintAddAction.FKActions.NoAction));
 
             // Expand the Rev_No column from 20 to 30 characters
-            ActionList.Add(new CreateDB.ColumnModAction("tbl_release", new CreateDB.ColumnDef("Rev_No", CreateDB.COLTYPE.STRING, 30, true)));
+            ActionList.Add(new CreateDB.ColumnModAction("tbl_release", new CreateDB.ColumnDef("Rev_No", CreateDB.COLTYPE.COLTYPE_STRING, 30, true)));
 
             // Update the views that need to be updated
             // vw_release
@@ -96,15 +96,15 @@ namespace QuaviTec
                     ));
 
             // Add 'hidden' columns to the tables where applicable
-            ActionList.Add(new CreateDB.ColumnAddAction("tbl_group_group", new CreateDB.ColumnDef("hidden", CreateDB.COLTYPE.BOOLEAN, 0, false, "0", "DF_tbl_group_group_hidden")));
+            ActionList.Add(new CreateDB.ColumnAddAction("tbl_group_group", new CreateDB.ColumnDef("hidden", CreateDB.COLTYPE.COLTYPE_BIT, 0, false, "0", "DF_tbl_group_group_hidden")));
             ActionList.Add(new CreateDB.RowDataUpdate("tbl_group_group", "hidden", "0"));
             ActionList.Add(new CreateDB.IndexAddAction("IX_tbl_group_group_hidden", "tbl_group_group", "hidden"));
 
-            ActionList.Add(new CreateDB.ColumnAddAction("tbl_group_project", new CreateDB.ColumnDef("hidden", CreateDB.COLTYPE.BOOLEAN, 0, false, "0", "DF_tbl_group_project_hidden")));
+            ActionList.Add(new CreateDB.ColumnAddAction("tbl_group_project", new CreateDB.ColumnDef("hidden", CreateDB.COLTYPE.COLTYPE_BIT, 0, false, "0", "DF_tbl_group_project_hidden")));
             ActionList.Add(new CreateDB.RowDataUpdate("tbl_group_project", "hidden", "0"));
             ActionList.Add(new CreateDB.IndexAddAction("IX_tbl_group_project_hidden", "tbl_group_project", "hidden"));
 
-            ActionList.Add(new CreateDB.ColumnAddAction("tbl_group_kiosk", new CreateDB.ColumnDef("hidden", CreateDB.COLTYPE.BOOLEAN, 0, false, "0", "DF_tbl_group_kiosk_hidden")));
+            ActionList.Add(new CreateDB.ColumnAddAction("tbl_group_kiosk", new CreateDB.ColumnDef("hidden", CreateDB.COLTYPE.COLTYPE_BIT, 0, false, "0", "DF_tbl_group_kiosk_hidden")));
             ActionList.Add(new CreateDB.RowDataUpdate("tbl_group_kiosk", "hidden", "0"));
             ActionList.Add(new CreateDB.IndexAddAction("IX_tbl_group_kiosk_hidden", "tbl_group_kiosk", "hidden"));
 

@@ -22,8 +22,8 @@ namespace QuaviTec
 		{
 			// site_id is nullable so existing commands, which are not tied to any site, remain
 			// valid.
-			ActionList.Add(new ColumnAddAction("tbl_syscmd", new ColumnDef("site_id", COLTYPE.INT, 0, true)));
-			ActionList.Add(new ColumnAddAction("tbl_syscmd", new ColumnDef("isShipped", COLTYPE.BIT, 0, true, "0", "DF_tbl_syscmd_isShipped")));
+			ActionList.Add(new ColumnAddAction("tbl_syscmd", new ColumnDef("site_id", COLTYPE.COLTYPE_INT, 0, true)));
+			ActionList.Add(new ColumnAddAction("tbl_syscmd", new ColumnDef("isShipped", COLTYPE.COLTYPE_BIT, 0, true, "0", "DF_tbl_syscmd_isShipped")));
 			ActionList.Add(new FKConstraintAddAction("tbl_syscmd", "FK_tbl_syscmd_tbl_site", "site_id", "tbl_site", "site_id", false, false));
 			// Every command that exists before this step is marked as shipped. Rows added
 			// afterwards take the column default of 0.

@@ -13,7 +13,7 @@ namespace QuaviTec
                 new CreateDB.ColumnDef[] 
                 { 
                     new CreateDB.PriKeyIntColDef("stats_cat_id", true, "PK_tbl_kiosk_stats_category")
-                    , new CreateDB.ColumnDef("stats_cat_name", CreateDB.COLTYPE.STRING, 50, false)
+                    , new CreateDB.ColumnDef("stats_cat_name", CreateDB.COLTYPE.COLTYPE_STRING, 50, false)
                 })));
             ActionList.Add(new CreateDB.IndexAddAction("IX_tbl_kiosk_stats_category_stats_cat_name"
                 , "tbl_kiosk_stats_category", true, true, "stats_cat_name"));
@@ -27,8 +27,8 @@ namespace QuaviTec
                 new CreateDB.ColumnDef[] 
                 { 
                     new CreateDB.PriKeyBigIntColDef("stats_det_cat_id", true, "PK_tbl_kiosk_stats_det_cat_stats_det_cat_id")
-                    , new CreateDB.ColumnDef("kiosk_stats_det_id", CreateDB.COLTYPE.INT, 4, false)
-                    , new CreateDB.ColumnDef("stats_cat_id", CreateDB.COLTYPE.INT, 4, false)
+                    , new CreateDB.ColumnDef("kiosk_stats_det_id", CreateDB.COLTYPE.COLTYPE_INT, 4, false)
+                    , new CreateDB.ColumnDef("stats_cat_id", CreateDB.COLTYPE.COLTYPE_INT, 4, false)
                 })));
             ActionList.Add(new CreateDB.IndexAddAction("IX_tbl_kiosk_stats_det_cat_kiosk_stats_det_id"
                 , "tbl_kiosk_stats_det_cat", false, "kiosk_stats_det_id"));

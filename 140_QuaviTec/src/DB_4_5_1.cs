@@ -27,34 +27,34 @@ namespace QuaviTec
             ActionList.Add(new TableCreateAction(
                 new TableDef("tbl_kiosk_stats_cat_acl_dom", new ColumnDef[] {
                     new PriKeyIntColDef("acl_dom_id", true, "PK_tbl_kiosk_stats_cat_acl_dom"),
-                    new ColumnDef("acl_id", COLTYPE.Int, 4, false),
-                    new ColumnDef("dom_name", COLTYPE.String, 2083, false),
-                    new ColumnDef("dom_type", COLTYPE.Bool, 1, false, "1", "DF_tbl_kiosk_stats_cat_acl_dom_dom_type"),
-                    new ColumnDef("sort", COLTYPE.Int, 4, false, "0", "DF_tbl_kiosk_stats_cat_acl_dom_sort") })));
+                    new ColumnDef("acl_id", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("dom_name", COLTYPE.COLTYPE_STRING, 2083, false),
+                    new ColumnDef("dom_type", COLTYPE.COLTYPE_BIT, 1, false, "1", "DF_tbl_kiosk_stats_cat_acl_dom_dom_type"),
+                    new ColumnDef("sort", COLTYPE.COLTYPE_INT, 4, false, "0", "DF_tbl_kiosk_stats_cat_acl_dom_sort") })));
             
             // Create the table tbl_kiosk_stats_cat_acl_main            
             ActionList.Add(new TableCreateAction(
                 new TableDef("tbl_kiosk_stats_cat_acl_main", new ColumnDef[] {
                     new PriKeyIntColDef("acl_id", true, "PK_tbl_kiosk_stats_cat_acl_main"),
-                    new ColumnDef("stats_cat_id", COLTYPE.Int, 4, false),
-                    new ColumnDef("acl_type", COLTYPE.Bool, 1, false, "0", "DF_tbl_kiosk_stats_cat_acl_main_acl_type"),
-                    new ColumnDef("acl_update_guid", COLTYPE.UUID, 16, true),
-                    new ColumnDef("process_acl_guid", COLTYPE.UUID, 16, true) })));
+                    new ColumnDef("stats_cat_id", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("acl_type", COLTYPE.COLTYPE_BIT, 1, false, "0", "DF_tbl_kiosk_stats_cat_acl_main_acl_type"),
+                    new ColumnDef("acl_update_guid", COLTYPE.COLTYPE_GUID, 16, true),
+                    new ColumnDef("process_acl_guid", COLTYPE.COLTYPE_GUID, 16, true) })));
             
             // Create the table tbl_kiosk_stats_cat_acl_pg            
             ActionList.Add(new TableCreateAction(
                 new TableDef("tbl_kiosk_stats_cat_acl_pg", new ColumnDef[] {
                     new PriKeyIntColDef("acl_page_id", true, "PK_tbl_kiosk_stats_cat_acl_pg"),
-                    new ColumnDef("acl_dom_id", COLTYPE.Int, 4, false),
-                    new ColumnDef("page_name", COLTYPE.String, 2083, false),
-                    new ColumnDef("sort", COLTYPE.Int, 4, false, "0", "DF_tbl_kiosk_stats_cat_acl_pg_sort") })));
+                    new ColumnDef("acl_dom_id", COLTYPE.COLTYPE_INT, 4, false),
+                    new ColumnDef("page_name", COLTYPE.COLTYPE_STRING, 2083, false),
+                    new ColumnDef("sort", COLTYPE.COLTYPE_INT, 4, false, "0", "DF_tbl_kiosk_stats_cat_acl_pg_sort") })));
             
             // Create the table tbl_kiosk_stats_cat_acl_site
             ActionList.Add(new TableCreateAction(
                 new TableDef("tbl_kiosk_stats_cat_acl_site", new ColumnDef[] {
                     new PriKeyIntColDef("site_id", false, "PK_tbl_kiosk_stats_cat_acl_site"),
                     new PriKeyIntColDef("acl_id", false, "PK_tbl_kiosk_stats_cat_acl_site"),
-                    new ColumnDef("rule_desc", COLTYPE.String, 255, true) })));
+                    new ColumnDef("rule_desc", COLTYPE.COLTYPE_STRING, 255, true) })));
                         
             // Add a foreign key constraint on acl_id of the table tbl_kiosk_stats_cat_acl_dom
             ActionList.Add(new FKConstraintAddAction("tbl_kiosk_stats_cat_acl_dom",

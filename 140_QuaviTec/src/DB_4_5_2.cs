@@ -22,7 +22,7 @@ namespace QuaviTec
         {            
             // Add the acl_id column with its constraint and index in place of the category index.
             ActionList.Add(new ColumnAddAction("tbl_kiosk_stats_det_cat", 
-                new ColumnDef("acl_id", COLTYPE.Int, 4, true)));
+                new ColumnDef("acl_id", COLTYPE.COLTYPE_INT, 4, true)));
             ActionList.Add(new FKConstraintAddAction("tbl_kiosk_stats_det_cat",
                 "FK_tbl_kiosk_stats_det_cat_tbl_kiosk_stats_cat_acl_main", "acl_id",
                 "tbl_kiosk_stats_cat_acl_main", "acl_id",

@@ -27,11 +27,11 @@ namespace QuaviTec
             // Create the tbl_journal_entries table.
             ActionList.Add(new TableCreateAction("tbl_journal_entries", new ColumnDef[] {
                 new PriKeyIntColDef("journal_entry_id", true, "PK_tbl_journal_entries"),
-                new ColumnDef("user_id", COLTYPE.Int, 4, false),
-                new ColumnDef("entry_date", COLTYPE.DateTime, 8, false),
-                new ColumnDef("entry_summary", COLTYPE.String, 50, true),
-                new ColumnDef("entry_text", COLTYPE.Text, 0, true),
-                new ColumnDef("is_public", COLTYPE.Bool, 1, true) }));
+                new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 4, false),
+                new ColumnDef("entry_date", COLTYPE.COLTYPE_DATETIME, 8, false),
+                new ColumnDef("entry_summary", COLTYPE.COLTYPE_STRING, 50, true),
+                new ColumnDef("entry_text", COLTYPE.COLTYPE_TEXT, 0, true),
+                new ColumnDef("is_public", COLTYPE.COLTYPE_BIT, 1, true) }));
 
             // Add indexes on the tbl_journal_entries table.
             ActionList.Add(new IndexAddAction("IX_tbl_journal_entries_entry_date",
@@ -76,7 +76,7 @@ namespace QuaviTec
 
             // Modify the kiosk_journal_id, selecting it through the tbl_journal_entries.
             ActionList.Add(new ColumnAddAction("tbl_kiosk_journal",
-                new ColumnDef("journal_entry_id", COLTYPE.Int, 4, false, "0", "DF_tbl_kiosk_journal_journal_entry_id")));
+                new ColumnDef("journal_entry_id", COLTYPE.COLTYPE_INT, 4, false, "0", "DF_tbl_kiosk_journal_journal_entry_id")));
 
             // This fills journal_entry_id from kiosk_journal_id, which matches the copied entry
             // because identity insert kept the ids equal. It must run before the foreign key is
@@ -95,7 +95,7 @@ namespace QuaviTec
             // Change the journal entry id to not be an identity column (we handle
             // inserting into it explicitly now).
             ActionList.Add(new ColumnModAction("tbl_kiosk_journal", new ColumnDef("kiosk_journal_id",
-                COLTYPE.Int, 4, false, null, null, false, false, null)));
+                COLTYPE.COLTYPE_INT, 4, false, null, null, false, false, null)));
 
             // Change the primary key contraint on the tbl_kiosk_journal.
             ActionList.Add(new PKConstraintDropAction("tbl_kiosk_journal", "PK_tbl_kiosk_journal"));
@@ -107,7 +107,7 @@ namespace QuaviTec
 
             // Set not null on journal_entry_id
             ActionList.Add(new ColumnModAction("tbl_kiosk_journal", new ColumnDef("journal_entry_id",
-                COLTYPE.Int, 4, false)));
+                COLTYPE.COLTYPE_INT, 4, false)));
 
             // remove the DF_tbl_kiosk_journal_journal_entry_id constraint since it will break inserts
             if(!CreateDB.Utils.IsMySQL())
@@ -219,7 +219,7 @@ namespace QuaviTec
             // they are used below. C# requires this for the local variables.
             switch (Globals.DatabaseEngineType)
             {
-                case DatabaseEngineTypes.SQLServer:
+                case DatabaseEngineTypes.MicrosoftSQLServer:
                     // The entry insert and the link insert run in one transaction, so an entry is
                     // committed only together with its kiosk link. @rv carries the new identity
                     // value into the link row and is returned as a one-row result named
@@ -308,7 +308,7 @@ namespace QuaviTec
                                 + "END "
                                 + ";";
                     break;
-                case DatabaseEngineTypes.MySQL:
+                case DatabaseEngineTypes.MySQLServer:
                     // MySQL takes its parameters with IN and an underscore prefix, so they do not
                     // clash with the column names in the insert. SQL SECURITY INVOKER runs the
                     // body with the caller's privileges rather than the definer's. @rv is a

@@ -35,7 +35,7 @@ namespace QuaviTec
 
 			// The column is NOT NULL with a default of 0, so existing releases start as non-base
 			// revisions and the column can be added to tables that already hold rows.
-			ActionList.Add(new ColumnAddAction("tbl_release", new CreateDB.ColumnDef("is_base_revision", COLTYPE.BIT, 1, false, "0", "DF_tbl_release_is_base_revision")));
+			ActionList.Add(new ColumnAddAction("tbl_release", new CreateDB.ColumnDef("is_base_revision", COLTYPE.COLTYPE_BIT, 1, false, "0", "DF_tbl_release_is_base_revision")));
 
 			// Drop the existing release views so they can be recreated with the new column.
 			ActionList.Add(new ViewDropAction("vw_release"));

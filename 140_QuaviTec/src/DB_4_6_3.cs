@@ -32,13 +32,13 @@ namespace QuaviTec
                 "tbl_user_mobile", new ColumnDef[]
                 {
                     new PriKeyIntColDef("user_mobile_id", true, "PK_tbl_user_mobile"),
-                    new ColumnDef("user_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("mobile_id", COLTYPE.CHAR, 50, false),
-                    new ColumnDef("register_ts", COLTYPE.DATETIME, 8, false),
+                    new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("mobile_id", COLTYPE.COLTYPE_CHAR, 50, false),
+                    new ColumnDef("register_ts", COLTYPE.COLTYPE_DATETIME, 8, false),
                 }
                 )));
             // Cascading delete means removing a user also removes their registered devices.
-            ActionList.Add(new FKConstraintAddAction("tbl_user_mobile", "FK_tbl_user_mobile_tbl_user", "user_id", "tbl_user", "user_id", FKConstraintAddAction.FKActions.CASCADE, FKConstraintAddAction.FKActions.CASCADE));
+            ActionList.Add(new FKConstraintAddAction("tbl_user_mobile", "FK_tbl_user_mobile_tbl_user", "user_id", "tbl_user", "user_id", FKConstraintAddAction.FKActions.Cascade, FKConstraintAddAction.FKActions.Cascade));
 
 			// IXs
 			
@@ -50,7 +50,7 @@ namespace QuaviTec
 			ActionList.Add(new IndexAddAction("IX_tbl_user_mobile_register_ts", "tbl_user_mobile", "register_ts"));
 
 			// Add a new column to tbl_user to support the mobile client and the registration of new devices against a user.
-			ActionList.Add(new ColumnAddAction("tbl_user", new CreateDB.ColumnDef("max_mobile_devices", CreateDB.COLTYPE.INT, 0, false, "0", "DF_tbl_user_max_mobile_devices")));
+			ActionList.Add(new ColumnAddAction("tbl_user", new CreateDB.ColumnDef("max_mobile_devices", CreateDB.COLTYPE.COLTYPE_INT, 0, false, "0", "DF_tbl_user_max_mobile_devices")));
 
 			#endregion
 

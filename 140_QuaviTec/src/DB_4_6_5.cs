@@ -40,7 +40,7 @@ namespace QuaviTec
             ActionList.Add(new RowDataDeleteAction("tbl_kiosk_stats_det", "session_guid IS NULL"));
 
             // Delete duplicate stats
-            if (Globals.DatabaseEngineType == DatabaseEngineTypes.MSSQL) {
+            if (Globals.DatabaseEngineType == DatabaseEngineTypes.MicrosoftSQLServer) {
 	            // For each session_guid, only the row with the lowest kiosk_stats_id is kept.
 	            // Duplicates must be gone before the unique index on session_guid is created.
 	            ActionList.Add(new GenericSQLStatementAction(
@@ -84,15 +84,15 @@ namespace QuaviTec
 
             // Modify existing table tbl_kiosk_stats_master
             ActionList.Add(new ColumnModAction("tbl_kiosk_stats_master",
-                new ColumnDef("session_guid", COLTYPE.col_varchar, 50, false)), timeout);
+                new ColumnDef("session_guid", COLTYPE.COLTYPE_ASTRING, 50, false)), timeout);
 
             // Modify existing table tbl_kiosk_stats_det
             ActionList.Add(new ColumnModAction("tbl_kiosk_stats_det",
-                new ColumnDef("session_guid", COLTYPE.col_varchar, 50, false)), timeout);
+                new ColumnDef("session_guid", COLTYPE.COLTYPE_ASTRING, 50, false)), timeout);
             // mdb_id can only become NOT NULL after FixStatsMDBID has filled the null values and
             // the null-session rows have been deleted.
             ActionList.Add(new ColumnModAction("tbl_kiosk_stats_det",
-                new ColumnDef("mdb_id", COLTYPE.col_int, 4, false)), timeout);
+                new ColumnDef("mdb_id", COLTYPE.COLTYPE_INT, 4, false)), timeout);
 
             // Add new indices
             ActionList.Add(new IndexAddAction("IX_tbl_kiosk_stats_master_session_guid", "tbl_kiosk_stats_master", true, true, "session_guid"), timeout);

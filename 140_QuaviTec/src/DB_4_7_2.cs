@@ -26,7 +26,7 @@ namespace QuaviTec
                 new ColumnDef[]
                 {
                     new PriKeyIntColDef("platform_id", false, "PK_tbl_kiosk_platform"),
-                    new ColumnDef("platform_name", COLTYPE.col_varchar, 50, false),
+                    new ColumnDef("platform_name", COLTYPE.COLTYPE_ASTRING, 50, false),
                 }
             )));
             // Each platform name is quoted inside the value string because the value is written
@@ -39,7 +39,7 @@ namespace QuaviTec
             ActionList.Add(new RowDataInsertAction("tbl_kiosk_platform", new string[] { "platform_id", "platform_name" }, new string[] { "300", "'iOS'" }));
 
             // Create platform_id column in tbl_kiosk
-            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("platform_id", COLTYPE.col_int, 4, true)));
+            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("platform_id", COLTYPE.COLTYPE_INT, 4, true)));
 
             // Create FK to tbl_kiosk_platform
             ActionList.Add(new FKConstraintAddAction("tbl_kiosk", "FK_tbl_kiosk_tbl_kiosk_platform",
@@ -50,7 +50,7 @@ namespace QuaviTec
             ActionList.Add(new RowDataUpdate("tbl_kiosk", "platform_id", "100"));
 
             // Update column to non-nullable
-            ActionList.Add(new ColumnModAction("tbl_kiosk", new ColumnDef("platform_id", COLTYPE.col_int, 4, false)));
+            ActionList.Add(new ColumnModAction("tbl_kiosk", new ColumnDef("platform_id", COLTYPE.COLTYPE_INT, 4, false)));
 
             // Create index
             ActionList.Add(new IndexAddAction("IX_tbl_kiosk_platform_id", "tbl_kiosk", "platform_id"));

@@ -23,27 +23,27 @@ namespace QuaviTec
         {
             // Add default_release_active to tbl_site
             ActionList.Add(new ColumnAddAction("tbl_site",
-                new ColumnDef("default_release_active", COLTYPE.col_bit, 1, false, "0", "DF_tbl_site_default_release_active")));
+                new ColumnDef("default_release_active", COLTYPE.COLTYPE_BIT, 1, false, "0", "DF_tbl_site_default_release_active")));
 
             // Add default_release to tbl_site
             ActionList.Add(new ColumnAddAction("tbl_site",
-                new ColumnDef("default_release", COLTYPE.col_int, 4, true)));
+                new ColumnDef("default_release", COLTYPE.COLTYPE_INT, 4, true)));
 
             // Add FK to tbl_site
             ActionList.Add(new FKConstraintAddAction("tbl_site", "FK_tbl_site_tbl_release", "default_release",
-                    "tbl_release", "ID", FKConstraintAddAction.FKActions.NO_ACTION, FKConstraintAddAction.FKActions.NO_ACTION));
+                    "tbl_release", "ID", FKConstraintAddAction.FKActions.NoAction, FKConstraintAddAction.FKActions.NoAction));
 
             // Add default_release_active to tbl_project
             ActionList.Add(new ColumnAddAction("tbl_project",
-                new ColumnDef("default_release_active", COLTYPE.col_bit, 1, false, "0", "DF_tbl_project_default_release_active")));
+                new ColumnDef("default_release_active", COLTYPE.COLTYPE_BIT, 1, false, "0", "DF_tbl_project_default_release_active")));
 
             // Add default_release to tbl_project
             ActionList.Add(new ColumnAddAction("tbl_project",
-                new ColumnDef("default_release", COLTYPE.col_int, 4, true)));
+                new ColumnDef("default_release", COLTYPE.COLTYPE_INT, 4, true)));
 
             // Add FK to tbl_project
             ActionList.Add(new FKConstraintAddAction("tbl_project", "FK_tbl_project_tbl_release", "default_release",
-                    "tbl_release", "ID", FKConstraintAddAction.FKActions.NO_ACTION, FKConstraintAddAction.FKActions.NO_ACTION));
+                    "tbl_release", "ID", FKConstraintAddAction.FKActions.NoAction, FKConstraintAddAction.FKActions.NoAction));
 
             // default_release is added before its foreign key because the constraint needs the
             // column to exist. It is nullable, so null means no default release is set. NO_ACTION

@@ -27,7 +27,7 @@ namespace QuaviTec
 
 			// VIEW SERVER STATE is a server-level permission, so the grant runs in master. The
 			// next action switches back to the target database so any later actions run there.
-			if (CreateDB.Globals.DatabaseEngineType == DatabaseEngineTypes.MSSQL)
+			if (CreateDB.Globals.DatabaseEngineType == DatabaseEngineTypes.MicrosoftSQLServer)
 			{
 				ActionList.Add(new UseDatabaseAction("master"));
 				// The user name is put in brackets so a name containing a closing bracket still
@@ -38,11 +38,11 @@ namespace QuaviTec
 
 			// MySQL requires a custom grant because SCMS uses temporary tables (for now this is the only way to do it)
 
-			if (CreateDB.Globals.DatabaseEngineType == DatabaseEngineTypes.MYSQL)
+			if (CreateDB.Globals.DatabaseEngineType == DatabaseEngineTypes.MySQLServer)
 			{
 				// Grant for local connections; a failure here is ignored
 				ActionList.Add(new GenericSQLStatementAction("GRANT CREATE TEMPORARY TABLES on `" + EscapeMysqlIdentifier(CreateDB.Globals.DatabaseName) + "`.* TO '" +
-					EscapeMysqlString(setMod.DBUserName) + "'@'localhost';"), ITEMFAILURETYPE.IGNORE);	// IGNORE means don't abort if this fails
+					EscapeMysqlString(setMod.DBUserName) + "'@'localhost';"), ITEMFAILURETYPE.ALLOWFAIL_ALLENGINES);	// IGNORE means don't abort if this fails
 
 				// Grant for connections from any host
 				ActionList.Add(new GenericSQLStatementAction("GRANT CREATE TEMPORARY TABLES on `" + EscapeMysqlIdentifier(CreateDB.Globals.DatabaseName) + "`.* TO '" +

@@ -25,7 +25,7 @@ namespace QuaviTec
 			// Add tbl_heartbeat.client_rev field so the rev can be sent with every heartbeat. Nullable
 
 			ActionList.Add(new ColumnAddAction("tbl_heartbeat",
-				new ColumnDef("client_rev", COLTYPE.INT, 4, true)));
+				new ColumnDef("client_rev", COLTYPE.COLTYPE_INT, 4, true)));
 
 			// Create our app_log table
 
@@ -37,13 +37,13 @@ namespace QuaviTec
                 (
                 "tbl_app_log", new ColumnDef[]
                 {
-					new ColumnDef("app_log_id", COLTYPE.BIGINT, 16, false, null, null, false, true, "PK_tbl_app_log"),	// identity is in context
-                    new ColumnDef("kiosk_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("log_ts_utc", COLTYPE.DATETIME, 8, false),
-                    new ColumnDef("log_ts_local", COLTYPE.DATETIME, 8, true),
-                    new ColumnDef("log_message", COLTYPE.VARCHAR, 4000, true),
-					new ColumnDef("group_name", COLTYPE.VARCHAR, 255, true),
-					new ColumnDef("session_guid", COLTYPE.VARCHAR, 50, true),
+					new ColumnDef("app_log_id", COLTYPE.COLTYPE_BIGINT, 16, false, null, null, false, true, "PK_tbl_app_log"),	// identity is in context
+                    new ColumnDef("kiosk_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("log_ts_utc", COLTYPE.COLTYPE_DATETIME, 8, false),
+                    new ColumnDef("log_ts_local", COLTYPE.COLTYPE_DATETIME, 8, true),
+                    new ColumnDef("log_message", COLTYPE.COLTYPE_ASTRING, 4000, true),
+					new ColumnDef("group_name", COLTYPE.COLTYPE_ASTRING, 255, true),
+					new ColumnDef("session_guid", COLTYPE.COLTYPE_ASTRING, 50, true),
                 }
                 )));
 
@@ -53,10 +53,10 @@ namespace QuaviTec
                 (
                 "tbl_app_log_data", new ColumnDef[]
                 {
-					new ColumnDef("app_log_data_id", COLTYPE.BIGINT, 16, false, null, null, false, true, "PK_tbl_app_log_data"),	// identity is in context
-                    new ColumnDef("app_log_id", COLTYPE.BIGINT, 16, false),
-                    new ColumnDef("app_log_data_name_id", COLTYPE.INT, 0, false),
-                    new ColumnDef("data_value", COLTYPE.VARCHAR, 4000, true),
+					new ColumnDef("app_log_data_id", COLTYPE.COLTYPE_BIGINT, 16, false, null, null, false, true, "PK_tbl_app_log_data"),	// identity is in context
+                    new ColumnDef("app_log_id", COLTYPE.COLTYPE_BIGINT, 16, false),
+                    new ColumnDef("app_log_data_name_id", COLTYPE.COLTYPE_INT, 0, false),
+                    new ColumnDef("data_value", COLTYPE.COLTYPE_ASTRING, 4000, true),
                 }
                 )));
 
@@ -67,7 +67,7 @@ namespace QuaviTec
                 "tbl_app_log_data_name", new ColumnDef[]
                 {
                     new PriKeyIntColDef("app_log_data_name_id", true, "PK_tbl_app_log_data_name"),
-                    new ColumnDef("data_name", COLTYPE.VARCHAR, 100, false),
+                    new ColumnDef("data_name", COLTYPE.COLTYPE_ASTRING, 100, false),
 				})));
 
 			// Create our constraints
@@ -76,7 +76,7 @@ namespace QuaviTec
 			// tbl_app_log
 
 			// FKs
-			ActionList.Add(new FKConstraintAddAction("tbl_app_log", "FK_tbl_app_log_tbl_kiosk", "kiosk_id", "tbl_kiosk", "kiosk_id", FKConstraintAddAction.FKActions.CASCADE, FKConstraintAddAction.FKActions.CASCADE));
+			ActionList.Add(new FKConstraintAddAction("tbl_app_log", "FK_tbl_app_log_tbl_kiosk", "kiosk_id", "tbl_kiosk", "kiosk_id", FKConstraintAddAction.FKActions.Cascade, FKConstraintAddAction.FKActions.Cascade));
 			// IXs
 			ActionList.Add(new IndexAddAction("IX_index_tbl_app_log_kiosk_id_log_ts_utc_app_log_id", "tbl_app_log", "kiosk_id", "log_ts_utc", "app_log_id"));
 			// Each combination of kiosk, group, timestamp kind and id gets its own composite
@@ -93,10 +93,10 @@ namespace QuaviTec
 			// tbl_app_log_data
 
 			// FKs
-			ActionList.Add(new FKConstraintAddAction("tbl_app_log_data", "FK_tbl_app_log_data_tbl_app_log_data_name", "app_log_data_name_id", "tbl_app_log_data_name", "app_log_data_name_id", FKConstraintAddAction.FKActions.CASCADE, FKConstraintAddAction.FKActions.NOACTION));
+			ActionList.Add(new FKConstraintAddAction("tbl_app_log_data", "FK_tbl_app_log_data_tbl_app_log_data_name", "app_log_data_name_id", "tbl_app_log_data_name", "app_log_data_name_id", FKConstraintAddAction.FKActions.Cascade, FKConstraintAddAction.FKActions.NoAction));
 			// Deleting an app log entry also deletes its data rows. A data name, by contrast, is
 			// linked with no delete action, so a name still in use by data rows cannot be deleted.
-			ActionList.Add(new FKConstraintAddAction("tbl_app_log_data", "FK_tbl_app_log_data_tbl_app_log", "app_log_id", "tbl_app_log", "app_log_id", FKConstraintAddAction.FKActions.CASCADE, FKConstraintAddAction.FKActions.CASCADE));
+			ActionList.Add(new FKConstraintAddAction("tbl_app_log_data", "FK_tbl_app_log_data_tbl_app_log", "app_log_id", "tbl_app_log", "app_log_id", FKConstraintAddAction.FKActions.Cascade, FKConstraintAddAction.FKActions.Cascade));
 			// IXs
 			ActionList.Add(new IndexAddAction("IX_tbl_app_log_data_app_log_id_app_log_data_name_id", "tbl_app_log_data", "app_log_id", "app_log_data_name_id"));
 			// The reverse-order index serves lookups that start from a data name.

@@ -24,11 +24,11 @@ namespace QuaviTec
             ColumnDef col;
 
             // tbl_heartbeat column add
-            col = new ColumnDef("computer_name", COLTYPE.col_varchar, 50, true);
+            col = new ColumnDef("computer_name", COLTYPE.COLTYPE_ASTRING, 50, true);
             // The new columns are nullable, so heartbeat rows that already exist need no value
             // when the columns are added.
             ActionList.Add(new ColumnAddAction("tbl_heartbeat", col));
-            col = new ColumnDef("vol_serial", COLTYPE.col_int, 4, true);
+            col = new ColumnDef("vol_serial", COLTYPE.COLTYPE_INT, 4, true);
             ActionList.Add(new ColumnAddAction("tbl_heartbeat", col));
 
             // This runs both queued column additions and returns whether the upgrade succeeded.

@@ -23,7 +23,7 @@ namespace QuaviTec
         {
             // The column is NOT NULL with a default of 1, so existing users get the value 1 when
             // the column is added.
-            ActionList.Add(new ColumnAddAction("tbl_user", new ColumnDef("can_change_own_password", COLTYPE.YN, 1, false, "1", "DF_tbl_user_can_change_own_password")));
+            ActionList.Add(new ColumnAddAction("tbl_user", new ColumnDef("can_change_own_password", COLTYPE.COLTYPE_BIT, 1, false, "1", "DF_tbl_user_can_change_own_password")));
             // Runs the single column addition and records version 4.8.2.
             return PerformUpdate();
         }

@@ -35,7 +35,7 @@ namespace QuaviTec
             ActionList.Add(new IndexAddAction("IX_tbl_kiosk_timezone_kiosk_id_kiosk_tmzn_id_server_tm_rcvd_utc", "tbl_kiosk_timezone", new string[]{"kiosk_id", "kiosk_timezone_id", "server_time_recvd_utc"}));
             ActionList.Add(new IndexAddAction("IX_tbl_status_hist_det_fltyp_id_statushist_id_statushistdet_id", "tbl_status_hist_det", new string[]{"failtype_id", "statushist_id", "statushistdet_id"}));
 
-            if (Globals.DatabaseEngineType == DatabaseEngineTypes.SQLServer)
+            if (Globals.DatabaseEngineType == DatabaseEngineTypes.MicrosoftSQLServer)
             {
                 // These clustered indexes are SQL Server only.
                 ActionList.Add(new GenericSQLStatementAction("CREATE CLUSTERED INDEX IX_tbl_kiosk_kiosk_id ON tbl_kiosk (kiosk_id)"));
@@ -44,12 +44,12 @@ namespace QuaviTec
             }
 
             //Column additions to support new kiosk create email notification from KWSWS and for editability.
-            ActionList.Add(new ColumnAddAction("tbl_emailrules_group", new ColumnDef("new_kiosk_create", COLTYPE.YN, 0, true)));
-            ActionList.Add(new ColumnAddAction("tbl_emailrules_project", new ColumnDef("new_kiosk_create", COLTYPE.YN, 0, true)));
-            ActionList.Add(new ColumnAddAction("tbl_emailrules_site", new ColumnDef("new_kiosk_create", COLTYPE.YN, 0, true)));
+            ActionList.Add(new ColumnAddAction("tbl_emailrules_group", new ColumnDef("new_kiosk_create", COLTYPE.COLTYPE_BIT, 0, true)));
+            ActionList.Add(new ColumnAddAction("tbl_emailrules_project", new ColumnDef("new_kiosk_create", COLTYPE.COLTYPE_BIT, 0, true)));
+            ActionList.Add(new ColumnAddAction("tbl_emailrules_site", new ColumnDef("new_kiosk_create", COLTYPE.COLTYPE_BIT, 0, true)));
 
             //Increase the size of the site_smtp_pass field to 250 to allow for the encrypted string. More for future proofness than current need.
-            ActionList.Add(new ColumnModAction("tbl_site", new ColumnDef("site_smtp_pass", COLTYPE.NVARCHAR, 250, true)));
+            ActionList.Add(new ColumnModAction("tbl_site", new ColumnDef("site_smtp_pass", COLTYPE.COLTYPE_STRING, 250, true)));
             DataTable dt;
             Exception ex;
             // Runs immediately, not as a queued action, so it reads passwords as they are before

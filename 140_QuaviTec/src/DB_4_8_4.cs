@@ -31,7 +31,7 @@ namespace QuaviTec
             ActionList.Add(new TableDropAction("tbl_mobile_notify_group"));
             ActionList.Add(new TableDropAction("tbl_user_mobile"));
 
-            if(Globals.DatabaseEngineType == DatabaseEngineTypes.SQLServer)
+            if(Globals.DatabaseEngineType == DatabaseEngineTypes.MicrosoftSQLServer)
             {
                 // SQL Server will not drop a column that still has a default constraint, so the
                 // constraint goes first; MySQL keeps defaults inside the column definition.
@@ -40,7 +40,7 @@ namespace QuaviTec
             ActionList.Add(new ColumnDropAction("tbl_user", "max_mobile_devices"));
 
             //No need to match the currently-implemented field size so we'll opt to use the PayloadMaxSize define in KFAsync.h on KioskPush.
-            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("push_notify_id", COLTYPE.NVARCHAR, 1024, true)));
+            ActionList.Add(new ColumnAddAction("tbl_kiosk", new ColumnDef("push_notify_id", COLTYPE.COLTYPE_STRING, 1024, true)));
             // The index is on a nullable column of up to 1024 characters.
             ActionList.Add(new IndexAddAction("IX_tbl_kiosk_push_notify_id", "tbl_kiosk", "push_notify_id"));
 

@@ -23,24 +23,24 @@ namespace QuaviTec
         public bool Run()
         {
             // Both new limit columns are nullable, so existing rows need no value.
-            ActionList.Add(new ColumnAddAction("tbl_site", new ColumnDef("max_kiosk_count", COLTYPE.INT, 4, true)));
-            ActionList.Add(new ColumnAddAction("tbl_site", new ColumnDef("expire_time", COLTYPE.DATETIME, 8, true)));
+            ActionList.Add(new ColumnAddAction("tbl_site", new ColumnDef("max_kiosk_count", COLTYPE.COLTYPE_INT, 4, true)));
+            ActionList.Add(new ColumnAddAction("tbl_site", new ColumnDef("expire_time", COLTYPE.COLTYPE_DATETIME, 8, true)));
             // The column is added nullable with a default of 30, back-filled, and only then made
             // NOT NULL; tightening first would fail on existing rows.
-            ActionList.Add(new ColumnAddAction("tbl_site", new ColumnDef("expired_deletion_days", COLTYPE.INT, 4, true, "30", "DF_tbl_site_expired_deletion_days")));
+            ActionList.Add(new ColumnAddAction("tbl_site", new ColumnDef("expired_deletion_days", COLTYPE.COLTYPE_INT, 4, true, "30", "DF_tbl_site_expired_deletion_days")));
             ActionList.Add(new RowDataUpdate("tbl_site", "expired_deletion_days", "30"));
             // On SQL Server the default lives in a named constraint that survives the column
             // change, while the MySQL column redefinition must restate the default or it is lost.
-            if (Globals.DatabaseEngineType == DatabaseEngineTypes.SQLServer)
-                ActionList.Add(new ColumnModAction("tbl_site", new ColumnDef("expired_deletion_days", COLTYPE.INT, 4, false)));
-            else if(Globals.DatabaseEngineType == DatabaseEngineTypes.MySQL)
-                ActionList.Add(new ColumnModAction("tbl_site", new ColumnDef("expired_deletion_days", COLTYPE.INT, 4, false, "30", "DF_tbl_site_expired_deletion_days")));
+            if (Globals.DatabaseEngineType == DatabaseEngineTypes.MicrosoftSQLServer)
+                ActionList.Add(new ColumnModAction("tbl_site", new ColumnDef("expired_deletion_days", COLTYPE.COLTYPE_INT, 4, false)));
+            else if(Globals.DatabaseEngineType == DatabaseEngineTypes.MySQLServer)
+                ActionList.Add(new ColumnModAction("tbl_site", new ColumnDef("expired_deletion_days", COLTYPE.COLTYPE_INT, 4, false, "30", "DF_tbl_site_expired_deletion_days")));
             else
                 throw new Exception("Unknown database type.");
 
             ActionList.Add(new TableCreateAction("tbl_user_api_key",
-                new ColumnDef("api_key", COLTYPE.NVARCHAR, 128, false),
-                new ColumnDef("user_id", COLTYPE.INT, 4, false)));
+                new ColumnDef("api_key", COLTYPE.COLTYPE_STRING, 128, false),
+                new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 4, false)));
             // The API key itself is the primary key, so one key maps to exactly one user while a
             // user may own several keys.
             ActionList.Add(new PKConstraintAddAction("tbl_user_api_key", "PK_tbl_user_api_key", "api_key"));

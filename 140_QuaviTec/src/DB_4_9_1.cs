@@ -16,7 +16,7 @@ namespace QuaviTec
 			// The column is nullable, so kiosks that exist before this step have no version
 			// stored.
 			ActionList.Add(new CreateDB.ColumnAddAction("tbl_kiosk",
-														new CreateDB.ColumnDef("knox_version", CreateDB.COLTYPE.VARCHAR, 10,
+														new CreateDB.ColumnDef("knox_version", CreateDB.COLTYPE.COLTYPE_ASTRING, 10,
 																				true)));
 
             ActionList.Add(new CreateDB.IndexAddAction("IX_tbl_kiosk_knox_version", "tbl_kiosk", "knox_version"));

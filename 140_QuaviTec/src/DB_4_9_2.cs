@@ -15,7 +15,7 @@ namespace QuaviTec
         {            
             // Not null with a default of 0, so existing log rows all start in the same sort group.
             ActionList.Add(new CreateDB.ColumnAddAction("tbl_app_log",
-                                                       new CreateDB.ColumnDef("log_ts_sort", CreateDB.COLTYPE.INT, 0,
+                                                       new CreateDB.ColumnDef("log_ts_sort", CreateDB.COLTYPE.COLTYPE_INT, 0,
                                                                               false, "0",
                                                                               "DF_tbl_app_log_log_ts_sort")));
 

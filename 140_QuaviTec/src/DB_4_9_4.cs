@@ -19,20 +19,20 @@ namespace QuaviTec
 		public bool Run()
 		{
 			ActionList.Add(new CreateDB.ColumnAddAction("tbl_kiosk_mtbf",
-													   new CreateDB.ColumnDef("serial", CreateDB.COLTYPE.VARCHAR, 1024, true)));
+													   new CreateDB.ColumnDef("serial", CreateDB.COLTYPE.COLTYPE_ASTRING, 1024, true)));
 			ActionList.Add(new CreateDB.ColumnAddAction("tbl_kiosk_mtbf_history",
-													   new CreateDB.ColumnDef("serial", CreateDB.COLTYPE.VARCHAR, 1024, true)));
+													   new CreateDB.ColumnDef("serial", CreateDB.COLTYPE.COLTYPE_ASTRING, 1024, true)));
 
 			// The column is added as nullable first, then filled with 0 and made NOT NULL. This
 			// order lets existing rows pass the NOT NULL change.
 			ActionList.Add(new CreateDB.ColumnAddAction("tbl_kiosk_mtbf",
-													   new CreateDB.ColumnDef("client_managed", CreateDB.COLTYPE.BIT, 1, true, "0",
+													   new CreateDB.ColumnDef("client_managed", CreateDB.COLTYPE.COLTYPE_BIT, 1, true, "0",
 																			   "DF_tbl_kiosk_mtbf_client_managed")));
 
 			ActionList.Add(new CreateDB.RowDataUpdate("tbl_kiosk_mtbf", "client_managed", "0"));
 			
 			ActionList.Add(new CreateDB.ColumnModAction("tbl_kiosk_mtbf",
-													   new CreateDB.ColumnDef("client_managed", CreateDB.COLTYPE.BIT, 1, false)));
+													   new CreateDB.ColumnDef("client_managed", CreateDB.COLTYPE.COLTYPE_BIT, 1, false)));
 
 			ActionList.Add(new CreateDB.IndexAddAction("IX_tbl_kiosk_mtbf_kiosk_id_mtbf_name_id", "tbl_kiosk_mtbf", new string[] { "kiosk_id", "mtbf_name_id" }));			
 			ActionList.Add(new CreateDB.IndexAddAction("IX_tbl_mtbf_names_site_id", "tbl_mtbf_names", "site_id"));
@@ -59,13 +59,13 @@ namespace QuaviTec
 			// Both columns start nullable so they can be filled in before they are made NOT NULL
 			// at the end.
 			ActionList.Add(new CreateDB.ColumnAddAction("tbl_kiosk_mtbf",
-														new CreateDB.ColumnDef("timestamp", CreateDB.COLTYPE.DATETIME, 8, true)));
+														new CreateDB.ColumnDef("timestamp", CreateDB.COLTYPE.COLTYPE_DATETIME, 8, true)));
 			ActionList.Add(new CreateDB.ColumnAddAction("tbl_kiosk_mtbf_history",
-													   new CreateDB.ColumnDef("in_service_ts", CreateDB.COLTYPE.DATETIME, 8, true)));
+													   new CreateDB.ColumnDef("in_service_ts", CreateDB.COLTYPE.COLTYPE_DATETIME, 8, true)));
 
 			switch (CreateDB.Globals.DatabaseEngineType)
 			{					
-				case CreateDB.DatabaseEngineTypes.MSSQL:
+				case CreateDB.DatabaseEngineTypes.MicrosoftSQLServer:
 					// timestamp = now in UTC minus mtbf_time seconds. For example, with mtbf_time
 					// 3600 the timestamp is one hour before the upgrade runs.
 					ActionList.Add(new CreateDB.RowDataUpdate("tbl_kiosk_mtbf",
@@ -89,7 +89,7 @@ namespace QuaviTec
 					}
 					break;
 
-				case CreateDB.DatabaseEngineTypes.MYSQL:
+				case CreateDB.DatabaseEngineTypes.MySQLServer:
 					ActionList.Add(new CreateDB.RowDataUpdate("tbl_kiosk_mtbf",
 													   "timestamp", "DATE_SUB('" + DateTime.UtcNow.ToString("s") + "', INTERVAL mtbf_time SECOND)"));
 
@@ -136,10 +136,10 @@ namespace QuaviTec
 			// Runs after every row has been filled in, so the NOT NULL change does not fail on
 			// existing rows.
 			ActionList.Add(new CreateDB.ColumnModAction("tbl_kiosk_mtbf",
-													   new CreateDB.ColumnDef("timestamp", CreateDB.COLTYPE.DATETIME, 8, false)));
+													   new CreateDB.ColumnDef("timestamp", CreateDB.COLTYPE.COLTYPE_DATETIME, 8, false)));
 
 			ActionList.Add(new CreateDB.ColumnModAction("tbl_kiosk_mtbf_history",
-													   new CreateDB.ColumnDef("in_service_ts", CreateDB.COLTYPE.DATETIME, 8, false)));
+													   new CreateDB.ColumnDef("in_service_ts", CreateDB.COLTYPE.COLTYPE_DATETIME, 8, false)));
              
 			return PerformUpdate();
 		}

@@ -27,14 +27,14 @@ namespace QuaviTec
             // MySQL needs CONCAT, since plus in MySQL is numeric addition.
             switch (Globals.DatabaseEngineType)
             {
-                case DatabaseEngineTypes.SQLServer:
+                case DatabaseEngineTypes.MicrosoftSQLServer:
                     {
                         // If either name is NULL, this expression yields NULL for the display
                         // name.
                         KioskDisplayName = "(tbl_kiosk.kiosk_name + ' | ' + tbl_kiosk.unit_name)";
                     }
                     break;
-                case DatabaseEngineTypes.MySQL:
+                case DatabaseEngineTypes.MySQLServer:
                     {
                         KioskDisplayName = "CONCAT(tbl_kiosk.kiosk_name,' | ',tbl_kiosk.unit_name)";
                     }

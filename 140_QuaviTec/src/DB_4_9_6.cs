@@ -26,7 +26,7 @@ namespace QuaviTec
             // anything is queued.
             switch(Globals.DatabaseEngineType)
             {
-                case DatabaseEngineTypes.SQLServer:
+                case DatabaseEngineTypes.MicrosoftSQLServer:
                     {
                         //SQLServer: Add new indexes and statistics to improve MTBF queries on tbl_kiosk_mtbf_history.
                         ActionList.Add(new GenericSQLStatementAction
@@ -47,7 +47,7 @@ namespace QuaviTec
                         ActionList.Add(new GenericSQLStatementAction("CREATE STATISTICS [ST_tbl_kiosk_mtbf_history_in_service_ts_kiosk_id_mtbf_name_id_mtbf_desc] ON [tbl_kiosk_mtbf_history]([in_service_ts], [kiosk_id], [mtbf_name_id], [mtbf_desc])"));
                     }
                     break;
-                case DatabaseEngineTypes.MySQL:
+                case DatabaseEngineTypes.MySQLServer:
                     {
                         // Same key columns as the SQL Server indexes, in the same order, so both
                         // engines serve the same lookups.

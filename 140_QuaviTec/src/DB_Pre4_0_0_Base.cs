@@ -16,7 +16,7 @@ namespace QuaviTec
             // In LORNETIXMaint run mode this module flags itself as not needed. Any decision about
             // skipping it is taken by whoever reads CurrentModuleNotNeeded; the constructor itself
             // still completes.
-            if( CreateDB.Globals.RunMode == RunModes.LORNETIXMaint )
+            if( CreateDB.Globals.RunMode == RunModes.Upgrade )
             {
                 CreateDB.Globals.CurrentModuleNotNeeded = true;
             }
@@ -34,15 +34,15 @@ namespace QuaviTec
             // project. The foreign key from tbl_release_det.Comp_ID added further down points at
             // Comp_ID here.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_component", new PriKeyIntColDef( "Comp_ID", true, "PK_tbl_component" ),
-                   new ColumnDef( "Project_ID", COLTYPE.INT, 0, false ),
-                   new ColumnDef( "Description", COLTYPE.VAR, 50, true ),
-                   new ColumnDef( "Filename", COLTYPE.LONGVAR, 0, true ),
-                   new ColumnDef( "server_url", COLTYPE.LONGVAR, 0, true ),
-                   new ColumnDef( "client_path", COLTYPE.LONGVAR, 0, true ),
-                   new ColumnDef( "command", COLTYPE.VAR, 20, true ),
-                   new ColumnDef( "Active", COLTYPE.BIT, 0, false, "1", "DF_tbl_component_Active" ),
-                   new ColumnDef( "Timestamp", COLTYPE.TIMESTAMP, 0, false, "CURRENT_TIMESTAMP", "DF_tbl_component_Timestamp" ),
-                   new ColumnDef( "user_id", COLTYPE.INT, 0, true ) ) ) );
+                   new ColumnDef( "Project_ID", COLTYPE.COLTYPE_INT, 0, false ),
+                   new ColumnDef( "Description", COLTYPE.COLTYPE_ASTRING, 50, true ),
+                   new ColumnDef( "Filename", COLTYPE.COLTYPE_TEXT, 0, true ),
+                   new ColumnDef( "server_url", COLTYPE.COLTYPE_TEXT, 0, true ),
+                   new ColumnDef( "client_path", COLTYPE.COLTYPE_TEXT, 0, true ),
+                   new ColumnDef( "command", COLTYPE.COLTYPE_ASTRING, 20, true ),
+                   new ColumnDef( "Active", COLTYPE.COLTYPE_BIT, 0, false, "1", "DF_tbl_component_Active" ),
+                   new ColumnDef( "Timestamp", COLTYPE.COLTYPE_TIMESTAMP, 0, false, "CURRENT_TIMESTAMP", "DF_tbl_component_Timestamp" ),
+                   new ColumnDef( "user_id", COLTYPE.COLTYPE_INT, 0, true ) ) ) );
             // The index name carries the table prefix on both database types here, unlike most
             // tables below, which switch to bare column names on MySQL.
             ActionList.Add( new IndexAddAction( "tbl_component_Active_idx", "tbl_component", "Active" ) );
@@ -53,18 +53,18 @@ namespace QuaviTec
             // added near the end, so that key can only be created after tbl_kiosk exists.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_component_special",
                 new PriKeyIntColDef( "Comp_ID", true, "PK_tbl_component_special" ),
-                   new ColumnDef( "Kiosk_ID", COLTYPE.INT, 0, false ),
-                   new ColumnDef( "Description", COLTYPE.VAR, 50, true ),
-                   new ColumnDef( "Filename", COLTYPE.LONGVAR, 0, true ),
-                   new ColumnDef( "server_url", COLTYPE.LONGVAR, 0, true ),
-                   new ColumnDef( "command", COLTYPE.VAR, 20, true ),
-                   new ColumnDef( "client_path", COLTYPE.LONGVAR, 0, true ),
-                   new ColumnDef( "Active", COLTYPE.BIT, 0, false, "1", "DF_tbl_component_special_Active" ),
-                   new ColumnDef( "UpdateItem", COLTYPE.BIT, 0, false, "1", "DF_tbl_component_special_Update" ),
-                   new ColumnDef( "last_update", COLTYPE.DATETIME, 0, true ),
-                   new ColumnDef( "Timestamp", COLTYPE.TIMESTAMP, 0, false, "CURRENT_TIMESTAMP", "DF_tbl_component_special_Timestamp" ),
-                   new ColumnDef( "user_id", COLTYPE.INT, 0, true ),
-                   new ColumnDef( "file_checksum", COLTYPE.VAR, 20, true ) ) ) );
+                   new ColumnDef( "Kiosk_ID", COLTYPE.COLTYPE_INT, 0, false ),
+                   new ColumnDef( "Description", COLTYPE.COLTYPE_ASTRING, 50, true ),
+                   new ColumnDef( "Filename", COLTYPE.COLTYPE_TEXT, 0, true ),
+                   new ColumnDef( "server_url", COLTYPE.COLTYPE_TEXT, 0, true ),
+                   new ColumnDef( "command", COLTYPE.COLTYPE_ASTRING, 20, true ),
+                   new ColumnDef( "client_path", COLTYPE.COLTYPE_TEXT, 0, true ),
+                   new ColumnDef( "Active", COLTYPE.COLTYPE_BIT, 0, false, "1", "DF_tbl_component_special_Active" ),
+                   new ColumnDef( "UpdateItem", COLTYPE.COLTYPE_BIT, 0, false, "1", "DF_tbl_component_special_Update" ),
+                   new ColumnDef( "last_update", COLTYPE.COLTYPE_DATETIME, 0, true ),
+                   new ColumnDef( "Timestamp", COLTYPE.COLTYPE_TIMESTAMP, 0, false, "CURRENT_TIMESTAMP", "DF_tbl_component_special_Timestamp" ),
+                   new ColumnDef( "user_id", COLTYPE.COLTYPE_INT, 0, true ),
+                   new ColumnDef( "file_checksum", COLTYPE.COLTYPE_ASTRING, 20, true ) ) ) );
             // Both indexes use table-prefixed names on every database type, because this table has
             // no MySQL branch.
             ActionList.Add( new IndexAddAction( "tbl_component_special_Kiosk_ID_idx", "tbl_component_special", "Kiosk_ID" ) );
@@ -76,8 +76,8 @@ namespace QuaviTec
             // empty column list, so their values fill parameter and description in that order. On
             // MySQL both columns become LONGVAR, and elsewhere they are VAR of length 4000.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_conf",
-                new ColumnDef( "parameter", Utils.IsMySQL() ? COLTYPE.LONGVAR : COLTYPE.VAR, 4000, false ),
-                new ColumnDef( "description", Utils.IsMySQL() ? COLTYPE.LONGVAR : COLTYPE.VAR, 4000, true ) ) ) );
+                new ColumnDef( "parameter", Utils.IsMySQL() ? COLTYPE.COLTYPE_TEXT : COLTYPE.COLTYPE_ASTRING, 4000, false ),
+                new ColumnDef( "description", Utils.IsMySQL() ? COLTYPE.COLTYPE_TEXT : COLTYPE.COLTYPE_ASTRING, 4000, true ) ) ) );
             #endregion
 
             #region tbl_event_ignore_strings
@@ -85,9 +85,9 @@ namespace QuaviTec
             // an existing project such as the seeded project 1.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_event_ignore_strings",
                 new PriKeyIntColDef( "IgnoreStr_Id", true, "PK_tbl_event_ignore_strings" ),
-                new ColumnDef( "IgnoreStr_Desc", COLTYPE.VAR, 255, false ),
-                new ColumnDef( "project_id", COLTYPE.INT, 0, false ),
-                new ColumnDef( "IgnoreStr_Action", COLTYPE.INT, 0, true ) ) ) );
+                new ColumnDef( "IgnoreStr_Desc", COLTYPE.COLTYPE_ASTRING, 255, false ),
+                new ColumnDef( "project_id", COLTYPE.COLTYPE_INT, 0, false ),
+                new ColumnDef( "IgnoreStr_Action", COLTYPE.COLTYPE_INT, 0, true ) ) ) );
             // The non-MySQL branch prefixes index names with the table name. The MySQL branch uses
             // the bare column name as the index name, so the same name, for example "project_id",
             // appears on several different tables.
@@ -109,13 +109,13 @@ namespace QuaviTec
             // inserts, which pass no column list: id, short text, full text, hardoccur,
             // occur_default, sort_order, group_id.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_failtypes",
-                new ColumnDef( "failtype_id", COLTYPE.INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty, false, true, "PK_tblFailTypes" ),
-                new ColumnDef( "failtype_desc_short", COLTYPE.VAR, 100, true ),
-                new ColumnDef( "failtype_desc_full", COLTYPE.LONGVAR, 0, true ),
-                new ColumnDef( "fail_hardoccur", COLTYPE.DOUBLEFLOAT, 0, true, "0", "DF_tbl_failtypes_fail_hardoccur" ),
-                new ColumnDef( "fail_occur_default", COLTYPE.INT, 0, true ),
-                new ColumnDef( "fail_sort_order", COLTYPE.INT, 0, true ),
-                new ColumnDef( "fail_group_id", COLTYPE.INT, 0, true ) ) ) );
+                new ColumnDef( "failtype_id", COLTYPE.COLTYPE_INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty, false, true, "PK_tblFailTypes" ),
+                new ColumnDef( "failtype_desc_short", COLTYPE.COLTYPE_ASTRING, 100, true ),
+                new ColumnDef( "failtype_desc_full", COLTYPE.COLTYPE_TEXT, 0, true ),
+                new ColumnDef( "fail_hardoccur", COLTYPE.COLTYPE_FLOAT, 0, true, "0", "DF_tbl_failtypes_fail_hardoccur" ),
+                new ColumnDef( "fail_occur_default", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "fail_sort_order", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "fail_group_id", COLTYPE.COLTYPE_INT, 0, true ) ) ) );
             // On MySQL the key column also gets its own index named failtype_id, while the other
             // branch indexes only the group and sort columns.
             if( !Utils.IsMySQL() )
@@ -135,8 +135,8 @@ namespace QuaviTec
             // groups use 100, 200 and 300, and these are the fail_group_id values the seeded fail
             // types refer to.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_failtypes_group",
-                new ColumnDef( "fail_group_id", COLTYPE.INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty, false, true, "PK_tbl_fail_group" ),
-                new ColumnDef( "fail_group_desc", COLTYPE.VAR, 50, true ) ) ) );
+                new ColumnDef( "fail_group_id", COLTYPE.COLTYPE_INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty, false, true, "PK_tbl_fail_group" ),
+                new ColumnDef( "fail_group_desc", COLTYPE.COLTYPE_ASTRING, 50, true ) ) ) );
             // Only MySQL gets an extra index on the key column; the other database types get no
             // secondary index on this table.
             if( Utils.IsMySQL() )
@@ -151,54 +151,54 @@ namespace QuaviTec
             // columns with defaults of 0 and a zero datetime.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_heartbeat",
                 new PriKeyIntColDef( "heartbeat_id", true, "PK_tbl_heartbeat" ),
-                new ColumnDef( "kiosk_id", COLTYPE.INT, 0, Utils.IsMSSQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
-                new ColumnDef( "server_timestamp", COLTYPE.DATETIME, 0, Utils.IsMSSQL(), Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty ),
-                new ColumnDef( "kiosk_timestamp", COLTYPE.DATETIME, 0, true ),
-                new ColumnDef( "heartbeat_interval", COLTYPE.INT, 0, true ),
-                new ColumnDef( "CPU_idle", COLTYPE.INT, 0, true ),
-                new ColumnDef( "CPU_kernel", COLTYPE.INT, 0, true ),
-                new ColumnDef( "CPU_user", COLTYPE.INT, 0, true ),
-                new ColumnDef( "GDI_objects", COLTYPE.INT, 0, true ),
-                new ColumnDef( "USER_objects", COLTYPE.INT, 0, true ),
-                new ColumnDef( "handle_count", COLTYPE.INT, 0, true ),
-                new ColumnDef( "registry_used", COLTYPE.INT, 0, true ),
-                new ColumnDef( "registry_allowed", COLTYPE.INT, 0, true ),
-                new ColumnDef( "memory_load", COLTYPE.INT, 0, true ),
-                new ColumnDef( "memory_used", COLTYPE.INT, 0, true ),
-                new ColumnDef( "memory_total", COLTYPE.INT, 0, true ),
-                new ColumnDef( "ws_current", COLTYPE.INT, 0, true ),
-                new ColumnDef( "ws_peak", COLTYPE.INT, 0, true ),
-                new ColumnDef( "virt_used", COLTYPE.INT, 0, true ),
-                new ColumnDef( "virt_total", COLTYPE.INT, 0, true ),
-                new ColumnDef( "swap_sys_used", COLTYPE.INT, 0, true ),
-                new ColumnDef( "swap_sys_total", COLTYPE.INT, 0, true ),
-                new ColumnDef( "swap_kio_used", COLTYPE.INT, 0, true ),
-                new ColumnDef( "swap_kio_peak", COLTYPE.INT, 0, true ),
-                new ColumnDef( "io_reads", COLTYPE.INT, 0, true ),
-                new ColumnDef( "io_read_bytes", COLTYPE.INT, 0, true ),
-                new ColumnDef( "io_writes", COLTYPE.INT, 0, true ),
-                new ColumnDef( "io_write_bytes", COLTYPE.INT, 0, true ),
-                new ColumnDef( "internet_conn", COLTYPE.VAR, 255, true ),
-                new ColumnDef( "drive_1", COLTYPE.VAR, 10, true ),
-                new ColumnDef( "drive_1_free", COLTYPE.INT, 0, true ),
-                new ColumnDef( "drive_2", COLTYPE.VAR, 10, true ),
-                new ColumnDef( "drive_2_free", COLTYPE.INT, 0, true ),
-                new ColumnDef( "drive_3", COLTYPE.VAR, 10, true ),
-                new ColumnDef( "drive_3_free", COLTYPE.INT, 0, true ),
-                new ColumnDef( "pages", COLTYPE.INT, 0, true ),
-                new ColumnDef( "error_pages", COLTYPE.INT, 0, true ),
-                new ColumnDef( "restrict_pages", COLTYPE.INT, 0, true ),
-                new ColumnDef( "print_pages", COLTYPE.INT, 0, true ),
-                new ColumnDef( "last_page_URL", COLTYPE.VAR, 255, true ),
-                new ColumnDef( "last_error_URL", COLTYPE.VAR, 255, true ),
-                new ColumnDef( "last_page_time", COLTYPE.INT, 0, true ),
-                new ColumnDef( "up_time", COLTYPE.INT, 0, true ),
-                new ColumnDef( "active_time", COLTYPE.INT, 0, true ),
-                new ColumnDef( "script_errors", COLTYPE.INT, 0, true ),
-                new ColumnDef( "monitor_status", COLTYPE.INT, 0, true ),
-                new ColumnDef( "monitor_last_error_time", COLTYPE.INT, 0, true ),
-                new ColumnDef( "last_ipaddress", COLTYPE.VAR, 40, true ),
-                new ColumnDef( "client_version", COLTYPE.INT, 0, true ) ) ) );
+                new ColumnDef( "kiosk_id", COLTYPE.COLTYPE_INT, 0, Utils.IsMSSQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
+                new ColumnDef( "server_timestamp", COLTYPE.COLTYPE_DATETIME, 0, Utils.IsMSSQL(), Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty ),
+                new ColumnDef( "kiosk_timestamp", COLTYPE.COLTYPE_DATETIME, 0, true ),
+                new ColumnDef( "heartbeat_interval", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "CPU_idle", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "CPU_kernel", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "CPU_user", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "GDI_objects", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "USER_objects", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "handle_count", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "registry_used", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "registry_allowed", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "memory_load", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "memory_used", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "memory_total", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "ws_current", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "ws_peak", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "virt_used", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "virt_total", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "swap_sys_used", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "swap_sys_total", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "swap_kio_used", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "swap_kio_peak", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "io_reads", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "io_read_bytes", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "io_writes", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "io_write_bytes", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "internet_conn", COLTYPE.COLTYPE_ASTRING, 255, true ),
+                new ColumnDef( "drive_1", COLTYPE.COLTYPE_ASTRING, 10, true ),
+                new ColumnDef( "drive_1_free", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "drive_2", COLTYPE.COLTYPE_ASTRING, 10, true ),
+                new ColumnDef( "drive_2_free", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "drive_3", COLTYPE.COLTYPE_ASTRING, 10, true ),
+                new ColumnDef( "drive_3_free", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "pages", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "error_pages", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "restrict_pages", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "print_pages", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "last_page_URL", COLTYPE.COLTYPE_ASTRING, 255, true ),
+                new ColumnDef( "last_error_URL", COLTYPE.COLTYPE_ASTRING, 255, true ),
+                new ColumnDef( "last_page_time", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "up_time", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "active_time", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "script_errors", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "monitor_status", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "monitor_last_error_time", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "last_ipaddress", COLTYPE.COLTYPE_ASTRING, 40, true ),
+                new ColumnDef( "client_version", COLTYPE.COLTYPE_INT, 0, true ) ) ) );
             // The MySQL branch also indexes heartbeat_id. The other branch relies on the primary
             // key for it.
             if( !Utils.IsMySQL() )
@@ -221,33 +221,33 @@ namespace QuaviTec
             // kiosk starts with a different active value depending on the database type.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_kiosk",
                 new PriKeyIntColDef( "kiosk_id", true, "PK_tbl_kiosk", true ),
-                new ColumnDef( "kiosk_name", COLTYPE.VAR, 25, false ),
-                new ColumnDef( "unit_name", COLTYPE.VAR, 255, false ),
-                new ColumnDef( "proj_desc", COLTYPE.VAR, 50, true ),
-                new ColumnDef( "project_ID", COLTYPE.INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
-                new ColumnDef( "cur_rel_ID", COLTYPE.INT, 0, false ),
-                new ColumnDef( "download_rel_ID", COLTYPE.INT, 0, false, "0", "DF_tbl_kiosk_download_rel_ID" ),
-                new ColumnDef( "last_update", COLTYPE.DATETIME, 0, true ),
-                new ColumnDef( "active", Utils.IsMySQL() ? COLTYPE.ENUM : COLTYPE.BIT, 0, false, !Utils.IsMySQL() ? "1" : "0", "DF_tbl_kiosk_active" ),
-                new ColumnDef( "cur_sys_ID", COLTYPE.INT, 0, false ),
-                new ColumnDef( "download_sys_ID", COLTYPE.INT, 0, false, "0", "DF_tbl_kiosk_download_sys_ID" ),
-                new ColumnDef( "phone_num", COLTYPE.VAR, 12, true ),
-                new ColumnDef( "Install_Date", COLTYPE.DATETIME, 0, true ),
-                new ColumnDef( "Timestamp", COLTYPE.DATETIME, 0, false, Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : "CURRENT_TIMESTAMP", "DF_tbl_kiosk_Timestamp" ),
-                new ColumnDef( "upload_pause", COLTYPE.BIT, 0, false, "0", "DF_tbl_kiosk_upload_pause"  ),
-                new ColumnDef( "upload_null", COLTYPE.BIT, 0, false, "0", "DF_tbl_kiosk_upload_null"  ),
-                new ColumnDef( "ip_address", COLTYPE.VAR, 15, true ),
-                new ColumnDef( "hb_missed_email", COLTYPE.BIT, 0, true, "0", "DF_tbl_kiosk_hb_missed_email" ),
-                new ColumnDef( "last_stats_transfer_ts", COLTYPE.DATETIME, 0, true ),
-                new ColumnDef( "last_survey_transfer_ts", COLTYPE.DATETIME, 0, true ),
-                new ColumnDef( "max_evt_1", COLTYPE.INT, 0, true ),
-                new ColumnDef( "max_evt_2", COLTYPE.INT, 0, true ),
-                new ColumnDef( "max_evt_3", COLTYPE.INT, 0, true ),
-                new ColumnDef( "max_evt_4", COLTYPE.INT, 0, true ),
-                new ColumnDef( "max_urg_evt_1", COLTYPE.INT, 0, true ),
-                new ColumnDef( "max_urg_evt_2", COLTYPE.INT, 0, true ),
-                new ColumnDef( "max_urg_evt_3", COLTYPE.INT, 0, true ),
-                new ColumnDef( "max_urg_evt_4", COLTYPE.INT, 0, true ) ) ) );
+                new ColumnDef( "kiosk_name", COLTYPE.COLTYPE_ASTRING, 25, false ),
+                new ColumnDef( "unit_name", COLTYPE.COLTYPE_ASTRING, 255, false ),
+                new ColumnDef( "proj_desc", COLTYPE.COLTYPE_ASTRING, 50, true ),
+                new ColumnDef( "project_ID", COLTYPE.COLTYPE_INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
+                new ColumnDef( "cur_rel_ID", COLTYPE.COLTYPE_INT, 0, false ),
+                new ColumnDef( "download_rel_ID", COLTYPE.COLTYPE_INT, 0, false, "0", "DF_tbl_kiosk_download_rel_ID" ),
+                new ColumnDef( "last_update", COLTYPE.COLTYPE_DATETIME, 0, true ),
+                new ColumnDef( "active", Utils.IsMySQL() ? COLTYPE.COLTYPE_BIT : COLTYPE.COLTYPE_BIT, 0, false, !Utils.IsMySQL() ? "1" : "0", "DF_tbl_kiosk_active" ),
+                new ColumnDef( "cur_sys_ID", COLTYPE.COLTYPE_INT, 0, false ),
+                new ColumnDef( "download_sys_ID", COLTYPE.COLTYPE_INT, 0, false, "0", "DF_tbl_kiosk_download_sys_ID" ),
+                new ColumnDef( "phone_num", COLTYPE.COLTYPE_ASTRING, 12, true ),
+                new ColumnDef( "Install_Date", COLTYPE.COLTYPE_DATETIME, 0, true ),
+                new ColumnDef( "Timestamp", COLTYPE.COLTYPE_DATETIME, 0, false, Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : "CURRENT_TIMESTAMP", "DF_tbl_kiosk_Timestamp" ),
+                new ColumnDef( "upload_pause", COLTYPE.COLTYPE_BIT, 0, false, "0", "DF_tbl_kiosk_upload_pause"  ),
+                new ColumnDef( "upload_null", COLTYPE.COLTYPE_BIT, 0, false, "0", "DF_tbl_kiosk_upload_null"  ),
+                new ColumnDef( "ip_address", COLTYPE.COLTYPE_ASTRING, 15, true ),
+                new ColumnDef( "hb_missed_email", COLTYPE.COLTYPE_BIT, 0, true, "0", "DF_tbl_kiosk_hb_missed_email" ),
+                new ColumnDef( "last_stats_transfer_ts", COLTYPE.COLTYPE_DATETIME, 0, true ),
+                new ColumnDef( "last_survey_transfer_ts", COLTYPE.COLTYPE_DATETIME, 0, true ),
+                new ColumnDef( "max_evt_1", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "max_evt_2", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "max_evt_3", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "max_evt_4", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "max_urg_evt_1", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "max_urg_evt_2", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "max_urg_evt_3", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "max_urg_evt_4", COLTYPE.COLTYPE_INT, 0, true ) ) ) );
             // The non-MySQL list indexes download_sys_ID but the MySQL list does not, and only
             // MySQL indexes kiosk_id. The two branches are not mirror images, so edit each list
             // separately.
@@ -291,15 +291,15 @@ namespace QuaviTec
             // is DOUBLEFLOAT. Code reading these columns has to handle both representations.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_kiosk_email",
                 new PriKeyIntColDef( "kiosk_email_id", true, "PK_tbl_kiosk_email" ),
-                new ColumnDef( "kiosk_id", COLTYPE.INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
-                new ColumnDef( "email_address", COLTYPE.VAR, 80, true ),
-                new ColumnDef( "use_string_match", Utils.IsMySQL() ? COLTYPE.ENUM : COLTYPE.BIT, 0, true ),
-                new ColumnDef( "substring_match", COLTYPE.VAR, 50, true ),
-                new ColumnDef( "event_type_info", Utils.IsMySQL() ? COLTYPE.ENUM : COLTYPE.BIT, 0, true ),
-                new ColumnDef( "event_type_warning", Utils.IsMySQL() ? COLTYPE.ENUM : COLTYPE.BIT, 0, true ),
-                new ColumnDef( "event_type_error", Utils.IsMySQL() ? COLTYPE.ENUM : COLTYPE.BIT, 0, true ),
-                new ColumnDef( "hb_miss", Utils.IsMySQL() ? COLTYPE.ENUM : COLTYPE.BIT, 0, true ),
-                new ColumnDef( "sms_device", Utils.IsMySQL() ? COLTYPE.ENUM : COLTYPE.DOUBLEFLOAT, 0, true ) ) ) );
+                new ColumnDef( "kiosk_id", COLTYPE.COLTYPE_INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
+                new ColumnDef( "email_address", COLTYPE.COLTYPE_ASTRING, 80, true ),
+                new ColumnDef( "use_string_match", Utils.IsMySQL() ? COLTYPE.COLTYPE_BIT : COLTYPE.COLTYPE_BIT, 0, true ),
+                new ColumnDef( "substring_match", COLTYPE.COLTYPE_ASTRING, 50, true ),
+                new ColumnDef( "event_type_info", Utils.IsMySQL() ? COLTYPE.COLTYPE_BIT : COLTYPE.COLTYPE_BIT, 0, true ),
+                new ColumnDef( "event_type_warning", Utils.IsMySQL() ? COLTYPE.COLTYPE_BIT : COLTYPE.COLTYPE_BIT, 0, true ),
+                new ColumnDef( "event_type_error", Utils.IsMySQL() ? COLTYPE.COLTYPE_BIT : COLTYPE.COLTYPE_BIT, 0, true ),
+                new ColumnDef( "hb_miss", Utils.IsMySQL() ? COLTYPE.COLTYPE_BIT : COLTYPE.COLTYPE_BIT, 0, true ),
+                new ColumnDef( "sms_device", Utils.IsMySQL() ? COLTYPE.COLTYPE_BIT : COLTYPE.COLTYPE_FLOAT, 0, true ) ) ) );
             if( !Utils.IsMySQL() )
             {
                 ActionList.Add( new IndexAddAction( "tbl_kiosk_email_kiosk_id_idx", "tbl_kiosk_email", "kiosk_id" ) );
@@ -319,16 +319,16 @@ namespace QuaviTec
             // event, stats and history tables below.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_kiosk_events",
                 new PriKeyIntColDef( "kiosk_event_id", true, "PK_tbl_kiosk_events" ),
-                new ColumnDef( "kiosk_id", COLTYPE.INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
-                new ColumnDef( "severity", COLTYPE.INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
-                new ColumnDef( "client_eventlog_id", COLTYPE.INT, 0, true ),
-                new ColumnDef( "event_string", COLTYPE.LONGVAR, 0, true ),
-                new ColumnDef( "event_source", COLTYPE.VAR, 100, true ),
-                new ColumnDef( "event_eventid", COLTYPE.INT, 0, true ),
-                new ColumnDef( "event_timestamp", COLTYPE.DATETIME, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty ),
-                new ColumnDef( "server_timestamp_recvd", COLTYPE.DATETIME, 0, true ),
-                new ColumnDef( "event_database", COLTYPE.INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
-                new ColumnDef( "client_version", COLTYPE.INT, 0, true ) ) ) );
+                new ColumnDef( "kiosk_id", COLTYPE.COLTYPE_INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
+                new ColumnDef( "severity", COLTYPE.COLTYPE_INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
+                new ColumnDef( "client_eventlog_id", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "event_string", COLTYPE.COLTYPE_TEXT, 0, true ),
+                new ColumnDef( "event_source", COLTYPE.COLTYPE_ASTRING, 100, true ),
+                new ColumnDef( "event_eventid", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "event_timestamp", COLTYPE.COLTYPE_DATETIME, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty ),
+                new ColumnDef( "server_timestamp_recvd", COLTYPE.COLTYPE_DATETIME, 0, true ),
+                new ColumnDef( "event_database", COLTYPE.COLTYPE_INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
+                new ColumnDef( "client_version", COLTYPE.COLTYPE_INT, 0, true ) ) ) );
             if( !Utils.IsMySQL() )
             {
                 ActionList.Add( new IndexAddAction( "tbl_kiosk_events_kiosk_id_idx", "tbl_kiosk_events", "kiosk_id" ) );
@@ -352,15 +352,15 @@ namespace QuaviTec
             // MySQL; see the FK constraints block.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_kiosk_srvy",
                 new PriKeyIntColDef( "data_id", true, "PK_tbl_kiosk_srvy",true ),
-                new ColumnDef( "kiosk_id", COLTYPE.INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
-                new ColumnDef( "timestamp", COLTYPE.DATETIME, 0, true ),
-                new ColumnDef( "column_name", COLTYPE.VAR, 50, true ),
-                new ColumnDef( "column_value", COLTYPE.VAR, 50, true ),
-                new ColumnDef( "category", COLTYPE.VAR, 50, true ),
-                new ColumnDef( "mdb_id", COLTYPE.INT, 0, true ),
-                new ColumnDef( "k_netbios", COLTYPE.VAR, 15, true ),
-                new ColumnDef( "k_ip", COLTYPE.VAR, 40, true ),
-                new ColumnDef( "client_version", COLTYPE.INT, 0, true ) ) ) );
+                new ColumnDef( "kiosk_id", COLTYPE.COLTYPE_INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
+                new ColumnDef( "timestamp", COLTYPE.COLTYPE_DATETIME, 0, true ),
+                new ColumnDef( "column_name", COLTYPE.COLTYPE_ASTRING, 50, true ),
+                new ColumnDef( "column_value", COLTYPE.COLTYPE_ASTRING, 50, true ),
+                new ColumnDef( "category", COLTYPE.COLTYPE_ASTRING, 50, true ),
+                new ColumnDef( "mdb_id", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "k_netbios", COLTYPE.COLTYPE_ASTRING, 15, true ),
+                new ColumnDef( "k_ip", COLTYPE.COLTYPE_ASTRING, 40, true ),
+                new ColumnDef( "client_version", COLTYPE.COLTYPE_INT, 0, true ) ) ) );
             if( !Utils.IsMySQL() )
             {
                 ActionList.Add( new IndexAddAction( "tbl_kiosk_srvy_kiosk_id_idx", "tbl_kiosk_srvy", "kiosk_id" ) );
@@ -383,17 +383,17 @@ namespace QuaviTec
             // relying on an index for that column.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_kiosk_stats_det",
                 new PriKeyIntColDef( "kiosk_stats_det_id", true, "PK_tbl_kiosk_stats_det",true ),
-                new ColumnDef( "kiosk_id", COLTYPE.INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
-                new ColumnDef( "session_guid", COLTYPE.VAR, 50, true ),
-                new ColumnDef( "screen_timestamp", COLTYPE.DATETIME, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty ),
-                new ColumnDef( "screen_title", COLTYPE.VAR, 255, true ),
-                new ColumnDef( "screen_url", COLTYPE.VAR, 255, true ),
-                new ColumnDef( "screen_category", COLTYPE.VAR, 50, true ),
-                new ColumnDef( "time_on_page", COLTYPE.INT, 0, true ),
-                new ColumnDef( "mdb_id", COLTYPE.INT, 0, true ),
-                new ColumnDef( "screen_level", COLTYPE.INT, 0, true ),
-                new ColumnDef( "print_count", COLTYPE.INT, 0, true ),
-                new ColumnDef( "client_version", COLTYPE.INT, 0, true ) ) ) );
+                new ColumnDef( "kiosk_id", COLTYPE.COLTYPE_INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
+                new ColumnDef( "session_guid", COLTYPE.COLTYPE_ASTRING, 50, true ),
+                new ColumnDef( "screen_timestamp", COLTYPE.COLTYPE_DATETIME, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty ),
+                new ColumnDef( "screen_title", COLTYPE.COLTYPE_ASTRING, 255, true ),
+                new ColumnDef( "screen_url", COLTYPE.COLTYPE_ASTRING, 255, true ),
+                new ColumnDef( "screen_category", COLTYPE.COLTYPE_ASTRING, 50, true ),
+                new ColumnDef( "time_on_page", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "mdb_id", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "screen_level", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "print_count", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "client_version", COLTYPE.COLTYPE_INT, 0, true ) ) ) );
             if( !Utils.IsMySQL() )
             {
                 ActionList.Add( new IndexAddAction( "tbl_kiosk_stats_det_kiosk_id_idx", "tbl_kiosk_stats_det", "kiosk_id" ) );
@@ -426,14 +426,14 @@ namespace QuaviTec
             // as null.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_kiosk_stats_master",
                 new PriKeyIntColDef( "kiosk_stats_id", true, "PK_tbl_kiosk_stats_master",true ),
-                new ColumnDef( "kiosk_id", COLTYPE.INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
-                new ColumnDef( "session_guid", COLTYPE.VAR, 50, true ),
-                new ColumnDef( "session_begin_ts", COLTYPE.DATETIME, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty ),
-                new ColumnDef( "session_end_ts", COLTYPE.DATETIME, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty ),
-                new ColumnDef( "session_duration", COLTYPE.INT, 0, true ),
-                new ColumnDef( "kiosk_netbios_name", COLTYPE.VAR, 15, true ),
-                new ColumnDef( "server_timestamp", COLTYPE.DATETIME, 0, true, Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty ),
-                new ColumnDef( "client_version", COLTYPE.INT, 0, true, Utils.IsMySQL() ? "0" : string.Empty, string.Empty ) ) ) );
+                new ColumnDef( "kiosk_id", COLTYPE.COLTYPE_INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
+                new ColumnDef( "session_guid", COLTYPE.COLTYPE_ASTRING, 50, true ),
+                new ColumnDef( "session_begin_ts", COLTYPE.COLTYPE_DATETIME, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty ),
+                new ColumnDef( "session_end_ts", COLTYPE.COLTYPE_DATETIME, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty ),
+                new ColumnDef( "session_duration", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "kiosk_netbios_name", COLTYPE.COLTYPE_ASTRING, 15, true ),
+                new ColumnDef( "server_timestamp", COLTYPE.COLTYPE_DATETIME, 0, true, Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty ),
+                new ColumnDef( "client_version", COLTYPE.COLTYPE_INT, 0, true, Utils.IsMySQL() ? "0" : string.Empty, string.Empty ) ) ) );
             if( !Utils.IsMySQL() )
             {
                 ActionList.Add( new IndexAddAction( "tbl_kiosk_stats_master_kiosk_id_idx", "tbl_kiosk_stats_master", "kiosk_id" ) );
@@ -455,9 +455,9 @@ namespace QuaviTec
             // tbl_kiosk_stats_master, it gets its kiosk foreign key only on non-MySQL databases.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_kiosk_stats_working",
                 new PriKeyIntColDef( "kiosk_stats_working_id", true, "PK_tbl_kiosk_stats_working",true ),
-                new ColumnDef( "kiosk_id", COLTYPE.INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
-                new ColumnDef( "session_guid", COLTYPE.VAR, 50, true ),
-                new ColumnDef( "session_begin_ts", COLTYPE.DATETIME, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty ) ) ) );
+                new ColumnDef( "kiosk_id", COLTYPE.COLTYPE_INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
+                new ColumnDef( "session_guid", COLTYPE.COLTYPE_ASTRING, 50, true ),
+                new ColumnDef( "session_begin_ts", COLTYPE.COLTYPE_DATETIME, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty ) ) ) );
             if( !Utils.IsMySQL() )
             {
                 ActionList.Add( new IndexAddAction( "tbl_kiosk_stats_working_kiosk_id_idx", "tbl_kiosk_stats_working", "kiosk_id" ) );
@@ -475,10 +475,10 @@ namespace QuaviTec
             // referring to removed projects or fail types are not rejected by the database.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_proj_fail",
                 new PriKeyIntColDef( "projfail_id", true, "PK_tbl_proj_fail" ),
-                new ColumnDef( "failtype_id", COLTYPE.INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
-                new ColumnDef( "project_id", COLTYPE.INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
-                new ColumnDef( "occur_count", COLTYPE.INT, 0, true ),
-                new ColumnDef( "event_newstatus", COLTYPE.INT, 0, true ) ) ) );
+                new ColumnDef( "failtype_id", COLTYPE.COLTYPE_INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
+                new ColumnDef( "project_id", COLTYPE.COLTYPE_INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
+                new ColumnDef( "occur_count", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "event_newstatus", COLTYPE.COLTYPE_INT, 0, true ) ) ) );
             if( !Utils.IsMySQL() )
             {
                 ActionList.Add( new IndexAddAction( "tbl_proj_fail_failtype_id_idx", "tbl_proj_fail", "failtype_id" ) );
@@ -496,11 +496,11 @@ namespace QuaviTec
             // identity insert on to write that value explicitly.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_project",
                 new PriKeyIntColDef( "Project_ID", true, "PK_tbl_project", true ),
-                new ColumnDef( "Project", COLTYPE.VAR, 50, false ),
-                new ColumnDef( "User_id", COLTYPE.INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
-                new ColumnDef( "file_server_host", COLTYPE.VAR, 255, true ),
-                new ColumnDef( "url_base_path", COLTYPE.VAR, 255, true ),
-                new ColumnDef( "active", COLTYPE.BIT, 0, true ) ) ) );
+                new ColumnDef( "Project", COLTYPE.COLTYPE_ASTRING, 50, false ),
+                new ColumnDef( "User_id", COLTYPE.COLTYPE_INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
+                new ColumnDef( "file_server_host", COLTYPE.COLTYPE_ASTRING, 255, true ),
+                new ColumnDef( "url_base_path", COLTYPE.COLTYPE_ASTRING, 255, true ),
+                new ColumnDef( "active", COLTYPE.COLTYPE_BIT, 0, true ) ) ) );
             if( !Utils.IsMySQL() )
             {
                 ActionList.Add( new IndexAddAction( "tbl_project_active_idx", "tbl_project", "active" ) );
@@ -519,8 +519,8 @@ namespace QuaviTec
 			// table-prefixed on every database type.
 			ActionList.Add(new TableCreateAction(new TableDef("tbl_project_to_owner",
 				new PriKeyIntColDef("project_own_id", true, "PK_tbl_project_to_owner"),
-				new ColumnDef("project_id", COLTYPE.INT, 0, true),
-				new ColumnDef("user_id", COLTYPE.INT, 0, true))));
+				new ColumnDef("project_id", COLTYPE.COLTYPE_INT, 0, true),
+				new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 0, true))));
 			ActionList.Add(new IndexAddAction("tbl_project_to_owner_project_id_idx", "tbl_project_to_owner", "project_id"));
 			ActionList.Add(new IndexAddAction("tbl_project_to_owner_user_id_idx", "tbl_project_to_owner", "user_id"));
 			#endregion
@@ -530,13 +530,13 @@ namespace QuaviTec
 			// new row there does not carry its insert time unless the caller sets it.
 			ActionList.Add(new TableCreateAction(new TableDef("tbl_release",
 				new PriKeyIntColDef("ID", true, "PK_tbl_release",true),
-				new ColumnDef("Project_ID", COLTYPE.INT, 0, false),
-				new ColumnDef("Rev_No", COLTYPE.VAR, 10, true),
-				new ColumnDef("Rel_Date", COLTYPE.DATETIME, 0, true),
-				new ColumnDef("Features", COLTYPE.LONGVAR, 0, true),
-                new ColumnDef("LastUpdate", COLTYPE.DATETIME, 0, false, Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : "CURRENT_TIMESTAMP", "DF_tbl_release_LastUpdate"),
-				new ColumnDef("user_id", COLTYPE.INT, 0, true),
-				new ColumnDef("download_count", COLTYPE.INT, 0, true))));
+				new ColumnDef("Project_ID", COLTYPE.COLTYPE_INT, 0, false),
+				new ColumnDef("Rev_No", COLTYPE.COLTYPE_ASTRING, 10, true),
+				new ColumnDef("Rel_Date", COLTYPE.COLTYPE_DATETIME, 0, true),
+				new ColumnDef("Features", COLTYPE.COLTYPE_TEXT, 0, true),
+                new ColumnDef("LastUpdate", COLTYPE.COLTYPE_DATETIME, 0, false, Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : "CURRENT_TIMESTAMP", "DF_tbl_release_LastUpdate"),
+				new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 0, true),
+				new ColumnDef("download_count", COLTYPE.COLTYPE_INT, 0, true))));
 			// The non-MySQL index name refers to "project_id" while the column is declared
 			// "Project_ID". This works only while column names match case-insensitively. The MySQL
 			// branch has no Project_ID index at all.
@@ -562,15 +562,15 @@ namespace QuaviTec
 			// inserted.
 			ActionList.Add(new TableCreateAction(new TableDef("tbl_release_det",
 				new PriKeyIntColDef("Change_ID", true, "PK_tbl_release_det",true),
-				new ColumnDef("ID", COLTYPE.INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty),
-				new ColumnDef("Local_Rev", COLTYPE.VAR, 10, true),
-				new ColumnDef("Comp_ID", COLTYPE.INT, 0, false),
-				new ColumnDef("Description", COLTYPE.LONGVAR, 0, true),
-				new ColumnDef("QA_Init_Alpha_user_id", COLTYPE.INT, 0, true),
-				new ColumnDef("QA_Init_Beta_user_id", COLTYPE.INT, 0, true),
-				new ColumnDef("QA_Init_Rel_user_id", COLTYPE.INT, 0, true),
-                new ColumnDef("LastUpdate", COLTYPE.DATETIME, 0, false, Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : "CURRENT_TIMESTAMP", "DF_tbl_release_det_LastUpdate"),
-				new ColumnDef("user_id", COLTYPE.INT, 0, true))));
+				new ColumnDef("ID", COLTYPE.COLTYPE_INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty),
+				new ColumnDef("Local_Rev", COLTYPE.COLTYPE_ASTRING, 10, true),
+				new ColumnDef("Comp_ID", COLTYPE.COLTYPE_INT, 0, false),
+				new ColumnDef("Description", COLTYPE.COLTYPE_TEXT, 0, true),
+				new ColumnDef("QA_Init_Alpha_user_id", COLTYPE.COLTYPE_INT, 0, true),
+				new ColumnDef("QA_Init_Beta_user_id", COLTYPE.COLTYPE_INT, 0, true),
+				new ColumnDef("QA_Init_Rel_user_id", COLTYPE.COLTYPE_INT, 0, true),
+                new ColumnDef("LastUpdate", COLTYPE.COLTYPE_DATETIME, 0, false, Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : "CURRENT_TIMESTAMP", "DF_tbl_release_det_LastUpdate"),
+				new ColumnDef("user_id", COLTYPE.COLTYPE_INT, 0, true))));
             // The MySQL branch does not index Comp_ID; the non-MySQL branch does not add a
             // separate Change_ID index.
             if( !Utils.IsMySQL() )
@@ -591,12 +591,12 @@ namespace QuaviTec
 			// Utils.IsMySQL(). On MySQL, ts defaults to CURRENT_TIMESTAMP; elsewhere it is a
 			// not-nullable TIMESTAMP with no default named.
 			ActionList.Add(new TableCreateAction(new TableDef("tbl_soaplog",
-				new ColumnDef("soaplog_id", COLTYPE.INT, 0, false, string.Empty, string.Empty, true, Utils.IsMySQL(), string.Empty),
-				new ColumnDef("kiosk_name", COLTYPE.VAR, 25, false),
-				new ColumnDef("unit_name", COLTYPE.VAR, 25, false),
-				new ColumnDef("data", COLTYPE.LONGVAR, 0, true),
-				new ColumnDef("result", COLTYPE.LONGVAR, 0, true),
-				new ColumnDef("ts", COLTYPE.TIMESTAMP, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "CURRENT_TIMESTAMP" : string.Empty, string.Empty))));
+				new ColumnDef("soaplog_id", COLTYPE.COLTYPE_INT, 0, false, string.Empty, string.Empty, true, Utils.IsMySQL(), string.Empty),
+				new ColumnDef("kiosk_name", COLTYPE.COLTYPE_ASTRING, 25, false),
+				new ColumnDef("unit_name", COLTYPE.COLTYPE_ASTRING, 25, false),
+				new ColumnDef("data", COLTYPE.COLTYPE_TEXT, 0, true),
+				new ColumnDef("result", COLTYPE.COLTYPE_TEXT, 0, true),
+				new ColumnDef("ts", COLTYPE.COLTYPE_TIMESTAMP, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "CURRENT_TIMESTAMP" : string.Empty, string.Empty))));
 			#endregion
 
 			#region tbl_srvy_ques
@@ -605,12 +605,12 @@ namespace QuaviTec
 			// Project_ID to tbl_project.
 			ActionList.Add(new TableCreateAction(new TableDef("tbl_srvy_ques",
 				new PriKeyIntColDef("Ques_ID", true, "PK_tbl_srvy_ques", true),
-				new ColumnDef("Project_ID", COLTYPE.INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty),
-				new ColumnDef("ID", COLTYPE.INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty),
-				new ColumnDef("column_name", COLTYPE.VAR, 50, false),
-				new ColumnDef("Question", COLTYPE.VAR, 50, true),
-                new ColumnDef("Active", COLTYPE.BIT, 0, false, Utils.IsMySQL() ? "0" : "1", "DF_tbl_srvy_ques_Active"),
-                new ColumnDef("Timestamp", COLTYPE.DATETIME, 0, false, Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : "CURRENT_TIMESTAMP", "DF_tbl_srvy_ques_Timestamp"))));
+				new ColumnDef("Project_ID", COLTYPE.COLTYPE_INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty),
+				new ColumnDef("ID", COLTYPE.COLTYPE_INT, 0, false, Utils.IsMySQL() ? "0" : string.Empty, string.Empty),
+				new ColumnDef("column_name", COLTYPE.COLTYPE_ASTRING, 50, false),
+				new ColumnDef("Question", COLTYPE.COLTYPE_ASTRING, 50, true),
+                new ColumnDef("Active", COLTYPE.COLTYPE_BIT, 0, false, Utils.IsMySQL() ? "0" : "1", "DF_tbl_srvy_ques_Active"),
+                new ColumnDef("Timestamp", COLTYPE.COLTYPE_DATETIME, 0, false, Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : "CURRENT_TIMESTAMP", "DF_tbl_srvy_ques_Timestamp"))));
 			if( !Utils.IsMySQL() )
             {
                 ActionList.Add(new IndexAddAction("tbl_srvy_ques_Project_ID_idx", "tbl_srvy_ques", "Project_ID"));
@@ -631,10 +631,10 @@ namespace QuaviTec
 			// is empty, and what ColumnDef does with that is up to it.
 			ActionList.Add(new TableCreateAction(new TableDef("tbl_status_hist",
 				new PriKeyIntColDef("statushist_id", true, "PK_tbl_status_hist"),
-				new ColumnDef("kiosk_id", COLTYPE.INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty),
-				new ColumnDef("severity_level", COLTYPE.INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty),
-				new ColumnDef("status_timestamp", COLTYPE.DATETIME, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty),
-				new ColumnDef("manual_change", COLTYPE.DOUBLEFLOAT, 0, true, !Utils.IsMySQL() ? "0" : string.Empty, "DF_tbl_status_hist_manual_change"))));
+				new ColumnDef("kiosk_id", COLTYPE.COLTYPE_INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty),
+				new ColumnDef("severity_level", COLTYPE.COLTYPE_INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty),
+				new ColumnDef("status_timestamp", COLTYPE.COLTYPE_DATETIME, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty),
+				new ColumnDef("manual_change", COLTYPE.COLTYPE_FLOAT, 0, true, !Utils.IsMySQL() ? "0" : string.Empty, "DF_tbl_status_hist_manual_change"))));
             if( !Utils.IsMySQL() )
             {
                 ActionList.Add(new IndexAddAction("tbl_status_hist_kiosk_id_idx", "tbl_status_hist", "kiosk_id"));
@@ -654,9 +654,9 @@ namespace QuaviTec
 			// fail_count has a default of 0 only on MySQL and is nullable everywhere.
 			ActionList.Add(new TableCreateAction(new TableDef("tbl_status_hist_det",
 				new PriKeyIntColDef("statushistdet_id", true, "PK_tbl_status_hist_det"),
-				new ColumnDef("statushist_id", COLTYPE.INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty),
-				new ColumnDef("failtype_id", COLTYPE.INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty),
-				new ColumnDef("fail_count", COLTYPE.INT, 0, true, Utils.IsMySQL() ? "0" : string.Empty, string.Empty))));
+				new ColumnDef("statushist_id", COLTYPE.COLTYPE_INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty),
+				new ColumnDef("failtype_id", COLTYPE.COLTYPE_INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty),
+				new ColumnDef("fail_count", COLTYPE.COLTYPE_INT, 0, true, Utils.IsMySQL() ? "0" : string.Empty, string.Empty))));
             if( !Utils.IsMySQL() )
             {
                 ActionList.Add(new IndexAddAction("tbl_status_hist_det_statushist_id_idx", "tbl_status_hist_det", "statushist_id"));
@@ -674,11 +674,11 @@ namespace QuaviTec
             // nullable, so "no session" reads as '' on one database type and as null on the other.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_update_history",
                 new PriKeyIntColDef( "hist_id", true, "PK_tbl_update_history",true ),
-                new ColumnDef( "kiosk_id", COLTYPE.INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
-                new ColumnDef( "path", COLTYPE.VAR, 255, true ),
-                new ColumnDef( "filename", COLTYPE.VAR, 50, true ),
-                new ColumnDef( "timestamp", COLTYPE.DATETIME, 0, true ),
-                new ColumnDef( "session_guid", COLTYPE.VAR, 50, !Utils.IsMySQL(), Utils.IsMySQL() ? "''" : string.Empty, string.Empty ) ) ) );
+                new ColumnDef( "kiosk_id", COLTYPE.COLTYPE_INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
+                new ColumnDef( "path", COLTYPE.COLTYPE_ASTRING, 255, true ),
+                new ColumnDef( "filename", COLTYPE.COLTYPE_ASTRING, 50, true ),
+                new ColumnDef( "timestamp", COLTYPE.COLTYPE_DATETIME, 0, true ),
+                new ColumnDef( "session_guid", COLTYPE.COLTYPE_ASTRING, 50, !Utils.IsMySQL(), Utils.IsMySQL() ? "''" : string.Empty, string.Empty ) ) ) );
             if( !Utils.IsMySQL() )
             {
                 ActionList.Add( new IndexAddAction( "tbl_update_history_kiosk_id_idx", "tbl_update_history", "kiosk_id" ) );
@@ -697,17 +697,17 @@ namespace QuaviTec
             // Same layout as tbl_kiosk_events plus an emailed flag.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_urgent_events",
                 new PriKeyIntColDef( "urgent_id", true, "PK_tbl_urgent_events" ),
-                new ColumnDef( "kiosk_id", COLTYPE.INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
-                new ColumnDef( "severity", COLTYPE.INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
-                new ColumnDef( "client_eventlog_id", COLTYPE.INT, 0, true ),
-                new ColumnDef( "event_string", COLTYPE.LONGVAR, 0, true ),
-                new ColumnDef( "event_source", COLTYPE.VAR, 100, true ),
-                new ColumnDef( "event_eventid", COLTYPE.INT, 0, true ),
-                new ColumnDef( "event_timestamp", COLTYPE.DATETIME, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty ),
-                new ColumnDef( "server_timestamp_recvd", COLTYPE.DATETIME, 0, true ),
-                new ColumnDef( "emailed", COLTYPE.BIT, 0, true ),
-                new ColumnDef( "event_database", COLTYPE.INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
-                new ColumnDef( "client_version", COLTYPE.INT, 0, true ) ) ) );
+                new ColumnDef( "kiosk_id", COLTYPE.COLTYPE_INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
+                new ColumnDef( "severity", COLTYPE.COLTYPE_INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
+                new ColumnDef( "client_eventlog_id", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "event_string", COLTYPE.COLTYPE_TEXT, 0, true ),
+                new ColumnDef( "event_source", COLTYPE.COLTYPE_ASTRING, 100, true ),
+                new ColumnDef( "event_eventid", COLTYPE.COLTYPE_INT, 0, true ),
+                new ColumnDef( "event_timestamp", COLTYPE.COLTYPE_DATETIME, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "'0000-00-00 00:00:00'" : string.Empty, string.Empty ),
+                new ColumnDef( "server_timestamp_recvd", COLTYPE.COLTYPE_DATETIME, 0, true ),
+                new ColumnDef( "emailed", COLTYPE.COLTYPE_BIT, 0, true ),
+                new ColumnDef( "event_database", COLTYPE.COLTYPE_INT, 0, !Utils.IsMySQL(), Utils.IsMySQL() ? "0" : string.Empty, string.Empty ),
+                new ColumnDef( "client_version", COLTYPE.COLTYPE_INT, 0, true ) ) ) );
             if( !Utils.IsMySQL() )
             {
                 ActionList.Add( new IndexAddAction( "tbl_urgent_events_kiosk_id_idx", "tbl_urgent_events", "kiosk_id" ) );
@@ -734,16 +734,16 @@ namespace QuaviTec
             // explicitly.
             ActionList.Add( new TableCreateAction( new TableDef( "tbl_user",
                 new PriKeyIntColDef( "user_id", true, "PK_tbl_kiosk_owner" ),
-                new ColumnDef( "first_name", COLTYPE.VAR, 30, true ),
-                new ColumnDef( "last_name", COLTYPE.VAR, 30, true ),
-                new ColumnDef( "logon", COLTYPE.VAR, 20, true ),
-                new ColumnDef( "password", COLTYPE.VAR, 20, true ),
-                new ColumnDef( "active", COLTYPE.BIT, 0, false, "0", "DF_tbl_kiosk_owner_active" ),
-                new ColumnDef( "timestamp", COLTYPE.DATETIME, 0, true ),
-                new ColumnDef( "projmgmt", COLTYPE.BIT, 0, true ),
-                new ColumnDef( "kioskmgmt", COLTYPE.BIT, 0, true ),
-                new ColumnDef( "statsmgmt", COLTYPE.BIT, 0, true ),
-                new ColumnDef( "kiosks_view", COLTYPE.VAR,10, true ) ) ) );
+                new ColumnDef( "first_name", COLTYPE.COLTYPE_ASTRING, 30, true ),
+                new ColumnDef( "last_name", COLTYPE.COLTYPE_ASTRING, 30, true ),
+                new ColumnDef( "logon", COLTYPE.COLTYPE_ASTRING, 20, true ),
+                new ColumnDef( "password", COLTYPE.COLTYPE_ASTRING, 20, true ),
+                new ColumnDef( "active", COLTYPE.COLTYPE_BIT, 0, false, "0", "DF_tbl_kiosk_owner_active" ),
+                new ColumnDef( "timestamp", COLTYPE.COLTYPE_DATETIME, 0, true ),
+                new ColumnDef( "projmgmt", COLTYPE.COLTYPE_BIT, 0, true ),
+                new ColumnDef( "kioskmgmt", COLTYPE.COLTYPE_BIT, 0, true ),
+                new ColumnDef( "statsmgmt", COLTYPE.COLTYPE_BIT, 0, true ),
+                new ColumnDef( "kiosks_view", COLTYPE.COLTYPE_ASTRING,10, true ) ) ) );
             if( !Utils.IsMySQL() )
             {
                 ActionList.Add( new IndexAddAction( "tbl_user_active_idx", "tbl_user", "active" ) );

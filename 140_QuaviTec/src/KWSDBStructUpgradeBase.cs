@@ -27,7 +27,7 @@ namespace QuaviTec
         {
             // A fresh install runs every module regardless of version, so the structure always
             // ends at the newest compiled step.
-            if (Globals.RunMode == RunModes.DS_INSTALL) //For a new install, always create the database structure as whatever it was last compiled at.
+            if (Globals.RunMode == RunModes.Create) //For a new install, always create the database structure as whatever it was last compiled at.
                 return false;
 
             bool bNoUpgradeNeeded = false;

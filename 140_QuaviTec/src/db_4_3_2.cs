@@ -27,7 +27,7 @@ namespace QuaviTec
                 new CreateDB.ColumnDef[] 
                 { 
                     new CreateDB.PriKeyIntColDef("noauth_id", true, "PK_tbl_consolenoauth"),
-                    new CreateDB.ColumnDef("vdirpath", CreateDB.COLTYPE.CT_STRING, 400, false)
+                    new CreateDB.ColumnDef("vdirpath", CreateDB.COLTYPE.COLTYPE_STRING, 400, false)
                 })));
 
             // Add column index
@@ -45,29 +45,29 @@ namespace QuaviTec
             if (CreateDB.Utils.IsMySQL())
             {
                 // Add the foreign key constraint on tbl_role to cascade
-                ActionList.Add(new CreateDB.FKConstraintAddAction("tbl_role", "FK_tbl_role_tbl_site", "site_id", "tbl_site", "site_id", CreateDB.FKConstraintAddAction.FKActions.CASCADE, CreateDB.FKConstraintAddAction.FKActions.CASCADE));
+                ActionList.Add(new CreateDB.FKConstraintAddAction("tbl_role", "FK_tbl_role_tbl_site", "site_id", "tbl_site", "site_id", CreateDB.FKConstraintAddAction.FKActions.Cascade, CreateDB.FKConstraintAddAction.FKActions.Cascade));
             }
             // SQL Server requires more fixing due to multiple cascade paths.
             if (CreateDB.Utils.IsMSSQL2K())
             {
                 // First, drop the existing constraint and add the new correct one
-                ActionList.Add(new CreateDB.FKConstraintDropAction("tbl_role", "FK_tbl_role_tbl_site"), CreateDB.ITEMFAILURETYPE.CONTINUE);
+                ActionList.Add(new CreateDB.FKConstraintDropAction("tbl_role", "FK_tbl_role_tbl_site"), CreateDB.ITEMFAILURETYPE.ALLOWFAIL_ALLENGINES);
                 // The key is re-added with no cascade, which avoids SQL Server's
                 // multiple-cascade-path rule. The delete triggers below take over the cleanup that
                 // MySQL gets from CASCADE. The drop above is allowed to fail, so the step still
                 // runs when the constraint is absent.
-                ActionList.Add(new CreateDB.FKConstraintAddAction("tbl_role", "FK_tbl_role_tbl_site", "site_id", "tbl_site", "site_id", CreateDB.FKConstraintAddAction.FKActions.NONE, CreateDB.FKConstraintAddAction.FKActions.NONE));
+                ActionList.Add(new CreateDB.FKConstraintAddAction("tbl_role", "FK_tbl_role_tbl_site", "site_id", "tbl_site", "site_id", CreateDB.FKConstraintAddAction.FKActions.NoAction, CreateDB.FKConstraintAddAction.FKActions.NoAction));
 
                 // Now add the trigger for the role delete to fix permissions
                 ActionList.Add(new CreateDB.TriggerCreateAction(
                     "tbl_role_delrole_Deltrg",
                     "tbl_role",
-                    CreateDB.TriggerTime.AFTER,
-                    CreateDB.TriggerEvent.DELETE,
+                    CreateDB.TriggerTime.AfterAction,
+                    CreateDB.TriggerEvent.OnDelete,
                     new CreateDB.ActionItem[] {
                         new CreateDB.GenericSQLStatementAction("declare " + CreateDB.Utils.Database.GetLocalDBVarName("d_roleid") + " int;"), 
                         new CreateDB.GenericSQLStatementAction("set " + CreateDB.Utils.Database.GetLocalDBVarName("d_roleid") + " = (select role_id from " + 
-                            CreateDB.Utils.Database.GetDBTriggerTable() + ");"),
+                            CreateDB.Utils.Database.GetDBTriggerTable(false) + ");"),
 
                         new CreateDB.RowDataUpdate("tbl_group_members", "role_id", "NULL", "role_id = " + CreateDB.Utils.Database.GetLocalDBVarName("d_roleid")),
                         new CreateDB.RowDataUpdate("tbl_project_members", "role_id", "NULL", "role_id = " + CreateDB.Utils.Database.GetLocalDBVarName("d_roleid")),
@@ -79,12 +79,12 @@ namespace QuaviTec
                 ActionList.Add(new CreateDB.TriggerCreateAction(
                     "tbl_site_delsite_Deltrg",
                     "tbl_site",
-                    CreateDB.TriggerTime.AFTER,
-                    CreateDB.TriggerEvent.DELETE,
+                    CreateDB.TriggerTime.AfterAction,
+                    CreateDB.TriggerEvent.OnDelete,
                     new CreateDB.ActionItem[] {
                         new CreateDB.GenericSQLStatementAction("declare " + CreateDB.Utils.Database.GetLocalDBVarName("d_siteid") + " int;"), 
                         new CreateDB.GenericSQLStatementAction("set " + CreateDB.Utils.Database.GetLocalDBVarName("d_siteid") + " = (select site_id from " + 
-                            CreateDB.Utils.Database.GetDBTriggerTable() + ");"),
+                            CreateDB.Utils.Database.GetDBTriggerTable(false) + ");"),
 
                         new CreateDB.RowDataDeleteAction("tbl_role", "site_id = " + CreateDB.Utils.Database.GetLocalDBVarName("d_siteid"))
                     },

@@ -23,7 +23,7 @@ namespace QuaviTec
 
         public bool Run()
         {
-            ActionList.Add(new CreateDB.ColumnAddAction("tbl_status_hist_det", new CreateDB.ColumnDef("triggered", CreateDB.COLTYPE.CT_BOOL, 0, false, "0", "DF_tbl_status_hist_det_triggered")));
+            ActionList.Add(new CreateDB.ColumnAddAction("tbl_status_hist_det", new CreateDB.ColumnDef("triggered", CreateDB.COLTYPE.COLTYPE_BIT, 0, false, "0", "DF_tbl_status_hist_det_triggered")));
             // The column is non-null with a default of 0, so existing rows get a value before the
             // index is built.
             ActionList.Add(new CreateDB.IndexAddAction("IX_tbl_status_hist_det_triggered", "tbl_status_hist_det", "triggered"));
@@ -53,7 +53,7 @@ namespace QuaviTec
 
                     switch (CreateDB.Globals.DatabaseEngineType)
                     {
-                        case CreateDB.DatabaseEngineTypes.MSSQL2K:
+                        case CreateDB.DatabaseEngineTypes.MicrosoftSQLServer:
                             // SQL Server needs the UPDATE ... FROM ... JOIN form to update through
                             // joins.
                             statement = "UPDATE tbl_status_hist_det SET triggered = 1 FROM " +
@@ -68,7 +68,7 @@ namespace QuaviTec
 
                             break;
 
-                        case CreateDB.DatabaseEngineTypes.MYSQL:
+                        case CreateDB.DatabaseEngineTypes.MySQLServer:
                             // MySQL uses the multi-table UPDATE syntax. The join conditions move
                             // into WHERE.
                             statement = "UPDATE tbl_status_hist_det, tbl_failtypes, tbl_failalert_kiosk SET " +

@@ -49,7 +49,7 @@ namespace QuaviTec
                 new CreateDB.ColumnDef[]
                 {
                     new CreateDB.PriKeyIntColDef("event_source_id", true, "PK_tbl_event_source"),
-                    new CreateDB.ColumnDef("event_source_name", CreateDB.COLTYPE.CT_STRING, 100, true) // unique
+                    new CreateDB.ColumnDef("event_source_name", CreateDB.COLTYPE.COLTYPE_STRING, 100, true) // unique
                 })));
 
             // Create index for event entries
@@ -69,18 +69,18 @@ namespace QuaviTec
                 new CreateDB.ColumnDef[]
                 {
                     new CreateDB.PriKeyBigIntColDef("event_entry_id", true, "PK_tbl_event_entries"),
-                    new CreateDB.ColumnDef("kiosk_id", CreateDB.COLTYPE.CT_INT, 0, false), // Changed from logging. This is a foreign key.
-                    new CreateDB.ColumnDef("severity", CreateDB.COLTYPE.CT_INT, 0, true),
-                    new CreateDB.ColumnDef("client_eventlog_id", CreateDB.COLTYPE.CT_INT, 0, true),
-                    new CreateDB.ColumnDef("event_string", CreateDB.COLTYPE.CT_MEMO, 0, true),
-                    new CreateDB.ColumnDef("event_source_id", CreateDB.COLTYPE.CT_INT, 0, false),// Changed from logging. This is a foreign key.
-                    new CreateDB.ColumnDef("event_eventid", CreateDB.COLTYPE.CT_INT, 0, true),
-                    new CreateDB.ColumnDef("event_timestamp", CreateDB.COLTYPE.CT_DATETIME, 0, true),
-                    new CreateDB.ColumnDef("server_timestamp_recvd", CreateDB.COLTYPE.CT_DATETIME, 0, true),
-                    new CreateDB.ColumnDef("event_database", CreateDB.COLTYPE.CT_INT, 0, true),
-                    new CreateDB.ColumnDef("client_version", CreateDB.COLTYPE.CT_INT, 0, true),
-                    new CreateDB.ColumnDef("event_standard", CreateDB.COLTYPE.CT_BOOL, 0, false, "0", "DF_tbl_event_entries_event_standard"),
-                    new CreateDB.ColumnDef("event_urgent", CreateDB.COLTYPE.CT_BOOL, 0, false, "0", "DF_tbl_event_entries_event_urgent")
+                    new CreateDB.ColumnDef("kiosk_id", CreateDB.COLTYPE.COLTYPE_INT, 0, false), // Changed from logging. This is a foreign key.
+                    new CreateDB.ColumnDef("severity", CreateDB.COLTYPE.COLTYPE_INT, 0, true),
+                    new CreateDB.ColumnDef("client_eventlog_id", CreateDB.COLTYPE.COLTYPE_INT, 0, true),
+                    new CreateDB.ColumnDef("event_string", CreateDB.COLTYPE.COLTYPE_TEXT, 0, true),
+                    new CreateDB.ColumnDef("event_source_id", CreateDB.COLTYPE.COLTYPE_INT, 0, false),// Changed from logging. This is a foreign key.
+                    new CreateDB.ColumnDef("event_eventid", CreateDB.COLTYPE.COLTYPE_INT, 0, true),
+                    new CreateDB.ColumnDef("event_timestamp", CreateDB.COLTYPE.COLTYPE_DATETIME, 0, true),
+                    new CreateDB.ColumnDef("server_timestamp_recvd", CreateDB.COLTYPE.COLTYPE_DATETIME, 0, true),
+                    new CreateDB.ColumnDef("event_database", CreateDB.COLTYPE.COLTYPE_INT, 0, true),
+                    new CreateDB.ColumnDef("client_version", CreateDB.COLTYPE.COLTYPE_INT, 0, true),
+                    new CreateDB.ColumnDef("event_standard", CreateDB.COLTYPE.COLTYPE_BIT, 0, false, "0", "DF_tbl_event_entries_event_standard"),
+                    new CreateDB.ColumnDef("event_urgent", CreateDB.COLTYPE.COLTYPE_BIT, 0, false, "0", "DF_tbl_event_entries_event_urgent")
                 })));
 
             // Create relationships
@@ -114,7 +114,7 @@ namespace QuaviTec
             // on event_source_name requires.
             switch (CreateDB.Globals.DatabaseEngineType)
             {
-                case CreateDB.DatabaseEngineTypes.MSSQL2K:
+                case CreateDB.DatabaseEngineTypes.MicrosoftSQLServer:
                     // SQL Server cannot apply MIN to ntext/text, so event_string is cast to
                     // nvarchar(4000) first. Longer strings are cut to 4000 characters.
                     insertQry = @"SELECT kiosk_id, MIN(severity) AS severity, client_eventlog_id, MIN(CAST(event_string AS nvarchar(4000))) AS event_string, MIN(event_source_id) AS event_source_id, " +
@@ -124,7 +124,7 @@ namespace QuaviTec
                         "GROUP BY kiosk_id, client_eventlog_id, event_timestamp";
                     break;
 
-                case CreateDB.DatabaseEngineTypes.MYSQL:
+                case CreateDB.DatabaseEngineTypes.MySQLServer:
                     insertQry = @"SELECT kiosk_id, MIN(severity) AS severity, client_eventlog_id, MIN(event_string) AS event_string, MIN(event_source_id) AS event_source_id, " +
                         "MIN(event_eventid) AS event_eventid, event_timestamp, MIN(server_timestamp_recvd) AS server_timestamp_recvd, MIN(event_database) AS event_database, MIN(client_version) AS client_version, 1 AS event_standard FROM " +
                         "tbl_event_sources INNER JOIN " +
@@ -145,13 +145,13 @@ namespace QuaviTec
             {
                 // Entries that also appear in the urgent table are flagged urgent, using the same
                 // three-column key as the unique index.
-                case CreateDB.DatabaseEngineTypes.MSSQL2K:
+                case CreateDB.DatabaseEngineTypes.MicrosoftSQLServer:
                     ActionList.Add(new CreateDB.RowDataUpdate("tbl_event_entries", "event_urgent", "1", "tbl_event_entries INNER JOIN " +
                     "tbl_urgent_events ON tbl_event_entries.kiosk_id = tbl_urgent_events.kiosk_id AND tbl_event_entries.client_eventlog_id = tbl_urgent_events.client_eventlog_id AND " +
                     "tbl_event_entries.event_timestamp = tbl_urgent_events.event_timestamp"), 3600);
                     break;
 
-                case CreateDB.DatabaseEngineTypes.MYSQL:
+                case CreateDB.DatabaseEngineTypes.MySQLServer:
                     ActionList.Add(new CreateDB.RowDataUpdate("tbl_event_entries, tbl_urgent_events", "event_urgent", "1", "tbl_event_entries.kiosk_id = tbl_urgent_events.kiosk_id AND " +
                         "tbl_event_entries.client_eventlog_id = tbl_urgent_events.client_eventlog_id AND " +
                         "tbl_event_entries.event_timestamp = tbl_urgent_events.event_timestamp"), 3600);
@@ -179,7 +179,7 @@ namespace QuaviTec
             // the GROUP BY collapses those.
             switch (CreateDB.Globals.DatabaseEngineType)
             {
-                case CreateDB.DatabaseEngineTypes.MSSQL2K:
+                case CreateDB.DatabaseEngineTypes.MicrosoftSQLServer:
                     insertqry2 = @"SELECT kiosk_id, MIN(severity) AS severity, client_eventlog_id, MIN(CAST(event_string AS nvarchar(4000))) AS event_string, MIN(event_source_id) AS event_source_id, " +
                         "MIN(event_eventid) AS event_eventid, event_timestamp, MIN(server_timestamp_recvd) AS server_timestamp_recvd, MIN(event_database) AS event_database, MIN(client_version) AS client_version, 1 AS event_urgent FROM " +
                         "tbl_event_sources INNER JOIN " +
@@ -187,7 +187,7 @@ namespace QuaviTec
                         "GROUP BY kiosk_id, client_eventlog_id, event_timestamp";
                     break;
 
-                case CreateDB.DatabaseEngineTypes.MYSQL:
+                case CreateDB.DatabaseEngineTypes.MySQLServer:
                     insertqry2 = @"SELECT kiosk_id, MIN(severity) AS severity, client_eventlog_id, MIN(event_string) AS event_string, MIN(event_source_id) AS event_source_id, " +
                         "MIN(event_eventid) AS event_eventid, event_timestamp, MIN(server_timestamp_recvd) AS server_timestamp_recvd, MIN(event_database) AS event_database, MIN(client_version) AS client_version, 1 AS event_urgent FROM " +
                         "tbl_event_sources INNER JOIN " +
@@ -209,7 +209,7 @@ namespace QuaviTec
             ActionList.Add(new CreateDB.TableDropAction("tbl_urgent_events"));
 
             // Finally add delete kiosks on create from unknown to the site
-            ActionList.Add(new CreateDB.ColumnAddAction("tbl_site", new CreateDB.ColumnDef("allow_auto_kiosk_create", CreateDB.COLTYPE.CT_BOOL, 0, true)));
+            ActionList.Add(new CreateDB.ColumnAddAction("tbl_site", new CreateDB.ColumnDef("allow_auto_kiosk_create", CreateDB.COLTYPE.COLTYPE_BIT, 0, true)));
 
             #endregion
 

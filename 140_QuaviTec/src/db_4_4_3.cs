@@ -57,20 +57,20 @@ namespace QuaviTec
             #region Bugfix: Large URLs cause saving issue
 
             // fix: increases max length for last URL columns.
-            ActionList.Add(new CreateDB.ColumnModAction("tbl_heartbeat", new CreateDB.ColumnDef("last_page_URL", CreateDB.COLTYPE.CT_STRING, 2083, true)));
+            ActionList.Add(new CreateDB.ColumnModAction("tbl_heartbeat", new CreateDB.ColumnDef("last_page_URL", CreateDB.COLTYPE.COLTYPE_STRING, 2083, true)));
             // Each ColumnModAction redefines the whole column, so its nullability is restated here
             // as nullable.
-            ActionList.Add(new CreateDB.ColumnModAction("tbl_heartbeat", new CreateDB.ColumnDef("last_error_URL", CreateDB.COLTYPE.CT_STRING, 2083, true)));
-            ActionList.Add(new CreateDB.ColumnModAction("tbl_kiosk_stats_det", new CreateDB.ColumnDef("screen_url", CreateDB.COLTYPE.CT_STRING, 2083, true)));
+            ActionList.Add(new CreateDB.ColumnModAction("tbl_heartbeat", new CreateDB.ColumnDef("last_error_URL", CreateDB.COLTYPE.COLTYPE_STRING, 2083, true)));
+            ActionList.Add(new CreateDB.ColumnModAction("tbl_kiosk_stats_det", new CreateDB.ColumnDef("screen_url", CreateDB.COLTYPE.COLTYPE_STRING, 2083, true)));
 
             #endregion
 
             #region Feature: Location Hierarchy
 
-            ActionList.Add(new CreateDB.ColumnAddAction("tblDevice", new CreateDB.ColumnDef("lLocationID", CreateDB.COLTYPE.CT_INT, 0, true)));
+            ActionList.Add(new CreateDB.ColumnAddAction("tblDevice", new CreateDB.ColumnDef("lLocationID", CreateDB.COLTYPE.COLTYPE_INT, 0, true)));
             // Existing devices are non-null with a default of 1, so they are treated as active
             // after the upgrade. lLocationID is nullable, so existing rows keep no location.
-            ActionList.Add(new CreateDB.ColumnAddAction("tblDevice", new CreateDB.ColumnDef("bIsActive", CreateDB.COLTYPE.CT_BOOL, 0, false, "1", "DF_tblDevice_bIsActive")));
+            ActionList.Add(new CreateDB.ColumnAddAction("tblDevice", new CreateDB.ColumnDef("bIsActive", CreateDB.COLTYPE.COLTYPE_BIT, 0, false, "1", "DF_tblDevice_bIsActive")));
 
             #endregion
 
