@@ -7,7 +7,6 @@ using System.Xml;
 using System.IO;
 using System.IO.Compression;
 
-using CSUtility.Support;
 
 
 using System.Runtime.InteropServices;

@@ -16,7 +16,7 @@ namespace SELVITEC
     /// Server handlers for kiosk monitoring: answers the event-count query, sends event and
     /// status-change e-mails, and reads a kiosk's time zone from heartbeat data.
     /// </summary>
-    public static class RemoteMonitoring
+    public static partial class RemoteMonitoring
     {
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace SELVITEC
     /// <summary>
     /// Handlers for kiosk commands that work on server-side screenshot storage.
     /// </summary>
-    public static class ServerCommands
+    public static partial class ServerCommands
     {
         /// <summary>
         /// Returns &lt;base&gt;\&lt;site id&gt;\&lt;kiosk id&gt;, creating it if needed. The base
