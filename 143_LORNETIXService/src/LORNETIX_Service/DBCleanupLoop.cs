@@ -8,7 +8,6 @@ using Utils = CS_Utility_Lib.Database.Utils;
 using serverlib;
 using serverlib.Database;
 using serverlib.Sites;
-using serverlib.SiteGroups;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -292,7 +291,7 @@ namespace LORNETIX_Service {
         /// </summary>
         string TOP {
             get {
-                if (serverlib.Database.Settings.DataBaseType != serverlib.Database.LORNETIXDatabaseType.MSSQL)
+                if (serverlib.Database.Settings.DataBaseType != serverlib.Database.LORNETIXDatabaseType.DB_MSSQL)
                     return string.Empty;
 
                 return " TOP(" + this.BatchSize + ")";
@@ -535,7 +534,7 @@ namespace LORNETIX_Service {
 
         private string LIMIT {
             get {
-                if (serverlib.Database.Settings.DataBaseType == serverlib.Database.LORNETIXDatabaseType.MSSQL)
+                if (serverlib.Database.Settings.DataBaseType == serverlib.Database.LORNETIXDatabaseType.DB_MSSQL)
                     return string.Empty;
 
                 return " LIMIT " + this.BatchSize;
@@ -564,8 +563,9 @@ namespace LORNETIX_Service {
             ArrayList SQLColl = new ArrayList();
             // The row cap is placed inside the subquery, ordered oldest first, instead of on the
             // outer DELETE. The heartbeat delete therefore removes the oldest rows in batches of
-            // BatchSize.
-            SQLColl.Add(string.Format("DELETE FROM tbl_heartbeat WHERE heartbeat_id IN (SELECT{0} heartbeat_id FROM tbl_heartbeat WHERE kiosk_id IN ({1}) AND server_timestamp < {2} ORDER BY server_timestamp ASC{3})", this.TOP, KIDCSV, CompareDateLocal, this.LIMIT));
+            // BatchSize. The limited subquery sits in a derived table, since MySQL takes no LIMIT
+            // directly inside IN.
+            SQLColl.Add(string.Format("DELETE FROM tbl_heartbeat WHERE heartbeat_id IN (SELECT heartbeat_id FROM (SELECT{0} heartbeat_id FROM tbl_heartbeat WHERE kiosk_id IN ({1}) AND server_timestamp < {2} ORDER BY server_timestamp ASC{3}) hb_batch)", this.TOP, KIDCSV, CompareDateLocal, this.LIMIT));
             SQLColl.Add(string.Format("DELETE{0} FROM tbl_event_entries WHERE kiosk_id IN ({1}) AND event_timestamp < {2}{3}", this.TOP, KIDCSV, CompareDateUTC, this.LIMIT));
             SQLColl.Add(string.Format("DELETE{0} FROM tbl_status_hist WHERE kiosk_id IN ({1}) AND status_timestamp < {2}{3}", this.TOP, KIDCSV, CompareDateLocal, this.LIMIT));
             // Detail rows are removed only once their parent status_hist rows are gone, so this
@@ -713,10 +713,10 @@ namespace LORNETIX_Service {
                                         // the screenshot cleanup.
                                         string databaseSafeName;
                                         switch (serverlib.Database.Settings.DataBaseType) {
-                                            case serverlib.Database.LORNETIXDatabaseType.MSSQL:
+                                            case serverlib.Database.LORNETIXDatabaseType.DB_MSSQL:
                                                 databaseSafeName = CS_Utility_Lib.Utils.MSDBFixStr(fi.FullName);
                                                 break;
-                                            case serverlib.Database.LORNETIXDatabaseType.MySQL:
+                                            case serverlib.Database.LORNETIXDatabaseType.DB_MYSQL41:
                                                 databaseSafeName = CS_Utility_Lib.Utils.MyDBFixStr(fi.FullName);
                                                 break;
                                             default:

@@ -926,10 +926,10 @@ namespace LORNETIX_Service
             {
                 switch (Settings.DataBaseType)
                 {
-                    case LORNETIXDatabaseType.MicrosoftSql:
+                    case LORNETIXDatabaseType.DB_MSSQL:
                         SqlStmt = "SELECT TOP 1 server_timestamp,heartbeat_interval FROM tbl_heartbeat WHERE kiosk_id = " + Kiosk_ID + " ORDER BY heartbeat_id DESC";
                         break;
-                    case LORNETIXDatabaseType.MySql:
+                    case LORNETIXDatabaseType.DB_MYSQL41:
                         SqlStmt = "SELECT server_timestamp,heartbeat_interval FROM tbl_heartbeat WHERE kiosk_id = " + Kiosk_ID + " ORDER BY heartbeat_id DESC LIMIT 1";
                         break;
                     default:
@@ -988,10 +988,10 @@ namespace LORNETIX_Service
             {
                 switch (Settings.DataBaseType)
                 {
-                    case LORNETIXDatabaseType.MicrosoftSql:
+                    case LORNETIXDatabaseType.DB_MSSQL:
                         SqlStmt = "SELECT TOP 1 status_timestamp FROM tbl_status_hist WHERE kiosk_id = " + Kiosk_ID + " AND manual_change = 1 ORDER BY statushist_id DESC";
                         break;
-                    case LORNETIXDatabaseType.MySql:
+                    case LORNETIXDatabaseType.DB_MYSQL41:
                         SqlStmt = "SELECT status_timestamp FROM tbl_status_hist WHERE kiosk_id = " + Kiosk_ID + " AND manual_change = 1 ORDER BY statushist_id DESC LIMIT 1";
                         break;
                     default:
@@ -1167,9 +1167,9 @@ namespace LORNETIX_Service
             // put in the keys to all the reasons why
             foreach (FailType fail in KioskStatus)
             {
-                // Fail types with a status of None did not cause the change, so they are left out
+                // Fail types with a status of Good did not cause the change, so they are left out
                 // of the list of causes.
-                if (fail.CurrentStatus == KioskStatuses.None) { continue; }
+                if (fail.CurrentStatus == KioskStatuses.Good) { continue; }
 
                 string work = fail.ShortDescription;
                 // When a fail type has no short description, its ID is printed instead, so every

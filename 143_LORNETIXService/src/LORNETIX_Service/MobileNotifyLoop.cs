@@ -21,7 +21,7 @@ namespace LORNETIX_Service
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, IncludeExceptionDetailInFaults = true)]
     class MobileNotifyLoop : FENLEMEXTaskBase, IMobileNotifySvc
     {
-        private static readonly Uri ServiceUri = new Uri(@"net.pipe://localhost/DormeRo/LORNETIX_Service_IMobileNotifySvc");
+        private static readonly Uri ServiceUri = new Uri(@"net.tcp://127.0.0.1:8731/DormeRo/LORNETIX_Service_IMobileNotifySvc");
         private ServiceHost _host;
         private Queue<NotifyMessage> _msgQueue;
 
@@ -34,9 +34,9 @@ namespace LORNETIX_Service
             : base(1000)
         {
             _msgQueue = new Queue<NotifyMessage>();
-            // A single service instance lets pipe callers enqueue into this same loop's queue.
+            // A single service instance lets callers enqueue into this same loop's queue.
             _host = new ServiceHost(this, ServiceUri);
-            _host.AddServiceEndpoint(typeof(IMobileNotifySvc), new NetNamedPipeBinding(), ServiceUri);
+            _host.AddServiceEndpoint(typeof(IMobileNotifySvc), new NetTcpBinding(SecurityMode.None), ServiceUri);
             _host.Open();
         }
 
@@ -146,7 +146,7 @@ namespace LORNETIX_Service
                 client.Headers["Authorization"] = String.Format(@"key={0}", Globals.AndroidPushAuthKey ?? NewAuthToken());
                 try
                 {
-                    string response = client.UploadString(@"https://android.googleapis.com/gcm/send", nm.ToJSON());
+                    string response = client.UploadString(Globals.SettingsIni.GetString(string.Empty, "AndroidPushServerUrl", @"https://android.googleapis.com/gcm/send"), nm.ToJSON());
 
                     try
                     {
@@ -263,7 +263,7 @@ namespace LORNETIX_Service
                                 // Re-enters the public enqueue path. This does not deadlock
                                 // because DoWork holds the queue lock only while dequeuing, never
                                 // while a message is pushed.
-                                PushNotificationMessageEx(NotificationTypes.PingId, null, null, extras, kid);
+                                PushNotificationMessageEx(NotificationTypes.NewPushId, null, null, extras, kid);
                             }
                         }
                     }
@@ -374,7 +374,7 @@ namespace LORNETIX_Service
         {
             using (WebClient client = new WebClient())
             {
-                byte[] buffer = client.DownloadData(@"https://cdn.vendor.example/KWSGCMKEY.dat");
+                byte[] buffer = client.DownloadData(Globals.SettingsIni.GetString(string.Empty, "AndroidPushKeyUrl", @"https://cdn.vendor.example/KWSGCMKEY.dat"));
                 BRIRONO.DormeRo.Licensing.LicenseServerLib.D(ref buffer);
                 string newAuth = Encoding.UTF8.GetString(buffer);
                 Globals.AndroidPushAuthKey = newAuth;
@@ -410,7 +410,7 @@ namespace LORNETIX_Service
             {
                 KioskIds = new int[0];
                 PushIds = new string[0];
-                NotifyType = NotificationTypes.Unspecified;
+                NotifyType = NotificationTypes.Unknown;
                 SendTime = StopWatch.ElapsedMilliseconds;
                 RetryTime = 0;
                 TTL = TimeSpan.FromMinutes(60.0);

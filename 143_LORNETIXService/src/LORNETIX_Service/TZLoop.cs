@@ -899,8 +899,8 @@ namespace LORNETIX_Service
 		{
 			// Row limiting is written for MSSQL and MySQL only; other database types get every
 			// row, and only the first row is used.
-			string SQL = "SELECT " + (serverlib.Database.Settings.DataBaseType == serverlib.Database.LORNETIXDatabaseType.MSSQL ? "TOP 1 " : string.Empty) + "* FROM tbl_kiosk_timezone WHERE kiosk_id = " + KID + " ORDER BY server_time_recvd_utc DESC" +
-				(serverlib.Database.Settings.DataBaseType == serverlib.Database.LORNETIXDatabaseType.MySQL ? " LIMIT 1" : string.Empty);
+			string SQL = "SELECT " + (serverlib.Database.Settings.DataBaseType == serverlib.Database.LORNETIXDatabaseType.DB_MSSQL ? "TOP 1 " : string.Empty) + "* FROM tbl_kiosk_timezone WHERE kiosk_id = " + KID + " ORDER BY server_time_recvd_utc DESC" +
+				(serverlib.Database.Settings.DataBaseType == serverlib.Database.LORNETIXDatabaseType.DB_MYSQL41 ? " LIMIT 1" : string.Empty);
 			using(DataTable Taffy = CS_Utility_Lib.Database.Utils.GetDataTable(SQL, SqlTimeout, dbc))
 			{
 				if(Taffy == null ||
