@@ -89,13 +89,13 @@ public partial class includes_CtrlKioskPicker_CtrlKioskPicker : System.Web.UI.Us
             }
             switch (cPageMode)
             {
-                case GlobalProperties.PageModes.SITE:
+                case GlobalProperties.PageModes.Site:
                     return GlobalProperties.cSiteID;
-                case GlobalProperties.PageModes.GROUP:
+                case GlobalProperties.PageModes.Group:
                     return GlobalProperties.cGroupID;
-                case GlobalProperties.PageModes.PROJECT:
+                case GlobalProperties.PageModes.Project:
                     return GlobalProperties.cProjectID;
-                case GlobalProperties.PageModes.KIOSK:
+                case GlobalProperties.PageModes.Kiosk:
                     return GlobalProperties.cKioskID;
                 default:
                     throw new Exception("Unsupported page mode.");
@@ -276,16 +276,16 @@ public partial class includes_CtrlKioskPicker_CtrlKioskPicker : System.Web.UI.Us
         int[] kIdList;
         switch (this.cPageMode)
         {
-            case GlobalProperties.PageModes.SITE:
+            case GlobalProperties.PageModes.Site:
                 kIdList = serverlib.Sites.UtilityFunctions.GetKioskIdsForSiteId(this.cContainerId, GlobalProperties.ShowInactiveProjSite, GlobalProperties.cDBConn);
                 break;
-            case GlobalProperties.PageModes.GROUP:
+            case GlobalProperties.PageModes.Group:
                 kIdList = serverlib.Groups.UtilityFunctions.GetKioskIdsForGroupId(this.cContainerId, GlobalProperties.ShowInactiveProjSite, GlobalProperties.cDBConn);
                 break;
-            case GlobalProperties.PageModes.PROJECT:
+            case GlobalProperties.PageModes.Project:
                 kIdList = serverlib.Projects.UtilityFunctions.GetKioskIdsForProjId(this.cContainerId, GlobalProperties.ShowInactiveProjSite, GlobalProperties.cDBConn);
                 break;
-            case GlobalProperties.PageModes.KIOSK:
+            case GlobalProperties.PageModes.Kiosk:
                 kIdList = new int[] { this.cContainerId };
                 break;
             default:

@@ -26,9 +26,9 @@ public partial class CtrlStatusResetSelector : System.Web.UI.UserControl
         get
         {
             // A value of any other type stored under this key is treated the same as a missing one
-            // and yields none.
+            // and yields Unknown.
             if (this.ViewState["_Mode"] == null || this.ViewState["_Mode"].GetType() != typeof(GlobalProperties.PageModes))
-                return GlobalProperties.PageModes.none;
+                return GlobalProperties.PageModes.Unknown;
             return (GlobalProperties.PageModes)this.ViewState["_Mode"];
         }
         set
@@ -46,13 +46,13 @@ public partial class CtrlStatusResetSelector : System.Web.UI.UserControl
             // handler then does nothing.
             switch (Mode)
             {
-                case GlobalProperties.PageModes.site:
+                case GlobalProperties.PageModes.Site:
                     return serverlib.Sites.UtilityFunctions.GetKioskIdsForSiteId(GlobalProperties.cSiteID, GlobalProperties.ShowInactiveProjSite);
-                case GlobalProperties.PageModes.group:
+                case GlobalProperties.PageModes.Group:
                     return serverlib.Groups.UtilityFunctions.GetKioskIdsForGroupId(GlobalProperties.cGroupID, GlobalProperties.ShowInactiveProjSite);
-                case GlobalProperties.PageModes.project:
+                case GlobalProperties.PageModes.Project:
                     return serverlib.Projects.UtilityFunctions.GetKioskIdsForProjId(GlobalProperties.cProjectID, GlobalProperties.ShowInactiveProjSite);
-                case GlobalProperties.PageModes.kiosk:
+                case GlobalProperties.PageModes.Kiosk:
                     return new int[] { GlobalProperties.cSelectedKioskID };
                 default:
                     return new int[0];
@@ -101,7 +101,7 @@ public partial class CtrlStatusResetSelector : System.Web.UI.UserControl
         if (!IsPostBack)
         {
             // The heading text is expected to contain "Kiosk", which is swapped for the current
-            // mode name, such as "site" or "group". This runs only on the first load, and the
+            // mode name, such as "Site" or "Group". This runs only on the first load, and the
             // label keeps its text across postbacks.
             lblStatusResetSelectorHeadText.Text = lblStatusResetSelectorHeadText.Text.Replace("Kiosk", Mode.ToString()); 
 
@@ -219,7 +219,7 @@ public partial class CtrlStatusResetSelector : System.Web.UI.UserControl
                 // Permission is checked per kiosk, against the project that kiosk belongs to. The
                 // first denied kiosk throws and stops the loop, so kiosks handled before it stay
                 // reset and keep their e-mails.
-                if (!GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.WebRemoteMgmt_Reset, Projects.UtilityFunctions.GetProjectIdFromKioskId(kioskid), RoleAccessType.Edit))
+                if (!GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditFailureMgr, Projects.UtilityFunctions.GetProjectIdFromKioskId(kioskid), RoleAccessType.Project))
                     throw new TokenPermissionException("You do not have permission to reset the status for kiosk id " + kioskid.ToString() + ".");
 
                 FailTypeCollection ftcol = new FailTypeCollection(kioskid);

@@ -10,7 +10,7 @@ public partial class Error : System.Web.UI.Page {
         get {
             try {
                 if (GlobalProperties.cUsertoken != null) {
-                    return GlobalProperties.cUsertoken.DoesTokenAllow(serverlib.Users.Roles.RolePerms.ViewEventLog, 0, serverlib.Users.Roles.RoleAccessType.Read);
+                    return GlobalProperties.cUsertoken.DoesTokenAllow(serverlib.Users.Roles.RolePerms.ViewServerEvents, 0, serverlib.Users.Roles.RoleAccessType.Server);
                 }
                 return false;
             } catch (Exception) {

@@ -97,7 +97,7 @@ public partial class login : System.Web.UI.Page {
             DataTable t = MainMenu.GetSiteListDT(auth.UserToken, false, GlobalProperties.cDBConn);
             // With no accessible site, only a token that allows Modify on site 0 and project 0 may
             // still sign in; any other account is treated as expired.
-            if ((t.Rows.Count == 0) && !auth.UserToken.DoesTokenAllow(0, 0, RoleAccessType.Modify)) {
+            if ((t.Rows.Count == 0) && !auth.UserToken.DoesTokenAllow(0, 0, RoleAccessType.Server)) {
                 lblLogonMessage.Text = "Account has expired.";
             } else {
                 GlobalProperties.cAuthResult = auth;

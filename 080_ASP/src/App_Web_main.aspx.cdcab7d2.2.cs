@@ -38,7 +38,7 @@ namespace ASP {
             if (!IsPostBack) {
                 // The permission check runs only on first load; postbacks rely on that first
                 // redirect having kept out users without read access to the overview report.
-                if (!GlobalProperties.cUsertoken.DoesTokenAllow(serverlib.Users.Roles.RolePerms.OverviewReport, GlobalProperties.cSiteID, serverlib.Users.Roles.RoleAccessType.ReadOnly)) {
+                if (!GlobalProperties.cUsertoken.DoesTokenAllow(serverlib.Users.Roles.RolePerms.ViewSiteOverviewReport, GlobalProperties.cSiteID, serverlib.Users.Roles.RoleAccessType.Site)) {
                     Response.Redirect("~/sitemgmt.aspx");
                 }
             }

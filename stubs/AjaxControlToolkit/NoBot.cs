@@ -38,7 +38,6 @@ namespace AjaxControlToolkit
         public int ResponseMinimumDelaySeconds { get; set; } = 2;
         public int CutoffWindowSeconds { get; set; } = 60;
         public int CutoffMaximumInstances { get; set; } = 5;
-        public string OnGenerateChallengeAndResponse { get; set; }
 
         string SessionKey { get { return "NoBot_" + UniqueID; } }
         string FieldName { get { return UniqueID + "$response"; } }

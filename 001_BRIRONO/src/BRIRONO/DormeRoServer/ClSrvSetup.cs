@@ -97,7 +97,7 @@ namespace BRIRONO.DormeRoServer
     {
         public override System.Web.UI.PageStatePersister GetStatePersister()
         {
-            return new System.Web.UI.SessionPageStatePersister(this.Page);
+            return new SessionPageStatePersister(this.Page);
         }
     } 
 }

@@ -217,7 +217,7 @@ public class GlobalProperties
         if (cAuthResult.GetAdditionalDataItem(AuthResultDataItems.LandingPage) != null)
             return (string)cAuthResult.GetAdditionalDataItem(AuthResultDataItems.LandingPage);
 
-        if (cAuthResult.UserToken.DoesTokenAllow(RolePerms.Block, cSiteID, RoleAccessType.User))
+        if (cAuthResult.UserToken.DoesTokenAllow(RolePerms.ViewSiteOverviewReport, cSiteID, RoleAccessType.Site))
             return "~/main.aspx";
 
         return "~/sitemgmt.aspx?resettab=true";

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="KioskTreePicker" %>
+<div id="treepicker" class="treepicker"></div>
