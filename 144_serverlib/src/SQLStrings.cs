@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 
 using serverlib.Database;
+using UtilityFunctions = serverlib.Database.UtilityFunctions;
 using serverlib.Users.Roles;
 using serverlib.Groups;
 using serverlib.FailureMgr;

@@ -7,6 +7,7 @@ using System.Data.Odbc;
 using System.IO;
 
 using serverlib.Database;
+using UtilityFunctions = serverlib.Database.UtilityFunctions;
 using serverlib.Users.Roles;
 using CS_Utility_Lib;
 using CS_Utility_Lib.Database;

@@ -406,7 +406,7 @@ namespace serverlib.ContentUpdate
             object ret = null;
 
             // Any database type other than MSSQL is treated as MySQL syntax.
-            if (Database.Settings.DataBaseType == Database.Settings.DatabaseType.MSSQL)
+            if (Database.Settings.DataBaseType == Database.LORNETIXDatabaseType.DB_MSSQL)
             {
                 //MS SQL
                 //add a TOP 1 statement to the SQL and execute

@@ -7,6 +7,7 @@ namespace serverlib.ContentUpdate
     using System.Collections;
     using System.Data;
     using System.Data.Odbc;
+    using CS_Utility_Lib;
 
     public class GroupRevision : Revision
     {
@@ -606,6 +607,66 @@ namespace serverlib.ContentUpdate
                 int iQueuePos = serverlib.Database.UtilityFunctions.GetRowValInt32(row, "queue_count", 0);
                 DateTime lastUpdated = serverlib.Database.UtilityFunctions.GetRowValDateTime(row, "LastUpdate", DateTime.MinValue);
                 this.ItemArray.Add(new RevisionChangeItem(iRevId, iRevItemId, sFilePath, sFileDescription, iAlphaUID, iBetaUID, iRelQAUID, lastUpdated, iUserId, sFileName, serverUrl, clientDirectory, iAction, sChecksum, iQueuePos, (FileSize) iFileLength));
+            }
+        }
+
+        /// <summary>
+        /// Writes the collection to tbl_release_det in one transaction: removed items are deleted,
+        /// new ones (id 0) inserted, the rest updated; a new item with a local file is queued in
+        /// tbl_chksum_queue for checksumming. Ids and queue counts are reloaded afterwards.
+        /// </summary>
+        public void SaveItems(UserToken ut)
+        {
+            using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                using (IDbTransaction dbt = dbc.BeginTransaction())
+                {
+                    foreach (RevisionChangeItem item in this.DelItemArray)
+                    {
+                        ExecItemSql(dbt, "DELETE FROM tbl_chksum_queue WHERE release_det_id = ?", item.RevisionItemID);
+                        ExecItemSql(dbt, "DELETE FROM tbl_release_det WHERE Change_ID = ?", item.RevisionItemID);
+                    }
+                    foreach (RevisionChangeItem item in this.ItemArray)
+                    {
+                        object length = item.FileSize.Value < 0 ? (object)DBNull.Value : item.FileSize.Value;
+                        object checksum = string.IsNullOrEmpty(item.CheckSum) ? (object)DBNull.Value : item.CheckSum;
+                        string serverUrl = item.WebServerFilePath + (item.WebServerFilePath.EndsWith("/") ? string.Empty : "/") + item.FileName;
+                        object[] vals = new object[] { this._revid, item.FileRevision, item.Description, item.AlphaQAUID, item.BetaQAUID, item.ReleaseQAUID,
+                            DateTime.Now, ut.UserID, item.FileName, item.WebServerFilePath, item.ClientDirectory, StringEnum.GetStringValue(item.FileAction),
+                            serverUrl, checksum, length };
+                        if (item.RevisionItemID > 0)
+                        {
+                            object[] upd = new object[vals.Length + 1];
+                            vals.CopyTo(upd, 0);
+                            upd[vals.Length] = item.RevisionItemID;
+                            ExecItemSql(dbt, "UPDATE tbl_release_det SET ID = ?, Local_Rev = ?, Description = ?, QA_Init_Alpha_user_id = ?, QA_Init_Beta_user_id = ?, QA_Init_Rel_user_id = ?, LastUpdate = ?, user_id = ?, Filename = ?, server_url = ?, client_path = ?, command = ?, full_server_url = ?, checksum = ?, filelength = ? WHERE Change_ID = ?", upd);
+                            continue;
+                        }
+                        ExecItemSql(dbt, "INSERT INTO tbl_release_det (ID, Local_Rev, Description, QA_Init_Alpha_user_id, QA_Init_Beta_user_id, QA_Init_Rel_user_id, LastUpdate, user_id, Filename, server_url, client_path, command, full_server_url, checksum, filelength) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", vals);
+                        if (!string.IsNullOrEmpty(item.LocalFilePathUsedForInternalUseOnlyOthersNeedNotApply))
+                            ExecItemSql(dbt, "INSERT INTO tbl_chksum_queue (release_det_id, local_file_path) VALUES (?, ?)",
+                                Convert.ToInt32(serverlib.Database.UtilityFunctions.GetLastIdentity(dbt)), item.LocalFilePathUsedForInternalUseOnlyOthersNeedNotApply);
+                    }
+                    this.LoadItems(dbt);
+                    dbt.Commit();
+                }
+            }
+        }
+
+        private static void ExecItemSql(IDbTransaction dbt, string sql, params object[] values)
+        {
+            using (IDbCommand cmd = dbt.Connection.CreateCommand())
+            {
+                cmd.Transaction = dbt;
+                cmd.CommandText = sql;
+                foreach (object v in values)
+                {
+                    IDbDataParameter p = cmd.CreateParameter();
+                    p.Value = v ?? DBNull.Value;
+                    cmd.Parameters.Add(p);
+                }
+                cmd.ExecuteNonQuery();
             }
         }
 

@@ -5,6 +5,7 @@ using System.Collections;
 using System.Text.RegularExpressions;
 using CS_Utility_Lib;
 using serverlib.Database;
+using UtilityFunctions = serverlib.Database.UtilityFunctions;
 using serverlib.Sites;
 using serverlib.Users.Roles;
 using serverlib.Groups;

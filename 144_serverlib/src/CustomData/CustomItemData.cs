@@ -3,6 +3,7 @@ using System.Collections;
 using System.Data;
 using System.Data.Odbc;
 using serverlib.Database;
+using UtilityFunctions = serverlib.Database.UtilityFunctions;
 using serverlib.Users.Roles;
 
 namespace serverlib.CustomData

@@ -7,6 +7,7 @@ using System.Data.Odbc;
 using System.Configuration;
 using System.IO;
 using Microsoft.Win32;
+using CS_Utility_Lib;
 using CS_Utility_Lib.Database;
 
 
@@ -918,6 +919,46 @@ namespace serverlib.Database
                 default:
                     // Reached only for a value outside the four defined modes.
                     throw new Exception("AHHHHHH");
+            }
+        }
+
+        public static string GetStandardISODateTimeString(DateTime StandDT, ISODateTimeMode DateTimeMode)
+        {
+            return GetStandardISODateTimeString(StandDT, DateTimeMode, false);
+        }
+
+        /// <summary>
+        /// Name of a custom data name id (tbl_custom_info_names), or null when it does not exist.
+        /// </summary>
+        public static string GetNameFromNameId(int NameId)
+        {
+            using (IDbConnection dbc = GetDBConnection())
+            {
+                dbc.Open();
+                object o = CS_Utility_Lib.Database.Utils.GetDataObject("SELECT custom_info_name FROM tbl_custom_info_names WHERE custom_info_name_id = " + NameId.ToString(), dbc);
+                return (o == null || o == DBNull.Value) ? null : Convert.ToString(o);
+            }
+        }
+
+        /// <summary>
+        /// Makes sure tbl_custom_info_name_type has a row for every CustomDataType.
+        /// </summary>
+        public static void PrepareInfoNameTypeTable()
+        {
+            using (OdbcConnection dbc = GetDBConnection())
+            {
+                dbc.Open();
+                foreach (serverlib.CustomData.CustomDataType t in Enum.GetValues(typeof(serverlib.CustomData.CustomDataType)))
+                {
+                    if (Convert.ToInt32(CS_Utility_Lib.Database.Utils.GetDataObject("SELECT COUNT(*) FROM tbl_custom_info_name_type WHERE custom_info_name_type_id = " + ((int)t).ToString(), dbc)) > 0)
+                        continue;
+                    using (OdbcCommand cmd = new OdbcCommand("INSERT INTO tbl_custom_info_name_type (custom_info_name_type_id, custom_info_name) VALUES (?, ?)", dbc))
+                    {
+                        cmd.Parameters.AddWithValue("@id", (int)t);
+                        cmd.Parameters.AddWithValue("@name", t.ToString());
+                        cmd.ExecuteNonQuery();
+                    }
+                }
             }
         }
 

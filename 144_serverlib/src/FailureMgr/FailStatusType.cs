@@ -1,4 +1,4 @@
-using BRIRONO.Shared.UtilityLib;
+using System;
 using System.ComponentModel;
 
 namespace serverlib.FailureMgr {

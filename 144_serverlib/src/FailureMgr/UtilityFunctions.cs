@@ -1,9 +1,7 @@
 using System;
 using System.Data;
-using CS_Utility_Lib.Utilities;
 using CS_Utility_Lib.Database;
 
-using BRIRONO.Shared.Utility;
 
 namespace serverlib.FailureMgr
 {

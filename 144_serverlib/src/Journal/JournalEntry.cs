@@ -134,15 +134,6 @@ namespace serverlib.Journal
     }
 
     /// <summary>
-    /// Enum to store both valid sorting modes AND verify their validity at compile time
-    /// </summary>
-    internal enum SortModes { EntryId, EntryDate }
-    /// <summary>
-    /// Enum to store valid sorting directions
-    /// </summary>
-    internal enum SortDirections { ASC, DESC }
-
-    /// <summary>
     /// Comparer for JournalEntry objects as a part of System.Array.Sort
     /// </summary>
     internal class JournalEntryComparer : IComparer

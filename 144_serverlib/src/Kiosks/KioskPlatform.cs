@@ -1,5 +1,3 @@
-using BRIRONO.Shared.UtilityLib;
-using CS.Utility.LanguageLib;
 
 namespace serverlib.Kiosks {
     /// <summary>

@@ -8,7 +8,6 @@ using serverlib.Users.Roles;
 using serverlib.FailureMgr;
 using serverlib.Database;
 using serverlib.Kiosks.Notifications;
-using serverlib.Log;
 
 using CS_Utility_Lib.Database;
 using serverlib.Sites;
@@ -166,20 +165,20 @@ namespace serverlib.Kiosks
                 int site_id = Sites.UtilityFunctions.GetSiteIdFromKioskId(kiosk_id).Value;
                 int project_id = Projects.UtilityFunctions.GetProjectIdFromKioskId(kiosk_id);
 
-                int? site_release;
-                int? project_release;
+                int? site_release = null;
+                int? project_release = null;
                 bool success = false;
 
                 // GetDefaultRevIDForSite() and GetDefaultRevIDForProject() will set release_id to null if no default
                 // release could be found, which is okay.
 
-                if (ContentUpdate.UtilityFunctions.GetDefaultRevIDForSite(site_id, out site_release, dbConn))
+                if (ContentUpdate.UtilityFunctions.GetDefaultRevIDForSite(site_id, ref site_release, dbConn))
                     success = UpdateDefaultContent(kiosk_id, true, site_release, dbConn);
 
                 // The project update runs even when the site update failed, and the ternary keeps
                 // an earlier failure. So success is true only if every update that was attempted
                 // succeeded. If neither default lookup returns true, the result stays false.
-                if (ContentUpdate.UtilityFunctions.GetDefaultRevIDForProject(project_id, out project_release, dbConn))
+                if (ContentUpdate.UtilityFunctions.GetDefaultRevIDForProject(project_id, ref project_release, dbConn))
                     success = UpdateDefaultContent(kiosk_id, false, project_release, dbConn) ? success : false;
 
 
@@ -961,6 +960,31 @@ namespace serverlib.Kiosks
                     return TimeZone.CurrentTimeZone.StandardName;
 
                 return Convert.ToString(oTable.Rows[0]["timezone_disp_name"]);
+            }
+        }
+    
+        /// <summary>
+        /// The tblDevice id of the kiosk, 0 when it has none.
+        /// </summary>
+        public static int GetDeviceIDFromKioskID(int KioskID)
+        {
+            using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                object o = CS_Utility_Lib.Database.Utils.GetDataObject("SELECT device_id FROM tbl_kiosk WHERE kiosk_id = " + KioskID.ToString(), dbc);
+                return (o == null || o == DBNull.Value) ? 0 : Convert.ToInt32(o);
+            }
+        }
+
+        /// <summary>
+        /// Whether more than one kiosk is tied to the device, so it must stay when one goes.
+        /// </summary>
+        public static bool DeviceHasPOS(int DeviceID)
+        {
+            using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                return Convert.ToInt32(CS_Utility_Lib.Database.Utils.GetDataObject("SELECT COUNT(*) FROM tbl_kiosk WHERE device_id = " + DeviceID.ToString(), dbc)) > 1;
             }
         }
     }

@@ -4,11 +4,8 @@ using System.Linq;
 using System.Data;
 using CS_Utility_Lib.Database;
 using serverlib.Database;
-using serverlib.Load_Files;
-using serverlib.Appl;
-using serverlib.UpdateFile;
+using UtilityFunctions = serverlib.Database.UtilityFunctions;
 using serverlib;
-using System.Text.RegularExpressions.Extensions;
 using serverlib.Users.Roles;
 using serverlib.Users;
 

@@ -1,12 +1,9 @@
 using System;
 using System.Data;
-using BRIRONO.Shared.UtilityLib;
-using CS_Utility_Lib.Attributes.Database;
 using CS_Utility_Lib.Database;
 using serverlib.Users.Roles;
 using serverlib.Database;
 using serverlib.Kiosks;
-using serverlib.Language;
 
 namespace serverlib.MTBF {
     public class MTBF_Kiosk_Comp {

@@ -2,10 +2,6 @@ using CS_Utility_Lib.Database;
 using serverlib.Database;
 using serverlib.Users.Roles;
 using serverlib.Users;
-using serverlib.Appl;
-using serverlib.Kiosk.Conversion;
-using serverlib.Network.API;
-using serverlib.Extensions;
 
 namespace serverlib.Projects
 {

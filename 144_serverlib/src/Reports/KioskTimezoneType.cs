@@ -1,4 +1,3 @@
-using BRIRONO.Shared.UtilityLib;
 using System;
 
 namespace serverlib.Reports {

@@ -508,5 +508,17 @@ namespace serverlib.Sites
                 }
             }
         }
+    
+        /// <summary>
+        /// Number of active sites on the server.
+        /// </summary>
+        public static int GetActiveSiteCount()
+        {
+            using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                return Convert.ToInt32(CS_Utility_Lib.Database.Utils.GetDataObject("SELECT COUNT(*) FROM tbl_site WHERE active > 0", dbc));
+            }
+        }
     }
 }

@@ -5,7 +5,7 @@ using System.Configuration;
 
 using serverlib.Users.Roles;
 using serverlib.Database;
-using serverlib.Configuration.SysConfig;
+using static serverlib.Configuration.SysConfig;
 using CS_Utility_Lib.Database;
 using System.Collections.Generic;
 
@@ -548,7 +548,7 @@ namespace serverlib.Users
         {
             bool returnVal = true;
 
-            System.Configuration.IniFile ini = Globals.LORNETIXIniConfigFile;
+            CS_Utility_Lib.IniFile ini = Globals.LORNETIXIniConfigFile;
 
             if (ini == null)
                 throw new NullReferenceException("Configuration file could not be opened.");

@@ -221,8 +221,8 @@ namespace serverlib.Kiosks.Notifications
         public DataTable GetEmailNotifyRulesDT()
         {
             //prepare information about the table
-            Kiosks.SQLStrings.DSData theDSData = new SQLStrings.DSData();
-            Kiosks.SQLStrings.GetDataStructureItems(this.ParentENI.ParentList.nit, ref theDSData);
+            SQLStrings.DSData theDSData = new SQLStrings.DSData();
+            SQLStrings.GetDataStructureItems(this.ParentENI.ParentList.nit, ref theDSData);
 
             DataTable dt = new DataTable();
 

@@ -11,6 +11,7 @@ using serverlib.Users.Roles;
 
 namespace serverlib.Kiosks.ServerCommands
 {
+	using UtilityFunctions = serverlib.Database.UtilityFunctions;
 	public static class Screenshots
 	{
 		private const string Key = "{SCREENSHOT-ENCRYPTION-KEY-PLACEHOLDER}";
@@ -204,7 +205,7 @@ namespace serverlib.Kiosks.ServerCommands
 						Guid SSID;
 						// MSSQL returns the id column as a Guid, while other databases return it
 						// as text that must be parsed.
-						if (Settings.DataBaseType == DBType.MSSQL)
+						if (Settings.DataBaseType == LORNETIXDatabaseType.DB_MSSQL)
 							SSID = row["kiosk_screenshot_id"].GetTypedNullable<Guid>().Value;
 						else
 							SSID = new Guid(row["kiosk_screenshot_id"].GetTypedValue<string>());

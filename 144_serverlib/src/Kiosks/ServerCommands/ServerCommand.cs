@@ -5,6 +5,7 @@ using serverlib.Database;
 
 namespace serverlib.Kiosks.ServerCommands
 {
+	using UtilityFunctions = serverlib.Database.UtilityFunctions;
 	/// <summary>
 	/// Instances sort by run-after time, then by creation time, then by id.
 	/// </summary>
@@ -53,7 +54,7 @@ namespace serverlib.Kiosks.ServerCommands
 			_cmd_runafter_ts = results.Rows[0]["cmd_runafter_ts"].GetTypedNullable<DateTime>().Value;
 			// MSSQL stores use_kiosk_time as a bit; other databases store an integer, where any
 			// positive value means true.
-			if (Settings.DataBaseType == DBType.MSSQL)
+			if (Settings.DataBaseType == LORNETIXDatabaseType.DB_MSSQL)
 				_use_kiosk_time = results.Rows[0]["use_kiosk_time"].GetTypedNullable<Boolean>().Value;
 			else
 				_use_kiosk_time = (results.Rows[0]["use_kiosk_time"].GetTypedNullable<Int32>().Value > 0);

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using serverlib.Database;
-using serverlib.Database.EventLog;
 using CS_Utility_Lib.Database;
 using serverlib.Users.Roles;
 using serverlib.Kiosks.Notifications.Push;
 
 namespace serverlib.Kiosks.ServerCommands
 {
+	using UtilityFunctions = serverlib.Database.UtilityFunctions;
 	/// <summary>
 	/// Collection class for handling server commands to be sent to a kiosk.
 	/// Commands cannot be removed if they have been sent to the kiosk. Only 
@@ -66,7 +66,7 @@ namespace serverlib.Kiosks.ServerCommands
 			{
 				// On MsSql the ID column is read as a Guid; any other database type stores it as
 				// text that is parsed into a Guid.
-				if (Settings.DataBaseType == Databases.MsSql)
+				if (Settings.DataBaseType == LORNETIXDatabaseType.DB_MSSQL)
 					ID = UtilityFunctions.GetTypedNullable<Guid>(Row["server_cmd_id"]); //uniqueidentifier (guid)
 				else
 					ID = new Guid(UtilityFunctions.GetTypedValue<string>(Row["server_cmd_id"]));
@@ -79,7 +79,7 @@ namespace serverlib.Kiosks.ServerCommands
 				CmdRunAfter = UtilityFunctions.GetTypedNullable<DateTime>(Row["cmd_runafter_ts"]).Value;
 				
                 //No more bit, have to read in either a bit or a byte.
-                if (Settings.DataBaseType == Databases.MsSql)
+                if (Settings.DataBaseType == LORNETIXDatabaseType.DB_MSSQL)
                     UseKioskTS = UtilityFunctions.GetTypedNullable<bool>(Row["use_kiosk_time"]).Value;
                 else
                     UseKioskTS = UtilityFunctions.GetTypedNullable<short>(Row["use_kiosk_time"]).Value > 0;

@@ -10,6 +10,7 @@ using serverlib.Users.Roles;
 
 namespace serverlib.Kiosks.ServerCommands
 {
+	using UtilityFunctions = serverlib.Database.UtilityFunctions;
 	public static class Utilities
 	{
 		#region Helpers
@@ -32,7 +33,7 @@ namespace serverlib.Kiosks.ServerCommands
 			int[] tmp = (int[])Enum.GetValues(typeof(ServerCommandValues));
 			foreach (int i in tmp)
 			{
-				if (IncludeNoOp || i != (int)ServerCommandValues.NoOp)
+				if (IncludeNoOp || i != (int)ServerCommandValues.Nothing)
 				{
 					DataRow DR = ret.NewRow();
 					DR["Value"] = i;
@@ -157,7 +158,7 @@ namespace serverlib.Kiosks.ServerCommands
 				if (kpsa == null || kpsa.IsSupported(iekp))
 				{
 					ServerCommandValues tmp = (ServerCommandValues)(info.GetValue(null));
-					if (IncludeNoOp || tmp != ServerCommandValues.NoOp)
+					if (IncludeNoOp || tmp != ServerCommandValues.Nothing)
 					{
 						allowed.Add(tmp);
 					}

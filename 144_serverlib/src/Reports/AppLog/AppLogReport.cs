@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using serverlib.Users.Roles;
 using serverlib.Database;
+using UtilityFunctions = serverlib.Database.UtilityFunctions;
 using CS_Utility_Lib.Database;
 
 namespace serverlib.Reports.AppLog
@@ -107,11 +108,11 @@ namespace serverlib.Reports.AppLog
             string qapp;
             // SQL Server quotes identifiers with brackets and other databases with backticks; the
             // data names below become column aliases inside these quotes.
-            string quote = (int)Settings.DataBaseType == (int)DataBaseTypes.SQLServer ? "[" : "`";
-            string unquote = (int)Settings.DataBaseType == (int)DataBaseTypes.SQLServer ? "]" : "`";
+            string quote = (int)Settings.DataBaseType == (int)LORNETIXDatabaseType.DB_MSSQL ? "[" : "`";
+            string unquote = (int)Settings.DataBaseType == (int)LORNETIXDatabaseType.DB_MSSQL ? "]" : "`";
             // SQL Server joins strings with +, the other database type with CONCAT, so the Kiosk
             // column reads as "kiosk_name::unit_name" on both.
-            string ksqln = (int)Settings.DataBaseType == (int)DataBaseTypes.SQLServer ? "(tbl_kiosk.kiosk_name + '::' + tbl_kiosk.unit_name) AS Kiosk" : "CONCAT(tbl_kiosk.kiosk_name,'::', tbl_kiosk.unit_name) AS Kiosk";
+            string ksqln = (int)Settings.DataBaseType == (int)LORNETIXDatabaseType.DB_MSSQL ? "(tbl_kiosk.kiosk_name + '::' + tbl_kiosk.unit_name) AS Kiosk" : "CONCAT(tbl_kiosk.kiosk_name,'::', tbl_kiosk.unit_name) AS Kiosk";
 
             // check which group we are querying for
             string subquery = LogGroup == null ? string.Empty : " AND tal.group_name = @LogGroup";
@@ -145,7 +146,7 @@ namespace serverlib.Reports.AppLog
                     sName = dr["data_name"].ToString();
 
                     // escape the quotes in the name based on what kind of considerations are needed for the database
-                    if ((int)Settings.DataBaseType == (int)DataBaseTypes.SQLServer)
+                    if ((int)Settings.DataBaseType == (int)LORNETIXDatabaseType.DB_MSSQL)
                     {
                         // A closing bracket inside a name is doubled so it cannot end the quoted
                         // alias early, for example "a]b" becomes "a]]b".

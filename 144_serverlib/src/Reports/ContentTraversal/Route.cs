@@ -5,12 +5,9 @@ using System.Data;
 using CS_Utility_Lib.Database;
 
 using serverlib;
-using serverlib.Accounts;
-using serverlib.Languages;
 using serverlib.Users.Roles;
 using serverlib.Projects;
 using serverlib.Kiosks;
-using serverlib.Content;
 using serverlib.Database;
 
 namespace serverlib.Reports.ContentTraversal

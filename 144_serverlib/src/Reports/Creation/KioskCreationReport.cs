@@ -1,12 +1,11 @@
 using System;
 using System.Data;
 
-using LANNEVAN.SharedResources;
-using LANNEVAN.SharedUtilities;
 
 using System.Data.SqlClient;
 
 using serverlib.Database;
+using UtilityFunctions = serverlib.Database.UtilityFunctions;
 using serverlib.Users.Roles;
 
 namespace serverlib.Reports.Creation

@@ -7,7 +7,6 @@ using serverlib.Users.Roles;
 using serverlib.Sites;
 using serverlib.Projects;
 using serverlib.Kiosks;
-using serverlib.Accounts;
 
 namespace serverlib.Reports.CustomKioskData
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 
 using serverlib.Database;
+using UtilityFunctions = serverlib.Database.UtilityFunctions;
 using serverlib.Users.Roles;
 
 namespace serverlib.Reports.DatabaseInformation

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using CS_Utility_Lib.Database;
 
 using serverlib.Kiosks;
-using serverlib.Accounts;
 using serverlib.Users.Roles;
 using serverlib.Database;
 

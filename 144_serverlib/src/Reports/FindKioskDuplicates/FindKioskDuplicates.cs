@@ -2,6 +2,7 @@ using serverlib.Users.Roles;
 using System.Data;
 using CS_Utility_Lib.Database;
 using serverlib.Database;
+using UtilityFunctions = serverlib.Database.UtilityFunctions;
 
 namespace serverlib.Reports.FindKioskDuplicates
 {

@@ -6,7 +6,6 @@ using CS_Utility_Lib.Database;
 using serverlib.Kiosks;
 using serverlib.Sites;
 using serverlib.Projects;
-using serverlib.Accounts;
 using serverlib.Users.Roles;
 using serverlib.Users;
 using serverlib.Database;

@@ -1,20 +1,14 @@
 using System;
 
-using LANNEVAN.SharedResources;
-using LANNEVAN.SharedUtilities;
 
 using System.Data;
 using System.Data.SqlClient;
 
 
-using KioskWebSite.DBSource.KioskSource;
-using KioskWebSite.DBSource;
-using KioskWebSite.DBSource.KioskSource.NestledQueries;
 
-using KioskWebSite_KioskObjects;
-using CS_Utility_Lib.DBWrappers;
 
 using serverlib.Database;
+using UtilityFunctions = serverlib.Database.UtilityFunctions;
 using serverlib.Users.Roles;
 
 namespace serverlib.Reports.KioskUsage

@@ -87,7 +87,7 @@ namespace serverlib.Reports.License
 
             // Each correlated subquery picks the newest timestamp with TOP 1 on SQL Server or
             // LIMIT 1 on MySQL. Any other database type gets neither.
-            var tempTop = (Settings.DataBaseType == LORNETIXDatabaseType.DB_MSSQL2005 ? "TOP 1" : string.Empty);
+            var tempTop = (Settings.DataBaseType == LORNETIXDatabaseType.DB_MSSQL ? "TOP 1" : string.Empty);
             var limit = Settings.DataBaseType == LORNETIXDatabaseType.DB_MYSQL41 ? "LIMIT 1" : string.Empty;
             string query = "SELECT kiosk_name, unit_name, last_hb_server_ts as HeartBeat, last_stats_transfer_ts as StatsTransfer," +
                 "(SELECT {0} server_timestamp_recvd FROM tbl_event_entries as te WHERE (kiosk_id = tk.kiosk_id) ORDER BY server_timestamp_recvd DESC  {1}) AS LastEvent," +

@@ -3,6 +3,7 @@ using System;
 using System.Data;
 using System.Data.Odbc;
 using serverlib.Database;
+using UtilityFunctions = serverlib.Database.UtilityFunctions;
 using CS_Utility_Lib.Database;
 
 using serverlib.Kiosks;

@@ -4,7 +4,6 @@ using System.Data;
 using CS_Utility_Lib.Database;
 
 using serverlib;
-using serverlib.Accounts;
 using serverlib.Users.Roles;
 using serverlib.Projects;
 using serverlib.Kiosks;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 
 using serverlib.Database;
+using UtilityFunctions = serverlib.Database.UtilityFunctions;
 using serverlib.Users.Roles;
 
 namespace serverlib.Reports.ServerActivity
@@ -95,7 +96,7 @@ namespace serverlib.Reports.ServerActivity
             {
                 // The temp table is dropped before the connection is closed, because it lives only
                 // on that connection.
-                if (Database.Settings.DataBaseType == LORNETIXDatabaseType.DB_MSSQL2005)
+                if (Database.Settings.DataBaseType == LORNETIXDatabaseType.DB_MSSQL)
                     CS_Utility_Lib.Database.Utils.ExecuteNonQuery("DROP TABLE " + tempTable, dbConn);
                 else
                     CS_Utility_Lib.Database.Utils.ExecuteNonQuery("DROP TEMPORARY TABLE " + tempTable, dbConn);

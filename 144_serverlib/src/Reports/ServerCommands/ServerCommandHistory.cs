@@ -1,8 +1,8 @@
 using System;
 using System.Data;
-using serverlib.Database.EventLog;
 using CS_Utility_Lib.Database;
 using serverlib.Database;
+using UtilityFunctions = serverlib.Database.UtilityFunctions;
 using serverlib.Users.Roles;
 
 namespace serverlib.Reports.ServerCommands

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Odbc;
 using serverlib.Database;
+using UtilityFunctions = serverlib.Database.UtilityFunctions;
 using CS_Utility_Lib.Database;
 using serverlib.Reports.SessionStats;
 using serverlib.Reports.PageStats;

@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using CS_Utility_Lib.Database;
 using serverlib.Database;
+using UtilityFunctions = serverlib.Database.UtilityFunctions;
 using System.Data.Odbc;
 using ProjectsUtilityFunctions = serverlib.Projects.UtilityFunctions;
 using serverlib.Users.Roles;

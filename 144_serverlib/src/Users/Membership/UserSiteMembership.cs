@@ -351,6 +351,57 @@ namespace serverlib.Users.Membership
             pLink = null;
             alSiteGuids = null;
         }
+        /// <summary>
+        /// Writes the explicit memberships (tbl_site_members, and tbl_role_custom_site for custom
+        /// roles) in one transaction and reloads the collection. The token must hold Edit Site
+        /// Users on every site whose membership is added, changed or removed.
+        /// </summary>
+        public void SaveSiteMembershipCollection(UserToken ut)
+        {
+            foreach (UserSiteMembership usm in _USA_Deleted)
+                if (!ut.DoesTokenAllow(RolePerms.EditSiteUsers, usm.SiteID, RoleAccessType.Site)) throw new TokenPermissionException(RolePerms.EditSiteUsers);
+            foreach (UserSiteMembership usm in _USA_Array)
+                if (!usm.ImplicitMembership && (usm.MembershipID == 0 || usm.fChanged) && !ut.DoesTokenAllow(RolePerms.EditSiteUsers, usm.SiteID, RoleAccessType.Site))
+                    throw new TokenPermissionException(RolePerms.EditSiteUsers);
+            using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                using (IDbTransaction dbt = dbc.BeginTransaction())
+                {
+                    foreach (UserSiteMembership usm in _USA_Deleted)
+                    {
+                        Utils.ExecuteNonQuery("DELETE FROM tbl_role_custom_site WHERE user_id = " + _user_id + " AND site_id = " + usm.SiteID, dbt);
+                        Utils.ExecuteNonQuery("DELETE FROM tbl_site_members WHERE site_member_id = " + usm.MembershipID, dbt);
+                    }
+                    foreach (UserSiteMembership usm in _USA_Array)
+                    {
+                        if (usm.ImplicitMembership || (usm.MembershipID != 0 && !usm.fChanged)) continue;
+                        string role = usm.RoleID == 0 ? "NULL" : usm.RoleID.ToString();
+                        if (usm.MembershipID == 0)
+                            Utils.ExecuteNonQuery("INSERT INTO tbl_site_members (user_id, site_id, role_id) VALUES (" + _user_id + ", " + usm.SiteID + ", " + role + ")", dbt);
+                        else
+                            Utils.ExecuteNonQuery("UPDATE tbl_site_members SET site_id = " + usm.SiteID + ", role_id = " + role + " WHERE site_member_id = " + usm.MembershipID, dbt);
+                        Utils.ExecuteNonQuery("DELETE FROM tbl_role_custom_site WHERE user_id = " + _user_id + " AND site_id = " + usm.SiteID, dbt);
+                        if (usm.RoleID != 0) continue;
+                        foreach (string perm in usm.CustomPermissions)
+                        {
+                            using (IDbCommand cmd = dbc.CreateCommand())
+                            {
+                                cmd.Transaction = dbt;
+                                cmd.CommandText = "INSERT INTO tbl_role_custom_site (user_id, site_id, perm_guid) VALUES (" + _user_id + ", " + usm.SiteID + ", ?)";
+                                IDbDataParameter p = cmd.CreateParameter();
+                                p.Value = perm;
+                                cmd.Parameters.Add(p);
+                                cmd.ExecuteNonQuery();
+                            }
+                        }
+                    }
+                    dbt.Commit();
+                }
+                LoadMemberships(dbc);
+            }
+        }
+
         public int AddMapping(UserSiteMembership USM)
         {
             // Setting Owner here lets a membership find its collection. The indexer setter does

@@ -1,4 +1,3 @@
-using BRIRONO.Shared.UtilityLib;
 
 namespace serverlib.Users.Roles {
     /// <summary>

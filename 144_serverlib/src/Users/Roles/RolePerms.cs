@@ -1,4 +1,4 @@
-using BRIRONO.Shared.UtilityLib;
+using System;
 
 namespace serverlib.Users.Roles {
     /// <summary>

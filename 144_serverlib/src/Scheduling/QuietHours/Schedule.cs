@@ -1,0 +1,138 @@
+using System;
+using System.Data;
+
+namespace serverlib.Scheduling.QuietHours
+{
+    public enum ScheduleMode : byte
+    {
+        Once = 0,
+        Daily,
+        Weekly,
+        Monthly
+    }
+
+    /// <summary>
+    /// One quiet-hours schedule, a row of tbl_schedule: a window of Duration starting at StartTime
+    /// on the days the mode picks (every Interval days/weeks/months from StartDate; on the days of
+    /// DaysOfWeek, bit 0 = Sunday; on DayOfMonth), until EndDate if set. Stored as: active_start_date
+    /// yyyymmdd, start_time seconds after midnight, duration minutes.
+    /// </summary>
+    public class Schedule
+    {
+        public Guid ID { get; private set; }
+        public string Description { get; set; }
+        public ScheduleMode Mode { get; set; }
+        public byte Interval { get; set; }
+        public DateTime StartDate { get; set; }
+        public DateTime? EndDate { get; set; }
+        public TimeSpan StartTime { get; set; }
+        public TimeSpan Duration { get; set; }
+        public byte DaysOfWeek { get; set; }
+        public byte DayOfMonth { get; set; }
+
+        public Schedule(Guid id)
+        {
+            ID = id;
+            Description = string.Empty;
+            StartDate = DateTime.Today;
+            Interval = 1;
+            DayOfMonth = 1;
+        }
+
+        public void Load(IDbConnection dbc)
+        {
+            using (DataTable dt = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT * FROM tbl_schedule WHERE schedule_id = '" + ID.ToString() + "'", dbc))
+            {
+                if (dt.Rows.Count < 1) throw new Exception("No schedule exists with the id specified (" + ID.ToString() + ")");
+                DataRow r = dt.Rows[0];
+                Description = r["description"] == DBNull.Value ? string.Empty : Convert.ToString(r["description"]);
+                Mode = (ScheduleMode)Convert.ToByte(r["mode"]);
+                Interval = Convert.ToByte(r["interval"]);
+                int d = Convert.ToInt32(r["active_start_date"]);
+                StartDate = new DateTime(d / 10000, d / 100 % 100, d % 100);
+                EndDate = r["active_end_date"] == DBNull.Value ? (DateTime?)null : Convert.ToDateTime(r["active_end_date"]);
+                StartTime = TimeSpan.FromSeconds(Convert.ToInt32(r["start_time"]));
+                Duration = TimeSpan.FromMinutes(Convert.ToInt32(r["duration"]));
+                DaysOfWeek = Convert.ToByte(r["day_of_week"]);
+                DayOfMonth = Convert.ToByte(r["day_of_month"]);
+            }
+        }
+
+        public void Save(IDbTransaction trans)
+        {
+            object n = Exec(trans, "SELECT COUNT(*) FROM tbl_schedule WHERE schedule_id = ?", true, ID.ToString());
+            string sql = Convert.ToInt32(n) > 0
+                ? "UPDATE tbl_schedule SET description = ?, mode = ?, `interval` = ?, active_start_date = ?, active_end_date = ?, start_time = ?, duration = ?, day_of_week = ?, day_of_month = ? WHERE schedule_id = ?"
+                : "INSERT INTO tbl_schedule (description, mode, `interval`, active_start_date, active_end_date, start_time, duration, day_of_week, day_of_month, schedule_id) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?)";
+            if (Database.Settings.DataBaseType != Database.LORNETIXDatabaseType.DB_MYSQL41) sql = sql.Replace("`interval`", "[interval]");
+            Exec(trans, sql, false, Description, (int)Mode, (int)Interval, StartDate.Year * 10000 + StartDate.Month * 100 + StartDate.Day,
+                EndDate.HasValue ? (object)EndDate.Value : DBNull.Value, (int)StartTime.TotalSeconds, (int)Duration.TotalMinutes,
+                (int)DaysOfWeek, (int)DayOfMonth, ID.ToString());
+        }
+
+        public void Delete(IDbTransaction trans)
+        {
+            Exec(trans, "DELETE FROM tbl_schedule WHERE schedule_id = ?", false, ID.ToString());
+        }
+
+        private static object Exec(IDbTransaction trans, string sql, bool scalar, params object[] values)
+        {
+            using (IDbCommand cmd = trans.Connection.CreateCommand())
+            {
+                cmd.Transaction = trans;
+                cmd.CommandText = sql;
+                foreach (object v in values)
+                {
+                    IDbDataParameter p = cmd.CreateParameter();
+                    p.Value = v ?? DBNull.Value;
+                    cmd.Parameters.Add(p);
+                }
+                return scalar ? cmd.ExecuteScalar() : cmd.ExecuteNonQuery();
+            }
+        }
+
+        public bool CheckDateTime()
+        {
+            return CheckDateTime(DateTime.Now);
+        }
+
+        /// <summary>
+        /// Whether the time falls inside one of the schedule's windows; a window that runs past
+        /// midnight still counts on the next day.
+        /// </summary>
+        public bool CheckDateTime(DateTime timeToCheck)
+        {
+            int back = (int)Math.Ceiling(Duration.TotalDays);
+            for (int i = 0; i <= back; i++)
+            {
+                DateTime day = timeToCheck.Date.AddDays(-i);
+                if (!RunsOn(day)) continue;
+                DateTime begin = day + StartTime;
+                if (EndDate.HasValue && begin > EndDate.Value) continue;
+                if (timeToCheck >= begin && timeToCheck < begin + Duration) return true;
+            }
+            return false;
+        }
+
+        private bool RunsOn(DateTime day)
+        {
+            if (day < StartDate.Date) return false;
+            int every = Interval < 1 ? 1 : Interval;
+            switch (Mode)
+            {
+                case ScheduleMode.Once:
+                    return day == StartDate.Date;
+                case ScheduleMode.Daily:
+                    return (day - StartDate.Date).Days % every == 0;
+                case ScheduleMode.Weekly:
+                    int weeks = (day.AddDays(-(int)day.DayOfWeek) - StartDate.Date.AddDays(-(int)StartDate.DayOfWeek)).Days / 7;
+                    return (DaysOfWeek & (1 << (int)day.DayOfWeek)) != 0 && weeks % every == 0;
+                case ScheduleMode.Monthly:
+                    int months = (day.Year - StartDate.Year) * 12 + day.Month - StartDate.Month;
+                    int dom = Math.Min(DayOfMonth, DateTime.DaysInMonth(day.Year, day.Month));
+                    return day.Day == dom && months % every == 0;
+            }
+            return false;
+        }
+    }
+}
