@@ -36,7 +36,7 @@ namespace serverlib
         /// <summary>
         /// Sites allowed when no valid licence is installed.
         /// </summary>
-        private const int DemoSiteCount = 1;
+        private const int DemoSiteCount = 5;
 
         private static readonly object _lock = new object();
         private static IniFile _settingsIni;

@@ -803,6 +803,33 @@ namespace serverlib.Sites
             }
     }
 
+        /// <summary>
+        /// Creates an active site with its site group. Needs full site rights on the server, an
+        /// unused name, and room under the licensed site count.
+        /// </summary>
+        public static SiteSettings CreateSite(UserToken ut, string SiteName)
+        {
+            if (!ut.DoesTokenAllow(RolePerms.EditSitesFull, 0, RoleAccessType.Server))
+                throw new TokenPermissionException("The user token provided does not provide the necessary priveleges for creating a site.");
+            if (UtilityFunctions.SiteNameExists(SiteName, false))
+                throw new SiteNameExistsException("Another site already exists with the name '" + SiteName + "'.");
+            if (UtilityFunctions.GetActiveSiteCount() >= Globals.MaxSiteCount)
+                throw new License.LicenseLimitExceededExeption("The installed licenses allow no more than " + Globals.MaxSiteCount + " active site(s).");
+
+            using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                using (IDbTransaction dbt = dbc.BeginTransaction())
+                {
+                    foreach (string sql in SQLStrings.GetSiteSettingsCreateSQL(SiteName))
+                        CS_Utility_Lib.Database.Utils.ExecuteNonQuery(sql, dbt);
+                    int siteId = Convert.ToInt32(Database.UtilityFunctions.GetLastIdentity(dbt));
+                    dbt.Commit();
+                    return new SiteSettings(siteId, dbc);
+                }
+            }
+        }
+
         public static void DeleteSite(UserToken ut, Int32 Site_ID, IDbConnection dbConn)
         {
             if (!ut.DoesTokenAllow(RolePerms.EditSitesFull, Site_ID, RoleAccessType.Server))

@@ -561,6 +561,60 @@ namespace serverlib.Users
             return returnVal;
         }
 
+        /// <summary>
+        /// Gives an active user a new random password and mails it to the user's e-mail address
+        /// (through the SMTP settings of the user's default site). The password changes only when
+        /// the mail went out; message tells the user what happened.
+        /// </summary>
+        public static bool ResetUserPassword(string Logon, out string Message)
+        {
+            if (!PasswordResetsAllowed())
+            {
+                Message = "Password resets are disabled on this server.";
+                return false;
+            }
+
+            using (OdbcConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                OdbcCommand cmd = new OdbcCommand("SELECT user_id FROM tbl_user WHERE active > 0 AND logon = ?", dbc);
+                cmd.Parameters.Add(new OdbcParameter("logon", Logon ?? string.Empty));
+                object uid = cmd.ExecuteScalar();
+                if (uid == null || uid == DBNull.Value)
+                {
+                    Message = "No active user has this logon.";
+                    return false;
+                }
+
+                UserSettings us = new UserSettings(Convert.ToInt32(uid), dbc);
+                if (string.IsNullOrEmpty(us.EmailAddress))
+                {
+                    Message = "No e-mail address is on file for this logon; ask an administrator to reset the password.";
+                    return false;
+                }
+
+                string chars = "abcdefghijkmnpqrstuvwxyzABCDEFGHJKLMNPQRSTUVWXYZ23456789";
+                byte[] rnd = new byte[10];
+                using (System.Security.Cryptography.RandomNumberGenerator rng = System.Security.Cryptography.RandomNumberGenerator.Create())
+                    rng.GetBytes(rnd);
+                System.Text.StringBuilder pass = new System.Text.StringBuilder();
+                foreach (byte b in rnd)
+                    pass.Append(chars[b % chars.Length]);
+
+                string body = "The password of the DormeRo Server logon '" + us.Logon + "' was reset.\r\nThe new password is: " + pass + "\r\n";
+                if (!Globals.SendEmail(us.EmailAddress, "DormeRo Server password reset", body, false, System.Net.Mail.MailPriority.Normal,
+                    us.DefaultSiteID > 0 ? us.DefaultSiteID : 0, dbc))
+                {
+                    Message = "The new password could not be mailed; the password was not changed.";
+                    return false;
+                }
+
+                ChangePassword(us.UserID, pass.ToString());
+                Message = "A new password was mailed to the e-mail address on file.";
+                return true;
+            }
+        }
+
         #endregion
     }
 
