@@ -116,7 +116,7 @@ public class AddonMenuItem
             return true;
         }
         //Check for valid permission key
-        if (this._required_perm_val == null || !UtilityFunctions.PermissionDefined(this._required_perm_val)) {
+        if (this._required_perm_val == null || !serverlib.Users.Roles.UtilityFunctions.PermissionDefined(this._required_perm_val)) {
             // A missing or unknown permission key also leaves the item ungated and visible.
             return true;
         }
@@ -129,8 +129,8 @@ public class AddonMenuItem
         //Perform permission check
         switch ((serverlib.Users.Roles.RoleAccessType)this._role_access_type) {
             // Global permissions are not tied to an entity, so the scope id passed is 0.
-            case RoleAccessType.Global:
-                return ut.DoesTokenAllow(this._required_perm_val, 0, serverlib.Users.Roles.RoleAccessType.Global);
+            case RoleAccessType.Server:
+                return ut.DoesTokenAllow(this._required_perm_val, 0, serverlib.Users.Roles.RoleAccessType.Server);
             case RoleAccessType.Site:
                 // Site, group and project checks use the ids held in GlobalProperties, so the
                 // result depends on the page context at the time of the call.
@@ -313,7 +313,7 @@ public class AddonNavMenuItem
             return true;
         }
         //Check for valid permission key
-        if (this._required_perm_val == null || !UtilityFunctions.PermissionDefined(this._required_perm_val)) {
+        if (this._required_perm_val == null || !serverlib.Users.Roles.UtilityFunctions.PermissionDefined(this._required_perm_val)) {
             return true;
         }
         //Check that permission matches RAT
@@ -323,10 +323,10 @@ public class AddonNavMenuItem
         }
         //Perform permission check
         switch ((serverlib.Users.Roles.RoleAccessType)this._role_access_type) {
-            case RoleAccessType.Global:
+            case RoleAccessType.Server:
                 // Global scope uses entity id 0; the other scopes read their ids from
                 // GlobalProperties.
-                return ut.DoesTokenAllow(this._required_perm_val, 0, serverlib.Users.Roles.RoleAccessType.Global);
+                return ut.DoesTokenAllow(this._required_perm_val, 0, serverlib.Users.Roles.RoleAccessType.Server);
             case RoleAccessType.Site:
                 return ut.DoesTokenAllow(this._required_perm_val, GlobalProperties.cSiteID, serverlib.Users.Roles.RoleAccessType.Site);
             case RoleAccessType.Group:

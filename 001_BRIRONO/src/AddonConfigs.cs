@@ -9,7 +9,6 @@ using CS_Utility_Lib.EZCrypto;
 using serverlib.Sites;
 using serverlib.Users;
 using serverlib.Users.Roles;
-using serverlib.Items;
 using serverlib.CustomData;
 
 /// <summary>

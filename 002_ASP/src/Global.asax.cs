@@ -124,13 +124,13 @@ namespace ASP
                         if (result != null)
                         {
                             GlobalProperties.cAuthResult = result;
-                            GlobalProperties.cSiteID = result.GetAdditionalDataItem(AuthResultDataItems.SiteID) == null ? result.UserToken.DefaultSiteID : (int)result.GetAdditionalDataItem(AuthResultDataItems.SiteID);
+                            GlobalProperties.cSiteID = result.GetAdditionalDataItem(AuthResultDataItems.SiteId) == null ? result.UserToken.DefaultSiteID : (int)result.GetAdditionalDataItem(AuthResultDataItems.SiteId);
 
-                            if (result.GetAdditionalDataItem(AuthResultDataItems.ProjectID) != null)
-                                GlobalProperties.cProjectID = (int)result.GetAdditionalDataItem(AuthResultDataItems.ProjectID);
+                            if (result.GetAdditionalDataItem(AuthResultDataItems.ProjectId) != null)
+                                GlobalProperties.cProjectID = (int)result.GetAdditionalDataItem(AuthResultDataItems.ProjectId);
 
-                            if (result.GetAdditionalDataItem(AuthResultDataItems.KioskID) != null)
-                                GlobalProperties.cKioskID = (int)result.GetAdditionalDataItem(AuthResultDataItems.KioskID);
+                            if (result.GetAdditionalDataItem(AuthResultDataItems.KioskId) != null)
+                                GlobalProperties.cKioskID = (int)result.GetAdditionalDataItem(AuthResultDataItems.KioskId);
 
                             if (!lPath.EndsWith(".ashx", StringComparison.InvariantCultureIgnoreCase) &&
                                 !lPath.EndsWith(".asmx", StringComparison.InvariantCultureIgnoreCase) &&

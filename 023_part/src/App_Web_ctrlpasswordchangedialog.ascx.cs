@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 using serverlib;
+using Users = serverlib.Users;
 
 public class includes_CtrlPasswordChangeDialog : System.Web.UI.UserControl {
 	protected Label lblDialogHeadText;

@@ -13,6 +13,7 @@ using serverlib.Users.Roles;
 using serverlib.Database;
 using FenmeVan;
 using serverlib.Projects;
+using Projects = serverlib.Projects;
 
 public partial class CtrlStatusResetSelector : System.Web.UI.UserControl
 {
@@ -136,27 +137,27 @@ public partial class CtrlStatusResetSelector : System.Web.UI.UserControl
     {
         switch (ftid)
         {
-            case FailTypeIDs.AppErr:
+            case FailTypeIDs.EventLogAppError:
                 return "Event Log App Error";
-            case FailTypeIDs.AppWarn:
+            case FailTypeIDs.EventLogAppWarning:
                 return "Event Log App Warning";
-            case FailTypeIDs.DormeRoErr:
+            case FailTypeIDs.EventLogDormeRoError:
                 return "Event Log DormeRo Error";
-            case FailTypeIDs.DormeRoWarn:
+            case FailTypeIDs.EventLogDormeRoWarning:
                 return "Event Log DormeRo Warning";
-            case FailTypeIDs.SysErr:
+            case FailTypeIDs.EventLogSystemError:
                 return "Event Log System Error";
-            case FailTypeIDs.SysWarn:
+            case FailTypeIDs.EventLogSystemWarning:
                 return "Event Log System Warning";
-            case FailTypeIDs.HDD:
+            case FailTypeIDs.HardDriveFreeSpaceLow:
                 return "Hard Drive Free Space Low";
-            case FailTypeIDs.Kiosk:
+            case FailTypeIDs.KioskMissedHeartbeats:
                 return "Kiosk Missed Heartbeats";
-            case FailTypeIDs.MDLowPaper:
+            case FailTypeIDs.MonitoredDeviceLowPaper:
                 return "Monitored Device Low Paper";
-            case FailTypeIDs.MDOther:
+            case FailTypeIDs.MonitoredDeviceOther:
                 return "Monitored Device Other";
-            case FailTypeIDs.MDOutofPaper:
+            case FailTypeIDs.MonitoredDeviceOutOfPaper:
                 return "Monitored Device Out Of Paper";
             // Any failure type without its own label falls back to its enum name.
             default:
@@ -223,7 +224,7 @@ public partial class CtrlStatusResetSelector : System.Web.UI.UserControl
                     throw new TokenPermissionException("You do not have permission to reset the status for kiosk id " + kioskid.ToString() + ".");
 
                 FailTypeCollection ftcol = new FailTypeCollection(kioskid);
-                ftcol.Load(ref cn, Settings.DataBaseType);
+                ftcol.Load(ref cn, (DatabaseTypes)Settings.DataBaseType);
                 foreach (FailTypeIDs ftid in FailArr)
                 {
                     ftcol.ClearFailure(ftid);
@@ -234,9 +235,9 @@ public partial class CtrlStatusResetSelector : System.Web.UI.UserControl
                 KioskStatuses kioFValues;
                 // Save reports the kiosk's statuses after clearing, and those values are passed
                 // straight into the reset e-mail.
-                ftcol.Save(ref cn, Settings.DataBaseType, out kioDBStatus, out kioFValues, out RemovedFailTypes);
+                ftcol.Save(ref cn, (DatabaseTypes)Settings.DataBaseType, out kioDBStatus, out kioFValues, out RemovedFailTypes);
 
-                serverlib.Kiosks.UtilityFunctions.SendKioskResetEmail(kioskid, kioDBStatus, kioFValues);
+                serverlib.Kiosks.UtilityFunctions.SendKioskResetEmail(kioskid, (serverlib.FailureMgr.FailStatusType)kioDBStatus, (serverlib.FailureMgr.FailStatusType)kioFValues);
             }
 
             bSuccess = true;

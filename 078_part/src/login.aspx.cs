@@ -58,11 +58,11 @@ public partial class login : System.Web.UI.Page {
         if (GlobalProperties.cUsertoken != null) {
             // The SiteID carried in the auth result overrides the user's default site; ProjectID
             // and KioskID are only set when present, so earlier values are kept otherwise.
-            GlobalProperties.cSiteID = GlobalProperties.cAuthResult.GetAdditionalDataItem(AuthResultDataItems.SiteID) == null ? GlobalProperties.cAuthResult.UserToken.DefaultSiteID : (int)GlobalProperties.cAuthResult.GetAdditionalDataItem(AuthResultDataItems.SiteID);
-            if (GlobalProperties.cAuthResult.GetAdditionalDataItem(AuthResultDataItems.ProjectID) != null)
-                GlobalProperties.cProjectID = (int)GlobalProperties.cAuthResult.GetAdditionalDataItem(AuthResultDataItems.ProjectID);
-            if (GlobalProperties.cAuthResult.GetAdditionalDataItem(AuthResultDataItems.KioskID) != null)
-                GlobalProperties.cKioskID = (int)GlobalProperties.cAuthResult.GetAdditionalDataItem(AuthResultDataItems.KioskID);
+            GlobalProperties.cSiteID = GlobalProperties.cAuthResult.GetAdditionalDataItem(AuthResultDataItems.SiteId) == null ? GlobalProperties.cAuthResult.UserToken.DefaultSiteID : (int)GlobalProperties.cAuthResult.GetAdditionalDataItem(AuthResultDataItems.SiteId);
+            if (GlobalProperties.cAuthResult.GetAdditionalDataItem(AuthResultDataItems.ProjectId) != null)
+                GlobalProperties.cProjectID = (int)GlobalProperties.cAuthResult.GetAdditionalDataItem(AuthResultDataItems.ProjectId);
+            if (GlobalProperties.cAuthResult.GetAdditionalDataItem(AuthResultDataItems.KioskId) != null)
+                GlobalProperties.cKioskID = (int)GlobalProperties.cAuthResult.GetAdditionalDataItem(AuthResultDataItems.KioskId);
 
             Response.Redirect(GlobalProperties.GetLandingPage());
         }
@@ -72,7 +72,7 @@ public partial class login : System.Web.UI.Page {
 
         // query the db connection driver info from the application driver name and check if pooling is turned on
         var drivername = serverlib.Database.Settings.GetDatabaseDriverName();
-        if (UtilityFunctions.IsDriverPooled(drivername) == false)
+        if (serverlib.Database.UtilityFunctions.IsDriverPooled(drivername) == false)
         {
             //A The ODBC driver you are using (SQL SERVER) does not have connection pooling turned on.  This can be a HUGE performance issue.
             pnlPoolingWarn.Visible = true;
@@ -101,13 +101,13 @@ public partial class login : System.Web.UI.Page {
                 lblLogonMessage.Text = "Account has expired.";
             } else {
                 GlobalProperties.cAuthResult = auth;
-                GlobalProperties.cSiteID = auth.GetAdditionalDataItem(AuthResultDataItems.SiteID) == null ? auth.UserToken.DefaultSiteID : (int)auth.GetAdditionalDataItem(AuthResultDataItems.SiteID);
+                GlobalProperties.cSiteID = auth.GetAdditionalDataItem(AuthResultDataItems.SiteId) == null ? auth.UserToken.DefaultSiteID : (int)auth.GetAdditionalDataItem(AuthResultDataItems.SiteId);
 
-                if (auth.GetAdditionalDataItem(AuthResultDataItems.ProjectID) != null)
-                    GlobalProperties.cProjectID = (int)auth.GetAdditionalDataItem(AuthResultDataItems.ProjectID);
+                if (auth.GetAdditionalDataItem(AuthResultDataItems.ProjectId) != null)
+                    GlobalProperties.cProjectID = (int)auth.GetAdditionalDataItem(AuthResultDataItems.ProjectId);
 
-                if (auth.GetAdditionalDataItem(AuthResultDataItems.KioskID) != null)
-                    GlobalProperties.cKioskID = (int)auth.GetAdditionalDataItem(AuthResultDataItems.KioskID);
+                if (auth.GetAdditionalDataItem(AuthResultDataItems.KioskId) != null)
+                    GlobalProperties.cKioskID = (int)auth.GetAdditionalDataItem(AuthResultDataItems.KioskId);
 
 
                 Response.Redirect(GlobalProperties.GetLandingPage());

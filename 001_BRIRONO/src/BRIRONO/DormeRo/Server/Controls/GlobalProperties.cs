@@ -20,26 +20,14 @@ using System.Web.Hosting;
 using System.Text.RegularExpressions;
 
 using serverlib;
-using serverlib.Utilities;
 using serverlib.Users;
 using serverlib.Users.Roles;
-using serverlib.Userstats;
 using serverlib.Statistics;
 using serverlib.Sites;
-using serverlib.Languages;
-using serverlib.Keyboards;
-using serverlib.Telnet;
-using serverlib.Timezones;
-using serverlib.SecPolicy;
-using serverlib.Searching;
-using serverlib.TouchPro.Schedule;
-using serverlib.Failures;
 using serverlib.FailureMgr;
 using serverlib.Database;
 using serverlib.Kiosks;
-using serverlib.Macros;
 using System.Collections.Generic;
-using serverlib.Logs;
 using serverlib.Reports;
 
 using System.ComponentModel;
@@ -85,14 +73,14 @@ public class GlobalProperties
             throw new VersionMismatchException("Serverlib version ('" + Globals.DllVersion + "') is not equal to the required version ('" + RequiredServerLibVersion + "').");
         }
         
-        if (svn_rev.SVNREVISION < MinServerLibRev)
+        if (svn_rev.REVNUM < MinServerLibRev)
         {
             // The one revision below the minimum is still accepted when the revision string ends
             // in "M", so a build from a working copy one revision short of the minimum passes the
             // check.
-            if (svn_rev.SVNREVISION.ToString() != (MinServerLibRev - 1).ToString() + "M")
+            if (svn_rev.REVNUM.ToString() != (MinServerLibRev - 1).ToString() + "M")
             {
-                throw new VersionMismatchException("'serverlib.dll' version ('" + svn_rev.SVNREVISION.ToString() + "') is below the minimum required version ('" + MinServerLibRev.ToString() + "')");
+                throw new VersionMismatchException("'serverlib.dll' version ('" + svn_rev.REVNUM.ToString() + "') is below the minimum required version ('" + MinServerLibRev.ToString() + "')");
             }
         }
 
@@ -214,8 +202,8 @@ public class GlobalProperties
         // Order of choice: a landing page stored with the auth result, then the main page for
         // users allowed the Block permission on the current site, then site management. Throws if
         // nobody is logged on.
-        if (cAuthResult.GetAdditionalDataItem(AuthResultDataItems.LandingPage) != null)
-            return (string)cAuthResult.GetAdditionalDataItem(AuthResultDataItems.LandingPage);
+        if (cAuthResult.GetAdditionalDataItem(AuthResultDataItems.InitialPage) != null)
+            return (string)cAuthResult.GetAdditionalDataItem(AuthResultDataItems.InitialPage);
 
         if (cAuthResult.UserToken.DoesTokenAllow(RolePerms.ViewSiteOverviewReport, cSiteID, RoleAccessType.Site))
             return "~/main.aspx";
@@ -451,7 +439,7 @@ public class GlobalProperties
                 int val = 0;
                 if (cUsertoken != null && !Int32.TryParse(cUsertoken[key], out val))
                 {
-                    val = (int)KioskTimezoneType.BROWSER;
+                    val = (int)KioskTimezoneType.ServerLocalTime;
                 }
                 HttpContext.Current.Session[key] = (KioskTimezoneType)val;
             }
@@ -596,21 +584,21 @@ public class GlobalProperties
     public static void PopulateDateTimezoneTypeCombo(DropDownList ddl, KioskTimezoneType ktt, KioskTimezoneType kttSelected)
     {
         // Each bit set in ktt adds one entry in the fixed order RAW, UTC, KIOSK, BROWSER.
-        if (((int)ktt & (int)KioskTimezoneType.RAW) == (int)KioskTimezoneType.RAW)
+        if (((int)ktt & (int)KioskTimezoneType.KioskUTCTime) == (int)KioskTimezoneType.KioskUTCTime)
         {
-            ddl.Items.Add(new ListItem(StringEnum.GetStringValue(KioskTimezoneType.RAW), ((int)KioskTimezoneType.RAW).ToString()));
+            ddl.Items.Add(new ListItem(StringEnum.GetStringValue(KioskTimezoneType.KioskUTCTime), ((int)KioskTimezoneType.KioskUTCTime).ToString()));
         }
-        if (((int)ktt & (int)KioskTimezoneType.UTC) == (int)KioskTimezoneType.UTC)
+        if (((int)ktt & (int)KioskTimezoneType.ServerUTCTime) == (int)KioskTimezoneType.ServerUTCTime)
         {
-            ddl.Items.Add(new ListItem(StringEnum.GetStringValue(KioskTimezoneType.UTC), ((int)KioskTimezoneType.UTC).ToString()));
+            ddl.Items.Add(new ListItem(StringEnum.GetStringValue(KioskTimezoneType.ServerUTCTime), ((int)KioskTimezoneType.ServerUTCTime).ToString()));
         }
-        if (((int)ktt & (int)KioskTimezoneType.KIOSK) == (int)KioskTimezoneType.KIOSK)
+        if (((int)ktt & (int)KioskTimezoneType.KioskLocalTime) == (int)KioskTimezoneType.KioskLocalTime)
         {
-            ddl.Items.Add(new ListItem(StringEnum.GetStringValue(KioskTimezoneType.KIOSK), ((int)KioskTimezoneType.KIOSK).ToString()));
+            ddl.Items.Add(new ListItem(StringEnum.GetStringValue(KioskTimezoneType.KioskLocalTime), ((int)KioskTimezoneType.KioskLocalTime).ToString()));
         }
-        if (((int)ktt & (int)KioskTimezoneType.BROWSER) == (int)KioskTimezoneType.BROWSER)
+        if (((int)ktt & (int)KioskTimezoneType.ServerLocalTime) == (int)KioskTimezoneType.ServerLocalTime)
         {
-            ddl.Items.Add(new ListItem(StringEnum.GetStringValue(KioskTimezoneType.BROWSER), ((int)KioskTimezoneType.BROWSER).ToString()));
+            ddl.Items.Add(new ListItem(StringEnum.GetStringValue(KioskTimezoneType.ServerLocalTime), ((int)KioskTimezoneType.ServerLocalTime).ToString()));
         }
 
         // Setting a value that was not added throws ArgumentOutOfRangeException when the list is
