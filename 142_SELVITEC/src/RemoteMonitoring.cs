@@ -553,11 +553,11 @@ namespace SELVITEC
                 MyBody = "<html><body>DormeRo Kiosk '" + System.Web.HttpUtility.HtmlEncode(Kiosk_Name) + " - " + System.Web.HttpUtility.HtmlEncode(Unit_Name) + "' in the '" + System.Web.HttpUtility.HtmlEncode(Proj_Name) + "' project" + (GetActiveSiteCount(ref dbConn) > 1 ? " from the '" + System.Web.HttpUtility.HtmlEncode(Settings.SiteName) + "' site" : string.Empty) + " has changed status from '" + OldStatus.ToString() + "' to '" + NewStatus.ToString() + "'.<br />" + ((string.IsNullOrEmpty(Proj_Desc) ? string.Empty : "Kiosk Description: '" + System.Web.HttpUtility.HtmlEncode(Proj_Desc) + "'<br />"))
                             + "<br />The status changed due to one or more of the causes: <br />";
 
-                // Failures whose status is Unknown are left out. A failure with no short
+                // Failures whose status is Good are left out. A failure with no short
                 // description is listed by its id.
                 foreach (FailType failure in KioskStatus)
                 {
-                    if (failure.CurrentStatus != KioskStatuses.Unknown)
+                    if (failure.CurrentStatus != KioskStatuses.Good)
                     {
                         BadDesc = failure.ShortDescription;
                         if (string.IsNullOrEmpty(BadDesc))
