@@ -121,6 +121,13 @@ namespace serverlib.Groups
             using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
             {
                 dbc.Open();
+                return GetGroupIDChain(ItemType, ItemID, dbc);
+            }
+        }
+
+        public static int[] GetGroupIDChain(GroupItemType ItemType, int ItemID, IDbConnection dbc)
+        {
+            {
                 string sql;
                 switch (ItemType)
                 {
