@@ -15,9 +15,9 @@ namespace serverlib.Kiosks.Notifications.Push
         {
             if (!Globals.ValidateAssembly(System.Reflection.Assembly.GetCallingAssembly())) throw new InvalidOperationException("The calling assembly is not permitted to use this function.");
 
-            Uri u = new Uri("net.pipe://localhost/DormeRo/LORNETIX_Service_IMobileNotifySvc");
+            Uri u = new Uri("net.tcp://127.0.0.1:8731/DormeRo/LORNETIX_Service_IMobileNotifySvc");
             EndpointAddress ep = new EndpointAddress(u, new System.ServiceModel.Channels.AddressHeader[0]);
-            IMobileNotifySvc proxy = ChannelFactory<IMobileNotifySvc>.CreateChannel(new NetNamedPipeBinding(), ep);
+            IMobileNotifySvc proxy = ChannelFactory<IMobileNotifySvc>.CreateChannel(new NetTcpBinding(SecurityMode.None), ep);
             ((IContextChannel)proxy).OperationTimeout = TimeSpan.FromMinutes(5);
             return proxy;
         }
