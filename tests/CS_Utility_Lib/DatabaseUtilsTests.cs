@@ -2,20 +2,23 @@ using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
 using CS_Utility_Lib.Database;
+using serverlib.Database;
 using Xunit;
 
 namespace Tests.UtilityLib
 {
-    /// <summary>SQL over ODBC against the MariaDB of scripts/db.sh, in a scratch database of its own.</summary>
+    /// <summary>
+    /// SQL over ODBC against the MariaDB of scripts/db.sh, in a scratch database of its own, on a connection
+    /// string made by serverlib (driver and options from DormeRoServer.ini and the registry stand-in).
+    /// </summary>
     public class DatabaseUtilsTests
     {
         static OdbcConnection Scratch()
         {
             string pw = Environment.GetEnvironmentVariable("DORMERO_DB_ADMIN_PASS") ?? "dormero_root_pw";
-            string cs = "Driver={MySQL ODBC 5.2 Unicode Driver};Server=127.0.0.1;Port=3306;Uid=root;Pwd=" + pw + ";Option=67108891";
-            using (var c = new OdbcConnection(cs))
+            using (var c = new OdbcConnection(Settings.GetConnectString(LORNETIXDatabaseType.DB_MYSQL41, "127.0.0.1", "mysql", "root", pw)))
                 Utils.ExecuteNonQuery("CREATE DATABASE IF NOT EXISTS cs_utility_lib_scratch", c);
-            var dbc = new OdbcConnection(cs + ";Database=cs_utility_lib_scratch");
+            var dbc = new OdbcConnection(Settings.GetConnectString(LORNETIXDatabaseType.DB_MYSQL41, "127.0.0.1", "cs_utility_lib_scratch", "root", pw));
             Utils.ExecuteNonQuery("CREATE TABLE IF NOT EXISTS tx_test (id INT AUTO_INCREMENT PRIMARY KEY, name VARCHAR(100) NOT NULL UNIQUE) ENGINE=InnoDB", dbc);
             Utils.ExecuteNonQuery("DELETE FROM tx_test", dbc);
             return dbc;
