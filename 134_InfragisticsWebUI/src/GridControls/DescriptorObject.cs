@@ -1,7 +1,6 @@
 using System;
 using Infragistics.Web.UI.Framework;
 using Infragistics.Web.UI.GridControls.Design;
-using EnvDTE;
 
 namespace Infragistics.Web.UI.GridControls
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Infragistics.Web.UI.Framework;
 
 namespace Infragistics.Web.UI.GridControls
 {

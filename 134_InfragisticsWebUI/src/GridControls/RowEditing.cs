@@ -5,6 +5,7 @@ using System.Web.UI.WebControls;
 using System.Collections.Generic;
 using Infragistics.Web.UI.GridControls;
 using System.Drawing.Design;
+using Infragistics.Web.UI.Framework;
 
 
 namespace Infragistics.Web.UI.GridControls
@@ -461,6 +462,7 @@ namespace Infragistics.Web.UI.GridControls
     }
         #endregion // RowEditingClientEvents Class
 
+#if OTHER_COPY // built from 139_InfragisticsWebUI/src/GridControls/RowEditingTemplate.cs
     #region RowEditingTemplate Class
     /// <summary>
     /// Represents the editing UI that appears over the top of a row
@@ -899,6 +901,7 @@ namespace Infragistics.Web.UI.GridControls
         #endregion IClearBehaviorColumnInfo implementation
 	}
     #endregion // RowEditingTemplate Class
+#endif
 
 
 

@@ -10,8 +10,8 @@ using System.Web.UI;
 using Infragistics.Web.UI.EditorControls;
 using Infragistics.Web.UI.Framework;
 using Infragistics.Web.UI.Framework.Data;
-using InfragisticsWebUI.Shared;
-using InfragisticsWebUI.WebDataInput;
+using Infragistics.WebUI.Shared;
+using Infragistics.WebUI.WebDataInput;
 
 namespace Infragistics.Web.UI.GridControls
 {

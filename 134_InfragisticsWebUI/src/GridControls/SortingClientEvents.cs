@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Web.UI;
 using Infragistics.Web.UI.Framework;
 using Infragistics.Web.UI.EditorControls;
-using InfragisticsWebUI.WebDataInput;
+using Infragistics.WebUI.WebDataInput;
 
 namespace Infragistics.Web.UI.GridControls
 {

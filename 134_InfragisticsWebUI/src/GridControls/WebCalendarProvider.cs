@@ -1261,6 +1261,7 @@ namespace Infragistics.Web.UI.GridControls
     } // WebNumericEditProvider
 
 
+#if OTHER_COPY // built from 139_InfragisticsWebUI/src/GridControls/igWebDataGridCellEditing.cs
     /// <summary>
     /// Provides a WebCurrencyEdit control.
     /// </summary>
@@ -1297,5 +1298,6 @@ namespace Infragistics.Web.UI.GridControls
         }
         #endregion Overriden members
     }
+#endif
 
 } // Infragistics.Web.UI.GridControls

@@ -23,7 +23,7 @@ namespace Infragistics.Web.UI.ListControls
             _dropDown = control as WebDropDown;
         }
 
-        public override DataBinding GetDefaultBinding()
+        public override Framework.Data.DataBinding GetDefaultBinding()
         {
             return _dropDown.DropDownItemBinding;
         }

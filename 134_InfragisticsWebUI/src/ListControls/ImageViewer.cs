@@ -5,6 +5,7 @@ using System.ComponentModel;
 using Infragistics.Web.UI.Framework;
 using Infragistics.Shared;
 using System.Web.Script.Serialization;
+using System.Web.UI.Design;
 
 namespace Infragistics.Web.UI.ListControls
 {

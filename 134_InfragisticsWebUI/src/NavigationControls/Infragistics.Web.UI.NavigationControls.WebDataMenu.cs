@@ -842,7 +842,7 @@ namespace Infragistics.Web.UI.NavigationControls
 	/// <summary>
 	/// Represents the data binding of a NavItem
 	/// </summary>
-	public class NavItemBinding : DataBinding
+	public class NavItemBinding : Framework.Data.DataBinding
     {
 		// constants
 

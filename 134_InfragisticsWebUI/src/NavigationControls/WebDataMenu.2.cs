@@ -1,4 +1,5 @@
 using System.Web.UI;
+using System.Web.UI.WebControls;
 
 namespace Infragistics.Web.UI.NavigationControls
 {

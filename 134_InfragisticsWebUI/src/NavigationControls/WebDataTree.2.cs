@@ -10,6 +10,7 @@ using Infragistics.Web.Shared;
 
 namespace Infragistics.Web.UI.NavigationControls
 {	
+#if OTHER_COPY // the event arguments are built from 139_InfragisticsWebUI/src/NavigationControls/WebDataTree.cs
     	#region QA
 	
     /// <summary>
@@ -197,6 +198,7 @@ namespace Infragistics.Web.UI.NavigationControls
 
 	#endregion
 
+#endif
 	public delegate void DataTreeCheckBoxSelectionEventHandler(object sender, DataTreeCheckBoxSelectionEventArgs e);
 
 	public delegate void DataTreeCommandEventHandler(object sender, DataTreeCommandEventArgs e);

@@ -576,7 +576,7 @@ namespace Infragistics.Web.UI.GridControls
 
 		#region IInheritableBehavior Members
 
-		void IInheritableBehavior.CopyBandEvents(IBand band)
+		void IInheritableBehavior.CopyBandEvents(Band band)
 		{
 			
 		}

@@ -8,6 +8,8 @@ using System.Collections;
 using System.Security.Permissions;
 
 using Infragistics.Web.UI.Framework;
+using System.Web;
+using System.Web.UI;
 
 #endregion //Using Directives
 

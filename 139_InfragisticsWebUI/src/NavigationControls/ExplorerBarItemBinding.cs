@@ -10,7 +10,7 @@ namespace Infragistics.Web.UI.NavigationControls
     /// Field mapping for items bound from a data source; every property stores its value in one
     /// inner DataTreeNodeBinding rather than in this object.
     /// </summary>
-    public class ExplorerBarItemBinding : DataBinding
+    public class ExplorerBarItemBinding : Framework.Data.DataBinding
     {
         private DataTreeNodeBinding _binding;
 

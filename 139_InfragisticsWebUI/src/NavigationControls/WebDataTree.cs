@@ -804,6 +804,7 @@ namespace Infragistics.Web.UI.NavigationControls
         }
     }
 }
+#if OTHER_COPY // ImageManager is built from 134_InfragisticsWebUI/src/DataTreeRenderer.cs
 namespace Infragistics.Web.UI
 {
     /// <summary>
@@ -900,3 +901,4 @@ namespace Infragistics.Web.UI
         }
     }
 }
+#endif

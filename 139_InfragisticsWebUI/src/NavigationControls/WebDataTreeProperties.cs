@@ -5,6 +5,7 @@ using System.Web.UI.HtmlControls;
 
 namespace Infragistics.Web.UI.NavigationControls
 {
+#if OTHER_COPY // built from 134_InfragisticsWebUI/src/NavigationControls/DataTreeEnums.cs
 	#region WebDataTreeRoles
 
 
@@ -43,6 +44,7 @@ namespace Infragistics.Web.UI.NavigationControls
 		}
 
 		#endregion
+#endif
 } //Infragistics.Web.UI.NavigationControls
 
 namespace Infragistics.Web.UI.NavigationControls
