@@ -442,8 +442,9 @@ namespace CreateDB
                 OBCS.Driver = DriverName;
                 if (DBType == DatabaseEngineTypes.MySQLServer)
                 {
-                    // Sent only for MySQL connections.
-                    OBCS.Add("Option", "27");
+                    // Sent only for MySQL connections: 27 plus multiple statements (67108864),
+                    // without which Connector/ODBC fails on CREATE TRIGGER ... BEGIN ...; END.
+                    OBCS.Add("Option", "67108891");
                 }
                 DBConn = new OdbcConnection(OBCS.ToString());
 
