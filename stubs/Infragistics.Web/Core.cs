@@ -12,10 +12,11 @@ using Infragistics.Web.UI.Framework.AppStyling;
 namespace Infragistics.Web.UI.Framework
 {
 	/// <summary>An object whose properties live in a StateBag, keyed by property id or name.</summary>
-	public partial class ObjectBase : IStateManager
+	public partial class ObjectBase : IStateManager, ICollectionObject
 	{
 		private StateBag _viewState;
 		private bool _tracking;
+		private ObjectCollection _collection;
 
 		public ObjectBase() { }
 		public ObjectBase(bool trackViewState) { if (trackViewState) TrackViewState(); }
@@ -35,7 +36,7 @@ namespace Infragistics.Web.UI.Framework
 
 		internal static string StateKey(object id) { return id is string ? (string)id : "p" + Convert.ToInt32(id, CultureInfo.InvariantCulture); }
 
-		internal static T Convert<T>(object value, T defaultValue)
+		internal static T ConvertValue<T>(object value, T defaultValue)
 		{
 			if (value == null) return defaultValue;
 			if (value is T) return (T)value;
@@ -45,9 +46,12 @@ namespace Infragistics.Web.UI.Framework
 			return (T)System.Convert.ChangeType(value, t, CultureInfo.InvariantCulture);
 		}
 
-		public T GetValue<T>(object id, T defaultValue) { return Convert(ViewState[StateKey(id)], defaultValue); }
+		public T GetValue<T>(object id, T defaultValue) { return ConvertValue(ViewState[StateKey(id)], defaultValue); }
 		public void SetValue(object id, object value) { ViewState[StateKey(id)] = value; }
+		public void SetValue<T>(object id, T value) { ViewState[StateKey(id)] = value; }
 		public bool HasValue(object id) { return _viewState != null && _viewState[StateKey(id)] != null; }
+		public T GetValue<T>(object id, T defaultValue, object flagType) { return GetValue(id, defaultValue); }
+		public void SetValue(object id, object value, object flagType) { SetValue(id, value); }
 
 		public virtual bool IsEmpty { get { return _viewState == null || _viewState.Count == 0; } }
 		public bool IsTrackingViewState { get { return _tracking; } }
@@ -64,41 +68,72 @@ namespace Infragistics.Web.UI.Framework
 		void IStateManager.TrackViewState() { TrackViewState(); }
 		object IStateManager.SaveViewState() { return SaveViewState(); }
 		void IStateManager.LoadViewState(object state) { LoadViewState(state); }
+
+		int ICollectionObject.Index { get { return _collection == null ? -1 : _collection.IndexOf(this); } }
+		string ICollectionObject.GetObjectType() { return GetType().Name; }
+		void ICollectionObject.OnAddedToCollection(ObjectCollection owner) { _collection = owner; }
+		void ICollectionObject.OnRemovedFromCollection(ObjectCollection owner) { _collection = null; }
+		void ICollectionObject.SetDirty() { if (_viewState != null) _viewState.SetDirty(true); }
 	}
 
 	/// <summary>An ordered list of state-keeping objects that saves their states with its own.</summary>
-	public partial class ObjectCollection : IStateManager, IEnumerable
+	public partial class ObjectCollection : IStateManager, IList
 	{
 		private readonly ArrayList _items = new ArrayList();
 		private bool _tracking;
-		private IControlMain _controlMain;
+		private WebControl _controlMain;
+		private Infragistics.Web.UI.GridControls.ViewStateJournal _journal;
 
 		public ObjectCollection() { }
-		public ObjectCollection(IControlMain controlMain) { _controlMain = controlMain; }
+		public ObjectCollection(object controlMain) { _controlMain = controlMain as WebControl; }
 
-		public IControlMain ControlMain { get { return _controlMain; } set { _controlMain = value; } }
+		public WebControl ControlMain { get { return _controlMain; } set { _controlMain = value; } }
+		public Infragistics.Web.UI.GridControls.ViewStateJournal ViewStateJournal { get { return _journal ?? (_journal = CreateViewStateJournal()); } }
 		public int Count { get { return _items.Count; } }
 		protected ArrayList List { get { return _items; } }
 
-		public object this[int index] { get { return _items[index]; } set { _items[index] = value; } }
+		public dynamic this[int index] { get { return _items[index]; } set { _items[index] = value; } }
+		public dynamic this[string key]
+		{
+			get
+			{
+				foreach (object o in _items)
+				{
+					System.Reflection.PropertyInfo p = o.GetType().GetProperty("Key");
+					if (p != null && key == Convert.ToString(p.GetValue(o, null), CultureInfo.InvariantCulture)) return o;
+				}
+				return null;
+			}
+		}
+		object IList.this[int index] { get { return _items[index]; } set { _items[index] = value; } }
+		int IList.Add(object value) { return InternalAdd(value); }
+		void IList.Insert(int index, object value) { InternalInsert(index, (ICollectionObject)value); }
+		void IList.Remove(object value) { InternalRemove(value); }
+		void IList.RemoveAt(int index) { InternalRemoveAt(index); }
+		bool IList.IsReadOnly { get { return false; } }
+		bool IList.IsFixedSize { get { return false; } }
+		bool ICollection.IsSynchronized { get { return false; } }
+		object ICollection.SyncRoot { get { return _items.SyncRoot; } }
+		void ICollection.CopyTo(Array array, int index) { _items.CopyTo(array, index); }
 		public IEnumerator GetEnumerator() { return _items.GetEnumerator(); }
 		public int IndexOf(object item) { return _items.IndexOf(item); }
 		public bool Contains(object item) { return _items.Contains(item); }
 
-		protected internal virtual int InternalAdd(object item) { return InternalInsert(_items.Count, item as ICollectionObject ?? (ICollectionObject)item); }
+		protected internal virtual int InternalAdd(object item) { return InternalInsert(_items.Count, (ICollectionObject)item); }
 		protected internal virtual int InternalInsert(int index, ICollectionObject collectionObject)
 		{
 			_items.Insert(index, collectionObject);
+			collectionObject.OnAddedToCollection(this);
 			if (_tracking && collectionObject is IStateManager) ((IStateManager)collectionObject).TrackViewState();
 			return index;
 		}
-		protected internal virtual void InternalRemove(object item) { _items.Remove(item); }
+		protected internal virtual void InternalRemove(object item) { _items.Remove(item); if (item is ICollectionObject) ((ICollectionObject)item).OnRemovedFromCollection(this); }
 		protected internal virtual void InternalRemoveAt(int index) { _items.RemoveAt(index); }
 		protected internal virtual void InternalMove(object item, int index) { _items.Remove(item); _items.Insert(Math.Min(index, _items.Count), item); }
 		public virtual void Clear() { _items.Clear(); }
 
 		public bool IsTrackingViewState { get { return _tracking; } }
-		protected virtual void TrackViewState()
+		protected internal virtual void TrackViewState()
 		{
 			_tracking = true;
 			foreach (object o in _items) if (o is IStateManager) ((IStateManager)o).TrackViewState();
@@ -131,7 +166,7 @@ namespace Infragistics.Web.UI.Framework
 		private readonly IControlMain _controlMain;
 		private StyleBot _styleBot;
 		private readonly Hashtable _xAttributes = new Hashtable();
-		private readonly ArrayList _eventList = new ArrayList();
+		private readonly List<Pair> _eventList = new List<Pair>();
 
 		public RunBot(IControlMain controlMain) { _controlMain = controlMain; }
 
@@ -139,7 +174,9 @@ namespace Infragistics.Web.UI.Framework
 		public WebControl Control { get { return _controlMain as WebControl; } }
 		private StateBag State { get { return (StateBag)typeof(Control).GetProperty("ViewState", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Control, null); } }
 
-		public T GetValue<T>(object id, T defaultValue) { return ObjectBase.Convert(State["rb" + ObjectBase.StateKey(id)], defaultValue); }
+		public T GetValue<T>(object id, T defaultValue) { return ObjectBase.ConvertValue(State["rb" + ObjectBase.StateKey(id)], defaultValue); }
+		public T GetValue<T>(object id, T defaultValue, bool unused) { return GetValue(id, defaultValue); }
+		public object GetValue(object id, object defaultValue) { return State["rb" + ObjectBase.StateKey(id)] ?? defaultValue; }
 		public void SetValue(object id, object value) { State["rb" + ObjectBase.StateKey(id)] = value; }
 		public bool HasValue(object id) { return State["rb" + ObjectBase.StateKey(id)] != null; }
 
@@ -158,13 +195,18 @@ namespace Infragistics.Web.UI.Framework
 
 		public ClientEventsBase ClientEvents { get; set; }
 		public bool HasClientEvents { get { return ClientEvents != null; } }
-		public ArrayList EventList { get { return _eventList; } }
+		public List<Pair> EventList { get { return _eventList; } }
 		public Hashtable XAttributeHash { get { return _xAttributes; } }
 		public bool DesignMode { get { return HttpContext.Current == null; } }
 		public bool IsCallback { get { return Control != null && Control.Page != null && Control.Page.IsCallback; } }
 		public UserAgent UserAgent { get { return new UserAgent(HttpContext.Current == null ? null : HttpContext.Current.Request.UserAgent); } }
 
 		public void InitializeXAttributes() { _xAttributes.Clear(); }
+		public void AddXAttribute(HtmlTextWriter writer, string attribute) { AddXAttribute(writer, attribute, null); }
+		public void AddXAttribute(HtmlTextWriter writer, string[] namesAndValues)
+		{
+			for (int i = 0; i + 1 < namesAndValues.Length; i += 2) AddXAttribute(writer, namesAndValues[i], namesAndValues[i + 1]);
+		}
 		public void AddXAttribute(HtmlTextWriter writer, string attribute, string value)
 		{
 			_xAttributes[attribute] = value;
@@ -176,6 +218,13 @@ namespace Infragistics.Web.UI.Framework
 			AddXAttribute(writer, attribute, value);
 		}
 		public string GetXAttributeValue(string attribute) { return _xAttributes[attribute] as string; }
+		/// <summary>Names and values joined as "name:value;" pairs, the form written into an element's marker attribute.</summary>
+		public string GetXAttributeValue(params string[] namesAndValues)
+		{
+			StringBuilder sb = new StringBuilder();
+			for (int i = 0; i + 1 < namesAndValues.Length; i += 2) sb.Append(namesAndValues[i]).Append(':').Append(namesAndValues[i + 1]).Append(';');
+			return sb.ToString();
+		}
 
 		public virtual void HandleRenderContents(HtmlTextWriter writer, RendererBase renderer)
 		{
@@ -197,6 +246,10 @@ namespace Infragistics.Web.UI.Framework
 	{
 		private readonly string _agent;
 		public UserAgent(string agent) { _agent = agent ?? string.Empty; }
+		public bool IsIE6 { get { return _agent.IndexOf("MSIE 6", StringComparison.Ordinal) >= 0; } }
+		public bool IsIE7 { get { return _agent.IndexOf("MSIE 7", StringComparison.Ordinal) >= 0; } }
+		public bool IsIE7Compat { get { return IsIE7 && _agent.IndexOf("Trident", StringComparison.Ordinal) >= 0; } }
+		public bool IsWebCrawler() { return _agent.IndexOf("bot", StringComparison.OrdinalIgnoreCase) >= 0 || _agent.IndexOf("crawler", StringComparison.OrdinalIgnoreCase) >= 0; }
 		public bool IsSafari { get { return _agent.IndexOf("Safari", StringComparison.OrdinalIgnoreCase) >= 0 && _agent.IndexOf("Chrome", StringComparison.OrdinalIgnoreCase) < 0; } }
 		public bool IsIE { get { return _agent.IndexOf("MSIE", StringComparison.Ordinal) >= 0 || _agent.IndexOf("Trident", StringComparison.Ordinal) >= 0; } }
 		public bool IsFirefox { get { return _agent.IndexOf("Firefox", StringComparison.Ordinal) >= 0; } }
@@ -233,7 +286,7 @@ namespace Infragistics.Web.UI.Framework.AppStyling
 		private AppStyleInfo _info;
 
 		internal void Attach(RunBot runBot, AppStyleInfo info) { _runBot = runBot; _info = info; }
-		public AppStyleInfo StyleInfo { get { return _info; } }
+		public dynamic StyleInfo { get { return _info; } }
 
 		public string GetStyleClassString(int role) { return GetStyleClassString(role, null); }
 		public string GetStyleClassString(int role, string cssClass)
@@ -251,6 +304,12 @@ namespace Infragistics.Web.UI.Framework.AppStyling
 			return ResolveImageUrl(dir);
 		}
 
+		public string ResolveImageUrl(string url, bool useImageDirectory) { return useImageDirectory && !string.IsNullOrEmpty(url) && url.IndexOf('/') < 0 ? ResolveImageUrl(ImageDirectoryResolved() + url) : ResolveImageUrl(url ?? string.Empty); }
+		public string ResolveImageUrl(string url, string defaultName)
+		{
+			return ResolveImageUrl(string.IsNullOrEmpty(url) ? ImageDirectoryResolved() + defaultName : url);
+		}
+
 		public string ResolveImageUrl(string url)
 		{
 			Control c = _runBot == null ? null : _runBot.Control;
@@ -259,5 +318,74 @@ namespace Infragistics.Web.UI.Framework.AppStyling
 
 		public virtual void HandleOnInit(Control control) { }
 		public virtual void HandlePreRender() { }
+	}
+}
+
+namespace Infragistics.Web.UI.Framework
+{
+	/// <summary>Reads and writes an object's property by id.</summary>
+	public static class IFrameworkHelper
+	{
+		private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, Hashtable> values = new System.Runtime.CompilerServices.ConditionalWeakTable<object, Hashtable>();
+
+		public static T getProperty<T>(object owner, object id)
+		{
+			ObjectBase o = owner as ObjectBase;
+			return o != null ? o.GetValue(id, default(T)) : ObjectBase.ConvertValue(values.GetOrCreateValue(owner)[ObjectBase.StateKey(id)], default(T));
+		}
+		public static void setProperty(object owner, object id, object value)
+		{
+			ObjectBase o = owner as ObjectBase;
+			if (o != null) o.SetValue(id, value); else values.GetOrCreateValue(owner)[ObjectBase.StateKey(id)] = value;
+		}
+	}
+}
+
+namespace Infragistics.Web.UI.NavigationControls
+{
+	/// <summary>Calls the newer menu pieces make on this version's menu renderer.</summary>
+	internal static class DataMenuRendererCalls
+	{
+		/// <summary>Renders a group of items: this version's renderer does that in Renderitems.</summary>
+		public static void RenderContainer(this DataMenuRenderer renderer, DataMenuItemCollection items, HtmlTextWriter writer) { renderer.Renderitems(items, writer); }
+	}
+}
+
+namespace Infragistics.Web.UI.Framework
+{
+	/// <summary>Which build of the client scripts is referenced: the readable one or the compacted one.</summary>
+	internal static class FrameworkAssemblyRef
+	{
+		internal const bool IsDebug = false;
+	}
+
+	/// <summary>Application-wide settings of the controls, read once per request.</summary>
+	public static class AppSettings
+	{
+		[ThreadStatic] private static bool _allowStateChanges;
+		public static bool AllowStateChanges { get { return _allowStateChanges; } set { _allowStateChanges = value; } }
+		public static void Initialize() { }
+		/// <summary>True during a partial-page (asynchronous) postback.</summary>
+		public static bool IsAjaxPostBack
+		{
+			get
+			{
+				HttpContext c = HttpContext.Current;
+				Page p = c == null ? null : c.Handler as Page;
+				ScriptManager sm = p == null ? null : ScriptManager.GetCurrent(p);
+				return sm != null && sm.IsInAsyncPostBack;
+			}
+		}
+		public static bool IsPageScriptCombiningEnabled(Page page) { return false; }
+		public static dynamic AppStylingManager { get { return null; } }
+	}
+}
+
+namespace Infragistics.Web.UI.Framework.AppStyling
+{
+	public static class StyleInfoCatalog
+	{
+		/// <summary>Stands in a selector for the style set name until the style set is known.</summary>
+		public const string SelectorStyleSetNamePlaceHolder = "{StyleSetName}";
 	}
 }

@@ -22,7 +22,10 @@ public partial class Report { }
 namespace Infragistics.Services {
 }
 namespace Infragistics.Shared {
-public partial class ClientMachine { }
+public partial class ClientMachine {
+	public ClientMachine(params object[] a) { }
+	public static dynamic IsWebCrawler(params object[] a) { return null; }
+}
 public partial class DesignTimeVisibleAttribute : System.Attribute {
 	public DesignTimeVisibleAttribute(params object[] a) { }
 }
@@ -67,6 +70,7 @@ public partial class ChartLayerCollection {
 }
 public partial class ChartTypeAppearance {
 	public ChartTypeAppearance(params object[] a) { }
+	public dynamic UpdateAll(params object[] a) { return null; }
 	public dynamic component { get; set; }
 }
 public partial class ColumnChartAppearance {
@@ -131,20 +135,36 @@ namespace Infragistics.Web.Resources {
 namespace Infragistics.Web.Shared {
 }
 namespace Infragistics.Web.UI {
-public partial interface IClientState { }
+public enum CheckBoxState { Checked, Unchecked }
+public partial class DataSourceObject : System.Web.UI.IDataSource {
+	public DataSourceObject(params object[] a) { }
+	public dynamic DataMember { get; set; }
+	public dynamic DataSource { get; set; }
+	public event System.EventHandler DataSourceChanged;
+	public dynamic GetView(params object[] a) { return null; }
+	public virtual System.Web.UI.DataSourceView GetView(string viewName) { return null; }
+	public virtual System.Collections.ICollection GetViewNames() { return new string[0]; }
+	public dynamic MaximumRows { get; set; }
+	public dynamic StartRowIndex { get; set; }
+}
+public partial interface IClientState {
+	dynamic GetClientPropertiesArray(params object[] a);
+	dynamic LoadClientProperties(params object[] a);
+	dynamic LoadClientState(params object[] a);
+	dynamic LoadPositionalProperty(params object[] a);
+	dynamic LoadTransationList(params object[] a);
+	dynamic SaveClientProperties(params object[] a);
+	dynamic WriteClientState(params object[] a);
+}
 public partial interface IControlMain { }
 public partial interface IDataObject { }
 public partial interface IHierarchicalDataObject { }
-public partial class MaskDataMode {
-	public static dynamic AllText { get; set; }
-	public static dynamic RawText { get; set; }
-	public static dynamic RawTextWithAllPrompts { get; set; }
-	public static dynamic RawTextWithLiterals { get; set; }
-	public static dynamic RawTextWithRequiredPrompts { get; set; }
-	public static dynamic RawTextWithRequiredPromptsAndLiterals { get; set; }
+public enum MaskDataMode { AllText, RawText, RawTextWithAllPrompts, RawTextWithLiterals, RawTextWithRequiredPrompts, RawTextWithRequiredPromptsAndLiterals }
+public partial class Misc {
+	public dynamic GetString(params object[] a) { return null; }
+	public static dynamic SR { get; set; }
 }
-public enum Misc {  }
-public partial class TemplateContainer {
+public partial class TemplateContainer : System.Web.UI.Control, System.Web.UI.INamingContainer {
 	public TemplateContainer(params object[] a) { }
 	public dynamic ClientID { get; set; }
 	public dynamic Controls { get; set; }
@@ -175,10 +195,11 @@ namespace Infragistics.Web.UI.DataSourceControls.Wizard.ExtendedUI {
 namespace Infragistics.Web.UI.Design {
 }
 namespace Infragistics.Web.UI.DisplayControls {
-public enum ProgressBarFillDirection { FromLeftOrTop }
-public enum ProgressBarFillMode { Expose }
+public enum ProgressBarFillDirection { FromLeftOrTop, Normal }
+public enum ProgressBarFillMode { Discrete, Expose }
 public enum ProgressBarLabelAlignment { LeftOrTop }
-public enum ProgressBarRoles {  }
+public enum ProgressBarRoles { BackgroundLabel, Background_Horiz, Background_Vert, BaseLabel, Container, Control, Fill_Horiz, Fill_Vert, ForegroundLabel, InnerDiv }
+public enum PropertyIds { AnimationThreshold, AnimationType, Duration, FillDirection, FillMode, HorizontalAlignment, LabelFormatString, Max, Min, Orientation, SnapInterval, TokenizedLabelFormatString, TokenizedToolTipFormatString, ToolTipFormatString, Value }
 }
 namespace Infragistics.Web.UI.EditorControls {
 public enum ButtonDisplay { None, OnLeft, OnRight }
@@ -188,13 +209,16 @@ public partial class CalendarHotKeys {
 	public dynamic IsEmpty { get; set; }
 	public dynamic Reset(params object[] a) { return null; }
 }
-public partial class CalendarRenderer { }
-public partial class CalendarRunBot { }
+public partial class CalendarRenderer : Infragistics.Web.UI.Framework.RendererBase { }
+public partial class CalendarRunBot : Infragistics.Web.UI.Framework.RunBot {
+	public CalendarRunBot(Infragistics.Web.UI.IControlMain c) : base(c) { }
+}
 public partial class CalendarSelectedDateChangedEventArgs : System.EventArgs { }
 public delegate void CalendarSelectedDateChangedEventHandler(object sender, CalendarSelectedDateChangedEventArgs e);
 public partial class CalendarSelectedDates {
 	public dynamic Add(params object[] a) { return null; }
 	public dynamic Clear(params object[] a) { return null; }
+	public int Count { get { return 0; } }
 	public dynamic GetSelectedDate { get; set; }
 	public dynamic RangeMax { get; set; }
 }
@@ -207,9 +231,12 @@ public partial class CalendarWeekendDays {
 	public dynamic IsEmpty { get; set; }
 	public dynamic Reset(params object[] a) { return null; }
 }
-public partial class CaptchaBot { }
-public partial class CaptchaClientEvents {
-	public CaptchaClientEvents(params object[] a) { }
+public partial class CaptchaBot : Infragistics.Web.UI.Framework.RunBot {
+	public CaptchaBot(Infragistics.Web.UI.IControlMain c) : base(c) { }
+}
+public partial class CaptchaClientEvents : Infragistics.Web.UI.Framework.ClientEventsBase {
+	public CaptchaClientEvents(System.Web.UI.WebControls.WebControl owner, bool trackViewState) : base(owner, trackViewState) { }
+	public CaptchaClientEvents(System.Web.UI.WebControls.WebControl owner, object behavior, bool trackViewState) : base(owner, trackViewState) { }
 }
 public enum CaptchaDictionaryMode { LogicalQuestionAnswer, Numeric, Off, Words }
 public partial class CaptchaImageButton {
@@ -220,14 +247,20 @@ public partial class CaptchaImageButton {
 }
 public enum ContentOverflow { Auto }
 public enum DatePickerEditMode { KeyboardAndCalendar }
+public static partial class EditTypes {
+	public const int Date = 0;
+	public const int NumericMask = 1;
+}
 public partial interface ISupportSpellCheck { }
 public partial class InvalidValueEventArgs : System.EventArgs { }
-public delegate void InvalidValueHandler(object sender, InvalidValueEventArgs e);
+public delegate void InvalidValueHandler(object sender, EventArgs e);
 public partial class InvalidValueType { }
 public enum MaskDisplayMode { BlankWhenEmpty }
 public enum NoiseLevel { Low, Medium }
 public enum ProtectionMode { Captcha, FormSubmissionTimeout, InvisibleInputField, StyleBotProtection }
-public partial class RatingRatedEventArgs : System.EventArgs { }
+public partial class RatingRatedEventArgs : System.EventArgs {
+	public RatingRatedEventArgs(params object[] a) { }
+}
 public enum SelectionOnFocus { NotSet, SelectAll }
 public enum SliderTickmarkClickAction { MoveToTick, None }
 public enum SliderTickmarkLabelClickAction { MoveToLabel, None }
@@ -235,9 +268,23 @@ public enum SliderTickmarkLabelLocation { BottomOrRight }
 public enum SliderTickmarksLocation { Both }
 public enum SliderTrackClickAction { MoveToPoint, None }
 public enum SliderTrackFillValueMode { All }
+public static partial class StyleClassProperty {
+	public const int Captcha = 0;
+	public const int CaptchaButton = 1;
+	public const int CaptchaChallengeText = 2;
+	public const int CaptchaImage = 3;
+	public const int CaptchaImageContainer = 4;
+	public const int CaptchaLabel = 5;
+	public const int CaptchaTextBox = 6;
+	public const int ErrorMessage = 7;
+	public const int Sound = 8;
+}
 public partial class TextEditorEnterKeyPressEventArgs : System.EventArgs { }
-public delegate void TextEditorEnterKeyPressEventHandler(object sender, TextEditorEnterKeyPressEventArgs e);
-public partial class TextEditorRunBot { }
+public delegate void TextEditorEnterKeyPressEventHandler(object sender, EventArgs e);
+public partial class TextEditorRunBot : Infragistics.Web.UI.Framework.RunBot {
+	public TextEditorRunBot(Infragistics.Web.UI.IControlMain c) : base(c) { }
+	public dynamic GetUrl(params object[] a) { return null; }
+}
 public delegate void TextEditorValueChangedEventHandler(object sender, TextEditorValueChangedEventArgs e);
 public partial class ValueStringConverter { }
 public enum VisibleDays { AllDays }
@@ -247,13 +294,34 @@ public partial class WebDateTimeEditor : Infragistics.Web.UI.EditorControls.WebT
 	public dynamic EditModeID { get; set; }
 	public dynamic OpenCalendarOnFocusID { get; set; }
 }
-public enum WebRating { AutoPostBackFlags, CustomImages, EnableAnimations, EnableFocusOnClick, EnableHtml5RenderingResolved, Enabled, FillDirection, ImageHeight, ImageWidth, IsCustom, ItemCount, MinimumValue, OnRated, Orientation, RatingImage, TabIndex, ToolTip, Value }
-public partial class WebRatingImageCollection {
+public partial class WebRating : System.Web.UI.WebControls.WebControl {
+	public dynamic AutoPostBackFlags { get; set; }
+	public dynamic CustomImages { get; set; }
+	public dynamic EnableAnimations { get; set; }
+	public dynamic EnableFocusOnClick { get; set; }
+	public dynamic EnableHtml5RenderingResolved { get; set; }
+	public dynamic Enabled { get; set; }
+	public dynamic FillDirection { get; set; }
+	public dynamic ImageHeight { get; set; }
+	public dynamic ImageWidth { get; set; }
+	public dynamic IsCustom { get; set; }
+	public dynamic ItemCount { get; set; }
+	public dynamic MinimumValue { get; set; }
+	public dynamic OnRated(params object[] a) { return null; }
+	public dynamic Orientation { get; set; }
+	public dynamic RatingImage { get; set; }
+	public dynamic TabIndex { get; set; }
+	public dynamic ToolTip { get; set; }
+	public dynamic Value { get; set; }
+}
+public partial class WebRatingImageCollection : Infragistics.Web.UI.Framework.ObjectCollection {
 	public dynamic Count { get; set; }
 	public dynamic IndexOf(params object[] a) { return null; }
 	public dynamic Owner { get; set; }
+	public dynamic this[params object[] i] { get { return null; } set { } }
 }
-public partial class WebSlider {
+public partial class WebSlider : System.Web.UI.WebControls.WebControl {
+	public dynamic AutoPostBackFlags { get; set; }
 	public dynamic FirstTickmarkValueAsString { get; set; }
 	public dynamic LastTickmarkValueAsString { get; set; }
 	public dynamic SetStringProp(params object[] a) { return null; }
@@ -283,12 +351,7 @@ public partial class AjaxIndicator {
 	public dynamic Reset(params object[] a) { return null; }
 }
 public enum AnimationEquationType { EaseIn, EaseInOut }
-public partial class AppSettings { }
-public partial class AutoPostBackFlag {
-	public static dynamic Async { get; set; }
-	public static dynamic Off { get; set; }
-	public static dynamic On { get; set; }
-}
+public enum AutoPostBackFlag { Async, Off, On }
 public partial class CallbackObject {
 	public dynamic Context { get; set; }
 	public dynamic ReturnList { get; set; }
@@ -296,7 +359,11 @@ public partial class CallbackObject {
 public partial class ClientSideEventArgumentsAttribute : System.Attribute {
 	public ClientSideEventArgumentsAttribute(params string[] a) { }
 }
-public partial class DataSourceObjectView {
+public partial class CollectionUIObject : Infragistics.Web.UI.Framework.UIObject, Infragistics.Web.UI.IDataObject {
+	public dynamic Owner { get; set; }
+}
+public partial class DataSourceObjectView : System.Web.UI.DataSourceView {
+	public DataSourceObjectView(System.Web.UI.IDataSource owner, string viewName) : base(owner, viewName) { }
 	public dynamic CanDelete { get; set; }
 	public dynamic CanInsert { get; set; }
 	public dynamic CanPage { get; set; }
@@ -305,6 +372,7 @@ public partial class DataSourceObjectView {
 	public dynamic DataKeyFields { get; set; }
 	public dynamic Delete(params object[] a) { return null; }
 	public dynamic DeleteParameters { get; set; }
+	protected override System.Collections.IEnumerable ExecuteSelect(System.Web.UI.DataSourceSelectArguments arguments) { return null; }
 	public dynamic FillSelectArguments(params object[] a) { return null; }
 	public dynamic Insert(params object[] a) { return null; }
 	public dynamic InsertParameters { get; set; }
@@ -315,23 +383,38 @@ public partial class DataSourceObjectView {
 public enum DataSourceType { DataSet, DataSourceObject, IDataSource, IEnumerable, IHierarchicalDataSource, IHierarchicalEnumerable, IListSource, INavigateUIData, Invalid }
 public partial class DisabledImageButton : Infragistics.Web.UI.Framework.ImageButton {
 	public DisabledImageButton(params object[] a) { }
+	public dynamic AltText { get; set; }
+	public dynamic Reset(params object[] a) { return null; }
 	public dynamic SetupDefaultImages(params object[] a) { return null; }
 }
 public partial class FieldCollection : Infragistics.Web.UI.Framework.ObjectCollection {
 	public FieldCollection(params object[] a) { }
+	public dynamic Band { get; set; }
 	public dynamic FromIDPair(params object[] a) { return null; }
-	public static dynamic Grid { get; set; }
+	public dynamic FromKey(params object[] a) { return null; }
+	public dynamic Grid { get; set; }
+	public dynamic _trackingJournal { get; set; }
 }
-public enum FrameworkAssemblyRef {  }
-public partial class HierarchicalDataBot { }
+public partial class HierarchicalDataBot : Infragistics.Web.UI.Framework.Data.DataBot {
+	public HierarchicalDataBot(System.Web.UI.WebControls.WebControl control, object dataSource, Infragistics.Web.UI.Framework.Data.DataBindingManager manager) : base(control, dataSource, manager) { }
+	public dynamic GetHierarchicalData(params object[] a) { return null; }
+	protected override void PerformDataBinding() { }
+}
 public partial interface ICollectionObject { }
 public partial interface IControlCallback { }
-public partial interface IObjectBase { }
-public partial interface ITemplatedObject { }
+public partial interface IObjectBase {
+	dynamic FullAddress { get; set; }
+}
+public partial interface ITemplatedObject {
+	dynamic HasTemplate { get; set; }
+	dynamic TemplateContainer { get; set; }
+}
 public partial class ImageButton : Infragistics.Web.UI.Framework.ObjectBase {
 	public ImageButton(params object[] a) { }
+	public dynamic AltText { get; set; }
 	public dynamic DEFAULTALTTEXT { get; set; }
 	public dynamic ResolveImageUrl(params object[] a) { return null; }
+	public dynamic SetupDefaultImages(params object[] a) { return null; }
 }
 public partial class ImageCheckBox {
 	public ImageCheckBox(params object[] a) { }
@@ -342,47 +425,43 @@ public partial class LocalizedDisplayNameAttribute : System.Attribute {
 	public LocalizedDisplayNameAttribute(params object[] a) { }
 }
 public partial class NavBot : Infragistics.Web.UI.Framework.RunBot {
-	public NavBot(params object[] a) { }
+	public NavBot(Infragistics.Web.UI.IControlMain c) : base(c) { }
 	public dynamic ClientUIFlags { get; set; }
 	public dynamic ControlIDs { get; set; }
 	public dynamic DataMenuProps { get; set; }
 	public dynamic DataMenuStyleClasses { get; set; }
 	public dynamic EnsureFlag(params object[] a) { return null; }
-	public dynamic FrameworkAssemblyRef { get; set; }
-	public static dynamic LoadViewStateCalled { get; set; }
+	public dynamic LoadViewStateCalled { get; set; }
 	public dynamic ResolveItem(params object[] a) { return null; }
 	public dynamic RoleConsts { get; set; }
 	public dynamic StateBot { get; set; }
-	public dynamic StyleInfoCatalog { get; set; }
-	public static dynamic TransactionLists { get; set; }
+	public dynamic TransactionLists { get; set; }
 	public dynamic WriteClientOnlyProperty(params object[] a) { return null; }
-	public static dynamic WriteClientProperties(params object[] a) { return null; }
+	public dynamic WriteClientProperties(params object[] a) { return null; }
 }
 public partial class ObjectBase {
-	public dynamic AppSettings { get; set; }
 	public dynamic ControlRunBot { get; set; }
-	public dynamic FrameworkAssemblyRef { get; set; }
-	public dynamic GridActivationProps { get; set; }
-	public dynamic GridSelectionProps { get; set; }
 	public dynamic IsDataPossible { get; set; }
+	public dynamic ItemsFullAddress { get; set; }
+	public dynamic PageIndexChanged { get; set; }
 	public dynamic Prop { get; set; }
-	public dynamic SR { get; set; }
+	public dynamic Reset(params object[] a) { return null; }
 	public dynamic SelectionProps { get; set; }
-	public dynamic StyleInfoCatalog { get; set; }
 }
 public partial class ObjectCollection {
 	public dynamic GetItem(params object[] a) { return null; }
 	public dynamic InnerList { get; set; }
 	public dynamic OnInsert(params object[] a) { return null; }
 	public dynamic OnInsertComplete(params object[] a) { return null; }
+	public dynamic Remove(params object[] a) { return null; }
 	public dynamic SetDirty(params object[] a) { return null; }
+	public dynamic Xml { get; set; }
 }
 public enum RootItem {  }
 public partial class RunBot {
 	public dynamic AjaxIndicator { get; set; }
 	public dynamic ClientUIFlags { get; set; }
 	public dynamic CreateTemplateContainerControl(params object[] a) { return null; }
-	public dynamic FrameworkAssemblyRef { get; set; }
 	public dynamic GetCssClassAttribute(params object[] a) { return null; }
 	public dynamic HandleLoadViewState(params object[] a) { return null; }
 	public dynamic HandleRaiseCallbackEvent(params object[] a) { return null; }
@@ -392,8 +471,10 @@ public partial class RunBot {
 	public dynamic LoadViewStateCalled { get; set; }
 	public dynamic Orientation { get; set; }
 	public dynamic RatingImagesType { get; set; }
+	public dynamic ResolveScriptReference(params object[] a) { return null; }
 	public dynamic ViewState { get; set; }
 	public dynamic WidthOfControl { get; set; }
+	public dynamic WriteClientObjects(params object[] a) { return null; }
 	public dynamic WriteClientOnlyProperty(params object[] a) { return null; }
 	public dynamic WriteClientState(params object[] a) { return null; }
 }
@@ -406,9 +487,28 @@ public partial class SlideFadeAnimation {
 public partial class SwitchToDesignViewAttribute : System.Attribute {
 	public SwitchToDesignViewAttribute(params object[] a) { }
 }
-public partial class UIObject { }
-public partial class WebNumericEditor { }
-public partial class XPathDataNavigable { }
+public partial class UIObject : Infragistics.Web.UI.Framework.ObjectBase {
+	public dynamic ClientUIFlagType { get; set; }
+	public dynamic ClientUIFlags { get; set; }
+	public dynamic HasTemplate { get; set; }
+	public dynamic Template { get; set; }
+	public dynamic TemplateContainer { get; set; }
+}
+public partial class WebNumericEditor : Infragistics.Web.UI.EditorControls.WebTextEditor {
+	public dynamic EnableViewState { get; set; }
+	public dynamic ID { get; set; }
+	public dynamic MaxDecimalPlaces { get; set; }
+	public dynamic NegativeCssClass { get; set; }
+	public dynamic UseHiddenDivWrapper { get; set; }
+	public dynamic Visible { get; set; }
+}
+public partial class XPathDataNavigable : Infragistics.Web.UI.GridControls.IXPathDataNavigable {
+	public XPathDataNavigable(params object[] a) { }
+	public dynamic GetFirstChild(params object[] a) { return null; }
+	public dynamic GetNextSibling(params object[] a) { return null; }
+	public dynamic Initialize(params object[] a) { return null; }
+	public dynamic Owner { get; set; }
+}
 }
 namespace Infragistics.Web.UI.Framework {
 using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.ListControls; using System; using System.ComponentModel; using System.Web.UI;
@@ -616,6 +716,12 @@ partial class RunBot {
 	protected virtual void LoadViewState(object savedState) { }
 	protected virtual void PreLoadAdditionalClientState(object state) { }
 } }
+namespace Infragistics.Web.UI.Framework {
+using Infragistics.Shared; using Infragistics.Web.UI; using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.ListControls; using System; using System.ComponentModel; using System.Text; using System.Web.UI; using System.Web.UI.WebControls;
+partial class UIObject {
+	protected virtual Int32 PropCount { get; set; }
+	protected virtual void SaveClientProperties() { }
+} }
 namespace Infragistics.Web.UI.Framework.AppStyling {
 public partial class AppStyleInfo { }
 public partial class RoleInfo {
@@ -625,6 +731,7 @@ public partial class RoleInfo {
 	public dynamic Selector { get; set; }
 }
 public partial class StyleBot {
+	public dynamic AppStylingManager { get; set; }
 	public dynamic CompatibilityMode { get; set; }
 	public dynamic EnableAppStylingResolved { get; set; }
 	public dynamic GetCssClassAttribute(params object[] a) { return null; }
@@ -632,12 +739,14 @@ public partial class StyleBot {
 	public dynamic ModalBackground { get; set; }
 	public dynamic ResizingHandle { get; set; }
 }
-public enum StyleInfoCatalog {  }
 }
 namespace Infragistics.Web.UI.Framework.Cache {
 }
 namespace Infragistics.Web.UI.Framework.Data {
-public partial class DSDataBot { }
+public partial class DSDataBot : Infragistics.Web.UI.Framework.Data.DataBot {
+	public DSDataBot(System.Web.UI.WebControls.WebControl control, object dataSource, Infragistics.Web.UI.Framework.Data.DataBindingManager manager) : base(control, dataSource, manager) { }
+	protected override void PerformDataBinding() { }
+}
 public partial class DataBinding : Infragistics.Web.UI.Framework.ObjectBase {
 	public dynamic CommandName { get; set; }
 	public dynamic Depth { get; set; }
@@ -647,6 +756,7 @@ public partial class DataBindingCollection {
 	public DataBindingCollection(params object[] a) { }
 	public dynamic Add(params object[] a) { return null; }
 	public dynamic Count { get; set; }
+	public System.Collections.IEnumerator GetEnumerator() { return new object[0].GetEnumerator(); }
 }
 public partial class DataField {
 	public DataField(params object[] a) { }
@@ -662,6 +772,7 @@ public partial class DataFieldCollection {
 	public dynamic Find(params object[] a) { return null; }
 	public dynamic IndexOf(params object[] a) { return null; }
 	public dynamic Init(params object[] a) { return null; }
+	public dynamic this[params object[] i] { get { return null; } set { } }
 }
 public partial class DataRecord {
 	public dynamic DataItem { get; set; }
@@ -677,24 +788,59 @@ public partial class DataRecordCollection {
 	public dynamic SelectArguments { get; set; }
 	public dynamic SetOriginalEnumerator(params object[] a) { return null; }
 }
-public partial class DataSetDataBot { }
-public partial class EnumDataBot { }
+public partial class DataSetDataBot : Infragistics.Web.UI.Framework.Data.DataBot {
+	public DataSetDataBot(System.Web.UI.WebControls.WebControl control, object dataSource, Infragistics.Web.UI.Framework.Data.DataBindingManager manager) : base(control, dataSource, manager) { }
+	protected override void PerformDataBinding() { }
+}
+public partial class EnumDataBot : Infragistics.Web.UI.Framework.Data.DataBot {
+	public EnumDataBot(System.Web.UI.WebControls.WebControl control, object dataSource, Infragistics.Web.UI.Framework.Data.DataBindingManager manager) : base(control, dataSource, manager) { }
+	protected override void PerformDataBinding() { }
+}
+public partial class EnumHierarchicalDataBot : Infragistics.Web.UI.Framework.HierarchicalDataBot {
+	public EnumHierarchicalDataBot(System.Web.UI.WebControls.WebControl control, object dataSource, Infragistics.Web.UI.Framework.Data.DataBindingManager manager) : base(control, dataSource, manager) { }
+	public dynamic Data { get; set; }
+}
 public partial class FilterRecord {
 	public FilterRecord(params object[] a) { }
 }
-public partial class FilterableRecordsCollection { }
-public partial class FlatDataBot { }
+public partial class FilterableRecordsCollection : Infragistics.Web.UI.Framework.Data.DataRecordCollection {
+	public FilterableRecordsCollection(params object[] a) { }
+}
+public partial class FlatDataBot : Infragistics.Web.UI.Framework.Data.DataBot {
+	public FlatDataBot(System.Web.UI.WebControls.WebControl control, object dataSource, Infragistics.Web.UI.Framework.Data.DataBindingManager manager) : base(control, dataSource, manager) { }
+	protected override void PerformDataBinding() { }
+}
 public partial class HierarchicalDataBoundControlMain : Infragistics.Web.UI.Framework.ControlMain {
 	public virtual string BandIndexAddress { get { return null; } }
-	public static dynamic DataBindingManager { get; set; }
+	public dynamic DataBindingManager { get; set; }
 	public dynamic DataMenuProps { get; set; }
+	public dynamic DataSource { get; set; }
+	public dynamic DataSourceID { get; set; }
 	public dynamic DataTreeProps { get; set; }
+	public dynamic ForceDataBinding { get; set; }
 	public dynamic GetDataSource(params object[] a) { return null; }
+	public dynamic GroupingSettings { get; set; }
+	public dynamic IsBoundUsingDataSourceID { get; set; }
+	public dynamic IsDataBound { get; set; }
+	public dynamic MarkAsDataBound(params object[] a) { return null; }
+	public dynamic OnDataBound(params object[] a) { return null; }
+	public dynamic ProcessCallBack(params object[] a) { return null; }
 	protected new virtual void RaisePostDataChangedEvent() { RunBot.HandleRaisePostDataChangedEvent(); }
+	public dynamic RequiresDataBinding { get; set; }
+	public dynamic ResolveEnableEmptyRowIslands(params object[] a) { return null; }
+	public dynamic RootItem { get; set; }
+}
+public partial interface IDataBoundControl {
+	void ClearDataItems();
+	System.Web.UI.DataSourceSelectArguments CreateDataSourceSelectArguments();
 }
 public partial interface IDataSourceAdapter { }
-public partial class PageableRecordsCollection { }
-public partial class SortableRecordsCollection { }
+public partial class PageableRecordsCollection : Infragistics.Web.UI.Framework.Data.DataRecordCollection {
+	public PageableRecordsCollection(params object[] a) { }
+}
+public partial class SortableRecordsCollection : Infragistics.Web.UI.Framework.Data.DataRecordCollection {
+	public SortableRecordsCollection(params object[] a) { }
+}
 public partial class WebHierarchyData {
 	public dynamic Item { get; set; }
 }
@@ -715,6 +861,11 @@ using Infragistics.Web.UI.Framework.Data; using Infragistics.Web.UI.NavigationCo
 partial class DataBinding {
 	public virtual string DataMember { get; set; }
 	public virtual string KeyField { get; set; }
+} }
+namespace Infragistics.Web.UI.Framework.Data {
+using Infragistics.Web.UI; using Infragistics.Web.UI.Framework.Data; using Infragistics.Web.UI.GridControls; using System; using System.Collections; using System.Collections.Generic; using System.ComponentModel.Design.Serialization; using System.Configuration.Provider; using System.Web.UI; using System.Web.UI.Design; using System.Web.UI.Design.WebControls; using System.Web.UI.WebControls;
+partial class EnumHierarchicalDataBot {
+	public virtual IHierarchicalEnumerable GetData( string dataPath ) { return default; }
 } }
 namespace Infragistics.Web.UI.Framework.Data {
 using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.Framework.Data; using Infragistics.Web.UI.NavigationControls; using System; using System.Collections; using System.Collections.Generic; using System.ComponentModel; using System.Drawing.Design; using System.IO; using System.Text; using System.Web.UI; using System.Web.UI.WebControls;
@@ -768,18 +919,22 @@ namespace Infragistics.Web.UI.Framework.Utilities {
 }
 namespace Infragistics.Web.UI.GridControls {
 public partial class ActiveCellChangedEventArgs : System.EventArgs { }
-public delegate void ActiveCellChangedEventHandler(object sender, ActiveCellChangedEventArgs e);
+public delegate void ActiveCellChangedEventHandler(object sender, ActiveCellEventArgs e);
 public enum AddNewRowAlignment { Bottom, Top }
-public partial class BandBehaviors {
+public partial class BandBehaviors : Infragistics.Web.UI.GridControls.Behaviors {
 	public dynamic Owner { get; set; }
 }
-public partial class BandCollection {
+public partial class BandCollection : Infragistics.Web.UI.Framework.ObjectCollection {
+	public dynamic Add(params object[] a) { return null; }
 	public dynamic Clear(params object[] a) { return null; }
 	public dynamic ControlMain { get; set; }
 	public dynamic Count { get; set; }
+	public dynamic FindByDataMember(params object[] a) { return null; }
+	public System.Collections.IEnumerator GetEnumerator() { return new object[0].GetEnumerator(); }
 	public dynamic IndexOf(params object[] a) { return null; }
 	public dynamic InitializeReferences(params object[] a) { return null; }
 	public dynamic Owner { get; set; }
+	public dynamic this[params object[] i] { get { return null; } set { } }
 }
 public partial class BandEditorBrowsableAttribute : System.Attribute {
 	public BandEditorBrowsableAttribute(params object[] a) { }
@@ -790,22 +945,31 @@ public partial class BandEventArgs : System.EventArgs {
 public partial class BandLevelSupportAttribute : System.Attribute {
 	public BandLevelSupportAttribute(params object[] a) { }
 }
-public partial class BandsCountObj { }
+public partial class BandsCountObj {
+	public dynamic Count { get; set; }
+}
 public partial class BaseGrid : Infragistics.Web.UI.Framework.ControlMain {
-	public dynamic AppSettings { get; set; }
+	public dynamic AddField(params object[] a) { return null; }
+	public dynamic AutoPostBackFlags { get; set; }
 	public virtual string BandIndexAddress { get { return null; } }
+	public dynamic Behaviors { get; set; }
+	public dynamic DataSource { get; set; }
 	public dynamic DataSourceID { get; set; }
 	public dynamic Fields { get; set; }
+	public dynamic FooterCaptions { get; set; }
 	public dynamic FooterXml { get; set; }
 	public dynamic GetDataSourceObject(params object[] a) { return null; }
 	public dynamic GetDataView(params object[] a) { return null; }
+	public dynamic GetScriptDescriptors(params object[] a) { return null; }
 	public dynamic HasFooterCaptions { get; set; }
 	public dynamic HasFooterXml { get; set; }
 	public dynamic HasHeaderCaptions { get; set; }
 	public dynamic HasHeaderXml { get; set; }
 	public dynamic HasRecords { get; set; }
+	public dynamic HeaderCaptions { get; set; }
 	public dynamic HeaderXml { get; set; }
 	public dynamic InstantiateTemplate(params object[] a) { return null; }
+	public dynamic InvalidateDataSource(params object[] a) { return null; }
 	public static dynamic JavaScriptSerializer { get; set; }
 	protected new virtual void RaisePostDataChangedEvent() { RunBot.HandleRaisePostDataChangedEvent(); }
 	public dynamic Records { get; set; }
@@ -814,16 +978,22 @@ public partial class BaseGrid : Infragistics.Web.UI.Framework.ControlMain {
 	public dynamic RequiresDataBinding { get; set; }
 	public new virtual string StyleSetName { get { return RunBot.StyleSetName; } set { RunBot.StyleSetName = value; } }
 	public new virtual string StyleSetPath { get { return RunBot.StyleSetPath; } set { RunBot.StyleSetPath = value; } }
+	public dynamic Templates { get; set; }
 	public dynamic XPathChildren { get; set; }
 	public dynamic XmlRoot { get; set; }
 }
 public partial class BeforeOuterTableRenderEventArgs : System.EventArgs {
 	public dynamic Writer { get; set; }
 }
-public partial class Behaviors {
+public partial class Behaviors : Infragistics.Web.UI.GridControls.GridBehaviorCollection {
 	public Behaviors(params object[] a) { }
 	public dynamic Activation { get; set; }
 	public dynamic Count { get; set; }
+	public dynamic EditingCore { get; set; }
+	public dynamic GetBehavior(params object[] a) { return null; }
+	public T GetBehavior<T>() where T : class { foreach (object o in this) if (o is T) return (T)o; return null; }
+	public T GetBehaviorByInterface<T>() where T : class { foreach (object o in this) if (o is T) return (T)o; return null; }
+	public System.Collections.IEnumerator GetEnumerator() { return new object[0].GetEnumerator(); }
 	public dynamic Init(params object[] a) { return null; }
 	public dynamic LoadBehaviors(params object[] a) { return null; }
 	public dynamic Paging { get; set; }
@@ -839,26 +1009,38 @@ public enum CellClickAction { Cell }
 public partial class ChildObjectsPropertyAttribute : System.Attribute {
 	public ChildObjectsPropertyAttribute(params object[] a) { }
 }
-public partial class ColumnFixingClientEvents {
-	public ColumnFixingClientEvents(params object[] a) { }
+public partial class ColumnFixingClientEvents : Infragistics.Web.UI.Framework.ClientEventsBase {
+	public ColumnFixingClientEvents(System.Web.UI.WebControls.WebControl owner, bool trackViewState) : base(owner, trackViewState) { }
+	public ColumnFixingClientEvents(System.Web.UI.WebControls.WebControl owner, object behavior, bool trackViewState) : base(owner, trackViewState) { }
 }
-public partial class ColumnFixingSetting { }
-public partial class ColumnFixingSettings {
+public partial class ColumnFixingSetting {
+	public dynamic ColumnKey { get; set; }
+	public dynamic EnableFixing { get; set; }
+	public dynamic FixButtonAlignment { get; set; }
+	public dynamic ShowFixButton { get; set; }
+}
+public partial class ColumnFixingSettings : Infragistics.Web.UI.GridControls.ColumnSettingCollection {
 	public ColumnFixingSettings(params object[] a) { }
 	public dynamic Add(params object[] a) { return null; }
+	public dynamic this[params object[] i] { get { return null; } set { } }
 }
-public partial class ColumnMoveSetting { }
-public partial class ColumnMoveSettings {
+public partial class ColumnMoveSetting {
+	public dynamic ColumnKey { get; set; }
+}
+public partial class ColumnMoveSettings : Infragistics.Web.UI.GridControls.ColumnSettingCollection {
 	public ColumnMoveSettings(params object[] a) { }
 	public dynamic Add(params object[] a) { return null; }
+	public dynamic this[params object[] i] { get { return null; } set { } }
 }
 public partial class ColumnMovedEventArgs : System.EventArgs { }
-public delegate void ColumnMovedEventHandler(object sender, ColumnMovedEventArgs e);
+public delegate void ColumnMovedEventHandler(object sender, ColumnMovingEventArgs e);
 public partial class ColumnResizedEventArgs : System.EventArgs { }
-public delegate void ColumnResizedEventHandler(object sender, ColumnResizedEventArgs e);
+public delegate void ColumnResizedEventHandler(object sender, ColumnResizingEventArgs e);
 public partial class ColumnSetting : Infragistics.Web.UI.Framework.ObjectBase {
 	public ColumnSetting(params object[] a) { }
+	public dynamic ColumnKey { get; set; }
 	public dynamic Grid { get; set; }
+	public dynamic OwnerCollection { get; set; }
 }
 public partial class ColumnSettingCollection : Infragistics.Web.UI.Framework.ObjectCollection {
 	public ColumnSettingCollection(params object[] a) { }
@@ -868,7 +1050,7 @@ public partial class ColumnSettingCollection : Infragistics.Web.UI.Framework.Obj
 	public dynamic SetDirty(params object[] a) { return null; }
 }
 public partial class ColumnSortedEventArgs : System.EventArgs { }
-public delegate void ColumnSortedHandler(object sender, ColumnSortedEventArgs e);
+public delegate void ColumnSortedHandler(object sender, SortingEventArgs e);
 public partial class ContainerRowCancelEventArgs : System.EventArgs {
 	public ContainerRowCancelEventArgs(params object[] a) { }
 	public dynamic Cancel { get; set; }
@@ -878,8 +1060,9 @@ public partial class ContainerRowEventArgs : System.EventArgs {
 	public ContainerRowEventArgs(params object[] a) { }
 }
 public delegate void ContainerRowEventHandler(object sender, ContainerRowEventArgs e);
-public partial class ControlDataField {
+public partial class ControlDataField : Infragistics.Web.UI.Framework.ObjectBase {
 	public dynamic Clone(params object[] a) { return null; }
+	public dynamic FooterCaption { get; set; }
 	public dynamic HeaderCaption { get; set; }
 	public dynamic HiddenCssClass { get; set; }
 	public dynamic HiddenInternal { get; set; }
@@ -889,8 +1072,10 @@ public partial class ControlDataField {
 	public dynamic VisibleIndex { get; set; }
 }
 public partial class ControlDataItemCollection { }
-public partial class ControlDataRecord { }
-public partial class ControlDataRecordCollection { }
+public partial class ControlDataRecord : Infragistics.Web.UI.Framework.CollectionUIObject {
+	public virtual object GetValue(object field) { return null; }
+}
+public partial class ControlDataRecordCollection : Infragistics.Web.UI.Framework.ObjectCollection { }
 public partial class DataFilteredEventArgs : System.EventArgs { }
 public delegate void DataFilteredHandler(object sender, DataFilteredEventArgs e);
 public partial class DataFilteringEventArgs : System.EventArgs { }
@@ -899,20 +1084,14 @@ public partial class DataGridAutoPostBackFlags {
 	public DataGridAutoPostBackFlags(params object[] a) { }
 	public dynamic IsEmpty { get; set; }
 }
-public partial class DataSetHierarchicalSchemaProvider { }
-public partial class DataSourceObject {
-	public DataSourceObject(params object[] a) { }
-	public dynamic DataMember { get; set; }
-	public dynamic DataSource { get; set; }
-	public dynamic DataSourceChanged { get; set; }
-	public dynamic GetView(params object[] a) { return null; }
-	public dynamic MaximumRows { get; set; }
-	public dynamic StartRowIndex { get; set; }
+public partial class DataSetHierarchicalSchemaProvider : Infragistics.Web.UI.GridControls.IHierarchicalSchemaProvider {
+	public DataSetHierarchicalSchemaProvider(params object[] a) { }
+	public dynamic GetHierarchicalSchema(params object[] a) { return null; }
 }
-public partial class DateDataMode {
-	public static dynamic Date { get; set; }
+public enum DateDataMode { Date }
+public partial class DefaultEditorsEventArgs : System.EventArgs {
+	public DefaultEditorsEventArgs(params object[] a) { }
 }
-public partial class DefaultEditorsEventArgs : System.EventArgs { }
 public enum EditMouseClickAction { Double, None }
 public partial class EditorProvider<T> {
 	public dynamic EditorControl { get; set; }
@@ -920,15 +1099,19 @@ public partial class EditorProvider<T> {
 	public dynamic SetValue(params object[] a) { return null; }
 	public dynamic WriteClientOnlyProperty(params object[] a) { return null; }
 }
-public partial class EditorProviderBase { }
-public partial class EditorProviderCollection {
+public partial class EditorProviderBase : Infragistics.Web.UI.GridControls.ISupportEmbeddableEditors {
+	public dynamic CanEditType(params object[] a) { return null; }
+	public dynamic CanRenderType(params object[] a) { return null; }
+	public dynamic GetEditor(params object[] a) { return null; }
+	public dynamic ID { get; set; }
+	public dynamic RenderValue(params object[] a) { return null; }
+}
+public partial class EditorProviderCollection : Infragistics.Web.UI.Framework.ObjectCollection {
 	public EditorProviderCollection(params object[] a) { }
 	public dynamic Clear(params object[] a) { return null; }
 	public dynamic Count { get; set; }
-}
-public partial class EnumHierarchicalDataBot {
-	public EnumHierarchicalDataBot(params object[] a) { }
-	public dynamic Data { get; set; }
+	public System.Collections.IEnumerator GetEnumerator() { return new object[0].GetEnumerator(); }
+	public dynamic this[params object[] i] { get { return null; } set { } }
 }
 public partial class EnvDTE { }
 public partial class ExternalEditorProvider : Infragistics.Web.UI.Framework.ObjectBase {
@@ -937,10 +1120,15 @@ public partial class ExternalEditorProvider : Infragistics.Web.UI.Framework.Obje
 	public dynamic ID { get; set; }
 	public dynamic SetEditorProp(params object[] a) { return null; }
 }
-public partial class FieldCaption : Infragistics.Web.UI.Framework.ObjectBase {
+public partial class FieldCaption : Infragistics.Web.UI.Framework.ObjectBase, Infragistics.Web.UI.GridControls.IXPathDataNavigableChild {
 	public FieldCaption(params object[] a) { }
+	public virtual int ChildIndex { get { return -1; } }
+	public dynamic FieldKey { get; set; }
 	public dynamic HasTemplate { get; set; }
+	public dynamic HasXmlAttributes { get; set; }
+	public dynamic Index { get; set; }
 	public dynamic OwnerField { get; set; }
+	public virtual IXPathDataNavigableParent Parent { get; set; }
 	public virtual Infragistics.Web.UI.TemplateContainer TemplateContainer { get { return null; } }
 	public dynamic XmlAttributes { get; set; }
 }
@@ -948,7 +1136,9 @@ public partial class FilterItemMatchTemplateEventArgs : System.EventArgs {
 	public dynamic RenderFilterItemXml { get; set; }
 	public dynamic Writer { get; set; }
 }
-public enum Filtering { Grid }
+public partial class Filtering {
+	public dynamic Grid { get; set; }
+}
 public enum FixLocation { Left }
 public partial class FixedColumnInfo {
 	public FixedColumnInfo(params object[] a) { }
@@ -965,6 +1155,7 @@ public partial class FixedColumnInfoCollection {
 	public dynamic ReAdd(params object[] a) { return null; }
 	public dynamic Remove(params object[] a) { return null; }
 	public dynamic RightFixedCount { get; set; }
+	public dynamic this[params object[] i] { get { return null; } set { } }
 }
 public partial class FixedStateChangedEventArgs : System.EventArgs {
 	public FixedStateChangedEventArgs(params object[] a) { }
@@ -976,13 +1167,15 @@ public partial class FormatCellValueEventArgs : System.EventArgs {
 	public dynamic Text { get; set; }
 	public dynamic Value { get; set; }
 }
-public enum GridActivationProps {  }
+public enum GridActivationProps { ActiveCell }
 public partial class GridBehaviorAttribute : System.Attribute {
 	public GridBehaviorAttribute(params object[] a) { }
 }
 public partial class GridBehaviorCollection : Infragistics.Web.UI.Framework.ObjectCollection {
 	public dynamic Add(params object[] a) { return null; }
 	public dynamic GetBehavior(params object[] a) { return null; }
+	public T GetBehavior<T>() where T : class { foreach (object o in this) if (o is T) return (T)o; return null; }
+	public T GetBehaviorByInterface<T>() where T : class { foreach (object o in this) if (o is T) return (T)o; return null; }
 	public dynamic GetBehaviorByType(params object[] a) { return null; }
 	public dynamic GetRoleCount(params object[] a) { return null; }
 	public dynamic LoadBehaviors(params object[] a) { return null; }
@@ -1041,15 +1234,19 @@ public partial class GridBehaviorEvents {
 	public delegate void AfterRecordXslRenderHandler(object sender, System.EventArgs e);
 	public delegate void BeforeRecordItemsXslRenderHandler(object sender, System.EventArgs e);
 }
-public partial class GridCheckBox { }
+public partial class GridCheckBox {
+	public GridCheckBox(params object[] a) { }
+	public dynamic GetRenderImageUrl(params object[] a) { return null; }
+}
 public partial class GridDataBot {
 	public GridDataBot(params object[] a) { }
 	public dynamic BindRow(params object[] a) { return null; }
 }
-public partial class GridField : Infragistics.Web.UI.Framework.ObjectBase {
+public partial class GridField : Infragistics.Web.UI.GridControls.ControlDataField {
 	public GridField(params object[] a) { }
 	public dynamic Footer { get; set; }
 	public dynamic GetDataType(params object[] a) { return null; }
+	public dynamic Grid { get; set; }
 	public dynamic GridFieldChanged { get; set; }
 	public dynamic HasHeader { get; set; }
 	public dynamic Header { get; set; }
@@ -1062,23 +1259,26 @@ public partial class GridField : Infragistics.Web.UI.Framework.ObjectBase {
 	public dynamic Width { get; set; }
 	public dynamic XmlAttributes { get; set; }
 }
-public partial class GridRecord : Infragistics.Web.UI.Framework.ObjectBase {
+public partial class GridRecord : Infragistics.Web.UI.GridControls.ControlDataRecord {
+	public dynamic ControlMain { get; set; }
 	public dynamic DataItem { get; set; }
 	public dynamic DataSourceRecord { get; set; }
 	public virtual IXPathDataNavigableChild GetFirstChild() { return null; }
 	public dynamic HasTemplate { get; set; }
-	public dynamic IDPair { get; set; }
+	public IDPair IDPair { get; set; }
 	public dynamic Index { get; set; }
 	public dynamic Items { get; set; }
 	public dynamic LayoutObjectType2 { get; set; }
-	public static dynamic Owner { get; set; }
+	public dynamic Owner { get; set; }
+	public dynamic RenderIndex { get; set; }
 	public dynamic TemplateContainer { get; set; }
+	public dynamic Xml { get; set; }
 	public dynamic XmlAttributes { get; set; }
 }
-public partial class GridRecordCollection : Infragistics.Web.UI.Framework.ObjectCollection {
+public partial class GridRecordCollection : Infragistics.Web.UI.GridControls.ControlDataRecordCollection {
 	public dynamic ClearTemplates(params object[] a) { return null; }
-	public static dynamic FromIDPair(params object[] a) { return null; }
-	public static dynamic FromKey(params object[] a) { return null; }
+	public dynamic FromIDPair(params object[] a) { return null; }
+	public dynamic FromKey(params object[] a) { return null; }
 	public dynamic GetCellFromIDPair(params object[] a) { return null; }
 	public dynamic InnerList { get; set; }
 	public dynamic RemoveAt(params object[] a) { return null; }
@@ -1096,14 +1296,14 @@ public partial class GridRecordItem {
 	public dynamic Value { get; set; }
 	public dynamic XmlAttributes { get; set; }
 }
-public partial class GridRenderer : Infragistics.WebUI.WebDropDown.RendererBase {
+public partial class GridRenderer : Infragistics.Web.UI.Framework.RendererBase {
 	public virtual void BehaviorEvents_AfterRecordXslRender(object sender, System.EventArgs e) { }
 	public virtual void BehaviorEvents_BeforeRecordItemsXslRender(object sender, System.EventArgs e) { }
 	public dynamic GenerateRecordsXsl(params object[] a) { return null; }
 	public dynamic Grid { get; set; }
 }
 public partial class GridResponseObject { }
-public enum GridSelectionProps {  }
+public enum GridSelectionProps { SelectedCells, SelectedColumns, SelectedRows }
 public partial class GridXmlLiteralNode {
 	public GridXmlLiteralNode(params object[] a) { }
 	public dynamic XmlAttributes { get; set; }
@@ -1121,7 +1321,7 @@ public partial class HandleCommandEventArgs : System.EventArgs {
 }
 public enum HeaderButtonAlignment { Right }
 public enum HeaderDragStyle { Slide }
-public partial class HierarchicalGridRenderer {
+public partial class HierarchicalGridRenderer : Infragistics.Web.UI.GridControls.GridRenderer {
 	public dynamic BehaviorEvents_AfterRecordXslRender { get; set; }
 	public dynamic BehaviorEvents_BeforeRecordItemsXslRender { get; set; }
 	public dynamic BehaviorEvents_CaptionXslRendering { get; set; }
@@ -1129,52 +1329,30 @@ public partial class HierarchicalGridRenderer {
 	public dynamic BehaviorEvents_PreRender { get; set; }
 	public dynamic BehaviorEvents_RecordsXslRendering { get; set; }
 }
-public partial class HierarchicalGridStyleBot { }
+public partial class HierarchicalGridStyleBot : Infragistics.Web.UI.Framework.AppStyling.StyleBot {
+	public HierarchicalGridStyleBot(params object[] a) { }
+}
 public partial interface IActivationBehavior { }
 public partial interface IAppStylingPriority { }
-public partial interface IBand {
-	dynamic AltItemCssClass { get; set; }
-	dynamic AutoGenerateColumns { get; set; }
-	dynamic BandHasBehaviors { get; set; }
-	dynamic Bands { get; set; }
-	dynamic Behaviors { get; set; }
-	dynamic CellSpacing { get; set; }
-	dynamic CollapseButton { get; set; }
-	dynamic Columns { get; set; }
-	dynamic DataKeyFields { get; set; }
-	dynamic DataMember { get; set; }
-	dynamic DefaultColumnWidth { get; set; }
-	dynamic ExpandButton { get; set; }
-	dynamic ExpandableAreaCssClass { get; set; }
-	dynamic ExpansionColumnCss { get; set; }
-	dynamic FooterCaptionCssClass { get; set; }
-	dynamic HasBands { get; set; }
-	dynamic HeaderCaptionCssClass { get; set; }
-	dynamic Height { get; set; }
-	dynamic IsSelfReference { get; set; }
-	dynamic ItemCssClass { get; set; }
-	dynamic Key { get; set; }
-	dynamic ShowFooter { get; set; }
-	dynamic ShowHeader { get; set; }
-	dynamic Width { get; set; }
-}
+public partial interface IBand { }
 public partial interface IBehaviorInterface { }
-public partial interface IClearBehaviorColumnInfo {
-	dynamic ClearBehaviorColumnInfo(params object[] a);
-}
+public partial interface IClearBehaviorColumnInfo { }
 public partial interface IColumnFixing { }
 public partial interface IColumnMoving { }
 public partial interface IColumnResizing { }
 public partial interface IColumnSettings { }
-public partial interface IDPair {
-	dynamic Index { get; set; }
-	dynamic Key { get; set; }
+public partial class IDPair : System.Collections.Generic.Dictionary<string, object> {
+	public IDPair(params object[] a) { }
+	public dynamic Index { get; set; }
+	public dynamic Key { get; set; }
+	public dynamic KeyString { get; set; }
 }
-public partial interface IEditingBehavior {
-	dynamic HasRowUpdatedHandled { get; set; }
-	dynamic HasRowUpdatingHandled { get; set; }
+public partial interface IEditingBehavior { }
+public partial interface IFiltering {
+	dynamic BeforeFilterItemApplyTemplate { get; set; }
+	dynamic BeforeFilterItemMatchTemplate { get; set; }
+	dynamic FilterItemXmlAttributes { get; set; }
 }
-public partial interface IFiltering { }
 public partial interface IGridBehavior { }
 public partial interface IGridBehaviorContainer { }
 public partial interface IHierarchicalBehavior { }
@@ -1189,26 +1367,29 @@ public partial interface IHierarchicalSchemaView {
 }
 public partial interface IInheritableBehavior {
 	void CopyBandEvents(Band band);
-	dynamic EnableInheritance { get; set; }
 }
 public partial interface IPaging {
-	dynamic CurrentPageSize { get; set; }
 	dynamic PageIndexChanged { get; set; }
 }
 public partial interface IRecordOffsetIndex { }
-public partial interface IRowSelectorsBehavior { }
+public partial interface IRowSelectorsBehavior {
+	dynamic AddSelectorClass(params object[] a);
+	dynamic AddSelectorImage(params object[] a);
+}
 public partial interface IScrollbarIntersection { }
 public partial interface ISelectionBehavior { }
-public partial interface ISorting {
-	dynamic SortedColumns { get; set; }
+public partial interface ISorting { }
+public partial interface ISupportEmbeddableEditors {
+	dynamic CanEditType(params object[] a);
+	dynamic CanRenderType(params object[] a);
+	dynamic RenderValue(params object[] a);
 }
-public partial interface ISupportEmbeddableEditors { }
-public partial interface ITemplateBehavior {
-	dynamic InstantiateTemplates(params object[] a);
-}
+public partial interface ITemplateBehavior { }
 public partial interface ITemplateCollection { }
 public partial interface ITemplatedGridObject { }
-public partial interface IVisibleItem { }
+public partial interface IVisibleItem {
+	dynamic VisibleIndex { get; set; }
+}
 public partial interface IXPathDataNavigable {
 	dynamic GetFirstChild(params object[] a);
 	dynamic GetNextSibling(params object[] a);
@@ -1220,29 +1401,32 @@ public partial interface IXPathDataNavigableParent {
 }
 public enum InfragisticsWebUI {  }
 public partial class InitializeBandEventArgs : System.EventArgs { }
-public delegate void InitializeBandEventHandler(object sender, InitializeBandEventArgs e);
+public delegate void InitializeBandEventHandler(object sender, BandEventArgs e);
 public partial class InitializeDefaultEditorsEventArgs : System.EventArgs { }
-public delegate void InitializeDefaultEditorsEventHandler(object sender, InitializeDefaultEditorsEventArgs e);
+public delegate void InitializeDefaultEditorsEventHandler(object sender, DefaultEditorsEventArgs e);
 public partial class InitializeRowEventArgs : System.EventArgs { }
-public delegate void InitializeRowEventHandler(object sender, InitializeRowEventArgs e);
+public delegate void InitializeRowEventHandler(object sender, RowEventArgs e);
 public partial class ItemCommandEventArgs : System.EventArgs { }
-public delegate void ItemCommandEventHandler(object sender, ItemCommandEventArgs e);
-public partial class ItemIDPair {
+public delegate void ItemCommandEventHandler(object sender, HandleCommandEventArgs e);
+public partial class ItemIDPair : System.Collections.Generic.Dictionary<string, object> {
 	public ItemIDPair(params object[] a) { }
 	public dynamic FieldIDPair { get; set; }
 	public dynamic RecordIDPair { get; set; }
 }
-public partial class JsTypeResolver { }
+public partial class JsTypeResolver {
+	public dynamic ResolveTypeId(params object[] a) { return null; }
+}
 public enum MinDecimalPlaces { None }
 public enum NumericDataMode { Double }
 public partial class PageIndexChangedEventArgs : System.EventArgs { }
-public delegate void PageIndexChangedHandler(object sender, PageIndexChangedEventArgs e);
+public delegate void PageIndexChangedHandler(object sender, PagingEventArgs e);
 public partial class PageIndexChangingEventArgs : System.EventArgs { }
-public delegate void PageIndexChangingHandler(object sender, PageIndexChangingEventArgs e);
+public delegate void PageIndexChangingHandler(object sender, PagingEventArgs e);
 public enum PagerAppearance { Both, Bottom, Top }
 public enum PagerMode { NextPrevious, NextPreviousFirstLast, Numeric, NumericFirstLast }
-public partial class PagingClientEvents {
-	public PagingClientEvents(params object[] a) { }
+public partial class PagingClientEvents : Infragistics.Web.UI.Framework.ClientEventsBase {
+	public PagingClientEvents(System.Web.UI.WebControls.WebControl owner, bool trackViewState) : base(owner, trackViewState) { }
+	public PagingClientEvents(System.Web.UI.WebControls.WebControl owner, object behavior, bool trackViewState) : base(owner, trackViewState) { }
 }
 public partial class PagingEventArgs : System.EventArgs {
 	public PagingEventArgs(params object[] a) { }
@@ -1273,16 +1457,28 @@ public partial class RowIslandEventArgs : System.EventArgs {
 public delegate void RowIslandEventHandler(object sender, RowIslandEventArgs e);
 public delegate void RowUpdatedHandler(object sender, RowUpdatedEventArgs e);
 public delegate void RowUpdatingHandler(object sender, RowUpdatingEventArgs e);
-public partial class RuleBoolNode { }
-public partial class RuleDateNode { }
-public partial class RuleNumberNode { }
-public partial class RuleTextNode { }
+public partial class RuleBoolNode : Infragistics.Web.UI.GridControls.FilteringNode {
+	public override string GetFilterRuleString(string columnKey) { return null; }
+	public override string GetFilterRuleStringLQ(string columnKey) { return null; }
+}
+public partial class RuleDateNode : Infragistics.Web.UI.GridControls.FilteringNode {
+	public override string GetFilterRuleString(string columnKey) { return null; }
+	public override string GetFilterRuleStringLQ(string columnKey) { return null; }
+}
+public partial class RuleNumberNode : Infragistics.Web.UI.GridControls.FilteringNode {
+	public override string GetFilterRuleString(string columnKey) { return null; }
+	public override string GetFilterRuleStringLQ(string columnKey) { return null; }
+}
+public partial class RuleTextNode : Infragistics.Web.UI.GridControls.FilteringNode {
+	public override string GetFilterRuleString(string columnKey) { return null; }
+	public override string GetFilterRuleStringLQ(string columnKey) { return null; }
+}
 public enum SortDirection { Ascending, Descending, None }
 public enum StyleInfo {  }
 public partial class SummaryCalculatedEventArgs : System.EventArgs { }
 public delegate void SummaryCalculatedHandler(object sender, SummaryCalculatedEventArgs e);
 public enum SummaryRow {  }
-public partial class TemplateDataField {
+public partial class TemplateDataField : Infragistics.Web.UI.GridControls.GridField {
 	public dynamic AlternatingItemTemplate { get; set; }
 	public dynamic CopyTemplatesTo(params object[] a) { return null; }
 	public dynamic Footer { get; set; }
@@ -1297,25 +1493,31 @@ public partial class TemplateDataField {
 public partial class ViewStateJournal {
 	public dynamic Actions { get; set; }
 }
-public partial class WHDGListHierarchicalEnumerable { }
-public partial class WHDGListNode { }
+public partial class WHDGListHierarchicalEnumerable {
+	public WHDGListHierarchicalEnumerable(params object[] a) { }
+}
+public partial class WHDGListNode {
+	public WHDGListNode(params object[] a) { }
+	public dynamic GetChildren(params object[] a) { return null; }
+}
 public partial class WHDG_CallBackAction {
 	public dynamic Action { get; set; }
 	public dynamic BandAddress { get; set; }
 }
 public partial class WebHierarchicalDataSource { }
-public partial class XPathDataNavigable {
-	public XPathDataNavigable(params object[] a) { }
-	public dynamic Initialize(params object[] a) { return null; }
-	public dynamic Owner { get; set; }
-}
-public partial class XPathGrid {
+public partial class XPathGrid : Infragistics.Web.UI.GridControls.IXPathDataNavigable {
 	public XPathGrid(params object[] a) { }
+	public dynamic GetFirstChild(params object[] a) { return null; }
+	public dynamic GetNextSibling(params object[] a) { return null; }
 }
-public partial class XPathNavigableText {
+public partial class XPathNavigableText : Infragistics.Web.UI.GridControls.IXPathDataNavigable, Infragistics.Web.UI.GridControls.IXPathDataNavigableObject {
 	public XPathNavigableText(params object[] a) { }
+	public dynamic GetFirstChild(params object[] a) { return null; }
+	public dynamic GetNextSibling(params object[] a) { return null; }
 	public dynamic Initialize(params object[] a) { return null; }
 	public dynamic LocalName { get; set; }
+	public void Reset() { }
+	public Infragistics.Web.UI.GridControls.IXPathDataNavigable Xml { get { return null; } }
 }
 public partial class XmlContainer {
 	public XmlContainer(params object[] a) { }
@@ -1378,11 +1580,6 @@ partial class EditorProvider<T> {
 	protected virtual string RenderValue(object obj) { return default; }
 	protected virtual void InitializeEditor() { }
 	protected virtual void SaveClientProperties() { }
-} }
-namespace Infragistics.Web.UI.GridControls {
-using Infragistics.Web.UI; using Infragistics.Web.UI.Framework.Data; using Infragistics.Web.UI.GridControls; using System; using System.Collections; using System.Collections.Generic; using System.ComponentModel.Design.Serialization; using System.Configuration.Provider; using System.Web.UI; using System.Web.UI.Design; using System.Web.UI.Design.WebControls; using System.Web.UI.WebControls;
-partial class EnumHierarchicalDataBot {
-	public virtual IHierarchicalEnumerable GetData( string dataPath ) { return default; }
 } }
 namespace Infragistics.Web.UI.GridControls {
 using Infragistics.Web.UI.GridControls; using System; using System.ComponentModel; using System.Web.UI.WebControls;
@@ -1508,13 +1705,48 @@ partial interface IBand {
 namespace Infragistics.Web.UI.GridControls {
 using Infragistics.Web.UI.Design; using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.GridControls; using System; using System.Collections; using System.ComponentModel; using System.Drawing.Design; using System.Web.UI; using System.Web.UI.WebControls;
 partial interface IBand {
+	BandCollection Bands { get; }
+	Behaviors Behaviors { get; }
+	GridBehaviorsImageButton CollapseButton { get; }
+	GridBehaviorsImageButton ExpandButton { get; }
+	GridFieldCollection Columns { get; }
+	Unit DefaultColumnWidth { get; set; }
+	Unit Height { get; set; }
+	Unit Width { get; set; }
+	bool AutoGenerateColumns { get; set; }
+	bool BandHasBehaviors { get; }
+	bool HasBands { get; }
+	bool IsSelfReference { get; set; }
+	bool ShowFooter { get; set; }
+	bool ShowHeader { get; set; }
+	int CellSpacing { get; }
+	string AltItemCssClass { get; set; }
 	string BandIndexAddress { get; }
+	string DataKeyFields { get; set; }
+	string DataMember { get; set; }
+	string ExpandableAreaCssClass { get; }
+	string ExpansionColumnCss { get; }
+	string FooterCaptionCssClass { get; }
+	string HeaderCaptionCssClass { get; }
+	string ItemCssClass { get; set; }
+	string Key { get; set; }
+} }
+namespace Infragistics.Web.UI.GridControls {
+using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.GridControls; using Infragistics.Web.UI.LayoutControls; using System; using System.Collections; using System.Collections.Generic; using System.ComponentModel; using System.Drawing.Design; using System.Text; using System.Web.UI; using System.Web.UI.WebControls;
+partial interface IClearBehaviorColumnInfo {
+	void ClearBehaviorColumnInfo();
 } }
 namespace Infragistics.Web.UI.GridControls {
 using Infragistics.Web.UI; using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.Framework.AppStyling; using Infragistics.Web.UI.GridControls; using Infragistics.Web.UI.GridControls.Styles; using System; using System.Collections; using System.Collections.Generic; using System.ComponentModel; using System.Diagnostics.CodeAnalysis; using System.IO; using System.Text; using System.Web; using System.Web.UI; using System.Web.UI.WebControls; using System.Xml;
 partial interface IColumnSettings {
 	ColumnSettingCollection ColumnSettings { get; }
 	string ItemName { get; }
+} }
+namespace Infragistics.Web.UI.GridControls {
+using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.Framework.Data; using Infragistics.Web.UI.Framework.Design; using Infragistics.Web.UI.GridControls; using System; using System.Collections; using System.Collections.Generic; using System.Collections.Specialized; using System.ComponentModel; using System.Drawing.Design; using System.Text; using System.Web.Script.Serialization; using System.Web.UI; using System.Web.UI.WebControls;
+partial interface IEditingBehavior {
+	bool HasRowUpdatedHandled { get; }
+	bool HasRowUpdatingHandled { get; }
 } }
 namespace Infragistics.Web.UI.GridControls {
 using Infragistics.Collections; using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.GridControls; using System; using System.Collections; using System.Collections.Generic; using System.ComponentModel; using System.Diagnostics.CodeAnalysis; using System.Linq; using System.Security; using System.Security.Permissions; using System.Text; using System.Web.UI;
@@ -1537,9 +1769,15 @@ partial interface IGridBehaviorContainer {
 	GridBehaviorCollection Behaviors { get; }
 } }
 namespace Infragistics.Web.UI.GridControls {
+using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.GridControls; using Infragistics.Web.UI.LayoutControls; using System; using System.Collections; using System.Collections.Generic; using System.ComponentModel; using System.Drawing.Design; using System.Text; using System.Web.UI; using System.Web.UI.WebControls;
+partial interface IInheritableBehavior {
+	bool EnableInheritance { get; set; }
+} }
+namespace Infragistics.Web.UI.GridControls {
 using Infragistics.Web.UI.DataSource; using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.Framework.Data; using Infragistics.Web.UI.GridControls; using System; using System.Collections.Generic; using System.ComponentModel; using System.Runtime.CompilerServices; using System.Security.Permissions; using System.Web.UI; using System.Web.UI.Design;
 partial interface IPaging {
 	event PageIndexChangingHandler PageIndexChanging;
+	int CurrentPageSize { get; }
 } }
 namespace Infragistics.Web.UI.GridControls {
 using Infragistics.Web.UI.DataSource; using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.Framework.Data; using Infragistics.Web.UI.GridControls; using System; using System.Collections.Generic; using System.ComponentModel; using System.Runtime.CompilerServices; using System.Security.Permissions; using System.Web.UI; using System.Web.UI.Design;
@@ -1555,6 +1793,22 @@ partial interface IScrollbarIntersection {
 	string BottomScrollbarIntersectionCss { get; }
 	string TopIntersectionHTML { get; }
 	string TopScrollbarIntersectionCss { get; }
+} }
+namespace Infragistics.Web.UI.GridControls {
+using Infragistics.Collections; using Infragistics.Services; using Infragistics.Web.UI; using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.Framework.AppStyling; using Infragistics.Web.UI.GridControls; using Infragistics.Web.UI.GridControls.DataFilter; using System; using System.Collections; using System.Collections.Generic; using System.ComponentModel; using System.Diagnostics.CodeAnalysis; using System.Drawing.Design; using System.Web; using System.Web.UI; using System.Web.UI.Design; using System.Web.UI.WebControls; using System.Windows.Forms; using System.Xml.XPath;
+partial interface ISelectionBehavior {
+	SelectedCellCollection SelectedCells { get; }
+	SelectedRowCollection SelectedRows { get; }
+} }
+namespace Infragistics.Web.UI.GridControls {
+using Infragistics.Web.UI.EditorControls; using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.Framework.Data; using Infragistics.Web.UI.GridControls; using Infragistics.WebUI.Shared; using Infragistics.WebUI.WebDataInput; using System; using System.Collections; using System.Collections.Generic; using System.ComponentModel; using System.Drawing.Design; using System.Linq; using System.Text; using System.Web; using System.Web.UI;
+partial interface ISorting {
+	SortedColumnInfoCollection SortedColumns { get; }
+} }
+namespace Infragistics.Web.UI.GridControls {
+using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.GridControls; using Infragistics.Web.UI.LayoutControls; using System; using System.Collections; using System.Collections.Generic; using System.ComponentModel; using System.Drawing.Design; using System.Text; using System.Web.UI; using System.Web.UI.WebControls;
+partial interface ITemplateBehavior {
+	void InstantiateTemplates();
 } }
 namespace Infragistics.Web.UI.GridControls {
 using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.Framework.Data; using Infragistics.Web.UI.GridControls; using Infragistics.Web.UI.GridControls.Design; using System; using System.CodeDom; using System.Collections; using System.Collections.Generic; using System.Collections.Specialized; using System.ComponentModel; using System.ComponentModel.Design; using System.ComponentModel.Design.Serialization; using System.Data; using System.Data.SqlClient; using System.Drawing.Design; using System.Reflection; using System.Text; using System.Web.UI; using System.Web.UI.Design; using System.Web.UI.WebControls; using System.Xml;
@@ -1606,9 +1860,10 @@ public partial class AJAXContentPane : Infragistics.Web.UI.LayoutControls.Layout
 	public dynamic UserControlUrl { get; set; }
 	public dynamic _isContentModified { get; set; }
 }
-public partial class DialogWindowHeader {
+public enum ClientStates { Height, InitialLocation, LastWindowState, Left, MaintainLocationOnScroll, Modal, Movable, Top, UpdateChildControlsByAsyncPostBack, Width, WindowState }
+public partial class DialogWindowHeader : System.Web.UI.Control {
 	public dynamic CloseBox { get; set; }
-	public static dynamic ControlMain { get; set; }
+	public dynamic ControlMain { get; set; }
 	public dynamic GetButtonScript(params object[] a) { return null; }
 	public dynamic Height { get; set; }
 	public dynamic MinimizeBox { get; set; }
@@ -1617,18 +1872,29 @@ public partial class DialogWindowHeader {
 public partial class DialogWindowMovedEventArgs : System.EventArgs {
 	public DialogWindowMovedEventArgs(params object[] a) { }
 }
-public partial class DialogWindowRenderer { }
+public partial class DialogWindowRenderer : Infragistics.Web.UI.Framework.RendererBase { }
 public partial class DialogWindowRoundedCorners {
 	public DialogWindowRoundedCorners(params object[] a) { }
 	public dynamic IsEmpty { get; set; }
 	public dynamic Reset(params object[] a) { return null; }
 }
-public partial class LayoutPane : System.Web.UI.WebControls.WebControl {
-	public dynamic SetValue(params object[] a) { return null; }
+public partial class LayoutPane : System.Web.UI.WebControls.WebControl, Infragistics.Web.UI.Framework.ICollectionObject {
+	public dynamic ControlMain { get; set; }
+	public T GetValue<T>(object id, T defaultValue) { object v = ViewState[Infragistics.Web.UI.Framework.ObjectBase.StateKey(id)]; return v == null ? defaultValue : Infragistics.Web.UI.Framework.ObjectBase.ConvertValue(v, defaultValue); }
+	public T GetValue<T>(object id, T defaultValue, bool unused) { return GetValue(id, defaultValue); }
+	public dynamic HasTemplate { get; set; }
+	public void SetValue(object id, object value) { ViewState[Infragistics.Web.UI.Framework.ObjectBase.StateKey(id)] = value; }
+	public dynamic TemplateContainer { get; set; }
+	public dynamic WriteClientOnlyProperty(params object[] a) { return null; }
+	int Infragistics.Web.UI.Framework.ICollectionObject.Index { get { return -1; } }
+	string Infragistics.Web.UI.Framework.ICollectionObject.GetObjectType() { return GetType().Name; }
+	void Infragistics.Web.UI.Framework.ICollectionObject.OnAddedToCollection(Infragistics.Web.UI.Framework.ObjectCollection owner) { }
+	void Infragistics.Web.UI.Framework.ICollectionObject.OnRemovedFromCollection(Infragistics.Web.UI.Framework.ObjectCollection owner) { }
+	void Infragistics.Web.UI.Framework.ICollectionObject.SetDirty() { }
 }
 public partial class LayoutPaneCollection : Infragistics.Web.UI.Framework.ObjectCollection {
-	public static dynamic CreateLayoutPane(params object[] a) { return null; }
-	public static dynamic Remove(params object[] a) { return null; }
+	public dynamic CreateLayoutPane(params object[] a) { return null; }
+	public dynamic Remove(params object[] a) { return null; }
 }
 public partial class Resizer {
 	public Resizer(params object[] a) { }
@@ -1643,7 +1909,12 @@ public partial class Resizer {
 	public dynamic MinWidth { get; set; }
 	public dynamic Reset(params object[] a) { return null; }
 }
-public partial class SplitterBar { }
+public partial class SplitterBar {
+	public dynamic HoverCssClass { get; set; }
+	public dynamic PressedCssClass { get; set; }
+	public dynamic ShadowCssClass { get; set; }
+	public dynamic ShadowLimitCssClass { get; set; }
+}
 public partial class TabAutoPostBackFlags {
 	public dynamic SelectedIndexChanged { get; set; }
 	public dynamic TabAdded { get; set; }
@@ -1661,8 +1932,23 @@ public partial class TabRoundedBackground {
 	public dynamic IsEmpty { get; set; }
 	public dynamic Reset(params object[] a) { return null; }
 }
-public enum WebSplitter { Attributes, ClientID, Enabled, OnCollapsed, OnExpanded, OnSplitterBarPositionChanged, OnSplitterPaneSizeChanged, Orientation, Panes, ResizeWithBrowser, SplitterBar, UpdateChildControlsByAsyncPostBack, _appStylist }
-public partial class WebTab {
+public partial class WebSplitter : System.Web.UI.WebControls.WebControl {
+	public dynamic Attributes { get; set; }
+	public dynamic AutoPostBackFlags { get; set; }
+	public dynamic ClientID { get; set; }
+	public dynamic Enabled { get; set; }
+	public dynamic OnCollapsed(params object[] a) { return null; }
+	public dynamic OnExpanded(params object[] a) { return null; }
+	public dynamic OnSplitterBarPositionChanged(params object[] a) { return null; }
+	public dynamic OnSplitterPaneSizeChanged(params object[] a) { return null; }
+	public dynamic Orientation { get; set; }
+	public dynamic Panes { get; set; }
+	public dynamic ResizeWithBrowser { get; set; }
+	public dynamic SplitterBar { get; set; }
+	public dynamic UpdateChildControlsByAsyncPostBack { get; set; }
+	public dynamic _appStylist { get; set; }
+}
+public partial class WebTab : System.Web.UI.WebControls.WebControl {
 	public dynamic AutoPostBackFlags { get; set; }
 	public dynamic CheckTemplates(params object[] a) { return null; }
 	public dynamic GetSubValue(params object[] a) { return null; }
@@ -1696,9 +1982,10 @@ partial class LayoutPane {
 namespace Infragistics.Web.UI.ListControls {
 public partial class CollectionManager {
 	public CollectionManager(params object[] a) { }
+	public dynamic Add(params object[] a) { return null; }
+	public dynamic TrackViewState(params object[] a) { return null; }
 	public dynamic m_bDirtyEx { get; set; }
 }
-public partial class CollectionUIObject : Infragistics.Web.UI.ListControls.UIObject { }
 public partial class ContinuousAnimation {
 	public dynamic IsDirty(params object[] a) { return null; }
 }
@@ -1710,7 +1997,7 @@ public partial class DropDownAutoPostBackFlags {
 	public dynamic SelectionChanged { get; set; }
 	public dynamic ValueChanged { get; set; }
 }
-public partial class DropDownItem {
+public partial class DropDownItem : Infragistics.Web.UI.ListControls.ListItem {
 	public dynamic Disabled { get; set; }
 	public dynamic FullAddress { get; set; }
 	public dynamic LoadCallbackProps(params object[] a) { return null; }
@@ -1721,7 +2008,7 @@ public partial class DropDownItem {
 public partial class DropDownItemAddedEventArgs : System.EventArgs {
 	public DropDownItemAddedEventArgs(params object[] a) { }
 }
-public partial class DropDownItemBinding {
+public partial class DropDownItemBinding : Infragistics.Web.UI.Framework.Data.DataBinding {
 	public DropDownItemBinding(params object[] a) { }
 	public dynamic TextField { get; set; }
 	public dynamic ValueField { get; set; }
@@ -1729,15 +2016,19 @@ public partial class DropDownItemBinding {
 public partial class DropDownItemBoundEventArgs : System.EventArgs {
 	public DropDownItemBoundEventArgs(params object[] a) { }
 }
-public partial class DropDownItemCollection {
+public partial class DropDownItemCollection : Infragistics.Web.UI.Framework.ObjectCollection {
 	public dynamic Add(params object[] a) { return null; }
 	public dynamic Clear(params object[] a) { return null; }
 	public dynamic Count { get; set; }
 	public dynamic FindItemByValue(params object[] a) { return null; }
+	public System.Collections.IEnumerator GetEnumerator() { return new object[0].GetEnumerator(); }
 	public dynamic Insert(params object[] a) { return null; }
 	public dynamic RemoveAt(params object[] a) { return null; }
+	public dynamic this[params object[] i] { get { return null; } set { } }
 }
-public partial class DropDownItemEventArgs : System.EventArgs { }
+public partial class DropDownItemEventArgs : System.EventArgs {
+	public DropDownItemEventArgs(params object[] a) { }
+}
 public partial class DropDownItemInsertedEventArgs : System.EventArgs {
 	public DropDownItemInsertedEventArgs(params object[] a) { }
 }
@@ -1748,7 +2039,11 @@ public partial class DropDownItemsBoundEventArgs : System.EventArgs { }
 public partial class DropDownItemsRequestedEventArgs : System.EventArgs {
 	public DropDownItemsRequestedEventArgs(params object[] a) { }
 }
-public partial class DropDownRenderer { }
+public partial class DropDownRenderer : Infragistics.Web.UI.Framework.RendererBase {
+	public dynamic RenderItems(params object[] a) { return null; }
+	public dynamic RenderLoadOnDemandItems(params object[] a) { return null; }
+	public dynamic RenderPager(params object[] a) { return null; }
+}
 public partial class DropDownSelectionChangedEventArgs : System.EventArgs {
 	public DropDownSelectionChangedEventArgs(params object[] a) { }
 }
@@ -1760,44 +2055,66 @@ public partial class DropDownValueDoesNotExistEventArgs : System.EventArgs { }
 public partial class H3CollectionBase {
 	public dynamic addItem(params object[] a) { return null; }
 	public dynamic insertItem(params object[] a) { return null; }
-	public static dynamic remove(params object[] a) { return null; }
+	public dynamic remove(params object[] a) { return null; }
 }
 public partial class H3DataWebControl : Infragistics.Web.UI.Framework.ControlMain { }
 public partial interface IFramework { }
 public partial class ListBot : Infragistics.Web.UI.Framework.RunBot {
-	public ListBot(params object[] a) { }
+	public ListBot(Infragistics.Web.UI.IControlMain c) : base(c) { }
 	public dynamic ClientUIFlags { get; set; }
 	public dynamic DropDownCssClassRole { get; set; }
 	public dynamic EnsureFlag(params object[] a) { return null; }
-	public dynamic FrameworkAssemblyRef { get; set; }
+	public dynamic ResolveItem(params object[] a) { return null; }
 	public dynamic StateBot { get; set; }
 	public dynamic WriteClientOnlyProperty(params object[] a) { return null; }
 }
 public abstract partial class ListControl : Infragistics.Web.UI.Framework.ControlMain {
+	public dynamic DataSource { get; set; }
 	public dynamic DataSourceID { get; set; }
 	public dynamic DropDownKey { get; set; }
 	public dynamic EnsureDataBound(params object[] a) { return null; }
-	public static dynamic GetDataView(params object[] a) { return null; }
+	public dynamic GetDataView(params object[] a) { return null; }
+	public dynamic IsGridEditor { get; set; }
 	public dynamic ItemBinding { get; set; }
-	public static dynamic Items { get; set; }
+	public dynamic Items { get; set; }
 }
-public partial class ListItem { }
+public partial class ListItem : Infragistics.Web.UI.Framework.CollectionUIObject {
+	public dynamic NavigateUrl { get; set; }
+	public dynamic OnParentSet(params object[] a) { return null; }
+	public dynamic Target { get; set; }
+	public dynamic Validate(params object[] a) { return null; }
+}
 public partial class NextItemAnimation {
 	public dynamic IsDirty(params object[] a) { return null; }
 }
 public partial class PageAnimation {
 	public dynamic IsDirty(params object[] a) { return null; }
 }
+public partial class PagerSettings : Infragistics.Web.UI.Framework.ObjectBase {
+	public PagerSettings(object owner) { }
+	public dynamic FirstPageText { get; set; }
+	public dynamic LastPageText { get; set; }
+}
 public enum SmartTagFeature { CslamAll }
 public partial class SmartTagsAttribute : System.Attribute {
 	public SmartTagsAttribute(params object[] a) { }
 }
-public partial class UIObject : Infragistics.Web.UI.Framework.ObjectBase {
-	public dynamic ClientUIFlagType { get; set; }
-	public dynamic ClientUIFlags { get; set; }
-}
 public partial class ValueListItem { }
-public enum WebImageViewer { CallCreateItem, CallOnItemBound, ClientID, CssClass, Footer, Header, ImageItemBinding, Items, NextButton, Orientation, PreviousButton }
+public partial class WebImageViewer : System.Web.UI.WebControls.WebControl {
+	public dynamic CallCreateItem(params object[] a) { return null; }
+	public dynamic CallOnItemBound(params object[] a) { return null; }
+	public dynamic ClientID { get; set; }
+	public dynamic CssClass { get; set; }
+	public dynamic Footer { get; set; }
+	public dynamic GetEnumerator { get; set; }
+	public dynamic HasSelectedIndexChanged { get; set; }
+	public dynamic Header { get; set; }
+	public dynamic ImageItemBinding { get; set; }
+	public dynamic Items { get; set; }
+	public dynamic NextButton { get; set; }
+	public dynamic Orientation { get; set; }
+	public dynamic PreviousButton { get; set; }
+}
 public partial class WebLocalizableAttribute : System.Attribute {
 	public WebLocalizableAttribute(params object[] a) { }
 }
@@ -1859,15 +2176,8 @@ partial class ListControl {
 	protected virtual void CallbackCreated(CallbackObject callbackObject) { }
 	protected virtual void CallbackRender(CallbackObject callbackObject) { }
 } }
-namespace Infragistics.Web.UI.ListControls {
-using Infragistics.Shared; using Infragistics.Web.UI; using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.ListControls; using System; using System.ComponentModel; using System.Text; using System.Web.UI; using System.Web.UI.WebControls;
-partial class UIObject {
-	protected virtual Int32 PropCount { get; set; }
-	protected virtual void SaveClientProperties() { }
-} }
 namespace Infragistics.Web.UI.NavigationControls {
 public enum CheckBoxMode { Off }
-public enum CheckBoxState { Checked, Unchecked }
 public partial class DataMenuAutoPostBackFlags {
 	public DataMenuAutoPostBackFlags(params object[] a) { }
 	public dynamic IsEmpty { get; set; }
@@ -1880,21 +2190,35 @@ public partial class ExplorerBarItemBase {
 	public dynamic TreeNode { get; set; }
 }
 public partial class ExplorerBarItemBaseCollection : Infragistics.Web.UI.NavigationControls.HierarchicalObjectCollection {
-	public static dynamic Add(params object[] a) { return null; }
+	public dynamic Add(params object[] a) { return null; }
 	public dynamic _owner { get; set; }
 }
-public partial class HierarchicalObjectCollection : Infragistics.Web.UI.Framework.ObjectCollection { }
-public partial class HierarchicalUIObject : Infragistics.Web.UI.ListControls.UIObject {
+public enum GroupExpandBehavior { ExpandFirstEnabledGroup }
+public partial class HierarchicalObjectCollection : Infragistics.Web.UI.Framework.ObjectCollection {
+	public dynamic InitializeReferences(params object[] a) { return null; }
+	public dynamic Owner { get; set; }
+}
+public partial class HierarchicalUIObject : Infragistics.Web.UI.Framework.UIObject, Infragistics.Web.UI.IHierarchicalDataObject, Infragistics.Web.UI.IDataObject {
+	public dynamic Attributes { get; set; }
 	public dynamic ClientProp { get; set; }
 	public dynamic ClientUIFlagType { get; set; }
 	public dynamic ClientUIFlags { get; set; }
+	public dynamic ControlMain { get; set; }
+	public dynamic DataItem { get; set; }
+	public dynamic DataPath { get; set; }
 	public dynamic EnsureFlag(params object[] a) { return null; }
+	public dynamic HasChildren { get; set; }
 	public dynamic Index { get; set; }
+	public dynamic InitializeReferences(params object[] a) { return null; }
 	public dynamic InnerItems { get; set; }
+	public dynamic InnerItemsInitialized { get; set; }
+	public dynamic IsEmptyParent { get; set; }
 	public dynamic LoadClientProperties(params object[] a) { return null; }
 	public dynamic NavItemProps { get; set; }
 	public dynamic Owner { get; set; }
+	public dynamic ParentItem { get; set; }
 	public dynamic Prop { get; set; }
+	public dynamic Template { get; set; }
 }
 public partial class ItemTemplate {
 	public dynamic Controls { get; set; }
@@ -1903,12 +2227,13 @@ public partial class ItemTemplate {
 }
 public partial class ItemTemplateCollection {
 	public ItemTemplateCollection(params object[] a) { }
+	public System.Collections.IEnumerator GetEnumerator() { return new object[0].GetEnumerator(); }
 }
 public static partial class RuntimeAssemblyInfo {
 	public const string DesignSR = "Midenix.Web.Design.v9.2, Version=9.2.20092.2014, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb";
 }
 public enum ScrollingSpeed { Normal }
-public partial class WebExplorerBar {
+public partial class WebExplorerBar : Infragistics.Web.UI.Framework.Data.HierarchicalDataBoundControlMain {
 	public dynamic ClientID { get; set; }
 	public dynamic DataSource { get; set; }
 	public dynamic DataSourceID { get; set; }
@@ -1974,7 +2299,10 @@ partial interface IGetClientSideEvents {
 namespace Infragistics.WebUI.Resources {
 }
 namespace Infragistics.WebUI.Shared {
-public partial class AppStyling { }
+public partial class AppStyling {
+	public static dynamic ColorClasses { get; set; }
+	public static dynamic StyleInfoNames { get; set; }
+}
 public enum Cursors { Auto }
 public partial class DragDropEffect { }
 public partial class DragDropPoint { }
@@ -1982,9 +2310,14 @@ public partial interface IProvideAppStyling { }
 public partial class Padding { }
 public partial class Style : System.Web.UI.WebControls.Style {
 	public dynamic HasData(params object[] a) { return null; }
+	public new bool IsEmpty() { return base.IsEmpty; }
 	public dynamic UpdateDesigner(params object[] a) { return null; }
 }
-public enum Util {  }
+public partial class Util {
+	public static dynamic ClientScript { get; set; }
+	public dynamic RegisterCommonScriptResource(params object[] a) { return null; }
+	public dynamic ResolveAndRegisterClientScriptInclude(params object[] a) { return null; }
+}
 }
 namespace Infragistics.WebUI.Shared {
 using Infragistics.WebUI.Shared; using Infragistics.WebUI.UltraWebNavigator; using System; using System.Collections; using System.Collections.Specialized; using System.ComponentModel; using System.Data; using System.Drawing; using System.Drawing.Design; using System.IO; using System.Web.UI; using System.Web.UI.WebControls; using System.Xml;
@@ -2052,7 +2385,6 @@ public partial class UltraWebGrid : System.Web.UI.WebControls.WebControl {
 	public dynamic RaiseComponentChanged(params object[] a) { return null; }
 }
 public partial class WebComponentBase {
-	public dynamic AppStyling { get; set; }
 	public dynamic GridStyleRole { get; set; }
 	public dynamic ViewState { get; set; }
 }
@@ -2069,6 +2401,7 @@ namespace Infragistics.WebUI.UltraWebNavigator {
 public enum BrowserTarget { DownLevel, UpLevel }
 public enum CheckBoxes { False, NotSet, True }
 public partial class ClassUIEditor { }
+public enum ComponentTarget { HorizontalMenu, PopupMenu, VerticalMenu }
 public partial class DataBindMenu {
 	public DataBindMenu(params object[] a) { }
 	public dynamic DataBind(params object[] a) { return null; }
@@ -2081,7 +2414,7 @@ public partial class Item {
 	public Item(params object[] a) { }
 	public dynamic CheckBox { get; set; }
 	public dynamic Checked { get; set; }
-	public dynamic DataPath { get; set; }
+	public string DataPath { get; set; }
 	public dynamic Items { get; set; }
 	public dynamic Level { get; set; }
 	public dynamic SetDataBound(params object[] a) { return null; }
@@ -2092,16 +2425,36 @@ public partial class Item {
 	public dynamic ToolTip { get; set; }
 	public dynamic setItems(params object[] a) { return null; }
 }
-public partial class ItemBinding { }
+public partial class ItemBinding {
+	public dynamic FormatString { get; set; }
+	public dynamic ImageUrl { get; set; }
+	public dynamic ImageUrlField { get; set; }
+	public dynamic ShowCheckBox { get; set; }
+	public dynamic Tag { get; set; }
+	public dynamic TagField { get; set; }
+	public dynamic TargetFrame { get; set; }
+	public dynamic TargetUrl { get; set; }
+	public dynamic TargetUrlField { get; set; }
+	public dynamic Text { get; set; }
+	public dynamic TextField { get; set; }
+	public dynamic ToolTip { get; set; }
+	public dynamic ToolTipField { get; set; }
+}
 public partial class ItemBindingCollection {
 	public ItemBindingCollection(params object[] a) { }
 	public dynamic GetBindingFromContext(params object[] a) { return null; }
 }
-public partial class ItemEnumerator { }
+public partial class ItemEnumerator : System.Collections.IEnumerator {
+	public ItemEnumerator(params object[] a) { }
+	public object Current { get { return null; } }
+	public bool MoveNext() { return false; }
+	public void Reset() { }
+}
 public partial class Items {
 	public dynamic Clear(params object[] a) { return null; }
 	public dynamic Count { get; set; }
 	public dynamic setControl(params object[] a) { return null; }
+	public dynamic this[params object[] i] { get { return null; } set { } }
 }
 public partial class Leaf { }
 public partial class LeafCollection { }
@@ -2113,9 +2466,15 @@ public partial class NavRendererBase {
 public partial class ParsedStyleCollection { }
 public partial class PresetType { }
 public partial class ProjectProps { }
-public partial class RenderDhtmlMenu { }
-public partial class RenderDhtmlMenu3 { }
-public partial class RenderDownLevelMenu { }
+public partial class RenderDhtmlMenu : Infragistics.WebUI.UltraWebNavigator.NavRendererBase {
+	public RenderDhtmlMenu(params object[] a) { }
+}
+public partial class RenderDhtmlMenu3 : Infragistics.WebUI.UltraWebNavigator.NavRendererBase {
+	public RenderDhtmlMenu3(params object[] a) { }
+}
+public partial class RenderDownLevelMenu : Infragistics.WebUI.UltraWebNavigator.NavRendererBase {
+	public RenderDownLevelMenu(params object[] a) { }
+}
 public partial class RenderProps {
 	public dynamic AutoPostBack { get; set; }
 	public dynamic Browser { get; set; }
@@ -2190,6 +2549,7 @@ public partial class SimpleImage {
 	public SimpleImage(params object[] a) { }
 	public dynamic DefaultAlternateText { get; set; }
 	public dynamic DefaultUrl { get; set; }
+	public dynamic Url { get; set; }
 	public dynamic ViewState { get; set; }
 }
 public partial class Styles {
@@ -2220,8 +2580,12 @@ public partial class WebMenuItemEventArgs : System.EventArgs {
 	public WebMenuItemEventArgs(params object[] a) { }
 }
 public enum WebMenuStyle { DrillDown, WebStandard }
+public enum WebMenuStyleIndex { Control, Disabled, Header, HoverItem, Island, Item, LeafItem, ParentItem, Separator, TopLevelHoverItem, TopLevelLeafItem, TopLevelParentItem, TopSelected }
 public enum WebMenuTarget { HorizontalMenu, PopupMenu, VerticalMenu }
-public partial class XmlRead { }
+public partial class XmlRead {
+	public dynamic ReadXmlDoc(params object[] a) { return null; }
+	public dynamic TransformXmlDocIn(params object[] a) { return null; }
+}
 }
 namespace Infragistics.WebUI.UltraWebNavigator {
 using Infragistics.WebUI.UltraWebNavigator; using Infragistics.WebUI.WebControls; using System.ComponentModel; using System.Web.UI; using System.Web.UI.WebControls;
@@ -2237,7 +2601,10 @@ namespace Infragistics.WebUI.Util {
 }
 namespace Infragistics.WebUI.Util.Serialization {
 public partial interface ISupportPresetSerialization { }
-public partial class Serializer { }
+public partial class Serializer {
+	public static dynamic LoadPreset(params object[] a) { return null; }
+	public static dynamic SavePreset(params object[] a) { return null; }
+}
 }
 namespace Infragistics.WebUI.Util.Serialization {
 using Infragistics.WebUI.Shared; using Infragistics.WebUI.UltraWebNavigator; using System; using System.Collections; using System.Collections.Specialized; using System.ComponentModel; using System.Data; using System.Drawing; using System.Drawing.Design; using System.IO; using System.Web.UI; using System.Web.UI.WebControls; using System.Xml;
@@ -2245,8 +2612,12 @@ partial interface ISupportPresetSerialization {
 	XmlDocument FilterDocument { get; }
 } }
 namespace Infragistics.WebUI.WebControls {
-public partial class ClientMachine { }
-public partial class SimpleImage { }
+public partial class ClientMachine {
+	public static bool IsWebCrawler(System.Web.UI.Page page) { return page != null && page.Request.Browser.Crawler; }
+}
+public partial class SimpleImage {
+	public string Url { get; set; }
+}
 }
 namespace Infragistics.WebUI.WebDataInput {
 }
@@ -2258,18 +2629,23 @@ public static partial class GlobalConstants {
 }
 public enum PanelLayout { Auto }
 public partial class RenderPropsBase {
-	public static dynamic ViewState { get; set; }
+	public dynamic CompactRendering { get; set; }
+	public dynamic JavaScriptFileName { get; set; }
+	public dynamic JavaScriptFileNameCommon { get; set; }
+	public dynamic Name { get; set; }
+	public dynamic UniqueID { get; set; }
+	public dynamic ViewState { get; set; }
 }
 public partial class RendererBase {
-	public dynamic EditTypes { get; set; }
 	public dynamic FillDirection { get; set; }
 	public dynamic FillMode { get; set; }
 	public dynamic GroupExpandBehavior { get; set; }
 	public dynamic LayoutOrientation { get; set; }
-	public dynamic ProgressBarRoles { get; set; }
-	public dynamic StyleClassProperty { get; set; }
+	public dynamic RenderContainer(params object[] a) { return null; }
 	public dynamic WriteFont(params object[] a) { return null; }
+	public dynamic iw(params object[] a) { return null; }
 	public dynamic newLine { get; set; }
+	public dynamic w(params object[] a) { return null; }
 }
 }
 namespace Infragistics.WebUI.WebDropDown {
@@ -2294,5 +2670,7 @@ public partial class WebDateChooser {
 }
 }
 namespace System.Web.UI.WebControls {
-public partial class Overflow { }
+public partial class Overflow {
+	public static dynamic NotSet { get; set; }
+}
 }

@@ -4,6 +4,9 @@ using System.Web.UI.WebControls;
 using System.Web;
 using Infragistics.Web.UI.Framework;
 using Infragistics.Web.UI.Framework.AppStyling;
+using LayoutOrientation = System.Web.UI.WebControls.Orientation;
+using FillMode = Infragistics.Web.UI.DisplayControls.ProgressBarFillMode;
+using FillDirection = Infragistics.Web.UI.DisplayControls.ProgressBarFillDirection;
 
 namespace Infragistics.Web.UI.DisplayControls
 {

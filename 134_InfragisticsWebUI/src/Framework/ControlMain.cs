@@ -59,7 +59,7 @@ namespace Infragistics.Web.UI.Framework
 		/// <summary>
 		/// Gets the RunBot object.
 		/// </summary>
-		protected RunBot RunBot
+		protected internal RunBot RunBot
 		{
 			get
 			{
@@ -666,6 +666,36 @@ namespace Infragistics.Web.UI.Framework
 		}
 
 		#endregion //IDisposable
+
+		#region Members the newer pieces call
+
+		/// <summary>
+		/// Parses a unit kept as a string; an empty string gives the default. With invariant set the
+		/// string is read in the invariant culture, the form the newer controls store.
+		/// </summary>
+		protected static Unit ConvertToUnit( string value, Unit defaultValue, bool invariant )
+		{
+			if ( string.IsNullOrEmpty( value ) )
+				return defaultValue;
+			return invariant ? Unit.Parse( value, System.Globalization.CultureInfo.InvariantCulture ) : Unit.Parse( value );
+		}
+
+		/// <summary>
+		/// The data-binding expression set on the Enabled property, if any.
+		/// </summary>
+		internal DataBinding EnabledBinding
+		{
+			get { return ((IDataBindingsAccessor)this).HasDataBindings ? ((IDataBindingsAccessor)this).DataBindings["Enabled"] : null; }
+		}
+
+		/// <summary>
+		/// The older controls keep no properties that need the previous mode, so nothing is registered.
+		/// </summary>
+		internal virtual void RegisterPropertiesRequiringPreviousModeContext()
+		{
+		}
+
+		#endregion //Members the newer pieces call
 
 		#region IUltraLicensedComponent
 

@@ -6,6 +6,7 @@ using System.Xml;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
+using Infragistics.Web.UI.Framework;
 
 namespace Infragistics.Web.UI.GridControls
 {

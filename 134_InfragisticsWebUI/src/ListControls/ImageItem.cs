@@ -10,7 +10,7 @@ namespace Infragistics.Web.UI.ListControls
  /// Represents an item in an WebImageSelector image control.
  /// </summary>
     public class ImageItem 
-        : IFramework
+        : ListItem, IFramework
     {
         #region Private Members
 

@@ -190,7 +190,11 @@ namespace Infragistics.Web.UI.ListControls
 		ImageSelected_Vert = 60,
 		ImageHover_Vert = 61,
 		OtherImageHover_Vert = 62,
-		ImageDisabled_Vert = 63
+		ImageDisabled_Vert = 63,
+		Header,
+		Footer,
+		Header_Vert,
+		Footer_Vert,
 	}
 
 }

@@ -103,7 +103,8 @@ namespace Infragistics.Web.UI.NavigationControls
         HoverCssClass = 9,
         IsSeparator = 10,
         Clicked = 11,
-        Count = 12
+        Count = 12,
+		UIFlagsE,
     }
 
     /// <summary>
@@ -185,7 +186,9 @@ namespace Infragistics.Web.UI.NavigationControls
         /// <summary>
         /// Count is 52, one past MenuScrollerRight, which is the number of roles.
         /// </summary>
-        Count = 52
+        Count = 52,
+		MenuContainer,
+		MenuHorizontal,
     }
 
     /// <summary>

@@ -103,7 +103,8 @@ namespace Infragistics.Web.UI.NavigationControls
         DisabledCssClass = 15,
         CheckState = 16,
         Clicked = 17,
-        Count = 18
+        Count = 18,
+		Text,
     }
 
     /// <summary>

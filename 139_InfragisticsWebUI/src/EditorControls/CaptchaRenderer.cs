@@ -215,7 +215,7 @@ namespace Infragistics.Web.UI.EditorControls
 			#region Error processing
 			// During callbacks no error is written, because the markup is not part of a full page
 			// render.
-			if (!_webCaptcha.IsValid && !_webCaptcha.IsDesignMode && !RunBot.IsCallback)
+			if (!_webCaptcha.IsValid && !RunBot.DesignMode && !RunBot.IsCallback)
 			{
 				if (string.IsNullOrEmpty(_webCaptcha.CaptchaErrorLabelID))
 				{

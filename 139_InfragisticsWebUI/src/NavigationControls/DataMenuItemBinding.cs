@@ -20,7 +20,7 @@ namespace Infragistics.Web.UI.NavigationControls
         #region Constructors
 
         public DataMenuItemBinding(HierarchicalDataBoundControlMain control)
-            : base(control)
+            : base()
         {
         }
 

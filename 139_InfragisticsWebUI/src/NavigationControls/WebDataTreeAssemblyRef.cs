@@ -251,7 +251,7 @@ namespace Infragistics.Web.UI.NavigationControls
 
 		protected override NavItemBinding CreateNavItemBinding()
 		{
-			return new DataTreeNodeBinding( _dataTree );
+			return new DataTreeNodeBinding();
 		}		
 
 		#endregion //CreateNavItemBinding

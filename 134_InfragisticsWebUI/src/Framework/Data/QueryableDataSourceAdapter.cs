@@ -13,6 +13,7 @@ namespace Infragistics.Web.UI.Framework.Data
 	/// </summary>
     public class QueryableDataSourceAdapter : EnumerableDataSourceAdapter
 	{
+		private int _recordCount = -1;
         #region Constructor
 
         /// <summary>
