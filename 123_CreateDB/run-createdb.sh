@@ -43,6 +43,8 @@ if [ "$mode" = create ]; then click "$(btn Create)"; else click "$(btn Upgrade)"
 # input panel back; Cancel then ends the tool with the failure's exit code.
 while kill -0 "$pid" 2>/dev/null; do
     sleep 2
+    # Asked when the driver's registry key shows connection pooling off: leave it as it is.
+    [ -n "$(btn 'Connection Pooling')" ] && { click "$(btn No)"; continue; }
     w=$(btn Retry); [ -n "$w" ] && { click "$w"; w=$(btn Cancel); [ -n "$w" ] && click "$w"; continue; }
     w=$(btn Finish); [ -n "$w" ] && click "$w"
 done
