@@ -29,15 +29,14 @@ namespace QuaviTec
 
 			// Create our app_log table
 
-			// Note: app_log_id is a BIGINT IDENTITY column because we were worried about it limiting the amount of app logs
-			// that could be sent up because 2B records is not enough, and its likely thar logs (especially for app log) could
-			// be very high volume data. Push it to 9.2 Quintillion! Its unlikely anyone could really hit that as its Way TOO MUCH DATA
+			// Note: app_log_id is the GUID the kiosk gives each log entry (and app_log_data_id each data entry), so a
+			// resent entry is recognised and stored once.
 
 			ActionList.Add(new TableCreateAction(new TableDef
                 (
                 "tbl_app_log", new ColumnDef[]
                 {
-					new ColumnDef("app_log_id", COLTYPE.COLTYPE_BIGINT, 16, false, null, null, false, true, "PK_tbl_app_log"),	// identity is in context
+					new ColumnDef("app_log_id", COLTYPE.COLTYPE_GUID, 16, false, null, null, false, true, "PK_tbl_app_log"),
                     new ColumnDef("kiosk_id", COLTYPE.COLTYPE_INT, 0, false),
                     new ColumnDef("log_ts_utc", COLTYPE.COLTYPE_DATETIME, 8, false),
                     new ColumnDef("log_ts_local", COLTYPE.COLTYPE_DATETIME, 8, true),
@@ -53,8 +52,8 @@ namespace QuaviTec
                 (
                 "tbl_app_log_data", new ColumnDef[]
                 {
-					new ColumnDef("app_log_data_id", COLTYPE.COLTYPE_BIGINT, 16, false, null, null, false, true, "PK_tbl_app_log_data"),	// identity is in context
-                    new ColumnDef("app_log_id", COLTYPE.COLTYPE_BIGINT, 16, false),
+					new ColumnDef("app_log_data_id", COLTYPE.COLTYPE_GUID, 16, false, null, null, false, true, "PK_tbl_app_log_data"),
+                    new ColumnDef("app_log_id", COLTYPE.COLTYPE_GUID, 16, false),
                     new ColumnDef("app_log_data_name_id", COLTYPE.COLTYPE_INT, 0, false),
                     new ColumnDef("data_value", COLTYPE.COLTYPE_ASTRING, 4000, true),
                 }
