@@ -857,7 +857,7 @@ namespace serverlib.Sites
                 SQL = "DELETE FROM tbl_syscmd WHERE tbl_syscmd.site_id = " + Site_ID + "; ";
                 CS_Utility_Lib.Database.Utils.ExecuteNonQuery(SQL, transaction);
 
-                SQL = "UPDATE tbl_kiosk SET device_id = NULL WHERE tbl_kiosk.device_id IN (SELECT tbldevice.ldeviceid FROM tbldevice INNER JOIN tbl_site ON tbldevice.isiteid = tbl_site.site_id WHERE " +
+                SQL = "UPDATE tbl_kiosk SET device_id = NULL WHERE tbl_kiosk.device_id IN (SELECT tblDevice.ldeviceid FROM tblDevice INNER JOIN tbl_site ON tblDevice.isiteid = tbl_site.site_id WHERE " +
                              " tbl_site.site_id = " + Site_ID + ");";
                 CS_Utility_Lib.Database.Utils.ExecuteNonQuery(SQL, transaction);
                 SQL = "DELETE FROM tblDevice WHERE tblDevice.ISiteId = " + Site_ID + "; ";

@@ -70,8 +70,8 @@ namespace serverlib.Reports.Creation
                 // day, with no local-time conversion. A kiosk with a null Install_Date never
                 // matches.
                 string query = 
-                    "SELECT tbl_Project.Project, tbl_kiosk.kiosk_name, tbl_kiosk.unit_name, tbl_kiosk.Install_Date " +
-                    "From tbl_kiosk INNER JOIN tbl_Project ON tbl_project.Project_ID = tbl_kiosk.project_ID " +
+                    "SELECT tbl_project.Project, tbl_kiosk.kiosk_name, tbl_kiosk.unit_name, tbl_kiosk.Install_Date " +
+                    "From tbl_kiosk INNER JOIN tbl_project ON tbl_project.Project_ID = tbl_kiosk.project_ID " +
                     "WHERE tbl_kiosk.kiosk_id IN (" + UtilityFunctions.ConvertIntArrayToCS(kids) + ") AND tbl_kiosk.Install_Date >= '" + UtilityFunctions.GetStandardISODateTimeString(startDate, UtilityFunctions.ISODateTimeMode.BeginingofDay, false) + "' AND tbl_kiosk.Install_Date <= '" + UtilityFunctions.GetStandardISODateTimeString(endDate, UtilityFunctions.ISODateTimeMode.EndofDay, false) + "'";
 
                 return CS_Utility_Lib.Database.Utils.GetDataTable(query, dbConn);

@@ -1,0 +1,166 @@
+using System;
+using System.Data;
+using System.Data.Odbc;
+using CS_Utility_Lib.Database;
+using CS_Utility_Lib.EZCrypto;
+using FenmeVan;
+using serverlib;
+using serverlib.Kiosks;
+using serverlib.Projects;
+using serverlib.Sites;
+using serverlib.Users;
+using serverlib.Users.Roles;
+using Xunit;
+
+namespace Tests.Serverlib
+{
+    /// <summary>serverlib and FenmeVan against the database CreateDB made (DormeRoServer.ini of scripts/db.sh).</summary>
+    public class ServerlibTests
+    {
+        static OdbcConnection Db()
+        {
+            var dbc = serverlib.Database.UtilityFunctions.GetDBConnection();
+            dbc.Open();
+            return dbc;
+        }
+
+        static UserToken Admin()
+        {
+            using (var dbc = Db())
+                return Security.AuthenticateUser("admin", "admin", dbc).UserToken;
+        }
+
+        static string Unique(string p) => p + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        [Fact]
+        public void SeededAdminSignsInAndWrongPasswordIsRefused()
+        {
+            using (var dbc = Db())
+            {
+                AuthResult ok = Security.AuthenticateUser("admin", "admin", dbc);
+                Assert.NotNull(ok.UserToken);
+                Assert.Equal("admin", ok.UserToken.UserName);
+                Assert.Null(Security.AuthenticateUser("admin", "not-the-password", dbc)?.UserToken);
+            }
+        }
+
+        [Fact]
+        public void SiteProjectAndKioskAreCreatedReadBackAndDeleted()
+        {
+            UserToken ut = Admin();
+            string siteName = Unique("site"), kioskName = Unique("k");
+            SiteSettings site = SiteSettings.CreateSite(ut, siteName);
+            ProjectSettings proj = ProjectSettings.CreateProject(ut, site.SiteID, "Unassigned");
+            KioskSettings kiosk = KioskSettings.CreateKiosk(ut, proj.ProjectID, kioskName, "unit 1", "lobby");
+
+            Assert.Equal(siteName, new SiteSettings(site.SiteID).SiteName);
+            Assert.Equal("Unassigned", new ProjectSettings(proj.ProjectID).ProjectName);
+            var back = new KioskSettings(kiosk.KioskID);
+            Assert.Equal(kioskName, back.KioskName);
+            Assert.Equal("unit 1", back.UnitName);
+            Assert.Equal(site.SiteID, serverlib.Sites.UtilityFunctions.GetSiteIdFromKioskId(kiosk.KioskID));
+            Assert.Throws<KioskNameUnitNameExistsException>(() => KioskSettings.CreateKiosk(ut, proj.ProjectID, kioskName, "unit 1", null));
+
+            SiteSettings.DeleteSite(ut, site.SiteID, null);
+            Assert.False(serverlib.Sites.UtilityFunctions.SiteNameExists(siteName, false));
+            using (var dbc = Db())
+            {
+                Assert.Equal(0L, Convert.ToInt64(Utils.GetDataObject("SELECT COUNT(*) FROM tbl_kiosk WHERE kiosk_id = " + kiosk.KioskID, dbc)));
+                Assert.Equal(0L, Convert.ToInt64(Utils.GetDataObject("SELECT COUNT(*) FROM tbl_project WHERE Project_ID = " + proj.ProjectID, dbc)));
+            }
+        }
+
+        [Fact]
+        public void UserWithoutPermissionGetsTokenPermissionException()
+        {
+            UserToken admin = Admin();
+            string logon = Unique("u");
+            UserSettings us = UserSettings.CreateUser(admin, 1, logon, "pw-123");
+            try
+            {
+                UserToken plain = new UserToken(logon, "pw-123");
+                Assert.False(plain.DoesTokenAllow(RolePerms.EditProjectsFull, 1, RoleAccessType.Site));
+                Assert.Throws<TokenPermissionException>(() => ProjectSettings.CreateProject(plain, 1, Unique("p")));
+                Assert.Throws<TokenPermissionException>(() => SiteSettings.CreateSite(plain, Unique("s")));
+            }
+            finally
+            {
+                UserSettings.DeleteUser(admin, us.UserID);
+            }
+        }
+
+        [Fact]
+        public void FailTypesSavedByFenmeVanAreReadBack()
+        {
+            UserToken ut = Admin();
+            SiteSettings site = SiteSettings.CreateSite(ut, Unique("site"));
+            try
+            {
+                ProjectSettings proj = ProjectSettings.CreateProject(ut, site.SiteID, "Unassigned");
+                int kid = KioskSettings.CreateKiosk(ut, proj.ProjectID, Unique("k"), "u", null).KioskID;
+                OdbcConnection dbc = Db();
+                try
+                {
+                    var ftc = new FailTypeCollection(kid);
+                    ftc.Load(ref dbc, DatabaseTypes.MySQL);
+                    ftc.AddFailure(FailTypeIDs.HardDriveFreeSpaceLow);
+                    ftc.AddFailure(FailTypeIDs.HardDriveFreeSpaceLow);
+                    ftc.AddFailure(FailTypeIDs.EventLogAppError);
+                    Assert.True(ftc.Save(ref dbc, DatabaseTypes.MySQL, out KioskStatuses oldStatus, out KioskStatuses newStatus, out FailTypeIDs[] cleared));
+                    Assert.Equal(KioskStatuses.Good, oldStatus);
+                    Assert.Empty(cleared);
+
+                    var back = new FailTypeCollection(kid);
+                    back.Load(ref dbc, DatabaseTypes.MySQL);
+                    Assert.Equal(2, back[FailTypeIDs.HardDriveFreeSpaceLow].CurrentCount);
+                    Assert.Equal(1, back[FailTypeIDs.EventLogAppError].CurrentCount);
+                    Assert.Equal(0, back[FailTypeIDs.KioskMissedHeartbeats].CurrentCount);
+                    Assert.Equal(newStatus, back.CurrentStatus);
+                    // Nothing changed since the load: nothing to save.
+                    Assert.False(back.Save(ref dbc, DatabaseTypes.MySQL, out oldStatus, out newStatus, out cleared));
+                }
+                finally { dbc.Dispose(); }
+            }
+            finally { SiteSettings.DeleteSite(ut, site.SiteID, null); }
+        }
+
+        /// <summary>The trial record CreateDB writes: first start and latest time seen, encrypted.</summary>
+        static string TrialRecord(DateTime start, DateTime seen) =>
+            Crypto.AES_Encrypt("{699EF76F-0088-404a-AB93-91545CF62D3E}" + start.ToBinary() + "||$$||" + seen.ToBinary(), "YOUR_ENCRYPTION_KEY");
+
+        [Fact]
+        public void SpentTrialEndsAccessAndTurningTheClockBackGainsNothing()
+        {
+            using (var dbc = Db())
+            {
+                object saved = Utils.GetDataObject("SELECT description FROM tbl_conf WHERE parameter = 'chester'", dbc);
+                Action<string> setRecord = rec =>
+                {
+                    Utils.ExecuteNonQuery("DELETE FROM tbl_conf WHERE parameter = 'chester'", dbc);
+                    if (rec != null)
+                        Utils.ExecuteNonQuery("INSERT INTO tbl_conf (parameter, description) VALUES ('chester', '" + rec + "')", dbc);
+                    Globals.ResetCachedLicenseValues();
+                };
+                try
+                {
+                    DateTime now = DateTime.UtcNow;
+                    setRecord(TrialRecord(now.AddDays(-2), now.AddDays(-2)));
+                    Assert.True(Globals.HasDemoTimeOrLicense());
+                    Assert.InRange(Globals.DemoTimeRemaining.TotalDays, 27.9, 28.1);
+
+                    setRecord(TrialRecord(now.AddDays(-31), now.AddDays(-31)));
+                    Assert.False(Globals.HasDemoTimeOrLicense());
+                    Assert.Throws<serverlib.License.DemoTimeExpiredException>(() => Admin().DoesTokenAllow(RolePerms.EditSitesFull, 0, RoleAccessType.Server));
+
+                    // Started 2 days ago, but a time 40 days ahead was already seen: the clock was turned back.
+                    setRecord(TrialRecord(now.AddDays(-2), now.AddDays(38)));
+                    Assert.False(Globals.HasDemoTimeOrLicense());
+                }
+                finally
+                {
+                    setRecord(saved == null || saved == DBNull.Value ? null : Convert.ToString(saved));
+                }
+            }
+        }
+    }
+}
