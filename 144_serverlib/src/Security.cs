@@ -70,6 +70,32 @@ namespace serverlib
         }
 
         /// <summary>
+        /// Checks a logon and password on the given connection; true and the user's token when
+        /// they are accepted.
+        /// </summary>
+        public static bool AuthenticateUser(string szLogon, string szPass, IDbConnection dbc, out UserToken ut)
+        {
+            AuthResult result = AuthenticateUser(szLogon, szPass, dbc);
+            ut = result == null ? null : result.UserToken;
+            return ut != null;
+        }
+
+        /// <summary>
+        /// Signs in the active user a mobile device is registered to (tbl_user_mobile).
+        /// </summary>
+        public static bool AuthenticateMobileDevice(string MobileDeviceId, IDbConnection dbc, out UserToken ut)
+        {
+            ut = null;
+            if (string.IsNullOrEmpty(MobileDeviceId))
+                return false;
+            int uid = Mobile.MobileDevice.GetDeviceUserId(MobileDeviceId, dbc);
+            if (uid == 0)
+                return false;
+            ut = new UserToken(uid, dbc);
+            return true;
+        }
+
+        /// <summary>
         /// False for the pages that open without signing in (sign-in, lost password, error, demo
         /// expired) and for the static files they load; true for every other path.
         /// </summary>

@@ -25,7 +25,7 @@ namespace serverlib.Reports.CustomKioskData
             if (ShowSiteRevs) cols.Add(RevCol("k.Cur_SiteRevId", "Current Site Rev") + ", " + RevCol("k.Dl_SiteRevId", "New Site Rev"));
             if (ShowProjRevs) cols.Add(RevCol("k.cur_rel_ID", "Current Project Rev") + ", " + RevCol("k.download_rel_ID", "New Project Rev"));
             if (ShowKioskRevs) cols.Add(RevCol("k.Cur_KioskRevId", "Current Kiosk Rev") + ", " + RevCol("k.Dl_KioskRevId", "New Kiosk Rev"));
-            if (ShowLastJE) cols.Add("(SELECT MAX(j.entry_date) FROM tbl_kiosk_journal j WHERE j.kiosk_id = k.kiosk_id) AS \"Last Journal Entry\"");
+            if (ShowLastJE) cols.Add("(SELECT MAX(j.entry_date) FROM vw_kiosk_journal j WHERE j.kiosk_id = k.kiosk_id) AS \"Last Journal Entry\"");
             if (ShowSrvComDisabled) cols.Add("k.kiosk_server_access AS \"Server Access\"");
             if (ShowContUpdate) cols.Add("k.ContentUpdateSession AS \"Content Update Session\"");
             if (ShowDormeRoRev) cols.Add("(SELECT MAX(h.client_version) FROM tbl_heartbeat h WHERE h.kiosk_id = k.kiosk_id) AS \"DormeRo Rev\"");
