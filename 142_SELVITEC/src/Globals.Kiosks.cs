@@ -45,6 +45,18 @@ namespace SELVITEC
                     throw new Exception("The site '" + SiteName + "' does not exist on the server.");
                 }
                 int siteId = Convert.ToInt32(o);
+
+                // the site's settings for new kiosks: the time until which they may be created,
+                // and the number of kiosks it may hold
+                var site = new serverlib.Sites.SiteSettings(siteId, DBConn);
+                if (DateTime.UtcNow >= site.AutoKioskCreateAllowedDateMax)
+                {
+                    throw new Exception("The site '" + SiteName + "' does not allow new kiosks to register.");
+                }
+                if (serverlib.Sites.UtilityFunctions.GetAllowedKiosksRemaining(siteId, DBConn) < 1)
+                {
+                    throw new Exception("The site '" + SiteName + "' holds as many kiosks as it may.");
+                }
                 int projectId = GetDefaultProjId(siteId, KioskName, UnitName);
 
                 using (OdbcTransaction trans = DBConn.BeginTransaction())
@@ -63,13 +75,18 @@ namespace SELVITEC
             }
 
             /// <summary>
-            /// Called by GetDefaultProjId when the site names no default project: no kiosk can be
-            /// placed, so ex says so and 0 is returned.
+            /// Called by GetDefaultProjId when the site names no default project: the site's first
+            /// project (the one it was created with) takes the kiosk. A site without projects sets ex.
             /// </summary>
             static public int InvalidDefaultProject(ref Exception ex, int siteId)
             {
-                ex = new Exception("Site id " + siteId + " has no default project for new kiosks; set one in the server console.");
-                return 0;
+                Object o = Scalar(Globals.GlobalDBConn, null, "SELECT MIN(Project_ID) FROM tbl_project WHERE site_id = ?", siteId);
+                if (o == null || o == DBNull.Value)
+                {
+                    ex = new Exception("Site id " + siteId + " has no project to place new kiosks in.");
+                    return 0;
+                }
+                return Convert.ToInt32(o);
             }
 
             /// <summary>

@@ -103,30 +103,47 @@ namespace SELVITEC
                 }
 
                 // the kiosk's last contact; a heartbeat re-arms the missed-heartbeat e-mail
-                var kioskCols = Globals.UtilityFunctions.TableColumns(DBConn, trans, "tbl_kiosk");
                 string ip = GetRequestIPAddress();
                 if (ip != null && ip.Length > 15) ip = ip.Substring(0, 15);
-                Globals.UtilityFunctions.Scalar(DBConn, trans, "UPDATE tbl_kiosk SET hb_missed_email = 0, ip_address = ?"
-                    + (kioskCols.Contains("last_hb_server_ts") ? ", last_hb_server_ts = ?" : ", last_update = ?")
-                    + (kioskCols.Contains("last_hb_id") ? ", last_hb_id = " + heartbeatId : String.Empty)
-                    + (kioskCols.Contains("platform_id") ? ", platform_id = " + (int)Globals.CurrentClientPlatform : String.Empty)
-                    + " WHERE kiosk_id = ?", ip, now, kioskId);
+                Globals.UtilityFunctions.Scalar(DBConn, trans, "UPDATE tbl_kiosk SET hb_missed_email = 0, ip_address = ?, last_hb_server_ts = ?, last_hb_uptime = ? WHERE kiosk_id = ?",
+                    ip, now, (long)(hb.up_time ?? 0), kioskId);
 
                 trans.Commit();
             }
 
             // failure status: the heartbeat clears the missed-heartbeat failure and reports the
-            // monitored devices' paper and error states
+            // primary drive's free space and the monitored devices' paper and error states
+            UpdateFailures(kioskId, status =>
+            {
+                SetFailure(status, FailTypeIDs.KioskMissedHeartbeats, false);
+                for (int i = 1; dr.Table.Columns.Contains("drive_" + i); i++)
+                {
+                    // the primary drive (C:) below 500 MB free
+                    if (dr["drive_" + i].ToString().TrimEnd(':', '\\').Equals("C", StringComparison.OrdinalIgnoreCase))
+                        SetFailure(status, FailTypeIDs.HardDriveFreeSpaceLow, Convert.ToInt64(dr["drive_" + i + "_free"]) < 500L * 1024 * 1024);
+                }
+                if (hb.MonitoredDevices.Count > 0)
+                {
+                    SetFailure(status, FailTypeIDs.MonitoredDeviceLowPaper, (monitorStatus & 0x4) != 0);
+                    SetFailure(status, FailTypeIDs.MonitoredDeviceOutOfPaper, (monitorStatus & 0x8) != 0);
+                    SetFailure(status, FailTypeIDs.MonitoredDeviceOther, (monitorStatus & ~0xC) != 0);
+                }
+            });
+
+            EndResponse.ReturnSuccess();
+        }
+
+        /// <summary>
+        /// Loads the kiosk's failure counts, lets apply add or clear failures, saves them and, when
+        /// the kiosk's status changed, sends the status e-mails.
+        /// </summary>
+        internal static void UpdateFailures(int kioskId, Action<FailTypeCollection> apply)
+        {
+            OdbcConnection DBConn = Globals.GlobalDBConn;
             FailTypeCollection status = new FailTypeCollection(kioskId);
             DatabaseTypes dbType = (Globals.Settings.DatabaseType == SqlDatabaseTypes.MSSQL) ? DatabaseTypes.MSSQL : DatabaseTypes.MySQL;
             status.Load(ref DBConn, dbType);
-            SetFailure(status, FailTypeIDs.KioskMissedHeartbeats, false);
-            if (hb.MonitoredDevices.Count > 0)
-            {
-                SetFailure(status, FailTypeIDs.MonitoredDeviceLowPaper, (monitorStatus & 0x4) != 0);
-                SetFailure(status, FailTypeIDs.MonitoredDeviceOutOfPaper, (monitorStatus & 0x8) != 0);
-                SetFailure(status, FailTypeIDs.MonitoredDeviceOther, (monitorStatus & ~0xC) != 0);
-            }
+            apply(status);
             KioskStatuses oldStatus, newStatus;
             FailTypeIDs[] cleared;
             status.Save(ref DBConn, dbType, out oldStatus, out newStatus, out cleared);
@@ -134,11 +151,9 @@ namespace SELVITEC
             {
                 SendStatusEmails(ref DBConn, status, oldStatus, newStatus, cleared, kioskId);
             }
-
-            EndResponse.ReturnSuccess();
         }
 
-        static void SetFailure(FailTypeCollection status, FailTypeIDs id, bool failed)
+        internal static void SetFailure(FailTypeCollection status, FailTypeIDs id, bool failed)
         {
             if (status[id] == null) return;
             if (failed) status.AddFailure(id);
@@ -189,8 +204,8 @@ namespace SELVITEC
                 {
                     Globals.UtilityFunctions.InsertRow(DBConn, trans, "tbl_event_entries", new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase) {
                         { "kiosk_id", kioskId }, { "severity", ev.Type }, { "client_eventlog_id", ev.LogNum }, { "event_string", ev.Description },
-                        { "event_source_id", sourceId }, { "event_eventid", ev.EventId }, { "event_timestamp", ev.Time.ToLocalTime() },
-                        { "event_timestamp_local", tz.UtcToKiosk(ev.Time) }, { "kiosk_timezone_id", tz.KioskTimeZoneID > 0 ? (object)tz.KioskTimeZoneID : null },
+                        { "event_source_id", sourceId }, { "event_eventid", ev.EventId }, { "event_timestamp", tz.UtcToKiosk(ev.Time) },
+                        { "event_timestamp_utc", ev.Time }, { "kiosk_timezone_id", tz.KioskTimeZoneID > 0 ? (object)tz.KioskTimeZoneID : null },
                         { "server_timestamp_recvd", DateTime.Now }, { "event_database", ev.Database }, { "client_version", ev.ClientVer },
                         { "event_standard", (ev.NormalFlag ?? 0) > 0 ? 1 : 0 }, { "event_urgent", (ev.UrgentFlag ?? 0) > 0 ? 1 : 0 } }, false);
                 }

@@ -36,6 +36,9 @@ namespace SELVITEC
                 + " INNER JOIN tbl_project ON tbl_kiosk.project_ID = tbl_project.Project_ID INNER JOIN tbl_site ON tbl_project.site_id = tbl_site.site_id WHERE tbl_kiosk.kiosk_id = ?", kioskId);
             int Delta = (delta == null || delta == DBNull.Value) ? req.CurrentDelta : Convert.ToInt32(delta);
 
+            // a kiosk polling more often than it is set to counts towards the interval-low failure
+            RemoteMonitoring.UpdateFailures(kioskId, status => RemoteMonitoring.SetFailure(status, FenmeVan.FailTypeIDs.ServerCmdDeltaLow, req.CurrentDelta < Delta));
+
             int cmd = (int)ServerCommandValues.Nothing;
             string lockName = Crypto.MD5_HashW(string.Format("SERVERCMD::KID:{0}", kioskId));
             using (DBAppLock dbA = new DBAppLock(DBConn, lockName))

@@ -64,23 +64,25 @@ namespace SELVITEC
 
             using (OdbcTransaction trans = DBConn.BeginTransaction())
             {
-                object found = Globals.UtilityFunctions.Scalar(DBConn, trans, "SELECT kiosk_stats_det_id FROM tbl_kiosk_stats_det WHERE kiosk_id = ? AND session_guid = ? AND screen_timestamp = ?",
-                    kioskId, req.session_guid, screenTime);
+                object found = Globals.UtilityFunctions.Scalar(DBConn, trans, "SELECT kiosk_stats_det_id FROM tbl_kiosk_stats_det WHERE kiosk_id = ? AND session_guid = ? AND mdb_id = ?",
+                    kioskId, req.session_guid, req.stats_det_id);
                 if (found == null || found == DBNull.Value)
                 {
-                    object category = null;
-                    if (!String.IsNullOrEmpty(req.screen_category))
-                    {
-                        category = Globals.UtilityFunctions.LornetixGetInsertId(trans, Globals.UtilityFunctions.LornetixGetInsertNameType.kiosk_stats_category, Cut(req.screen_category, 50));
-                    }
-                    Globals.UtilityFunctions.InsertRow(DBConn, trans, "tbl_kiosk_stats_det", new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase) {
-                        { "kiosk_id", kioskId }, { "session_guid", req.session_guid }, { "screen_timestamp", screenTime },
+                    int detId = Globals.UtilityFunctions.InsertRow(DBConn, trans, "tbl_kiosk_stats_det", new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase) {
+                        { "kiosk_id", kioskId }, { "session_guid", req.session_guid }, { "mdb_id", req.stats_det_id }, { "screen_timestamp", screenTime },
                         { "screen_timestamp_local", tz.UtcToKiosk(req.screen_timestamp) },
                         { "kiosk_timezone_id", tz.KioskTimeZoneID > 0 ? (object)tz.KioskTimeZoneID : null },
-                        { "screen_title", Cut(req.screen_title, 255) }, { "screen_url", Cut(req.screen_url, 255) },
-                        { "screen_category", Cut(req.screen_category, 50) }, { "stats_cat_id", category },
+                        { "screen_title", Cut(req.screen_title, 255) }, { "screen_url", Cut(req.screen_url, 2083) },
                         { "time_on_page", req.time_on_page }, { "screen_level", req.screen_level }, { "print_count", req.print_count },
-                        { "client_version", req.client_version } }, false);
+                        { "client_version", req.client_version } }, true);
+
+                    // the category the kiosk gave the screen; the service applies the category ACLs
+                    if (!String.IsNullOrEmpty(req.screen_category))
+                    {
+                        int category = Globals.UtilityFunctions.LornetixGetInsertId(trans, Globals.UtilityFunctions.LornetixGetInsertNameType.kiosk_stats_category, Cut(req.screen_category, 50));
+                        Globals.UtilityFunctions.InsertRow(DBConn, trans, "tbl_kiosk_stats_det_cat", new Dictionary<string, object> {
+                            { "kiosk_stats_det_id", detId }, { "stats_cat_id", category } }, false);
+                    }
                 }
                 trans.Commit();
             }
