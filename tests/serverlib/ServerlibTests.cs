@@ -124,6 +124,34 @@ namespace Tests.Serverlib
             finally { SiteSettings.DeleteSite(ut, site.SiteID, null); }
         }
 
+        [Fact]
+        public void QuietHoursScheduleIsStoredAndItsWindowRunsPastMidnight()
+        {
+            UserToken ut = Admin();
+            SiteSettings site = SiteSettings.CreateSite(ut, Unique("site"));
+            try
+            {
+                using (var dbc = Db())
+                {
+                    var quiet = new serverlib.Scheduling.QuietHours.SiteQuietHours(ut, site.SiteID, dbc);
+                    var s = new serverlib.Scheduling.QuietHours.Schedule(Guid.NewGuid());
+                    s.Mode = serverlib.Scheduling.QuietHours.ScheduleMode.Daily;
+                    s.StartDate = new DateTime(2024, 3, 1);
+                    s.StartTime = TimeSpan.FromHours(23);
+                    s.Duration = TimeSpan.FromHours(2);
+                    quiet.Add(s);
+                    quiet.SaveSchedules(dbc);
+
+                    var back = new serverlib.Scheduling.QuietHours.SiteQuietHours(ut, site.SiteID, dbc);
+                    Assert.Equal(1, back.Count);
+                    Assert.True(back.CheckDateTime(new DateTime(2024, 3, 5, 0, 30, 0)));
+                    Assert.False(back.CheckDateTime(new DateTime(2024, 3, 5, 1, 30, 0)));
+                    Assert.False(back.CheckDateTime(new DateTime(2024, 2, 29, 23, 30, 0)));
+                }
+            }
+            finally { SiteSettings.DeleteSite(ut, site.SiteID, null); }
+        }
+
         /// <summary>The trial record CreateDB writes: first start and latest time seen, encrypted.</summary>
         static string TrialRecord(DateTime start, DateTime seen) =>
             Crypto.AES_Encrypt("{699EF76F-0088-404a-AB93-91545CF62D3E}" + start.ToBinary() + "||$$||" + seen.ToBinary(), "YOUR_ENCRYPTION_KEY");
