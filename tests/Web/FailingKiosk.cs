@@ -15,7 +15,7 @@ namespace Tests.Web
             string site = ConsoleSite.Sql("SELECT COALESCE(MAX(default_site_id), 0) FROM tbl_user WHERE logon = 'admin'");
             string project = ConsoleSite.Sql("SELECT MIN(project_id) FROM tbl_project WHERE site_id = " + site);
             int kiosk = int.Parse(ConsoleSite.Sql(
-                "INSERT INTO tbl_kiosk (kiosk_name, unit_name, project_ID, cur_rel_ID, cur_sys_ID, active) VALUES ('" + Name + "', 'unit-1', " + project + ", 0, 0, 1);" +
+                "INSERT INTO tbl_kiosk (kiosk_name, unit_name, project_ID, active, platform_id, Timestamp) VALUES ('" + Name + "', 'unit-1', " + project + ", 1, 100, NOW());" +
                 "SELECT LAST_INSERT_ID();"));
             int hist = int.Parse(ConsoleSite.Sql(
                 "INSERT INTO tbl_status_hist (kiosk_id, severity_level, status_timestamp) VALUES (" + kiosk + ", 2, NOW());" +
