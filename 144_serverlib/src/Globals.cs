@@ -361,15 +361,8 @@ namespace serverlib
         private static void WriteTrialRecord(IDbConnection dbc, DateTime start, DateTime seen, bool insert)
         {
             string rec = Crypto.AES_Encrypt(TrialTag + start.ToBinary().ToString() + TrialSep + seen.ToBinary().ToString(), CryptKey);
-            using (IDbCommand cmd = dbc.CreateCommand())
-            {
-                cmd.CommandText = insert ? "INSERT INTO tbl_conf (description, parameter) VALUES (?, 'chester')"
-                    : "UPDATE tbl_conf SET description = ? WHERE parameter = 'chester'";
-                IDbDataParameter p = cmd.CreateParameter();
-                p.Value = rec;
-                cmd.Parameters.Add(p);
-                cmd.ExecuteNonQuery();
-            }
+            Database.UtilityFunctions.ExecuteWithValues(dbc, null, false, insert ? "INSERT INTO tbl_conf (description, parameter) VALUES (?, 'chester')"
+                : "UPDATE tbl_conf SET description = ? WHERE parameter = 'chester'", rec);
         }
         #endregion
     }

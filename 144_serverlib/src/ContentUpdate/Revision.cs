@@ -624,8 +624,8 @@ namespace serverlib.ContentUpdate
                 {
                     foreach (RevisionChangeItem item in this.DelItemArray)
                     {
-                        ExecItemSql(dbt, "DELETE FROM tbl_chksum_queue WHERE release_det_id = ?", item.RevisionItemID);
-                        ExecItemSql(dbt, "DELETE FROM tbl_release_det WHERE Change_ID = ?", item.RevisionItemID);
+                        serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_chksum_queue WHERE release_det_id = ?", item.RevisionItemID);
+                        serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_release_det WHERE Change_ID = ?", item.RevisionItemID);
                     }
                     foreach (RevisionChangeItem item in this.ItemArray)
                     {
@@ -640,12 +640,12 @@ namespace serverlib.ContentUpdate
                             object[] upd = new object[vals.Length + 1];
                             vals.CopyTo(upd, 0);
                             upd[vals.Length] = item.RevisionItemID;
-                            ExecItemSql(dbt, "UPDATE tbl_release_det SET ID = ?, Local_Rev = ?, Description = ?, QA_Init_Alpha_user_id = ?, QA_Init_Beta_user_id = ?, QA_Init_Rel_user_id = ?, LastUpdate = ?, user_id = ?, Filename = ?, server_url = ?, client_path = ?, command = ?, full_server_url = ?, checksum = ?, filelength = ? WHERE Change_ID = ?", upd);
+                            serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "UPDATE tbl_release_det SET ID = ?, Local_Rev = ?, Description = ?, QA_Init_Alpha_user_id = ?, QA_Init_Beta_user_id = ?, QA_Init_Rel_user_id = ?, LastUpdate = ?, user_id = ?, Filename = ?, server_url = ?, client_path = ?, command = ?, full_server_url = ?, checksum = ?, filelength = ? WHERE Change_ID = ?", upd);
                             continue;
                         }
-                        ExecItemSql(dbt, "INSERT INTO tbl_release_det (ID, Local_Rev, Description, QA_Init_Alpha_user_id, QA_Init_Beta_user_id, QA_Init_Rel_user_id, LastUpdate, user_id, Filename, server_url, client_path, command, full_server_url, checksum, filelength) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", vals);
+                        serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_release_det (ID, Local_Rev, Description, QA_Init_Alpha_user_id, QA_Init_Beta_user_id, QA_Init_Rel_user_id, LastUpdate, user_id, Filename, server_url, client_path, command, full_server_url, checksum, filelength) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", vals);
                         if (!string.IsNullOrEmpty(item.LocalFilePathUsedForInternalUseOnlyOthersNeedNotApply))
-                            ExecItemSql(dbt, "INSERT INTO tbl_chksum_queue (release_det_id, local_file_path) VALUES (?, ?)",
+                            serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_chksum_queue (release_det_id, local_file_path) VALUES (?, ?)",
                                 Convert.ToInt32(serverlib.Database.UtilityFunctions.GetLastIdentity(dbt)), item.LocalFilePathUsedForInternalUseOnlyOthersNeedNotApply);
                     }
                     this.LoadItems(dbt);
@@ -654,21 +654,6 @@ namespace serverlib.ContentUpdate
             }
         }
 
-        private static void ExecItemSql(IDbTransaction dbt, string sql, params object[] values)
-        {
-            using (IDbCommand cmd = dbt.Connection.CreateCommand())
-            {
-                cmd.Transaction = dbt;
-                cmd.CommandText = sql;
-                foreach (object v in values)
-                {
-                    IDbDataParameter p = cmd.CreateParameter();
-                    p.Value = v ?? DBNull.Value;
-                    cmd.Parameters.Add(p);
-                }
-                cmd.ExecuteNonQuery();
-            }
-        }
 
         public int Count =>
             this.ItemArray.Count;

@@ -922,6 +922,26 @@ namespace serverlib.Database
             }
         }
 
+        /// <summary>
+        /// Runs one statement with its values as ? parameters, on the transaction when one is
+        /// given; gives the first column of the first row (scalar) or the affected row count.
+        /// </summary>
+        internal static object ExecuteWithValues(IDbConnection dbc, IDbTransaction dbt, bool Scalar, string SQL, params object[] Values)
+        {
+            using (IDbCommand cmd = dbc.CreateCommand())
+            {
+                cmd.Transaction = dbt;
+                cmd.CommandText = SQL;
+                foreach (object v in Values)
+                {
+                    IDbDataParameter p = cmd.CreateParameter();
+                    p.Value = v ?? DBNull.Value;
+                    cmd.Parameters.Add(p);
+                }
+                return Scalar ? cmd.ExecuteScalar() : cmd.ExecuteNonQuery();
+            }
+        }
+
         public static string GetStandardISODateTimeString(DateTime StandDT, ISODateTimeMode DateTimeMode)
         {
             return GetStandardISODateTimeString(StandDT, DateTimeMode, false);

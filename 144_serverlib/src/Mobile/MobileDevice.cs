@@ -17,27 +17,13 @@ namespace serverlib.Mobile
             public OutOfDevicesException(string message) : base(message) { }
         }
 
-        private static object Exec(IDbConnection dbc, string sql, bool scalar, params object[] values)
-        {
-            using (IDbCommand cmd = dbc.CreateCommand())
-            {
-                cmd.CommandText = sql;
-                foreach (object v in values)
-                {
-                    IDbDataParameter p = cmd.CreateParameter();
-                    p.Value = v ?? DBNull.Value;
-                    cmd.Parameters.Add(p);
-                }
-                return scalar ? cmd.ExecuteScalar() : cmd.ExecuteNonQuery();
-            }
-        }
 
         /// <summary>
         /// The active user the device is registered to, 0 when none.
         /// </summary>
         internal static int GetDeviceUserId(string MobileDeviceId, IDbConnection dbc)
         {
-            object o = Exec(dbc, "SELECT m.user_id FROM tbl_user_mobile m INNER JOIN tbl_user u ON u.user_id = m.user_id WHERE u.active > 0 AND m.mobile_id = ?", true, MobileDeviceId);
+            object o = Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT m.user_id FROM tbl_user_mobile m INNER JOIN tbl_user u ON u.user_id = m.user_id WHERE u.active > 0 AND m.mobile_id = ?", MobileDeviceId);
             return (o == null || o == DBNull.Value) ? 0 : Convert.ToInt32(o);
         }
 
@@ -48,18 +34,18 @@ namespace serverlib.Mobile
         /// </summary>
         public static void RegisterDevice(UserToken ut, string MobileDeviceId, IDbConnection dbc)
         {
-            int owner = Convert.ToInt32(Exec(dbc, "SELECT COALESCE(MAX(user_id), 0) FROM tbl_user_mobile WHERE mobile_id = ?", true, MobileDeviceId));
+            int owner = Convert.ToInt32(Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT COALESCE(MAX(user_id), 0) FROM tbl_user_mobile WHERE mobile_id = ?", MobileDeviceId));
             if (owner == ut.UserID) return;
             if (owner != 0) throw new TokenPermissionException("The mobile device is registered to another user.");
-            int max = Convert.ToInt32(Exec(dbc, "SELECT max_mobile_devices FROM tbl_user WHERE user_id = ?", true, ut.UserID));
-            int count = Convert.ToInt32(Exec(dbc, "SELECT COUNT(*) FROM tbl_user_mobile WHERE user_id = ?", true, ut.UserID));
+            int max = Convert.ToInt32(Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT max_mobile_devices FROM tbl_user WHERE user_id = ?", ut.UserID));
+            int count = Convert.ToInt32(Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT COUNT(*) FROM tbl_user_mobile WHERE user_id = ?", ut.UserID));
             if (count >= max) throw new OutOfDevicesException("The user has registered the most mobile devices allowed (" + max + ").");
-            Exec(dbc, "INSERT INTO tbl_user_mobile (user_id, mobile_id, register_ts) VALUES (?, ?, ?)", false, ut.UserID, MobileDeviceId, DateTime.Now);
+            Database.UtilityFunctions.ExecuteWithValues(dbc, null, false, "INSERT INTO tbl_user_mobile (user_id, mobile_id, register_ts) VALUES (?, ?, ?)", ut.UserID, MobileDeviceId, DateTime.Now);
         }
 
         public static void UnregisterDevice(UserToken ut, string MobileDeviceId, IDbConnection dbc)
         {
-            Exec(dbc, "DELETE FROM tbl_user_mobile WHERE user_id = ? AND mobile_id = ?", false, ut.UserID, MobileDeviceId);
+            Database.UtilityFunctions.ExecuteWithValues(dbc, null, false, "DELETE FROM tbl_user_mobile WHERE user_id = ? AND mobile_id = ?", ut.UserID, MobileDeviceId);
         }
 
         /// <summary>
@@ -77,7 +63,7 @@ namespace serverlib.Mobile
             foreach (DataRow dr in users.Rows)
             {
                 int uid = Convert.ToInt32(dr["user_id"]);
-                if (Convert.ToInt32(Exec(dbc, "SELECT COUNT(*) FROM tbl_user_mobile WHERE user_id = ?", true, uid)) > 0)
+                if (Convert.ToInt32(Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT COUNT(*) FROM tbl_user_mobile WHERE user_id = ?", uid)) > 0)
                     ret.Rows.Add(uid, Convert.ToString(dr["user_name"]));
             }
             return ret;
@@ -92,7 +78,7 @@ namespace serverlib.Mobile
 
             private static MobileNotificationSettings Get(string level, int userId, int id, IDbConnection dbc)
             {
-                object o = Exec(dbc, "SELECT status_changes FROM tbl_mobile_notify_" + level + " WHERE user_id = ? AND " + level + "_id = ?", true, userId, id);
+                object o = Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT status_changes FROM tbl_mobile_notify_" + level + " WHERE user_id = ? AND " + level + "_id = ?", userId, id);
                 MobileNotificationSettings s = new MobileNotificationSettings();
                 s.StatusChanges = o != null && o != DBNull.Value && Convert.ToBoolean(o);
                 return s;
@@ -100,9 +86,9 @@ namespace serverlib.Mobile
 
             private static void Set(string level, int userId, int id, MobileNotificationSettings settings, IDbConnection dbc)
             {
-                Exec(dbc, "DELETE FROM tbl_mobile_notify_" + level + " WHERE user_id = ? AND " + level + "_id = ?", false, userId, id);
-                Exec(dbc, "INSERT INTO tbl_mobile_notify_" + level + " (notify_" + level + "_id, " + level + "_id, user_id, status_changes) VALUES (?, ?, ?, ?)",
-                    false, Guid.NewGuid().ToString(), id, userId, settings.StatusChanges ? 1 : 0);
+                Database.UtilityFunctions.ExecuteWithValues(dbc, null, false, "DELETE FROM tbl_mobile_notify_" + level + " WHERE user_id = ? AND " + level + "_id = ?", userId, id);
+                Database.UtilityFunctions.ExecuteWithValues(dbc, null, false, "INSERT INTO tbl_mobile_notify_" + level + " (notify_" + level + "_id, " + level + "_id, user_id, status_changes) VALUES (?, ?, ?, ?)",
+                    Guid.NewGuid().ToString(), id, userId, settings.StatusChanges ? 1 : 0);
             }
 
             public static MobileNotificationSettings GetSiteSettings(int userId, int siteId, IDbConnection dbc) { return Get("site", userId, siteId, dbc); }

@@ -45,14 +45,14 @@ namespace serverlib.ContentUpdate.FileAudit
                 using (IDbTransaction dbt = dbc.BeginTransaction())
                 {
                     foreach (FileAuditEntry fae in _DelItemArray)
-                        Exec(dbt, "DELETE FROM " + _DataTableName + " WHERE " + _EntryIdFieldName + " = ?", fae.EntryId);
+                        Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM " + _DataTableName + " WHERE " + _EntryIdFieldName + " = ?", fae.EntryId);
                     foreach (FileAuditEntry fae in _ItemArray)
                     {
                         if (fae.EntryId == 0)
-                            Exec(dbt, "INSERT INTO " + _DataTableName + " (" + _EntryOwnerIdFieldName + ", Filename, client_path, checksum, filelength) VALUES (?, ?, ?, ?, ?)",
+                            Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO " + _DataTableName + " (" + _EntryOwnerIdFieldName + ", Filename, client_path, checksum, filelength) VALUES (?, ?, ?, ?, ?)",
                                 _OwnerId, fae.FileName, fae.ClientDirectory, fae.MD5, fae.FileLength);
                         else if (fae.IsDirty)
-                            Exec(dbt, "UPDATE " + _DataTableName + " SET Filename = ?, client_path = ?, checksum = ?, filelength = ? WHERE " + _EntryIdFieldName + " = ?",
+                            Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "UPDATE " + _DataTableName + " SET Filename = ?, client_path = ?, checksum = ?, filelength = ? WHERE " + _EntryIdFieldName + " = ?",
                                 fae.FileName, fae.ClientDirectory, fae.MD5, fae.FileLength, fae.EntryId);
                     }
                     dbt.Commit();
@@ -61,20 +61,5 @@ namespace serverlib.ContentUpdate.FileAudit
             Load();
         }
 
-        private static void Exec(IDbTransaction dbt, string sql, params object[] values)
-        {
-            using (IDbCommand cmd = dbt.Connection.CreateCommand())
-            {
-                cmd.Transaction = dbt;
-                cmd.CommandText = sql;
-                foreach (object v in values)
-                {
-                    IDbDataParameter p = cmd.CreateParameter();
-                    p.Value = v ?? DBNull.Value;
-                    cmd.Parameters.Add(p);
-                }
-                cmd.ExecuteNonQuery();
-            }
-        }
     }
 }

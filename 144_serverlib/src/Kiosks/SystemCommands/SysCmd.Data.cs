@@ -19,20 +19,8 @@ namespace serverlib.Kiosks.SystemCommands
                     using (IDbTransaction dbt = dbc.BeginTransaction())
                     {
                         foreach (int kid in KioskIds)
-                        {
-                            using (IDbCommand cmd = dbc.CreateCommand())
-                            {
-                                cmd.Transaction = dbt;
-                                cmd.CommandText = "INSERT INTO tbl_kiosk_syscmd (kiosk_id, syscmd_id, PerformUpdateAfter) VALUES (?, ?, ?)";
-                                foreach (object v in new object[] { kid, SysCmdId, ExecuteAfter })
-                                {
-                                    IDbDataParameter p = cmd.CreateParameter();
-                                    p.Value = v;
-                                    cmd.Parameters.Add(p);
-                                }
-                                cmd.ExecuteNonQuery();
-                            }
-                        }
+                            Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_kiosk_syscmd (kiosk_id, syscmd_id, PerformUpdateAfter) VALUES (?, ?, ?)",
+                                kid, SysCmdId, ExecuteAfter);
                         dbt.Commit();
                     }
                 }

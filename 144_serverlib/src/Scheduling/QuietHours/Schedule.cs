@@ -60,36 +60,21 @@ namespace serverlib.Scheduling.QuietHours
 
         public void Save(IDbTransaction trans)
         {
-            object n = Exec(trans, "SELECT COUNT(*) FROM tbl_schedule WHERE schedule_id = ?", true, ID.ToString());
+            object n = Database.UtilityFunctions.ExecuteWithValues(trans.Connection, trans, true, "SELECT COUNT(*) FROM tbl_schedule WHERE schedule_id = ?", ID.ToString());
             string sql = Convert.ToInt32(n) > 0
                 ? "UPDATE tbl_schedule SET description = ?, mode = ?, `interval` = ?, active_start_date = ?, active_end_date = ?, start_time = ?, duration = ?, day_of_week = ?, day_of_month = ? WHERE schedule_id = ?"
                 : "INSERT INTO tbl_schedule (description, mode, `interval`, active_start_date, active_end_date, start_time, duration, day_of_week, day_of_month, schedule_id) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?)";
             if (Database.Settings.DataBaseType != Database.LORNETIXDatabaseType.DB_MYSQL41) sql = sql.Replace("`interval`", "[interval]");
-            Exec(trans, sql, false, Description, (int)Mode, (int)Interval, StartDate.Year * 10000 + StartDate.Month * 100 + StartDate.Day,
+            Database.UtilityFunctions.ExecuteWithValues(trans.Connection, trans, false, sql, Description, (int)Mode, (int)Interval, StartDate.Year * 10000 + StartDate.Month * 100 + StartDate.Day,
                 EndDate.HasValue ? (object)EndDate.Value : DBNull.Value, (int)StartTime.TotalSeconds, (int)Duration.TotalMinutes,
                 (int)DaysOfWeek, (int)DayOfMonth, ID.ToString());
         }
 
         public void Delete(IDbTransaction trans)
         {
-            Exec(trans, "DELETE FROM tbl_schedule WHERE schedule_id = ?", false, ID.ToString());
+            Database.UtilityFunctions.ExecuteWithValues(trans.Connection, trans, false, "DELETE FROM tbl_schedule WHERE schedule_id = ?", ID.ToString());
         }
 
-        private static object Exec(IDbTransaction trans, string sql, bool scalar, params object[] values)
-        {
-            using (IDbCommand cmd = trans.Connection.CreateCommand())
-            {
-                cmd.Transaction = trans;
-                cmd.CommandText = sql;
-                foreach (object v in values)
-                {
-                    IDbDataParameter p = cmd.CreateParameter();
-                    p.Value = v ?? DBNull.Value;
-                    cmd.Parameters.Add(p);
-                }
-                return scalar ? cmd.ExecuteScalar() : cmd.ExecuteNonQuery();
-            }
-        }
 
         public bool CheckDateTime()
         {

@@ -384,17 +384,7 @@ namespace serverlib.Users.Membership
                         Utils.ExecuteNonQuery("DELETE FROM tbl_role_custom_site WHERE user_id = " + _user_id + " AND site_id = " + usm.SiteID, dbt);
                         if (usm.RoleID != 0) continue;
                         foreach (string perm in usm.CustomPermissions)
-                        {
-                            using (IDbCommand cmd = dbc.CreateCommand())
-                            {
-                                cmd.Transaction = dbt;
-                                cmd.CommandText = "INSERT INTO tbl_role_custom_site (user_id, site_id, perm_guid) VALUES (" + _user_id + ", " + usm.SiteID + ", ?)";
-                                IDbDataParameter p = cmd.CreateParameter();
-                                p.Value = perm;
-                                cmd.Parameters.Add(p);
-                                cmd.ExecuteNonQuery();
-                            }
-                        }
+                            serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_role_custom_site (user_id, site_id, perm_guid) VALUES (?, ?, ?)", _user_id, usm.SiteID, perm);
                     }
                     dbt.Commit();
                 }
