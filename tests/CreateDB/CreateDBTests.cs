@@ -1,0 +1,95 @@
+using System;
+using System.Data.Odbc;
+using System.Linq;
+using Xunit;
+using static Tests.CreateDatabase.CreateDBRun;
+
+namespace Tests.CreateDatabase
+{
+    /// <summary>A database made by CreateDB's Create, from nothing.</summary>
+    public sealed class CreatedDatabase
+    {
+        public const string Db = "createdb_test", User = "createdb_test_app", Pass = "createdb_test_pw";
+        public readonly int ExitCode;
+        public readonly string Log;
+
+        public CreatedDatabase()
+        {
+            Drop(Db);
+            (ExitCode, Log) = Tool("create", Db, User, Pass);
+        }
+    }
+
+    public class CreateDBTests : IClassFixture<CreatedDatabase>
+    {
+        readonly CreatedDatabase created;
+        public CreateDBTests(CreatedDatabase created) { this.created = created; }
+
+        [Fact]
+        public void CreateMakesTheWholeSchemaWithSeedData()
+        {
+            const string db = CreatedDatabase.Db;
+            Assert.Equal(0, created.ExitCode);
+            Assert.Equal("4.9.6", DSVersion(db));
+            Assert.Equal(104, Count("SELECT COUNT(*) FROM information_schema.tables WHERE table_schema = ? AND table_type = 'BASE TABLE'", db));
+            Assert.Equal(10, Count("SELECT COUNT(*) FROM information_schema.views WHERE table_schema = ?", db));
+            Assert.Equal(4, Count("SELECT COUNT(*) FROM information_schema.routines WHERE routine_schema = ?", db));
+            Assert.Equal(3, Count("SELECT COUNT(*) FROM information_schema.triggers WHERE trigger_schema = ?", db));
+            Assert.Equal(131, Count("SELECT COUNT(*) FROM information_schema.referential_constraints WHERE constraint_schema = ?", db));
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM `" + db + "`.tbl_user WHERE logon = 'admin'"));
+            Assert.True(Count("SELECT COUNT(*) FROM `" + db + "`.tbl_failtypes") > 10);
+            Assert.True(Count("SELECT COUNT(*) FROM `" + db + "`.tbl_permissions") > 60);
+            Assert.Equal(4, Count("SELECT COUNT(*) FROM `" + db + "`.tbl_role"));
+            // The application login was made and reaches the data and the procedures.
+            using (var dbc = Connect(db, CreatedDatabase.User, CreatedDatabase.Pass))
+            using (var cmd = new OdbcCommand("SELECT COUNT(*) FROM tbl_conf", dbc))
+                Assert.True(Convert.ToInt64(cmd.ExecuteScalar()) > 0);
+        }
+
+        [Fact]
+        public void UpgradeOfAnUpToDateDatabaseRunsNoModule()
+        {
+            Assert.Equal(0, created.ExitCode);
+            var (rc, log) = Tool("upgrade", CreatedDatabase.Db, CreatedDatabase.User, CreatedDatabase.Pass);
+            Assert.Equal(0, rc);
+            Assert.Equal(new[] { "QuaviTec.PreFlight" }, ModulesRun(log));
+            Assert.Equal("4.9.6", DSVersion(CreatedDatabase.Db));
+        }
+    }
+
+    public class CreateDBUpgradeTests
+    {
+        [Fact]
+        public void UpgradeOfAnOlderDatabaseAppliesTheNewerModules()
+        {
+            const string db = "createdb_test_old";
+            Drop(db);
+            var (rc, _) = Tool("create", db, CreatedDatabase.User, CreatedDatabase.Pass, "config=" + ConfUpTo(4, 5, 0));
+            Assert.Equal(0, rc);
+            Assert.Equal("4.5.0", DSVersion(db));
+
+            var (rc2, log) = Tool("upgrade", db, CreatedDatabase.User, CreatedDatabase.Pass);
+            Assert.Equal(0, rc2);
+            string[] run = ModulesRun(log);
+            Assert.Equal("QuaviTec.DB_4_5_1", run[1]);
+            Assert.Equal("QuaviTec.DB_4_9_6", run.Last());
+            Assert.Equal("4.9.6", DSVersion(db));
+            Assert.Equal(104, Count("SELECT COUNT(*) FROM information_schema.tables WHERE table_schema = ? AND table_type = 'BASE TABLE'", db));
+            Drop(db);
+        }
+
+        [Fact]
+        public void FailedModuleShowsItsErrorAndLeavesRetry()
+        {
+            // An existing login (the administrator's) with another password than the settings hold.
+            const string db = "createdb_test_fail";
+            Drop(db);
+            var (rc, log) = Tool("create", db, "root", "not-the-password");
+            Drop(db);
+            // 2 is set only by the Retry button; the log window's text is logged as well.
+            Assert.Equal(2, rc);
+            Assert.Contains("Error calling module object method 'Run'", log);
+            Assert.Contains("The application login 'root' could not be created", log);
+        }
+    }
+}
