@@ -8,6 +8,8 @@
 #      CREATEDB_DIR (folder holding CreateDB.exe, default bin/Debug beside this script).
 set -uo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
+[ -n "${MONO_REGISTRY_PATH:-}" ] || source "$here/../scripts/env.sh"
+export MONO_IOMAP=${MONO_IOMAP:-all}
 mode=${1:-}
 case "$mode" in create|upgrade) ;; *) echo "usage: $0 create|upgrade" >&2; exit 64 ;; esac
 shift
@@ -29,7 +31,7 @@ for i in $(seq 1 60); do
     sleep 1
 done
 if [ -z "$(btn Create)" ]; then
-    echo "CreateDB: no form" >&2; kill "$pid" 2>/dev/null; wait "$pid"; exit 1
+    echo "CreateDB: no form" >&2; kill "$pid" 2>/dev/null; wait "$pid"; rc=$?; exit $((rc ? rc : 1))
 fi
 sleep 1
 
