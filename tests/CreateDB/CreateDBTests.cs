@@ -67,6 +67,13 @@ namespace Tests.CreateDatabase
             var (rc, _) = Tool("create", db, CreatedDatabase.User, CreatedDatabase.Pass, "config=" + ConfUpTo(4, 5, 0));
             Assert.Equal(0, rc);
             Assert.Equal("4.5.0", DSVersion(db));
+            // A plain SMTP password, as sites held it before 4.8.3 stored them encrypted.
+            using (var dbc = Connect(db))
+            using (var cmd = new OdbcCommand("UPDATE tbl_site SET site_smtp_pass = ? WHERE site_id = 1", dbc))
+            {
+                cmd.Parameters.AddWithValue("p0", "s3cret'pw");
+                cmd.ExecuteNonQuery();
+            }
 
             var (rc2, log) = Tool("upgrade", db, CreatedDatabase.User, CreatedDatabase.Pass);
             Assert.Equal(0, rc2);
@@ -75,6 +82,9 @@ namespace Tests.CreateDatabase
             Assert.Equal("QuaviTec.DB_4_9_6", run.Last());
             Assert.Equal("4.9.6", DSVersion(db));
             Assert.Equal(104, Count("SELECT COUNT(*) FROM information_schema.tables WHERE table_schema = ? AND table_type = 'BASE TABLE'", db));
+            // The server library reads the password 4.8.3 encrypted.
+            string stored = Convert.ToString(Value("SELECT site_smtp_pass FROM `" + db + "`.tbl_site WHERE site_id = 1"));
+            Assert.Equal("s3cret'pw", serverlib.Globals.DecryptString(Convert.FromBase64String(stored)));
             Drop(db);
         }
 
@@ -90,6 +100,15 @@ namespace Tests.CreateDatabase
             Assert.Equal(2, rc);
             Assert.Contains("Error calling module object method 'Run'", log);
             Assert.Contains("The application login 'root' could not be created", log);
+        }
+
+        [Fact]
+        public void ForcedDriverThatIsNotInstalledFailsBeforeAnyModule()
+        {
+            var (rc, log) = Tool("upgrade", CreatedDatabase.Db, CreatedDatabase.User, CreatedDatabase.Pass, "forcedrivername=NoSuchDriver");
+            Assert.Equal(2, rc);
+            Assert.Contains("The ODBC driver named 'NoSuchDriver' does not exist on this system.", log);
+            Assert.Empty(ModulesRun(log));
         }
     }
 }
