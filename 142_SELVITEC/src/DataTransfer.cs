@@ -67,6 +67,10 @@ namespace SELVITEC
                     case LORNETIXFunc.upd_con_update_needed: ContentUpdate.upd_con_update_needed(); break;
                     case LORNETIXFunc.upd_con_update_complete: ContentUpdate.upd_con_update_complete(); break;
                     case LORNETIXFunc.upd_get_guid: ContentUpdate.upd_get_guid(); break;
+                    // system updates have no releases since 4.0 (tbl_kiosk lost cur_sys_ID): none is needed
+                    case LORNETIXFunc.upd_sys_update_needed: EndResponse.ReturnSuccess(false); break;
+                    case LORNETIXFunc.upd_sys_list_stdcomp: EndResponse.ReturnSuccess(ClientResponseData.GetUpdateListXML(ContentUpdate.GetContentDT())); break;
+                    case LORNETIXFunc.upd_sys_update_complete: EndResponse.ReturnSuccess(); break;
                     case LORNETIXFunc.stat_save_summary: Statistics.stat_save_summary(); break;
                     case LORNETIXFunc.stat_save_detail: Statistics.stat_save_detail(); break;
                     default: EndResponse.ReturnError("The function '" + req.Command + "' is not served by this server."); break;

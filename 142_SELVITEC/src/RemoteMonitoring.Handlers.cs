@@ -163,7 +163,8 @@ namespace SELVITEC
         /// <summary>
         /// Stores one uploaded event-log entry in tbl_event_entries (an entry sent again only adds
         /// its standard or urgent flag), moves the kiosk's max_[urg_]evt_N mark that the event query
-        /// answers with, and for urgent uploads sends the event e-mails.
+        /// answers with, counts a new error or warning towards its log's failure, and for urgent
+        /// uploads sends the event e-mails.
         /// </summary>
         public static void mon_kiosk_event_upload()
         {
@@ -186,6 +187,7 @@ namespace SELVITEC
             try { tz = Globals.UtilityFunctions.GetTimeZoneForKioskID(kioskId); }
             catch (Exception) { tz = KioskTimeZone.Empty; }
 
+            bool isNew = false;
             string lockName = Crypto.MD5_HashW(string.Format("EVENTUPLOAD::KID:{0}", kioskId));
             using (DBAppLock dbA = new DBAppLock(DBConn, lockName))
             using (OdbcTransaction trans = DBConn.BeginTransaction())
@@ -202,6 +204,7 @@ namespace SELVITEC
                     kioskId, ev.Database, ev.LogNum, sourceId);
                 if (entryId == null || entryId == DBNull.Value)
                 {
+                    isNew = true;
                     Globals.UtilityFunctions.InsertRow(DBConn, trans, "tbl_event_entries", new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase) {
                         { "kiosk_id", kioskId }, { "severity", ev.Type }, { "client_eventlog_id", ev.LogNum }, { "event_string", ev.Description },
                         { "event_source_id", sourceId }, { "event_eventid", ev.EventId }, { "event_timestamp", tz.UtcToKiosk(ev.Time) },
@@ -219,6 +222,23 @@ namespace SELVITEC
                 Globals.UtilityFunctions.Scalar(DBConn, trans, "UPDATE tbl_kiosk SET " + field + " = ? WHERE kiosk_id = ? AND (" + field + " IS NULL OR " + field + " < ?)",
                     ev.LogNum, kioskId, ev.LogNum);
                 trans.Commit();
+            }
+
+            // a new error or warning counts towards the failure of its log: database 1 is the
+            // DormeRo log, 2 the other applications' log, 4 the system log (serverlib's EventType)
+            FailTypeIDs? failure = null;
+            if (ev.Type == 1 || ev.Type == 2)
+            {
+                switch (ev.Database)
+                {
+                    case 1: failure = ev.Type == 1 ? FailTypeIDs.EventLogDormeRoError : FailTypeIDs.EventLogDormeRoWarning; break;
+                    case 2: failure = ev.Type == 1 ? FailTypeIDs.EventLogAppError : FailTypeIDs.EventLogAppWarning; break;
+                    case 4: failure = ev.Type == 1 ? FailTypeIDs.EventLogSystemError : FailTypeIDs.EventLogSystemWarning; break;
+                }
+            }
+            if (isNew && failure != null)
+            {
+                UpdateFailures(kioskId, status => SetFailure(status, failure.Value, true));
             }
 
             if (ev.Command == LORNETIXFunc.mon_kiosk_event_urgent_upload)

@@ -44,6 +44,9 @@ namespace Tests.KioskEndpoint
 
         static long Count(string sql, params object[] values) => Convert.ToInt64(Db(sql, values));
 
+        /// <summary>The failure counts of the kiosk's latest status.</summary>
+        const string Failures = "SELECT COUNT(*) FROM tbl_status_hist_det d WHERE d.statushist_id = (SELECT MAX(statushist_id) FROM tbl_status_hist WHERE kiosk_id = ?)";
+
         /// <summary>Registers a kiosk with its first heartbeat and returns its id.</summary>
         static int Register(string kiosk)
         {
@@ -63,7 +66,7 @@ namespace Tests.KioskEndpoint
             Assert.Equal(1L, Count("SELECT COUNT(*) FROM tbl_heartbeat_mon_devices d INNER JOIN tbl_heartbeat h ON d.heartbeat_id = h.heartbeat_id WHERE h.kiosk_id = ? AND d.device_status = 4", kid));
             Assert.Equal(1L, Count("SELECT COUNT(*) FROM tbl_heartbeat_addlinfo a INNER JOIN tbl_heartbeat h ON a.heartbeat_id = h.heartbeat_id WHERE h.kiosk_id = ? AND a.value = '1.2'", kid));
             // 100 MB free on C: and a low-paper printer count as failures
-            Assert.Equal(2L, Count("SELECT COUNT(*) FROM tbl_status_hist_det d INNER JOIN tbl_status_hist s ON d.statushist_id = s.statushist_id WHERE s.kiosk_id = ? AND d.failtype_id IN (3, 11) AND d.fail_count = 1", kid));
+            Assert.Equal(2L, Count(Failures + " AND d.failtype_id IN (3, 11) AND d.fail_count = 1", kid));
 
             // the second heartbeat finds the kiosk instead of registering it again
             Register(kiosk);
@@ -86,6 +89,8 @@ namespace Tests.KioskEndpoint
             Ok(Send(kiosk, "mon_kiosk_event_query", "EQ@Database=2", "EQ@Urgent=0"), "0");
             Assert.Equal(1L, Count("SELECT COUNT(*) FROM tbl_event_entries WHERE kiosk_id = ? AND client_eventlog_id = 7 AND event_standard = 1 AND event_urgent = 0 AND event_string = 'Disk & cache'", kid));
             Assert.Equal(1L, Count("SELECT COUNT(*) FROM tbl_event_entries WHERE kiosk_id = ? AND client_eventlog_id = 9 AND event_standard = 1 AND event_urgent = 1", kid));
+            // the DormeRo log's warning and error each counted once towards their failures
+            Assert.Equal(2L, Count(Failures + " AND d.failtype_id IN (7, 8) AND d.fail_count = 1", kid));
         }
 
         [Fact]
