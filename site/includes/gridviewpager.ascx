@@ -1,11 +1,11 @@
 <%@ Control Language="C#" Inherits="GridViewPager" %>
 <div class="gridviewpager">
-    <asp:Image ID="imgFirstPage" runat="server" ImageUrl="~/images/first.gif" AlternateText="" /><asp:LinkButton ID="btnFirstPage" runat="server" CausesValidation="false" OnClick="btnFirstPage_Click">First</asp:LinkButton>
-    <asp:Image ID="imgPrevPage" runat="server" ImageUrl="~/images/prev.gif" AlternateText="" /><asp:LinkButton ID="btnPrevPage" runat="server" CausesValidation="false" OnClick="btnPrevPage_Click">Previous</asp:LinkButton>
+    <asp:LinkButton ID="btnFirstPage" runat="server" CausesValidation="false" OnClick="btnFirstPage_Click">First</asp:LinkButton>
+    <asp:LinkButton ID="btnPrevPage" runat="server" CausesValidation="false" OnClick="btnPrevPage_Click">Previous</asp:LinkButton>
     Page <asp:DropDownList ID="ddlPages" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlPages_SelectedIndexChanged" />
     <asp:Label ID="lblPageCount" runat="server" />
-    <asp:LinkButton ID="btnNextPage" runat="server" CausesValidation="false" OnClick="btnNextPage_Click">Next</asp:LinkButton><asp:Image ID="imgNextPage" runat="server" ImageUrl="~/images/next.gif" AlternateText="" />
-    <asp:LinkButton ID="btnLastPage" runat="server" CausesValidation="false" OnClick="btnLastPage_Click">Last</asp:LinkButton><asp:Image ID="imgLastPage" runat="server" ImageUrl="~/images/last.gif" AlternateText="" />
+    <asp:LinkButton ID="btnNextPage" runat="server" CausesValidation="false" OnClick="btnNextPage_Click">Next</asp:LinkButton>
+    <asp:LinkButton ID="btnLastPage" runat="server" CausesValidation="false" OnClick="btnLastPage_Click">Last</asp:LinkButton>
     <asp:Label ID="lblPageSize" runat="server" Text="Rows per page:" />
     <asp:DropDownList ID="ddlPageSize" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlPageSize_SelectedIndexChanged">
         <asp:ListItem Value="10">10</asp:ListItem>
