@@ -6,6 +6,11 @@ cd "$(dirname "$0")/.."
 source scripts/env.sh
 bash scripts/db.sh
 dotnet build DormeRoServer.sln -nologo -v q -clp:ErrorsOnly
+# The database is made by CreateDB's own Create, driven through its form under Xvfb; an Upgrade of
+# it then runs as a no-op.
+mariadb -h127.0.0.1 -uroot -p"$DORMERO_DB_ADMIN_PASS" -e "USE \`$DORMERO_DB_NAME\`" 2>/dev/null \
+    || bash 123_CreateDB/run-createdb.sh create
+bash 123_CreateDB/run-createdb.sh upgrade
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 set +e
 mono "$runner" tests/bin/Debug/Tests.dll -noshadow -parallel none | tee "$DORMERO_RUN/tests.log"
