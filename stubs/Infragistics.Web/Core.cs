@@ -12,7 +12,7 @@ using Infragistics.Web.UI.Framework.AppStyling;
 namespace Infragistics.Web.UI.Framework
 {
 	/// <summary>An object whose properties live in a StateBag, keyed by property id or name.</summary>
-	public partial class ObjectBase : IStateManager, ICollectionObject
+	public partial class ObjectBase : IStateManager, ICollectionObject, IObjectBase
 	{
 		private StateBag _viewState;
 		private bool _tracking;
@@ -68,6 +68,8 @@ namespace Infragistics.Web.UI.Framework
 		void IStateManager.TrackViewState() { TrackViewState(); }
 		object IStateManager.SaveViewState() { return SaveViewState(); }
 		void IStateManager.LoadViewState(object state) { LoadViewState(state); }
+
+		dynamic IObjectBase.FullAddress { get { return FullAddress; } set { FullAddress = value; } }
 
 		int ICollectionObject.Index { get { return _collection == null ? -1 : _collection.IndexOf(this); } }
 		string ICollectionObject.GetObjectType() { return GetType().Name; }
@@ -286,6 +288,7 @@ namespace Infragistics.Web.UI.Framework.AppStyling
 		private AppStyleInfo _info;
 
 		internal void Attach(RunBot runBot, AppStyleInfo info) { _runBot = runBot; _info = info; }
+		public bool IsDesignMode { get { return _runBot == null || _runBot.DesignMode; } }
 		public dynamic StyleInfo { get { return _info; } }
 
 		public string GetStyleClassString(int role) { return GetStyleClassString(role, null); }

@@ -136,6 +136,8 @@ namespace Infragistics.Web.Shared {
 }
 namespace Infragistics.Web.UI {
 public enum CheckBoxState { Checked, Unchecked }
+public enum ClientUIFlagType { Boolean, DefaultableBoolean }
+public enum ClientUIFlags { Draggable = 1, Droppable = 2, Enabled = 4, Hoverable = 8, Selectable = 16, Selected = 32, Visible = 64 }
 public partial class DataSourceObject : System.Web.UI.IDataSource {
 	public DataSourceObject(params object[] a) { }
 	public dynamic DataMember { get; set; }
@@ -258,6 +260,7 @@ public partial class InvalidValueType { }
 public enum MaskDisplayMode { BlankWhenEmpty }
 public enum NoiseLevel { Low, Medium }
 public enum ProtectionMode { Captcha, FormSubmissionTimeout, InvisibleInputField, StyleBotProtection }
+public enum RatingImagesType { Empty, Hovered, Selected }
 public partial class RatingRatedEventArgs : System.EventArgs {
 	public RatingRatedEventArgs(params object[] a) { }
 }
@@ -315,8 +318,6 @@ public partial class WebRating : System.Web.UI.WebControls.WebControl {
 	public dynamic Value { get; set; }
 }
 public partial class WebRatingImageCollection : Infragistics.Web.UI.Framework.ObjectCollection {
-	public dynamic Count { get; set; }
-	public dynamic IndexOf(params object[] a) { return null; }
 	public dynamic Owner { get; set; }
 	public dynamic this[params object[] i] { get { return null; } set { } }
 }
@@ -362,6 +363,11 @@ public partial class ClientSideEventArgumentsAttribute : System.Attribute {
 public partial class CollectionUIObject : Infragistics.Web.UI.Framework.UIObject, Infragistics.Web.UI.IDataObject {
 	public dynamic Owner { get; set; }
 }
+public static partial class ControlIDs {
+	public const string WebDataMenu = "WebDataMenu";
+}
+public enum DataMenuProps { EnableExpandOnClick, IsContextMenu, PropCount, ScrollingSpeed }
+public enum DataMenuStyleClasses { DataMenu_Horizontal_Disabled, DataMenu_Horizontal_Group, DataMenu_Horizontal_Group_Root, DataMenu_Horizontal_Item, DataMenu_Horizontal_Item_Active, DataMenu_Horizontal_Item_Disabled, DataMenu_Horizontal_Item_Hover, DataMenu_Horizontal_Item_Icon, DataMenu_Horizontal_Item_Link, DataMenu_Horizontal_Item_Parent, DataMenu_Horizontal_Item_Parent_Link, DataMenu_Horizontal_Item_Root, DataMenu_Horizontal_Item_Root_Active, DataMenu_Horizontal_Item_Root_Disabled, DataMenu_Horizontal_Item_Root_Hover, DataMenu_Horizontal_Item_Root_Link, DataMenu_Horizontal_Item_Root_Selected, DataMenu_Horizontal_Item_Selected, DataMenu_Horizonte_Active, DataMenu_Vertical_Active, DataMenu_Vertical_Disabled, DataMenu_Vertical_Group, DataMenu_Vertical_Group_Root, DataMenu_Vertical_Item, DataMenu_Vertical_Item_Active, DataMenu_Vertical_Item_Disabled, DataMenu_Vertical_Item_Hover, DataMenu_Vertical_Item_Icon, DataMenu_Vertical_Item_Link, DataMenu_Vertical_Item_Parent, DataMenu_Vertical_Item_Parent_Link, DataMenu_Vertical_Item_Root, DataMenu_Vertical_Item_Root_Active, DataMenu_Vertical_Item_Root_Disabled, DataMenu_Vertical_Item_Root_Hover, DataMenu_Vertical_Item_Root_Link, DataMenu_Vertical_Item_Root_Selected, DataMenu_Vertical_Item_Selected }
 public partial class DataSourceObjectView : System.Web.UI.DataSourceView {
 	public DataSourceObjectView(System.Web.UI.IDataSource owner, string viewName) : base(owner, viewName) { }
 	public dynamic CanDelete { get; set; }
@@ -426,15 +432,9 @@ public partial class LocalizedDisplayNameAttribute : System.Attribute {
 }
 public partial class NavBot : Infragistics.Web.UI.Framework.RunBot {
 	public NavBot(Infragistics.Web.UI.IControlMain c) : base(c) { }
-	public dynamic ClientUIFlags { get; set; }
-	public dynamic ControlIDs { get; set; }
-	public dynamic DataMenuProps { get; set; }
-	public dynamic DataMenuStyleClasses { get; set; }
 	public dynamic EnsureFlag(params object[] a) { return null; }
 	public dynamic LoadViewStateCalled { get; set; }
 	public dynamic ResolveItem(params object[] a) { return null; }
-	public dynamic RoleConsts { get; set; }
-	public dynamic StateBot { get; set; }
 	public dynamic TransactionLists { get; set; }
 	public dynamic WriteClientOnlyProperty(params object[] a) { return null; }
 	public dynamic WriteClientProperties(params object[] a) { return null; }
@@ -444,9 +444,7 @@ public partial class ObjectBase {
 	public dynamic IsDataPossible { get; set; }
 	public dynamic ItemsFullAddress { get; set; }
 	public dynamic PageIndexChanged { get; set; }
-	public dynamic Prop { get; set; }
 	public dynamic Reset(params object[] a) { return null; }
-	public dynamic SelectionProps { get; set; }
 }
 public partial class ObjectCollection {
 	public dynamic GetItem(params object[] a) { return null; }
@@ -457,10 +455,11 @@ public partial class ObjectCollection {
 	public dynamic SetDirty(params object[] a) { return null; }
 	public dynamic Xml { get; set; }
 }
-public enum RootItem {  }
+public static partial class RoleConsts {
+	public const int State_None = 0;
+}
 public partial class RunBot {
 	public dynamic AjaxIndicator { get; set; }
-	public dynamic ClientUIFlags { get; set; }
 	public dynamic CreateTemplateContainerControl(params object[] a) { return null; }
 	public dynamic GetCssClassAttribute(params object[] a) { return null; }
 	public dynamic HandleLoadViewState(params object[] a) { return null; }
@@ -470,7 +469,6 @@ public partial class RunBot {
 	public dynamic InstantiateTemplate(params object[] a) { return null; }
 	public dynamic LoadViewStateCalled { get; set; }
 	public dynamic Orientation { get; set; }
-	public dynamic RatingImagesType { get; set; }
 	public dynamic ResolveScriptReference(params object[] a) { return null; }
 	public dynamic ViewState { get; set; }
 	public dynamic WidthOfControl { get; set; }
@@ -484,12 +482,13 @@ public partial class SlideFadeAnimation {
 	public dynamic Reset(params object[] a) { return null; }
 	public dynamic SaveToClient(params object[] a) { return null; }
 }
+public static partial class StateBot {
+	public static bool CheckBoolFlag(int value, ClientUIFlags flag) { return (value & (int)flag) != 0; }
+}
 public partial class SwitchToDesignViewAttribute : System.Attribute {
 	public SwitchToDesignViewAttribute(params object[] a) { }
 }
 public partial class UIObject : Infragistics.Web.UI.Framework.ObjectBase {
-	public dynamic ClientUIFlagType { get; set; }
-	public dynamic ClientUIFlags { get; set; }
 	public dynamic HasTemplate { get; set; }
 	public dynamic Template { get; set; }
 	public dynamic TemplateContainer { get; set; }
@@ -511,25 +510,11 @@ public partial class XPathDataNavigable : Infragistics.Web.UI.GridControls.IXPat
 }
 }
 namespace Infragistics.Web.UI.Framework {
-using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.ListControls; using System; using System.ComponentModel; using System.Web.UI;
-partial class DisabledImageButton {
-	public virtual String HoverImageUrl { get; set; }
-	public virtual String ImageUrl { get; set; }
-	public virtual String PressedImageUrl { get; set; }
-	public virtual bool Visible { get; set; }
-} }
-namespace Infragistics.Web.UI.Framework {
-using Infragistics.Web.UI.EditorControls; using Infragistics.Web.UI.Framework; using System; using System.ComponentModel; using System.ComponentModel.Design; using System.Drawing.Design; using System.Web; using System.Web.UI;
-partial class DisabledImageButton {
-	public virtual bool IsEmpty { get; set; }
-} }
-namespace Infragistics.Web.UI.Framework {
 using Infragistics.Web.UI.GridControls; using System; using System.Collections.Generic;
 partial class FieldCollection {
 	public virtual bool HasItemTemplates { get { return false; } }
 	public virtual int Add(ControlDataField item) { return default; }
 	public virtual int Insert(int index, ControlDataField item) { return default; }
-	public virtual void Clear() { }
 	public virtual void RemoveAt(int index) { }
 } }
 namespace Infragistics.Web.UI.Framework {
@@ -556,7 +541,6 @@ partial interface IControlCallback {
 namespace Infragistics.Web.UI.Framework {
 using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.GridControls; using System.ComponentModel; using System.Drawing.Design; using System.Web.UI;
 partial class ImageButton {
-	protected virtual void SaveClientProperties() { }
 	public virtual bool Visible { get; set; }
 	public virtual string HoverImageUrl { get; set; }
 	public virtual string ImageUrl { get; set; }
@@ -572,32 +556,13 @@ partial class ImageButton {
 	protected virtual string GetRenderAltText() { return default; }
 	protected virtual string GetRenderImageUrl() { return default; }
 	protected virtual void SaveClientOnlyProperties() { }
-	public virtual bool IsEmpty { get; set; }
 } }
 namespace Infragistics.Web.UI.Framework {
 using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.Framework.AppStyling; using Infragistics.Web.UI.NavigationControls; using System; using System.Collections; using System.Collections.Generic; using System.Text; using System.Web; using System.Web.UI;
 partial class NavBot {
-	protected internal virtual void HandleRaisePostDataChangedEvent() { }
-	protected internal virtual void PopulateScriptDescriptor(ScriptBehaviorDescriptor descriptor) { }
-	protected virtual AppStyleInfo AppStyleInfo() { return default; }
-	protected virtual bool DeferLoadPostDataProcessing { get; set; }
 	protected virtual bool FormatCollectionEvent(NavItem item, int propIndex, object value) { return default; }
-	protected virtual int PropCount { get; set; }
 	protected virtual void ApplyControlState() { }
 	protected virtual void EnsureFlags() { }
-	protected virtual void LoadClientCollections(object[] data) { }
-	protected virtual void RaisePostDataChangedEvent() { }
-	protected virtual void RegisterScripts(List<ScriptReference> scriptReferences) { }
-	protected virtual void SaveClientCollections(ArrayList collectionList) { }
-	protected virtual void SaveClientObjects(ArrayList propertyObjectList) { }
-	protected virtual void SaveClientProperties() { }
-} }
-namespace Infragistics.Web.UI.Framework {
-using Infragistics.Web.UI; using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.NavigationControls; using System; using System.Collections; using System.Collections.Generic; using System.Collections.Specialized; using System.Linq; using System.Text; using System.Web; using System.Web.UI;
-partial class NavBot {
-	protected internal virtual bool HandleLoadPostData( string postDataKey, NameValueCollection postCollection ) { return default; }
-	protected virtual bool SupportsAjaxIndicator { get; set; }
-	protected virtual void LoadClientCollectionsTransactionList( object[] collections ) { }
 } }
 namespace Infragistics.Web.UI.Framework {
 using Infragistics.Web.UI; using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.Framework.AppStyling; using Infragistics.Web.UI.GridControls; using Infragistics.Web.UI.GridControls.Styles; using System; using System.Collections; using System.Collections.Generic; using System.ComponentModel; using System.Diagnostics.CodeAnalysis; using System.IO; using System.Text; using System.Web; using System.Web.UI; using System.Web.UI.WebControls; using System.Xml;
@@ -716,12 +681,6 @@ partial class RunBot {
 	protected virtual void LoadViewState(object savedState) { }
 	protected virtual void PreLoadAdditionalClientState(object state) { }
 } }
-namespace Infragistics.Web.UI.Framework {
-using Infragistics.Shared; using Infragistics.Web.UI; using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.ListControls; using System; using System.ComponentModel; using System.Text; using System.Web.UI; using System.Web.UI.WebControls;
-partial class UIObject {
-	protected virtual Int32 PropCount { get; set; }
-	protected virtual void SaveClientProperties() { }
-} }
 namespace Infragistics.Web.UI.Framework.AppStyling {
 public partial class AppStyleInfo { }
 public partial class RoleInfo {
@@ -735,7 +694,6 @@ public partial class StyleBot {
 	public dynamic CompatibilityMode { get; set; }
 	public dynamic EnableAppStylingResolved { get; set; }
 	public dynamic GetCssClassAttribute(params object[] a) { return null; }
-	public dynamic IsDesignMode { get; set; }
 	public dynamic ModalBackground { get; set; }
 	public dynamic ResizingHandle { get; set; }
 }
@@ -750,7 +708,6 @@ public partial class DSDataBot : Infragistics.Web.UI.Framework.Data.DataBot {
 public partial class DataBinding : Infragistics.Web.UI.Framework.ObjectBase {
 	public dynamic CommandName { get; set; }
 	public dynamic Depth { get; set; }
-	public dynamic NavItemProps { get; set; }
 }
 public partial class DataBindingCollection {
 	public DataBindingCollection(params object[] a) { }
@@ -813,10 +770,8 @@ public partial class FlatDataBot : Infragistics.Web.UI.Framework.Data.DataBot {
 public partial class HierarchicalDataBoundControlMain : Infragistics.Web.UI.Framework.ControlMain {
 	public virtual string BandIndexAddress { get { return null; } }
 	public dynamic DataBindingManager { get; set; }
-	public dynamic DataMenuProps { get; set; }
 	public dynamic DataSource { get; set; }
 	public dynamic DataSourceID { get; set; }
-	public dynamic DataTreeProps { get; set; }
 	public dynamic ForceDataBinding { get; set; }
 	public dynamic GetDataSource(params object[] a) { return null; }
 	public dynamic GroupingSettings { get; set; }
@@ -828,7 +783,6 @@ public partial class HierarchicalDataBoundControlMain : Infragistics.Web.UI.Fram
 	protected new virtual void RaisePostDataChangedEvent() { RunBot.HandleRaisePostDataChangedEvent(); }
 	public dynamic RequiresDataBinding { get; set; }
 	public dynamic ResolveEnableEmptyRowIslands(params object[] a) { return null; }
-	public dynamic RootItem { get; set; }
 }
 public partial interface IDataBoundControl {
 	void ClearDataItems();
@@ -926,12 +880,7 @@ public partial class BandBehaviors : Infragistics.Web.UI.GridControls.Behaviors 
 }
 public partial class BandCollection : Infragistics.Web.UI.Framework.ObjectCollection {
 	public dynamic Add(params object[] a) { return null; }
-	public dynamic Clear(params object[] a) { return null; }
-	public dynamic ControlMain { get; set; }
-	public dynamic Count { get; set; }
 	public dynamic FindByDataMember(params object[] a) { return null; }
-	public System.Collections.IEnumerator GetEnumerator() { return new object[0].GetEnumerator(); }
-	public dynamic IndexOf(params object[] a) { return null; }
 	public dynamic InitializeReferences(params object[] a) { return null; }
 	public dynamic Owner { get; set; }
 	public dynamic this[params object[] i] { get { return null; } set { } }
@@ -988,12 +937,10 @@ public partial class BeforeOuterTableRenderEventArgs : System.EventArgs {
 public partial class Behaviors : Infragistics.Web.UI.GridControls.GridBehaviorCollection {
 	public Behaviors(params object[] a) { }
 	public dynamic Activation { get; set; }
-	public dynamic Count { get; set; }
 	public dynamic EditingCore { get; set; }
 	public dynamic GetBehavior(params object[] a) { return null; }
 	public T GetBehavior<T>() where T : class { foreach (object o in this) if (o is T) return (T)o; return null; }
 	public T GetBehaviorByInterface<T>() where T : class { foreach (object o in this) if (o is T) return (T)o; return null; }
-	public System.Collections.IEnumerator GetEnumerator() { return new object[0].GetEnumerator(); }
 	public dynamic Init(params object[] a) { return null; }
 	public dynamic LoadBehaviors(params object[] a) { return null; }
 	public dynamic Paging { get; set; }
@@ -1068,7 +1015,7 @@ public partial class ControlDataField : Infragistics.Web.UI.Framework.ObjectBase
 	public dynamic HiddenInternal { get; set; }
 	public dynamic Index { get; set; }
 	public dynamic Key { get; set; }
-	public dynamic Type { get; set; }
+	public virtual System.Type Type { get; set; }
 	public dynamic VisibleIndex { get; set; }
 }
 public partial class ControlDataItemCollection { }
@@ -1108,9 +1055,6 @@ public partial class EditorProviderBase : Infragistics.Web.UI.GridControls.ISupp
 }
 public partial class EditorProviderCollection : Infragistics.Web.UI.Framework.ObjectCollection {
 	public EditorProviderCollection(params object[] a) { }
-	public dynamic Clear(params object[] a) { return null; }
-	public dynamic Count { get; set; }
-	public System.Collections.IEnumerator GetEnumerator() { return new object[0].GetEnumerator(); }
 	public dynamic this[params object[] i] { get { return null; } set { } }
 }
 public partial class EnvDTE { }
@@ -1268,7 +1212,6 @@ public partial class GridRecord : Infragistics.Web.UI.GridControls.ControlDataRe
 	public IDPair IDPair { get; set; }
 	public dynamic Index { get; set; }
 	public dynamic Items { get; set; }
-	public dynamic LayoutObjectType2 { get; set; }
 	public dynamic Owner { get; set; }
 	public dynamic RenderIndex { get; set; }
 	public dynamic TemplateContainer { get; set; }
@@ -1416,6 +1359,9 @@ public partial class ItemIDPair : System.Collections.Generic.Dictionary<string, 
 public partial class JsTypeResolver {
 	public dynamic ResolveTypeId(params object[] a) { return null; }
 }
+public static partial class LayoutObjectType2 {
+	public const int RowIsland = 2;
+}
 public enum MinDecimalPlaces { None }
 public enum NumericDataMode { Double }
 public partial class PageIndexChangedEventArgs : System.EventArgs { }
@@ -1473,6 +1419,7 @@ public partial class RuleTextNode : Infragistics.Web.UI.GridControls.FilteringNo
 	public override string GetFilterRuleString(string columnKey) { return null; }
 	public override string GetFilterRuleStringLQ(string columnKey) { return null; }
 }
+public enum SelectionProps { CellClickAction, CellSelectType, ColumnSelectType, RowSelectType }
 public enum SortDirection { Ascending, Descending, None }
 public enum StyleInfo {  }
 public partial class SummaryCalculatedEventArgs : System.EventArgs { }
@@ -1553,22 +1500,6 @@ partial class BaseGrid {
 	protected virtual void EnsureHeaderCaptions() { }
 	protected virtual void ResetXml() { }
 	public virtual int CellSpacing { get; set; }
-} }
-namespace Infragistics.Web.UI.GridControls {
-using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.Framework.SerializationInfrastructure; using Infragistics.Web.UI.GridControls; using System; using System.ComponentModel; using System.Diagnostics; using System.Web; using System.Web.UI; using System.Web.UI.WebControls; using System.Web.UI.WebControls.WebParts;
-partial class ColumnSetting {
-	protected virtual int PropCount { get; set; }
-	protected virtual void SaveClientProperties() { }
-} }
-namespace Infragistics.Web.UI.GridControls {
-using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.GridControls; using System.ComponentModel; using System.Drawing.Design; using System.Web.UI.WebControls;
-partial class ColumnSetting {
-	protected internal virtual string FullAddress { get; set; }
-} }
-namespace Infragistics.Web.UI.GridControls {
-using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.GridControls; using System; using System.Collections.Generic;
-partial class ColumnSettingCollection {
-	protected internal virtual ICollectionObject CreateCollectionObject(string objectType) { return default; }
 } }
 namespace Infragistics.Web.UI.GridControls {
 using Infragistics.Web.UI.GridControls;
@@ -1666,19 +1597,13 @@ namespace Infragistics.Web.UI.GridControls {
 using Infragistics.Web.UI; using Infragistics.Web.UI.ComboControls; using Infragistics.Web.UI.DataSourceControls; using Infragistics.Web.UI.DataSourceControls.Wizard; using Infragistics.Web.UI.DataSourceControls.Wizard.ExtendedUI; using Infragistics.Web.UI.EditorControls; using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.Framework.Data; using Infragistics.Web.UI.GridControls; using Infragistics.Web.UI.LayoutControls; using Infragistics.Web.UI.ListControls; using Infragistics.Web.UI.NavigationControls; using System; using System.ComponentModel; using System.Text; using System.Web; using System.Web.UI; using System.Web.UI.WebControls;
 partial class GridField {
 	protected internal virtual string FormattedString(object value) { return default; }
-	protected virtual void SaveClientProperties() { }
-	public virtual Type Type { get; set; }
 	public virtual string FormatValue(object value) { return default; }
 	public virtual void CopyPropertiesTo(ControlDataField field) { }
 } }
 namespace Infragistics.Web.UI.GridControls {
 using Infragistics.Shared; using Infragistics.Web.UI.DataSourceControls; using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.GridControls; using System; using System.Collections; using System.ComponentModel; using System.Web; using System.Web.UI;
 partial class GridRecord {
-	protected virtual int PropCount { get; set; }
-	protected virtual object SaveViewState() { return default; }
 	protected virtual void GenerateAttributes(Hashtable attributes) { }
-	protected virtual void LoadViewState(object savedState) { }
-	protected virtual void TrackViewState() { }
 	public virtual object[] DataKey { get; set; }
 } }
 namespace Infragistics.Web.UI.GridControls {
@@ -1960,7 +1885,6 @@ public partial class WebTab : System.Web.UI.WebControls.WebControl {
 namespace Infragistics.Web.UI.LayoutControls {
 using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.Framework.Design; using Infragistics.Web.UI.LayoutControls; using System; using System.ComponentModel; using System.Globalization; using System.Text; using System.Web.UI; using System.Web.UI.WebControls;
 partial class AJAXContentPane {
-	protected virtual int PropCount { get; set; }
 	public virtual DefaultableBoolean FrameBorder { get; set; }
 } }
 namespace Infragistics.Web.UI.LayoutControls {
@@ -1997,6 +1921,7 @@ public partial class DropDownAutoPostBackFlags {
 	public dynamic SelectionChanged { get; set; }
 	public dynamic ValueChanged { get; set; }
 }
+public enum DropDownCssClassRole { ControlArea, ControlDisabled, ControlFocus, ControlHover, ControlNormal, DropDownButton, ItemActive, ItemDisabled, ItemHover, ItemNormal, ItemSelected, ValueInputDisabled, ValueInputFocus, ValueInputHover, ValueInputNormal }
 public partial class DropDownItem : Infragistics.Web.UI.ListControls.ListItem {
 	public dynamic Disabled { get; set; }
 	public dynamic FullAddress { get; set; }
@@ -2018,10 +1943,7 @@ public partial class DropDownItemBoundEventArgs : System.EventArgs {
 }
 public partial class DropDownItemCollection : Infragistics.Web.UI.Framework.ObjectCollection {
 	public dynamic Add(params object[] a) { return null; }
-	public dynamic Clear(params object[] a) { return null; }
-	public dynamic Count { get; set; }
 	public dynamic FindItemByValue(params object[] a) { return null; }
-	public System.Collections.IEnumerator GetEnumerator() { return new object[0].GetEnumerator(); }
 	public dynamic Insert(params object[] a) { return null; }
 	public dynamic RemoveAt(params object[] a) { return null; }
 	public dynamic this[params object[] i] { get { return null; } set { } }
@@ -2039,6 +1961,7 @@ public partial class DropDownItemsBoundEventArgs : System.EventArgs { }
 public partial class DropDownItemsRequestedEventArgs : System.EventArgs {
 	public DropDownItemsRequestedEventArgs(params object[] a) { }
 }
+public enum DropDownKey { ActiveItemIndex, AnimationDuration, AnimationType, Animations, AsChild, AutoFilterQueryType, AutoFilterResultSize, AutoFilterSortOrder, AutoFilterTimeoutMs, AutoFiltering, AutoSelectOnMatch, BindEditor, CaseSensitivity, ClosingDropDown, ClosingDropDownOnBlur, CurrentValue, CustomValue, DisplayMode, DropDownContainerHeight, DropDownContainerMaxHeight, DropDownContainerWidth, DropDownOrientation, EnableAutoCompleteFirstMatch, EnableCachingOnClient, EnableCustomValues, Enabled, LastPageIndex, LoadOnDemand, LoadingItemsMessageText, MarkingMatchedText, MultiSelect, MultiSelectValueDelimiter, MultipleSelectionType, OffsetX, OffsetY, PageSize, Paging, PersistCustomValues, SelectedIndex, ShouldFireMultipleSelect, ShowDropDownButton, ValueDisplayType }
 public partial class DropDownRenderer : Infragistics.Web.UI.Framework.RendererBase {
 	public dynamic RenderItems(params object[] a) { return null; }
 	public dynamic RenderLoadOnDemandItems(params object[] a) { return null; }
@@ -2061,17 +1984,13 @@ public partial class H3DataWebControl : Infragistics.Web.UI.Framework.ControlMai
 public partial interface IFramework { }
 public partial class ListBot : Infragistics.Web.UI.Framework.RunBot {
 	public ListBot(Infragistics.Web.UI.IControlMain c) : base(c) { }
-	public dynamic ClientUIFlags { get; set; }
-	public dynamic DropDownCssClassRole { get; set; }
 	public dynamic EnsureFlag(params object[] a) { return null; }
 	public dynamic ResolveItem(params object[] a) { return null; }
-	public dynamic StateBot { get; set; }
 	public dynamic WriteClientOnlyProperty(params object[] a) { return null; }
 }
 public abstract partial class ListControl : Infragistics.Web.UI.Framework.ControlMain {
 	public dynamic DataSource { get; set; }
 	public dynamic DataSourceID { get; set; }
-	public dynamic DropDownKey { get; set; }
 	public dynamic EnsureDataBound(params object[] a) { return null; }
 	public dynamic GetDataView(params object[] a) { return null; }
 	public dynamic IsGridEditor { get; set; }
@@ -2142,25 +2061,8 @@ partial interface IFramework {
 namespace Infragistics.Web.UI.ListControls {
 using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.Framework.AppStyling; using Infragistics.Web.UI.Framework.Data; using Infragistics.Web.UI.ListControls; using System; using System.Collections; using System.Web.UI;
 partial class ListBot {
-	protected internal virtual void PopulateScriptDescriptor(System.Web.UI.ScriptBehaviorDescriptor descriptor) { }
-	protected virtual AppStyleInfo AppStyleInfo() { return default; }
-	protected virtual Boolean DeferLoadPostDataProcessing { get; set; }
-	protected virtual Boolean SupportsAjaxIndicator { get; set; }
-	protected virtual Int32 LoadClientObjects(Object[] objects) { return default; }
-	protected virtual Int32 PropCount { get; set; }
 	protected virtual bool FormatCollectionEvent(ListItem item, Int32 propIndex, Object value) { return default; }
-	protected virtual object SaveViewState() { return default; }
 	protected virtual void EnsureFlags() { }
-	protected virtual void LoadClientCollections(object[] data) { }
-	protected virtual void LoadClientCollectionsTransactionList(Object[] collections) { }
-	protected virtual void LoadClientObjectsTransactionList() { }
-	protected virtual void LoadClientPropsTransactionList( System.Collections.Generic.Dictionary<string, object> list) { }
-	protected virtual void LoadViewState(Object savedState) { }
-	protected virtual void RaisePostDataChangedEvent() { }
-	protected virtual void RegisterScripts(System.Collections.Generic.List<ScriptReference> scriptReferences) { }
-	protected virtual void SaveClientCollections(ArrayList collectionList) { }
-	protected virtual void SaveClientObjects(ArrayList propertyObjectList) { }
-	protected virtual void SaveClientProperties() { }
 } }
 namespace Infragistics.Web.UI.ListControls {
 using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.Framework.Data; using Infragistics.Web.UI.ListControls; using System; using System.Collections.Generic; using System.ComponentModel; using System.Drawing.Design; using System.IO; using System.Text; using System.Web; using System.Web.Script.Serialization; using System.Web.UI; using System.Web.UI.WebControls;
@@ -2178,10 +2080,12 @@ partial class ListControl {
 } }
 namespace Infragistics.Web.UI.NavigationControls {
 public enum CheckBoxMode { Off }
+public enum ClientProp { IsSeparator, TotalCount }
 public partial class DataMenuAutoPostBackFlags {
 	public DataMenuAutoPostBackFlags(params object[] a) { }
 	public dynamic IsEmpty { get; set; }
 }
+public enum DataTreeProps { ActiveNodeAddress, AnimationDuration, AnimationEquationType, DataLoadingMessage, DataLoadingMessageCssClass, EnableAjax, EnableAutoChecking, EnableConnectorLines, EnableExpandImages, EnableExpandOnClick, EnableHotTracking, EnableWordWrapping, SelectionType }
 public partial class ExplorerBarItem {
 	public ExplorerBarItem(params object[] a) { }
 	public dynamic TreeNode { get; set; }
@@ -2194,30 +2098,12 @@ public partial class ExplorerBarItemBaseCollection : Infragistics.Web.UI.Navigat
 	public dynamic _owner { get; set; }
 }
 public enum GroupExpandBehavior { ExpandFirstEnabledGroup }
-public partial class HierarchicalObjectCollection : Infragistics.Web.UI.Framework.ObjectCollection {
-	public dynamic InitializeReferences(params object[] a) { return null; }
-	public dynamic Owner { get; set; }
-}
+public partial class HierarchicalObjectCollection : Infragistics.Web.UI.Framework.ObjectCollection { }
 public partial class HierarchicalUIObject : Infragistics.Web.UI.Framework.UIObject, Infragistics.Web.UI.IHierarchicalDataObject, Infragistics.Web.UI.IDataObject {
-	public dynamic Attributes { get; set; }
-	public dynamic ClientProp { get; set; }
-	public dynamic ClientUIFlagType { get; set; }
-	public dynamic ClientUIFlags { get; set; }
-	public dynamic ControlMain { get; set; }
 	public dynamic DataItem { get; set; }
 	public dynamic DataPath { get; set; }
 	public dynamic EnsureFlag(params object[] a) { return null; }
-	public dynamic HasChildren { get; set; }
-	public dynamic Index { get; set; }
-	public dynamic InitializeReferences(params object[] a) { return null; }
-	public dynamic InnerItems { get; set; }
-	public dynamic InnerItemsInitialized { get; set; }
-	public dynamic IsEmptyParent { get; set; }
 	public dynamic LoadClientProperties(params object[] a) { return null; }
-	public dynamic NavItemProps { get; set; }
-	public dynamic Owner { get; set; }
-	public dynamic ParentItem { get; set; }
-	public dynamic Prop { get; set; }
 	public dynamic Template { get; set; }
 }
 public partial class ItemTemplate {
@@ -2229,6 +2115,8 @@ public partial class ItemTemplateCollection {
 	public ItemTemplateCollection(params object[] a) { }
 	public System.Collections.IEnumerator GetEnumerator() { return new object[0].GetEnumerator(); }
 }
+public enum NavItemProps { Count = 7, Key = 2, Text = 0, Value = 1 }
+public enum Prop { AnimationDuration, AnimationEquationType, AnimationType, ClientLevel, CssClass, EnableAnimation, ExpandDirection, Height, HoverCssClass, ImageToolTip, ImageUrl, NavigateUrl, OffsetX, OffsetY, Orientation, OwnerItemFullAddress, SelectedCssClass, Target, Text, TotalCount, Width }
 public static partial class RuntimeAssemblyInfo {
 	public const string DesignSR = "Midenix.Web.Design.v9.2, Version=9.2.20092.2014, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb";
 }
@@ -2254,24 +2142,10 @@ partial class ExplorerBarItemBaseCollection {
 	public virtual bool Remove(ExplorerBarItemBase item) { return default; }
 } }
 namespace Infragistics.Web.UI.NavigationControls {
-using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.NavigationControls; using System;
-partial class HierarchicalObjectCollection {
-	protected internal virtual HierarchicalUIObject CreateItem( ) { return default; }
-} }
-namespace Infragistics.Web.UI.NavigationControls {
-using Infragistics.Web.UI; using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.NavigationControls; using System; using System.Collections.Generic; using System.ComponentModel; using System.ComponentModel.Design; using System.Resources; using System.Web; using System.Web.UI; using System.Web.UI.HtmlControls; using System.Web.UI.WebControls;
-partial class HierarchicalUIObject {
-	protected internal virtual string FullAddress { get; set; }
-	public virtual int Level { get; set; }
-} }
-namespace Infragistics.Web.UI.NavigationControls {
 using Infragistics.Web.UI; using Infragistics.Web.UI.Framework; using Infragistics.Web.UI.Framework.Data; using Infragistics.Web.UI.NavigationControls; using System; using System.Collections; using System.Collections.Generic; using System.ComponentModel; using System.Data; using System.Drawing.Design; using System.Globalization; using System.Web; using System.Web.UI; using System.Web.UI.HtmlControls; using System.Web.UI.WebControls;
 partial class HierarchicalUIObject {
 	protected internal virtual void ClearTemplate() { }
-	protected virtual int PropCount { get; set; }
-	protected virtual object SaveViewState() { return default; }
 	protected virtual void EnsureFlags() { }
-	protected virtual void TrackViewState() { }
 } }
 namespace Infragistics.Web.UI.Shared {
 }
@@ -2340,6 +2214,7 @@ public partial class GridItemStyle {
 	public dynamic MergeWith(params object[] a) { return null; }
 	public dynamic Reset(params object[] a) { return null; }
 }
+public enum GridStyleRole { DropDown, DropDownSel, FilterDropDown, FilterOperandButton, FilterOperandDropDown, Item, ItemCell, None }
 public partial class ImageUrlsEx {
 	public dynamic BlankImage { get; set; }
 	public dynamic CollapseImage { get; set; }
@@ -2385,7 +2260,6 @@ public partial class UltraWebGrid : System.Web.UI.WebControls.WebControl {
 	public dynamic RaiseComponentChanged(params object[] a) { return null; }
 }
 public partial class WebComponentBase {
-	public dynamic GridStyleRole { get; set; }
 	public dynamic ViewState { get; set; }
 }
 }
@@ -2639,7 +2513,6 @@ public partial class RenderPropsBase {
 public partial class RendererBase {
 	public dynamic FillDirection { get; set; }
 	public dynamic FillMode { get; set; }
-	public dynamic GroupExpandBehavior { get; set; }
 	public dynamic LayoutOrientation { get; set; }
 	public dynamic RenderContainer(params object[] a) { return null; }
 	public dynamic WriteFont(params object[] a) { return null; }
