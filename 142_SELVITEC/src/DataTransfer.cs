@@ -71,6 +71,9 @@ namespace SELVITEC
                     case LORNETIXFunc.upd_sys_update_needed: EndResponse.ReturnSuccess(false); break;
                     case LORNETIXFunc.upd_sys_list_stdcomp: EndResponse.ReturnSuccess(ClientResponseData.GetUpdateListXML(ContentUpdate.GetContentDT())); break;
                     case LORNETIXFunc.upd_sys_update_complete: EndResponse.ReturnSuccess(); break;
+                    // per-kiosk custom components (tbl_component_special) are gone since 4.0; kiosk
+                    // releases come with the standard list
+                    case LORNETIXFunc.upd_con_list_custom: EndResponse.ReturnSuccess(ClientResponseData.GetUpdateListXML(ContentUpdate.GetContentDT())); break;
                     case LORNETIXFunc.stat_save_summary: Statistics.stat_save_summary(); break;
                     case LORNETIXFunc.stat_save_detail: Statistics.stat_save_detail(); break;
                     default: EndResponse.ReturnError("The function '" + req.Command + "' is not served by this server."); break;
