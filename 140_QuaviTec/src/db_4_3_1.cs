@@ -22,7 +22,7 @@ namespace QuaviTec
         public bool Run()
         {
             ActionList.Add(new CreateDB.RowDataInsertAction("tbl_permissions", new string[] { "perm_guid", "perm_name", "perm_desc", "perm_type" }, new string[] {"'{91D5EAEB-5FE7-44b6-B87A-3CAC4F403E99}'", "'Edit Event Ignore Strings'", 
-                "'Allows a user to modify the list of strings that cause an event to be ignored by the server.'", ((int)BasePermission.PermType.typ_server).ToString() }));
+                "'Allows a user to modify the list of strings that cause an event to be ignored by the server.'", ((int)BasePermission.PermType.typ_project).ToString() }));
             // This links the new permission GUID to an existing permission GUID. The new
             // permission row is queued above, so it exists before the link row is written.
             ActionList.Add(new AddPermLinkRowInsertAction("{53A57F7D-0543-4f10-9AFF-3339CC9EEAE4}", "{91D5EAEB-5FE7-44b6-B87A-3CAC4F403E99}"));

@@ -7,7 +7,8 @@ namespace CS_Database_Lib
     {
         public enum PermType
         {
-            typ_server = 1
+            typ_server = 1,
+            typ_project = 3
         }
     }
 }
