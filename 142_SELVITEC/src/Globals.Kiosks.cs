@@ -15,7 +15,8 @@ namespace SELVITEC
             /// <summary>
             /// Finds the kiosk by kiosk and unit name within the named site. A kiosk the server does
             /// not know yet is registered in that site, in the project GetDefaultProjId picks for its
-            /// names, with the platform of the current request. Without a site name the kiosk is only
+            /// names, with the platform of the current request, when the site still takes new kiosks;
+            /// it gets the default releases as a kiosk made in the console does. Without a site name the kiosk is only
             /// looked up by its names, and only when AllowEmptySiteNames is set.
             /// </summary>
             static public int GetKioskId(String SiteName, String KioskName, String UnitName)
@@ -68,6 +69,9 @@ namespace SELVITEC
                         deviceId, KioskName, UnitName, projectId, DateTime.Now, DateTime.Now, (int)Globals.CurrentClientPlatform, String.Empty);
                     int kioskId = Convert.ToInt32(Scalar(DBConn, trans, "SELECT @@IDENTITY"));
                     trans.Commit();
+
+                    // as for a kiosk made in the console: the site's and project's default releases
+                    serverlib.Kiosks.UtilityFunctions.UpdateDefaultContentByKioskId(kioskId, DBConn);
 
                     LogEvent("Kiosk '" + KioskName + " - " + UnitName + "' was registered in site '" + SiteName + "' (kiosk id " + kioskId + ", project id " + projectId + ").", System.Diagnostics.EventLogEntryType.Information);
                     return kioskId;
