@@ -1342,7 +1342,6 @@ public partial interface IXPathDataNavigableObject { }
 public partial interface IXPathDataNavigableParent {
 	dynamic Xml { get; set; }
 }
-public enum InfragisticsWebUI {  }
 public partial class InitializeBandEventArgs : System.EventArgs { }
 public delegate void InitializeBandEventHandler(object sender, BandEventArgs e);
 public partial class InitializeDefaultEditorsEventArgs : System.EventArgs { }
@@ -2511,10 +2510,6 @@ public partial class RenderPropsBase {
 	public dynamic ViewState { get; set; }
 }
 public partial class RendererBase {
-	public dynamic FillDirection { get; set; }
-	public dynamic FillMode { get; set; }
-	public dynamic LayoutOrientation { get; set; }
-	public dynamic RenderContainer(params object[] a) { return null; }
 	public dynamic WriteFont(params object[] a) { return null; }
 	public dynamic iw(params object[] a) { return null; }
 	public dynamic newLine { get; set; }
