@@ -13,9 +13,9 @@ namespace SELVITEC
         /// <summary>
         /// The kiosk's standard content list: the releases of its site, of the groups above the groups
         /// holding the kiosk or its project, of those project groups and kiosk groups, of its project and of the kiosk
-        /// itself, merged in that order so the narrower level wins for the same file; then the
-        /// kiosk's pending system commands. Paths and URLs are completed with the kiosk's base path
-        /// and the project's (else the site's) file server settings.
+        /// itself, merged in that order so the narrower level wins for the same file, with paths and URLs
+        /// completed from the kiosk's base path and the project's (else the site's) file server
+        /// settings; then the kiosk's pending system commands.
         /// </summary>
         private static DataTable dt_con_list_standard(int kiosk_id, string Base_Path)
         {
@@ -52,13 +52,6 @@ namespace SELVITEC
                 MergeTables(TableMergeTypes.ContentRevisions, ref dtAll, part);
             }
 
-            // system commands are listed as they are, after the content
-            dtAll.PrimaryKey = null;
-            foreach (DataRow dr in CommandListKiosk(kiosk_id, ref dbConn).Rows)
-            {
-                dtAll.ImportRow(dr);
-            }
-
             DataTable settings = Utils.GetDataTable("SELECT tbl_project.file_server_host AS p_host, tbl_project.url_base_path AS p_url, tbl_project.file_server_host_use_ssl AS p_ssl,"
                 + " tbl_site.file_server_host AS s_host, tbl_site.url_base_path AS s_url, tbl_site.file_server_host_use_ssl AS s_ssl"
                 + " FROM tbl_project INNER JOIN tbl_site ON tbl_project.site_id = tbl_site.site_id WHERE tbl_project.Project_ID = " + ProjectID, dbConn);
@@ -76,6 +69,15 @@ namespace SELVITEC
             if (String.IsNullOrEmpty(file_server)) file_server = System.Web.HttpContext.Current.Request.Url.Authority;
 
             TweakTable(ref dtAll, file_server, Base_Path ?? String.Empty, url_base ?? String.Empty, use_ssl);
+
+            // system commands follow the content as they are: their URL is relative to this endpoint,
+            // which serves their files
+            dtAll.PrimaryKey = null;
+            foreach (DataRow dr in CommandListKiosk(kiosk_id, ref dbConn).Rows)
+            {
+                dtAll.ImportRow(dr);
+            }
+
             return dtAll;
         }
         #endregion
