@@ -22,7 +22,7 @@ namespace KioskClient
             "upd_file_audit", "stat_save_summary", "stat_save_detail", "stat_save_surveys", "server_command", "screen_capture",
             "app_log_master", "app_log_data", "register_push_id", "perform_push_test" };
 
-        public string Site, Kiosk, Unit, Build = "436", Platform = "Windows", Client;
+        public string Site, Kiosk, Unit, Build = "436", Platform = "Windows", Client, Knox;
         public DateTime Time = DateTime.UtcNow;
         public string Command;
         public readonly List<string> Body = new List<string>();
@@ -51,6 +51,7 @@ namespace KioskClient
             root.SetAttribute("Kiosk", Kiosk);
             root.SetAttribute("Unit", Unit);
             if (!string.IsNullOrEmpty(Client)) root.SetAttribute("Client", Client);
+            if (!string.IsNullOrEmpty(Knox)) root.SetAttribute("KNOXv", Knox);
             foreach (string item in Body)
             {
                 int eq = item.IndexOf('=');
@@ -115,7 +116,7 @@ namespace KioskClient
 
     public static class Program
     {
-        const string Usage = "KioskClient <url> <site> <kiosk> <unit> <command> [Elem@attr=value | Elem=text | Elem/Sub@a=1;b=2 | file:name=path | --platform=P | --client=C | --build=B | --raw=text] ...\n"
+        const string Usage = "KioskClient <url> <site> <kiosk> <unit> <command> [Elem@attr=value | Elem=text | Elem/Sub@a=1;b=2 | file:name=path | --platform=P | --client=C | --knox=V | --build=B | --raw=text] ...\n"
             + "  e.g. KioskClient http://127.0.0.1:8080/kiosk/default.aspx \"Default Site\" K1 U1 mon_kiosk_heartbeat HB@heartbeat_interval=15 HB@time_zone_bias=0";
 
         public static int Main(string[] args)
@@ -128,6 +129,7 @@ namespace KioskClient
                 string a = args[i];
                 if (a.StartsWith("--platform=")) req.Platform = a.Substring(11);
                 else if (a.StartsWith("--client=")) req.Client = a.Substring(9);
+                else if (a.StartsWith("--knox=")) req.Knox = a.Substring(7);
                 else if (a.StartsWith("--build=")) req.Build = a.Substring(8);
                 else if (a.StartsWith("--raw=")) raw = a.Substring(6);
                 else if (a.StartsWith("file:")) { int eq = a.IndexOf('='); req.AddFile(a.Substring(5, eq - 5), File.ReadAllBytes(a.Substring(eq + 1))); }
