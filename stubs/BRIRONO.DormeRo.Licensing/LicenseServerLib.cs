@@ -19,6 +19,24 @@ namespace BRIRONO.DormeRo.Licensing
             Refuse("encode", buffer);
         }
 
+        /// <summary>
+        /// Asks the licence server to issue the hash and model for a licence code; refused here.
+        /// </summary>
+        public static bool RequestLicense(string LicenseCode, string Company, int SiteCount, out string LicenseHash, out int Model)
+        {
+            LicenseHash = null;
+            Model = 0;
+            return false;
+        }
+
+        /// <summary>
+        /// Asks the licence server whether a stored licence and its hash are genuine; refused here.
+        /// </summary>
+        public static bool VerifyLicense(string LicenseCode, string Company, int SiteCount, string LicenseHash, int Model)
+        {
+            return false;
+        }
+
         private static void Refuse(string what, byte[] buffer)
         {
             throw new UnauthorizedAccessException(string.Format(

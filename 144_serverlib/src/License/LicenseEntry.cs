@@ -24,7 +24,7 @@ namespace serverlib.License
             _site_count = SiteCount;
             string hash;
             int model;
-            if (LicenseServerLib.LicenseServer.RequestLicense(_license, _company, _site_count, out hash, out model)
+            if (BRIRONO.DormeRo.Licensing.LicenseServerLib.RequestLicense(_license, _company, _site_count, out hash, out model)
                 && Enum.IsDefined(typeof(LicenseModels), model))
             {
                 _license_hash = hash ?? string.Empty;
@@ -62,7 +62,7 @@ namespace serverlib.License
             get
             {
                 if (_is_valid == null)
-                    _is_valid = HasHash && LicenseServerLib.LicenseServer.VerifyLicense(_license, _company, _site_count, _license_hash, (int)_model);
+                    _is_valid = HasHash && BRIRONO.DormeRo.Licensing.LicenseServerLib.VerifyLicense(_license, _company, _site_count, _license_hash, (int)_model);
                 return _is_valid.Value;
             }
         }
