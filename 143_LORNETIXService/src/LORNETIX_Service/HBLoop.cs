@@ -301,7 +301,7 @@ namespace LORNETIX_Service
         /// </summary>
         private bool IsInQuietHours_Group(int kioskId, IDbConnection dbc)
         {
-            int[] groups = serverlib.Groups.UtilityFunctions.GetGroupIDChain(serverlib.Groups.GroupItemType.Kiosk, kioskId, dbc);
+            int[] groups = serverlib.Groups.UtilityFunctions.GetGroupIDChain(serverlib.Groups.GroupItemType.Kiosks, kioskId, dbc);
 
             serverlib.Scheduling.QuietHours.GroupQuietHours cWorkGQH;
             foreach (int groupId in groups)
