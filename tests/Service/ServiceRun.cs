@@ -191,7 +191,7 @@ namespace Tests.Service
                 { "status", "SELECT severity_level FROM tbl_status_hist WHERE kiosk_id = " + KioskId + " ORDER BY statushist_id DESC LIMIT 1" },
                 { "checksum", "SELECT CONCAT(checksum, '|', filelength) FROM tbl_release_det WHERE Change_ID = " + ReleaseDetId },
                 { "local", "SELECT TIME(kiosk_timestamp_local) FROM tbl_heartbeat WHERE heartbeat_id = " + NewHeartbeat },
-                { "acl", "SELECT GROUP_CONCAT(d.screen_url, ':', c.stats_cat_id) FROM tbl_kiosk_stats_det_cat c JOIN tbl_kiosk_stats_det d ON d.kiosk_stats_det_id = c.kiosk_stats_det_id WHERE c.acl_id = " + AclId },
+                { "acl", "SELECT GROUP_CONCAT(d.screen_url, ':', c.stats_cat_id) FROM tbl_kiosk_stats_det_cat c JOIN tbl_kiosk_stats_det d ON d.kiosk_stats_det_id = c.kiosk_stats_det_id WHERE d.kiosk_id = " + KioskId + " AND c.acl_id = " + AclId },
                 { "heartbeats", "SELECT GROUP_CONCAT(heartbeat_id) FROM tbl_heartbeat WHERE heartbeat_id IN (" + OldHeartbeat + "," + NewHeartbeat + ")" },
                 { "events", "SELECT GROUP_CONCAT(event_entry_id) FROM tbl_event_entries WHERE event_entry_id IN (" + OldEvent + "," + NewEvent + ")" } })
                 Left[q.Key] = Value(q.Value);
@@ -217,14 +217,15 @@ namespace Tests.Service
         void Cleanup()
         {
             foreach (Process p in helpers) { try { if (!p.HasExited) p.Kill(); p.WaitForExit(5000); } catch { } }
-            try { if (KioskId > 0) serverlib.Kiosks.KioskSettings.DeleteKiosk(UserToken.ServiceToken, KioskId); } catch { }
-            try { if (ProjectId > 0) serverlib.Projects.ProjectSettings.DeleteProject(UserToken.ServiceToken, ProjectId, null); } catch { }
             using (var dbc = Db())
             {
                 foreach (var r in restore) Exec(dbc, r.Key, r.Value);
+                try { Exec(dbc, "DELETE FROM tbl_kiosk_stats_det_cat WHERE acl_id = " + AclId); } catch { }
+                try { if (KioskId > 0) serverlib.Kiosks.KioskSettings.DeleteKiosk(UserToken.ServiceToken, KioskId); } catch { }
+                try { if (ProjectId > 0) serverlib.Projects.ProjectSettings.DeleteProject(UserToken.ServiceToken, ProjectId, null); } catch { }
                 foreach (string sql in new[] {
                     "DELETE FROM tbl_chksum_queue WHERE release_det_id = " + ReleaseDetId, "DELETE FROM tbl_release_det WHERE Change_ID = " + ReleaseDetId,
-                    "DELETE FROM tbl_release WHERE ID = " + ReleaseId, "DELETE FROM tbl_kiosk_stats_det_cat WHERE acl_id = " + AclId,
+                    "DELETE FROM tbl_release WHERE ID = " + ReleaseId,
                     "DELETE FROM tbl_kiosk_stats_cat_acl_dom WHERE acl_id = " + AclId, "DELETE FROM tbl_kiosk_stats_cat_acl_site WHERE acl_id = " + AclId,
                     "DELETE FROM tbl_kiosk_stats_cat_acl_main WHERE acl_id = " + AclId,
                     "DELETE FROM tbl_kiosk_stats_category WHERE stats_cat_id IN (" + OldCat + "," + NewCat + ")",
