@@ -29,7 +29,7 @@ namespace Tests.Service
         readonly List<Process> helpers = new List<Process>();
         readonly StringBuilder mail = new StringBuilder();
         readonly Dictionary<string, string> restore = new Dictionary<string, string>();
-        public int SiteId, ProjectId, KioskId, AclId, OldCat, NewCat, ReleaseId, ReleaseDetId, OldHeartbeat, NewHeartbeat, OldEvent, NewEvent;
+        public int SiteId, ProjectId, KioskId, FreshKioskId, AclId, OldCat, NewCat, ReleaseId, ReleaseDetId, OldHeartbeat, NewHeartbeat, OldEvent, NewEvent;
         public int Queued = -2, ExitCode = -1;
         public bool Exited;
         public string Mail { get { lock (mail) return mail.ToString(); } }
@@ -102,9 +102,16 @@ namespace Tests.Service
                 int source = Exec(dbc, "INSERT INTO tbl_event_sources (event_source_name) VALUES (?)", name);
                 OldEvent = Exec(dbc, "INSERT INTO tbl_event_entries (kiosk_id, event_source_id, event_timestamp) VALUES (?, ?, ?)", KioskId, source, utc.AddDays(-40));
                 NewEvent = Exec(dbc, "INSERT INTO tbl_event_entries (kiosk_id, event_source_id, event_timestamp) VALUES (?, ?, ?)", KioskId, source, utc.AddDays(-2));
+                // A second kiosk, heard of five minutes ago: within its interval.
+                FreshKioskId = serverlib.Kiosks.KioskSettings.CreateKiosk(UserToken.ServiceToken, ProjectId, name, "u2", "service test kiosk").KioskID;
+                Exec(dbc, "UPDATE tbl_kiosk SET hb_missed_email = 0 WHERE kiosk_id = ?", FreshKioskId);
+                Exec(dbc, "INSERT INTO tbl_heartbeat (kiosk_id, server_timestamp, kiosk_timestamp, heartbeat_interval) VALUES (?, ?, ?, 10)", FreshKioskId, now.AddMinutes(-5), utc.AddMinutes(-5));
                 int addr = Exec(dbc, "INSERT INTO tbl_email_address (email_address) VALUES (?)", "ops-" + name + "@example.test");
-                int ek = Exec(dbc, "INSERT INTO tbl_email_kiosk (kiosk_id, email_address_id) VALUES (?, ?)", KioskId, addr);
-                Exec(dbc, "INSERT INTO tbl_emailrules_kiosk (email_kiosk_id, sms_device, hb_miss, statuschg_email) VALUES (?, 0, 1, 0)", ek);
+                foreach (int kiosk in new[] { KioskId, FreshKioskId })
+                {
+                    int ek = Exec(dbc, "INSERT INTO tbl_email_kiosk (kiosk_id, email_address_id) VALUES (?, ?)", kiosk, addr);
+                    Exec(dbc, "INSERT INTO tbl_emailrules_kiosk (email_kiosk_id, sms_device, hb_miss, statuschg_email) VALUES (?, 0, 1, 0)", ek);
+                }
 
                 // The kiosk's time zone, five hours behind UTC and not resolved to a system zone.
                 Exec(dbc, "INSERT INTO tbl_kiosk_timezone (kiosk_id, timezone_sys_id, timezone_disp_name, timezone_bias, timezone_resolved) VALUES (?, 'Eastern Standard Time', 'Eastern', -300, 0)", KioskId);
@@ -188,6 +195,7 @@ namespace Tests.Service
             // What the jobs left, read before the run's rows are removed.
             foreach (var q in new Dictionary<string, string> {
                 { "hb_missed_email", "SELECT hb_missed_email FROM tbl_kiosk WHERE kiosk_id = " + KioskId },
+                { "fresh", "SELECT CONCAT(hb_missed_email, '|', (SELECT COUNT(*) FROM tbl_status_hist WHERE kiosk_id = " + FreshKioskId + ")) FROM tbl_kiosk WHERE kiosk_id = " + FreshKioskId },
                 { "status", "SELECT severity_level FROM tbl_status_hist WHERE kiosk_id = " + KioskId + " ORDER BY statushist_id DESC LIMIT 1" },
                 { "checksum", "SELECT CONCAT(checksum, '|', filelength) FROM tbl_release_det WHERE Change_ID = " + ReleaseDetId },
                 { "local", "SELECT TIME(kiosk_timestamp_local) FROM tbl_heartbeat WHERE heartbeat_id = " + NewHeartbeat },
@@ -221,7 +229,8 @@ namespace Tests.Service
             {
                 foreach (var r in restore) Exec(dbc, r.Key, r.Value);
                 try { Exec(dbc, "DELETE FROM tbl_kiosk_stats_det_cat WHERE acl_id = " + AclId); } catch { }
-                try { if (KioskId > 0) serverlib.Kiosks.KioskSettings.DeleteKiosk(UserToken.ServiceToken, KioskId); } catch { }
+                foreach (int kiosk in new[] { KioskId, FreshKioskId })
+                    try { if (kiosk > 0) serverlib.Kiosks.KioskSettings.DeleteKiosk(UserToken.ServiceToken, kiosk); } catch { }
                 try { if (ProjectId > 0) serverlib.Projects.ProjectSettings.DeleteProject(UserToken.ServiceToken, ProjectId, null); } catch { }
                 foreach (string sql in new[] {
                     "DELETE FROM tbl_chksum_queue WHERE release_det_id = " + ReleaseDetId, "DELETE FROM tbl_release_det WHERE Change_ID = " + ReleaseDetId,
@@ -229,7 +238,8 @@ namespace Tests.Service
                     "DELETE FROM tbl_kiosk_stats_cat_acl_dom WHERE acl_id = " + AclId, "DELETE FROM tbl_kiosk_stats_cat_acl_site WHERE acl_id = " + AclId,
                     "DELETE FROM tbl_kiosk_stats_cat_acl_main WHERE acl_id = " + AclId,
                     "DELETE FROM tbl_kiosk_stats_category WHERE stats_cat_id IN (" + OldCat + "," + NewCat + ")",
-                    "DELETE FROM tbl_event_sources WHERE event_source_name = '" + KioskName + "'" })
+                    "DELETE FROM tbl_event_sources WHERE event_source_name = '" + KioskName + "'",
+                    "DELETE FROM tbl_email_address WHERE email_address = 'ops-" + KioskName + "@example.test'" })
                     try { Exec(dbc, sql); } catch { }
             }
         }

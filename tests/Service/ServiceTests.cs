@@ -33,6 +33,13 @@ namespace Tests.Service
         }
 
         [Fact]
+        public void KioskHeardOfWithinItsIntervalIsLeftAlone()
+        {
+            Assert.DoesNotContain("Missed heartbeat: " + run.KioskName + " - u2", run.Mail);
+            Assert.Equal("0|0", run.Left["fresh"]);
+        }
+
+        [Fact]
         public void QueuedChecksumIsWorkedOff()
         {
             Assert.Equal(run.FileHash + "|" + ("kiosk content ".Length + 11), run.Left["checksum"]);
