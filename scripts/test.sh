@@ -11,6 +11,9 @@ dotnet build DormeRoServer.sln -nologo -v q -clp:ErrorsOnly
 mariadb -h127.0.0.1 -uroot -p"$DORMERO_DB_ADMIN_PASS" -e "USE \`$DORMERO_DB_NAME\`" 2>/dev/null \
     || bash 123_CreateDB/run-createdb.sh create
 bash 123_CreateDB/run-createdb.sh upgrade
+# The web console and the kiosk endpoint, under nginx + fastcgi-mono-server4.
+bash scripts/web.sh start
+trap 'bash scripts/web.sh stop' EXIT
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 set +e
 mono "$runner" tests/bin/Debug/Tests.dll -noshadow -parallel none | tee "$DORMERO_RUN/tests.log"
