@@ -40,8 +40,11 @@ sql_server=127.0.0.1
 sql_db=$DORMERO_DB_NAME
 sql_user=$DORMERO_DB_USER
 sql_pass=$DORMERO_DB_PASS
+ASP_Folder=$DORMERO_TOP/site
 INI
 fi
+# The console's upload folders (screenshots from kiosks, system command files).
+mkdir -p "$DORMERO_TOP/site/data_transfer/Screenshots" "$DORMERO_TOP/site/data_transfer/dormero_lornetix_syscmd"
 
 # The server, with its own data folder.
 if ! mariadb-admin --socket="$sock" -uroot ping >/dev/null 2>&1 \
