@@ -30,7 +30,8 @@ namespace Tests.Service
         readonly StringBuilder mail = new StringBuilder();
         readonly Dictionary<string, string> restore = new Dictionary<string, string>();
         public int SiteId, ProjectId, KioskId, FreshKioskId, AclId, OldCat, NewCat, ReleaseId, ReleaseDetId, OldHeartbeat, NewHeartbeat, OldEvent, NewEvent;
-        public int Queued = -2, ExitCode = -1;
+        public int ExitCode = -1;
+        public string PushAnswer = string.Empty;
         public bool Exited;
         public string Mail { get { lock (mail) return mail.ToString(); } }
         public string Log = string.Empty;
@@ -94,7 +95,7 @@ namespace Tests.Service
 
                 Exec(dbc, "UPDATE tbl_project SET active = 1 WHERE Project_ID = ?", ProjectId);
                 // A kiosk last heard of two hours ago, every 10 minutes, with a limit of 3 misses.
-                Exec(dbc, "UPDATE tbl_kiosk SET hb_missed_email = 0, platform_id = 200, push_notify_id = 'knownA' WHERE kiosk_id = ?", KioskId);
+                Exec(dbc, "UPDATE tbl_kiosk SET hb_missed_email = 0, platform_id = 200 WHERE kiosk_id = ?", KioskId);
                 Exec(dbc, "DELETE FROM tbl_failalert_kiosk WHERE kiosk_id = ? AND failtype_id = 1", KioskId);
                 Exec(dbc, "INSERT INTO tbl_failalert_kiosk (kiosk_id, failtype_id, occur_count, event_newstatus) VALUES (?, 1, 3, 2)", KioskId);
                 OldHeartbeat = Exec(dbc, "INSERT INTO tbl_heartbeat (kiosk_id, server_timestamp, kiosk_timestamp, heartbeat_interval) VALUES (?, ?, ?, 10)", KioskId, now.AddDays(-40), utc.AddDays(-40));
@@ -176,11 +177,18 @@ namespace Tests.Service
             var env = new Dictionary<string, string> { { "MONO_REGISTRY_PATH", registry }, { "MONO_EVENTLOG_TYPE", "local:" + Path.Combine(dir, "eventlog") } };
             Process svc = Spawn("mono-service", "--no-daemon -l:\"" + Path.Combine(dir, "lock") + "\" -d:\"" + bin + "\" LORNETIXService.exe", env, null);
 
-            // The kiosk endpoint's push test, once the service listens.
-            for (int i = 0; i < 30 && Queued < 1; i++)
+            // The kiosk registers its push id and asks for a push test at the kiosk endpoint (started
+            // when it is not up), which queues it at the service once the service listens.
+            using (var web = new Tests.Web.ConsoleSite())
             {
-                Thread.Sleep(1000);
-                Queued = serverlib.Kiosks.Notifications.Push.MobileNotifySvcHelper.QueueTestMessage("push test", KioskId);
+                string url = web.BaseUrl + "kiosk/default.aspx", site = Value("SELECT site_name FROM tbl_site WHERE site_id = " + SiteId);
+                PushAnswer = new KioskClient.KioskRequest(site, KioskName, "u1", "register_push_id", "Id=knownA") { Platform = "Android" }.Post(url);
+                for (int i = 0; i < 30 && PushAnswer.StartsWith("OK"); i++)
+                {
+                    string answer = new KioskClient.KioskRequest(site, KioskName, "u1", "perform_push_test", "Data=push test") { Platform = "Android" }.Post(url);
+                    if (answer.StartsWith("OK") || i == 29) { PushAnswer = answer; break; }
+                    Thread.Sleep(1000);
+                }
             }
 
             Stopwatch sw = Stopwatch.StartNew();

@@ -69,7 +69,7 @@ namespace Tests.Service
         [Fact]
         public void QueuedPushStopsAtTheLicenceServerRefusal()
         {
-            Assert.Equal(1, run.Queued);
+            Assert.Equal("OK\r\n", run.PushAnswer);
             Assert.Matches("Error in Mobile Notification Loop[\\s\\S]*licence server refused to decode", run.Log);
         }
     }
