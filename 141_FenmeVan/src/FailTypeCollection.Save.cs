@@ -35,7 +35,7 @@ namespace FenmeVan
 				{
 					Exec(dbConn, trans, "INSERT INTO tbl_status_hist (kiosk_id, severity_level, status_timestamp, manual_change) VALUES (?, ?, ?, ?)",
 						_kiosk_id, (int)NewStatus, DateTime.Now, ManualChange ? 1 : 0);
-					_statushist_id = Convert.ToInt32(Exec(dbConn, trans, "SELECT @@IDENTITY", null));
+					_statushist_id = Convert.ToInt32(serverlib.Database.UtilityFunctions.GetLastIdentity(trans));
 
 					foreach (FailType ft in _ItemArray)
 					{
@@ -46,7 +46,7 @@ namespace FenmeVan
 						}
 						Exec(dbConn, trans, "INSERT INTO tbl_status_hist_det (statushist_id, failtype_id, fail_count, triggered) VALUES (?, ?, ?, ?)",
 							_statushist_id, (int)ft.FailTypeId, ft.CurrentCount, ft.IsTriggered ? 1 : 0);
-						ft.StatusHistDetId = Convert.ToInt32(Exec(dbConn, trans, "SELECT @@IDENTITY", null));
+						ft.StatusHistDetId = Convert.ToInt32(serverlib.Database.UtilityFunctions.GetLastIdentity(trans));
 					}
 					trans.Commit();
 				}
@@ -68,17 +68,15 @@ namespace FenmeVan
 		}
 
 		/// <summary>
-		/// Runs one statement in the transaction; with values, a non-query, otherwise a scalar.
+		/// Runs one statement with its values in the transaction.
 		/// </summary>
-		private static object Exec(OdbcConnection dbConn, OdbcTransaction trans, string sql, params object[] values)
+		private static void Exec(OdbcConnection dbConn, OdbcTransaction trans, string sql, params object[] values)
 		{
 			using (OdbcCommand cmd = new OdbcCommand(sql, dbConn, trans))
 			{
-				if (values == null)
-					return cmd.ExecuteScalar();
 				foreach (object v in values)
 					cmd.Parameters.AddWithValue("@p" + cmd.Parameters.Count, v);
-				return cmd.ExecuteNonQuery();
+				cmd.ExecuteNonQuery();
 			}
 		}
 	}
