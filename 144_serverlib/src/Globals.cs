@@ -319,9 +319,9 @@ namespace serverlib
         }
 
         /// <summary>
-        /// The trial record holds the first start and the latest time seen. The first start is
-        /// recorded once, when no record exists; the latest time only moves forward, so turning the
-        /// clock back gains nothing. An unreadable record counts as a spent trial.
+        /// The trial record (written by CreateDB when it makes the database) holds the first start
+        /// and the latest time seen; the latest time only moves forward, so turning the clock back
+        /// gains nothing. A missing or unreadable record counts as a spent trial.
         /// </summary>
         private static TimeSpan ReadDemoTimeRemaining()
         {
@@ -330,11 +330,7 @@ namespace serverlib
                 dbc.Open();
                 DateTime now = DateTime.UtcNow;
                 object o = CS_Utility_Lib.Database.Utils.GetDataObject("SELECT description FROM tbl_conf WHERE parameter = 'chester'", dbc);
-                if (o == null || o == DBNull.Value)
-                {
-                    WriteTrialRecord(dbc, now, now, true);
-                    return TrialLength;
-                }
+                if (o == null || o == DBNull.Value) return TimeSpan.Zero;
                 DateTime start, seen;
                 try
                 {
@@ -351,18 +347,17 @@ namespace serverlib
                 if (now > seen)
                 {
                     seen = now;
-                    WriteTrialRecord(dbc, start, seen, false);
+                    WriteTrialRecord(dbc, start, seen);
                 }
                 TimeSpan left = TrialLength - (seen - start);
                 return left > TimeSpan.Zero ? left : TimeSpan.Zero;
             }
         }
 
-        private static void WriteTrialRecord(IDbConnection dbc, DateTime start, DateTime seen, bool insert)
+        private static void WriteTrialRecord(IDbConnection dbc, DateTime start, DateTime seen)
         {
             string rec = Crypto.AES_Encrypt(TrialTag + start.ToBinary().ToString() + TrialSep + seen.ToBinary().ToString(), CryptKey);
-            Database.UtilityFunctions.ExecuteWithValues(dbc, null, false, insert ? "INSERT INTO tbl_conf (description, parameter) VALUES (?, 'chester')"
-                : "UPDATE tbl_conf SET description = ? WHERE parameter = 'chester'", rec);
+            Database.UtilityFunctions.ExecuteWithValues(dbc, null, false, "UPDATE tbl_conf SET description = ? WHERE parameter = 'chester'", rec);
         }
         #endregion
     }

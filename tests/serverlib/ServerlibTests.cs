@@ -183,6 +183,10 @@ namespace Tests.Serverlib
                     // Started 2 days ago, but a time 40 days ahead was already seen: the clock was turned back.
                     setRecord(TrialRecord(now.AddDays(-2), now.AddDays(38)));
                     Assert.False(Globals.HasDemoTimeOrLicense());
+
+                    // A deleted record does not start a new trial.
+                    setRecord(null);
+                    Assert.False(Globals.HasDemoTimeOrLicense());
                 }
                 finally
                 {
