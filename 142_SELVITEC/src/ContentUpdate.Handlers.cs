@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Data.Odbc;
-using CS_Utility_Lib.Database;
 
 namespace SELVITEC
 {
@@ -52,9 +51,9 @@ namespace SELVITEC
                 MergeTables(TableMergeTypes.ContentRevisions, ref dtAll, part);
             }
 
-            DataTable settings = Utils.GetDataTable("SELECT tbl_project.file_server_host AS p_host, tbl_project.url_base_path AS p_url, tbl_project.file_server_host_use_ssl AS p_ssl,"
+            DataTable settings = Globals.UtilityFunctions.Table(dbConn, null, "SELECT tbl_project.file_server_host AS p_host, tbl_project.url_base_path AS p_url, tbl_project.file_server_host_use_ssl AS p_ssl,"
                 + " tbl_site.file_server_host AS s_host, tbl_site.url_base_path AS s_url, tbl_site.file_server_host_use_ssl AS s_ssl"
-                + " FROM tbl_project INNER JOIN tbl_site ON tbl_project.site_id = tbl_site.site_id WHERE tbl_project.Project_ID = " + ProjectID, dbConn);
+                + " FROM tbl_project INNER JOIN tbl_site ON tbl_project.site_id = tbl_site.site_id WHERE tbl_project.Project_ID = ?", ProjectID);
             string file_server = null, url_base = null;
             bool use_ssl = false;
             if (settings != null && settings.Rows.Count > 0)
@@ -119,7 +118,7 @@ namespace SELVITEC
         public static void upd_con_update_needed()
         {
             int kiosk_id = Globals.UtilityFunctions.GetKioskIdFromClientData();
-            object basePath = Utils.GetDataObject("SELECT ContentUpdateBasePath FROM tbl_kiosk WHERE kiosk_id = " + kiosk_id, Globals.GlobalDBConn);
+            object basePath = Globals.UtilityFunctions.Scalar(Globals.GlobalDBConn, null, "SELECT ContentUpdateBasePath FROM tbl_kiosk WHERE kiosk_id = ?", kiosk_id);
             using (DataTable dt = dt_con_list_standard(kiosk_id, (basePath == null || basePath == DBNull.Value) ? String.Empty : basePath.ToString()))
             {
                 EndResponse.ReturnSuccess(dt.Rows.Count > 0);
@@ -156,7 +155,7 @@ namespace SELVITEC
         public static void upd_get_guid()
         {
             int kiosk_id = Globals.UtilityFunctions.GetKioskIdFromClientData();
-            object guid = Utils.GetDataObject("SELECT ContentUpdateSession FROM tbl_kiosk WHERE kiosk_id = " + kiosk_id, Globals.GlobalDBConn);
+            object guid = Globals.UtilityFunctions.Scalar(Globals.GlobalDBConn, null, "SELECT ContentUpdateSession FROM tbl_kiosk WHERE kiosk_id = ?", kiosk_id);
             EndResponse.ReturnSuccess((guid == null || guid == DBNull.Value) ? String.Empty : guid.ToString());
         }
         #endregion
