@@ -6,14 +6,12 @@ namespace AjaxControlToolkit
     public class ConfirmButtonExtender : ExtenderControlBase
     {
         public string ConfirmText { get { return (string)ViewState["ConfirmText"] ?? string.Empty; } set { ViewState["ConfirmText"] = value; } }
-        public string OnClientCancel { get { return (string)ViewState["OnClientCancel"] ?? string.Empty; } set { ViewState["OnClientCancel"] = value; } }
-        public bool ConfirmOnFormSubmit { get; set; }
 
         protected override void OnPreRender(EventArgs e)
         {
             base.OnPreRender(e);
             if (Enabled && ConfirmText.Length > 0)
-                AddClientClick(TargetControl, "if(!confirm(" + JsString(ConfirmText) + ")){" + OnClientCancel + ";return false;}", true);
+                AddClientClick(TargetControl, "if(!confirm(" + JsString(ConfirmText) + ")){return false;}", true);
         }
     }
 }

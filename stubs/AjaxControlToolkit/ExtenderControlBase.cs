@@ -15,12 +15,6 @@ namespace AjaxControlToolkit
             set { ViewState["TargetControlID"] = value; }
         }
 
-        public string BehaviorID
-        {
-            get { return (string)ViewState["BehaviorID"] ?? ClientID; }
-            set { ViewState["BehaviorID"] = value; }
-        }
-
         [DefaultValue(true)]
         public bool Enabled
         {

@@ -10,14 +10,7 @@ namespace AjaxControlToolkit
 
         public string PopupControlID { get { return (string)ViewState["PopupControlID"] ?? string.Empty; } set { ViewState["PopupControlID"] = value; } }
         public string BackgroundCssClass { get { return (string)ViewState["BackgroundCssClass"] ?? string.Empty; } set { ViewState["BackgroundCssClass"] = value; } }
-        public string OkControlID { get { return (string)ViewState["OkControlID"] ?? string.Empty; } set { ViewState["OkControlID"] = value; } }
         public string CancelControlID { get { return (string)ViewState["CancelControlID"] ?? string.Empty; } set { ViewState["CancelControlID"] = value; } }
-        public string OnOkScript { get { return (string)ViewState["OnOkScript"] ?? string.Empty; } set { ViewState["OnOkScript"] = value; } }
-        public string OnCancelScript { get { return (string)ViewState["OnCancelScript"] ?? string.Empty; } set { ViewState["OnCancelScript"] = value; } }
-        public string PopupDragHandleControlID { get; set; }
-        public bool DropShadow { get; set; }
-        public int X { get; set; }
-        public int Y { get; set; }
 
         public void Show() { _show = true; }
         public void Hide() { _show = false; }
@@ -39,10 +32,8 @@ namespace AjaxControlToolkit
             string show = "document.getElementById('" + popup.ClientID + "').style.display='block';document.getElementById('" + BackgroundId + "').style.display='block';";
             string hide = "document.getElementById('" + popup.ClientID + "').style.display='none';document.getElementById('" + BackgroundId + "').style.display='none';";
             AddClientClick(TargetControl, show + "return false;", false);
-            if (OkControlID.Length > 0)
-                AddClientClick(FindControlById(OkControlID), hide + OnOkScript + ";return false;", true);
             if (CancelControlID.Length > 0)
-                AddClientClick(FindControlById(CancelControlID), hide + OnCancelScript + ";return false;", true);
+                AddClientClick(FindControlById(CancelControlID), hide + "return false;", true);
         }
 
         protected override void Render(HtmlTextWriter writer)

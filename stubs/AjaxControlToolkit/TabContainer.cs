@@ -14,10 +14,6 @@ namespace AjaxControlToolkit
 
         public TabContainer() : base(HtmlTextWriterTag.Div) { }
 
-        public bool AutoPostBack { get; set; }
-        public string OnClientActiveTabChanged { get; set; }
-        public ScrollBars ScrollBars { get; set; }
-
         protected override void AddParsedSubObject(object obj)
         {
             if (obj is TabPanel)
