@@ -94,6 +94,15 @@ namespace SELVITEC
             }
 
             /// <summary>
+            /// The kiosk's time zone, or KioskTimeZone.Empty when it cannot be read.
+            /// </summary>
+            static internal KioskTimeZone GetTimeZoneOrEmpty(int KID)
+            {
+                try { return GetTimeZoneForKioskID(KID); }
+                catch (Exception) { return KioskTimeZone.Empty; }
+            }
+
+            /// <summary>
             /// One statement with positional ? parameters (null values are sent as NULL).
             /// </summary>
             static OdbcCommand Command(OdbcConnection conn, OdbcTransaction trans, String query, Object[] values)

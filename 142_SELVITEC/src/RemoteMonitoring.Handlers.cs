@@ -183,9 +183,7 @@ namespace SELVITEC
 
             OdbcConnection DBConn = Globals.GlobalDBConn;
             int kioskId = Globals.UtilityFunctions.GetKioskIdFromClientData();
-            KioskTimeZone tz;
-            try { tz = Globals.UtilityFunctions.GetTimeZoneForKioskID(kioskId); }
-            catch (Exception) { tz = KioskTimeZone.Empty; }
+            KioskTimeZone tz = Globals.UtilityFunctions.GetTimeZoneOrEmpty(kioskId);
 
             bool isNew = false;
             string lockName = Crypto.MD5_HashW(string.Format("EVENTUPLOAD::KID:{0}", kioskId));

@@ -28,9 +28,7 @@ namespace SELVITEC
             OdbcConnection DBConn = Globals.GlobalDBConn;
             int kioskId = req.KioskID;
             DateTime serverNow = DateTime.Now;
-            DateTime kioskNow = serverNow;
-            try { kioskNow = Globals.UtilityFunctions.GetTimeZoneForKioskID(kioskId).UtcToKiosk(DateTime.UtcNow); }
-            catch (Exception) { }
+            DateTime kioskNow = Globals.UtilityFunctions.GetTimeZoneOrEmpty(kioskId).UtcToKiosk(DateTime.UtcNow);
 
             object delta = Globals.UtilityFunctions.Scalar(DBConn, null, "SELECT COALESCE(tbl_kiosk.server_cmd_delta, tbl_site.server_cmd_delta) FROM tbl_kiosk"
                 + " INNER JOIN tbl_project ON tbl_kiosk.project_ID = tbl_project.Project_ID INNER JOIN tbl_site ON tbl_project.site_id = tbl_site.site_id WHERE tbl_kiosk.kiosk_id = ?", kioskId);

@@ -25,7 +25,7 @@ namespace SELVITEC
 
             OdbcConnection DBConn = Globals.GlobalDBConn;
             int kioskId = req.KioskID;
-            KioskTimeZone tz = GetTimeZone(kioskId);
+            KioskTimeZone tz = Globals.UtilityFunctions.GetTimeZoneOrEmpty(kioskId);
             DateTime now = DateTime.Now;
 
             using (OdbcTransaction trans = DBConn.BeginTransaction())
@@ -59,7 +59,7 @@ namespace SELVITEC
 
             OdbcConnection DBConn = Globals.GlobalDBConn;
             int kioskId = req.KioskID;
-            KioskTimeZone tz = GetTimeZone(kioskId);
+            KioskTimeZone tz = Globals.UtilityFunctions.GetTimeZoneOrEmpty(kioskId);
             DateTime screenTime = req.screen_timestamp.ToLocalTime();
 
             using (OdbcTransaction trans = DBConn.BeginTransaction())
@@ -88,12 +88,6 @@ namespace SELVITEC
             }
 
             EndResponse.ReturnSuccess(req.stats_det_id);
-        }
-
-        static KioskTimeZone GetTimeZone(int kioskId)
-        {
-            try { return Globals.UtilityFunctions.GetTimeZoneForKioskID(kioskId); }
-            catch (Exception) { return KioskTimeZone.Empty; }
         }
 
         static string Cut(string s, int len)
