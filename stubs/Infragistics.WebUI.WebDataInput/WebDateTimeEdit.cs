@@ -8,8 +8,7 @@ namespace Infragistics.WebUI.WebDataInput
     {
         public DateTime MinValue { get { object o = ViewState["MinValue"]; return o == null ? DateTime.MinValue : (DateTime)o; } set { ViewState["MinValue"] = value; } }
         public DateTime MaxValue { get { object o = ViewState["MaxValue"]; return o == null ? DateTime.MaxValue : (DateTime)o; } set { ViewState["MaxValue"] = value; } }
-        public string EditModeFormat { get { return (string)ViewState["EditModeFormat"] ?? "yyyy-MM-dd HH:mm"; } set { ViewState["EditModeFormat"] = value; } }
-        public string DisplayModeFormat { get; set; }
+        const string EditModeFormat = "yyyy-MM-dd HH:mm";
 
         public override object Value
         {
@@ -42,7 +41,7 @@ namespace Infragistics.WebUI.WebDataInput
             if (DateTime.TryParseExact(text, EditModeFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out d)
                 || DateTime.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.None, out d))
                 return Clamp(d);
-            return text.Length == 0 && Nullable ? null : previous;
+            return text.Length == 0 ? null : previous;
         }
     }
 }

@@ -11,7 +11,6 @@ namespace Infragistics.WebUI.WebDataInput
         public double MinValue { get { object o = ViewState["MinValue"]; return o == null ? double.MinValue : (double)o; } set { ViewState["MinValue"] = value; } }
         public double MaxValue { get { object o = ViewState["MaxValue"]; return o == null ? double.MaxValue : (double)o; } set { ViewState["MaxValue"] = value; } }
         public NumericDataMode DataMode { get { object o = ViewState["DataMode"]; return o == null ? NumericDataMode.Double : (NumericDataMode)o; } set { ViewState["DataMode"] = value; } }
-        public int MinDecimalPlaces { get; set; }
 
         public override object Value
         {
@@ -21,8 +20,6 @@ namespace Infragistics.WebUI.WebDataInput
 
         public double ValueDouble { get { return Value == null ? 0 : Convert.ToDouble(Value, CultureInfo.InvariantCulture); } set { Value = value; } }
         public float ValueFloat { get { return (float)ValueDouble; } set { Value = value; } }
-        public decimal ValueDecimal { get { return Value == null ? 0 : Convert.ToDecimal(Value, CultureInfo.InvariantCulture); } set { Value = value; } }
-        public long ValueLong { get { return Value == null ? 0 : Convert.ToInt64(Value, CultureInfo.InvariantCulture); } set { Value = value; } }
         public int ValueInt { get { return Value == null ? 0 : Convert.ToInt32(Value, CultureInfo.InvariantCulture); } set { Value = value; } }
         public byte ValueByte { get { return Value == null ? (byte)0 : Convert.ToByte(Value, CultureInfo.InvariantCulture); } set { Value = value; } }
 
@@ -59,7 +56,7 @@ namespace Infragistics.WebUI.WebDataInput
         {
             double d;
             if (text.Length == 0 || !double.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out d))
-                return Nullable ? null : previous;
+                return null;
             return Clamp(d, previous);
         }
     }

@@ -9,8 +9,6 @@ namespace Infragistics.WebUI.WebDataInput
 {
     public class WebTextEdit : WebControl, IPostBackDataHandler
     {
-        public event EventHandler ValueChange;
-
         public WebTextEdit() : base(HtmlTextWriterTag.Input) { }
 
         public virtual string Text
@@ -27,9 +25,6 @@ namespace Infragistics.WebUI.WebDataInput
         }
 
         public bool ReadOnly { get { object o = ViewState["ReadOnly"]; return o != null && (bool)o; } set { ViewState["ReadOnly"] = value; } }
-        public int MaxLength { get; set; }
-        public bool Nullable { get { object o = ViewState["Nullable"]; return o == null || (bool)o; } set { ViewState["Nullable"] = value; } }
-        public bool AutoPostBack { get; set; }
 
         protected virtual string FormatValue(object value)
         {
@@ -57,10 +52,6 @@ namespace Infragistics.WebUI.WebDataInput
             writer.AddAttribute(HtmlTextWriterAttribute.Value, Text);
             if (ReadOnly)
                 writer.AddAttribute(HtmlTextWriterAttribute.ReadOnly, "readonly");
-            if (MaxLength > 0)
-                writer.AddAttribute(HtmlTextWriterAttribute.Maxlength, MaxLength.ToString());
-            if (AutoPostBack && Page != null)
-                writer.AddAttribute(HtmlTextWriterAttribute.Onchange, Page.ClientScript.GetPostBackEventReference(this, string.Empty));
             base.AddAttributesToRender(writer);
         }
 
@@ -74,10 +65,6 @@ namespace Infragistics.WebUI.WebDataInput
             return true;
         }
 
-        public void RaisePostDataChangedEvent()
-        {
-            if (ValueChange != null)
-                ValueChange(this, EventArgs.Empty);
-        }
+        public void RaisePostDataChangedEvent() { }
     }
 }
