@@ -81,8 +81,6 @@ namespace ADODB
         public CursorLocationEnum CursorLocation { get; set; }
         /// <summary>0 closed, 1 open (adStateClosed / adStateOpen).</summary>
         public int State { get; private set; }
-        public int RecordCount { get { return _rows.Count; } }
-        public bool EOF { get { return _pos >= _rows.Count || _rows.Count == 0; } }
 
         internal object[] CurrentRow()
         {
@@ -111,9 +109,6 @@ namespace ADODB
             _rows.Add(row);
             _pos = _rows.Count - 1;
         }
-
-        public void MoveFirst() { _pos = 0; }
-        public void MoveNext() { _pos++; }
 
         public void Close()
         {
@@ -238,7 +233,6 @@ namespace ADODB
         readonly StringBuilder _text = new StringBuilder();
         bool _open;
         public int Position { get; set; }
-        public int Size { get { return _text.Length; } }
 
         public void Open(object Source, ConnectModeEnum Mode, StreamOpenOptionsEnum Options, string UserName, string Password)
         {
