@@ -221,12 +221,6 @@ namespace Microsoft.Storage.Vds
             this.partProp = partitionProperties;
             this.advancedDisk = advancedDisk;
         }
-
-        public uint PartitionNumber { get { return partProp.PartitionNumber; } }
-
-        public ulong Offset { get { return partProp.Offset; } }
-
-        public ulong Size { get { return partProp.Size; } }
     }
 
     /// <summary>
