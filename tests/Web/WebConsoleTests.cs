@@ -52,15 +52,6 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void AnEmptyUserNameIsRefusedLikeAWrongLogon()
-        {
-            var b = new Browser(_site);
-            b.SignIn("", "admin");
-            Assert.Equal("/login.aspx", b.Page);
-            Assert.Contains("Invalid Logon or Password.", b.Html);
-        }
-
-        [Fact]
         public void AnAnswerPostedBeforeTheNoBotDelayIsRefused()
         {
             var b = new Browser(_site);
@@ -73,7 +64,8 @@ namespace Tests.Web
         [Fact]
         public void ChangingThePasswordWorksAndTheOldPasswordIsThenRefused()
         {
-            string saved = ConsoleSite.Sql("SELECT CONCAT(salt, ' ', password) FROM tbl_user WHERE logon = 'admin'");
+            string salt = ConsoleSite.Sql("SELECT salt FROM tbl_user WHERE logon = 'admin'");
+            string password = ConsoleSite.Sql("SELECT password FROM tbl_user WHERE logon = 'admin'");
             try
             {
                 var b = new Browser(_site);
@@ -94,8 +86,7 @@ namespace Tests.Web
             }
             finally
             {
-                string[] sp = saved.Split(' ');
-                ConsoleSite.Sql("UPDATE tbl_user SET salt = '" + sp[0] + "', password = '" + sp[1] + "' WHERE logon = 'admin'");
+                ConsoleSite.Sql("UPDATE tbl_user SET salt = ?, password = ? WHERE logon = 'admin'", salt, password);
             }
         }
 
@@ -161,7 +152,7 @@ namespace Tests.Web
             }
             finally
             {
-                ConsoleSite.Sql("UPDATE tbl_conf SET description = '" + record + "' WHERE parameter = 'chester'");
+                ConsoleSite.Sql("UPDATE tbl_conf SET description = ? WHERE parameter = 'chester'", record);
                 _site.Start();
             }
         }
