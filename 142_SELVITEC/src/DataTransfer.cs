@@ -69,10 +69,10 @@ namespace SELVITEC
                     case LORNETIXFunc.upd_get_guid: ContentUpdate.upd_get_guid(); break;
                     // system updates have no releases since 4.0 (tbl_kiosk lost cur_sys_ID): none is needed
                     case LORNETIXFunc.upd_sys_update_needed: EndResponse.ReturnSuccess(false); break;
-                    case LORNETIXFunc.upd_sys_list_stdcomp: EndResponse.ReturnSuccess(ClientResponseData.GetUpdateListXML(ContentUpdate.GetContentDT())); break;
                     case LORNETIXFunc.upd_sys_update_complete: EndResponse.ReturnSuccess(); break;
                     // per-kiosk custom components (tbl_component_special) are gone since 4.0; kiosk
-                    // releases come with the standard list
+                    // releases come with the standard list. Both lists are empty.
+                    case LORNETIXFunc.upd_sys_list_stdcomp:
                     case LORNETIXFunc.upd_con_list_custom: EndResponse.ReturnSuccess(ClientResponseData.GetUpdateListXML(ContentUpdate.GetContentDT())); break;
                     case LORNETIXFunc.stat_save_summary: Statistics.stat_save_summary(); break;
                     case LORNETIXFunc.stat_save_detail: Statistics.stat_save_detail(); break;
