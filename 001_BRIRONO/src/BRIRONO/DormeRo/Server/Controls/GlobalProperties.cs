@@ -200,7 +200,7 @@ public class GlobalProperties
     public static string GetLandingPage()
     {
         // Order of choice: a landing page stored with the auth result, then the main page for
-        // users allowed the Block permission on the current site, then site management. Throws if
+        // users allowed the site overview report on the current site, then site management. Throws if
         // nobody is logged on.
         if (cAuthResult.GetAdditionalDataItem(AuthResultDataItems.InitialPage) != null)
             return (string)cAuthResult.GetAdditionalDataItem(AuthResultDataItems.InitialPage);
