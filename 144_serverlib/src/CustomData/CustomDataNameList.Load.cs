@@ -16,10 +16,9 @@ namespace serverlib.CustomData
             using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
             {
                 dbc.Open();
-                string sql = "SELECT custom_info_name_id, custom_info_name FROM tbl_custom_info_names WHERE custom_info_name_type_id = "
-                    + ((int)_ListType).ToString() + " AND " + (_SiteId == 0 ? "site_id IS NULL" : "site_id = " + _SiteId.ToString())
-                    + " ORDER BY custom_info_name";
-                using (DataTable dt = CS_Utility_Lib.Database.Utils.GetDataTable(sql, dbc))
+                string sql = "SELECT custom_info_name_id, custom_info_name FROM tbl_custom_info_names WHERE custom_info_name_type_id = ? AND "
+                    + (_SiteId == 0 ? "site_id IS NULL" : "site_id = ?") + " ORDER BY custom_info_name";
+                using (DataTable dt = Database.UtilityFunctions.GetDataTableWithValues(dbc, sql, _SiteId == 0 ? new object[] { (int)_ListType } : new object[] { (int)_ListType, _SiteId }))
                 {
                     foreach (DataRow dr in dt.Rows)
                         NameList.Add(new CustomDataName(Convert.ToInt32(dr[0]), Convert.ToString(dr[1]), _SiteId, _ListType));

@@ -928,18 +928,36 @@ namespace serverlib.Database
         /// </summary>
         internal static object ExecuteWithValues(IDbConnection dbc, IDbTransaction dbt, bool Scalar, string SQL, params object[] Values)
         {
-            using (IDbCommand cmd = dbc.CreateCommand())
-            {
-                cmd.Transaction = dbt;
-                cmd.CommandText = SQL;
-                foreach (object v in Values)
-                {
-                    IDbDataParameter p = cmd.CreateParameter();
-                    p.Value = v ?? DBNull.Value;
-                    cmd.Parameters.Add(p);
-                }
+            using (IDbCommand cmd = CommandWithValues(dbc, dbt, SQL, Values))
                 return Scalar ? cmd.ExecuteScalar() : cmd.ExecuteNonQuery();
+        }
+
+        /// <summary>
+        /// Reads the rows of one query with its values as ? parameters.
+        /// </summary>
+        internal static DataTable GetDataTableWithValues(IDbConnection dbc, string SQL, params object[] Values)
+        {
+            using (OdbcCommand cmd = (OdbcCommand)CommandWithValues(dbc, null, SQL, Values))
+            using (OdbcDataAdapter da = new OdbcDataAdapter(cmd))
+            {
+                DataTable dt = new DataTable();
+                da.Fill(dt);
+                return dt;
             }
+        }
+
+        private static IDbCommand CommandWithValues(IDbConnection dbc, IDbTransaction dbt, string SQL, object[] Values)
+        {
+            IDbCommand cmd = dbc.CreateCommand();
+            cmd.Transaction = dbt;
+            cmd.CommandText = SQL;
+            foreach (object v in Values)
+            {
+                IDbDataParameter p = cmd.CreateParameter();
+                p.Value = v ?? DBNull.Value;
+                cmd.Parameters.Add(p);
+            }
+            return cmd;
         }
 
         public static string GetStandardISODateTimeString(DateTime StandDT, ISODateTimeMode DateTimeMode)
@@ -955,7 +973,7 @@ namespace serverlib.Database
             using (IDbConnection dbc = GetDBConnection())
             {
                 dbc.Open();
-                object o = CS_Utility_Lib.Database.Utils.GetDataObject("SELECT custom_info_name FROM tbl_custom_info_names WHERE custom_info_name_id = " + NameId.ToString(), dbc);
+                object o = ExecuteWithValues(dbc, null, true, "SELECT custom_info_name FROM tbl_custom_info_names WHERE custom_info_name_id = ?", NameId);
                 return (o == null || o == DBNull.Value) ? null : Convert.ToString(o);
             }
         }
@@ -970,14 +988,8 @@ namespace serverlib.Database
                 dbc.Open();
                 foreach (serverlib.CustomData.CustomDataType t in Enum.GetValues(typeof(serverlib.CustomData.CustomDataType)))
                 {
-                    if (Convert.ToInt32(CS_Utility_Lib.Database.Utils.GetDataObject("SELECT COUNT(*) FROM tbl_custom_info_name_type WHERE custom_info_name_type_id = " + ((int)t).ToString(), dbc)) > 0)
-                        continue;
-                    using (OdbcCommand cmd = new OdbcCommand("INSERT INTO tbl_custom_info_name_type (custom_info_name_type_id, custom_info_name) VALUES (?, ?)", dbc))
-                    {
-                        cmd.Parameters.AddWithValue("@id", (int)t);
-                        cmd.Parameters.AddWithValue("@name", t.ToString());
-                        cmd.ExecuteNonQuery();
-                    }
+                    if (Convert.ToInt32(ExecuteWithValues(dbc, null, true, "SELECT COUNT(*) FROM tbl_custom_info_name_type WHERE custom_info_name_type_id = ?", (int)t)) == 0)
+                        ExecuteWithValues(dbc, null, false, "INSERT INTO tbl_custom_info_name_type (custom_info_name_type_id, custom_info_name) VALUES (?, ?)", (int)t, t.ToString());
                 }
             }
         }

@@ -30,7 +30,7 @@ namespace serverlib.Groups
             if (wasClosed) dbc.Open();
             try
             {
-                object o = Utils.GetDataObject("SELECT group_name FROM tbl_group WHERE group_id = " + GroupID.ToString(), dbc);
+                object o = serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT group_name FROM tbl_group WHERE group_id = ?", GroupID);
                 return (o == null || o == DBNull.Value) ? null : Convert.ToString(o);
             }
             finally
@@ -50,7 +50,7 @@ namespace serverlib.Groups
 
         public static GroupItemType GetGroupTypeFromGroupID(int GroupID, IDbConnection dbc)
         {
-            object o = Utils.GetDataObject("SELECT group_type FROM tbl_group WHERE group_id = " + GroupID.ToString(), dbc);
+            object o = serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT group_type FROM tbl_group WHERE group_id = ?", GroupID);
             if (o == null || o == DBNull.Value)
                 throw new Exception("No group exists with the id specified (" + GroupID.ToString() + ")");
             return (GroupItemType)Convert.ToInt32(o);
@@ -85,17 +85,17 @@ namespace serverlib.Groups
             switch (GetGroupTypeFromGroupID(GroupID, dbc))
             {
                 case GroupItemType.Kiosks:
-                    sql = "SELECT k.kiosk_id FROM tbl_group_kiosk gk INNER JOIN tbl_kiosk k ON k.kiosk_id = gk.kiosk_id WHERE gk.group_id = " + GroupID.ToString() + active;
+                    sql = "SELECT k.kiosk_id FROM tbl_group_kiosk gk INNER JOIN tbl_kiosk k ON k.kiosk_id = gk.kiosk_id WHERE gk.group_id = ?" + active;
                     break;
                 case GroupItemType.Projects:
-                    sql = "SELECT k.kiosk_id FROM tbl_group_project gp INNER JOIN tbl_kiosk k ON k.project_ID = gp.project_id WHERE gp.group_id = " + GroupID.ToString() + active;
+                    sql = "SELECT k.kiosk_id FROM tbl_group_project gp INNER JOIN tbl_kiosk k ON k.project_ID = gp.project_id WHERE gp.group_id = ?" + active;
                     break;
                 default:
                     foreach (int child in GetChildGroupIds(GroupID, dbc))
                         CollectKiosks(child, ShowInactive, dbc, kiosks, seen);
                     return;
             }
-            using (DataTable dt = Utils.GetDataTable(sql, dbc))
+            using (DataTable dt = serverlib.Database.UtilityFunctions.GetDataTableWithValues(dbc, sql, GroupID))
             {
                 foreach (DataRow dr in dt.Rows)
                 {
@@ -108,7 +108,7 @@ namespace serverlib.Groups
         private static List<int> GetChildGroupIds(int GroupID, IDbConnection dbc)
         {
             List<int> ret = new List<int>();
-            using (DataTable dt = Utils.GetDataTable("SELECT group_child_id FROM tbl_group_group WHERE group_child_id IS NOT NULL AND group_parent_id = " + GroupID.ToString(), dbc))
+            using (DataTable dt = serverlib.Database.UtilityFunctions.GetDataTableWithValues(dbc, "SELECT group_child_id FROM tbl_group_group WHERE group_child_id IS NOT NULL AND group_parent_id = ?", GroupID))
                 foreach (DataRow dr in dt.Rows) ret.Add(Convert.ToInt32(dr[0]));
             return ret;
         }
@@ -127,28 +127,26 @@ namespace serverlib.Groups
 
         public static int[] GetGroupIDChain(GroupItemType ItemType, int ItemID, IDbConnection dbc)
         {
+            string sql;
+            switch (ItemType)
             {
-                string sql;
-                switch (ItemType)
-                {
-                    case GroupItemType.Kiosks: sql = "SELECT group_id FROM tbl_group_kiosk WHERE group_id IS NOT NULL AND kiosk_id = "; break;
-                    case GroupItemType.Projects: sql = "SELECT group_id FROM tbl_group_project WHERE group_id IS NOT NULL AND project_id = "; break;
-                    default: sql = "SELECT group_parent_id FROM tbl_group_group WHERE group_parent_id IS NOT NULL AND group_child_id = "; break;
-                }
-                List<int> chain = new List<int>();
-                Queue<int> todo = new Queue<int>();
-                using (DataTable dt = Utils.GetDataTable(sql + ItemID.ToString(), dbc))
-                    foreach (DataRow dr in dt.Rows) todo.Enqueue(Convert.ToInt32(dr[0]));
-                while (todo.Count > 0)
-                {
-                    int gid = todo.Dequeue();
-                    if (chain.Contains(gid)) continue;
-                    chain.Add(gid);
-                    using (DataTable dt = Utils.GetDataTable("SELECT group_parent_id FROM tbl_group_group WHERE group_parent_id IS NOT NULL AND group_child_id = " + gid.ToString(), dbc))
-                        foreach (DataRow dr in dt.Rows) todo.Enqueue(Convert.ToInt32(dr[0]));
-                }
-                return chain.ToArray();
+                case GroupItemType.Kiosks: sql = "SELECT group_id FROM tbl_group_kiosk WHERE group_id IS NOT NULL AND kiosk_id = ?"; break;
+                case GroupItemType.Projects: sql = "SELECT group_id FROM tbl_group_project WHERE group_id IS NOT NULL AND project_id = ?"; break;
+                default: sql = "SELECT group_parent_id FROM tbl_group_group WHERE group_parent_id IS NOT NULL AND group_child_id = ?"; break;
             }
+            List<int> chain = new List<int>();
+            Queue<int> todo = new Queue<int>();
+            using (DataTable dt = serverlib.Database.UtilityFunctions.GetDataTableWithValues(dbc, sql, ItemID))
+                foreach (DataRow dr in dt.Rows) todo.Enqueue(Convert.ToInt32(dr[0]));
+            while (todo.Count > 0)
+            {
+                int gid = todo.Dequeue();
+                if (chain.Contains(gid)) continue;
+                chain.Add(gid);
+                using (DataTable dt = serverlib.Database.UtilityFunctions.GetDataTableWithValues(dbc, "SELECT group_parent_id FROM tbl_group_group WHERE group_parent_id IS NOT NULL AND group_child_id = ?", gid))
+                    foreach (DataRow dr in dt.Rows) todo.Enqueue(Convert.ToInt32(dr[0]));
+            }
+            return chain.ToArray();
         }
 
         /// <summary>
@@ -171,8 +169,8 @@ namespace serverlib.Groups
             using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
             {
                 dbc.Open();
-                return Utils.GetDataTable("SELECT g.group_id, g.group_name, g.group_type FROM tbl_group g WHERE g.owner_site_id = " + SiteID.ToString()
-                    + " AND g.group_id NOT IN (SELECT group_child_id FROM tbl_group_group WHERE group_child_id IS NOT NULL) ORDER BY g.group_name", dbc);
+                return serverlib.Database.UtilityFunctions.GetDataTableWithValues(dbc, "SELECT g.group_id, g.group_name, g.group_type FROM tbl_group g WHERE g.owner_site_id = ?"
+                    + " AND g.group_id NOT IN (SELECT group_child_id FROM tbl_group_group WHERE group_child_id IS NOT NULL) ORDER BY g.group_name", SiteID);
             }
         }
     }

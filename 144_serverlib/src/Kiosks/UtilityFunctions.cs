@@ -971,7 +971,7 @@ namespace serverlib.Kiosks
             using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
             {
                 dbc.Open();
-                object o = CS_Utility_Lib.Database.Utils.GetDataObject("SELECT device_id FROM tbl_kiosk WHERE kiosk_id = " + KioskID.ToString(), dbc);
+                object o = Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT device_id FROM tbl_kiosk WHERE kiosk_id = ?", KioskID);
                 return (o == null || o == DBNull.Value) ? 0 : Convert.ToInt32(o);
             }
         }
@@ -984,7 +984,7 @@ namespace serverlib.Kiosks
             using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
             {
                 dbc.Open();
-                return Convert.ToInt32(CS_Utility_Lib.Database.Utils.GetDataObject("SELECT COUNT(*) FROM tbl_kiosk WHERE device_id = " + DeviceID.ToString(), dbc)) > 1;
+                return Convert.ToInt32(Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT COUNT(*) FROM tbl_kiosk WHERE device_id = ?", DeviceID)) > 1;
             }
         }
     }

@@ -29,7 +29,7 @@ namespace serverlib.Users
             using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
             {
                 dbc.Open();
-                object o = Utils.GetDataObject("SELECT " + UserNameExpr + " FROM tbl_user WHERE user_id = " + UserId.ToString(), dbc);
+                object o = serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT " + UserNameExpr + " FROM tbl_user WHERE user_id = ?", UserId);
                 return (o == null || o == DBNull.Value) ? string.Empty : Convert.ToString(o);
             }
         }

@@ -16,8 +16,8 @@ namespace serverlib.ContentUpdate.FileAudit
             using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
             {
                 dbc.Open();
-                using (DataTable dt = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT " + _EntryIdFieldName + ", Filename, client_path, checksum, filelength FROM "
-                    + _DataTableName + " WHERE " + _EntryOwnerIdFieldName + " = " + _OwnerId.ToString(), dbc))
+                using (DataTable dt = Database.UtilityFunctions.GetDataTableWithValues(dbc, "SELECT " + _EntryIdFieldName + ", Filename, client_path, checksum, filelength FROM "
+                    + _DataTableName + " WHERE " + _EntryOwnerIdFieldName + " = ?", _OwnerId))
                 {
                     foreach (DataRow dr in dt.Rows)
                     {

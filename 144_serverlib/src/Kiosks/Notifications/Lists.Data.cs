@@ -59,7 +59,7 @@ namespace serverlib.Kiosks.Notifications
                     using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
                     {
                         dbc.Open();
-                        object o = CS_Utility_Lib.Database.Utils.GetDataObject("SELECT owner_site_id FROM tbl_group WHERE group_id = " + id.ToString(), dbc);
+                        object o = Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT owner_site_id FROM tbl_group WHERE group_id = ?", id);
                         return (o == null || o == DBNull.Value) ? 0 : Convert.ToInt32(o);
                     }
             }

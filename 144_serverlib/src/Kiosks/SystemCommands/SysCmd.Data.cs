@@ -41,7 +41,7 @@ namespace serverlib.Kiosks.SystemCommands
             using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
             {
                 dbc.Open();
-                using (DataTable dt = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT * FROM tbl_syscmd WHERE syscmd_id = " + SysCmdID.ToString(), dbc))
+                using (DataTable dt = Database.UtilityFunctions.GetDataTableWithValues(dbc, "SELECT * FROM tbl_syscmd WHERE syscmd_id = ?", SysCmdID))
                 {
                     if (dt.Rows.Count < 1) throw new Exception("No system command exists with the id specified (" + SysCmdID.ToString() + ")");
                     Fill(dt.Rows[0]);
@@ -72,11 +72,11 @@ namespace serverlib.Kiosks.SystemCommands
             _collection.Clear();
             _deleted.Clear();
             string where = AllSites ? string.Empty
-                : " WHERE site_id = " + SiteId.ToString() + (SiteCommandsOnly ? string.Empty : " OR site_id IS NULL");
+                : " WHERE site_id = ?" + (SiteCommandsOnly ? string.Empty : " OR site_id IS NULL");
             using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
             {
                 dbc.Open();
-                using (DataTable dt = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT * FROM tbl_syscmd" + where + " ORDER BY syscmd_desc", dbc))
+                using (DataTable dt = Database.UtilityFunctions.GetDataTableWithValues(dbc, "SELECT * FROM tbl_syscmd" + where + " ORDER BY syscmd_desc", AllSites ? new object[0] : new object[] { SiteId }))
                 {
                     foreach (DataRow dr in dt.Rows)
                     {
@@ -101,9 +101,9 @@ namespace serverlib.Kiosks.SystemCommands
             using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
             {
                 dbc.Open();
-                using (DataTable dt = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT ks.KioskSyscmdId, ks.syscmd_id, ks.PerformUpdateAfter, ks.SrvDownloadedAt, s.syscmd_desc "
-                    + "FROM tbl_kiosk_syscmd ks INNER JOIN tbl_syscmd s ON ks.syscmd_id = s.syscmd_id WHERE ks.SrvCompletedAt IS NULL AND ks.kiosk_id = "
-                    + KioskId.ToString() + " ORDER BY ks.PerformUpdateAfter", dbc))
+                using (DataTable dt = Database.UtilityFunctions.GetDataTableWithValues(dbc, "SELECT ks.KioskSyscmdId, ks.syscmd_id, ks.PerformUpdateAfter, ks.SrvDownloadedAt, s.syscmd_desc "
+                    + "FROM tbl_kiosk_syscmd ks INNER JOIN tbl_syscmd s ON ks.syscmd_id = s.syscmd_id WHERE ks.SrvCompletedAt IS NULL AND ks.kiosk_id = ?"
+                    + " ORDER BY ks.PerformUpdateAfter", KioskId))
                 {
                     foreach (DataRow dr in dt.Rows)
                     {

@@ -20,15 +20,15 @@ namespace serverlib.Reports.ContentTraversal
             bool isUtc = false;
             string tsField = PageStatsReport.GetFieldNameForKTT(ktt, ref isUtc);
             string sql = "SELECT session_guid, screen_url FROM tbl_kiosk_stats_det WHERE kiosk_id IN (" + Database.UtilityFunctions.ConvertIntArrayToCS(KIDs) + ")"
-                + " AND " + tsField + " >= '" + Database.UtilityFunctions.GetStandardISODateTimeString(StartDate, Database.UtilityFunctions.ISODateTimeMode.BeginingofDay, isUtc) + "'"
-                + " AND " + tsField + " <= '" + Database.UtilityFunctions.GetStandardISODateTimeString(EndDate, Database.UtilityFunctions.ISODateTimeMode.EndofDay, isUtc) + "'"
-                + " ORDER BY session_guid, " + tsField + ", screen_level";
+                + " AND " + tsField + " >= ? AND " + tsField + " <= ? ORDER BY session_guid, " + tsField + ", screen_level";
 
             ArrayList routes = new ArrayList();
             using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
             {
                 dbc.Open();
-                using (DataTable dt = CS_Utility_Lib.Database.Utils.GetDataTable(sql, dbc))
+                using (DataTable dt = Database.UtilityFunctions.GetDataTableWithValues(dbc, sql,
+                    Database.UtilityFunctions.GetStandardISODateTimeString(StartDate, Database.UtilityFunctions.ISODateTimeMode.BeginingofDay, isUtc),
+                    Database.UtilityFunctions.GetStandardISODateTimeString(EndDate, Database.UtilityFunctions.ISODateTimeMode.EndofDay, isUtc)))
                 {
                     ArrayList pages = new ArrayList();
                     string session = null;

@@ -48,7 +48,7 @@ namespace serverlib.Reports.CustomKioskData
                 {
                     string name = Database.UtilityFunctions.GetNameFromNameId(nid) ?? nid.ToString();
                     DataColumn dc = dt.Columns.Add(dt.Columns.Contains(name) ? name + " (" + nid.ToString() + ")" : name, typeof(string));
-                    using (DataTable vals = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT kiosk_id, item_data FROM tbl_kiosk_custom_info WHERE item_name_id = " + nid.ToString(), dbc))
+                    using (DataTable vals = Database.UtilityFunctions.GetDataTableWithValues(dbc, "SELECT kiosk_id, item_data FROM tbl_kiosk_custom_info WHERE item_name_id = ?", nid))
                     {
                         Dictionary<int, string> byKiosk = new Dictionary<int, string>();
                         foreach (DataRow vr in vals.Rows) byKiosk[Convert.ToInt32(vr[0])] = Convert.ToString(vr[1]);

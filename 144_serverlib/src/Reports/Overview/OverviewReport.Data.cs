@@ -22,8 +22,8 @@ namespace serverlib.Reports.Overview
                     if (!ut.DoesTokenAllow(RolePerms.ViewGroupOverviewReport, ContainerId, RoleAccessType.Group)) throw new TokenPermissionException(RolePerms.ViewGroupOverviewReport);
                     kids = Groups.UtilityFunctions.GetKioskIdsForGroupId(ContainerId, ShowInactive);
                     cur = "kg.Cur_GroupRevId";
-                    dl = "(SELECT g.Dl_GroupRevId FROM tbl_group g WHERE g.group_id = " + ContainerId.ToString() + ")";
-                    from = " LEFT JOIN tbl_kiosk_grouprev kg ON kg.kiosk_id = k.kiosk_id AND kg.group_id = " + ContainerId.ToString();
+                    dl = "(SELECT g.Dl_GroupRevId FROM tbl_group g WHERE g.group_id = ?)";
+                    from = " LEFT JOIN tbl_kiosk_grouprev kg ON kg.kiosk_id = k.kiosk_id AND kg.group_id = ?";
                     break;
                 case ReportLimitType.BySiteID:
                     if (!ut.DoesTokenAllow(RolePerms.ViewSiteOverviewReport, ContainerId, RoleAccessType.Site)) throw new TokenPermissionException(RolePerms.ViewSiteOverviewReport);
@@ -51,7 +51,7 @@ namespace serverlib.Reports.Overview
             using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
             {
                 dbc.Open();
-                dt = CS_Utility_Lib.Database.Utils.GetDataTable(sql, dbc);
+                dt = Database.UtilityFunctions.GetDataTableWithValues(dbc, sql, Level == ReportLimitType.ByGroupID ? new object[] { ContainerId, ContainerId } : new object[0]);
             }
             if (!InsertHeaderRows) return dt;
             DataTable dtOut = dt.Clone();

@@ -41,7 +41,7 @@ namespace serverlib.Scheduling.QuietHours
 
         public void Load(IDbConnection dbc)
         {
-            using (DataTable dt = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT * FROM tbl_schedule WHERE schedule_id = '" + ID.ToString() + "'", dbc))
+            using (DataTable dt = Database.UtilityFunctions.GetDataTableWithValues(dbc, "SELECT * FROM tbl_schedule WHERE schedule_id = ?", ID.ToString()))
             {
                 if (dt.Rows.Count < 1) throw new Exception("No schedule exists with the id specified (" + ID.ToString() + ")");
                 DataRow r = dt.Rows[0];

@@ -370,18 +370,18 @@ namespace serverlib.Users.Membership
                 {
                     foreach (UserSiteMembership usm in _USA_Deleted)
                     {
-                        Utils.ExecuteNonQuery("DELETE FROM tbl_role_custom_site WHERE user_id = " + _user_id + " AND site_id = " + usm.SiteID, dbt);
-                        Utils.ExecuteNonQuery("DELETE FROM tbl_site_members WHERE site_member_id = " + usm.MembershipID, dbt);
+                        serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_role_custom_site WHERE user_id = ? AND site_id = ?", _user_id, usm.SiteID);
+                        serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_site_members WHERE site_member_id = ?", usm.MembershipID);
                     }
                     foreach (UserSiteMembership usm in _USA_Array)
                     {
                         if (usm.ImplicitMembership || (usm.MembershipID != 0 && !usm.fChanged)) continue;
-                        string role = usm.RoleID == 0 ? "NULL" : usm.RoleID.ToString();
+                        object role = usm.RoleID == 0 ? null : (object)usm.RoleID;
                         if (usm.MembershipID == 0)
-                            Utils.ExecuteNonQuery("INSERT INTO tbl_site_members (user_id, site_id, role_id) VALUES (" + _user_id + ", " + usm.SiteID + ", " + role + ")", dbt);
+                            serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_site_members (user_id, site_id, role_id) VALUES (?, ?, ?)", _user_id, usm.SiteID, role);
                         else
-                            Utils.ExecuteNonQuery("UPDATE tbl_site_members SET site_id = " + usm.SiteID + ", role_id = " + role + " WHERE site_member_id = " + usm.MembershipID, dbt);
-                        Utils.ExecuteNonQuery("DELETE FROM tbl_role_custom_site WHERE user_id = " + _user_id + " AND site_id = " + usm.SiteID, dbt);
+                            serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "UPDATE tbl_site_members SET site_id = ?, role_id = ? WHERE site_member_id = ?", usm.SiteID, role, usm.MembershipID);
+                        serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_role_custom_site WHERE user_id = ? AND site_id = ?", _user_id, usm.SiteID);
                         if (usm.RoleID != 0) continue;
                         foreach (string perm in usm.CustomPermissions)
                             serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_role_custom_site (user_id, site_id, perm_guid) VALUES (?, ?, ?)", _user_id, usm.SiteID, perm);

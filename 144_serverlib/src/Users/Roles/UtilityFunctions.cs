@@ -114,8 +114,7 @@ namespace serverlib.Users.Roles
             using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
             {
                 dbc.Open();
-                return Utils.GetDataTable("SELECT role_id, role_name FROM tbl_role WHERE site_id IS NULL OR site_id = 0 OR site_id = "
-                    + SiteId.ToString() + " ORDER BY role_name", dbc);
+                return serverlib.Database.UtilityFunctions.GetDataTableWithValues(dbc, "SELECT role_id, role_name FROM tbl_role WHERE site_id IS NULL OR site_id = 0 OR site_id = ? ORDER BY role_name", SiteId);
             }
         }
     }
