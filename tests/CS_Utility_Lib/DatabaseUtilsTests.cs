@@ -16,9 +16,9 @@ namespace Tests.UtilityLib
         static OdbcConnection Scratch()
         {
             string pw = Environment.GetEnvironmentVariable("DORMERO_DB_ADMIN_PASS") ?? "dormero_root_pw";
-            using (var c = new OdbcConnection(Settings.GetConnectString(LORNETIXDatabaseType.DB_MYSQL41, "127.0.0.1", "mysql", "root", pw)))
+            using (var c = new OdbcConnection(Settings.GetConnectString(LORNETIXDatabaseType.DB_MYSQL41, Settings.DataBaseServer, "mysql", "root", pw)))
                 Utils.ExecuteNonQuery("CREATE DATABASE IF NOT EXISTS cs_utility_lib_scratch", c);
-            var dbc = new OdbcConnection(Settings.GetConnectString(LORNETIXDatabaseType.DB_MYSQL41, "127.0.0.1", "cs_utility_lib_scratch", "root", pw));
+            var dbc = new OdbcConnection(Settings.GetConnectString(LORNETIXDatabaseType.DB_MYSQL41, Settings.DataBaseServer, "cs_utility_lib_scratch", "root", pw));
             Utils.ExecuteNonQuery("CREATE TABLE IF NOT EXISTS tx_test (id INT AUTO_INCREMENT PRIMARY KEY, name VARCHAR(100) NOT NULL UNIQUE) ENGINE=InnoDB", dbc);
             Utils.ExecuteNonQuery("DELETE FROM tx_test", dbc);
             return dbc;

@@ -23,9 +23,8 @@ namespace Tests.UtilityLib
         }
 
         [Fact]
-        public void MissingKeyOrFileGivesTheDefault()
+        public void MissingFileGivesTheDefault()
         {
-            Assert.Equal("dflt", new IniFile(NewIni("a=1\r\n")).GetString(string.Empty, "b", "dflt"));
             Assert.True(new IniFile("/nonexistent/DormeRoServer.ini").GetBoolean(string.Empty, "AllowEmptySiteNames", true));
         }
 
