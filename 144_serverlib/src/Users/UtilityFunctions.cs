@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.Odbc;
 
 using CS_Utility_Lib.Database;
 
@@ -39,12 +38,9 @@ namespace serverlib.Users
         /// </summary>
         public static bool UserNameExists(string LogonName, bool AllowOne)
         {
-            using (OdbcConnection cn = serverlib.Database.UtilityFunctions.GetDBConnection())
-            using (OdbcCommand cmd = new OdbcCommand("SELECT COUNT(user_id) FROM tbl_user WHERE logon = ?", cn))
+            using (IDbConnection cn = serverlib.Database.UtilityFunctions.GetDBConnection())
             {
-                cmd.Parameters.AddWithValue("@logon", (object)LogonName ?? DBNull.Value);
-                cn.Open();
-                int count = Convert.ToInt32(cmd.ExecuteScalar());
+                int count = Convert.ToInt32(Utils.GetDataObject(SQLStrings.GetUserSettingsNameExistsSQL(LogonName), cn));
                 return AllowOne ? count > 1 : count > 0;
             }
         }
