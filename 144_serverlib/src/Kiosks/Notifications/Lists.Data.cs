@@ -55,13 +55,7 @@ namespace serverlib.Kiosks.Notifications
                 case NotifyItemType.Site: return id;
                 case NotifyItemType.Project: return Sites.UtilityFunctions.GetSiteIdFromProjectId(id);
                 case NotifyItemType.Kiosk: return Sites.UtilityFunctions.GetSiteIdFromKioskId(id) ?? 0;
-                default:
-                    using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
-                    {
-                        dbc.Open();
-                        object o = Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT owner_site_id FROM tbl_group WHERE group_id = ?", id);
-                        return (o == null || o == DBNull.Value) ? 0 : Convert.ToInt32(o);
-                    }
+                default: return Sites.UtilityFunctions.GetSiteIdFromGroupId(id);
             }
         }
     }
