@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Data.Odbc;
 
 namespace serverlib.Configuration
@@ -11,15 +12,11 @@ namespace serverlib.Configuration
         /// </summary>
         private static bool GetServerSetting(ref OdbcConnection dbConn, string Parameter, ref string Value)
         {
-            using (OdbcCommand cmd = new OdbcCommand("SELECT description FROM tbl_conf WHERE parameter = ?", dbConn))
+            using (DataTable dt = CS_Utility_Lib.Database.Utils.GetDataTable(SQLStrings.GetSystemSettingsSQL(Parameter), dbConn))
             {
-                cmd.Parameters.AddWithValue("@parameter", Parameter);
-                using (OdbcDataReader rdr = cmd.ExecuteReader())
-                {
-                    if (!rdr.Read()) return false;
-                    Value = rdr.IsDBNull(0) ? string.Empty : Convert.ToString(rdr.GetValue(0));
-                    return true;
-                }
+                if (dt.Rows.Count < 1) return false;
+                Value = dt.Rows[0]["description"] == DBNull.Value ? string.Empty : Convert.ToString(dt.Rows[0]["description"]);
+                return true;
             }
         }
 
