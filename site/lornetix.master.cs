@@ -1,6 +1,5 @@
 using System;
 using System.Web.UI;
-using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
 /// <summary>
@@ -9,14 +8,9 @@ using System.Web.UI.WebControls;
 /// </summary>
 public partial class lornetix : MasterPage
 {
-    protected HtmlHead _HEAD;
-    protected ScriptManager ScriptManager1;
     protected Panel leftnavigation;
     protected MultiView mv_leftnavigation;
-    protected View mainView;
     protected View groupsView;
-    protected LinkButton lnkbtn_CreateGroup;
-    protected Panel rightheader;
     protected Label lblUserName;
 
     /// <summary>Hides the whole left navigation column for pages that need the full width.</summary>
