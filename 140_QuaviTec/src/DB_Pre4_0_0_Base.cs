@@ -13,7 +13,7 @@ namespace QuaviTec
         public DB_Pre4_0_0_Base()
             : base( 3, 2, 0 )
         {
-            // In LORNETIXMaint run mode this module flags itself as not needed. Any decision about
+            // In Upgrade run mode this module flags itself as not needed. Any decision about
             // skipping it is taken by whoever reads CurrentModuleNotNeeded; the constructor itself
             // still completes.
             if( CreateDB.Globals.RunMode == RunModes.Upgrade )
