@@ -178,7 +178,7 @@ namespace SELVITEC
 
             /// <summary>
             /// Returns the id of a name in its name table, inserting the name first when the table
-            /// does not hold it yet. For mtbf_name, id1 is the site the name belongs to.
+            /// does not hold it yet.
             /// </summary>
             static public int LornetixGetInsertId(OdbcTransaction xTrans, LornetixGetInsertNameType xType, string xValue, int? id1 = null)
             {
@@ -191,21 +191,13 @@ namespace SELVITEC
                     case LornetixGetInsertNameType.hb_wmi_class_name: table = "tbl_heartbeat_wmi_classname"; idCol = "hb_wmi_class_id"; nameCol = "wmi_class_name"; break;
                     case LornetixGetInsertNameType.kiosk_stats_category: table = "tbl_kiosk_stats_category"; idCol = "stats_cat_id"; nameCol = "stats_cat_name"; break;
                     case LornetixGetInsertNameType.app_log_data_name: table = "tbl_app_log_data_name"; idCol = "app_log_data_name_id"; nameCol = "data_name"; break;
-                    case LornetixGetInsertNameType.mtbf_name: table = "tbl_mtbf_names"; idCol = "mtbf_name_id"; nameCol = "mtbf_name"; break;
                     default: throw new ArgumentException("Unknown name type.", "xType");
                 }
-                bool bySite = (xType == LornetixGetInsertNameType.mtbf_name);
-                if (bySite && id1 == null) throw new ArgumentNullException("id1", "An MTBF name needs its site id.");
 
-                String where = " WHERE " + nameCol + " = ?" + (bySite ? " AND site_id = ?" : String.Empty);
-                Object o = Scalar(xTrans.Connection, xTrans, "SELECT " + idCol + " FROM " + table + where, bySite ? new Object[] { xValue, id1.Value } : new Object[] { xValue });
+                Object o = Scalar(xTrans.Connection, xTrans, "SELECT " + idCol + " FROM " + table + " WHERE " + nameCol + " = ?", xValue);
                 if (o != null && o != DBNull.Value) return Convert.ToInt32(o);
 
-                if (bySite)
-                    Scalar(xTrans.Connection, xTrans, "INSERT INTO " + table + " (" + nameCol + ", site_id) VALUES (?, ?)", xValue, id1.Value);
-                else
-                    Scalar(xTrans.Connection, xTrans, "INSERT INTO " + table + " (" + nameCol + ") VALUES (?)", xValue);
-
+                Scalar(xTrans.Connection, xTrans, "INSERT INTO " + table + " (" + nameCol + ") VALUES (?)", xValue);
                 return Convert.ToInt32(Scalar(xTrans.Connection, xTrans, "SELECT @@IDENTITY"));
             }
             #endregion
