@@ -5,8 +5,6 @@ namespace CS_Utility_Lib
     /// </summary>
     public class svn_rev
     {
-        public const string SVN_REV = "101";
-
         /// <summary>
         /// Returns the Revision Number as an Integer
         /// </summary>
