@@ -7,7 +7,7 @@ namespace CS_Utility_Lib
     /// Raises AlarmTimeReached when the clock reaches Hour:Minute while Enabled. A daily alarm
     /// rings again every day; otherwise it rings once and disables itself.
     /// </summary>
-    public class EZAlarm : IDisposable
+    public class EZAlarm
     {
         public delegate void DefaultEventHandler(object sender, EventArgs e);
 
@@ -52,11 +52,6 @@ namespace CS_Utility_Lib
             }
             DefaultEventHandler handler = AlarmTimeReached;
             if (handler != null) handler(this, EventArgs.Empty);
-        }
-
-        public void Dispose()
-        {
-            _timer.Dispose();
         }
     }
 }
