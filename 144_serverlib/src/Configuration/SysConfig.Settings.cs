@@ -25,23 +25,10 @@ namespace serverlib.Configuration
         /// </summary>
         private static void UpdateServerSetting(ref OdbcConnection dbConn, string Parameter, string Value)
         {
-            using (OdbcCommand cmd = new OdbcCommand("UPDATE tbl_conf SET description = ? WHERE parameter = ?", dbConn))
-            {
-                cmd.Parameters.AddWithValue("@description", (object)Value ?? DBNull.Value);
-                cmd.Parameters.AddWithValue("@parameter", Parameter);
-                if (cmd.ExecuteNonQuery() > 0) return;
-            }
-            using (OdbcCommand cmd = new OdbcCommand("SELECT COUNT(*) FROM tbl_conf WHERE parameter = ?", dbConn))
-            {
-                cmd.Parameters.AddWithValue("@parameter", Parameter);
-                if (Convert.ToInt32(cmd.ExecuteScalar()) > 0) return;
-            }
-            using (OdbcCommand cmd = new OdbcCommand("INSERT INTO tbl_conf (parameter, description) VALUES (?, ?)", dbConn))
-            {
-                cmd.Parameters.AddWithValue("@parameter", Parameter);
-                cmd.Parameters.AddWithValue("@description", (object)Value ?? DBNull.Value);
-                cmd.ExecuteNonQuery();
-            }
+            if (Convert.ToInt32(Database.UtilityFunctions.ExecuteWithValues(dbConn, null, false, "UPDATE tbl_conf SET description = ? WHERE parameter = ?", Value, Parameter)) > 0) return;
+            // An unchanged value also updates no row, so the row is added only when it is missing.
+            if (Convert.ToInt32(Database.UtilityFunctions.ExecuteWithValues(dbConn, null, true, "SELECT COUNT(*) FROM tbl_conf WHERE parameter = ?", Parameter)) > 0) return;
+            Database.UtilityFunctions.ExecuteWithValues(dbConn, null, false, "INSERT INTO tbl_conf (parameter, description) VALUES (?, ?)", Parameter, Value);
         }
     }
 }
