@@ -577,9 +577,7 @@ namespace serverlib.Users
             using (OdbcConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
             {
                 dbc.Open();
-                OdbcCommand cmd = new OdbcCommand("SELECT user_id FROM tbl_user WHERE active > 0 AND logon = ?", dbc);
-                cmd.Parameters.Add(new OdbcParameter("logon", Logon ?? string.Empty));
-                object uid = cmd.ExecuteScalar();
+                object uid = serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT user_id FROM tbl_user WHERE active > 0 AND logon = ?", Logon ?? string.Empty);
                 if (uid == null || uid == DBNull.Value)
                 {
                     Message = "No active user has this logon.";
