@@ -32,6 +32,15 @@ namespace Tests.Serverlib
 
         static string Unique(string p) => p + Guid.NewGuid().ToString("N").Substring(0, 8);
 
+        static object Sql(OdbcConnection dbc, string sql, params object[] values)
+        {
+            using (var cmd = new OdbcCommand(sql, dbc))
+            {
+                foreach (object v in values) cmd.Parameters.AddWithValue("?", v);
+                return cmd.ExecuteScalar();
+            }
+        }
+
         [Fact]
         public void SeededAdminSignsInAndWrongPasswordIsRefused()
         {
@@ -65,8 +74,8 @@ namespace Tests.Serverlib
             Assert.False(serverlib.Sites.UtilityFunctions.SiteNameExists(siteName, false));
             using (var dbc = Db())
             {
-                Assert.Equal(0L, Convert.ToInt64(Utils.GetDataObject("SELECT COUNT(*) FROM tbl_kiosk WHERE kiosk_id = " + kiosk.KioskID, dbc)));
-                Assert.Equal(0L, Convert.ToInt64(Utils.GetDataObject("SELECT COUNT(*) FROM tbl_project WHERE Project_ID = " + proj.ProjectID, dbc)));
+                Assert.Equal(0L, Convert.ToInt64(Sql(dbc, "SELECT COUNT(*) FROM tbl_kiosk WHERE kiosk_id = ?", kiosk.KioskID)));
+                Assert.Equal(0L, Convert.ToInt64(Sql(dbc, "SELECT COUNT(*) FROM tbl_project WHERE Project_ID = ?", proj.ProjectID)));
             }
         }
 
@@ -166,7 +175,7 @@ namespace Tests.Serverlib
                 {
                     Utils.ExecuteNonQuery("DELETE FROM tbl_conf WHERE parameter = 'chester'", dbc);
                     if (rec != null)
-                        Utils.ExecuteNonQuery("INSERT INTO tbl_conf (parameter, description) VALUES ('chester', '" + rec + "')", dbc);
+                        Sql(dbc, "INSERT INTO tbl_conf (parameter, description) VALUES ('chester', ?)", rec);
                     Globals.ResetCachedLicenseValues();
                 };
                 try
