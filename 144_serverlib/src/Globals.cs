@@ -198,15 +198,7 @@ namespace serverlib
         /// </summary>
         public static string FormatFileSize(long Size, bool KByteBased)
         {
-            string[] units = { "bytes", "KB", "MB", "GB", "TB" };
-            double val = Size;
-            int unit = KByteBased ? 1 : 0;
-            while (Math.Abs(val) >= 1024 && unit < units.Length - 1)
-            {
-                val /= 1024;
-                unit++;
-            }
-            return (unit == 0 ? val.ToString("0", NumberFormat) : val.ToString("0.##", NumberFormat)) + " " + units[unit];
+            return new FileSize(KByteBased ? Size * 1024 : Size).ToString();
         }
 
         /// <summary>
