@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using CS_Utility_Lib.Utilities;
 using CS_Utility_Lib.Database;
 
 

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using CS_Utility_Lib.Attributes.Database;
 using CS_Utility_Lib.Database;
 using serverlib.Users.Roles;
 using serverlib.Database;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
+using CS_Utility_Lib.Attributes.Database;
 using CS_Utility_Lib.Database;
 using serverlib.Users.Roles;
 using serverlib.Kiosks;

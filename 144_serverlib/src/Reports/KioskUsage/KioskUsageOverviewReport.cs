@@ -6,6 +6,7 @@ using System.Data.SqlClient;
 
 
 
+using CS_Utility_Lib.DBWrappers;
 
 using serverlib.Database;
 using UtilityFunctions = serverlib.Database.UtilityFunctions;

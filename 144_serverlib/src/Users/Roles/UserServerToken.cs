@@ -4,6 +4,7 @@ using System.Data;
 using System.Security.Cryptography;
 using CS_Utility_Lib;
 using CS_Utility_Lib.EZCrypto;
+using CS_Utility_Lib.EnumManager;
 using CS_Utility_Lib.Database;
 using serverlib.CustomData;
 using serverlib.Database;
