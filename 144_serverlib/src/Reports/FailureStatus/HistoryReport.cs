@@ -1,5 +1,6 @@
 using CS_Utility_Lib;
 using CS_Utility_Lib.Database;
+using Utils = CS_Utility_Lib.Database.Utils;
 
 using System.Data;
 
@@ -36,7 +37,7 @@ namespace serverlib.Reports.FailureStatus
 
             string strSQL = SQLStrings.GetStatusHistorySQL(ut, KioskId, limit);
 
-            dt = CS_Utility_Lib.Database.Utils.GetDataTable(strSQL, dbc);
+            dt = Utils.GetDataTable(strSQL, dbc);
 
             return dt;
         }
@@ -63,7 +64,7 @@ namespace serverlib.Reports.FailureStatus
             // Reasons are fetched by StatusHistId only; KioskId is used only for the permission
             // check.
             string strSQL = SQLStrings.GetStatusHistoryReasonSQL(StatusHistId);
-            DataTable dt = CS_Utility_Lib.Database.Utils.GetDataTable(strSQL, dbc);
+            DataTable dt = Utils.GetDataTable(strSQL, dbc);
 
             return dt;
         }

@@ -9,6 +9,7 @@ using serverlib.Sites;
 using serverlib.Projects;
 using serverlib.Kiosks;
 using CS_Utility_Lib.Database;
+using Utils = CS_Utility_Lib.Database.Utils;
 
 namespace serverlib.Reports.FailureStatus
 {
@@ -57,7 +58,7 @@ namespace serverlib.Reports.FailureStatus
             // a group header.
             SeverityLevel2 = 7734;
 
-            dt = CS_Utility_Lib.Database.Utils.GetDataTable(strSQL, dbc);
+            dt = Utils.GetDataTable(strSQL, dbc);
 
             // A null result is returned as-is.
             if (dt == null)

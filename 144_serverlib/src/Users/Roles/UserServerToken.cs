@@ -6,6 +6,7 @@ using CS_Utility_Lib;
 using CS_Utility_Lib.EZCrypto;
 using CS_Utility_Lib.EnumManager;
 using CS_Utility_Lib.Database;
+using Utils = CS_Utility_Lib.Database.Utils;
 using serverlib.CustomData;
 using serverlib.Database;
 
@@ -110,7 +111,7 @@ namespace serverlib.Users.Roles
 					"INNER JOIN tbl_user ON tbl_user_api_key.user_id = tbl_user.user_id " +
 					"WHERE tbl_user.active > 0 AND tbl_user_api_key.api_key = '" + serverlib.Database.UtilityFunctions.SmartFixStr(szAPIKey,false) + "'";
 
-				using(DataTable dt = CS_Utility_Lib.Database.Utils.GetDataTable(szSQLStatement, dbc))
+				using(DataTable dt = Utils.GetDataTable(szSQLStatement, dbc))
 				{
 					if (dt.Rows.Count < 1)
 					{
@@ -161,7 +162,7 @@ namespace serverlib.Users.Roles
 				string szSQLStatement = "SELECT user_id, salt, password FROM tbl_user WHERE active > 0 " +
 					"AND logon = '" + serverlib.Database.UtilityFunctions.SmartFixStr(szLogon,false) + "'";
 
-				using(DataTable dt = CS_Utility_Lib.Database.Utils.GetDataTable(szSQLStatement, dbc))
+				using(DataTable dt = Utils.GetDataTable(szSQLStatement, dbc))
 				{
 					if (dt.Rows.Count < 1)
 					{
@@ -207,7 +208,7 @@ namespace serverlib.Users.Roles
 
 			szSQL = SQLStrings.GetUserTokenUserPropertiesSQL(_user_id);
 
-			using(DataTable dt = CS_Utility_Lib.Database.Utils.GetDataTable(szSQL, dbc))
+			using(DataTable dt = Utils.GetDataTable(szSQL, dbc))
 			{
 				if(dt == null || dt.Rows.Count < 1)
 				{
@@ -297,7 +298,7 @@ namespace serverlib.Users.Roles
 			try
 			{
 				//Start by gathering a list of role id's
-				dt = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT role_id FROM tbl_server_members WHERE user_id = " + _user_id, dbc);
+				dt = Utils.GetDataTable("SELECT role_id FROM tbl_server_members WHERE user_id = " + _user_id, dbc);
 				if(dt == null || dt.Rows.Count < 1)
 				{
 					return new string[]{};
@@ -319,11 +320,11 @@ namespace serverlib.Users.Roles
 				{
 					if(role_id != -1)
 					{
-						dt = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT perm_guid FROM tbl_role_perm WHERE role_id = " + role_id, dbc);
+						dt = Utils.GetDataTable("SELECT perm_guid FROM tbl_role_perm WHERE role_id = " + role_id, dbc);
 					}
 					else
 					{
-						dt = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT perm_guid FROM tbl_role_custom_server WHERE user_id = " + _user_id, dbc);
+						dt = Utils.GetDataTable("SELECT perm_guid FROM tbl_role_custom_server WHERE user_id = " + _user_id, dbc);
 					}
 
 					if(dt != null)
@@ -361,7 +362,7 @@ namespace serverlib.Users.Roles
 
 			try
 			{
-				myDataTable = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT site_id, role_id FROM tbl_site_members WHERE user_id = " + _user_id, dbc);
+				myDataTable = Utils.GetDataTable("SELECT site_id, role_id FROM tbl_site_members WHERE user_id = " + _user_id, dbc);
 
 				if(myDataTable == null || myDataTable.Rows.Count < 1)
 				{
@@ -397,11 +398,11 @@ namespace serverlib.Users.Roles
 					{
 						if(Role_ID != -1)
 						{
-							myDataTable = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT perm_guid FROM tbl_role_perm WHERE role_id = " + Role_ID, dbc);
+							myDataTable = Utils.GetDataTable("SELECT perm_guid FROM tbl_role_perm WHERE role_id = " + Role_ID, dbc);
 						}
 						else
 						{
-							myDataTable = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT perm_guid FROM tbl_role_custom_site WHERE user_id = " + _user_id + " AND " +
+							myDataTable = Utils.GetDataTable("SELECT perm_guid FROM tbl_role_custom_site WHERE user_id = " + _user_id + " AND " +
 								"site_id = " + Site_ID + "" , dbc);
 						}
 
@@ -449,7 +450,7 @@ namespace serverlib.Users.Roles
 
 			try
 			{
-				myDataTable = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT group_id, role_id FROM tbl_group_members WHERE user_id = " + _user_id, dbc);
+				myDataTable = Utils.GetDataTable("SELECT group_id, role_id FROM tbl_group_members WHERE user_id = " + _user_id, dbc);
 				if(myDataTable == null || myDataTable.Rows.Count < 1)
 				{
 					return GrpColTemp;
@@ -484,11 +485,11 @@ namespace serverlib.Users.Roles
 					{
 						if(Role_ID != -1)
 						{
-							myDataTable = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT perm_guid FROM tbl_role_perm WHERE role_id = " + Role_ID, dbc);
+							myDataTable = Utils.GetDataTable("SELECT perm_guid FROM tbl_role_perm WHERE role_id = " + Role_ID, dbc);
 						}
 						else
 						{
-							myDataTable = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT perm_guid FROM tbl_role_custom_group WHERE user_id = " + _user_id + " AND " +
+							myDataTable = Utils.GetDataTable("SELECT perm_guid FROM tbl_role_custom_group WHERE user_id = " + _user_id + " AND " +
 								"group_id = " + Group_ID + "" , dbc);
 						}
 
@@ -535,7 +536,7 @@ namespace serverlib.Users.Roles
 
 			try
 			{
-				myDataTable = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT project_id, role_id FROM tbl_project_members WHERE user_id = " + _user_id, dbc);
+				myDataTable = Utils.GetDataTable("SELECT project_id, role_id FROM tbl_project_members WHERE user_id = " + _user_id, dbc);
 				if(myDataTable == null || myDataTable.Rows.Count < 1)
 				{
 					return ProjColTemp;
@@ -570,11 +571,11 @@ namespace serverlib.Users.Roles
 					{
 						if(Role_ID != -1)
 						{
-							myDataTable = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT perm_guid FROM tbl_role_perm WHERE role_id = " + Role_ID, dbc);
+							myDataTable = Utils.GetDataTable("SELECT perm_guid FROM tbl_role_perm WHERE role_id = " + Role_ID, dbc);
 						}
 						else
 						{
-							myDataTable = CS_Utility_Lib.Database.Utils.GetDataTable("SELECT perm_guid FROM tbl_role_custom_project WHERE user_id = " + _user_id + " AND " +
+							myDataTable = Utils.GetDataTable("SELECT perm_guid FROM tbl_role_custom_project WHERE user_id = " + _user_id + " AND " +
 								"project_id = " + Proj_ID + "" , dbc);
 						}
 
