@@ -104,7 +104,7 @@ namespace Infragistics.Web.UI.NavigationControls
         CheckState = 16,
         Clicked = 17,
         Count = 18,
-		Text,
+		Text = 4,   // the node text, posted as property 4 (DataTreeBot.FormatCollectionEvent)
     }
 
     /// <summary>
