@@ -12,8 +12,7 @@ namespace AjaxControlToolkit
         InvalidBadResponse,
         InvalidResponseTooSoon,
         InvalidAddressTooActive,
-        InvalidBadSession,
-        InvalidUnknown
+        InvalidBadSession
     }
 
     public class NoBotEventArgs : EventArgs
