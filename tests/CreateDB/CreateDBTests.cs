@@ -20,6 +20,8 @@ namespace Tests.CreateDatabase
         }
     }
 
+    // One collection: the runs find their debug logs by time in one folder, so they must not overlap.
+    [Collection("CreateDB runs")]
     public class CreateDBTests : IClassFixture<CreatedDatabase>
     {
         readonly CreatedDatabase created;
@@ -57,6 +59,7 @@ namespace Tests.CreateDatabase
         }
     }
 
+    [Collection("CreateDB runs")]
     public class CreateDBUpgradeTests
     {
         [Fact]
