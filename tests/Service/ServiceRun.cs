@@ -169,7 +169,11 @@ namespace Tests.Service
             File.WriteAllText(Path.Combine(registry, "LocalMachine", "software", "dormero server", "values.xml"),
                 "<values><value name=\"\" type=\"string\">" + etc + "</value></values>");
             DateTime at = DateTime.Now.AddSeconds(75);
-            File.AppendAllText(Path.Combine(etc, "DormeRoServer.ini"), string.Format(
+            // The run's keys replace those the shared file may hold (scripts/service.sh adds push URLs).
+            string ini = Path.Combine(etc, "DormeRoServer.ini");
+            string[] own = { "AndroidPushServerUrl=", "AndroidPushKeyUrl=", "dbcleanup_hour=", "dbcleanup_minute=" };
+            File.WriteAllLines(ini, File.ReadAllLines(ini).Where(l => !own.Any(l.StartsWith)));
+            File.AppendAllText(ini, string.Format(
                 "\nAndroidPushServerUrl=http://127.0.0.1:{0}/gcm/send\nAndroidPushKeyUrl=http://127.0.0.1:{0}/KWSGCMKEY.dat\ndbcleanup_hour={1}\ndbcleanup_minute={2}\n",
                 pushPort, at.Hour, at.Minute));
 
