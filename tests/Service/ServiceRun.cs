@@ -220,7 +220,7 @@ namespace Tests.Service
         bool AllJobsDone()
         {
             string log = ReadLog();
-            return Mail.Contains("Missed heartbeat: " + KioskName) && log.Contains("Finished Running DB Cleanup") && log.Contains("refused")
+            return Mail.Contains("Missed heartbeat: " + KioskName) && log.Contains("Finished Running DB Cleanup") && log.Contains("licence server refused")
                 && Value("SELECT COUNT(*) FROM tbl_kiosk_stats_cat_acl_main WHERE acl_id = " + AclId + " AND process_acl_guid = 'g2'") == "1"
                 && Value("SELECT COUNT(*) FROM tbl_heartbeat WHERE heartbeat_id = " + NewHeartbeat + " AND kiosk_timestamp_local IS NOT NULL") == "1"
                 && Value("SELECT COUNT(*) FROM tbl_chksum_queue WHERE release_det_id = " + ReleaseDetId) == "0";
