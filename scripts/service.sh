@@ -13,14 +13,7 @@ dir=$DORMERO_RUN/service
 mkdir -p "$dir/push"
 
 stop() {
-    for p in lornetix smtp push; do
-        if [ -f "$dir/$p.pid" ]; then
-            pid=$(cat "$dir/$p.pid")
-            kill "$pid" 2>/dev/null || true
-            for i in $(seq 1 100); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
-            rm -f "$dir/$p.pid"
-        fi
-    done
+    for p in lornetix smtp push; do stop_pidfile "$dir/$p.pid"; done
 }
 
 if [ "${1:-start}" = stop ]; then

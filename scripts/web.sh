@@ -14,16 +14,7 @@ dir=$DORMERO_RUN/web
 mkdir -p "$dir/tmp"
 
 stop() {
-    for p in fastcgi nginx; do
-        if [ -f "$dir/$p.pid" ]; then
-            pid=$(cat "$dir/$p.pid")
-            kill "$pid" 2>/dev/null || true
-            # Gone before a restart, so that the new servers find their ports free.
-            for i in $(seq 1 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
-            kill -9 "$pid" 2>/dev/null || true
-            rm -f "$dir/$p.pid"
-        fi
-    done
+    for p in fastcgi nginx; do stop_pidfile "$dir/$p.pid"; done
 }
 
 if [ "${1:-start}" = stop ]; then
