@@ -279,8 +279,8 @@ namespace Tests.Service
         {
             string script = Path.GetTempFileName();
             File.WriteAllText(script, "source scripts/env.sh\n" + cmd + "\n");
-            var psi = new ProcessStartInfo("bash", "\"" + script + "\"") { UseShellExecute = false, WorkingDirectory = Top };
-            using (var p = Process.Start(psi)) { p.WaitForExit(); File.Delete(script); return p.ExitCode; }
+            var psi = new ProcessStartInfo("bash", "\"" + script + "\"") { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = Top };
+            using (var p = Process.Start(psi)) { p.StandardOutput.ReadToEnd(); p.WaitForExit(); File.Delete(script); return p.ExitCode; }
         }
     }
 }
