@@ -1,0 +1,30 @@
+using System;
+using KioskClient;
+using Xunit;
+
+namespace Tests.Web
+{
+    /// <summary>
+    /// Kiosks of the default site as the kiosk example (stubs/KioskClient) makes them: requests
+    /// posted to the running kiosk endpoint, the first heartbeat registering the kiosk.
+    /// </summary>
+    public static class KioskExample
+    {
+        public const string Site = "Default Site";
+        public static string Url => "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("DORMERO_WEB_PORT") ?? "8080") + "/kiosk/default.aspx";
+
+        /// <summary>A kiosk name no other test uses.</summary>
+        public static string NewName(string prefix = "k") => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
+
+        /// <summary>Posts one request for the kiosk (unit U1) and returns the endpoint's answer.</summary>
+        public static string Send(string kiosk, string command, params string[] body) => new KioskRequest(Site, kiosk, "U1", command, body).Post(Url);
+
+        /// <summary>Registers the kiosk with a first heartbeat and returns its id.</summary>
+        public static int Register(string kiosk)
+        {
+            string answer = Send(kiosk, "mon_kiosk_heartbeat", "HB@heartbeat_interval=15", "HB@up_time=3600", "HB@time_zone_bias=0");
+            Assert.StartsWith("OK", answer);
+            return int.Parse(ConsoleSite.Sql("SELECT kiosk_id FROM tbl_kiosk WHERE kiosk_name = ?", kiosk));
+        }
+    }
+}
