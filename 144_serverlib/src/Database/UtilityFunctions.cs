@@ -926,7 +926,7 @@ namespace serverlib.Database
         /// Runs one statement with its values as ? parameters, on the transaction when one is
         /// given; gives the first column of the first row (scalar) or the affected row count.
         /// </summary>
-        internal static object ExecuteWithValues(IDbConnection dbc, IDbTransaction dbt, bool Scalar, string SQL, params object[] Values)
+        public static object ExecuteWithValues(IDbConnection dbc, IDbTransaction dbt, bool Scalar, string SQL, params object[] Values)
         {
             using (IDbCommand cmd = CommandWithValues(dbc, dbt, SQL, Values))
                 return Scalar ? cmd.ExecuteScalar() : cmd.ExecuteNonQuery();
@@ -935,7 +935,7 @@ namespace serverlib.Database
         /// <summary>
         /// Reads the rows of one query with its values as ? parameters.
         /// </summary>
-        internal static DataTable GetDataTableWithValues(IDbConnection dbc, string SQL, params object[] Values)
+        public static DataTable GetDataTableWithValues(IDbConnection dbc, string SQL, params object[] Values)
         {
             using (OdbcCommand cmd = (OdbcCommand)CommandWithValues(dbc, null, SQL, Values))
             using (OdbcDataAdapter da = new OdbcDataAdapter(cmd))

@@ -102,6 +102,29 @@ namespace serverlib.Reports.KioskHeartbeats
         }
 
         /// <summary>
+        /// The kiosk's heartbeats in the range with every column of tbl_heartbeat, newest first; with
+        /// InsertNulls a row without heartbeat_id stands for each gap in which heartbeats were missed.
+        /// </summary>
+        public static DataTable GetHeartbeatsAndDetailsForKioskDS(UserToken ut, int KioskID, DateTime StartDate, DateTime EndDate, bool InsertNulls, KioskTimezoneType ktt)
+        {
+            if (!ut.DoesTokenAllow(RolePerms.ViewKioskHeartbeats, serverlib.Projects.UtilityFunctions.GetProjectIdFromKioskId(KioskID), RoleAccessType.Project))
+            {
+                throw new TokenPermissionException("The user token provided does not provide the necessary priveleges for viewing this report.");
+            }
+
+            using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                DataTable dtHBs = Utils.GetDataTable(SQLStrings.GetHeartbeatsAndDetailsForKioskSQL(StartDate, EndDate, KioskID, ktt), dbc);
+                if (InsertNulls)
+                {
+                    InsertNullRows(ref dtHBs);
+                }
+                return dtHBs;
+            }
+        }
+
+        /// <summary>
         /// Returns a dataset containing the details of individual heartbeats
         /// </summary>
         /// <param name="ut">The token to use for the request</param>

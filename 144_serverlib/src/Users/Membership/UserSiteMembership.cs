@@ -183,6 +183,13 @@ namespace serverlib.Users.Membership
         {
             get { return _USA_Array.Count; }
         }
+        /// <summary>
+        /// The live memberships, in the order of the indexer.
+        /// </summary>
+        public IEnumerator GetEnumerator()
+        {
+            return _USA_Array.GetEnumerator();
+        }
 
         /// <summary>
         /// Creates a new collection for the specified user id.
