@@ -2,7 +2,8 @@
 # Starts the MariaDB server the programs and tests use (127.0.0.1:3306, data under .run/mysql),
 # registers the MariaDB ODBC driver under a driver name the code looks for, and writes the
 # stand-in registry keys and DormeRoServer.ini (sql_type=1: the code's MySQL branches).
-# The schema itself is made by CreateDB. `db.sh stop` stops the server.
+# The schema itself is made by CreateDB; once it is there, the add-ons' tables are added to it.
+# `db.sh stop` stops the server.
 set -euo pipefail
 source "$(dirname "$0")/env.sh"
 run=$DORMERO_RUN
@@ -71,5 +72,9 @@ ALTER USER 'root'@'localhost' IDENTIFIED BY '$DORMERO_DB_ADMIN_PASS';
 FLUSH PRIVILEGES;
 SQL
     fi
+fi
+# The add-ons' own tables (Synobex/schema.sql), once CreateDB has made the database.
+if mariadb -h127.0.0.1 -P3306 -uroot -p"$DORMERO_DB_ADMIN_PASS" -e "USE \`$DORMERO_DB_NAME\`" 2>/dev/null; then
+    mariadb -h127.0.0.1 -P3306 -uroot -p"$DORMERO_DB_ADMIN_PASS" "$DORMERO_DB_NAME" < "$DORMERO_TOP/Synobex/schema.sql"
 fi
 echo "MariaDB on 127.0.0.1:3306; settings in $ini"
