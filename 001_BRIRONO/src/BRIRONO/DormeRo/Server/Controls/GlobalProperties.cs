@@ -522,7 +522,9 @@ public class GlobalProperties
                     {
                         try
                         {
-                            new_addon = new Addon(new FileInfo(HttpContext.Current.Server.MapPath(vdir.VirtualPath) + "\\addon.cfg"), vdir.VirtualPath);
+                            // The add-on's root is joined to the relative URLs of its addon.cfg, so it
+                            // ends in '/' (Mono gives a folder's VirtualPath without one).
+                            new_addon = new Addon(new FileInfo(HttpContext.Current.Server.MapPath(vdir.VirtualPath) + "\\addon.cfg"), VirtualPathUtility.AppendTrailingSlash(vdir.VirtualPath));
                             ((AddonCollection)HttpContext.Current.Session["Addons"]).Add(new_addon);
                         }
                         catch (Exception ex)
