@@ -13,6 +13,7 @@ using Synobex.BusinessMgmt;
 using Synobex.CommonUtilities.AddonUtilLib;
 using Synobex.BO.BusinessNS;
 using serverlib;
+using Database = serverlib.Database;
 
 
 public class Addons_BusinessManagement_AddDevice : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState

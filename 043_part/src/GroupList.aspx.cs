@@ -57,15 +57,15 @@ public class Addons_LWContentDistributionAddon_GroupList : System.Web.UI.Page, S
 				GroupSettings groups = new GroupSettings(SiteGroupId);
 				System.Data.DataTable childList = groups.GetGroupChildrenDT(true, true);
 				//look for root group
-				System.Data.DataRow[] dr = childList.Select("ActualItemName='" + ROOTGROUPNAME + "' AND ActualItemType=" + (int)GroupItemType.Group);
+				System.Data.DataRow[] dr = childList.Select("ActualItemName='" + ROOTGROUPNAME + "' AND ActualItemType=" + (int)GroupItemType.Groups);
 				// No matching child means this site has no root group yet; it is created and
 				// attached under the site group.
 				if (dr == null || dr.Length < 1)
 				{
 					//create group
-					GroupSettings group = GroupSettings.CreateGroup(UserToken.ServiceToken, GlobalProperties.cSiteID, ROOTGROUPNAME, GroupItemType.Group);
+					GroupSettings group = GroupSettings.CreateGroup(UserToken.ServiceToken, GlobalProperties.cSiteID, ROOTGROUPNAME, GroupItemType.Groups);
 					//add to parent group
-					groups.AddItem(new GroupItem(group.GroupID, GroupItemType.Group, true));
+					groups.AddItem(new GroupItem(group.GroupID, GroupItemType.Groups, true));
 					// The new child link must be saved, or the next request would not find the
 					// group and would create another.
 					groups.SaveSettings(UserToken.ServiceToken);

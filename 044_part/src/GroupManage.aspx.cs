@@ -12,6 +12,12 @@ using serverlib;
 using serverlib.Groups;
 using serverlib.Users;
 using Synobex.BO.CatalogNS;
+using Database = serverlib.Database;
+using Projects = serverlib.Projects;
+using Kiosks = serverlib.Kiosks;
+using Sites = serverlib.Sites;
+using Roles = serverlib.Users.Roles;
+using UtilityFunctions = serverlib.Groups.UtilityFunctions;
 
 
 public partial class Addons_LWContentDistributionAddon_GroupManage : System.Web.UI.Page
@@ -177,7 +183,7 @@ public partial class Addons_LWContentDistributionAddon_GroupManage : System.Web.
             GSCache = new GroupSettings(SelectedGroupId.Value);
             for (int i = 0; i < GSCache.Count; i++)
             {
-                if (GSCache[i].ItemType == GroupItemType.ChildGroup)
+                if (GSCache[i].ItemType == GroupItemType.Groups)
                 {
                     string groupName = UtilityFunctions.GetGroupNameFromID(GSCache[i].ChildItemID);
                     switch (groupName)
@@ -296,22 +302,22 @@ public partial class Addons_LWContentDistributionAddon_GroupManage : System.Web.
 
         GroupSettings parentGroup = new GroupSettings(RootGroupId.Value);
         DataTable dt = parentGroup.GetGroupChildrenDT(true, true);
-        DataRow[] results = dt.Select("ActualItemName='" + Database.UtilityFunctions.SmartFixStr(txtNewGroupName.Text) + "' AND ActualItemType=" + ((int)GroupItemType.ChildGroup));
+        DataRow[] results = dt.Select("ActualItemName='" + Database.UtilityFunctions.SmartFixStr(txtNewGroupName.Text) + "' AND ActualItemType=" + ((int)GroupItemType.Groups));
         if (results != null && results.Length > 0)
         {
             GlobalProperties.AddStartupAlert(this, "A group already exists with the specified name.");
             return;
         }
 
-        GroupSettings group = GroupSettings.CreateGroup(Roles.UserToken.ServiceToken, GlobalProperties.cSiteID, txtNewGroupName.Text, GroupItemType.ChildGroup);
-        GroupSettings childGroup = GroupSettings.CreateGroup(Roles.UserToken.ServiceToken, GlobalProperties.cSiteID, "kiosks", GroupItemType.Kiosk);
-        group.AddItem(new GroupItem(childGroup.GroupID, GroupItemType.ChildGroup));
-        childGroup = GroupSettings.CreateGroup(Roles.UserToken.ServiceToken, GlobalProperties.cSiteID, "projects", GroupItemType.Project);
-        group.AddItem(new GroupItem(childGroup.GroupID, GroupItemType.ChildGroup));
-        childGroup = GroupSettings.CreateGroup(Roles.UserToken.ServiceToken, GlobalProperties.cSiteID, "groups", GroupItemType.ChildGroup);
-        group.AddItem(new GroupItem(childGroup.GroupID, GroupItemType.ChildGroup));
+        GroupSettings group = GroupSettings.CreateGroup(Roles.UserToken.ServiceToken, GlobalProperties.cSiteID, txtNewGroupName.Text, GroupItemType.Groups);
+        GroupSettings childGroup = GroupSettings.CreateGroup(Roles.UserToken.ServiceToken, GlobalProperties.cSiteID, "kiosks", GroupItemType.Kiosks);
+        group.AddItem(new GroupItem(childGroup.GroupID, GroupItemType.Groups));
+        childGroup = GroupSettings.CreateGroup(Roles.UserToken.ServiceToken, GlobalProperties.cSiteID, "projects", GroupItemType.Projects);
+        group.AddItem(new GroupItem(childGroup.GroupID, GroupItemType.Groups));
+        childGroup = GroupSettings.CreateGroup(Roles.UserToken.ServiceToken, GlobalProperties.cSiteID, "groups", GroupItemType.Groups);
+        group.AddItem(new GroupItem(childGroup.GroupID, GroupItemType.Groups));
         group.SaveSettings(Roles.UserToken.ServiceToken);
-        parentGroup.AddItem(new GroupItem(group.GroupID, GroupItemType.ChildGroup));
+        parentGroup.AddItem(new GroupItem(group.GroupID, GroupItemType.Groups));
         parentGroup.SaveSettings(Roles.UserToken.ServiceToken);
         Response.Redirect("GroupManage.aspx?GID=" + group.GroupID + "&RID=" + RootGroupId);
     }
@@ -327,7 +333,7 @@ public partial class Addons_LWContentDistributionAddon_GroupManage : System.Web.
         CS_Utility_Lib.Database.Utils.ExecuteNonQuery("DELETE FROM tCatGroup WHERE group_id=" + group.GroupID, Database.UtilityFunctions.GetDBConnection());
         for (int i = 0; i < group.Count; i++)
         {
-            if (group[i].ItemType == GroupItemType.ChildGroup)
+            if (group[i].ItemType == GroupItemType.Groups)
             {
                 CS_Utility_Lib.Database.Utils.ExecuteNonQuery("DELETE FROM tCatGroup WHERE group_id=" + group[i].ChildItemID, Database.UtilityFunctions.GetDBConnection());
                 GroupSettings.DeleteGroup(group[i].ChildItemID, Roles.UserToken.ServiceToken);
@@ -350,7 +356,7 @@ public partial class Addons_LWContentDistributionAddon_GroupManage : System.Web.
         {
             GroupSettings parentGroup = new GroupSettings(RootGroupId.Value);
             DataTable dt = parentGroup.GetGroupChildrenDT(true, true);
-            DataRow[] results = dt.Select("ActualItemName='" + Database.UtilityFunctions.SmartFixStr(txtGroupName.Text) + "' AND ActualItemType=" + ((int)GroupItemType.ChildGroup));
+            DataRow[] results = dt.Select("ActualItemName='" + Database.UtilityFunctions.SmartFixStr(txtGroupName.Text) + "' AND ActualItemType=" + ((int)GroupItemType.Groups));
             if (results != null && results.Length > 0)
             {
                 GlobalProperties.AddStartupAlert(this, "A group already exists with the specified name.");
@@ -458,11 +464,11 @@ public partial class Addons_LWContentDistributionAddon_GroupManage : System.Web.
         GroupItemType type;
         if (tv == tvProjPicker)
         {
-            type = GroupItemType.Project;
+            type = GroupItemType.Projects;
         }
         else if (tv == tvKioskPicker)
         {
-            type = GroupItemType.Kiosk;
+            type = GroupItemType.Kiosks;
         }
         else
         {

@@ -59,12 +59,12 @@ public class Addons_MissedHBReport_MissedHBReport : System.Web.UI.Page, IRequire
         if (!IsPostBack)
         {
             // Filled only on first load so the user's selection survives postbacks.
-            GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, serverlib.Reports.KioskTimezoneType.Last, GlobalProperties.KioskTimezoneTypeDDLDefault);
+            GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, serverlib.Reports.KioskTimezoneType.ServerLocalTime, GlobalProperties.KioskTimezoneTypeDDLDefault);
 
             string strKioskName, strBranchName, strChainName;
             switch (GlobalProperties.cPageMode)
             {
-                case GlobalProperties.PageModes.SingleKiosk:
+                case GlobalProperties.PageModes.Kiosk:
                     strKioskName = strBranchName = strChainName = string.Empty;
                     UtilityFunctions.GetKioskNameFromID(
                         GlobalProperties.cSelectedKioskID, ref strKioskName, ref strBranchName, ref strChainName);
