@@ -155,11 +155,11 @@ public partial class Addons_BusinessManagement_AddBusinessUser : System.Web.UI.P
                 for (int i = 0; i < this.CheckColumn; i++)
                 {
                     e.Row.Cells[i].Attributes.Add("onclick",
-                        string.Format("SelectRow('{0}', '{1}', '{2}')", RowIdx.ToString(), gvBusUsers.ClientID, hdnChangeUserRows.ClientID));
+                        string.Format("SelectRow('{0}', '{1}', '{2}')", RowIdx.ToString(), gvUsers.ClientID, hdnChangeUserRows.ClientID));
                 }
 
                 e.Row.Cells[this.CheckColumn].Attributes.Add("onclick",
-                    string.Format("UpdateHdn('{0}', '{1}', '{2}')", RowIdx.ToString(), gvBusUsers.ClientID, hdnChangeUserRows.ClientID));
+                    string.Format("UpdateHdn('{0}', '{1}', '{2}')", RowIdx.ToString(), gvUsers.ClientID, hdnChangeUserRows.ClientID));
 
                 this.DataRowIdx++;
             }
@@ -196,7 +196,7 @@ public partial class Addons_BusinessManagement_AddBusinessUser : System.Web.UI.P
                 continue;
             }
 
-            iId = Convert.ToInt32(gvBusUsers.DataKeys[int.Parse(sRowIdx) - 1].Value);
+            iId = Convert.ToInt32(gvUsers.DataKeys[int.Parse(sRowIdx) - 1].Value);
 
             if (busUsers != null)
             {

@@ -165,7 +165,7 @@ public partial class Addons_BusinessManagement_BusinessDetail : System.Web.UI.Pa
             {
                 // if bIsConvertable is false, then the lblBusId.Text doesn't contain
                 // an integer string.  Probably because an error message is displayed.
-                oBus = new Synobex.BO.BusinessNS.Business(DBConnString, (long)GlobalProperties.cUsertoken.UserID);
+                oBus = new Synobex.BO.BusinessNS.Business(DBConnString, GlobalProperties.cUsertoken.UserID);
             }
 
             Synobex.BO.BaseNS.Address oAdd = new Synobex.BO.BaseNS.Address();
@@ -371,7 +371,9 @@ public partial class Addons_BusinessManagement_BusinessDetail : System.Web.UI.Pa
     {
         if (e.Row.RowType == DataControlRowType.DataRow)
         {
-            string stype = gvRetailLocations.DataKeys[LocRowIdx-1].Value.ToString();
+            // While the grid binds, a row is created before its data key is added, so the key is
+            // read from the row's data then.
+            string stype = (e.Row.DataItem != null ? DataBinder.Eval(e.Row.DataItem, gvRetailLocations.DataKeyNames[0]) : gvRetailLocations.DataKeys[LocRowIdx-1].Value).ToString();
             for (int i = 0; i < LocCheckColumn; i++)
             {
                 e.Row.Cells[i].Attributes.Add("onclick", String.Format("window.location='{0}'",
