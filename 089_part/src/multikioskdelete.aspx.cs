@@ -83,7 +83,7 @@ public class multi_kiosk_delete : System.Web.UI.Page, IRequiresSessionState
         }
         // Only site and project modes have a table to show. Any other mode leaves the page
         // unbound.
-        if (GlobalProperties.cPageMode != GlobalProperties.PageModes.ProjectMgmt && GlobalProperties.cPageMode != GlobalProperties.PageModes.SiteMgmt)
+        if (GlobalProperties.cPageMode != GlobalProperties.PageModes.Project && GlobalProperties.cPageMode != GlobalProperties.PageModes.Site)
         {
             return;
         }
@@ -104,12 +104,12 @@ public class multi_kiosk_delete : System.Web.UI.Page, IRequiresSessionState
     {
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.SiteMgmt:
+            case GlobalProperties.PageModes.Site:
                 btnCancel.NavigateUrl = "~/sitemgmt.aspx";
                 htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
                 cTable = MultiKioskDelete.GetTableForSite(GlobalProperties.cUsertoken, GlobalProperties.cSiteID, GlobalProperties.ShowInactiveProjSite, GlobalProperties.cDBConn);
                 break;
-            case GlobalProperties.PageModes.ProjectMgmt:
+            case GlobalProperties.PageModes.Project:
                 btnCancel.NavigateUrl = "~/projectmgmt.aspx";
                 htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
                 cTable = MultiKioskDelete.GetTableForProject(GlobalProperties.cUsertoken, GlobalProperties.cProjectID, GlobalProperties.ShowInactiveProjSite, GlobalProperties.cDBConn);
@@ -155,7 +155,7 @@ public class multi_kiosk_delete : System.Web.UI.Page, IRequiresSessionState
 
     protected void btnDelete_Click(object sender, EventArgs e)
     {
-        if (GlobalProperties.cPageMode != GlobalProperties.PageModes.ProjectMgmt && GlobalProperties.cPageMode != GlobalProperties.PageModes.SiteMgmt)
+        if (GlobalProperties.cPageMode != GlobalProperties.PageModes.Project && GlobalProperties.cPageMode != GlobalProperties.PageModes.Site)
         {
             return;
         }
@@ -390,7 +390,7 @@ public class MultiKioskDelete
         int[] projectIds = serverlib.Sites.UtilityFunctions.GetProjectIdsFromSiteId(siteId, true);
         foreach (int pId in projectIds)
         {
-            if (ut.DoesTokenAllow(RolePerms.SITE_MGMT_EDIT, pId, RoleAccessType.CHECKACCESS_PROJECT_ID))
+            if (ut.DoesTokenAllow(RolePerms.EditKiosksFull, pId, RoleAccessType.Project))
             {
                 return true;
             }
@@ -408,7 +408,7 @@ public class MultiKioskDelete
         int[] projectIds = serverlib.Sites.UtilityFunctions.GetProjectIdsFromSiteId(siteId, showActive);
         foreach (int pId in projectIds)
         {
-            if (ut.DoesTokenAllow(RolePerms.SITE_MGMT_EDIT, pId, RoleAccessType.CHECKACCESS_PROJECT_ID))
+            if (ut.DoesTokenAllow(RolePerms.EditKiosksFull, pId, RoleAccessType.Project))
             {
                 hasPerm = true;
                 kioskIds.AddRange(serverlib.Projects.UtilityFunctions.GetKioskIdsForProjId(pId, showActive));
@@ -425,7 +425,7 @@ public class MultiKioskDelete
     }
     public static System.Data.DataTable GetTableForProject(UserToken ut, int projectId, bool showActive, System.Data.IDbConnection dbc)
     {
-        if (!ut.DoesTokenAllow(RolePerms.SITE_MGMT_EDIT, projectId, RoleAccessType.CHECKACCESS_PROJECT_ID))
+        if (!ut.DoesTokenAllow(RolePerms.EditKiosksFull, projectId, RoleAccessType.Project))
         {
             throw new serverlib.Users.Roles.TokenPermissionException("The user token provided does not have the necessary permissions to view this report.");
         }

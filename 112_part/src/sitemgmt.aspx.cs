@@ -12,7 +12,6 @@ using CS_Utility_Lib;
 using serverlib;
 using serverlib.Users.Roles;
 using serverlib.Configuration;
-using serverlib.Reporting;
 
 public partial class Sites : System.Web.UI.Page
 {
@@ -94,24 +93,24 @@ public partial class Sites : System.Web.UI.Page
         // rendered.
         if (MV_Main.GetActiveView() == Vw_SiteManagement)
         {
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SiteSettings, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SITE_GLOBAL_SETTINGS, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_AddProject, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJ_CREATE, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ContentManagement, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.CONT_MANAGER, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_CstmPropSrch, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJ_CREATE, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SysCmdMgmt, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.CMD_MGMT, GlobalProperties.cSiteID, RoleAccessType.Access));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SiteSettings, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditSiteConfig, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_AddProject, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditProjectsFull, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ContentManagement, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditSiteRevisions, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_CstmPropSrch, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditProjectsFull, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SysCmdMgmt, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditSiteSystemCommands, GlobalProperties.cSiteID, RoleAccessType.Site));
             // This line reads LB_SysCmdMgmt.Enabled, so it must stay below the line that sets it.
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SrvrCmdMgmt, LB_SysCmdMgmt.Enabled);
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SysCmdConfig, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.CMD_CONFIG_EDIT, GlobalProperties.cSiteID, RoleAccessType.Access));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SysCmdConfig, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ConfigSiteSysCmds, GlobalProperties.cSiteID, RoleAccessType.Site));
             // This is tied to content-management access and must come after LB_ContentManagement
             // is set.
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnContentAudit, LB_ContentManagement.Enabled);
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SiteNotifications, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.NOTIFIER_MGMT, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SiteFailureMgr, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.NOTIFIER_ERRORMGMT, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_StatsCatMgmt, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.CATEGORY_STATISTICS, GlobalProperties.cSiteID, RoleAccessType.Access));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SiteNotifications, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditNotificationsSite, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SiteFailureMgr, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditFailureAlertsSite, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_StatsCatMgmt, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditStatsCategoryRules, GlobalProperties.cSiteID, RoleAccessType.Site));
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MultiDeleteKiosks, MultiKioskDelete.HasSitePermission(GlobalProperties.cUsertoken, GlobalProperties.cSiteID, GlobalProperties.cDBConn));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_QuietHours, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.NOTIFIER_ERRORMGMT, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBFEditCompTypes, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.MTBF_COMPONENTS, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBFSiteComponents, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.MTBF_SITE_COMPONENTS, GlobalProperties.cSiteID, RoleAccessType.Access));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_QuietHours, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditFailureAlertsSite, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBFEditCompTypes, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditMTBFComponentTypes, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBFSiteComponents, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditSiteMTBFKioskComponents, GlobalProperties.cSiteID, RoleAccessType.Site));
             // This also copies LB_ContentManagement's state. Visibility is set on the next line
             // and is separate from enablement.
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnFileManager, LB_ContentManagement.Enabled);
@@ -122,24 +121,24 @@ public partial class Sites : System.Web.UI.Page
 
         if (MV_Main.GetActiveView() == Vw_Reports)
         {
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_OverviewReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.OVERVIEW_RPRT, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskPropertyReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KIOSK_PROPERTY_RPRT, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_TraversalReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.TRAVERSAL_RPRT, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SessionStats, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SSN_STAT_RPRT, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_PageStats, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PAGE_STAT_RPRT, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SessionPageList, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SSN_PAGE_RPRT, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskUsageOverviewReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SSN_STAT_RPRT, GlobalProperties.cSiteID, RoleAccessType.Access));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_OverviewReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewSiteOverviewReport, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskPropertyReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewSiteKioskPropertiesReport, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_TraversalReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewSiteTraversalReport, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SessionStats, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewSiteSessionStatsReport, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_PageStats, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewSitePageStatsReport, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SessionPageList, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewSiteSessionPageListReport, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskUsageOverviewReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewSiteSessionStatsReport, GlobalProperties.cSiteID, RoleAccessType.Site));
             // The chart copies the usage-overview link, so the order of these two lines matters.
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskUsageChart, LB_KioskUsageOverviewReport.Enabled);
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskMonthlyComparisonReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SSN_STAT_RPRT, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskCreationReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SSN_STAT_RPRT, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_DatabaseInformation, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SSN_STAT_RPRT, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ServerActivityReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SSN_STAT_RPRT, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_AppLogReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SITE_STATS, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_Uptime_Chart, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KIOSK_DOWNTIME_RPRT, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBF_Status, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.MTBF_SITE_REPORT, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBF_Devices, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.MTBF_SITE_REPORT, GlobalProperties.cSiteID, RoleAccessType.Access));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskHistory, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KIOSK_PROPERTY_RPRT, GlobalProperties.cSiteID, RoleAccessType.Access));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskMonthlyComparisonReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewSiteSessionStatsReport, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskCreationReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewSiteSessionStatsReport, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_DatabaseInformation, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewSiteSessionStatsReport, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ServerActivityReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewSiteSessionStatsReport, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_AppLogReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewSiteAppLogReport, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_Uptime_Chart, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewSiteUptimeChart, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBF_Status, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewSiteMTBFKioskCompStatus, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBF_Devices, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewSiteMTBFKioskCompStatus, GlobalProperties.cSiteID, RoleAccessType.Site));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskHistory, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewSiteKioskPropertiesReport, GlobalProperties.cSiteID, RoleAccessType.Site));
             // The three chart links copy the statistics links above. Print charts share the
             // page-stats permission.
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_PageStats_Charts, LB_PageStats.Enabled);
