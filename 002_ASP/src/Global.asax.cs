@@ -86,6 +86,14 @@ namespace ASP
         {
             System.Threading.Thread.CurrentThread.CurrentCulture = GlobalProperties.cBrowserCulture;
         }
+        void Application_EndRequest(object sender, EventArgs e)
+        {
+            // The request's own connection (GlobalProperties.cDBConn) is closed with the request;
+            // Mono does not reclaim a connection that is only dropped.
+            IDisposable conn = Context.Items["GlobalProperties_cDBConn"] as IDisposable;
+            if (conn != null)
+                conn.Dispose();
+        }
         void Application_AcquireRequestState(object sender, EventArgs e)
         {
 
