@@ -151,7 +151,7 @@ namespace ASP
                         }
                     }
 
-                    Response.Redirect("~/login.aspx", true);
+                    Response.Redirect(lPath.StartsWith("/m/") ? "~/m/login.aspx" : "~/login.aspx", true);
                 }
             }
 
