@@ -152,6 +152,11 @@ public class GlobalProperties
 
             return cAuthResult.UserToken;
         }
+        set
+        {
+            // The mobile sign-in keeps a bare token; null signs the session out.
+            cAuthResult = new AuthResult { UserToken = value };
+        }
     }
 
     public static AuthResult cAuthResult
@@ -759,6 +764,82 @@ public class GlobalProperties
             strCssClass = strCssClass.Replace("m_item", "m_item_disabled");
             strCssClass = strCssClass.Replace("Sentinl", "m_item_");
             lnkButton.CssClass = strCssClass;
+        }
+    }
+
+    /// <summary>
+    /// What the mobile console (~/m/) shows: the signed-in user's sites, the current site's
+    /// projects, the current group's items and the current project's kiosks.
+    /// </summary>
+    public static class MobileProperties
+    {
+        public enum MobileAppMode
+        {
+            None = 0,
+            Android = 1,
+        }
+
+        /// <summary>
+        /// The mobile application the console serves. It is the Android application (the master
+        /// page loads its AndroidApp.js); no request names another, so every session is in
+        /// Android mode.
+        /// </summary>
+        public static MobileAppMode cAppMode
+        {
+            get
+            {
+                return MobileAppMode.Android;
+            }
+        }
+
+        /// <summary>
+        /// The group shown on the site view (the mobile master chooses it on each page).
+        /// </summary>
+        public static int cGroupID
+        {
+            get
+            {
+                // Returns 0 when no group of type int is stored for the current site.
+                if ((HttpContext.Current.Session["cMobileGroupID_" + cSiteID] == null) || (HttpContext.Current.Session["cMobileGroupID_" + cSiteID].GetType() != typeof(int)))
+                    return 0;
+                return Convert.ToInt32(HttpContext.Current.Session["cMobileGroupID_" + cSiteID]);
+            }
+            set
+            {
+                HttpContext.Current.Session["cMobileGroupID_" + cSiteID] = value;
+            }
+        }
+
+        public static DataTable cSiteList
+        {
+            get
+            {
+                return MainMenu.GetSiteListDT(cUsertoken, ShowInactiveProjSite, cDBConn);
+            }
+        }
+
+        public static DataTable cProjectList
+        {
+            get
+            {
+                return MainMenu.GetProjectListDT(cUsertoken, cSiteID, ShowInactiveProjSite, cDBConn);
+            }
+        }
+
+        public static DataTable cGroupList
+        {
+            get
+            {
+                return new serverlib.Groups.GroupSettings(cGroupID, cDBConn).GetGroupChildrenDT(ShowInactiveProjSite, cDBConn);
+            }
+        }
+
+        public static DataTable cKioskList
+        {
+            get
+            {
+                return serverlib.Kiosks.UtilityFunctions.GetProjectKioskListDT(cUsertoken, cProjectID, ShowInactiveProjSite, cDBConn);
+            }
         }
     }
 
