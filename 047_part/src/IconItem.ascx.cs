@@ -51,6 +51,8 @@ public class m_controls_IconItem : System.Web.UI.UserControl {
         ProjectOverview,
         [StringValue("sites")]
         Site,
+        [StringValue("folder")]
+        Folder,
     }
 
     /// <summary>

@@ -57,7 +57,7 @@ public partial class m_KioskStatus : System.Web.UI.Page {
             this.ResetRedirectUrl = Request.UrlReferrer;
             Master.Body.Attributes.Add("class", "kioskdash");
             string settingName, settingValue;
-            Kiosks.UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID, GlobalProperties.cDBConn, out settingName, out settingValue);
+            serverlib.Kiosks.UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID, GlobalProperties.cDBConn, out settingName, out settingValue);
             Master.TopBannerTitle = String.Format("<table style='margin-top:-10px;'><tr><td>Kiosk:</td><td>{0}</td></tr><tr><td>Unit:</td><td>{1}</td></tr></table>", HttpUtility.HtmlEncode(settingName), HttpUtility.HtmlEncode(settingValue));
 
             // KioskStatusId.Value throws when the ksid query value is missing or not an integer.
@@ -67,11 +67,11 @@ public partial class m_KioskStatus : System.Web.UI.Page {
             // KioskStatus.Value throws when ks is missing, not an integer, or not a defined
             // FailStatusType; any value other than Danger or Warning gets the "ok" class.
             switch (KioskStatus.Value) {
-                case FailStatusType.Danger: statusClass = "err"; break;
-                case FailStatusType.Warning: statusClass = "warn"; break;
+                case FailStatusType.StatusKioskError: statusClass = "err"; break;
+                case FailStatusType.StatusKioskWarning: statusClass = "warn"; break;
                 default: statusClass = "ok"; break;
             }
-            sb.AppendFormat("<li class='{0}'><div class='c'><span class='l'>Status:</span></div>{1}</li>", statusClass, Kiosks.UtilityFunctions.GetFailStatusDescription(KioskStatus.Value));
+            sb.AppendFormat("<li class='{0}'><div class='c'><span class='l'>Status:</span></div>{1}</li>", statusClass, serverlib.Kiosks.UtilityFunctions.GetFailStatusDescription(KioskStatus.Value));
             foreach (DataRow row in reasonsTable.Rows) {
                 // Hard occurrences list only the short description; others append the count, so
                 // fail_count 3 renders as "Desc (3)".
@@ -82,7 +82,7 @@ public partial class m_KioskStatus : System.Web.UI.Page {
     }
 
     protected void btnReset_Click(object sender, EventArgs e) {
-        Kiosks.UtilityFunctions.ResetKioskStatus(UserToken.ServiceToken, GlobalProperties.cSelectedKioskID, true, GlobalProperties.cDBConn);
+        serverlib.Kiosks.UtilityFunctions.ResetKioskStatus(UserToken.ServiceToken, GlobalProperties.cSelectedKioskID, true, GlobalProperties.cDBConn);
         // Redirects to the page captured on first load; Response.Redirect with true ends the
         // request here, so nothing after this line runs.
         Response.Redirect(this.ResetRedirectUrl.ToString(), true);

@@ -21,6 +21,7 @@ using serverlib.Reports.StatsUpload;
 using serverlib.Reports.FailureStatus;
 using serverlib.Reports;
 using serverlib;
+using ASP;
 using UserToken = serverlib.Users.Roles.UserToken;
 
 public class m_KioskView : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState  {
@@ -145,7 +146,7 @@ public class m_KioskView : System.Web.UI.Page, System.Web.SessionState.IRequires
         if (!IsPostBack) {
             Master.Body.Attributes.Add("class", "kioskdash");
             string kioskName, unitName;
-            UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID, GlobalProperties.cDBConn, out kioskName, out unitName);
+            serverlib.Kiosks.UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID, GlobalProperties.cDBConn, out kioskName, out unitName);
             
             Master.TopBannerTitle = string.Format(@"<span class=""kioskrow""><span class=""lbl"">Kiosk:</span>{0}</span><span class=""unitrow""><span class=""lbl"">Unit:</span>{1}</span>",
                 HttpUtility.HtmlEncode(kioskName),
@@ -190,7 +191,7 @@ public class m_KioskView : System.Web.UI.Page, System.Web.SessionState.IRequires
 
     private void BindDashboard(bool forceRefresh) {
         DataTable dt = HistoryReport.GetHistoryDT(UserToken.ServiceToken, GlobalProperties.cSelectedKioskID, 1, GlobalProperties.cDBConn);
-        FailStatusType kioskSev = FailStatusType.OK;
+        FailStatusType kioskSev = FailStatusType.StatusKioskNormal;
         // The value is checked as numeric and as a defined FailStatusType before the cast.
         // Anything else leaves the status at OK.
         if (dt.Rows.Count > 0 && Utils.IsNumeric(dt.Rows[0]["severity_level"].ToString()) &&
@@ -199,7 +200,7 @@ public class m_KioskView : System.Web.UI.Page, System.Web.SessionState.IRequires
         }
         // The status item links to the status page only for a non-OK severity. The OK branch below
         // clears the handler, so a link set on an earlier bind does not persist.
-        if (kioskSev != FailStatusType.OK && dt.Rows.Count > 0) {
+        if (kioskSev != FailStatusType.StatusKioskNormal && dt.Rows.Count > 0) {
             liKioskStatus.Attributes["onclick"] = string.Format(
                 @"window.location = '{0}?ksid={1}&ks={2}';",
                 ResolveClientUrl("~/m/KioskStatus.aspx"),
@@ -207,11 +208,11 @@ public class m_KioskView : System.Web.UI.Page, System.Web.SessionState.IRequires
                 dt.Rows[0]["severity_level"]);
         }
         switch(kioskSev) {
-            case FailStatusType.Failure:
+            case FailStatusType.StatusKioskError:
                 liKioskStatus.Attributes["class"] = "err";
                 litKioskStatus.Text = "Error";
                 break;
-            case FailStatusType.Warning:
+            case FailStatusType.StatusKioskWarning:
                 liKioskStatus.Attributes["class"] = "warn";
                 litKioskStatus.Text = "Warning";
                 break;
@@ -272,13 +273,13 @@ public class m_KioskView : System.Web.UI.Page, System.Web.SessionState.IRequires
         }
 
         dt = PageStatsReport.GetKioskPageStatsReport(UserToken.ServiceToken,
-            GlobalProperties.cSelectedKioskID, DateTime.Today, DateTime.Now, PageStatsReportMode.Hour,
-            null, KioskTimezoneType.Server, GlobalProperties.cDBConn);
+            GlobalProperties.cSelectedKioskID, DateTime.Today, DateTime.Now, PageStatsReportMode.Title,
+            null, KioskTimezoneType.ServerLocalTime, GlobalProperties.cDBConn);
         litPageHits.Text = (dt.Rows.Count - 1).ToString();
 
         SessionStatsReport report = SessionStatsReport.GetKioskReport(UserToken.ServiceToken,
             GlobalProperties.cSelectedKioskID,
-            DateTime.Today, DateTime.Now, KioskTimezoneType.Server,
+            DateTime.Today, DateTime.Now, KioskTimezoneType.ServerLocalTime,
             GlobalProperties.cDBConn);
         litSessions.Text = report.SessionCount.ToString();
         // A negative total session length is shown as N/A instead of being formatted.
@@ -349,13 +350,13 @@ public class m_KioskView : System.Web.UI.Page, System.Web.SessionState.IRequires
         // Warning and Information get no color bar.
         switch ((EventLogEntryType)(int)DataBinder.Eval(e.DataItem, "EntryType")) {
             case EventLogEntryType.Error:
-                e.ListItem.ColorBar = m_controls_ListItem.ColorBarModes.Error;
+                e.ListItem.ColorBar = m_controls_ListItem.ColorBarModes.Red;
                 break;
             case EventLogEntryType.Warning:
-                e.ListItem.ColorBar = m_controls_ListItem.ColorBarModes.Warning;
+                e.ListItem.ColorBar = m_controls_ListItem.ColorBarModes.Yellow;
                 break;
             case EventLogEntryType.Information:
-                e.ListItem.ColorBar = m_controls_ListItem.ColorBarModes.Info;
+                e.ListItem.ColorBar = m_controls_ListItem.ColorBarModes.Green;
                 break;
             default:
                 e.ListItem.ColorBar = m_controls_ListItem.ColorBarModes.None;

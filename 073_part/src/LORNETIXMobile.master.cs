@@ -58,13 +58,13 @@ public partial class m_LORNETIXMobile : MasterPage {
         get {
             int gid;
             if (!int.TryParse(Request.QueryString["gid"], out gid))
-                return Sites.UtilityFunctions.GetGroupIdFromSiteId(GlobalProperties.cSiteID, GlobalProperties.cDBConn);
+                return serverlib.Sites.UtilityFunctions.GetGroupIdFromSiteId(GlobalProperties.cSiteID, GlobalProperties.cDBConn);
 
-            int groupSiteId = Sites.UtilityFunctions.GetSiteIdFromGroupId(gid, GlobalProperties.cDBConn);
+            int groupSiteId = serverlib.Sites.UtilityFunctions.GetSiteIdFromGroupId(gid, GlobalProperties.cDBConn);
             // A group from another site is replaced by the current site's group instead of being
             // dropped.
             if (groupSiteId != GlobalProperties.cSiteID) {
-                return Sites.UtilityFunctions.GetGroupIdFromSiteId(GlobalProperties.cSiteID, GlobalProperties.cDBConn);
+                return serverlib.Sites.UtilityFunctions.GetGroupIdFromSiteId(GlobalProperties.cSiteID, GlobalProperties.cDBConn);
             }
 
             return gid;
@@ -77,7 +77,7 @@ public partial class m_LORNETIXMobile : MasterPage {
             if (!int.TryParse(Request.QueryString["pid"], out pid))
                 return null;
 
-            int projectSiteId = Sites.UtilityFunctions.GetSiteIdFromProjectId(pid, GlobalProperties.cDBConn);
+            int projectSiteId = serverlib.Sites.UtilityFunctions.GetSiteIdFromProjectId(pid, GlobalProperties.cDBConn);
             if (projectSiteId != GlobalProperties.cSiteID) {
                 return null;
             }
@@ -92,7 +92,7 @@ public partial class m_LORNETIXMobile : MasterPage {
             if (!int.TryParse(Request.QueryString["kid"], out kid))
                 return null;
 
-            int kioskSiteId = (int)Sites.UtilityFunctions.GetSiteIdFromKioskId(kid, GlobalProperties.cDBConn);
+            int kioskSiteId = (int)serverlib.Sites.UtilityFunctions.GetSiteIdFromKioskId(kid, GlobalProperties.cDBConn);
             if (kioskSiteId != GlobalProperties.cSiteID) {
                 return null;
             }
@@ -188,15 +188,15 @@ public partial class m_LORNETIXMobile : MasterPage {
             GlobalProperties.cSiteID = testId;
         }
         if (!string.IsNullOrEmpty(c.Values["GroupID"]) && int.TryParse(c.Values["GroupID"], out testId)
-            && Sites.UtilityFunctions.GetSiteIdFromGroupId(testId, GlobalProperties.cDBConn) == GlobalProperties.cSiteID) {
+            && serverlib.Sites.UtilityFunctions.GetSiteIdFromGroupId(testId, GlobalProperties.cDBConn) == GlobalProperties.cSiteID) {
             GlobalProperties.MobileProperties.cGroupID = testId;
         }
         if (!string.IsNullOrEmpty(c.Values["ProjectID"]) && int.TryParse(c.Values["ProjectID"], out testId)
-            && Sites.UtilityFunctions.GetSiteIdFromProjectId(testId, GlobalProperties.cDBConn) == GlobalProperties.cSiteID) {
+            && serverlib.Sites.UtilityFunctions.GetSiteIdFromProjectId(testId, GlobalProperties.cDBConn) == GlobalProperties.cSiteID) {
             GlobalProperties.cProjectID = testId;
         }
         if (!string.IsNullOrEmpty(c.Values["KioskID"]) && int.TryParse(c.Values["KioskID"], out testId)
-            && (int)Sites.UtilityFunctions.GetSiteIdFromKioskId(testId, GlobalProperties.cDBConn) == GlobalProperties.cSiteID) {
+            && (int)serverlib.Sites.UtilityFunctions.GetSiteIdFromKioskId(testId, GlobalProperties.cDBConn) == GlobalProperties.cSiteID) {
             GlobalProperties.cSelectedKioskID = testId;
         }
 

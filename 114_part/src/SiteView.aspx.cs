@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Web.UI;
 using serverlib.Groups;
+using ASP;
 
 public class m_SiteView : Page
 {
@@ -117,7 +118,7 @@ public class m_SiteView : Page
 
         switch (itemType)
         {
-            case GroupItemType.Group:
+            case GroupItemType.Groups:
                 e.IconItem.Icon = m_controls_IconItem.Icons.Group;
                 // ti=2 reopens this page on the group tab, so a nested group shows its members
                 // rather than the default tab. This depends on the group tab staying third in
@@ -125,14 +126,14 @@ public class m_SiteView : Page
                 e.IconItem.NavigateURL = string.Format("~/m/SiteView.aspx?sid={0}&gid={1}&ti=2",
                     GlobalProperties.cSiteID, itemId);
                 break;
-            case GroupItemType.Project:
+            case GroupItemType.Projects:
                 e.IconItem.Icon = m_controls_IconItem.Icons.Project;
                 // Project and kiosk links carry the current group id, while the group link above
                 // carries the selected item's id instead.
                 e.IconItem.NavigateURL = string.Format("~/m/ProjectView.aspx?sid={0}&gid={1}&pid={2}",
                     GlobalProperties.cSiteID, GlobalProperties.MobileProperties.cGroupID, itemId);
                 break;
-            case GroupItemType.Kiosk:
+            case GroupItemType.Kiosks:
                 e.IconItem.Icon = m_controls_IconItem.Icons.Kiosk;
                 // The project id comes from the current global context, not from the item row.
                 e.IconItem.NavigateURL = string.Format("~/m/KioskView.aspx?sid={0}&gid={1}&pid={2}&kid={3}",

@@ -1,0 +1,11 @@
+// Controls declared in the page's markup (site/m/) that its code-behind uses, and the typed master.
+public partial class m_Login
+{
+    protected global::System.Web.UI.WebControls.TextBox txtUser;
+    protected global::System.Web.UI.WebControls.TextBox txtPass;
+
+    public new global::m_LORNETIXMobile Master
+    {
+        get { return (global::m_LORNETIXMobile)base.Master; }
+    }
+}

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="m_controls_IconItem" %>
+<asp:Literal ID="litContent" runat="server" />

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="m_controls_ListItem" %>
+<asp:Literal ID="litContent" runat="server" />
