@@ -110,7 +110,8 @@ public partial class m_LORNETIXMobile : MasterPage {
 
         // SiteID is applied first on purpose: the GroupID, ProjectID and KioskID getters compare
         // against GlobalProperties.cSiteID, so they are checked against the newly chosen site.
-        if (!IsPostBack) {
+        // Nothing is chosen before sign-in (the login page): there is no site list or site yet.
+        if (!IsPostBack && GlobalProperties.cUsertoken != null) {
             // Each getter re-parses the query string and may query the database, so reading
             // HasValue and then Value does the lookup twice.
             if (this.SiteID.HasValue)
@@ -187,15 +188,16 @@ public partial class m_LORNETIXMobile : MasterPage {
             && IsListedSite(testId)) {
             GlobalProperties.cSiteID = testId;
         }
-        if (!string.IsNullOrEmpty(c.Values["GroupID"]) && int.TryParse(c.Values["GroupID"], out testId)
+        // An id of 0 is no choice (the state cookie is written before anything is chosen).
+        if (!string.IsNullOrEmpty(c.Values["GroupID"]) && int.TryParse(c.Values["GroupID"], out testId) && testId > 0
             && serverlib.Sites.UtilityFunctions.GetSiteIdFromGroupId(testId, GlobalProperties.cDBConn) == GlobalProperties.cSiteID) {
             GlobalProperties.MobileProperties.cGroupID = testId;
         }
-        if (!string.IsNullOrEmpty(c.Values["ProjectID"]) && int.TryParse(c.Values["ProjectID"], out testId)
+        if (!string.IsNullOrEmpty(c.Values["ProjectID"]) && int.TryParse(c.Values["ProjectID"], out testId) && testId > 0
             && serverlib.Sites.UtilityFunctions.GetSiteIdFromProjectId(testId, GlobalProperties.cDBConn) == GlobalProperties.cSiteID) {
             GlobalProperties.cProjectID = testId;
         }
-        if (!string.IsNullOrEmpty(c.Values["KioskID"]) && int.TryParse(c.Values["KioskID"], out testId)
+        if (!string.IsNullOrEmpty(c.Values["KioskID"]) && int.TryParse(c.Values["KioskID"], out testId) && testId > 0
             && (int)serverlib.Sites.UtilityFunctions.GetSiteIdFromKioskId(testId, GlobalProperties.cDBConn) == GlobalProperties.cSiteID) {
             GlobalProperties.cSelectedKioskID = testId;
         }
