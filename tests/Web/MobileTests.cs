@@ -18,10 +18,13 @@ namespace Tests.Web
 
         public MobileTests(ConsoleSite site) { _site = site; }
 
+        /// <summary>A browser of the mobile application (an Android web view).</summary>
+        Browser Phone() => new Browser(_site) { UserAgent = "Mozilla/5.0 (Linux; Android 13; Pixel 7) AppleWebKit/537.36 Chrome/120.0 Mobile Safari/537.36" };
+
         [Fact]
         public void AdminSignsInSeesTheSiteListAndOpensTheDefaultSite()
         {
-            var b = new Browser(_site);
+            var b = Phone();
             b.MobileSignIn("admin", "admin");
             // the site list opens the only site itself; with more sites it lists them
             if (b.Page == "/m/sitelist.aspx")
@@ -39,7 +42,7 @@ namespace Tests.Web
         {
             string kiosk = KioskExample.NewName("m");
             int kid = MobileKiosk.Register(kiosk);
-            var b = new Browser(_site);
+            var b = Phone();
             b.MobileSignIn("admin", "admin");
             b.OpenSite(MobileKiosk.SiteOf(kid));
             b.Follow("ProjectView.aspx?sid=" + MobileKiosk.SiteOf(kid) + "&pid=" + MobileKiosk.ProjectOf(kid));
@@ -58,7 +61,7 @@ namespace Tests.Web
         {
             string kiosk = KioskExample.NewName("m");
             int kid = MobileKiosk.Register(kiosk);
-            var b = new Browser(_site);
+            var b = Phone();
             b.MobileSignIn("admin", "admin");
             MobileKiosk.Open(b, kid);
             // a kiosk in order links nowhere
@@ -91,7 +94,7 @@ namespace Tests.Web
                 "EV@Time=" + time, "EV@Source=DormeRo", "EV=Routine entry"));
             Assert.StartsWith("OK", KioskExample.Send(kiosk, "mon_kiosk_event_upload", "EV@Log_num=2", "EV@Database=1", "EV@Event_ID=4712", "EV@Type=1",
                 "EV@Time=" + time, "EV@Source=DormeRo", "EV@urgent_flag=1", "EV=Printer jammed"));
-            var b = new Browser(_site);
+            var b = Phone();
             b.MobileSignIn("admin", "admin");
             MobileKiosk.Open(b, kid);
             // the mobile view lists the urgent entries of the DormeRo log
@@ -113,7 +116,7 @@ namespace Tests.Web
         [Fact]
         public void AWrongPasswordIsRefusedWithThePagesMessage()
         {
-            var b = new Browser(_site);
+            var b = Phone();
             b.MobileSignIn("admin", "not-the-password");
             Assert.Equal("/m/login.aspx", b.Page);
             Assert.Contains("alert('Invalid Logon or Password.');", b.Html);
@@ -122,7 +125,7 @@ namespace Tests.Web
         [Fact]
         public void APageOpenedWithoutSigningInGoesToItsSignInPage()
         {
-            var b = new Browser(_site);
+            var b = Phone();
             Assert.Equal(HttpStatusCode.OK, b.Open("m/SiteView.aspx?sid=1"));
             Assert.Equal("/m/login.aspx", b.Page);
             Assert.Contains("<h1>Server Login</h1>", b.Html);

@@ -780,15 +780,16 @@ public class GlobalProperties
         }
 
         /// <summary>
-        /// The mobile application the console serves. It is the Android application (the master
-        /// page loads its AndroidApp.js); no request names another, so every session is in
-        /// Android mode.
+        /// The mobile application the request comes from: the Android application (the master
+        /// page loads its AndroidApp.js), known by its web view's User-Agent; None for any other
+        /// browser, which the mobile master refuses.
         /// </summary>
         public static MobileAppMode cAppMode
         {
             get
             {
-                return MobileAppMode.Android;
+                string agent = HttpContext.Current.Request.UserAgent;
+                return (agent != null && agent.Contains("Android")) ? MobileAppMode.Android : MobileAppMode.None;
             }
         }
 
