@@ -9,10 +9,7 @@ using System.Web.UI.HtmlControls;
 using serverlib.Reports.DatabaseInformation;
 using CS_Utility_Lib.Database;
 using CS_Utility_Lib;
-using serverlib.Logging;
-using serverlib.Authentication;
 using serverlib.Database;
-using serverlib.Encryption;
 
 public partial class database_information : System.Web.UI.Page
 {
@@ -110,7 +107,7 @@ public partial class database_information : System.Web.UI.Page
                 break;
             default:
                 dtTableSizes = KioskDatabaseInformation.GetDatabaseTableSizesReport(GlobalProperties.cUsertoken, GlobalProperties.cDBConn);
-                if (Settings.DataBaseType == LORNETIXDatabaseType.MSSQL)
+                if (Settings.DataBaseType == LORNETIXDatabaseType.DB_MSSQL)
                 {
                     dtLogSize = KioskDatabaseInformation.GetDatabaseLogSizeReport(GlobalProperties.cUsertoken, GlobalProperties.cDBConn);
                 }
@@ -125,7 +122,7 @@ public partial class database_information : System.Web.UI.Page
                 // The sort is set on DefaultView, which both grids bind to, and ToTable in the CSV
                 // export keeps this order.
                 dv.Sort = "name";
-                if (Settings.DataBaseType != LORNETIXDatabaseType.MySQL)
+                if (Settings.DataBaseType != LORNETIXDatabaseType.DB_MYSQL41)
                 {
                     // Only show info for current database.
                     DataRow[] rowsToDelete;
@@ -145,9 +142,9 @@ public partial class database_information : System.Web.UI.Page
 
     private void ShowReport()
     {
-        if (GlobalProperties.cPageMode == GlobalProperties.PageModes.Server)
+        if (GlobalProperties.cPageMode == GlobalProperties.PageModes.Unknown)
         {
-            if (Settings.DataBaseType == LORNETIXDatabaseType.MySQL)
+            if (Settings.DataBaseType == LORNETIXDatabaseType.DB_MYSQL41)
             {
                 gvDatabaseLogSizesMSSQL.Visible = false;
                 gvDatabaseSizesMSSQL.Visible = false;

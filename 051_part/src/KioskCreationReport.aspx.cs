@@ -121,7 +121,7 @@ public partial class KioskCreationReport : Page
                 string kioskName = null;       // to be filled in
                 string kioskUnitName = null;   // to be filled in
                 string kioskDescription = null;// to be filled in
-                if (serverlib.Kiosks.UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID, out kioskName, out kioskUnitName, out kioskDescription))
+                if (serverlib.Kiosks.UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID, ref kioskName, ref kioskUnitName, ref kioskDescription))
                 {
                     Ctrl_headertextpanel1.Text = "<b>Kiosk: </b>" + HttpUtility.HtmlEncode(kioskName) + "<b> | Unit: </b>" + HttpUtility.HtmlEncode(kioskUnitName) +
                                                  "<div class='desc'><b>Description: </b>" + ((kioskDescription.Length > 0) ? HttpUtility.HtmlEncode(kioskDescription) : "...") + "</div>";

@@ -8,15 +8,12 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using serverlib;
-using serverlib.Addons.DeviceManager;
-using serverlib.Downloads;
 using serverlib.Groups;
 using serverlib.Kiosks;
 using serverlib.Projects;
-using serverlib.Sessions;
 using serverlib.Sites;
 using serverlib.Users;
-using serverlib.Kiosks.KioskHistory;
+using static serverlib.Kiosks.KioskHistory;
 using serverlib.Reports.KioskHistory;
 using CS_Utility_Lib.Database;
 
@@ -109,7 +106,7 @@ public partial class KioskHistoryReport : System.Web.UI.Page
         ((lornetix)Master).LeftNavHidden = true;
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.pmKiosk:
+            case GlobalProperties.PageModes.Kiosk:
                 Ctrl_headertextpanel1.Text = "KIOSK";
 
                 {
@@ -127,13 +124,13 @@ public partial class KioskHistoryReport : System.Web.UI.Page
                     }
                 }
                 break;
-            case GlobalProperties.PageModes.pmProject:
+            case GlobalProperties.PageModes.Project:
                 Ctrl_headertextpanel1.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
                 break;
-            case GlobalProperties.PageModes.pmSite:
+            case GlobalProperties.PageModes.Site:
                 Ctrl_headertextpanel1.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
                 break;
-            case GlobalProperties.PageModes.pmGroup:
+            case GlobalProperties.PageModes.Group:
                 Ctrl_headertextpanel1.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
                 break;
             default:
@@ -166,7 +163,7 @@ public partial class KioskHistoryReport : System.Web.UI.Page
         DateTime StartDateTime = dpStartDateTimespan.Value;
         DateTime EndDateTime = dpEndDateTimespan.Value;
 
-        KioskHistoryEventType eventType = KioskHistoryEventType.Undefined;
+        KioskHistoryEventType eventType = KioskHistoryEventType.None;
 
         // The drop-down values are the numeric values of KioskHistoryEventType, so a non-numeric
         // value would throw here.
@@ -174,13 +171,13 @@ public partial class KioskHistoryReport : System.Web.UI.Page
 
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.pmSite:
+            case GlobalProperties.PageModes.Site:
                 LastStatsData = serverlib.Reports.KioskHistory.KioskHistoryReport.GetSiteReport(GlobalProperties.cUsertoken, GlobalProperties.cSiteID, StartDateTime, EndDateTime, eventType, GlobalProperties.cDBConn);
                 break;
-            case GlobalProperties.PageModes.pmProject:
+            case GlobalProperties.PageModes.Project:
                 LastStatsData = serverlib.Reports.KioskHistory.KioskHistoryReport.GetProjectReport(GlobalProperties.cUsertoken, GlobalProperties.cProjectID, StartDateTime, EndDateTime, eventType, GlobalProperties.cDBConn);
                 break;
-            case GlobalProperties.PageModes.pmKiosk:
+            case GlobalProperties.PageModes.Kiosk:
                 LastStatsData = serverlib.Reports.KioskHistory.KioskHistoryReport.GetKioskReport(GlobalProperties.cUsertoken, GlobalProperties.cKioskID, StartDateTime, EndDateTime, eventType, GlobalProperties.cDBConn);
                 break;
             // Group mode and other page modes have no report, so the page shows the no-data label.

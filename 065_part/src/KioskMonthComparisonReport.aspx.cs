@@ -115,7 +115,7 @@ public partial class KioskMonthComparisonReport : System.Web.UI.Page
         ((WebTextEdit)numMinPages).Value = minPages != null ? Convert.ToInt32(minPages) : 1;
 
         // Populate select box for choosing timestamp type and select the default timestamp as the selected item
-        GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, serverlib.Reports.KioskTimezoneType.LocalTimeStamp, GlobalProperties.KioskTimezoneTypeDDLDefault);
+        GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, serverlib.Reports.KioskTimezoneType.KioskLocalTime | serverlib.Reports.KioskTimezoneType.ServerLocalTime, GlobalProperties.KioskTimezoneTypeDDLDefault);
 
         // Kiosk mode, set header name accordingly
         switch (GlobalProperties.cPageMode)

@@ -34,7 +34,7 @@ public partial class KioskUsageOverviewReport : System.Web.UI.Page
             // A missing or non-bool entry falls back to the global setting, so the cast below
             // cannot fail.
             if (ViewState["ShowInactive"] == null || ViewState["ShowInactive"].GetType() != typeof(bool))
-                ViewState["ShowInactive"] = serverlib.GlobalProperties.ShowInactiveProjSite;
+                ViewState["ShowInactive"] = GlobalProperties.ShowInactiveProjSite;
             return (bool)ViewState["ShowInactive"];
         }
         set
@@ -49,10 +49,10 @@ public partial class KioskUsageOverviewReport : System.Web.UI.Page
             // Resolution order is ViewState, then the saved user token, then 15.
             if (ViewState[_gridPageSizeName] == null)
             {
-                if (serverlib.GlobalProperties.cUsertoken[_gridPageSizeName] == null)
+                if (GlobalProperties.cUsertoken[_gridPageSizeName] == null)
                     ViewState[_gridPageSizeName] = 15;
                 else
-                    ViewState[_gridPageSizeName] = Convert.ToInt32(serverlib.GlobalProperties.cUsertoken[_gridPageSizeName]);
+                    ViewState[_gridPageSizeName] = Convert.ToInt32(GlobalProperties.cUsertoken[_gridPageSizeName]);
 
             }
             return Convert.ToInt32( ViewState[_gridPageSizeName] );
@@ -61,7 +61,7 @@ public partial class KioskUsageOverviewReport : System.Web.UI.Page
         {
             // Written to the user token as text and read back with Convert.ToInt32, so the value
             // persists beyond this page's ViewState.
-            serverlib.GlobalProperties.cUsertoken[_gridPageSizeName] = value.ToString();
+            GlobalProperties.cUsertoken[_gridPageSizeName] = value.ToString();
             ViewState[_gridPageSizeName] = value;
         }
     }
@@ -72,8 +72,8 @@ public partial class KioskUsageOverviewReport : System.Web.UI.Page
     {
         // Keeps the ViewState copy in step with the global setting before the page state is saved,
         // so the next RunReport filters with the current value.
-        if (ShowInactive != serverlib.GlobalProperties.ShowInactiveProjSite)
-            ShowInactive = serverlib.GlobalProperties.ShowInactiveProjSite;
+        if (ShowInactive != GlobalProperties.ShowInactiveProjSite)
+            ShowInactive = GlobalProperties.ShowInactiveProjSite;
 
         base.OnPreRender(e);
     }
@@ -94,7 +94,7 @@ public partial class KioskUsageOverviewReport : System.Web.UI.Page
         // been stored.
         this.numMinPages.Value = (tokenmin != null) ? Convert.ToInt32(tokenmin) : 1;
 
-        GlobalProperties.PopulateDateTimezoneTypeCombo(this.ddlTimestampType, KioskTimezoneType.Kiosk, GlobalProperties.KioskTimezoneTypeDDLDefault);
+        GlobalProperties.PopulateDateTimezoneTypeCombo(this.ddlTimestampType, KioskTimezoneType.KioskLocalTime | KioskTimezoneType.ServerLocalTime, GlobalProperties.KioskTimezoneTypeDDLDefault);
 
         this.ddlSort.Items.Add( new ListItem("Name", "0") );
         this.ddlSort.Items.Add( new ListItem("Session Cnt.", "1") );
@@ -105,7 +105,7 @@ public partial class KioskUsageOverviewReport : System.Web.UI.Page
             this.ddlSort.SelectedValue = tokensort;
 
         // set header text
-        switch (serverlib.GlobalProperties.cPageMode)
+        switch (GlobalProperties.cPageMode)
 
         {
             case GlobalProperties.PageModes.Kiosk:
@@ -149,22 +149,22 @@ public partial class KioskUsageOverviewReport : System.Web.UI.Page
         serverlib.Reports.KioskTimezoneType queryTimezone = (serverlib.Reports.KioskTimezoneType)Convert.ToInt32(ddlTimestampType.SelectedValue);
 
         //Store the currently selected minimum pages count value
-        serverlib.GlobalProperties.cUsertoken["KioskUsageOverviewReport_MinPages"] = this.numMinPages.Value.ToString();
+        GlobalProperties.cUsertoken["KioskUsageOverviewReport_MinPages"] = this.numMinPages.Value.ToString();
         // Each mode queries by its own current id; any other mode stores null, which ShowReport
         // shows as an empty grid.
-        switch (serverlib.GlobalProperties.cPageMode)
+        switch (GlobalProperties.cPageMode)
         {
             case GlobalProperties.PageModes.Kiosk:
-                LastStatsData = serverlib.Reports.KioskUsage.KioskUsageOverviewReport.GetKioskReport(GlobalProperties.cUsertoken, GlobalProperties.cSelectedKioskID, startDate, endDate, queryTimezone, (int)numMinPages.Value, ShowInactive, serverlib.GlobalProperties.cDBConn);
+                LastStatsData = serverlib.Reports.KioskUsage.KioskUsageOverviewReport.GetKioskReport(GlobalProperties.cUsertoken, GlobalProperties.cSelectedKioskID, startDate, endDate, queryTimezone, (int)numMinPages.Value, ShowInactive, GlobalProperties.cDBConn);
                 break;
             case GlobalProperties.PageModes.Project:
-                LastStatsData = serverlib.Reports.KioskUsage.KioskUsageOverviewReport.GetProjectReport(GlobalProperties.cUsertoken, GlobalProperties.cProjectID, startDate, endDate, queryTimezone, (int)numMinPages.Value, ShowInactive, serverlib.GlobalProperties.cDBConn);
+                LastStatsData = serverlib.Reports.KioskUsage.KioskUsageOverviewReport.GetProjectReport(GlobalProperties.cUsertoken, GlobalProperties.cProjectID, startDate, endDate, queryTimezone, (int)numMinPages.Value, ShowInactive, GlobalProperties.cDBConn);
                 break;
             case GlobalProperties.PageModes.Site:
-                LastStatsData = serverlib.Reports.KioskUsage.KioskUsageOverviewReport.GetSiteReport(GlobalProperties.cUsertoken, GlobalProperties.cSiteID, startDate, endDate, queryTimezone, (int)numMinPages.Value, ShowInactive, serverlib.GlobalProperties.cDBConn);
+                LastStatsData = serverlib.Reports.KioskUsage.KioskUsageOverviewReport.GetSiteReport(GlobalProperties.cUsertoken, GlobalProperties.cSiteID, startDate, endDate, queryTimezone, (int)numMinPages.Value, ShowInactive, GlobalProperties.cDBConn);
                 break;
             case GlobalProperties.PageModes.Group:
-                LastStatsData = serverlib.Reports.KioskUsage.KioskUsageOverviewReport.GetGroupReport(GlobalProperties.cUsertoken, GlobalProperties.cGroupID, startDate, endDate, queryTimezone, (int)numMinPages.Value, ShowInactive, serverlib.GlobalProperties.cDBConn);
+                LastStatsData = serverlib.Reports.KioskUsage.KioskUsageOverviewReport.GetGroupReport(GlobalProperties.cUsertoken, GlobalProperties.cGroupID, startDate, endDate, queryTimezone, (int)numMinPages.Value, ShowInactive, GlobalProperties.cDBConn);
                 break;
             default:
                 LastStatsData = null;
@@ -226,7 +226,7 @@ public partial class KioskUsageOverviewReport : System.Web.UI.Page
     protected void btnViewReport_Click(object sender, EventArgs e)
     {
         // The time zone choice becomes the default that Page_Load uses to preselect the list.
-        serverlib.GlobalProperties.KioskTimezoneTypeDDLDefault = (KioskTimezoneType)Convert.ToInt32(this.ddlTimestampType.SelectedValue);
+        GlobalProperties.KioskTimezoneTypeDDLDefault = (KioskTimezoneType)Convert.ToInt32(this.ddlTimestampType.SelectedValue);
 
         RunReport();
         ShowReport();

@@ -181,15 +181,15 @@ public partial class overviewreport : System.Web.UI.Page
 			{
 				case OverviewMode.Site:
 					GridDataSource = OverviewReport.GetOverviewReportDT(GlobalProperties.cUsertoken,
-						serverlib.Reports.ReportLimitType.Site, GlobalProperties.cSiteID, this.ShowInactive);
+						serverlib.Reports.ReportLimitType.BySiteID, GlobalProperties.cSiteID, this.ShowInactive);
 					break;
 				case OverviewMode.Group:
 					GridDataSource = OverviewReport.GetOverviewReportDT(GlobalProperties.cUsertoken,
-						   serverlib.Reports.ReportLimitType.Group, GlobalProperties.cGroupID, this.ShowInactive);
+						   serverlib.Reports.ReportLimitType.ByGroupID, GlobalProperties.cGroupID, this.ShowInactive);
 					break;
 				case OverviewMode.Project:
 					GridDataSource = OverviewReport.GetOverviewReportDT(GlobalProperties.cUsertoken,
-						serverlib.Reports.ReportLimitType.Project, GlobalProperties.cProjectID, this.ShowInactive);
+						serverlib.Reports.ReportLimitType.ByProjectID, GlobalProperties.cProjectID, this.ShowInactive);
 					break;
 			}
 		}
@@ -241,15 +241,15 @@ public partial class overviewreport : System.Web.UI.Page
 		{
 			case OverviewMode.Site:
 				Report = OverviewReport.GetOverViewReportCSV(GlobalProperties.cUsertoken,
-						serverlib.Reports.ReportLimitType.Site, GlobalProperties.cSiteID, this.ShowInactive);
+						serverlib.Reports.ReportLimitType.BySiteID, GlobalProperties.cSiteID, this.ShowInactive);
 				break;
 			case OverviewMode.Group:
 				Report = OverviewReport.GetOverViewReportCSV(GlobalProperties.cUsertoken,
-					  serverlib.Reports.ReportLimitType.Group, GlobalProperties.cGroupID, this.ShowInactive);
+					  serverlib.Reports.ReportLimitType.ByGroupID, GlobalProperties.cGroupID, this.ShowInactive);
 				break;
 			case OverviewMode.Project:
 				Report = OverviewReport.GetOverViewReportCSV(GlobalProperties.cUsertoken,
-						serverlib.Reports.ReportLimitType.Project, GlobalProperties.cProjectID, this.ShowInactive);
+						serverlib.Reports.ReportLimitType.ByProjectID, GlobalProperties.cProjectID, this.ShowInactive);
 				break;
 		}
 		Response.Output.Write(Report);

@@ -10,15 +10,13 @@ using System.Web.UI.HtmlControls;
 using CS_Utility_Lib.Database;
 using CS_Utility_Lib.Logging;
 
-using serverlib.Globals;
 using serverlib.Kiosks;
 using serverlib.Projects;
 using serverlib.Sites;
 using serverlib.Groups;
-using serverlib.Messages;
 using serverlib.Reports.ServerActivity;
 
-public partial class KioskMonthComparisonReport : System.Web.UI.Page
+public partial class ServerActivityReport : System.Web.UI.Page
 {
     const string _gridPageSizeName = "ServerActivityReport_GridPageSize";
 
@@ -75,7 +73,7 @@ public partial class KioskMonthComparisonReport : System.Web.UI.Page
         //Determine what mode we're in and show the proper title
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.KIOSK:
+            case GlobalProperties.PageModes.Kiosk:
                 Ctrl_headertextpanel1.Text = "KIOSK";
 
                 //Attempt to get the full kiosk name
@@ -91,13 +89,13 @@ public partial class KioskMonthComparisonReport : System.Web.UI.Page
                     Ctrl_headertextpanel1.Text = String.Empty;
                 }
                 break;
-            case GlobalProperties.PageModes.PROJECT:
+            case GlobalProperties.PageModes.Project:
                 Ctrl_headertextpanel1.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
                 break;
-            case GlobalProperties.PageModes.SITE:
+            case GlobalProperties.PageModes.Site:
                 Ctrl_headertextpanel1.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
                 break;
-            case GlobalProperties.PageModes.GROUP:
+            case GlobalProperties.PageModes.Group:
                 Ctrl_headertextpanel1.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
                 break;
         }
@@ -129,7 +127,7 @@ public partial class KioskMonthComparisonReport : System.Web.UI.Page
         DateTime dateTimeEnd = dpEndDateTimespan.Value;
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.SITE:
+            case GlobalProperties.PageModes.Site:
                 LastStatsData = KioskServerActivity.GetSiteReport(GlobalProperties.cUsertoken, GlobalProperties.cSiteID, dateTimeStart, dateTimeEnd, GlobalProperties.cDBConn);
                 break;
             // Only site mode has a report; every other mode yields null, which ShowReport shows as

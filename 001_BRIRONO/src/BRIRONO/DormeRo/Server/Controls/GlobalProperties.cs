@@ -60,6 +60,11 @@ public class GlobalProperties
         Group = 2,
         Project = 3,
         Kiosk = 4,
+        // Modes only database_information (032) names; it runs no report in them.
+        ClientSetup = 5,
+        RegisterLORNETIX = 6,
+        Registry = 7,
+        Registry64 = 8,
     }
 
     public const string RequiredServerLibVersion = "4.9.6";
