@@ -44,10 +44,11 @@ namespace serverlib.Reports.DatabaseInformation
                 string query;
 
                 // On MySQL, TABLE_ROWS is read from information_schema for the connection's
-                // current schema. ENGINE != 'null' filters the rows on their storage engine.
+                // current schema. ENGINE != 'null' filters the rows on their storage engine. The
+                // alias rows is quoted: MariaDB 10.2 and MySQL 8 reserve ROWS.
                 if (Settings.DataBaseType == LORNETIXDatabaseType.DB_MYSQL41)
                 {
-                    query = "SELECT TABLE_NAME AS name, TABLE_ROWS AS rows FROM information_schema.tables as t1 WHERE TABLE_SCHEMA = '"
+                    query = "SELECT TABLE_NAME AS name, TABLE_ROWS AS `rows` FROM information_schema.tables as t1 WHERE TABLE_SCHEMA = '"
                         + dbc.Database + "' AND ENGINE != 'null'";
 
                     return CS_Utility_Lib.Database.Utils.GetDataTable(query, dbc);
