@@ -60,8 +60,8 @@
                 <asp:LinkButton ID="LB_KioskUsageChart" runat="server" CssClass="m_item" PostBackUrl="~/kioskusagechart.aspx?mode=1">Kiosk Usage Chart</asp:LinkButton>
                 <asp:LinkButton ID="LB_KioskMonthlyComparisonReport" runat="server" CssClass="m_item" PostBackUrl="~/KioskMonthComparisonReport.aspx?mode=1">Kiosk Month Comparison</asp:LinkButton>
                 <asp:LinkButton ID="LB_KioskCreationReport" runat="server" CssClass="m_item" PostBackUrl="~/KioskCreationReport.aspx?mode=1">Kiosk Creation Report</asp:LinkButton>
-                <asp:LinkButton ID="LB_DatabaseInformation" runat="server" CssClass="m_item" PostBackUrl="~/database_information.aspx?mode=1">Database Information</asp:LinkButton>
-                <asp:LinkButton ID="LB_ServerActivityReport" runat="server" CssClass="m_item" PostBackUrl="~/serveractivityreport.aspx?mode=1">Server Activity Report</asp:LinkButton>
+                <asp:LinkButton ID="LB_DatabaseInformation" runat="server" CssClass="m_item" PostBackUrl="~/database_information_perkiosk.aspx?mode=1">Database Information</asp:LinkButton>
+                <asp:LinkButton ID="LB_ServerActivityReport" runat="server" CssClass="m_item" PostBackUrl="~/ServerActivityReport.aspx?mode=1">Server Activity Report</asp:LinkButton>
                 <asp:LinkButton ID="LB_AppLogReport" runat="server" CssClass="m_item" PostBackUrl="~/AppLogReport.aspx?mode=1">Application Log Report</asp:LinkButton>
                 <asp:LinkButton ID="LB_Uptime_Chart" runat="server" CssClass="m_item" PostBackUrl="~/kioskuptimechart.aspx?mode=1">Kiosk Uptime Chart</asp:LinkButton>
                 <asp:LinkButton ID="LB_MTBF_Status" runat="server" CssClass="m_item" PostBackUrl="~/MTBFComponentStatusReport.aspx?mode=1">MTBF Component Status</asp:LinkButton>

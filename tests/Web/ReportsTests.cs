@@ -62,16 +62,19 @@ namespace Tests.Web
                     "S@screen_category=Main", "S@time_on_page=60"));
         }
 
-        /// <summary>Signs in as admin and opens the report the way the site menu's reports tab leads to it.</summary>
-        Browser OpenFromSiteMenu(string page)
+        /// <summary>Signs in as admin and opens the report through its link on the reports tab of the site menu.</summary>
+        Browser OpenFromSiteMenu(string link, string page)
         {
             var b = new Browser(_site);
             b.SignIn("admin", "admin");
-            Assert.Equal(HttpStatusCode.OK, b.Open(page + "?mode=1"));
+            b.Open("sitemgmt.aspx?resettab=true");
+            b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("tabSiteReports"));
+            Assert.Equal(HttpStatusCode.OK, b.Click(link));
             Assert.Equal("/" + page.ToLowerInvariant(), b.Page);
             return b;
         }
 
+        /// <summary>The active kiosk report is opened from the server settings' licences (sysconf.aspx), not built yet: by its address.</summary>
         [Fact]
         public void ActiveKioskReportCountsAKioskThatJustSentAHeartbeat()
         {
@@ -95,7 +98,7 @@ namespace Tests.Web
         {
             WithKiosk((kiosk, kid) =>
             {
-                var b = OpenFromSiteMenu("KioskCreationReport.aspx");
+                var b = OpenFromSiteMenu("LB_KioskCreationReport", "KioskCreationReport.aspx");
                 string[] row = b.Row("gvStats", kiosk);
                 Assert.Equal(new[] { "Unassigned", kiosk, "U1" }, row.Take(3));
                 Assert.Equal(DateTime.Today, DateTime.Parse(row[3], CultureInfo.InvariantCulture).Date);
@@ -128,7 +131,7 @@ namespace Tests.Web
                 settings.KioskName = renamed;
                 settings.SaveSettings(Admin());
 
-                var b = OpenFromSiteMenu("KioskHistoryReport.aspx");
+                var b = OpenFromSiteMenu("LB_KioskHistory", "KioskHistoryReport.aspx");
                 string[] row = b.Row("gvStats", kid.ToString());
                 Assert.Equal(new[] { kid.ToString(), "Rename", }, row.Take(2));
                 Assert.Equal(DateTime.Today, DateTime.Parse(row[2].Replace('\u00a0', ' '), CultureInfo.InvariantCulture).Date);
@@ -158,7 +161,7 @@ namespace Tests.Web
                 Session(kiosk, now.AddDays(-3), 1);
                 Session(kiosk, now.AddDays(-20), 4);
 
-                var b = OpenFromSiteMenu("KioskUsageOverviewReport.aspx");
+                var b = OpenFromSiteMenu("LB_KioskUsageOverviewReport", "KioskUsageOverviewReport.aspx");
                 string from = Day(DateTime.Today.AddDays(-7)), to = Day(DateTime.Today);
                 b.Submit("btnViewReport", "dpStartDate", from, "dpEndDate", to, "numMinPages", "1", "ddlTimestampType", "8");
                 Assert.Equal(new[] { "Unassigned", kiosk, "U1", "2", "3" }, b.Row("gvStats", kiosk));
@@ -190,7 +193,7 @@ namespace Tests.Web
                 Session(kiosk, thisMonth.AddMonths(-1).AddDays(1), 1);
                 Session(kiosk, thisMonth.AddMonths(-2).AddDays(1), 5);
 
-                var b = OpenFromSiteMenu("KioskMonthComparisonReport.aspx");
+                var b = OpenFromSiteMenu("LB_KioskMonthlyComparisonReport", "KioskMonthComparisonReport.aspx");
                 Assert.Equal(Day(thisMonth.AddMonths(-1)), b.Value("dpStartDateTimespan1_txtDate"));
                 Assert.Equal(Day(thisMonth.AddDays(-1)), b.Value("dpEndDateTimespan1_txtDate"));
                 Assert.Equal(Day(thisMonth), b.Value("dpStartDateTimespan2_txtDate"));
@@ -216,15 +219,16 @@ namespace Tests.Web
                 Session(kiosk, DateTime.UtcNow.AddDays(-40), 1);
 
                 // Three heartbeats, one event and one session upload, all received today.
-                var b = OpenFromSiteMenu("ServerActivityReport.aspx");
+                var b = OpenFromSiteMenu("LB_ServerActivityReport", "ServerActivityReport.aspx");
                 Assert.Equal(new[] { "Default Site", "Unassigned", kiosk, "U1", "5" }, b.Row("gvStats", kiosk));
-                Assert.Contains(b.Csv(), r => r.SequenceEqual(new[] { "5", kid.ToString(), "Default Site", "Unassigned", kiosk, "U1" }));
 
-                b.Open("ServerActivityReport.aspx?mode=1");
                 b.Submit("btnViewReport", "dpStartDateTimespan", NoDate, "dpEndDateTimespan", NoDateEnd);
                 Assert.Contains("The server received nothing from the kiosks of this site in this period.", b.Html);
                 b.Submit("btnViewReport", "dpStartDateTimespan", Day(DateTime.Today), "dpEndDateTimespan", Day(DateTime.Today.AddDays(-1)));
                 Assert.Contains("The server received nothing from the kiosks of this site in this period.", b.Html);
+
+                b.Submit("btnViewReport", "dpStartDateTimespan", Day(DateTime.Today), "dpEndDateTimespan", Day(DateTime.Today));
+                Assert.Contains(b.Csv(), r => r.SequenceEqual(new[] { "5", kid.ToString(), "Default Site", "Unassigned", kiosk, "U1" }));
             });
         }
 
@@ -233,7 +237,7 @@ namespace Tests.Web
         {
             WithKiosk((kiosk, kid) =>
             {
-                var b = OpenFromSiteMenu("overviewreport.aspx");
+                var b = OpenFromSiteMenu("LB_OverviewReport", "overviewreport.aspx");
                 var rows = b.Rows("gvOverView");
                 int at = rows.FindIndex(r => r[1] == kiosk);
                 Assert.Equal(new[] { "Unassigned", kiosk, "U1" }, rows[at].Take(3));
@@ -243,6 +247,7 @@ namespace Tests.Web
             });
         }
 
+        /// <summary>The database information is opened from the server menu (servermgmt.aspx), not built yet: by its address.</summary>
         [Fact]
         public void DatabaseInformationListsTheTablesOfTheDatabase()
         {
@@ -267,7 +272,7 @@ namespace Tests.Web
                 Session(kiosk, DateTime.UtcNow.AddDays(-1), 2);
                 Session(kiosk, DateTime.UtcNow.AddDays(-400), 1);
 
-                var b = OpenFromSiteMenu("database_information_perkiosk.aspx");
+                var b = OpenFromSiteMenu("LB_DatabaseInformation", "database_information_perkiosk.aspx");
                 string[] row = b.Row("gvStats", kiosk);
                 Assert.Equal(new[] { kiosk, "U1", "1" }, row.Take(3));
                 Assert.Equal(new[] { "2", "2", "3" }, row.Skip(5));

@@ -43,7 +43,7 @@ namespace Tests.Web
             b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("tabSiteReports"));
             Assert.Contains("class=\"tab_reports_on\"", b.Html);
             Assert.Matches("<a[^>]*id=\"[^\"]*LB_OverviewReport\"[^>]*href=", b.Html);
-            Assert.Equal(HttpStatusCode.NotFound, b.Click("LB_OverviewReport"));
+            Assert.Equal(HttpStatusCode.OK, b.Click("LB_OverviewReport"));
             Assert.Equal("/overviewreport.aspx", b.Page);
         }
     }
