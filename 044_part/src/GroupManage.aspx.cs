@@ -15,7 +15,6 @@ using Synobex.BO.CatalogNS;
 using Database = serverlib.Database;
 using Projects = serverlib.Projects;
 using Kiosks = serverlib.Kiosks;
-using Sites = serverlib.Sites;
 using Roles = serverlib.Users.Roles;
 using UtilityFunctions = serverlib.Groups.UtilityFunctions;
 
@@ -383,7 +382,7 @@ public partial class Addons_LWContentDistributionAddon_GroupManage : System.Web.
     private void BindAddItemTree(TreeView tv)
     {
         tv.Nodes.Clear();
-        TreeNode SiteNode = new TreeNode(Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID), GlobalProperties.cSiteID.ToString());
+        TreeNode SiteNode = new TreeNode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID), GlobalProperties.cSiteID.ToString());
         SiteNode.ShowCheckBox = false;
         SiteNode.Checked = false;
         SiteNode.SelectAction = TreeNodeSelectAction.Select;
