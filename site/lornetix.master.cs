@@ -12,6 +12,7 @@ public partial class lornetix : MasterPage
     protected MultiView mv_leftnavigation;
     protected View groupsView;
     protected Label lblUserName;
+    protected Repeater rptAddonNav;
 
     /// <summary>Hides the whole left navigation column for pages that need the full width.</summary>
     public bool LeftNavHidden
@@ -29,7 +30,11 @@ public partial class lornetix : MasterPage
     protected void Page_Load(object sender, EventArgs e)
     {
         if (GlobalProperties.cUsertoken != null)
+        {
             lblUserName.Text = Server.HtmlEncode(GlobalProperties.cUsertoken.FirstName + " " + GlobalProperties.cUsertoken.LastName);
+            // The add-ons' links of the main menu (Nav_Items of tab 0 in their addon.cfg).
+            rptAddonNav.DataBind();
+        }
     }
 
     /// <summary>Ends the session (Session_End signs the user off) and returns to the sign-in page.</summary>
