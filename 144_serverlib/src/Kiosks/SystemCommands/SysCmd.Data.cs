@@ -119,5 +119,30 @@ namespace serverlib.Kiosks.SystemCommands
                 }
             }
         }
+
+        /// <summary>
+        /// Writes the changes to the kiosk's queue in one transaction: the commands removed from
+        /// the collection are dropped, the ones added are queued; then the queue is read again.
+        /// </summary>
+        public void Save(Users.Roles.UserToken ut)
+        {
+            if (!ut.DoesTokenAllow(Users.Roles.RolePerms.EditKioskSystemCommands, Projects.UtilityFunctions.GetProjectIdFromKioskId(_KioskId), Users.Roles.RoleAccessType.Project))
+                throw new Users.Roles.TokenPermissionException("You do not have permissions to set System Commands on this Kiosk.");
+
+            using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                using (IDbTransaction dbt = dbc.BeginTransaction())
+                {
+                    foreach (KioskCmdItem kci in _deleted)
+                        Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_kiosk_syscmd WHERE KioskSyscmdId = ? AND kiosk_id = ?", kci.KioskSyscmdId, _KioskId);
+                    foreach (KioskCmdItem kci in _collection)
+                        if (kci.KioskSyscmdId == 0)
+                            Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_kiosk_syscmd (kiosk_id, syscmd_id, PerformUpdateAfter) VALUES (?, ?, ?)", _KioskId, kci.CmdId, kci.ExecuteAfter);
+                    dbt.Commit();
+                }
+            }
+            Load(_KioskId);
+        }
     }
 }
