@@ -79,7 +79,7 @@ public class server_cmd_mgmt : System.Web.UI.Page, System.Web.SessionState.IRequ
 
 			switch (GlobalProperties.cPageMode)
 			{
-				case GlobalProperties.PageModes.System:
+				case GlobalProperties.PageModes.Site:
 					this.htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
 
 					// Site, group and project modes only push new commands, so the list is hidden
@@ -158,7 +158,7 @@ public class server_cmd_mgmt : System.Web.UI.Page, System.Web.SessionState.IRequ
 
 		switch (GlobalProperties.cPageMode)
 		{
-			case GlobalProperties.PageModes.System:			// Site support...
+			case GlobalProperties.PageModes.Site:			// Site support...
 				this.ddlCommandType.DataSource = serverlib.Kiosks.ServerCommands.Utilities.GetServerCommandValuesDTFromArray(serverlib.Kiosks.ServerCommands.Utilities.GetServerCommandValuesForSite(GlobalProperties.cSiteID, false, GlobalProperties.cDBConn));
 				break;
 			case GlobalProperties.PageModes.Group:			// Group support...
@@ -248,7 +248,7 @@ public class server_cmd_mgmt : System.Web.UI.Page, System.Web.SessionState.IRequ
 
 		switch (GlobalProperties.cPageMode)
 		{
-			case GlobalProperties.PageModes.System:
+			case GlobalProperties.PageModes.Site:
 				serverlib.Kiosks.ServerCommands.Utilities.PushCommandToSite(GlobalProperties.cSiteID, newValue, runDate, runNow, GlobalProperties.cUsertoken);
 				strAlert = "Command successfully queued for all kiosks in this site.";
 				break;

@@ -1,5 +1,6 @@
 using System;
 using serverlib;
+using Users = serverlib.Users;
 using System.Web.UI.WebControls;
 
 public class ServerMgmt : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
@@ -47,14 +48,14 @@ public class ServerMgmt : System.Web.UI.Page, System.Web.SessionState.IRequiresS
     {
         if (MV_Main.GetActiveView() == Vw_ServerManagement)
         {
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SystemConfiguration, GlobalProperties.cUsertoken.DoesTokenAllow(Users.Roles.RolePerms.configurationsettings, 0, Users.Roles.RoleAccessType.Read));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SystemConfiguration, GlobalProperties.cUsertoken.DoesTokenAllow(Users.Roles.RolePerms.EditGlobalSysConfig, 0, Users.Roles.RoleAccessType.Server));
         }
         else if (MV_Main.GetActiveView() == Vw_Reports)
         {
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ServerEventLog, GlobalProperties.cUsertoken.DoesTokenAllow(Users.Roles.RolePerms.reports, 0, Users.Roles.RoleAccessType.Read));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_DatabaseInformation, GlobalProperties.cUsertoken.DoesTokenAllow(Users.Roles.RolePerms.reports, 0, Users.Roles.RoleAccessType.Read));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_DatabaseInformation_perKiosk, GlobalProperties.cUsertoken.DoesTokenAllow(Users.Roles.RolePerms.reports, 0, Users.Roles.RoleAccessType.Read));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskDuplicates, GlobalProperties.cUsertoken.DoesTokenAllow(Users.Roles.RolePerms.reports, 0, Users.Roles.RoleAccessType.Read));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ServerEventLog, GlobalProperties.cUsertoken.DoesTokenAllow(Users.Roles.RolePerms.ViewServerEvents, 0, Users.Roles.RoleAccessType.Server));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_DatabaseInformation, GlobalProperties.cUsertoken.DoesTokenAllow(Users.Roles.RolePerms.ViewServerEvents, 0, Users.Roles.RoleAccessType.Server));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_DatabaseInformation_perKiosk, GlobalProperties.cUsertoken.DoesTokenAllow(Users.Roles.RolePerms.ViewServerEvents, 0, Users.Roles.RoleAccessType.Server));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskDuplicates, GlobalProperties.cUsertoken.DoesTokenAllow(Users.Roles.RolePerms.ViewServerEvents, 0, Users.Roles.RoleAccessType.Server));
         }
 
         base.OnPreRender(e);

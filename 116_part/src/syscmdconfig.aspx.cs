@@ -31,9 +31,9 @@ public partial class syscmdconfig : System.Web.UI.Page
         get {
             if (ViewState["IsServerAdmin"] == null || ViewState["IsServerAdmin"].GetType() != typeof(RoleAccessType))
             {
-                if (GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ServerAdmins, 0, RoleAccessType.Full))
+                if (GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ConfigAllSysCmds, 0, RoleAccessType.Server))
                     ViewState["IsServerAdmin"] = UserAdminLevel.Server;
-                else if (GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SiteAdmins, GlobalProperties.cSiteID, RoleAccessType.Write))
+                else if (GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ConfigSiteSysCmds, GlobalProperties.cSiteID, RoleAccessType.Site))
                     ViewState["IsServerAdmin"] = UserAdminLevel.Site;
                 else
                     ViewState["IsServerAdmin"] = UserAdminLevel.None;

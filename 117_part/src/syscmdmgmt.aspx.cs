@@ -69,7 +69,7 @@ public class SystemCommandPage : System.Web.UI.Page
 
             switch (GlobalProperties.cPageMode)
             {
-                case GlobalProperties.PageModes.SiteEdit:
+                case GlobalProperties.PageModes.Site:
                     GridLabel.Text = "<h2>Apply a new custom commands to all kiosks in this site.</h2>";
                     lb_returntositemenu.Visible = true;
                     // Site, group and project modes only add commands, so there is no list to
@@ -80,7 +80,7 @@ public class SystemCommandPage : System.Web.UI.Page
                                          GlobalProperties.cSiteID);
                     break;
 
-                case GlobalProperties.PageModes.GroupEdit:
+                case GlobalProperties.PageModes.Group:
                     lornetix k = (lornetix)this.Master;
                     k.SwitchleftNav_group();
 
@@ -92,7 +92,7 @@ public class SystemCommandPage : System.Web.UI.Page
                                          (GlobalProperties.cGroupID);
                     break;
 
-                case GlobalProperties.PageModes.ProjectEdit:
+                case GlobalProperties.PageModes.Project:
                     GridLabel.Text = "<h2>Apply a new custom commands to all kiosks in this project.</h2>";
                     lb_returntoprojmenu.Visible = true;
                     btnDelSelFiles.Visible = false;
@@ -101,13 +101,13 @@ public class SystemCommandPage : System.Web.UI.Page
                                          GlobalProperties.cProjectID);
                     break;
 
-                case GlobalProperties.PageModes.KioskEdit:
+                case GlobalProperties.PageModes.Kiosk:
                     lb_returntokioskmenu.Visible = true;
 
                     // Seeing and deleting kiosk commands requires write access to kiosk details in
                     // the current project. Without it, AccessDenied hides the inputs.
-                    if (GlobalProperties.cUsertoken.DoesTokenAllow(serverlib.Users.Roles.RolePerms.KIOSKDETAILS,
-                                         GlobalProperties.cProjectID, serverlib.Users.Roles.RoleAccessType.WRITE))
+                    if (GlobalProperties.cUsertoken.DoesTokenAllow(serverlib.Users.Roles.RolePerms.EditKioskSystemCommands,
+                                         GlobalProperties.cProjectID, serverlib.Users.Roles.RoleAccessType.Project))
                     {
                         GridLabel.Text = "<h2>Pending custom commands for the selected kiosk.</h2>";
 
@@ -133,16 +133,16 @@ public class SystemCommandPage : System.Web.UI.Page
     {
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.SiteEdit:
+            case GlobalProperties.PageModes.Site:
                 Response.Redirect("~/sitemgmt.aspx");
                 break;
-            case GlobalProperties.PageModes.GroupEdit:
+            case GlobalProperties.PageModes.Group:
                 Response.Redirect("~/groupview.aspx");
                 break;
-            case GlobalProperties.PageModes.ProjectEdit:
+            case GlobalProperties.PageModes.Project:
                 Response.Redirect("~/projectmgmt.aspx");
                 break;
-            case GlobalProperties.PageModes.KioskEdit:
+            case GlobalProperties.PageModes.Kiosk:
                 Response.Redirect("~/kioskmgmt.aspx");
                 break;
         }
