@@ -60,6 +60,11 @@ public class GlobalProperties
         Group = 2,
         Project = 3,
         Kiosk = 4,
+        // Modes only database_information (032) names; it runs no report in them.
+        ClientSetup = 5,
+        RegisterLORNETIX = 6,
+        Registry = 7,
+        Registry64 = 8,
     }
 
     public const string RequiredServerLibVersion = "4.9.6";
@@ -151,6 +156,11 @@ public class GlobalProperties
                 return null;
 
             return cAuthResult.UserToken;
+        }
+        set
+        {
+            // The mobile sign-in keeps a bare token; null signs the session out.
+            cAuthResult = new AuthResult { UserToken = value };
         }
     }
 
@@ -759,6 +769,83 @@ public class GlobalProperties
             strCssClass = strCssClass.Replace("m_item", "m_item_disabled");
             strCssClass = strCssClass.Replace("Sentinl", "m_item_");
             lnkButton.CssClass = strCssClass;
+        }
+    }
+
+    /// <summary>
+    /// What the mobile console (~/m/) shows: the signed-in user's sites, the current site's
+    /// projects, the current group's items and the current project's kiosks.
+    /// </summary>
+    public static class MobileProperties
+    {
+        public enum MobileAppMode
+        {
+            None = 0,
+            Android = 1,
+        }
+
+        /// <summary>
+        /// The mobile application the request comes from: the Android application (the master
+        /// page loads its AndroidApp.js), known by its web view's User-Agent; None for any other
+        /// browser, which the mobile master refuses.
+        /// </summary>
+        public static MobileAppMode cAppMode
+        {
+            get
+            {
+                string agent = HttpContext.Current.Request.UserAgent;
+                return (agent != null && agent.Contains("Android")) ? MobileAppMode.Android : MobileAppMode.None;
+            }
+        }
+
+        /// <summary>
+        /// The group shown on the site view (the mobile master chooses it on each page).
+        /// </summary>
+        public static int cGroupID
+        {
+            get
+            {
+                // Returns 0 when no group of type int is stored for the current site.
+                if ((HttpContext.Current.Session["cMobileGroupID_" + cSiteID] == null) || (HttpContext.Current.Session["cMobileGroupID_" + cSiteID].GetType() != typeof(int)))
+                    return 0;
+                return Convert.ToInt32(HttpContext.Current.Session["cMobileGroupID_" + cSiteID]);
+            }
+            set
+            {
+                HttpContext.Current.Session["cMobileGroupID_" + cSiteID] = value;
+            }
+        }
+
+        public static DataTable cSiteList
+        {
+            get
+            {
+                return MainMenu.GetSiteListDT(cUsertoken, ShowInactiveProjSite, cDBConn);
+            }
+        }
+
+        public static DataTable cProjectList
+        {
+            get
+            {
+                return MainMenu.GetProjectListDT(cUsertoken, cSiteID, ShowInactiveProjSite, cDBConn);
+            }
+        }
+
+        public static DataTable cGroupList
+        {
+            get
+            {
+                return new serverlib.Groups.GroupSettings(cGroupID, cDBConn).GetGroupChildrenDT(ShowInactiveProjSite, cDBConn);
+            }
+        }
+
+        public static DataTable cKioskList
+        {
+            get
+            {
+                return serverlib.Kiosks.UtilityFunctions.GetProjectKioskListDT(cUsertoken, cProjectID, ShowInactiveProjSite, cDBConn);
+            }
         }
     }
 
