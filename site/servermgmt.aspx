@@ -10,19 +10,19 @@
             <asp:HyperLink ID="lnkUsers" runat="server" CssClass="m_item" NavigateUrl="~/usermgmt.aspx">Users</asp:HyperLink>
             <asp:HyperLink ID="lnkRoles" runat="server" CssClass="m_item" NavigateUrl="~/rolemgmt.aspx">Roles</asp:HyperLink>
             <asp:HyperLink ID="lnkCommands" runat="server" CssClass="m_item" NavigateUrl="~/syscmdconfig.aspx">System Commands</asp:HyperLink>
-            <asp:Repeater ID="rptAddonMgmt" runat="server" DataSource='<%# GlobalProperties.Addons.GetMenuItemsForTabDT("servermgmt.aspx", 0) %>'>
-                <ItemTemplate><asp:HyperLink ID="lnkAddon" runat="server" CssClass="m_item" Enabled='<%# Eval("Enabled") %>' Text='<%# Eval("Title") %>'
-                    NavigateUrl='<%# "~/navigateaddon.aspx?aid=" + Eval("AddonIndex") + "&mid=" + Eval("MenuItemIndex") %>' /></ItemTemplate>
+            <asp:Repeater ID="rptAddonMgmt" runat="server" DataSource='<%# GlobalProperties.Addons.GetMenuItemsForTabDT("servermgmt", 0) %>'>
+                <ItemTemplate><asp:HyperLink ID="lnkAddon" runat="server" CssClass="m_item" Enabled='<%# Eval("Enabled") %>'
+                    NavigateUrl='<%# "~/navigateaddon.aspx?aid=" + Eval("AddonIndex") + "&mid=" + Eval("MenuItemIndex") %>'><%# Server.HtmlEncode(Convert.ToString(Eval("Title"))) %></asp:HyperLink></ItemTemplate>
             </asp:Repeater>
         </asp:View>
         <asp:View ID="Vw_Reports" runat="server" OnActivate="Vw_Reports_Activate">
-            <asp:LinkButton ID="LB_ServerEventLog" runat="server" CssClass="m_item">Server Event Log</asp:LinkButton>
+            <asp:LinkButton ID="LB_ServerEventLog" runat="server" CssClass="m_item" PostBackUrl="~/eventlogview.aspx">Server Event Log</asp:LinkButton>
             <asp:LinkButton ID="LB_DatabaseInformation" runat="server" CssClass="m_item" PostBackUrl="~/database_information.aspx">Database Information</asp:LinkButton>
             <asp:LinkButton ID="LB_DatabaseInformation_perKiosk" runat="server" CssClass="m_item" PostBackUrl="~/database_information_perkiosk.aspx">Database Information per Kiosk</asp:LinkButton>
             <asp:LinkButton ID="LB_KioskDuplicates" runat="server" CssClass="m_item">Kiosk Duplicates</asp:LinkButton>
-            <asp:Repeater ID="rptAddonReport" runat="server" DataSource='<%# GlobalProperties.Addons.GetMenuItemsForTabDT("servermgmt.aspx", 1) %>'>
-                <ItemTemplate><asp:HyperLink ID="lnkAddon" runat="server" CssClass="m_item" Enabled='<%# Eval("Enabled") %>' Text='<%# Eval("Title") %>'
-                    NavigateUrl='<%# "~/navigateaddon.aspx?aid=" + Eval("AddonIndex") + "&mid=" + Eval("MenuItemIndex") %>' /></ItemTemplate>
+            <asp:Repeater ID="rptAddonReport" runat="server" DataSource='<%# GlobalProperties.Addons.GetMenuItemsForTabDT("servermgmt", 1) %>'>
+                <ItemTemplate><asp:HyperLink ID="lnkAddon" runat="server" CssClass="m_item" Enabled='<%# Eval("Enabled") %>'
+                    NavigateUrl='<%# "~/navigateaddon.aspx?aid=" + Eval("AddonIndex") + "&mid=" + Eval("MenuItemIndex") %>'><%# Server.HtmlEncode(Convert.ToString(Eval("Title"))) %></asp:HyperLink></ItemTemplate>
             </asp:Repeater>
         </asp:View>
     </asp:MultiView>
