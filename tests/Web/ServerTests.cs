@@ -31,6 +31,16 @@ namespace Tests.Web
             return b;
         }
 
+        /// <summary>Signs in as admin and opens the site menu's tools tab through the left navigation.</summary>
+        Browser SiteTools()
+        {
+            var b = new Browser(_site);
+            b.SignIn("admin", "admin");
+            b.FollowLink("lnk_sites");
+            b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("tabSiteTools"));
+            return b;
+        }
+
         /// <summary>
         /// The server menu keeps the tab last shown when a page returns to it, and the left
         /// navigation's link opens it on its first tab again.
@@ -59,13 +69,13 @@ namespace Tests.Web
             try
             {
                 var b = ServerMenu();
-                b.FollowPostBackUrl("LB_SystemConfiguration");
+                b.Click("LB_SystemConfiguration");
                 Assert.Equal("/sysconf.aspx", b.Page);
                 string days = (new Random().Next(100, 900)).ToString();
                 b.Post(new Dictionary<string, string> { { b.NameOf("numRMDays"), days } }, eventTarget: b.NameOf("btn_SaveServerChanges_l_button"));
                 Assert.Equal("/servermgmt.aspx", b.Page);
                 Assert.Equal(days, ConsoleSite.Sql("SELECT description FROM tbl_conf WHERE parameter = 'dbclean_rm_days'"));
-                b.FollowPostBackUrl("LB_SystemConfiguration");
+                b.Click("LB_SystemConfiguration");
                 Assert.Matches("name=\"" + Regex.Escape(b.NameOf("numRMDays")) + "\"[^>]*value=\"" + days + "\"", b.Html);
             }
             finally
@@ -81,7 +91,7 @@ namespace Tests.Web
         public void ALicenceKeyEnteredOnTheSettingsPageIsRefused()
         {
             var b = ServerMenu();
-            b.FollowPostBackUrl("LB_SystemConfiguration");
+            b.Click("LB_SystemConfiguration");
             b.Post(new Dictionary<string, string>
             {
                 { b.NameOf("txtNewLicCompanyName"), "Example Company" }, { b.NameOf("numNewLicSiteLicCount"), "3" }, { b.NameOf("txtNewLicCode"), "ABCD-EFGH-IJKL-MNOP" },
@@ -99,8 +109,9 @@ namespace Tests.Web
         {
             string kiosk = KioskExample.NewName("cmd");
             KioskExample.Register(kiosk);
-            var b = ServerMenu();
-            b.Open("server_cmd_mgmt.aspx?mode=1");
+            var b = SiteTools();
+            b.Click("LB_SrvrCmdMgmt");
+            Assert.Equal("/server_cmd_mgmt.aspx", b.Page);
             fields[b.NameOf("ddlCommandType")] = command;
             b.Post(fields, eventTarget: b.NameOf("btnAdd_l_button"));
             Assert.Contains("Command successfully queued for all kiosks in this site.", b.Html);
@@ -146,8 +157,8 @@ namespace Tests.Web
         {
             string desc = KioskExample.NewName("syscmd");
             string file = KioskExample.NewName("u") + ".bat";
-            var b = ServerMenu();
-            b.FollowLink("lnkCommands");
+            var b = SiteTools();
+            b.Click("LB_SysCmdConfig");
             Assert.Equal("/syscmdconfig.aspx", b.Page);
             b.Post(new Dictionary<string, string> { { b.NameOf("ddlSiteCommands"), "0" } }, b.NameOf("btnSelectCommand"));
             b.Upload(new Dictionary<string, string> { { b.NameOf("txtCmdDesc"), desc }, { b.NameOf("ddlExecuteType"), "cmd" }, { b.NameOf("ddlCommandScope"), "site" } },
@@ -162,7 +173,10 @@ namespace Tests.Web
             Assert.Equal("echo hello\r\n", File.ReadAllText(Path.Combine(folder, stored)));
             Assert.False(File.Exists(Path.Combine(ConsoleSite.Top, "site", "App_Data", "SlickUpload", file.Substring(0, 1), file)));
 
-            b.Open("syscmdmgmt.aspx?mode=1");
+            b.FollowLink("lnk_sites");
+            b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("tabSiteTools"));
+            b.Click("LB_SysCmdMgmt");
+            Assert.Equal("/syscmdmgmt.aspx", b.Page);
             Assert.Contains("<option value=\"" + id + "\">" + desc + "</option>", b.Html);
 
             b.FollowLink("lnk_server");
@@ -203,16 +217,6 @@ namespace Tests.Web
             b.Open(new Uri(new Uri(b.Url), WebUtility.HtmlDecode(Regex.Match(m.Value, "href=\"([^\"]*)\"").Groups[1].Value)).ToString());
         }
 
-        /// <summary>Follows a link button that posts to another page (PostBackUrl) by opening that page.</summary>
-        public static void FollowPostBackUrl(this Browser b, string id)
-        {
-            Match m = Regex.Match(b.Html, "<a[^>]*id=\"([A-Za-z0-9_]*_)?" + id + "\"[^>]*>");
-            Assert.True(m.Success, "No link " + id + " on " + b.Url);
-            Match url = Regex.Match(WebUtility.HtmlDecode(m.Value), "\"([^\"]*\\.aspx[^\"]*)\"");
-            Assert.True(url.Success, "No page to post to in " + m.Value);
-            b.Open(new Uri(new Uri(b.Url), url.Groups[1].Value).ToString());
-        }
-
         /// <summary>
         /// Posts the page's form as multipart/form-data with one file, as the upload control's
         /// script does (a plain submit of the form), and shows the answer.
@@ -238,7 +242,7 @@ namespace Tests.Web
             var req = (HttpWebRequest)WebRequest.Create(b.Url);
             req.Method = "POST";
             req.AllowAutoRedirect = false;
-            req.UserAgent = "Mozilla/5.0 (X11; Linux x86_64) Chrome/120.0";
+            req.UserAgent = b.UserAgent;
             req.CookieContainer = (CookieContainer)typeof(Browser).GetField("_cookies", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(b);
             req.ContentType = "multipart/form-data; boundary=" + boundary;
             using (var s = req.GetRequestStream()) body.WriteTo(s);
