@@ -115,7 +115,10 @@ namespace Tests.Web
                 var grid = b.Rows("gvStats");
                 string[][] csv = b.Csv();
                 Assert.Equal(new[] { "Project", "kiosk_name", "unit_name", "Install_Date" }, csv[0]);
-                Assert.Equal(grid.Select(r => string.Join(",", r)), csv.Skip(1).Select(r => string.Join(",", r)));
+                // The grid shows one page of the rows; the CSV holds them all.
+                var lines = csv.Skip(1).Select(r => string.Join(",", r)).ToList();
+                Assert.NotEmpty(grid);
+                Assert.All(grid, r => Assert.Contains(string.Join(",", r), lines));
                 Assert.Contains(csv, r => r[1] == kiosk);
             });
         }
