@@ -24,7 +24,8 @@ namespace Tests.Web
             var b = new Browser(_site);
             b.SignIn("admin", "admin");
             Assert.Equal("/main.aspx", b.Page);
-            Assert.Equal(HttpStatusCode.OK, b.FollowLink("<a[^>]*id=\"[^\"]*lnk_sites\"[^>]*href=\"([^\"]+)\""));
+            b.FollowLink("lnk_sites");
+            Assert.Equal("/sitemgmt.aspx", b.Page);
             return b;
         }
 
@@ -33,7 +34,7 @@ namespace Tests.Web
         {
             var b = SiteMenu();
             b.Post(NoFields, eventTarget: b.NameOf(tab));
-            Assert.Equal(HttpStatusCode.OK, b.FollowLink("<a[^>]*href=\"(navigateaddon\\.aspx\\?aid=\\d+&amp;mid=\\d+)\"[^>]*>" + Regex.Escape(title) + "</a>"));
+            Assert.Equal(HttpStatusCode.OK, b.FollowMatch("<a[^>]*href=\"(navigateaddon\\.aspx\\?aid=\\d+&amp;mid=\\d+)\"[^>]*>" + Regex.Escape(title) + "</a>"));
             return b;
         }
 
@@ -51,7 +52,7 @@ namespace Tests.Web
             {
                 var b = FromSiteMenu(item.Key == "Order Report" || item.Key == "Missed Heartbeats" ? "tabSiteReports" : "tabSiteTools", item.Key);
                 Assert.Equal(item.Value, b.Page);
-                Assert.Equal(HttpStatusCode.OK, b.FollowLink("<a[^>]*class=\"lnkbtn\"[^>]*href=\"([^\"]*navigateaddon\\.aspx\\?aid=\\d+&amp;nid=\\d+)\"><span>" + item.Key + "</span>"));
+                Assert.Equal(HttpStatusCode.OK, b.FollowMatch("<a[^>]*class=\"lnkbtn\"[^>]*href=\"([^\"]*navigateaddon\\.aspx\\?aid=\\d+&amp;nid=\\d+)\"><span>" + item.Key + "</span>"));
                 Assert.Equal(item.Value, b.Page);
             }
 
@@ -289,7 +290,7 @@ namespace Tests.Web
         }
 
         /// <summary>Follows the link whose address is the first group of the pattern.</summary>
-        public static HttpStatusCode FollowLink(this Browser b, string pattern)
+        public static HttpStatusCode FollowMatch(this Browser b, string pattern)
         {
             return b.Open(new Uri(new Uri(b.Url), b.Href(pattern)).ToString());
         }
