@@ -9,7 +9,8 @@ namespace serverlib.Kiosks.Notifications
         /// <summary>
         /// Every notification rule set up for the email address, on all levels: one row per rule
         /// with the level (nit), the rule id (pkid), the item it is set on (itemfkid, ItemName) and
-        /// the rule's flags. With site ids given, only items of those sites are listed.
+        /// the rule's flags; RowType, Notification (the level's name) and NewKioskCreate are what the
+        /// user page's alert grid reads. With site ids given, only items of those sites are listed.
         /// </summary>
         static public DataTable GetEmailAddressNotifiesDT(string EmailAddress, int[] SiteIds)
         {
@@ -23,6 +24,9 @@ namespace serverlib.Kiosks.Notifications
                     if (!dt.Columns.Contains("new_kiosk_create")) dt.Columns.Add("new_kiosk_create", typeof(bool));
                     dt.Columns.Add("nit", typeof(int));
                     dt.Columns.Add("ItemName", typeof(string));
+                    dt.Columns.Add("RowType", typeof(int));
+                    dt.Columns.Add("Notification", typeof(string));
+                    dt.Columns.Add("NewKioskCreate", typeof(object));
                     for (int i = dt.Rows.Count - 1; i >= 0; i--)
                     {
                         DataRow dr = dt.Rows[i];
@@ -34,6 +38,9 @@ namespace serverlib.Kiosks.Notifications
                         }
                         dr["nit"] = (int)nit;
                         dr["ItemName"] = GetNotifyItemName(nit, fk);
+                        dr["RowType"] = (int)NotifTableRowType.DataRow;
+                        dr["Notification"] = nit.ToString();
+                        dr["NewKioskCreate"] = dr["new_kiosk_create"];
                     }
                     if (ret == null) ret = dt.Clone();
                     foreach (DataRow dr in dt.Rows)
@@ -46,6 +53,23 @@ namespace serverlib.Kiosks.Notifications
                 }
             }
             return ret;
+        }
+
+        /// <summary>
+        /// Removes one notification rule, and the item it is set on when that was its last rule.
+        /// </summary>
+        static public void RemoveItem(int pkid, NotifyItemType nit)
+        {
+            using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                using (IDbTransaction dbt = dbc.BeginTransaction())
+                {
+                    CS_Utility_Lib.Database.Utils.ExecuteNonQuery(SQLStrings.GetRemoveItemSQL(pkid, nit), dbt);
+                    CS_Utility_Lib.Database.Utils.ExecuteNonQuery(SQLStrings.GetRemoveItemRuleSQL(pkid, nit), dbt);
+                    dbt.Commit();
+                }
+            }
         }
 
         static private int GetSiteOfItem(NotifyItemType nit, int id)

@@ -29,6 +29,35 @@ namespace serverlib.Users.Membership
                         _cstm_perms = new ArrayList(Roles.UtilityFunctions.PermTableToStringArray(dt));
             }
         }
+
+        /// <summary>
+        /// Writes the membership (tbl_server_members, and tbl_role_custom_server for a custom role)
+        /// in one transaction. The token must hold Edit Server Users. A user without a row, role
+        /// or custom permission gets no row.
+        /// </summary>
+        public void SaveSettings(UserToken ut)
+        {
+            if (!ut.DoesTokenAllow(RolePerms.EditAdminUsers, 0, RoleAccessType.Server)) throw new TokenPermissionException(RolePerms.EditAdminUsers);
+            if (_membership_id == 0 && _role_id == 0 && _cstm_perms.Count == 0) return;
+            using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                using (IDbTransaction dbt = dbc.BeginTransaction())
+                {
+                    object role = _role_id == 0 ? null : (object)_role_id;
+                    if (_membership_id == 0)
+                        Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_server_members (user_id, role_id) VALUES (?, ?)", _user_id, role);
+                    else
+                        Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "UPDATE tbl_server_members SET role_id = ? WHERE server_member_id = ?", role, _membership_id);
+                    Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_role_custom_server WHERE user_id = ?", _user_id);
+                    if (_role_id == 0)
+                        foreach (string perm in _cstm_perms)
+                            Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_role_custom_server (user_id, perm_guid) VALUES (?, ?)", _user_id, perm);
+                    dbt.Commit();
+                }
+            }
+            LoadSettings();
+        }
     }
 
     public partial class UserGroupMembershipCollection
@@ -59,6 +88,43 @@ namespace serverlib.Users.Membership
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Writes the explicit group memberships (tbl_group_members, and tbl_role_custom_group for
+        /// custom roles) in one transaction and reloads the collection. The token must hold Edit
+        /// Site Users on the owner site.
+        /// </summary>
+        public void SaveGroupMembershipCollection(UserToken ut)
+        {
+            if (!ut.DoesTokenAllow(RolePerms.EditSiteUsers, _site_id, RoleAccessType.Site)) throw new TokenPermissionException(RolePerms.EditSiteUsers);
+            using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                using (IDbTransaction dbt = dbc.BeginTransaction())
+                {
+                    foreach (UserGroupMembership ugm in _UGA_Deleted)
+                    {
+                        Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_role_custom_group WHERE user_id = ? AND group_id = ?", _user_id, ugm.GroupID);
+                        Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_group_members WHERE group_member_id = ?", ugm.MembershipID);
+                    }
+                    foreach (UserGroupMembership ugm in _UGA_Array)
+                    {
+                        if (ugm.ImplicitMembership || (ugm.MembershipID != 0 && !ugm.fChanged)) continue;
+                        object role = ugm.RoleID == 0 ? null : (object)ugm.RoleID;
+                        if (ugm.MembershipID == 0)
+                            Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_group_members (user_id, group_id, role_id) VALUES (?, ?, ?)", _user_id, ugm.GroupID, role);
+                        else
+                            Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "UPDATE tbl_group_members SET role_id = ? WHERE group_member_id = ?", role, ugm.MembershipID);
+                        Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_role_custom_group WHERE user_id = ? AND group_id = ?", _user_id, ugm.GroupID);
+                        if (ugm.RoleID != 0) continue;
+                        foreach (string perm in ugm.CustomPermissions)
+                            Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_role_custom_group (user_id, group_id, perm_guid) VALUES (?, ?, ?)", _user_id, ugm.GroupID, perm);
+                    }
+                    dbt.Commit();
+                }
+            }
+            LoadMemberships();
         }
     }
 }

@@ -165,6 +165,43 @@ namespace serverlib.Users.Membership
             expandedPerms = null;
         }
 
+        /// <summary>
+        /// Writes the explicit project memberships (tbl_project_members, and tbl_role_custom_project
+        /// for custom roles) in one transaction and reloads the collection. The token must hold
+        /// Edit Site Users on the owner site.
+        /// </summary>
+        public void SaveProjectMembershipCollection(UserToken ut)
+        {
+            if (!ut.DoesTokenAllow(RolePerms.EditSiteUsers, this._site_id, RoleAccessType.Site)) throw new TokenPermissionException(RolePerms.EditSiteUsers);
+            using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                using (IDbTransaction dbt = dbc.BeginTransaction())
+                {
+                    foreach (UserProjectMembership upm in this._UPA_Deleted)
+                    {
+                        serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_role_custom_project WHERE user_id = ? AND project_id = ?", this._user_id, upm.ProjectID);
+                        serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_project_members WHERE project_member_id = ?", upm.MembershipID);
+                    }
+                    foreach (UserProjectMembership upm in this._UPA_Array)
+                    {
+                        if (upm.ImplicitMembership || (upm.MembershipID != 0 && !upm.fChanged)) continue;
+                        object role = upm.RoleID == 0 ? null : (object)upm.RoleID;
+                        if (upm.MembershipID == 0)
+                            serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_project_members (user_id, project_id, role_id) VALUES (?, ?, ?)", this._user_id, upm.ProjectID, role);
+                        else
+                            serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "UPDATE tbl_project_members SET role_id = ? WHERE project_member_id = ?", role, upm.MembershipID);
+                        serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_role_custom_project WHERE user_id = ? AND project_id = ?", this._user_id, upm.ProjectID);
+                        if (upm.RoleID != 0) continue;
+                        foreach (string perm in upm.CustomPermissions)
+                            serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_role_custom_project (user_id, project_id, perm_guid) VALUES (?, ?, ?)", this._user_id, upm.ProjectID, perm);
+                    }
+                    dbt.Commit();
+                }
+                LoadMemberships(dbc);
+            }
+        }
+
         public int AddMapping(UserProjectMembership UPM)
         {
             UPM.Owner = this;

@@ -117,5 +117,20 @@ namespace serverlib.Users.Roles
                 return serverlib.Database.UtilityFunctions.GetDataTableWithValues(dbc, "SELECT role_id, role_name FROM tbl_role WHERE site_id IS NULL OR site_id = 0 OR site_id = ? ORDER BY role_name", SiteId);
             }
         }
+
+        /// <summary>
+        /// The number of users holding the role in a server, site, group or project membership.
+        /// </summary>
+        public static int UserCountForRole(int RoleId)
+        {
+            using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                return Convert.ToInt32(serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, null, true,
+                    "SELECT COUNT(DISTINCT user_id) FROM (SELECT user_id FROM tbl_server_members WHERE role_id = ? UNION SELECT user_id FROM tbl_site_members WHERE role_id = ?"
+                    + " UNION SELECT user_id FROM tbl_group_members WHERE role_id = ? UNION SELECT user_id FROM tbl_project_members WHERE role_id = ?) m",
+                    RoleId, RoleId, RoleId, RoleId));
+            }
+        }
     }
 }
