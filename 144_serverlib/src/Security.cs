@@ -97,7 +97,8 @@ namespace serverlib
 
         /// <summary>
         /// False for the pages that open without signing in (sign-in, lost password, error, demo
-        /// expired) and for the static files they load; true for every other path.
+        /// expired), for the static files they load and for the paths tbl_consolenoauth lists (the
+        /// RSS feed, which carries its user in its id); true for every other path.
         /// </summary>
         public static bool AuthRequired(string path)
         {
@@ -112,7 +113,11 @@ namespace serverlib
                 if (p.EndsWith(ext))
                     return false;
             }
-            return true;
+            using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                return Convert.ToInt32(Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT COUNT(*) FROM tbl_consolenoauth WHERE LOWER(vdirpath) = ?", p)) == 0;
+            }
         }
 
         /// <summary>Tells the authenticators that keep sign-in state that a user's session ended.</summary>

@@ -529,7 +529,6 @@ namespace serverlib.Feeds
             int id_statushist = dt.Columns.IndexOf("statushist_id");
 
             // main feed loop
-            int i = 0;
             int kioskId = 0;
             int severity = 0;
             int manual_change = 0;
@@ -566,7 +565,7 @@ namespace serverlib.Feeds
 
 
                 fi.head = strike + ' ' + __tCurr.ToString() + nameAddon + ' ' + strike;
-                fi.userData = i.ToString();
+                fi.userData = r[id_statushist].ToString();
                 fi.body = cdataBegin;
 
                 itemData.Begin();

@@ -9,7 +9,7 @@ namespace serverlib.Feeds
     {
         public static string MakeRssDate(DateTime dt)
         {
-            return dt.ToString("ddd, dd MMM yyyy HH:mm:ss zz");
+            return dt.ToString("ddd, dd MMM yyyy HH:mm:ss ", System.Globalization.CultureInfo.InvariantCulture) + dt.ToString("zzz").Replace(":", string.Empty);
         }
 
         private static byte enc_version = 1; 
