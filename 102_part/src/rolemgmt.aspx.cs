@@ -52,7 +52,7 @@ public class rolemgmt : System.Web.UI.Page
         ddlRoles.Items.Clear();
         DataTable dtRoles = UtilityFunctions.GetRoleListDT(GlobalProperties.cSiteID);
 
-        if (!GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.USER_MANAGEMENT, 0, RoleAccessType.SERVER))
+        if (!GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditAdminUsers, 0, RoleAccessType.Server))
         {
             // Loops backwards so RemoveAt does not shift rows that are still to be checked. Rows
             // with no site_id are server-wide roles, which only users holding server-level
@@ -87,7 +87,7 @@ public class rolemgmt : System.Web.UI.Page
         pnlEditRole.Visible = true;
         int iRoleId = Convert.ToInt32(hfRoleId.Value);
 
-        pnlServerPerms.Visible = GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.USER_MANAGEMENT, 0, RoleAccessType.SERVER);
+        pnlServerPerms.Visible = GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditAdminUsers, 0, RoleAccessType.Server);
         pnlRoleLevel.Visible = pnlServerPerms.Visible && (iRoleId == 0);
 
         // Index 1 of ddlRoleLevel is a site role (saved with cSiteID) and index 0 is a server role
@@ -131,7 +131,7 @@ public class rolemgmt : System.Web.UI.Page
         int RepColumns = 1;
 
         cblServerPerms.Items.Clear();
-        cblServerPerms.DataSource = UtilityFunctions.GetPermissionsFromTypeDT(RoleAccessType.SERVER);
+        cblServerPerms.DataSource = UtilityFunctions.GetPermissionsFromTypeDT(RoleAccessType.Server);
         cblServerPerms.DataBind();
         // One column per five permissions, clamped to between one and two. For example, 4 items
         // give 0, raised to 1; 12 give 2; 30 give 6, cut to 2.
@@ -140,21 +140,21 @@ public class rolemgmt : System.Web.UI.Page
         cblServerPerms.RepeatColumns = RepColumns;
 
         cblSitePerms.Items.Clear();
-        cblSitePerms.DataSource = UtilityFunctions.GetPermissionsFromTypeDT(RoleAccessType.SITE);
+        cblSitePerms.DataSource = UtilityFunctions.GetPermissionsFromTypeDT(RoleAccessType.Site);
         cblSitePerms.DataBind();
         RepColumns = Convert.ToInt32(Math.Truncate((decimal)cblSitePerms.Items.Count / 5));
         if (RepColumns < 1) RepColumns = 1; if (RepColumns > 2) RepColumns = 2;
         cblSitePerms.RepeatColumns = RepColumns;
 
         cblGroupPerms.Items.Clear();
-        cblGroupPerms.DataSource = UtilityFunctions.GetPermissionsFromTypeDT(RoleAccessType.GROUP);
+        cblGroupPerms.DataSource = UtilityFunctions.GetPermissionsFromTypeDT(RoleAccessType.Group);
         cblGroupPerms.DataBind();
         RepColumns = Convert.ToInt32(Math.Truncate((decimal)cblGroupPerms.Items.Count / 5));
         if (RepColumns < 1) RepColumns = 1; if (RepColumns > 2) RepColumns = 2;
         cblGroupPerms.RepeatColumns = RepColumns;
 
         cblProjPerms.Items.Clear();
-        cblProjPerms.DataSource = UtilityFunctions.GetPermissionsFromTypeDT(RoleAccessType.PROJECT);
+        cblProjPerms.DataSource = UtilityFunctions.GetPermissionsFromTypeDT(RoleAccessType.Project);
         cblProjPerms.DataBind();
         RepColumns = Convert.ToInt32(Math.Truncate((decimal)cblProjPerms.Items.Count / 5));
         if (RepColumns < 1) RepColumns = 1; if (RepColumns > 2) RepColumns = 2;
@@ -290,7 +290,7 @@ public class rolemgmt : System.Web.UI.Page
     {
         // Visibility is recomputed from the permission check here, so a user without server rights
         // never sees server permissions, whatever level is chosen.
-        pnlServerPerms.Visible = GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.USER_MANAGEMENT, 0, RoleAccessType.SERVER);
+        pnlServerPerms.Visible = GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditAdminUsers, 0, RoleAccessType.Server);
 
         if (ddlRoleLevel.SelectedIndex == 1)
             pnlServerPerms.Visible = false;

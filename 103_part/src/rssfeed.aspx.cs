@@ -102,24 +102,24 @@ public partial class FeedPage : System.Web.UI.Page
 
         switch (feed.mode)
         {
-            case FeedMode.monitor_Unreachable:
-            case FeedMode.monitor_Ok:
-            case FeedMode.monitor_Failed:
-            case FeedMode.monitor_Recovered:
+            case FeedMode.Heartbeat_K:
+            case FeedMode.Heartbeat_P:
+            case FeedMode.Heartbeat_S:
+            case FeedMode.Heartbeat_G:
                 title = "Heartbeat";
                 break;
 
-            case FeedMode.status_Pending:
-            case FeedMode.status_Running:
-            case FeedMode.status_Stopping:
-            case FeedMode.status_Ended:
+            case FeedMode.StatusChange_K:
+            case FeedMode.StatusChange_P:
+            case FeedMode.StatusChange_S:
+            case FeedMode.StatusChange_G:
                 title = "Status Changes";
                 break;
 
-            case FeedMode.stats_Heartbeat:
-            case FeedMode.stats_Session_Start:
-            case FeedMode.stats_Session_End:
-            case FeedMode.stats_New_Session:
+            case FeedMode.StatsSession_K:
+            case FeedMode.StatsSession_P:
+            case FeedMode.StatsSession_S:
+            case FeedMode.StatsSession_G:
                 title = "Session Stats";
                 break;
 

@@ -34,9 +34,9 @@ public class FeedLinksPage : System.Web.UI.Page
     /// These three feed modes are the Kiosk-mode defaults; every other mode overwrites all three
     /// before the links are built.
     /// </summary>
-    private FeedMode fm1 = FeedMode.SSDynSignHeartbeatNetwork;
-    private FeedMode fm2 = FeedMode.SSDynSignStatsNetwork;
-    private FeedMode fm3 = FeedMode.SSStatsSessionNetwork;
+    private FeedMode fm1 = FeedMode.Heartbeat_K;
+    private FeedMode fm2 = FeedMode.StatusChange_K;
+    private FeedMode fm3 = FeedMode.StatsSession_K;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -74,9 +74,9 @@ public class FeedLinksPage : System.Web.UI.Page
                 lb_returntoprojmenu.Visible = true;
                 id = GlobalProperties.cProjectID;
                 pageModeName = pageModeName + "Project" + ": " + "</b>";
-                fm1 = FeedMode.NetworkDynamicHeartbeatData;
-                fm2 = FeedMode.NetworkDynamicStatusChanges;
-                fm3 = FeedMode.NetworkDynamicSessionInfo;
+                fm1 = FeedMode.Heartbeat_P;
+                fm2 = FeedMode.StatusChange_P;
+                fm3 = FeedMode.StatsSession_P;
                 lbl_titledetail.Text = pageModeName + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
 
                 break;
@@ -85,9 +85,9 @@ public class FeedLinksPage : System.Web.UI.Page
                 lb_returntositemenu.Visible = true;
                 id = GlobalProperties.cSiteID;
                 pageModeName = pageModeName + "Site" + ": " + "</b>";
-                fm1 = FeedMode.NetworkHeartbeatData;
-                fm2 = FeedMode.NetworkStatusChanges;
-                fm3 = FeedMode.NetworkSessionInfo;
+                fm1 = FeedMode.Heartbeat_S;
+                fm2 = FeedMode.StatusChange_S;
+                fm3 = FeedMode.StatsSession_S;
                 lbl_titledetail.Text = pageModeName + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
 
                 break;
@@ -96,9 +96,9 @@ public class FeedLinksPage : System.Web.UI.Page
                 lb_returntogrpmenu.Visible = true;
                 id = GlobalProperties.cGroupID;
                 pageModeName = pageModeName + "Group" + ": " + "</b>";
-                fm1 = FeedMode.DeviceHeartbeatData;
-                fm2 = FeedMode.DeviceStatusChanges;
-                fm3 = FeedMode.DeviceSessionInfo;
+                fm1 = FeedMode.Heartbeat_G;
+                fm2 = FeedMode.StatusChange_G;
+                fm3 = FeedMode.StatsSession_G;
                 lbl_titledetail.Text = pageModeName + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
 
                 break;
@@ -115,8 +115,8 @@ public class FeedLinksPage : System.Web.UI.Page
         // plain text.
         lbl_titledetail.Text = lbl_titledetail.Text + "<br>" + "Shows a list of available RSS feed links for the current Kiosk, Project, Site or Group.";
 
-        // In None mode the three links get no NavigateUrl.
-        if (!(GlobalProperties.cPageMode == GlobalProperties.PageModes.None))
+        // In Unknown mode the three links get no NavigateUrl.
+        if (!(GlobalProperties.cPageMode == GlobalProperties.PageModes.Unknown))
         {
             // Each URL carries one encrypted token combining the entity id, the current user and
             // the feed mode. A feed link is therefore tied to the user who generated it.

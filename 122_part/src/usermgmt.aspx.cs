@@ -7,7 +7,7 @@ using System.Runtime.Caching;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using serverlib.Configuration.SysConfig;
+using static serverlib.Configuration.SysConfig;
 using serverlib.Kiosks.Notifications;
 using serverlib.Users;
 using serverlib.Users.Membership;
@@ -44,11 +44,11 @@ public partial class usermgmt : Page
         {
             if (ViewState["IsServerAdmin"] == null || ViewState["IsServerAdmin"].GetType() != typeof(UserAdminLevel))
             {
-                if (GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ServerUserAdmin, 0, RoleAccessType.Server))
+                if (GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditAdminUsers, 0, RoleAccessType.Server))
                 {
                     ViewState["IsServerAdmin"] = UserAdminLevel.Server;
                 }
-                else if (GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SiteUserAdmin, GlobalProperties.cSiteID, RoleAccessType.Site))
+                else if (GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditSiteUsers, GlobalProperties.cSiteID, RoleAccessType.Site))
                 {
                     ViewState["IsServerAdmin"] = UserAdminLevel.Site;
                 }
@@ -71,8 +71,8 @@ public partial class usermgmt : Page
             {
                 return (bool)cache[cacheKey];
             }
-            bool useEmail = ASPRestrictionCollection.GetSettingValue(ASPRestrictionSettings.UseEmailForUserName, GlobalProperties.cDBConn)
-                && !GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ServerAdmin, 0, RoleAccessType.Server);
+            bool useEmail = ASPRestrictionCollection.GetSettingValue(ASPRestrictionSettings.EnforceEmailAsUserName, GlobalProperties.cDBConn)
+                && !GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.GODBIT, 0, RoleAccessType.Server);
             cache.Set(cacheKey, useEmail, DateTimeOffset.UtcNow.AddSeconds(30d));
             return useEmail;
         }
@@ -268,7 +268,7 @@ public partial class usermgmt : Page
         for (int i = 0; i < membershipTable.Rows.Count; i++)
         {
             DataRow row = membershipTable.Rows[i];
-            if (cAdminLevel == UserAdminLevel.Server || GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SiteUserAdmin, siteMemberships[i].SiteID, RoleAccessType.Site))
+            if (cAdminLevel == UserAdminLevel.Server || GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditSiteUsers, siteMemberships[i].SiteID, RoleAccessType.Site))
             {
                 TreeNode siteNode = new TreeNode((string)row["Name"], "S," + row["ID"].ToString());
                 siteNode.SelectAction = (bool)row["Implicit"] ? TreeNodeSelectAction.None : TreeNodeSelectAction.SelectExpand;
@@ -309,7 +309,7 @@ public partial class usermgmt : Page
             {
                 continue;
             }
-            if (cAdminLevel == UserAdminLevel.Server || GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SiteUserAdmin, SiteId, RoleAccessType.Site))
+            if (cAdminLevel == UserAdminLevel.Server || GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditSiteUsers, SiteId, RoleAccessType.Site))
             {
                 TreeNode groupNode = new TreeNode((string)row["Name"], "G," + row["ID"].ToString());
                 groupNode.SelectAction = (bool)row["Implicit"] ? TreeNodeSelectAction.None : TreeNodeSelectAction.SelectExpand;
@@ -336,7 +336,7 @@ public partial class usermgmt : Page
         for (int i = 0; i < membershipTable.Rows.Count; i++)
         {
             DataRow row = membershipTable.Rows[i];
-            if (cAdminLevel == UserAdminLevel.Server || GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SiteUserAdmin, SiteId, RoleAccessType.Site))
+            if (cAdminLevel == UserAdminLevel.Server || GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditSiteUsers, SiteId, RoleAccessType.Site))
             {
                 TreeNode projectNode = new TreeNode((string)row["Name"], "P," + row["ID"].ToString());
                 projectNode.SelectAction = (bool)row["Implicit"] ? TreeNodeSelectAction.None : TreeNodeSelectAction.SelectExpand;
@@ -361,7 +361,7 @@ public partial class usermgmt : Page
                 {
                     continue;
                 }
-                if (cAdminLevel == UserAdminLevel.Server || GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SiteUserAdmin, siteId, RoleAccessType.Site))
+                if (cAdminLevel == UserAdminLevel.Server || GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditSiteUsers, siteId, RoleAccessType.Site))
                 {
                     ddlDefaultSite.Items.Add(new ListItem(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(siteId, GlobalProperties.cDBConn), siteId.ToString()));
                     addedSiteIds.Add(siteId);
@@ -437,16 +437,16 @@ public partial class usermgmt : Page
             btnChangeUsername.Text = "Change Logon Name";
         }
         pnlPass.Visible = (GlobalProperties.cUsertoken.UserID == SelectedUserSettings.UserID && GlobalProperties.cUsertoken.CanChangeOwnPassword)
-            || changeLevel == UserSettings.UserChangeLevels.Full;
+            || changeLevel == UserSettings.UserChangeLevels.Server;
         rfvPass1.Enabled = false;
         ListItem defaultSite = ddlDefaultSite.Items.FindByValue(SelectedUserSettings.DefaultSiteID.ToString());
         ddlDefaultSite.SelectedIndex = defaultSite != null ? ddlDefaultSite.Items.IndexOf(defaultSite) : -1;
         chkCanChangePass.Checked = SelectedUserSettings.CanChangeOwnPassword;
         chkActive.Checked = SelectedUserSettings.IsActive;
         chkActive.Enabled = chkCanChangePass.Enabled = SelectedUserId != GlobalProperties.cUsertoken.UserID;
-        ((Control)btnDeleteUser2).Visible = changeLevel == UserSettings.UserChangeLevels.Full;
-        ((Control)btnChangeUsername).Visible = changeLevel == UserSettings.UserChangeLevels.Full;
-        pnlGeneralSettings.Enabled = changeLevel == UserSettings.UserChangeLevels.Full;
+        ((Control)btnDeleteUser2).Visible = changeLevel == UserSettings.UserChangeLevels.Server;
+        ((Control)btnChangeUsername).Visible = changeLevel == UserSettings.UserChangeLevels.Server;
+        pnlGeneralSettings.Enabled = changeLevel == UserSettings.UserChangeLevels.Server;
     }
 
     protected void vwMemberships_Activate(object sender, EventArgs e)
@@ -680,7 +680,7 @@ public partial class usermgmt : Page
         }
 
         UserSettings.UserChangeLevels changeLevel = UserSettings.CheckUserChangeLevel(GlobalProperties.cUsertoken, SelectedUserSettings.UserID, GlobalProperties.cSiteID, GlobalProperties.cDBConn);
-        if (changeLevel == UserSettings.UserChangeLevels.Full || changeLevel == UserSettings.UserChangeLevels.Partial)
+        if (changeLevel == UserSettings.UserChangeLevels.Server || changeLevel == UserSettings.UserChangeLevels.User)
         {
             SelectedUserSettings.FirstName = txtFirstName.Text;
             SelectedUserSettings.LastName = txtLastName.Text;
@@ -1216,7 +1216,7 @@ public partial class usermgmt : Page
             {
                 DataRow row = siteList.Rows[i];
                 int siteId = Convert.ToInt32(row["site_id"]);
-                if (cAdminLevel != UserAdminLevel.Server && !GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SiteUserAdmin, siteId, RoleAccessType.Site))
+                if (cAdminLevel != UserAdminLevel.Server && !GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditSiteUsers, siteId, RoleAccessType.Site))
                 {
                     continue;
                 }
@@ -1248,7 +1248,7 @@ public partial class usermgmt : Page
             for (int i = 0; i < SelectedUserSiteMemberships.Count; i++)
             {
                 int siteId = SelectedUserSiteMemberships[i].SiteID;
-                if (cAdminLevel == UserAdminLevel.Server || GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SiteUserAdmin, siteId, RoleAccessType.Site))
+                if (cAdminLevel == UserAdminLevel.Server || GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditSiteUsers, siteId, RoleAccessType.Site))
                 {
                     ddlNewProjSiteName.Items.Add(new ListItem(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(siteId), siteId.ToString()));
                 }
@@ -1265,7 +1265,7 @@ public partial class usermgmt : Page
             for (int i = 0; i < SelectedUserSiteMemberships.Count; i++)
             {
                 int siteId = SelectedUserSiteMemberships[i].SiteID;
-                if (cAdminLevel == UserAdminLevel.Server || GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SiteUserAdmin, siteId, RoleAccessType.Site))
+                if (cAdminLevel == UserAdminLevel.Server || GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditSiteUsers, siteId, RoleAccessType.Site))
                 {
                     ddlNewGrpSiteName.Items.Add(new ListItem(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(siteId), siteId.ToString()));
                 }
@@ -1326,7 +1326,7 @@ public partial class usermgmt : Page
         {
             return;
         }
-        bool restrictToSites = ASPRestrictionCollection.GetSettingValue(ASPRestrictionSettings.RestrictNotifyListToSites, GlobalProperties.cDBConn);
+        bool restrictToSites = ASPRestrictionCollection.GetSettingValue(ASPRestrictionSettings.RestrictCrossSiteUserList, GlobalProperties.cDBConn);
         int[] siteIds = new int[0];
         if (cAdminLevel != UserAdminLevel.Server && restrictToSites)
         {
@@ -1334,7 +1334,7 @@ public partial class usermgmt : Page
             for (int i = 0; i < siteList.Rows.Count; i++)
             {
                 int siteId = Convert.ToInt32(siteList.Rows[i]["site_id"]);
-                if (GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.SiteUserAdmin, siteId, RoleAccessType.Site))
+                if (GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditSiteUsers, siteId, RoleAccessType.Site))
                 {
                     Array.Resize(ref siteIds, siteIds.Length + 1);
                     siteIds[siteIds.Length - 1] = siteId;
@@ -1419,7 +1419,7 @@ public partial class usermgmt : Page
         }
         DataRowView data = (DataRowView)e.Row.DataItem;
         NotifTableRowType rowType = (NotifTableRowType)data["RowType"];
-        if (rowType == NotifTableRowType.Hot || rowType == NotifTableRowType.Warn)
+        if (rowType == NotifTableRowType.HeaderRow || rowType == NotifTableRowType.EmptyRow)
         {
             e.Row.Attributes.Add("onmouseover", "this.style.cursor='default';");
             int cellCount = e.Row.Cells.Count;
@@ -1428,16 +1428,16 @@ public partial class usermgmt : Page
             e.Row.Cells[0].ColumnSpan = cellCount;
             e.Row.Cells[0].Attributes.Add("align", "center");
             e.Row.Cells[0].Text = data["Notification"].ToString();
-            if (rowType == NotifTableRowType.Hot)
+            if (rowType == NotifTableRowType.HeaderRow)
             {
                 e.Row.Cells[0].CssClass = "GridHotRowStyle";
             }
-            else if (rowType == NotifTableRowType.Warn)
+            else if (rowType == NotifTableRowType.EmptyRow)
             {
                 e.Row.Cells[0].CssClass = "GridWarnRowStyle";
             }
         }
-        else if (rowType == NotifTableRowType.Data)
+        else if (rowType == NotifTableRowType.DataRow)
         {
             Label lblNewKioskNotify = e.Row.FindControl("lblNewKioskNotify") as Label;
             NotifyItemType notification = (NotifyItemType)Enum.Parse(typeof(NotifyItemType), data["Notification"].ToString());
