@@ -1,0 +1,250 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Text.RegularExpressions;
+using System.Xml;
+using Xunit;
+
+namespace Tests.Web
+{
+    /// <summary>
+    /// Users (usermgmt.aspx), roles (rolemgmt.aspx) and the RSS feed (rssfeedlinks.aspx, rssFeed.aspx)
+    /// over HTTP, as admin on the database CreateDB made; every user and role gets a new name.
+    /// </summary>
+    [Collection("web console")]
+    public class UsersRolesTests
+    {
+        private readonly ConsoleSite _site;
+
+        public UsersRolesTests(ConsoleSite site) { _site = site; }
+
+        static string NewName(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
+
+        /// <summary>Opens the role page, fills a new role with the permissions of these labels and saves it; returns its id.</summary>
+        static int CreateRole(Browser b, string name, params string[] permissions)
+        {
+            b.Open("rolemgmt.aspx");
+            b.Post(new Dictionary<string, string> { { b.NameOf("ddlRoles"), "0" } }, eventTarget: b.NameOf("btnSelectRole_l_button"));
+            var fields = new Dictionary<string, string> { { b.NameOf("txtRoleName"), name } };
+            foreach (string p in permissions)
+                fields.Add(b.CheckBoxName(p), b.CheckBoxValue(p));
+            b.Post(fields, eventTarget: b.NameOf("btnSave_l_button"));
+            return int.Parse(b.OptionValue("ddlRoles", name) ?? "0");
+        }
+
+        /// <summary>Opens the user page and saves a new active user of the default site; returns the page's answer.</summary>
+        static void CreateUser(Browser b, string logon, string password)
+        {
+            b.Open("usermgmt.aspx");
+            b.Post(new Dictionary<string, string> { { b.NameOf("ddlUsers"), "0" } }, eventTarget: b.NameOf("btnSelectUser_l_button"));
+            b.Post(new Dictionary<string, string>
+            {
+                { b.NameOf("txtFirstName"), logon }, { b.NameOf("txtLastName"), "Tester" }, { b.NameOf("txtEmail"), logon + "@example.com" },
+                { b.NameOf("txtLogonName"), logon }, { b.NameOf("txtPass1"), password }, { b.NameOf("txtPass2"), password },
+                { b.NameOf("chkCanChangePass"), "on" }, { b.NameOf("chkActive"), "on" },
+            }, eventTarget: b.NameOf("btnSaveUser2_l_button"));
+        }
+
+        /// <summary>Selects the user on the user page (listed by first and last name).</summary>
+        static void SelectUser(Browser b, string logon)
+        {
+            b.Open("usermgmt.aspx");
+            b.Post(new Dictionary<string, string> { { b.NameOf("ddlUsers"), b.OptionValue("ddlUsers", logon + " Tester") } }, eventTarget: b.NameOf("btnSelectUser_l_button"));
+        }
+
+        static void RemoveUser(string logon) => ConsoleSite.Sql("DELETE FROM tbl_user WHERE logon = ?", logon);
+
+        [Fact]
+        public void AdminGivesANewUserARoleWithTwoPermissionsAndTheUserSignsIn()
+        {
+            string roleName = NewName("role"), logon = NewName("u");
+            var b = new Browser(_site);
+            b.SignIn("admin", "admin");
+            try
+            {
+                int role = CreateRole(b, roleName, "Edit Site Configuration", "View Site Overview Report");
+                Assert.Contains("alert('The role was successfully saved.');", b.Html);
+                Assert.NotEqual(0, role);
+
+                // the role read back: its two permissions ticked, no other
+                b.Post(new Dictionary<string, string> { { b.NameOf("ddlRoles"), role.ToString() } }, eventTarget: b.NameOf("btnSelectRole_l_button"));
+                Assert.Equal(roleName, b.InputValue("txtRoleName"));
+                Assert.Equal(2, Regex.Matches(b.Html, "type=\"checkbox\"[^>]*checked=\"checked\"").Count);
+                Assert.True(b.IsChecked("Edit Site Configuration") && b.IsChecked("View Site Overview Report"));
+
+                CreateUser(b, logon, "pw-" + logon);
+                Assert.Contains("alert('User saved successfully!');", b.Html);
+
+                // the user's membership of the default site gets the role, and the user is saved
+                b.PostForm(new Dictionary<string, string>(), b.NameOf("btnUserMemberships"));
+                b.ClickTreeNode("Default Site");
+                b.Post(new Dictionary<string, string> { { b.NameOf("ddlRole"), role.ToString() } }, eventTarget: b.NameOf("btnApplyMembership_l_button"));
+                b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("btnSaveUser1_l_button"));
+                Assert.Contains("alert('User saved successfully!');", b.Html);
+
+                // the new user may view the site overview, so the status overview is the landing page
+                var user = new Browser(_site);
+                user.SignIn(logon, "pw-" + logon);
+                Assert.Equal("/main.aspx", user.Page);
+            }
+            finally
+            {
+                RemoveUser(logon);
+                ConsoleSite.Sql("DELETE FROM tbl_role WHERE role_name = ?", roleName);
+            }
+        }
+
+        [Fact]
+        public void AdminResetsAUsersPasswordAndTheOldOneIsRefused()
+        {
+            string logon = NewName("u");
+            var b = new Browser(_site);
+            b.SignIn("admin", "admin");
+            try
+            {
+                CreateUser(b, logon, "old-" + logon);
+                SelectUser(b, logon);
+                b.Post(new Dictionary<string, string>
+                {
+                    { b.NameOf("txtPass1"), "new-" + logon }, { b.NameOf("txtPass2"), "new-" + logon }, { b.NameOf("chkCanChangePass"), "on" }, { b.NameOf("chkActive"), "on" },
+                }, eventTarget: b.NameOf("btnSaveUser2_l_button"));
+                Assert.Contains("alert('User saved successfully!');", b.Html);
+
+                var user = new Browser(_site);
+                user.SignIn(logon, "old-" + logon);
+                Assert.Equal("/login.aspx", user.Page);
+                Assert.Contains("Invalid Logon or Password.", user.Html);
+                user.SignIn(logon, "new-" + logon);
+                Assert.NotEqual("/login.aspx", user.Page);
+            }
+            finally { RemoveUser(logon); }
+        }
+
+        /// <summary>
+        /// A kiosk whose rule makes a low drive an error (the failure manager's row) reports a
+        /// nearly full drive through the kiosk example; the site's status-change feed holds it.
+        /// </summary>
+        [Fact]
+        public void AKioskInErrorIsAnItemOfTheStatusFeedOpenedFromTheFeedLinks()
+        {
+            string kiosk = KioskExample.NewName();
+            int id = KioskExample.Register(kiosk);
+            ConsoleSite.Sql("INSERT INTO tbl_failalert_kiosk (kiosk_id, failtype_id, event_newstatus) VALUES (?, 3, 2)", id);
+            Assert.StartsWith("OK", KioskExample.Send(kiosk, "mon_kiosk_heartbeat", "HB@heartbeat_interval=15", "HB/DRV/D@l=C:;f=1048576"));
+            Assert.Equal("2", ConsoleSite.Sql("SELECT severity_level FROM tbl_status_hist WHERE kiosk_id = ? ORDER BY statushist_id DESC LIMIT 1", id));
+
+            var b = new Browser(_site);
+            b.SignIn("admin", "admin");
+            b.Open("rssfeedlinks.aspx?mode=1");
+            string feedUrl = b.LinkHref("LB_StatusChanges");
+            Assert.Contains("rssFeed.aspx?id=", feedUrl);
+            b.Open(new Uri(new Uri(b.Url), feedUrl).ToString());
+
+            var rss = new XmlDocument();
+            rss.LoadXml(b.Html.TrimStart('\uFEFF'));
+            Assert.Equal("2.0", rss.DocumentElement.GetAttribute("version"));
+            Assert.StartsWith("Status Changes Feed for [Site: ", rss.SelectSingleNode("/rss/channel/title").InnerText);
+            Assert.NotEmpty(rss.SelectSingleNode("/rss/channel/link").InnerText);
+            Assert.NotEmpty(rss.SelectSingleNode("/rss/channel/description").InnerText);
+            // RFC 822 dates and one guid per item, as feed readers need them
+            Assert.Matches(@"^\w{3}, \d{2} \w{3} \d{4} \d{2}:\d{2}:\d{2} [+-]\d{4}$", rss.SelectSingleNode("/rss/channel/pubDate").InnerText);
+            var guids = new HashSet<string>();
+            foreach (XmlNode g in rss.SelectNodes("/rss/channel/item/guid"))
+                Assert.True(guids.Add(g.InnerText), "guid " + g.InnerText + " twice");
+            XmlNode item = rss.SelectSingleNode("/rss/channel/item[contains(title, '(" + kiosk + " | U1)')]");
+            Assert.NotNull(item);
+            Assert.Contains("alt='ERROR'", item.SelectSingleNode("description").InnerText);
+            Assert.Contains("Hard Drive Low on Space", item.SelectSingleNode("description").InnerText);
+
+            // a feed reader has no session: the feed opens without signing in
+            var reader = new Browser(_site);
+            reader.Open(b.Url);
+            Assert.Equal("/rssfeed.aspx", reader.Page);
+            Assert.Contains("(" + kiosk + " | U1)", reader.Html);
+        }
+
+        [Fact]
+        public void NamesInUseAreRefusedWithThePagesMessages()
+        {
+            var b = new Browser(_site);
+            b.SignIn("admin", "admin");
+            int users = int.Parse(ConsoleSite.Sql("SELECT COUNT(*) FROM tbl_user"));
+            CreateUser(b, "admin", "whatever");
+            Assert.Contains("alert('The logon name \\'admin\\' is already in use on the server.');", b.Html);
+            Assert.Equal(users, int.Parse(ConsoleSite.Sql("SELECT COUNT(*) FROM tbl_user")));
+
+            int roles = int.Parse(ConsoleSite.Sql("SELECT COUNT(*) FROM tbl_role"));
+            CreateRole(b, "Site Administrator", "Edit Site Configuration");
+            Assert.Contains("alert('The specified role name is already in use.');", b.Html);
+            Assert.Equal(roles, int.Parse(ConsoleSite.Sql("SELECT COUNT(*) FROM tbl_role")));
+        }
+    }
+
+    /// <summary>What a browser reads from or sends with the console's forms, beyond ConsoleSite's Browser.</summary>
+    static class UsersRolesBrowser
+    {
+        static Match CheckBox(Browser b, string label)
+        {
+            Match m = Regex.Match(b.Html, "(<input id=\"[^\"]*\" type=\"checkbox\"[^>]*/>)<label for=\"[^\"]*\">" + Regex.Escape(label) + "</label>");
+            Assert.True(m.Success, "No check box " + label + " on " + b.Url);
+            return m;
+        }
+
+        static string Attr(string tag, string attr)
+        {
+            Match m = Regex.Match(tag, "\\s" + attr + "=\"([^\"]*)\"");
+            return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
+        }
+
+        public static string CheckBoxName(this Browser b, string label) => Attr(CheckBox(b, label).Groups[1].Value, "name");
+
+        /// <summary>The value a browser posts for a ticked box of a check box list (its item value).</summary>
+        public static string CheckBoxValue(this Browser b, string label) => Attr(CheckBox(b, label).Groups[1].Value, "value") ?? "on";
+
+        public static bool IsChecked(this Browser b, string label) => CheckBox(b, label).Groups[1].Value.Contains("checked=\"checked\"");
+
+        /// <summary>The value of the option with this text in the drop-down list, or null.</summary>
+        public static string OptionValue(this Browser b, string selectId, string text)
+        {
+            Match list = Regex.Match(b.Html, "<select[^>]*id=\"[A-Za-z0-9_]*" + selectId + "\"[^>]*>(.*?)</select>", RegexOptions.Singleline);
+            Match option = Regex.Match(list.Groups[1].Value, "<option[^>]*value=\"([^\"]*)\"[^>]*>" + Regex.Escape(text) + "</option>");
+            return option.Success ? option.Groups[1].Value : null;
+        }
+
+        public static string InputValue(this Browser b, string id)
+        {
+            Match m = Regex.Match(b.Html, "<input[^>]*id=\"[A-Za-z0-9_]*_" + id + "\"[^>]*>");
+            return Attr(m.Value, "value");
+        }
+
+        public static string LinkHref(this Browser b, string id)
+        {
+            Match m = Regex.Match(b.Html, "<a[^>]*id=\"[A-Za-z0-9_]*_" + id + "\"[^>]*>");
+            Assert.True(m.Success, "No link " + id + " on " + b.Url);
+            return Attr(m.Value, "href");
+        }
+
+        /// <summary>Selects the tree node with this text as its link does (target and "sel|..." argument as TreeView renders them).</summary>
+        public static HttpStatusCode ClickTreeNode(this Browser b, string text)
+        {
+            Match m = Regex.Match(b.Html, "__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*)&#39;\\)\">" + Regex.Escape(text) + "</a>");
+            Assert.True(m.Success, "No tree node " + text + " on " + b.Url);
+            return b.PostForm(new Dictionary<string, string>(), m.Groups[1].Value, m.Groups[2].Value);
+        }
+
+        /// <summary>
+        /// Posts as a browser does when a link is clicked: the ticked check boxes go with the form
+        /// (a box that is not sent counts as cleared), with the given fields and post-back target.
+        /// </summary>
+        public static HttpStatusCode PostForm(this Browser b, IDictionary<string, string> fields, string eventTarget, string argument = "")
+        {
+            var values = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(b.Html, "<input[^>]*type=\"checkbox\"[^>]*checked=\"checked\"[^>]*>"))
+                values[Attr(m.Value, "name")] = Attr(m.Value, "value") ?? "on";
+            foreach (var kv in fields) values[kv.Key] = kv.Value;
+            values["__EVENTTARGET"] = eventTarget;
+            values["__EVENTARGUMENT"] = argument;
+            return b.Post(values);
+        }
+    }
+}
