@@ -55,7 +55,7 @@ namespace Tests.Web
         static void RemoveUser(string logon) => ConsoleSite.Sql("DELETE FROM tbl_user WHERE logon = ?", logon);
 
         [Fact]
-        public void AdminGivesANewUserARoleWithTwoPermissionsAndTheUserSignsIn()
+        public void ANewUserWithARoleOfTwoPermissionsSeesTheLinksTheyAllowAndNotTheOthers()
         {
             string roleName = NewName("role"), logon = NewName("u");
             var b = new Browser(_site);
@@ -82,10 +82,30 @@ namespace Tests.Web
                 b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("btnSaveUser1_l_button"));
                 Assert.Contains("alert('User saved successfully!');", b.Html);
 
-                // the new user may view the site overview, so the status overview is the landing page
+                // the new user may view the site overview, so the status overview is the landing
+                // page; its left navigation leads to the site menu, where the role's two links are
+                // enabled and the others not
                 var user = new Browser(_site);
                 user.SignIn(logon, "pw-" + logon);
                 Assert.Equal("/main.aspx", user.Page);
+                user.Open(user.LinkHref("lnk_sites"));
+                Assert.Equal("/sitemgmt.aspx", user.Page);
+                user.Post(new Dictionary<string, string>(), eventTarget: user.NameOf("tabSiteTools"));
+                Assert.True(user.LinkEnabled("LB_SiteSettings"));
+                foreach (string other in new[] { "LB_AddProject", "LB_ContentManagement", "LB_SiteNotifications", "LB_SiteFailureMgr", "LB_SysCmdMgmt" })
+                    Assert.False(user.LinkEnabled(other), other + " is enabled");
+                user.Post(new Dictionary<string, string>(), eventTarget: user.NameOf("tabSiteReports"));
+                Assert.True(user.LinkEnabled("LB_OverviewReport"));
+                foreach (string other in new[] { "LB_KioskPropertyReport", "LB_SessionStats", "LB_PageStats", "LB_AppLogReport" })
+                    Assert.False(user.LinkEnabled(other), other + " is enabled");
+            
+                // deleting the role asks with the count of its users; the membership keeps no role
+                b.Open("rolemgmt.aspx");
+                b.Post(new Dictionary<string, string> { { b.NameOf("ddlRoles"), role.ToString() } }, eventTarget: b.NameOf("btnSelectRole_l_button"));
+                Assert.Contains("There are currently 1 users using this role.", b.Html);
+                b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("btnDelete"));
+                Assert.Null(b.OptionValue("ddlRoles", roleName));
+                Assert.Equal("", ConsoleSite.Sql("SELECT role_id FROM tbl_site_members m INNER JOIN tbl_user u ON u.user_id = m.user_id WHERE u.logon = ?", logon));
             }
             finally
             {
@@ -223,6 +243,9 @@ namespace Tests.Web
             Assert.True(m.Success, "No link " + id + " on " + b.Url);
             return Attr(m.Value, "href");
         }
+
+        /// <summary>Whether the link is shown enabled (a disabled link button renders without href).</summary>
+        public static bool LinkEnabled(this Browser b, string id) => LinkHref(b, id) != null;
 
         /// <summary>Selects the tree node with this text as its link does (target and "sel|..." argument as TreeView renders them).</summary>
         public static HttpStatusCode ClickTreeNode(this Browser b, string text)
