@@ -68,7 +68,7 @@ namespace Tests.Web
 
                 // the role read back: its two permissions ticked, no other
                 b.Post(new Dictionary<string, string> { { b.NameOf("ddlRoles"), role.ToString() } }, eventTarget: b.NameOf("btnSelectRole_l_button"));
-                Assert.Equal(roleName, b.InputValue("txtRoleName"));
+                Assert.Equal(roleName, b.Value("txtRoleName"));
                 Assert.Equal(2, Regex.Matches(b.Html, "type=\"checkbox\"[^>]*checked=\"checked\"").Count);
                 Assert.True(b.IsChecked("Edit Site Configuration") && b.IsChecked("View Site Overview Report"));
 
@@ -229,12 +229,6 @@ namespace Tests.Web
             Match list = Regex.Match(b.Html, "<select[^>]*id=\"[A-Za-z0-9_]*" + selectId + "\"[^>]*>(.*?)</select>", RegexOptions.Singleline);
             Match option = Regex.Match(list.Groups[1].Value, "<option[^>]*value=\"([^\"]*)\"[^>]*>" + Regex.Escape(text) + "</option>");
             return option.Success ? option.Groups[1].Value : null;
-        }
-
-        public static string InputValue(this Browser b, string id)
-        {
-            Match m = Regex.Match(b.Html, "<input[^>]*id=\"[A-Za-z0-9_]*_" + id + "\"[^>]*>");
-            return Attr(m.Value, "value");
         }
 
         public static string LinkHref(this Browser b, string id)
