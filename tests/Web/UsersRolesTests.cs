@@ -32,7 +32,7 @@ namespace Tests.Web
             return int.Parse(b.OptionValue("ddlRoles", name) ?? "0");
         }
 
-        /// <summary>Opens the user page and saves a new active user of the default site; returns the page's answer.</summary>
+        /// <summary>Opens the user page and saves a new active user of the default site (the page's answer stays in b.Html).</summary>
         static void CreateUser(Browser b, string logon, string password)
         {
             b.Open("usermgmt.aspx");
@@ -98,7 +98,7 @@ namespace Tests.Web
                 Assert.True(user.LinkEnabled("LB_OverviewReport"));
                 foreach (string other in new[] { "LB_KioskPropertyReport", "LB_SessionStats", "LB_PageStats", "LB_AppLogReport" })
                     Assert.False(user.LinkEnabled(other), other + " is enabled");
-            
+
                 // deleting the role asks with the count of its users; the membership keeps no role
                 b.Open("rolemgmt.aspx");
                 b.Post(new Dictionary<string, string> { { b.NameOf("ddlRoles"), role.ToString() } }, eventTarget: b.NameOf("btnSelectRole_l_button"));
