@@ -20,10 +20,17 @@ namespace Tests.Web
 
         static string NewName(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
 
+        /// <summary>Opens a page of the server menu through the left navigation.</summary>
+        static void ServerMenu(Browser b, string link)
+        {
+            b.FollowLink("lnk_server");
+            b.FollowLink(link);
+        }
+
         /// <summary>Opens the role page, fills a new role with the permissions of these labels and saves it; returns its id.</summary>
         static int CreateRole(Browser b, string name, params string[] permissions)
         {
-            b.Open("rolemgmt.aspx");
+            ServerMenu(b, "lnkRoles");
             b.Post(new Dictionary<string, string> { { b.NameOf("ddlRoles"), "0" } }, eventTarget: b.NameOf("btnSelectRole_l_button"));
             var fields = new Dictionary<string, string> { { b.NameOf("txtRoleName"), name } };
             foreach (string p in permissions)
@@ -35,7 +42,7 @@ namespace Tests.Web
         /// <summary>Opens the user page and saves a new active user of the default site (the page's answer stays in b.Html).</summary>
         static void CreateUser(Browser b, string logon, string password)
         {
-            b.Open("usermgmt.aspx");
+            ServerMenu(b, "lnkUsers");
             b.Post(new Dictionary<string, string> { { b.NameOf("ddlUsers"), "0" } }, eventTarget: b.NameOf("btnSelectUser_l_button"));
             b.Post(new Dictionary<string, string>
             {
@@ -48,7 +55,7 @@ namespace Tests.Web
         /// <summary>Selects the user on the user page (listed by first and last name).</summary>
         static void SelectUser(Browser b, string logon)
         {
-            b.Open("usermgmt.aspx");
+            ServerMenu(b, "lnkUsers");
             b.Post(new Dictionary<string, string> { { b.NameOf("ddlUsers"), b.OptionValue("ddlUsers", logon + " Tester") } }, eventTarget: b.NameOf("btnSelectUser_l_button"));
         }
 
@@ -88,7 +95,7 @@ namespace Tests.Web
                 var user = new Browser(_site);
                 user.SignIn(logon, "pw-" + logon);
                 Assert.Equal("/main.aspx", user.Page);
-                user.Open(user.LinkHref("lnk_sites"));
+                user.FollowLink("lnk_sites");
                 Assert.Equal("/sitemgmt.aspx", user.Page);
                 user.Post(new Dictionary<string, string>(), eventTarget: user.NameOf("tabSiteTools"));
                 Assert.True(user.LinkEnabled("LB_SiteSettings"));
@@ -100,7 +107,7 @@ namespace Tests.Web
                     Assert.False(user.LinkEnabled(other), other + " is enabled");
 
                 // deleting the role asks with the count of its users; the membership keeps no role
-                b.Open("rolemgmt.aspx");
+                ServerMenu(b, "lnkRoles");
                 b.Post(new Dictionary<string, string> { { b.NameOf("ddlRoles"), role.ToString() } }, eventTarget: b.NameOf("btnSelectRole_l_button"));
                 Assert.Contains("There are currently 1 users using this role.", b.Html);
                 b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("btnDelete"));
@@ -155,10 +162,10 @@ namespace Tests.Web
 
             var b = new Browser(_site);
             b.SignIn("admin", "admin");
+            // no built menu links the feed-links page yet: it is opened in site mode (mode=1)
             b.Open("rssfeedlinks.aspx?mode=1");
-            string feedUrl = b.LinkHref("LB_StatusChanges");
-            Assert.Contains("rssFeed.aspx?id=", feedUrl);
-            b.Open(new Uri(new Uri(b.Url), feedUrl).ToString());
+            b.FollowLink("LB_StatusChanges");
+            Assert.Contains("rssFeed.aspx?id=", b.Url);
 
             var rss = new XmlDocument();
             rss.LoadXml(b.Html.TrimStart('\uFEFF'));
