@@ -56,7 +56,7 @@ public class rolemgmt : System.Web.UI.Page
         {
             // Loops backwards so RemoveAt does not shift rows that are still to be checked. Rows
             // with no site_id are server-wide roles, which only users holding server-level
-            // USER_MANAGEMENT may see.
+            // EditAdminUsers may see.
             for (int i = dtRoles.Rows.Count - 1; i >= 0; i--)
             {
                 if (dtRoles.Rows[i]["site_id"] == null || dtRoles.Rows[i]["site_id"] == DBNull.Value)
