@@ -20,6 +20,7 @@ namespace Infragistics.WebUI.WebDataInput
 
         public double ValueDouble { get { return Value == null ? 0 : Convert.ToDouble(Value, CultureInfo.InvariantCulture); } set { Value = value; } }
         public float ValueFloat { get { return (float)ValueDouble; } set { Value = value; } }
+        public long ValueLong { get { return Value == null ? 0 : Convert.ToInt64(Value, CultureInfo.InvariantCulture); } set { Value = value; } }
         public int ValueInt { get { return Value == null ? 0 : Convert.ToInt32(Value, CultureInfo.InvariantCulture); } set { Value = value; } }
         public byte ValueByte { get { return Value == null ? (byte)0 : Convert.ToByte(Value, CultureInfo.InvariantCulture); } set { Value = value; } }
 

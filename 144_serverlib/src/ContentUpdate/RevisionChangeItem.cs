@@ -33,6 +33,16 @@ namespace serverlib.ContentUpdate
         /// Local copy of the file, queued for checksumming when the item is saved.
         /// </summary>
         public string LocalFilePathUsedForInternalUseOnlyOthersNeedNotApply { get; set; }
+        /// <summary>
+        /// Whether a field the revision saves was changed since the item was loaded or made.
+        /// </summary>
+        public bool IsModified { get { return SavedFields() != _madeFields; } }
+        private readonly string _madeFields;
+
+        private string SavedFields()
+        {
+            return string.Join("\n", FileRevision, Description, AlphaQAUID, BetaQAUID, ReleaseQAUID, FileName, WebServerFilePath, ClientDirectory, FileAction, CheckSum, FileSize.Value);
+        }
 
         public RevisionChangeItem(int RevisionID, string FileRevision, string Description, int AlphaQAUID, int BetaQAUID, int ReleaseQAUID,
             DateTime LastModified, int UserID, string FileName, string WebServerFilePath, string ClientDirectory, UpdateCommand FileAction)
@@ -60,6 +70,7 @@ namespace serverlib.ContentUpdate
             this.CheckSum = CheckSum ?? string.Empty;
             this.HashQueueCount = HashQueueCount;
             this.FileSize = FileSize;
+            this._madeFields = SavedFields();
         }
     }
 }

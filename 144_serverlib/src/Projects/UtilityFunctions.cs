@@ -59,6 +59,26 @@ namespace serverlib.Projects
         }
 
         /// <summary>
+        /// Makes a project revision the one every kiosk of the project downloads (download_rel_ID)
+        /// and queues a content update command for them, so each kiosk's next server command poll
+        /// starts it.
+        /// </summary>
+        public static void SetProjectRevToAllKiosks(serverlib.Users.Roles.UserToken ut, int ProjectId, int RevId)
+        {
+            if (!ut.DoesTokenAllow(serverlib.Users.Roles.RolePerms.EditProjectKioskRevisions, ProjectId, serverlib.Users.Roles.RoleAccessType.Project))
+                throw new serverlib.Users.Roles.TokenPermissionException("The user token provided does not have the necessary permissions for updating kiosks in this project.");
+            if (!ContentUpdate.UtilityFunctions.ProjectIdLinkedToReleaseId(ProjectId, RevId))
+                throw new Exception("The specified release id does not belong to the specified project id.");
+
+            using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, null, false, "UPDATE tbl_kiosk SET download_rel_ID = ? WHERE project_ID = ?", RevId, ProjectId);
+            }
+            Kiosks.ServerCommands.Utilities.PushCommandToKiosks(GetKioskIdsForProjId(ProjectId, true), Kiosks.ServerCommands.ServerCommandValues.PerformUpdate, DateTime.Now, false);
+        }
+
+        /// <summary>
         /// Gets project name from project id. The connection is created for you.
         /// </summary>
         /// <param name="ProjID">Project id</param>

@@ -64,6 +64,25 @@ namespace serverlib.Sites
         }
 
         /// <summary>
+        /// Makes a site revision the one every kiosk of the site downloads (Dl_SiteRevId) and queues
+        /// a content update command for them, so each kiosk's next server command poll starts it.
+        /// </summary>
+        public static void SetSiteRevToAllKiosks(serverlib.Users.Roles.UserToken ut, int SiteId, int RevId)
+        {
+            if (!ut.DoesTokenAllow(serverlib.Users.Roles.RolePerms.EditSiteRevisions, SiteId, serverlib.Users.Roles.RoleAccessType.Site))
+                throw new serverlib.Users.Roles.TokenPermissionException("The user token provided does not have the necessary permissions for updating kiosks in this site.");
+            if (!ContentUpdate.UtilityFunctions.SiteIdLinkedToReleaseId(SiteId, RevId))
+                throw new Exception("The specified release id does not belong to the specified site id.");
+
+            using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, null, false, "UPDATE tbl_kiosk SET Dl_SiteRevId = ? WHERE project_ID IN (SELECT Project_ID FROM tbl_project WHERE site_id = ?)", RevId, SiteId);
+            }
+            Kiosks.ServerCommands.Utilities.PushCommandToKiosks(GetKioskIdsForSiteId(SiteId, true), Kiosks.ServerCommands.ServerCommandValues.PerformUpdate, DateTime.Now, false);
+        }
+
+        /// <summary>
         /// Gets the project ids of a site, stores them in an array.
         /// </summary>
         /// <param name="SiteId">The site id to get the projects from</param>

@@ -549,6 +549,8 @@ namespace serverlib.ContentUpdate.FileAudit
                     {
                         return string.Compare(faeB.FullClientPath, faeA.FullClientPath);
                     }
+                case SortModes.ChecksSum:
+                    return SortDirection == SortDirections.ASC ? string.Compare(faeA.MD5, faeB.MD5) : string.Compare(faeB.MD5, faeA.MD5);
 
                 default:
                     throw new Exception("Invalid sort mode specified.");

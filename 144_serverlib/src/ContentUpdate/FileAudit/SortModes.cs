@@ -6,6 +6,7 @@ namespace serverlib.ContentUpdate.FileAudit
     public enum SortModes
     {
         EntryId = 1,
-        FullClientPath = 2
+        FullClientPath = 2,
+        ChecksSum = 3
     }
 }

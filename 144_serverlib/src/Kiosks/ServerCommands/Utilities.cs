@@ -203,7 +203,7 @@ namespace serverlib.Kiosks.ServerCommands
 		/// Commands for all kiosks go in one transaction; the push notification is queued only
 		/// after that transaction returns.
 		/// </summary>
-		private static void PushCommandToKiosks(int[] KIDS, ServerCommandValues Cmd, DateTime CmdRun, bool UseKioskTS)
+		internal static void PushCommandToKiosks(int[] KIDS, ServerCommandValues Cmd, DateTime CmdRun, bool UseKioskTS)
 		{
 			List<TransactionCommand> lst = new List<TransactionCommand>(KIDS.Length);
 			foreach (int KID in KIDS)
