@@ -293,7 +293,7 @@ public partial class contentmgmt : System.Web.UI.Page
         {
             RevisionChangeItem curChangItem;
             curChangItem=SelectedRevision.Items[i];
-            if (curChangItem.FileAction == UpdateCommand.DELETE)
+            if (curChangItem.FileAction == UpdateCommand.Delete)
                 fileCount--;
             else
                 if (totFileSize != -1)
@@ -429,7 +429,7 @@ public partial class contentmgmt : System.Web.UI.Page
         if (this.ddlFECmd.Items.FindByValue(Convert.ToInt32(this.SelectedRevision.Items[FileIndex].FileAction).ToString()) != null)
             this.ddlFECmd.SelectedIndex = this.ddlFECmd.Items.IndexOf(this.ddlFECmd.Items.FindByValue(Convert.ToInt32(this.SelectedRevision.Items[FileIndex].FileAction).ToString()));
         else
-            this.ddlFECmd.SelectedIndex = this.ddlFECmd.Items.IndexOf(this.ddlFECmd.Items.FindByValue(Convert.ToInt32(UpdateCommand.UPDATE).ToString()));
+            this.ddlFECmd.SelectedIndex = this.ddlFECmd.Items.IndexOf(this.ddlFECmd.Items.FindByValue(Convert.ToInt32(UpdateCommand.Copy).ToString()));
         this.txtFEDesc.Text = this.SelectedRevision.Items[FileIndex].Description;
         this.txtFERevNum.Text = this.SelectedRevision.Items[FileIndex].FileRevision;
         if (this.SelectedRevision.Items[FileIndex].HashQueueCount > 0)
@@ -523,7 +523,7 @@ public partial class contentmgmt : System.Web.UI.Page
             this.txtFEFileName.Text = string.Empty;
             this.txtFEServerPath.Text = string.Empty;
             this.txtFEClientPath.Text = string.Empty;
-            this.ddlFECmd.SelectedIndex = this.ddlFECmd.Items.IndexOf(this.ddlFECmd.Items.FindByValue(Convert.ToInt32(UpdateCommand.UPDATE).ToString()));
+            this.ddlFECmd.SelectedIndex = this.ddlFECmd.Items.IndexOf(this.ddlFECmd.Items.FindByValue(Convert.ToInt32(UpdateCommand.Copy).ToString()));
             this.txtFEDesc.Text = string.Empty;
             this.txtFERevNum.Text = string.Empty;
             this.txtFECheckSum.ReadOnly = false;
@@ -703,7 +703,7 @@ public partial class contentmgmt : System.Web.UI.Page
                                                     HttpUtility.UrlEncode(Server.HtmlDecode(ParentNode.ValuePath)).Replace("%2f", "/").Replace("+", "%20") + "/",
                                                                                //WebServerFilePath
                                                     Server.HtmlDecode(ParentNode.ValuePath).Replace('/', '\\') + "\\",      //ClientDirectory
-                                                    UpdateCommand.UPDATE);                                                  //FileAction
+                                                    UpdateCommand.Copy);                                                  //FileAction
                     filePath = this.MappedUrlBasePath + (this.MappedUrlBasePath.EndsWith(@"\") ? string.Empty : @"\") + newItem.ClientDirectory + newItem.FileName;
                     if (File.Exists(filePath))
                     {
@@ -799,9 +799,9 @@ public partial class contentmgmt : System.Web.UI.Page
             switch (PgMode)
             {
                 case PageMode.Site:
-                    return GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.UpdateContentForTheSite,GlobalProperties.cSiteID,RoleAccessType.SiteAdministrator);
+                    return GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditSiteRevisions,GlobalProperties.cSiteID,RoleAccessType.Site);
                 case PageMode.Project:
-                    return GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.UpdateContentForTheProject, GlobalProperties.cProjectID, RoleAccessType.ProjectAdministrator);
+                    return GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditProjectKioskRevisions, GlobalProperties.cProjectID, RoleAccessType.Project);
                 case PageMode.Kiosk:
                     return true;
                 default:
@@ -1062,6 +1062,23 @@ public partial class contentmgmt : System.Web.UI.Page
             HttpContext.Current.Items["contentmgmt_aspx_MappedUrlBasePath"] = retPath;
             return retPath;
         }
+    }
+
+    /// <summary>
+    /// Whether the content's file server (the project's, else the site's, as MappedUrlBasePath picks
+    /// the base path) is this server: none is set, or it names the host this page was asked on.
+    /// </summary>
+    private bool IsFileHostSameAsServerHost()
+    {
+        string host;
+        if (PgMode == PageMode.Kiosk || PgMode == PageMode.Project)
+        {
+            ProjectSettings selProj = new ProjectSettings(PgMode == PageMode.Kiosk ? serverlib.Projects.UtilityFunctions.GetProjectIdFromKioskId(GlobalProperties.cSelectedKioskID) : GlobalProperties.cProjectID);
+            host = serverlib.ContentUpdate.UtilityFunctions.OverrideProjectContentSettings(selProj) ? new SiteSettings(selProj.SiteID).FileServerHost : selProj.FileServerHost;
+        }
+        else
+            host = new SiteSettings(GlobalProperties.cSiteID).FileServerHost;
+        return string.IsNullOrEmpty(host) || string.Compare(host, Request.Url.Host, true) == 0 || string.Compare(host, Request.Url.Authority, true) == 0;
     }
 
     private bool EnableFilePicker

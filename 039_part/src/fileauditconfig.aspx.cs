@@ -224,7 +224,7 @@ public partial class fileauditconfig : System.Web.UI.Page
 
         // The list is sorted before every bind, so page positions follow this order. The hidden
         // index fields therefore have to match the sorted list.
-        AuditList.Sort(SortModes.ChecksSum, SortDirections.Descending);
+        AuditList.Sort(SortModes.ChecksSum, SortDirections.DESC);
         gvFileList.PageSize = this.FileGridPageSize;
         gvFileList.DataSource = AuditList;
         gvFileList.DataBind();
