@@ -22,7 +22,7 @@
             <div class="menu">
                 <asp:LinkButton ID="LB_SiteSettings" runat="server" CssClass="m_item" PostBackUrl="~/SiteSettings.aspx?mode=1">Site Settings</asp:LinkButton>
                 <asp:LinkButton ID="LB_AddProject" runat="server" CssClass="m_item" PostBackUrl="~/projectsettings.aspx?anp=1&mode=1">Add Project</asp:LinkButton>
-                <asp:LinkButton ID="LB_ContentManagement" runat="server" CssClass="m_item" PostBackUrl="~/contentmgmt.aspx?mode=1">Content Management</asp:LinkButton>
+                <asp:LinkButton ID="LB_ContentManagement" runat="server" CssClass="m_item" PostBackUrl="~/contentmgmt.aspx?mode=4">Content Management</asp:LinkButton>
                 <asp:LinkButton ID="btnContentAudit" runat="server" CssClass="m_item" PostBackUrl="~/fileauditconfig.aspx?mode=1">Content Audit</asp:LinkButton>
                 <asp:LinkButton ID="btnFileManager" runat="server" CssClass="m_item" PostBackUrl="~/filemanager.aspx?mode=1">File Manager</asp:LinkButton>
                 <asp:LinkButton ID="LB_CstmPropSrch" runat="server" CssClass="m_item" PostBackUrl="~/custompropertysearch.aspx?mode=1">Custom Property Search</asp:LinkButton>
