@@ -6,7 +6,7 @@ using System.Web.UI.HtmlControls;
 using System.Linq;
 using serverlib;
 using System.Web.Configuration;
-using webuidelegate;
+using Groups = serverlib.Groups;
 using System.Web.SessionState;
 
 public class creategroup : Page, IRequiresSessionState
@@ -58,7 +58,7 @@ public class creategroup : Page, IRequiresSessionState
         Groups.GroupSettings parentGroupSettings = new Groups.GroupSettings(GlobalProperties.cGroupID);
         // The child is added by its new GroupID as an item of type Group, so the group must
         // already be created above.
-        parentGroupSettings.AddItem(new Groups.GroupItem(group.GroupID, Groups.GroupItemType.Group));
+        parentGroupSettings.AddItem(new Groups.GroupItem(group.GroupID, Groups.GroupItemType.Groups));
         // Without this save the parent does not keep the new child.
         parentGroupSettings.SaveSettings(GlobalProperties.cUsertoken);
 

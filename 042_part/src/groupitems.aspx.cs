@@ -109,13 +109,13 @@ public class groupitems : System.Web.UI.Page, System.Web.SessionState.IRequiresS
         // type the tree shows only the root.
         switch (CurrGroupSettings.GroupType)
         {
-            case GroupItemType.Site:
+            case GroupItemType.Projects:
                 PopulateProjectTree(trnSiteRoot);
                 break;
-            case GroupItemType.Project:
+            case GroupItemType.Kiosks:
                 PopulateProjectTree(trnSiteRoot);
                 break;
-            case GroupItemType.Group:
+            case GroupItemType.Groups:
                 PopulateGroupTree(serverlib.Sites.UtilityFunctions.GetGroupIdFromSiteId(GlobalProperties.cSiteID), trnSiteRoot);         
                 break;
         }
@@ -139,7 +139,7 @@ public class groupitems : System.Web.UI.Page, System.Web.SessionState.IRequiresS
 
             // In a Site-type group, projects are the members and get check boxes. In a
             // Project-type group, projects are only containers for the kiosks below them.
-            if (CurrGroupSettings.GroupType == GroupItemType.Site)
+            if (CurrGroupSettings.GroupType == GroupItemType.Projects)
             {
                 trnProjectItem.ShowCheckBox = true;
 
@@ -163,7 +163,7 @@ public class groupitems : System.Web.UI.Page, System.Web.SessionState.IRequiresS
                 }
               
             }
-            else if (CurrGroupSettings.GroupType == GroupItemType.Project)
+            else if (CurrGroupSettings.GroupType == GroupItemType.Kiosks)
             {
                 trnProjectItem.SelectAction = TreeNodeSelectAction.Select;
 
@@ -221,7 +221,7 @@ public class groupitems : System.Web.UI.Page, System.Web.SessionState.IRequiresS
     private void PopulateGroupTree(int CurrItemId, TreeNode CurrNode)
     {
         // safeguard
-        if (serverlib.Groups.UtilityFunctions.GetGroupTypeFromGroupID(CurrItemId) != GroupItemType.Group)
+        if (serverlib.Groups.UtilityFunctions.GetGroupTypeFromGroupID(CurrItemId) != GroupItemType.Groups)
             return;
 
         DataTable dtChildren = serverlib.Groups.UtilityFunctions.GetGroupChildren(CurrItemId, GlobalProperties.ShowInactiveProjSite);
@@ -301,7 +301,7 @@ public class groupitems : System.Web.UI.Page, System.Web.SessionState.IRequiresS
         for (int i = 0; i < dtOrphans.Rows.Count; i++)
         {
             DataRow row = tblChildren.NewRow();
-            row["ActualItemType"] = Convert.ToInt32(GroupItemType.Group);
+            row["ActualItemType"] = Convert.ToInt32(GroupItemType.Groups);
             row["ActualItemName"] = (string)dtOrphans.Rows[i]["group_name"];
             row["ActualItemID"] = Convert.ToInt32(dtOrphans.Rows[i]["group_id"]);
             tblChildren.Rows.Add(row);

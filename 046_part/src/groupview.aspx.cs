@@ -49,18 +49,18 @@ public partial class groupview : System.Web.UI.Page
                     continue;
                 switch (itemType)
                 {
-                    case GroupItemType.Group:
+                    case GroupItemType.Groups:
                         // The group entry carries the full trail from the root down to the child,
                         // e.g. trail 1/4 and child 9 gives "GID:1/4/9", so selecting it can
                         // replace the trail without a lookup.
                         row["ItemData"] = "GID:" + TrailToString(GlobalProperties.cGroupTrail) + "/" + row["ActualItemID"].ToString();
                         break;
 
-                    case GroupItemType.Project:
+                    case GroupItemType.Projects:
                         row["ItemData"] = "PID:" + row["ActualItemID"].ToString();
                         break;
 
-                    case GroupItemType.Kiosk:
+                    case GroupItemType.Kiosks:
                         row["ItemData"] = "KID:" + row["ActualItemID"].ToString();
                         break;
 
@@ -189,40 +189,40 @@ public partial class groupview : System.Web.UI.Page
         {
             bool isSiteGroup = SiteUtils.IsGroupIdSiteGroup(GlobalProperties.cGroupID);
             // Site groups never get settings or content management, whatever the permissions are.
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_GroupSettings, !isSiteGroup && GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.UpdateGroup, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_GroupSettings, !isSiteGroup && GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditGroupSettings, GlobalProperties.cGroupID, RoleAccessType.Group));
 
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ContentManagement, !isSiteGroup && GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ListProjects, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_GroupItems, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.UpdateGroup, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SysCmdMgmt, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ExecuteKioskGroupCommand, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ContentManagement, !isSiteGroup && GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditGroupContent, GlobalProperties.cGroupID, RoleAccessType.Group));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_GroupItems, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditGroupSettings, GlobalProperties.cGroupID, RoleAccessType.Group));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SysCmdMgmt, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditGroupSystemCommands, GlobalProperties.cGroupID, RoleAccessType.Group));
             // Server commands follow the system-commands link, and the content audit follows
             // content management, so each pair shares one permission check.
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SrvrCmdMgmt, LB_SysCmdMgmt.Enabled);
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnContentAudit, LB_ContentManagement.Enabled);
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_GroupNotifications, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.UpdateGroupNotifications, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_GroupFailureMgr, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.UpdateGroupFailureMgr, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_QuietHours, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.UpdateGroupFailureMgr, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBFGroupComponents, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.CreateEditMTBFGroupComponents, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_GroupNotifications, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditNotificationsGroup, GlobalProperties.cGroupID, RoleAccessType.Group));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_GroupFailureMgr, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditFailureAlertsGroup, GlobalProperties.cGroupID, RoleAccessType.Group));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_QuietHours, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditFailureAlertsGroup, GlobalProperties.cGroupID, RoleAccessType.Group));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBFGroupComponents, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditGroupMTBFKioskComponents, GlobalProperties.cGroupID, RoleAccessType.Group));
         }
         else if (MV_Main.GetActiveView() == Vw_Reports)
         {
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_OverviewReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.GetGroupOverviewReportData, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_TraversalReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.GetTraversalReport, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_OverviewReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewGroupOverviewReport, GlobalProperties.cGroupID, RoleAccessType.Group));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_TraversalReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewGroupTraversalReport, GlobalProperties.cGroupID, RoleAccessType.Group));
 
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SessionStats, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.GetSessionStats, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_PageStats, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.GetPageStats, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SessionPageList, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.GetSessionAndPageList, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SessionStats, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewGroupSessionStatsReport, GlobalProperties.cGroupID, RoleAccessType.Group));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_PageStats, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewGroupPageStatsReport, GlobalProperties.cGroupID, RoleAccessType.Group));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SessionPageList, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewGroupSessionPageListReport, GlobalProperties.cGroupID, RoleAccessType.Group));
 
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskUsageOverviewReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.GetSessionStats, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskUsageOverviewReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewGroupSessionStatsReport, GlobalProperties.cGroupID, RoleAccessType.Group));
             // These links reuse the enabled state of the link set above them, so that link has to
             // be evaluated first.
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskUsageChart, LB_KioskUsageOverviewReport.Enabled);
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskMonthlyComparisonReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.GetSessionStats, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_DatabaseInformationReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.GetSessionStats, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskMonthlyComparisonReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewGroupSessionStatsReport, GlobalProperties.cGroupID, RoleAccessType.Group));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_DatabaseInformationReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewGroupSessionStatsReport, GlobalProperties.cGroupID, RoleAccessType.Group));
 
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_AppLogReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.GetKioskAppLog, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_Uptime_Chart, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.GetGroupUptimeChartInfo, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBF_Status, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.GetMTBFStatus, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBF_Devices, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.GetMTBFStatus, GlobalProperties.cGroupID, RoleAccessType.GroupAccessFlag));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_AppLogReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewGroupAppLogReport, GlobalProperties.cGroupID, RoleAccessType.Group));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_Uptime_Chart, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewGroupUptimeChart, GlobalProperties.cGroupID, RoleAccessType.Group));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBF_Status, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewGroupMTBFKioskCompStatus, GlobalProperties.cGroupID, RoleAccessType.Group));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBF_Devices, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewGroupMTBFKioskCompStatus, GlobalProperties.cGroupID, RoleAccessType.Group));
 
             // Both the print and page charts depend on the page stats permission.
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_PageStats_Charts, LB_PageStats.Enabled);
@@ -371,7 +371,7 @@ public partial class groupview : System.Web.UI.Page
         }
 
         // Show the csrsResetKiosks control, if items exist and the current group is a Kiosk group
-        csrsResetKiosks.Visible = (dlGrpItems.Items.Count > 0) && (GroupUtils.GetGroupTypeFromGroupID(GlobalProperties.cGroupID) == GroupItemType.Kiosk);
+        csrsResetKiosks.Visible = (dlGrpItems.Items.Count > 0) && (GroupUtils.GetGroupTypeFromGroupID(GlobalProperties.cGroupID) == GroupItemType.Kiosks);
     }
 
     private void BindBreadCrumbs()
@@ -429,17 +429,17 @@ public partial class groupview : System.Web.UI.Page
         switch (selType)
         {
             case "KID:":
-                type = GroupItemType.Kiosk;
+                type = GroupItemType.Kiosks;
                 itemId = Int32.Parse(selValue.Substring(4));
                 break;
 
             case "PID:":
-                type = GroupItemType.Project;
+                type = GroupItemType.Projects;
                 itemId = Int32.Parse(selValue.Substring(4));
                 break;
 
             case "GID:":
-                type = GroupItemType.Group;
+                type = GroupItemType.Groups;
                 // TrailFromString strips the "GID:" prefix itself, so the whole value is passed;
                 // the last trail entry is the selected group's ID.
                 trail = TrailFromString(selValue);
@@ -456,18 +456,18 @@ public partial class groupview : System.Web.UI.Page
         // just changing the current group
         switch (type)
         {
-            case GroupItemType.Group:
+            case GroupItemType.Groups:
                 // Only the trail is saved for a group; the redirect at the end reloads this page
                 // with the new trail as the current location.
                 GlobalProperties.cGroupTrail = trail;
                 break;
 
-            case GroupItemType.Project:
+            case GroupItemType.Projects:
                 GlobalProperties.cProjectID = itemId;
                 Response.Redirect("~/projectmgmt.aspx?resettab=true");
                 break;
 
-            case GroupItemType.Kiosk:
+            case GroupItemType.Kiosks:
                 GlobalProperties.cSelectedKioskID = itemId;
                 GlobalProperties.cProjectID = ProjectUtils.GetProjectIdFromKioskId(itemId);
                 Response.Redirect("~/kioskmgmt.aspx?resettab=true");
@@ -555,39 +555,39 @@ public partial class groupview : System.Web.UI.Page
         GroupItemType iType = (GroupItemType)ItemType;
         switch (iType)
         {
-            case GroupItemType.Group:
+            case GroupItemType.Groups:
                 // The group's style depends on the type of its children; an unknown type falls
                 // back to the plain "group" class.
                 switch (GroupUtils.GetGroupTypeFromGroupID(ItemId))
                 {
-                    case GroupItemType.Group:
+                    case GroupItemType.Groups:
                         return "group_of_groups";
 
-                    case GroupItemType.Project:
+                    case GroupItemType.Projects:
                         return "group_of_projects";
 
-                    case GroupItemType.Kiosk:
+                    case GroupItemType.Kiosks:
                         return "group_of_kiosks";
 
                     default:
                         return "group";
                 }
 
-            case GroupItemType.Project:
+            case GroupItemType.Projects:
                 return "group_project";
 
-            case GroupItemType.Kiosk:
+            case GroupItemType.Kiosks:
                 // Each kiosk row looks up its live failure status while rendering, so styling
                 // costs one lookup per kiosk.
                 switch (KioskUtils.GetCurrentKioskStatus(ItemId))
                 {
-                    case FailStatusType.OK:
+                    case FailStatusType.StatusKioskNormal:
                         return "group_Kiosk_OK";
 
-                    case FailStatusType.SemiOK:
+                    case FailStatusType.StatusKioskWarning:
                         return "group_Kiosk_SemiOK";
 
-                    case FailStatusType.NotOK:
+                    case FailStatusType.StatusKioskError:
                         return "group_Kiosk_NotOK";
 
                     default:

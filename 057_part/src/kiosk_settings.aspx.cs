@@ -35,7 +35,7 @@ public partial class kiosk_settings : System.Web.UI.Page
         {
             if (ViewState["cnl"] == null ||
                 ViewState["cnl"].GetType() != typeof(serverlib.CustomData.CustomDataNameList))
-                ViewState["cnl"] = new serverlib.CustomData.CustomDataNameList(GlobalProperties.cSiteID, serverlib.CustomData.CustomDataType.CKP);
+                ViewState["cnl"] = new serverlib.CustomData.CustomDataNameList(GlobalProperties.cSiteID, serverlib.CustomData.CustomDataType.Kiosk);
             return (serverlib.CustomData.CustomDataNameList)ViewState["cnl"];
         }
         set { ViewState["cnl"] = value; }

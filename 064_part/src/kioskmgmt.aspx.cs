@@ -7,11 +7,9 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.SessionState;
-using System.Web.UI.DataVisualization.Charting;
 using CS_Utility_Lib;
 using serverlib.Kiosks;
 using serverlib.Projects;
-using serverlib.Fonts;
 using serverlib.FailureMgr;
 using serverlib.Users.Roles;
 using CS_Utility_Lib.DatabaseBindings;
@@ -59,12 +57,12 @@ public partial class kioskmgmt : System.Web.UI.Page, System.Web.SessionState.IRe
 	{
         if (MV_KioskMgmt.GetActiveView() == View_Reports)
         {
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnHeartbeats, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_Reports_Heartbeats, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnEvents, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_Reports_Events, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnUrgentEvents, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_Reports_Events, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_TraversalReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_Reports_Traverse, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SessionStats, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_Reports_SessStats, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_PageStats, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_Reports_PageStats, GlobalProperties.cProjectID, RoleAccessType.View));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnHeartbeats, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewKioskHeartbeats, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnEvents, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewKioskEvents, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnUrgentEvents, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewKioskEvents, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_TraversalReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskTraversalReport, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SessionStats, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskSessionStatsReport, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_PageStats, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskPageStatsReport, GlobalProperties.cProjectID, RoleAccessType.Project));
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnHeartbeats_Chart, btnHeartbeats.Enabled);
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnHeartbeats_Det_Chart, btnHeartbeats.Enabled);
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnMissedHeartbeats, btnHeartbeats.Enabled);
@@ -72,48 +70,48 @@ public partial class kioskmgmt : System.Web.UI.Page, System.Web.SessionState.IRe
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SessionStats_Charts, LB_SessionStats.Enabled);
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_PrintStats_Charts, LB_PageStats.Enabled);
             //Session Page list
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SessionPageList, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_Reports_SessPageList, GlobalProperties.cProjectID, RoleAccessType.View));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SessionPageList, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskSessionPageListReport, GlobalProperties.cProjectID, RoleAccessType.Project));
 
             //Kiosk Usage Overview Report
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskUsageOverviewReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_Reports_SessStats, GlobalProperties.cProjectID, RoleAccessType.View));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskUsageOverviewReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskSessionStatsReport, GlobalProperties.cProjectID, RoleAccessType.Project));
 
             //Kiosk Month Comparison Report
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskMonthlyComparisonReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_Reports_SessStats, GlobalProperties.cProjectID, RoleAccessType.View));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskMonthlyComparisonReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskSessionStatsReport, GlobalProperties.cProjectID, RoleAccessType.Project));
 
             //Database Information Report
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_DatabaseInformationReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_Reports_SessStats, GlobalProperties.cProjectID, RoleAccessType.View));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_DatabaseInformationReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskSessionStatsReport, GlobalProperties.cProjectID, RoleAccessType.Project));
 
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnScreenshots, serverlib.Kiosks.ServerCommands.Screenshots.CanViewScreenshotsForKiosk(GlobalProperties.cSelectedKioskID, GlobalProperties.cUsertoken));
 
             //Applog report
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_AppLogReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_Reports_AppLog, GlobalProperties.cProjectID, RoleAccessType.View));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_AppLogReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskAppLogReport, GlobalProperties.cProjectID, RoleAccessType.Project));
 
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBF_Status, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_Reports_MeanTimeBetweenFailures, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBF_Devices, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_Reports_MeanTimeBetweenFailures, GlobalProperties.cProjectID, RoleAccessType.View));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBF_Status, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectMTBFKioskCompStatus, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBF_Devices, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectMTBFKioskCompStatus, GlobalProperties.cProjectID, RoleAccessType.Project));
         }
         else if (MV_KioskMgmt.GetActiveView() == View_Utilities)
         {
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnKioskSettings, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskManage_Utilities_Settings, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnKioskContent, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskManage_Utilities_PushContent, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnChngKskProj, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskManage_Utilities_Settings, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskNotifications, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskManage_Utilities_KioskNotifications, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SysCmdMgmt, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskManage_Utilities_Syscommands, GlobalProperties.cProjectID, RoleAccessType.View));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnKioskSettings, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditKiosksFull, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnKioskContent, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditProjectKioskRevisions, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnChngKskProj, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditKiosksFull, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskNotifications, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditEmailAlerts, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SysCmdMgmt, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditKioskSystemCommands, GlobalProperties.cProjectID, RoleAccessType.Project));
 
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SrvrCmdMgmt, LB_SysCmdMgmt.Enabled);
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnKioskContentAudit, btnKioskContent.Enabled);
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskNotifications, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskManage_Utilities_KioskNotifications, GlobalProperties.cProjectID, RoleAccessType.View));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskNotifications, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditEmailAlerts, GlobalProperties.cProjectID, RoleAccessType.Project));
 
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskFailureMgr, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_FailureEventHandling_View, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_QuietHours, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_FailureEventHandling_View, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBFKioskComponents, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_FailureEventHandling_Devices, GlobalProperties.cProjectID, RoleAccessType.View));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskFailureMgr, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditFailureMgr, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_QuietHours, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditFailureMgr, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBFKioskComponents, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditProjectMTBFKioskComponents, GlobalProperties.cProjectID, RoleAccessType.Project));
         }
         else if (MV_KioskMgmt.GetActiveView() == View_History)
         {
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LinkButton1, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_History_Content, GlobalProperties.cProjectID, RoleAccessType.View));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LinkButton1, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewKioskHistoryReports, GlobalProperties.cProjectID, RoleAccessType.Project));
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LinkButton2, LinkButton1.Enabled);
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LinkButton3, LinkButton1.Enabled);
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LinkButton4, LinkButton1.Enabled);
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskHistory, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KioskView_History_Audit, GlobalProperties.cProjectID, RoleAccessType.View));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskHistory, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewKioskHistoryReports, GlobalProperties.cProjectID, RoleAccessType.Project));
         }
 
 		base.OnPreRender(e);
@@ -148,19 +146,19 @@ public partial class kioskmgmt : System.Web.UI.Page, System.Web.SessionState.IRe
 
             switch (currentKioskStatus)
             {
-                case FailStatusType.status_ok_normal:
+                case FailStatusType.StatusKioskNormal:
                     this.ImgKioskStatusBar.ImageUrl = "~/images/status_normal_g.gif";
                     this.ImgKioskStatusBar.AlternateText = "Normal Status Indicator";
                     this.ImgKioskStatusBar.ToolTip = this.ImgKioskStatusBar.AlternateText;
                     this.lbl_StatusText.Text = "Current Status: OK";
                     break;
-                case FailStatusType.status_ok_warn:
+                case FailStatusType.StatusKioskWarning:
                     this.ImgKioskStatusBar.ImageUrl = "~/images/status_warning_g.gif";
                     this.ImgKioskStatusBar.AlternateText = "Warning Status Indicator";
                     this.ImgKioskStatusBar.ToolTip = this.ImgKioskStatusBar.AlternateText;
                     this.lbl_StatusText.Text = "Current Status: Warn";
                     break;
-                case FailStatusType.status_error:
+                case FailStatusType.StatusKioskError:
                     this.ImgKioskStatusBar.ImageUrl = "~/images/status_error_g.gif";
                     this.ImgKioskStatusBar.AlternateText = "Error Status Indicator";
                     this.ImgKioskStatusBar.ToolTip = this.ImgKioskStatusBar.AlternateText;
