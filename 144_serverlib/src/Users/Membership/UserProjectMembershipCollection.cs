@@ -122,7 +122,7 @@ namespace serverlib.Users.Membership
             }
             // form a list of user proj members to expand (GreaterOf edges)
             PermissionsLinking pl = new PermissionsLinking(dbc);
-            DataRow[] drows = pl.PermissionLinkTable.Select("OverriderType = " + (int)RoleAccessType.Project + " AND OverrideeType = " + (int)RoleAccessType.Site);
+            DataRow[] drows = pl.PermissionLinkTable.Select("OverriderType = " + (int)RoleAccessType.Site + " AND OverrideeType = " + (int)RoleAccessType.Project);
             LORNETIXPermission[] projPerms = new LORNETIXPermission[drows.Length];
             for (int i = 0; i < drows.Length; i++)
             {
@@ -139,7 +139,7 @@ namespace serverlib.Users.Membership
                 if (ut.DoesTokenAllow(projPerms[i].Perm, site_id, projPerms[i].PermType))
                 {
                     // expansion inferred by permissionlinks
-                    drows = pl.PermissionLinkTable.Select("OverriderType = " + (int)projPerms[i].PermType + " AND OverriderVal = '" + projPerms[i].Perm + "' AND OverrideeType = " + (int)RoleAccessType.Site);
+                    drows = pl.PermissionLinkTable.Select("OverriderType = " + (int)projPerms[i].PermType + " AND OverriderVal = '" + projPerms[i].Perm + "' AND OverrideeType = " + (int)RoleAccessType.Project);
                     for (int j = 0; j < drows.Length; j++)
                     {
                         expandedPerms.Add(drows[j]["OverrideeVal"].ToString());
