@@ -14,7 +14,7 @@ namespace serverlib.Kiosks.ServerCommands
 	using UtilityFunctions = serverlib.Database.UtilityFunctions;
 	public static class Screenshots
 	{
-		private const string Key = "{SCREENSHOT-ENCRYPTION-KEY-PLACEHOLDER}";
+		private const string Key = "SCREEN_CAPTURE_KEY_PLACEHOLDER";
 
 		public static int? GetKioskIDFromScreenshotID(Guid ScreenshotID)
 		{
