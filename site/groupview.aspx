@@ -40,7 +40,12 @@
             <asp:LinkButton ID="LB_GroupFailureMgr" runat="server" PostBackUrl="~/failuremgr.aspx?mode=2" CssClass="lnkbtn">Failure Management</asp:LinkButton>
             <asp:LinkButton ID="LB_QuietHours" runat="server" PostBackUrl="~/quietHours.aspx?mode=2" CssClass="lnkbtn">Quiet Hours</asp:LinkButton>
             <asp:LinkButton ID="LB_MTBFGroupComponents" runat="server" PostBackUrl="~/MTBFSiteComponents.aspx?mode=2" CssClass="lnkbtn">MTBF Components</asp:LinkButton>
-            <asp:Repeater ID="rptAddonMgmt" runat="server" />
+            <asp:Repeater ID="rptAddonMgmt" runat="server" DataSource='<%# GlobalProperties.Addons.GetMenuItemsForTabDT("groupview", 1) %>'>
+                <ItemTemplate>
+                    <asp:HyperLink ID="lnkAddon" runat="server" CssClass="lnkbtn" Enabled='<%# Eval("Enabled") %>'
+                        NavigateUrl='<%# "~/navigateaddon.aspx?aid=" + Eval("AddonIndex") + "&mid=" + Eval("MenuItemIndex") %>'><%# Server.HtmlEncode(Convert.ToString(Eval("Title"))) %></asp:HyperLink>
+                </ItemTemplate>
+            </asp:Repeater>
         </asp:View>
         <asp:View ID="Vw_Reports" runat="server" OnActivate="Vw_Reports_Activate">
             <asp:LinkButton ID="LB_OverviewReport" runat="server" PostBackUrl="~/overviewreport.aspx?mode=2" CssClass="lnkbtn">Overview Report</asp:LinkButton>
@@ -59,7 +64,12 @@
             <asp:LinkButton ID="LB_Uptime_Chart" runat="server" PostBackUrl="~/kioskuptimechart.aspx?mode=2" CssClass="lnkbtn">Uptime Chart</asp:LinkButton>
             <asp:LinkButton ID="LB_MTBF_Status" runat="server" PostBackUrl="~/MTBFComponentStatusReport.aspx?mode=2" CssClass="lnkbtn">MTBF Status</asp:LinkButton>
             <asp:LinkButton ID="LB_MTBF_Devices" runat="server" PostBackUrl="~/mtbfdeviceoverview.aspx?mode=2" CssClass="lnkbtn">MTBF Devices</asp:LinkButton>
-            <asp:Repeater ID="rptAddonReport" runat="server" />
+            <asp:Repeater ID="rptAddonReport" runat="server" DataSource='<%# GlobalProperties.Addons.GetMenuItemsForTabDT("groupview", 2) %>'>
+                <ItemTemplate>
+                    <asp:HyperLink ID="lnkAddon" runat="server" CssClass="lnkbtn" Enabled='<%# Eval("Enabled") %>'
+                        NavigateUrl='<%# "~/navigateaddon.aspx?aid=" + Eval("AddonIndex") + "&mid=" + Eval("MenuItemIndex") %>'><%# Server.HtmlEncode(Convert.ToString(Eval("Title"))) %></asp:HyperLink>
+                </ItemTemplate>
+            </asp:Repeater>
         </asp:View>
     </asp:MultiView>
 </asp:Content>

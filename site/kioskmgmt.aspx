@@ -33,7 +33,12 @@
             <asp:LinkButton ID="LB_KioskMonthlyComparisonReport" runat="server" PostBackUrl="~/KioskMonthComparisonReport.aspx?mode=4" CssClass="lnkbtn">Monthly Comparison</asp:LinkButton>
             <asp:LinkButton ID="LB_DatabaseInformationReport" runat="server" PostBackUrl="~/database_information_perkiosk.aspx" CssClass="lnkbtn">Database Information</asp:LinkButton>
             <asp:LinkButton ID="LB_AppLogReport" runat="server" PostBackUrl="~/AppLogReport.aspx?mode=4" CssClass="lnkbtn">Application Log</asp:LinkButton>
-            <asp:Repeater ID="rptAddonReports" runat="server" />
+            <asp:Repeater ID="rptAddonReports" runat="server" DataSource='<%# GlobalProperties.Addons.GetMenuItemsForTabDT("kioskmgmt", 0) %>'>
+                <ItemTemplate>
+                    <asp:HyperLink ID="lnkAddon" runat="server" CssClass="lnkbtn" Enabled='<%# Eval("Enabled") %>'
+                        NavigateUrl='<%# "~/navigateaddon.aspx?aid=" + Eval("AddonIndex") + "&mid=" + Eval("MenuItemIndex") %>'><%# Server.HtmlEncode(Convert.ToString(Eval("Title"))) %></asp:HyperLink>
+                </ItemTemplate>
+            </asp:Repeater>
         </asp:View>
         <asp:View ID="View_Utilities" runat="server" OnActivate="View_Utilities_Activate">
             <asp:LinkButton ID="btnKioskSettings" runat="server" PostBackUrl="~/kiosk_settings.aspx" CssClass="lnkbtn">Kiosk Settings</asp:LinkButton>
@@ -47,7 +52,12 @@
             <asp:LinkButton ID="LB_KioskFailureMgr" runat="server" PostBackUrl="~/failuremgr.aspx?mode=4" CssClass="lnkbtn">Failure Management</asp:LinkButton>
             <asp:LinkButton ID="LB_QuietHours" runat="server" PostBackUrl="~/quietHours.aspx?mode=4" CssClass="lnkbtn">Quiet Hours</asp:LinkButton>
             <asp:LinkButton ID="LB_MTBFKioskComponents" runat="server" PostBackUrl="~/MTBFKioskComponents.aspx" CssClass="lnkbtn">MTBF Components</asp:LinkButton>
-            <asp:Repeater ID="rptAddonUtils" runat="server" />
+            <asp:Repeater ID="rptAddonUtils" runat="server" DataSource='<%# GlobalProperties.Addons.GetMenuItemsForTabDT("kioskmgmt", 1) %>'>
+                <ItemTemplate>
+                    <asp:HyperLink ID="lnkAddon" runat="server" CssClass="lnkbtn" Enabled='<%# Eval("Enabled") %>'
+                        NavigateUrl='<%# "~/navigateaddon.aspx?aid=" + Eval("AddonIndex") + "&mid=" + Eval("MenuItemIndex") %>'><%# Server.HtmlEncode(Convert.ToString(Eval("Title"))) %></asp:HyperLink>
+                </ItemTemplate>
+            </asp:Repeater>
         </asp:View>
         <asp:View ID="View_History" runat="server" OnActivate="View_History_Activate">
             <asp:LinkButton ID="LinkButton1" runat="server" PostBackUrl="~/kiosk_update_hist.aspx" CssClass="lnkbtn">Content Update History</asp:LinkButton>
@@ -55,7 +65,12 @@
             <asp:LinkButton ID="LinkButton3" runat="server" PostBackUrl="~/srvrcmd_hist.aspx" CssClass="lnkbtn">Server Command History</asp:LinkButton>
             <asp:LinkButton ID="LinkButton4" runat="server" PostBackUrl="~/kiosk_statsupload_hist.aspx" CssClass="lnkbtn">Statistics Upload History</asp:LinkButton>
             <asp:LinkButton ID="LB_KioskHistory" runat="server" PostBackUrl="~/KioskHistoryReport.aspx?mode=4" CssClass="lnkbtn">Kiosk History</asp:LinkButton>
-            <asp:Repeater ID="rptAddonHist" runat="server" />
+            <asp:Repeater ID="rptAddonHist" runat="server" DataSource='<%# GlobalProperties.Addons.GetMenuItemsForTabDT("kioskmgmt", 2) %>'>
+                <ItemTemplate>
+                    <asp:HyperLink ID="lnkAddon" runat="server" CssClass="lnkbtn" Enabled='<%# Eval("Enabled") %>'
+                        NavigateUrl='<%# "~/navigateaddon.aspx?aid=" + Eval("AddonIndex") + "&mid=" + Eval("MenuItemIndex") %>'><%# Server.HtmlEncode(Convert.ToString(Eval("Title"))) %></asp:HyperLink>
+                </ItemTemplate>
+            </asp:Repeater>
         </asp:View>
     </asp:MultiView>
 </asp:Content>
