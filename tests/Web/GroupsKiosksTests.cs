@@ -126,7 +126,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void AKiosksServerCommandIntervalChangedInItsSettingsIsKept()
+        public void AKiosksPollIntervalChangedInItsSettingsIsKeptAndGivenToTheKiosk()
         {
             string kiosk = KioskExample.NewName();
             int id = KioskExample.Register(kiosk);
@@ -140,6 +140,7 @@ namespace Tests.Web
             b.Post(new Dictionary<string, string> { { b.NameOf("numSvrCmdInt"), "450" }, { b.NameOf("chkActive"), "on" } }, b.NameOf("btnSave"));
             Assert.Equal("/kioskmgmt.aspx", b.Page);
             Assert.Equal("450", ConsoleSite.Sql("SELECT server_cmd_delta FROM tbl_kiosk WHERE kiosk_id = ?", id));
+            Assert.Contains("Delta=\"450\"", KioskExample.Send(kiosk, "server_command", "Delta=600"));
 
             b.Post(None, eventTarget: b.NameOf("lb_utilities"));
             b.Click("btnKioskSettings");
