@@ -59,7 +59,7 @@
             <asp:LinkButton ID="LB_KioskUsageOverviewReport" runat="server" PostBackUrl="~/KioskUsageOverviewReport.aspx?mode=2" CssClass="lnkbtn">Kiosk Usage Overview</asp:LinkButton>
             <asp:LinkButton ID="LB_KioskUsageChart" runat="server" PostBackUrl="~/kioskusagechart.aspx?mode=2" CssClass="lnkbtn">Kiosk Usage Chart</asp:LinkButton>
             <asp:LinkButton ID="LB_KioskMonthlyComparisonReport" runat="server" PostBackUrl="~/KioskMonthComparisonReport.aspx?mode=2" CssClass="lnkbtn">Monthly Comparison</asp:LinkButton>
-            <asp:LinkButton ID="LB_DatabaseInformationReport" runat="server" PostBackUrl="~/database_information.aspx?mode=2" CssClass="lnkbtn">Database Information</asp:LinkButton>
+            <asp:LinkButton ID="LB_DatabaseInformationReport" runat="server" PostBackUrl="~/database_information_perkiosk.aspx?mode=2" CssClass="lnkbtn">Database Information</asp:LinkButton>
             <asp:LinkButton ID="LB_AppLogReport" runat="server" PostBackUrl="~/AppLogReport.aspx?mode=2" CssClass="lnkbtn">Application Log</asp:LinkButton>
             <asp:LinkButton ID="LB_Uptime_Chart" runat="server" PostBackUrl="~/kioskuptimechart.aspx?mode=2" CssClass="lnkbtn">Uptime Chart</asp:LinkButton>
             <asp:LinkButton ID="LB_MTBF_Status" runat="server" PostBackUrl="~/MTBFComponentStatusReport.aspx?mode=2" CssClass="lnkbtn">MTBF Status</asp:LinkButton>

@@ -31,7 +31,7 @@
             <asp:LinkButton ID="LB_SessionPageList" runat="server" PostBackUrl="~/SessionPageListReport.aspx?mode=4" CssClass="lnkbtn">Session Page List</asp:LinkButton>
             <asp:LinkButton ID="LB_KioskUsageOverviewReport" runat="server" PostBackUrl="~/KioskUsageOverviewReport.aspx?mode=4" CssClass="lnkbtn">Kiosk Usage Overview</asp:LinkButton>
             <asp:LinkButton ID="LB_KioskMonthlyComparisonReport" runat="server" PostBackUrl="~/KioskMonthComparisonReport.aspx?mode=4" CssClass="lnkbtn">Monthly Comparison</asp:LinkButton>
-            <asp:LinkButton ID="LB_DatabaseInformationReport" runat="server" PostBackUrl="~/database_information_perkiosk.aspx" CssClass="lnkbtn">Database Information</asp:LinkButton>
+            <asp:LinkButton ID="LB_DatabaseInformationReport" runat="server" PostBackUrl="~/database_information_perkiosk.aspx?mode=4" CssClass="lnkbtn">Database Information</asp:LinkButton>
             <asp:LinkButton ID="LB_AppLogReport" runat="server" PostBackUrl="~/AppLogReport.aspx?mode=4" CssClass="lnkbtn">Application Log</asp:LinkButton>
             <asp:Repeater ID="rptAddonReports" runat="server" DataSource='<%# GlobalProperties.Addons.GetMenuItemsForTabDT("kioskmgmt", 0) %>'>
                 <ItemTemplate>
