@@ -7,6 +7,8 @@ using System.Net;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using KioskClient;
+using serverlib.Kiosks;
+using serverlib.Users.Roles;
 using Xunit;
 
 namespace Tests.Web
@@ -16,11 +18,40 @@ namespace Tests.Web
     /// management, kiosk settings, kiosk creation, screenshots and the deletion of several kiosks.
     /// </summary>
     [Collection("web console")]
-    public class GroupsKiosksTests
+    public class GroupsKiosksTests : IDisposable
     {
         private readonly ConsoleSite _site;
+        private readonly List<string> _kiosks = new List<string>(), _groups = new List<string>();
 
         public GroupsKiosksTests(ConsoleSite site) { _site = site; }
+
+        /// <summary>A kiosk name no other test uses; the kiosk is deleted after the test.</summary>
+        string NewKiosk(string prefix = "k")
+        {
+            string name = KioskExample.NewName(prefix);
+            _kiosks.Add(name);
+            return name;
+        }
+
+        /// <summary>Removes the groups and kiosks the test made, so that they do not crowd the other tests' pages.</summary>
+        public void Dispose()
+        {
+            foreach (string group in _groups)
+            {
+                string id = ConsoleSite.Sql("SELECT group_id FROM tbl_group WHERE group_name = ?", group);
+                if (string.IsNullOrEmpty(id)) continue;
+                ConsoleSite.Sql("DELETE FROM tbl_group_kiosk WHERE group_id = ?", int.Parse(id));
+                ConsoleSite.Sql("DELETE FROM tbl_group_group WHERE group_child_id = ?", int.Parse(id));
+                ConsoleSite.Sql("DELETE FROM tbl_group WHERE group_id = ?", int.Parse(id));
+            }
+            UserToken admin = null;
+            foreach (string kiosk in _kiosks)
+            {
+                string id = ConsoleSite.Sql("SELECT kiosk_id FROM tbl_kiosk WHERE kiosk_name = ?", kiosk);
+                if (string.IsNullOrEmpty(id)) continue;
+                KioskSettings.DeleteKiosk(admin = admin ?? new UserToken("admin", "admin"), int.Parse(id));
+            }
+        }
 
         static readonly Dictionary<string, string> None = new Dictionary<string, string>();
 
@@ -34,9 +65,10 @@ namespace Tests.Web
         }
 
         /// <summary>A kiosk group made in the group view (left navigation, Create Group); the browser is on it.</summary>
-        static string CreateKioskGroup(Browser b)
+        string CreateKioskGroup(Browser b)
         {
             string name = KioskExample.NewName("g");
+            _groups.Add(name);
             b.FollowLink("lnk_groupview");
             Assert.Equal("/groupview.aspx", b.Page);
             b.Post(None, eventTarget: b.NameOf("lnkbtn_CreateGroup"));
@@ -45,15 +77,6 @@ namespace Tests.Web
             Assert.Equal("/groupview.aspx", b.Page);
             Assert.Contains("<b>Group: </b>" + name, b.Html);
             return name;
-        }
-
-        static void RemoveGroup(string name)
-        {
-            string id = ConsoleSite.Sql("SELECT group_id FROM tbl_group WHERE group_name = ?", name);
-            if (string.IsNullOrEmpty(id)) return;
-            ConsoleSite.Sql("DELETE FROM tbl_group_kiosk WHERE group_id = ?", int.Parse(id));
-            ConsoleSite.Sql("DELETE FROM tbl_group_group WHERE group_child_id = ?", int.Parse(id));
-            ConsoleSite.Sql("DELETE FROM tbl_group WHERE group_id = ?", int.Parse(id));
         }
 
         /// <summary>The form name of the picker's check box for the kiosk (unit U1), or null when the tree does not offer it.</summary>
@@ -66,56 +89,52 @@ namespace Tests.Web
         [Fact]
         public void AdminCreatesAKioskGroupPutsTwoKiosksInItSeesThemInTheGroupViewAndOpensOne()
         {
-            string k1 = KioskExample.NewName(), k2 = KioskExample.NewName();
+            string k1 = NewKiosk(), k2 = NewKiosk();
             KioskExample.Register(k1);
             KioskExample.Register(k2);
             var b = Admin();
             string group = CreateKioskGroup(b);
-            try
-            {
-                b.Post(None, eventTarget: b.NameOf("tab_Grpmgmt"));
-                Assert.Equal(HttpStatusCode.OK, b.Click("LB_GroupItems"));
-                Assert.Equal("/groupitems.aspx", b.Page);
-                Assert.Contains("This group has no items.", b.Html);
+            b.Post(None, eventTarget: b.NameOf("tab_Grpmgmt"));
+            Assert.Equal(HttpStatusCode.OK, b.Click("LB_GroupItems"));
+            Assert.Equal("/groupitems.aspx", b.Page);
+            Assert.Contains("This group has no items.", b.Html);
 
-                b.Post(None, eventTarget: b.NameOf("ImageButton3_l_button"));
-                b.Post(new Dictionary<string, string> { { PickerBox(b, k1), "on" }, { PickerBox(b, k2), "on" } }, eventTarget: b.NameOf("ImageButton4_l_button"));
-                Assert.Contains(k1 + "<br />U1", b.Html);
-                Assert.Contains(k2 + "<br />U1", b.Html);
-                b.Post(None, eventTarget: b.NameOf("btnSave_l_button"));
+            b.Post(None, eventTarget: b.NameOf("ImageButton3_l_button"));
+            b.Post(new Dictionary<string, string> { { PickerBox(b, k1), "on" }, { PickerBox(b, k2), "on" } }, eventTarget: b.NameOf("ImageButton4_l_button"));
+            Assert.Contains(k1 + "<br />U1", b.Html);
+            Assert.Contains(k2 + "<br />U1", b.Html);
+            b.Post(None, eventTarget: b.NameOf("btnSave_l_button"));
 
-                // Saving returns to the group view's management tab; its items tab lists the kiosks.
-                Assert.Equal("/groupview.aspx", b.Page);
-                b.Post(None, eventTarget: b.NameOf("tab_GrpItems"));
-                Assert.Contains("<b>Group: </b>" + group, b.Html);
-                Assert.Matches("class=\"group_Kiosk_OK\"[^>]*>" + k1 + "<br />U1</a>", b.Html);
-                Assert.Matches("class=\"group_Kiosk_OK\"[^>]*>" + k2 + "<br />U1</a>", b.Html);
+            // Saving returns to the group view's management tab; its items tab lists the kiosks.
+            Assert.Equal("/groupview.aspx", b.Page);
+            b.Post(None, eventTarget: b.NameOf("tab_GrpItems"));
+            Assert.Contains("<b>Group: </b>" + group, b.Html);
+            Assert.Matches("class=\"group_Kiosk_OK\"[^>]*>" + k1 + "<br />U1</a>", b.Html);
+            Assert.Matches("class=\"group_Kiosk_OK\"[^>]*>" + k2 + "<br />U1</a>", b.Html);
 
-                // A kiosk already in the group is not offered again; removing one keeps the other.
-                b.Post(None, eventTarget: b.NameOf("tab_Grpmgmt"));
-                b.Click("LB_GroupItems");
-                b.Post(None, eventTarget: b.NameOf("ImageButton3_l_button"));
-                Assert.Null(PickerBox(b, k1));
-                Assert.Null(PickerBox(b, k2));
-                b.Post(None, eventTarget: b.NameOf("ImageButton5_l_button"));
-                Match row = Regex.Match(b.Html, "name=\"([^\"]*chkSel)\" /><input type=\"hidden\"[^>]*value=\""
-                    + ConsoleSite.Sql("SELECT kiosk_id FROM tbl_kiosk WHERE kiosk_name = ?", k1) + "\"");
-                Assert.True(row.Success, "No row for " + k1);
-                b.Post(new Dictionary<string, string> { { row.Groups[1].Value, "on" } }, eventTarget: b.NameOf("ImageButton2_l_button"));
-                b.Post(None, eventTarget: b.NameOf("btnSave_l_button"));
-                Assert.Equal("/groupview.aspx", b.Page);
-                b.Post(None, eventTarget: b.NameOf("tab_GrpItems"));
-                Assert.DoesNotContain(k1 + "<br />U1", b.Html);
+            // A kiosk already in the group is not offered again; removing one keeps the other.
+            b.Post(None, eventTarget: b.NameOf("tab_Grpmgmt"));
+            b.Click("LB_GroupItems");
+            b.Post(None, eventTarget: b.NameOf("ImageButton3_l_button"));
+            Assert.Null(PickerBox(b, k1));
+            Assert.Null(PickerBox(b, k2));
+            b.Post(None, eventTarget: b.NameOf("ImageButton5_l_button"));
+            Match row = Regex.Match(b.Html, "name=\"([^\"]*chkSel)\" /><input type=\"hidden\"[^>]*value=\""
+                + ConsoleSite.Sql("SELECT kiosk_id FROM tbl_kiosk WHERE kiosk_name = ?", k1) + "\"");
+            Assert.True(row.Success, "No row for " + k1);
+            b.Post(new Dictionary<string, string> { { row.Groups[1].Value, "on" } }, eventTarget: b.NameOf("ImageButton2_l_button"));
+            b.Post(None, eventTarget: b.NameOf("btnSave_l_button"));
+            Assert.Equal("/groupview.aspx", b.Page);
+            b.Post(None, eventTarget: b.NameOf("tab_GrpItems"));
+            Assert.DoesNotContain(k1 + "<br />U1", b.Html);
 
-                // A kiosk of the group opens in kiosk management.
-                Match item = Regex.Match(b.Html, "__doPostBack\\(&#39;([^&]*lbItem)&#39;,&#39;&#39;\\)\">" + k2 + "<br />U1</a>");
-                Assert.True(item.Success, "No item for " + k2);
-                b.Post(None, eventTarget: item.Groups[1].Value);
-                Assert.Equal("/kioskmgmt.aspx", b.Page);
-                Assert.Contains("Kiosk: </span>" + k2 + " | <span class='unitlbl'>Unit: </span>U1", b.Html);
-                Assert.Contains("Current Status: OK", b.Html);
-            }
-            finally { RemoveGroup(group); }
+            // A kiosk of the group opens in kiosk management.
+            Match item = Regex.Match(b.Html, "__doPostBack\\(&#39;([^&]*lbItem)&#39;,&#39;&#39;\\)\">" + k2 + "<br />U1</a>");
+            Assert.True(item.Success, "No item for " + k2);
+            b.Post(None, eventTarget: item.Groups[1].Value);
+            Assert.Equal("/kioskmgmt.aspx", b.Page);
+            Assert.Contains("Kiosk: </span>" + k2 + " | <span class='unitlbl'>Unit: </span>U1", b.Html);
+            Assert.Contains("Current Status: OK", b.Html);
         }
 
         /// <summary>Opens kiosk management for the kiosk as the landing page's status grid links it.</summary>
@@ -128,7 +147,7 @@ namespace Tests.Web
         [Fact]
         public void AKiosksPollIntervalChangedInItsSettingsIsKeptAndGivenToTheKiosk()
         {
-            string kiosk = KioskExample.NewName();
+            string kiosk = NewKiosk();
             int id = KioskExample.Register(kiosk);
             var b = Admin();
             KioskManagement(b, id);
@@ -164,7 +183,7 @@ namespace Tests.Web
         [Fact]
         public void AKioskCreatedInTheConsoleIsShownInKioskManagement()
         {
-            string kiosk = KioskExample.NewName();
+            string kiosk = NewKiosk();
             var b = Admin();
             CreateKioskPage(b);
             b.Post(new Dictionary<string, string> { { b.NameOf("TB_Kiosk_Name"), kiosk }, { b.NameOf("TB_Unit_Name"), "U7" }, { b.NameOf("TB_Kiosk_Desc"), "made in the console" } },
@@ -178,7 +197,7 @@ namespace Tests.Web
         [Fact]
         public void AKioskWithoutANameOrOneThatExistsIsRefusedWithThePagesMessage()
         {
-            string kiosk = KioskExample.NewName();
+            string kiosk = NewKiosk();
             KioskExample.Register(kiosk);
             var b = Admin();
             CreateKioskPage(b);
@@ -196,7 +215,7 @@ namespace Tests.Web
         [Fact]
         public void AScreenshotUploadedByTheKioskIsShownAsAnImageAndCanBeDeleted()
         {
-            string kiosk = KioskExample.NewName();
+            string kiosk = NewKiosk();
             int id = KioskExample.Register(kiosk);
             byte[] jpeg;
             using (var bmp = new Bitmap(320, 200))
@@ -233,7 +252,7 @@ namespace Tests.Web
         public void TwoKiosksDeletedAtOnceFromTheSiteMenuAreGone()
         {
             // Names that sort first, so that both stand on the grid's first page.
-            string k1 = KioskExample.NewName("0"), k2 = KioskExample.NewName("0");
+            string k1 = NewKiosk("0"), k2 = NewKiosk("0");
             KioskExample.Register(k1);
             KioskExample.Register(k2);
             int before = int.Parse(ConsoleSite.Sql("SELECT COUNT(*) FROM tbl_kiosk"));
