@@ -270,6 +270,34 @@ namespace Tests.Web
             Assert.Equal("/addons/lwcontentdistributionaddon/grouplist.aspx", b.Page);
             Assert.DoesNotContain(">" + group + "</a>", b.Html);
         }
+
+        [Fact]
+        public void TheMissedHeartbeatReportListsTheGapOfAKioskWhoseHeartbeatsStopped()
+        {
+            string kiosk = KioskExample.NewName();
+            int id = KioskExample.Register(kiosk);
+            var b = SiteMenu();
+            // Kiosk management for the kiosk, as the landing page's status grid links a kiosk, links the report.
+            Assert.Equal(HttpStatusCode.OK, b.Open("kioskmgmt.aspx?resettab=true&selected_kiosk_id=" + id));
+            Assert.Equal(HttpStatusCode.OK, b.Click("btnMissedHeartbeats"));
+            Assert.Equal("/addons/missedhbreport/missedhbreport.aspx", b.Page);
+            Assert.Contains("No heartbeats were missed in this time.", b.Html);
+
+            // The kiosk's heartbeats stop: its one heartbeat is two hours old (the kiosk example's
+            // heartbeats are stamped with the server's time, so the test ages it).
+            ConsoleSite.Sql("UPDATE tbl_heartbeat SET server_timestamp = server_timestamp - INTERVAL 2 HOUR, kiosk_timestamp_local = kiosk_timestamp_local - INTERVAL 2 HOUR WHERE kiosk_id = ?", id);
+            b.FollowLink("lnk_sites");
+            b.Post(NoFields, eventTarget: b.NameOf("tabSiteReports"));
+            Assert.Equal(HttpStatusCode.OK, b.FollowMatch("<a[^>]*href=\"(navigateaddon\\.aspx\\?aid=\\d+&amp;mid=\\d+)\"[^>]*>Missed Heartbeats</a>"));
+            Assert.Contains("Kiosk: </span>" + kiosk + " | <span class='unitlbl'>Unit: </span>U1", b.Html);
+            Assert.Equal(1, b.RowOf("gvData1", "<td>1</td>"));
+            Assert.DoesNotContain("No heartbeats were missed in this time.", b.Html);
+
+            b.Press("kbutton1", new Dictionary<string, string> { { b.NameOf("chkOnePerRow"), "on" } });
+            Match missed = Regex.Match(b.Html, "id=\"[^\"]*gvData2\".*?<td>[^<]+</td><td>[^<]*</td><td>(\\d+)</td>", RegexOptions.Singleline);
+            Assert.True(missed.Success, "No missed heartbeat listed");
+            Assert.True(int.Parse(missed.Groups[1].Value) > 0);
+        }
     }
 
     /// <summary>What the add-on tests do on a page beside the Browser's own helpers.</summary>
