@@ -241,6 +241,7 @@ namespace Tests.Web
             WithKiosk((kiosk, kid) =>
             {
                 var b = OpenFromSiteMenu("LB_OverviewReport", "overviewreport.aspx");
+                b.Row("gvOverView", kiosk);
                 var rows = b.Rows("gvOverView");
                 int at = rows.FindIndex(r => r[1] == kiosk);
                 Assert.Equal(new[] { "Unassigned", kiosk, "U1" }, rows[at].Take(3));
@@ -296,6 +297,15 @@ namespace Tests.Web
         /// </summary>
         public static void Submit(this Browser b, string button, params string[] idValues)
         {
+            var fields = Shown(b);
+            for (int i = 0; i < idValues.Length; i += 2)
+                fields[b.NameOf(idValues[i].StartsWith("dp") ? idValues[i] + "_txtDate" : idValues[i])] = idValues[i + 1];
+            b.Post(fields, eventTarget: b.NameOf(button + "_l_button"));
+        }
+
+        /// <summary>The text boxes and selected options the page shows, by form name.</summary>
+        static Dictionary<string, string> Shown(Browser b)
+        {
             var fields = new Dictionary<string, string>();
             foreach (Match m in Regex.Matches(b.Html, "<input[^>]*type=\"text\"[^>]*>"))
                 fields[Attr(m.Value, "name")] = WebUtility.HtmlDecode(Attr(m.Value, "value") ?? "");
@@ -304,9 +314,7 @@ namespace Tests.Web
                 Match selected = Regex.Match(m.Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
                 if (selected.Success) fields[m.Groups[1].Value] = WebUtility.HtmlDecode(selected.Groups[1].Value);
             }
-            for (int i = 0; i < idValues.Length; i += 2)
-                fields[b.NameOf(idValues[i].StartsWith("dp") ? idValues[i] + "_txtDate" : idValues[i])] = idValues[i + 1];
-            b.Post(fields, eventTarget: b.NameOf(button + "_l_button"));
+            return fields;
         }
 
         /// <summary>The value of the text box with the given server id.</summary>
@@ -333,7 +341,19 @@ namespace Tests.Web
         }
 
         /// <summary>The one row of the grid that has a cell holding the given text.</summary>
-        public static string[] Row(this Browser b, string grid, string cell) => b.Rows(grid).Single(r => r.Contains(cell));
+        public static string[] Row(this Browser b, string grid, string cell)
+        {
+            // A row past the grid's first page (other kiosks of the site come first): the pager's
+            // largest page size shows it, as a person would choose it.
+            Match size = Regex.Match(b.Html, "(?s)<select name=\"([^\"]*ddlPageSize)\".*?</select>");
+            if (!b.Rows(grid).Any(r => r.Contains(cell)) && size.Success)
+            {
+                var fields = Shown(b);
+                fields[size.Groups[1].Value] = Regex.Matches(size.Value, "value=\"([^\"]*)\"").Cast<Match>().Last().Groups[1].Value;
+                b.Post(fields, eventTarget: size.Groups[1].Value);
+            }
+            return b.Rows(grid).Single(r => r.Contains(cell));
+        }
 
         /// <summary>Downloads the page's CSV (its btnGetCSV) and returns its lines split into fields.</summary>
         public static string[][] Csv(this Browser b)
