@@ -261,14 +261,6 @@ namespace Tests.Web
 
     static class GroupsKiosksBrowser
     {
-        /// <summary>Opens the page a hyperlink of the shown page (e.g. of the left navigation) leads to.</summary>
-        public static HttpStatusCode FollowLink(this Browser b, string id)
-        {
-            Match link = Regex.Match(b.Html, "<a[^>]*id=\"[^\"]*" + id + "\"[^>]*href=\"([^\"]+)\"");
-            Assert.True(link.Success, "No link " + id + " on " + b.Url);
-            return b.Open(new Uri(new Uri(b.Url), WebUtility.HtmlDecode(link.Groups[1].Value)).ToString());
-        }
-
         /// <summary>The bytes of a file (an image) fetched in the browser's session, as an img element loads it.</summary>
         public static byte[] Download(this Browser b, string path)
         {
