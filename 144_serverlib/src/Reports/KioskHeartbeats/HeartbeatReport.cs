@@ -146,6 +146,58 @@ namespace serverlib.Reports.KioskHeartbeats
         }
 
         /// <summary>
+        /// The WMI values a heartbeat carried (class, property, value), in the order they were sent.
+        /// </summary>
+        public static DataTable GetHeartbeatWMIDetailsDT(UserToken ut, int HBID)
+        {
+            return GetHeartbeatRowsDT(ut, serverlib.Kiosks.UtilityFunctions.GetKioskIDFromHBID(HBID),
+                "SELECT c.wmi_class_name, p.property_name, a.value FROM tbl_heartbeat_addlinfo a " +
+                "LEFT OUTER JOIN tbl_heartbeat_wmi_classname c ON a.hb_wmi_class_id = c.hb_wmi_class_id " +
+                "LEFT OUTER JOIN tbl_heartbeat_propertyname p ON a.hb_property_id = p.hb_property_id " +
+                "WHERE a.heartbeat_id = ? ORDER BY a.hb_addlinfo_id", HBID);
+        }
+
+        /// <summary>
+        /// The monitored devices a heartbeat reported (id, name, status bits, type).
+        /// </summary>
+        public static DataTable GetDeviceListForHeartbeatID(UserToken ut, int HBID)
+        {
+            return GetHeartbeatRowsDT(ut, serverlib.Kiosks.UtilityFunctions.GetKioskIDFromHBID(HBID),
+                "SELECT d.hb_mon_dev_id, n.device_name, d.device_status, d.device_type FROM tbl_heartbeat_mon_devices d " +
+                "LEFT OUTER JOIN tbl_heartbeat_mon_devices_name n ON d.hb_dev_name_id = n.hb_dev_name_id " +
+                "WHERE d.heartbeat_id = ? ORDER BY d.hb_mon_dev_id", HBID);
+        }
+
+        /// <summary>
+        /// The name-value pairs one monitored device of a heartbeat reported.
+        /// </summary>
+        public static DataTable GetDeviceDetailsForHBDevID(UserToken ut, int HBDevID)
+        {
+            return GetHeartbeatRowsDT(ut, serverlib.Kiosks.UtilityFunctions.GetKioskIDFromHBDevID(HBDevID),
+                "SELECT vn.hb_mon_dev_valname, v.hb_mon_dev_value FROM tbl_heartbeat_mon_devices_vals v " +
+                "LEFT OUTER JOIN tbl_heartbeat_mon_devices_valnames vn ON v.hb_mon_dev_valname_id = vn.hb_mon_dev_valname_id " +
+                "WHERE v.hb_mon_dev_id = ? ORDER BY v.hb_mon_dev_val_id", HBDevID);
+        }
+
+        /// <summary>
+        /// Reads rows belonging to one heartbeat of the kiosk, when the token may view that kiosk's
+        /// heartbeats (the same check as GetHeartbeatDetailsDS).
+        /// </summary>
+        private static DataTable GetHeartbeatRowsDT(UserToken ut, int KioskID, string SQL, int ID)
+        {
+            if (!ut.DoesTokenAllow(RolePerms.ViewKioskHeartbeats, serverlib.Projects.UtilityFunctions.GetProjectIdFromKioskId(KioskID), RoleAccessType.Project))
+            {
+                throw new TokenPermissionException("The user token provided does not provide the necessary priveleges for viewing this report.");
+            }
+
+            using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                return serverlib.Database.UtilityFunctions.GetDataTableWithValues(dbc, SQL, ID);
+            }
+        }
+
+        /// <summary>
         /// Will insert filler rows into the table of heartbeats to include notice of times which no heart beats were received
         /// </summary>
         /// <param name="StartDate">The date-time of the start of the interval being reported on</param>
