@@ -205,7 +205,7 @@ public partial class CtrlUserJournal : UserControl
         serverlib.Journal.JournalBase j = cJournal;
 
         // Sorted newest first before binding, so grid paging and selection follow this order.
-        j.Sort(serverlib.Journal.SortModes.EntryDate, serverlib.Journal.SortDirections.Descending);
+        j.Sort(serverlib.Journal.SortModes.EntryDate, serverlib.Journal.SortDirections.DESC);
         gvPrivateEntries.DataSource = j;
 
         gvPrivateEntries.DataBind();

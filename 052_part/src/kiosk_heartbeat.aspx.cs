@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using serverlib.Reports.KioskHeartbeats;
 using System.Data.SqlClient;
-using System.Web.UI.DataVisualization.Charting;
 using serverlib.Reports;
 using serverlib.Feeds;
 using System.Web.SessionState;
@@ -64,7 +63,7 @@ public partial class kiosk_heartbeat : System.Web.UI.Page, IRequiresSessionState
         // The feed link carries the selected kiosk and user only in encrypted form, built for
         // heartbeat mode.
         string feedData = UtilityFunctions.EncryptFeedData(GlobalProperties.cSelectedKioskID
-            , GlobalProperties.cUsertoken.UserID, FeedMode.Heartbeats);
+            , GlobalProperties.cUsertoken.UserID, FeedMode.Heartbeat_K);
         link.Href = ResolveClientUrl("~/rssFeed.aspx?id=" + feedData);
         // Runs on every request, postbacks included, so the head always has the feed link.
         Master.FindControl("_HEAD").Controls.Add(link);
@@ -77,7 +76,7 @@ public partial class kiosk_heartbeat : System.Web.UI.Page, IRequiresSessionState
         {
             // Fills the zone list only on first load, keeping the user's choice across postbacks;
             // Device is passed along with the stored default.
-            GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, KioskTimezoneType.Device, GlobalProperties.KioskTimezoneTypeDDLDefault);
+            GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, KioskTimezoneType.KioskLocalTime | KioskTimezoneType.ServerLocalTime, GlobalProperties.KioskTimezoneTypeDDLDefault);
             pnlLogDateType.Visible = true;
             
             // The default range is the last seven days up to now, in server local time.

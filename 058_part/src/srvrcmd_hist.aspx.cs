@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using serverlib.Reports.SessionActivity;
 
 public partial class kiosk_srvrcmd_hist : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {  

@@ -1,6 +1,5 @@
 using serverlib.Reports.FailureStatus;
 using serverlib.Kiosks;
-using Usertoken;
 using serverlib;
 using System;
 using System.Data;
@@ -12,7 +11,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using CS_Utility_Lib;
 
-using serverlib.Reports.UsageSummary;
 using System.Security.Cryptography.X509Certificates;
 using serverlib.Feeds;
 
@@ -291,7 +289,7 @@ public partial class kiosk_status_hist : System.Web.UI.Page
 		rss.Attributes["title"] = "Status Change RSS Feed";
 		// The kiosk, the user and the feed mode are passed through EncryptFeedData, and the result
 		// becomes the feed id in the URL.
-		string code = serverlib.Feeds.UtilityFunctions.EncryptFeedData(GlobalProperties.cSelectedKioskID, GlobalProperties.cUsertoken.UserID, FeedMode.StatusChange);
+		string code = serverlib.Feeds.UtilityFunctions.EncryptFeedData(GlobalProperties.cSelectedKioskID, GlobalProperties.cUsertoken.UserID, FeedMode.StatusChange_K);
 
 		rss.Href = ResolveClientUrl("~/rssFeed.aspx?id=" + code);
 		// The RSS link is added to the master page head on every request, postbacks included. The
