@@ -29,7 +29,7 @@ namespace Tests.Web
 
         static string Filetime(DateTime utc) => utc.ToFileTimeUtc().ToString();
 
-        static UserToken Admin()
+        internal static UserToken Admin()
         {
             using (var dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
             {
@@ -39,7 +39,7 @@ namespace Tests.Web
         }
 
         /// <summary>Registers a kiosk through the kiosk example, runs the test and deletes the kiosk as the console does.</summary>
-        static void WithKiosk(Action<string, int> test)
+        internal static void WithKiosk(Action<string, int> test)
         {
             string kiosk = KioskExample.NewName("r");
             int kid = KioskExample.Register(kiosk);
