@@ -75,7 +75,7 @@ public partial class kiosk_heartbeat : System.Web.UI.Page, IRequiresSessionState
         if (!IsPostBack)
         {
             // Fills the zone list only on first load, keeping the user's choice across postbacks;
-            // Device is passed along with the stored default.
+            // the kiosk's and the server's local time are offered, with the stored default.
             GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, KioskTimezoneType.KioskLocalTime | KioskTimezoneType.ServerLocalTime, GlobalProperties.KioskTimezoneTypeDDLDefault);
             pnlLogDateType.Visible = true;
             

@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using CS_Utility_Lib;
-using CS_Utility_Lib;
 using System.Data;
 using System.Drawing;
 using serverlib.Reports.ContentUpdate;
