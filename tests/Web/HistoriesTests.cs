@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Net;
 using System.Text.RegularExpressions;
 using KioskClient;
@@ -100,8 +101,13 @@ namespace Tests.Web
             ReportsTests.WithKiosk((kiosk, kid) =>
             {
                 ConsoleSite.Sql("INSERT INTO tbl_failalert_kiosk (kiosk_id, failtype_id, occur_count, event_newstatus) VALUES (?, 3, 1, 2), (?, 7, 1, 1)", kid, kid);
+                // The endpoint finds the kiosk's current status by its time in whole seconds: one
+                // request a second, as a kiosk sends them.
+                Thread.Sleep(1100);
                 Heartbeat(kiosk, 4500, 104857600);
+                Thread.Sleep(1100);
                 Heartbeat(kiosk, 5400, 943718400);
+                Thread.Sleep(1100);
                 Assert.StartsWith("OK", KioskExample.Send(kiosk, "mon_kiosk_event_upload", "EV@Log_num=1", "EV@Database=1", "EV@Event_ID=1001", "EV@Type=1",
                     "EV@Time=" + Filetime(DateTime.UtcNow), "EV@Source=DormeRo", "EV=Printer jammed"));
 
