@@ -209,7 +209,7 @@ namespace QuaviTec
             ActionList.Add(new CreateDB.TableDropAction("tbl_urgent_events"));
 
             // Finally add delete kiosks on create from unknown to the site
-            ActionList.Add(new CreateDB.ColumnAddAction("tbl_site", new CreateDB.ColumnDef("allow_auto_kiosk_create", CreateDB.COLTYPE.COLTYPE_BIT, 0, true)));
+            ActionList.Add(new CreateDB.ColumnAddAction("tbl_site", new CreateDB.ColumnDef("allow_auto_kiosk_create", CreateDB.COLTYPE.COLTYPE_DATETIME, 8, true)));
 
             #endregion
 
