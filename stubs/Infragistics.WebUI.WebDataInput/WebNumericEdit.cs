@@ -18,6 +18,13 @@ namespace Infragistics.WebUI.WebDataInput
             set { base.Value = value == null ? null : Clamp(Convert.ToDouble(value, CultureInfo.InvariantCulture), value); }
         }
 
+        /// <summary>Text set by the page holds the number it shows, as typed text does.</summary>
+        public override string Text
+        {
+            get { return base.Text; }
+            set { ViewState["Value"] = ParseText((value ?? string.Empty).Trim(), ViewState["Value"]); base.Text = FormatValue(ViewState["Value"]); }
+        }
+
         public double ValueDouble { get { return Value == null ? 0 : Convert.ToDouble(Value, CultureInfo.InvariantCulture); } set { Value = value; } }
         public float ValueFloat { get { return (float)ValueDouble; } set { Value = value; } }
         public int ValueInt { get { return Value == null ? 0 : Convert.ToInt32(Value, CultureInfo.InvariantCulture); } set { Value = value; } }
