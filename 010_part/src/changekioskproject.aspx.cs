@@ -71,7 +71,7 @@ public partial class ChangeKioskProject : System.Web.UI.Page
             } else {
                 // Only projects where the user may view and edit kiosk control are listed, and the
                 // current project is left out because it can't be a move target.
-                if (GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KIOSK_CONTROL, Convert.ToInt32(dt.Rows[i]["Project_id"]), RoleAccessType.ViewEdit) == false) {
+                if (GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditKiosksFull, Convert.ToInt32(dt.Rows[i]["Project_id"]), RoleAccessType.Project) == false) {
                     continue;
                 }
                 if (Convert.ToInt32(dt.Rows[i]["Project_id"]) == GlobalProperties.cProjectID) {

@@ -8,11 +8,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using serverlib.Users;
 using serverlib;
-using serverlib.Files;
-using serverlib.Main;
-using serverlib.History;
 using serverlib.Projects;
-using serverlib.Collections;
 using serverlib.Users.Roles;
 
 public class IgnoreStrings : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
@@ -38,7 +34,7 @@ public class IgnoreStrings : System.Web.UI.Page, System.Web.SessionState.IRequir
     {
         // Response.Redirect(string) ends the response with a ThreadAbortException, so a user
         // without Read permission never reaches the master header or grid binding below.
-        if (!GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.project_ignoreStrings, GlobalProperties.cProjectID, RoleAccessType.Read))
+        if (!GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditIgnoreStrings, GlobalProperties.cProjectID, RoleAccessType.Project))
             Response.Redirect("~/projectmgmt.aspx");
 
         Panel rh = (Panel)Master.FindControl("rightheader");

@@ -140,49 +140,49 @@ public partial class projectmgmt : System.Web.UI.Page
 
         if (MV_Main.GetActiveView() == View_Kiosks)
         {
-            csrsResetKiosks.Visible = GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KIOSK_CONFIG_EDIT, GlobalProperties.cProjectID , RoleAccessType.View);
+            csrsResetKiosks.Visible = GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditKiosksFull, GlobalProperties.cProjectID , RoleAccessType.Project);
         }
         else if (MV_Main.GetActiveView() == View_ProjectMgmt)
         {
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ProjectSettings, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJECT_CONFIG_VIEW, GlobalProperties.cProjectID , RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ProjectFailureMgr, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.FAILURE_MGMT_VIEW, GlobalProperties.cProjectID , RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ContentManagement, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJECT_CONTENT_MANAGE, GlobalProperties.cProjectID , RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SysCmdMgmt, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.OPERATOR_SYSTEM_COMMANDFILE_VIEW, GlobalProperties.cProjectID , RoleAccessType.View));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ProjectSettings, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditProjectProperties, GlobalProperties.cProjectID , RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ProjectFailureMgr, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditFailureMgr, GlobalProperties.cProjectID , RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ContentManagement, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditProjectKioskRevisions, GlobalProperties.cProjectID , RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SysCmdMgmt, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditKioskSystemCommands, GlobalProperties.cProjectID , RoleAccessType.Project));
             // Server command management follows the system command link's state, so it must be set
             // after LB_SysCmdMgmt above.
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SrvrCmdMgmt, LB_SysCmdMgmt.Enabled);
             // Creating a kiosk needs both remaining kiosk allowance on the site and edit
             // permission; zero remaining disables it regardless of role.
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_CreateKiosk, serverlib.Sites.UtilityFunctions.GetAllowedKiosksRemaining(GlobalProperties.cSiteID, GlobalProperties.cDBConn) > 0 && GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KIOSK_CONFIG_EDIT, GlobalProperties.cProjectID , RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnChngKskProj, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KIOSK_CONFIG_EDIT, GlobalProperties.cProjectID , RoleAccessType.View));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_CreateKiosk, serverlib.Sites.UtilityFunctions.GetAllowedKiosksRemaining(GlobalProperties.cSiteID, GlobalProperties.cDBConn) > 0 && GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditKiosksFull, GlobalProperties.cProjectID , RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnChngKskProj, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditKiosksFull, GlobalProperties.cProjectID , RoleAccessType.Project));
             // Mirrors LB_ContentManagement, so the order relative to that line matters.
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(btnContentAudit, LB_ContentManagement.Enabled);
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ProjectNotifications , GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJECT_NOTIFY_KIOSK_MGMT, GlobalProperties.cProjectID , RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ProjectFailureMgr, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.FAILURE_MGMT_VIEW, GlobalProperties.cProjectID , RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_IgnoreStrings , GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJECT_TOKEN_MGMT, GlobalProperties.cProjectID , RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MultiDeleteKiosks , GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.KIOSK_CONFIG_EDIT, GlobalProperties.cProjectID , RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_QuietHours, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.FAILURE_MGMT_VIEW, GlobalProperties.cProjectID , RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBFProjectComponents, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.MTBF_COMPONENT_MANAGEMENT, GlobalProperties.cProjectID, RoleAccessType.View));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ProjectNotifications , GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditEmailAlerts, GlobalProperties.cProjectID , RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_ProjectFailureMgr, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditFailureMgr, GlobalProperties.cProjectID , RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_IgnoreStrings , GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditIgnoreStrings, GlobalProperties.cProjectID , RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MultiDeleteKiosks , GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditKiosksFull, GlobalProperties.cProjectID , RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_QuietHours, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditFailureMgr, GlobalProperties.cProjectID , RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBFProjectComponents, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditProjectMTBFKioskComponents, GlobalProperties.cProjectID, RoleAccessType.Project));
         }
         else if (MV_Main.GetActiveView() == View_Reports)
         {
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_OverviewReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJECT_REPORT_OVERVIEW_VIEW, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskPropertyReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJECT_REPORT_KIOSK_PROPERTY, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_TraversalReport , GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJECT_REPORT_TRAVERSAL_VIEW, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SessionStats , GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJECT_REPORT_SESSION_STATISTICS, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_PageStats, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJECT_REPORT_PAGE_STATISTICS, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SessionPageList, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJECT_REPORT_SESSION_EXPLORER, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskUsageOverviewReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJECT_REPORT_SESSION_STATISTICS, GlobalProperties.cProjectID, RoleAccessType.View));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_OverviewReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectOverviewReport, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskPropertyReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskPropertiesReport, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_TraversalReport , GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskTraversalReport, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SessionStats , GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskSessionStatsReport, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_PageStats, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskPageStatsReport, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_SessionPageList, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskSessionPageListReport, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskUsageOverviewReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskSessionStatsReport, GlobalProperties.cProjectID, RoleAccessType.Project));
             // Derived from LB_KioskUsageOverviewReport, which must be set first.
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskUsageChart, LB_KioskUsageOverviewReport.Enabled);
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskMonthlyComparisonReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJECT_REPORT_SESSION_STATISTICS, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskDatabaseInformationReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJECT_REPORT_SESSION_STATISTICS, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskCreationReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJECT_REPORT_SESSION_STATISTICS, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_AppLogReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJECT_REPORT_APP_LOG_VIEW, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_Uptime_Chart, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJECT_UPTIME_VIEW, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBF_Status, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.MTBF_VIEW, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBF_Devices , GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.MTBF_VIEW, GlobalProperties.cProjectID, RoleAccessType.View));
-            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskHistory, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.PROJECT_REPORT_KIOSK_PROPERTY, GlobalProperties.cProjectID, RoleAccessType.View));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskMonthlyComparisonReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskSessionStatsReport, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskDatabaseInformationReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskSessionStatsReport, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskCreationReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskSessionStatsReport, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_AppLogReport, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskAppLogReport, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_Uptime_Chart, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectUptimeChart, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBF_Status, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectMTBFKioskCompStatus, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_MTBF_Devices , GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectMTBFKioskCompStatus, GlobalProperties.cProjectID, RoleAccessType.Project));
+            GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_KioskHistory, GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.ViewProjectKioskPropertiesReport, GlobalProperties.cProjectID, RoleAccessType.Project));
             // These chart links copy earlier links' Enabled state, so they must stay after
             // LB_PageStats and LB_SessionStats.
             GlobalProperties.LinkbuttonSetEnabledFlagAndStyle(LB_PageStats_Charts, LB_PageStats.Enabled);

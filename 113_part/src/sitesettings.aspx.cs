@@ -130,7 +130,7 @@ public class sitesettings : System.Web.UI.Page
         DataTable Sites = serverlib.MainMenu.GetSiteListDT(GlobalProperties.cUsertoken, GlobalProperties.ShowInactiveProjSite);
         // Deleting is offered only with site write rights and when at least two sites are listed,
         // so the last listed site cannot be deleted from here.
-        if (!GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.MANAGE_SITE, cSiteSettings.SiteID, RoleAccessType.WRITE) || Sites.Rows.Count < 2)
+        if (!GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditSitesFull, cSiteSettings.SiteID, RoleAccessType.Server) || Sites.Rows.Count < 2)
         {
             btnDelSite.Visible = false;
         }
@@ -165,21 +165,21 @@ public class sitesettings : System.Web.UI.Page
 
             // Each of these locks applies only when the system turns the restriction on and the
             // user lacks server settings write rights.
-            if (conf.ASPSecurityRestrictions[SysConfig.ASPRestrictionSettings.FILE_SERVER_SETTING] && !GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.MANAGE_SERVER_SETTINGS, 0, RoleAccessType.WRITE))
+            if (conf.ASPSecurityRestrictions[SysConfig.ASPRestrictionSettings.RestrictContentUpdatePaths] && !GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditGlobalSysConfig, 0, RoleAccessType.Server))
             {
                 txtFileServerHost.ReadOnly = true;
                 chkFileServerHostUseSSL.Enabled = false;
                 txtURLBasePath.ReadOnly = true;
             }
-            if (conf.ASPSecurityRestrictions[SysConfig.ASPRestrictionSettings.SCREENSHOT_SETTING] && !GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.MANAGE_SERVER_SETTINGS, 0, RoleAccessType.WRITE))
+            if (conf.ASPSecurityRestrictions[SysConfig.ASPRestrictionSettings.RestrictMaxScreenshotValue] && !GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditGlobalSysConfig, 0, RoleAccessType.Server))
             {
                 numMaxScreenshots.ReadOnly = true;
             }
-            if (conf.ASPSecurityRestrictions[SysConfig.ASPRestrictionSettings.SITE_NAME_SETTING] && !GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.MANAGE_SERVER_SETTINGS, 0, RoleAccessType.WRITE))
+            if (conf.ASPSecurityRestrictions[SysConfig.ASPRestrictionSettings.RestrictSiteNameChange] && !GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditGlobalSysConfig, 0, RoleAccessType.Server))
             {
                 btnSiteChangeEnable.Visible = false;
             }
-            if (conf.ASPSecurityRestrictions[SysConfig.ASPRestrictionSettings.DELETE_SITE_SETTING] && !GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.MANAGE_SERVER_SETTINGS, 0, RoleAccessType.WRITE))
+            if (conf.ASPSecurityRestrictions[SysConfig.ASPRestrictionSettings.RestrictSiteDeletion] && !GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditGlobalSysConfig, 0, RoleAccessType.Server))
             {
                 btnDelSite.Visible = false;
             }
@@ -740,12 +740,12 @@ public class sitesettings : System.Web.UI.Page
         if (TB_SMTP_Pass.ReadOnly)
         {
             btnEnablePassFields.Text = "Enable Password Changing";
-            btnEnablePassFields.ColorState = Addons_DeviceManager_kbutton.buttonclass.GRAY;
+            btnEnablePassFields.ColorState = Addons_DeviceManager_kbutton.buttonclass.grey;
         }
         else
         {
             btnEnablePassFields.Text = "Cancel";
-            btnEnablePassFields.ColorState = Addons_DeviceManager_kbutton.buttonclass.RED;
+            btnEnablePassFields.ColorState = Addons_DeviceManager_kbutton.buttonclass.red;
         }
     }
 
