@@ -55,7 +55,8 @@ public class includes_CtrlFileManager_CtrlFileManager : System.Web.UI.UserContro
     protected void Page_Load(object sender, EventArgs e)
     {
         // Setup runs only on the first request; later postbacks keep the settings already applied.
-        if (this.IsPostBack)
+        // A hidden explorer (the page found no usable root folder) needs none.
+        if (this.IsPostBack || !this.Visible)
             return;
 
         if (string.IsNullOrEmpty(this.RootPath))

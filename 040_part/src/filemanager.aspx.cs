@@ -43,7 +43,7 @@ public class FileManager : Page, System.Web.SessionState.IRequiresSessionState {
         if (IsPostBack) { return; }
 
         // The site-edit permission is checked before any folder on disk is touched.
-        if (!GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.TaskSiteEdit, GlobalProperties.cSiteID, RoleAccessType.ReadWrite))
+        if (!GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditSiteConfig, GlobalProperties.cSiteID, RoleAccessType.Site))
             throw new TokenPermissionException();
 
         SiteSettings ss = new SiteSettings(GlobalProperties.cSiteID, GlobalProperties.cDBConn);
@@ -63,7 +63,7 @@ public class FileManager : Page, System.Web.SessionState.IRequiresSessionState {
             fmFiles.RootPath = ss.URLBasePath;
         }
 
-        htp.Text = "<b>Site: </b>" + UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID, GlobalProperties.cDBConn);
+        htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID, GlobalProperties.cDBConn);
 
         Panel rightHeader = (Panel)Master.FindControl("rightheader");
         rightHeader.CssClass = "rightheader";
@@ -121,6 +121,10 @@ public class FileManager : Page, System.Web.SessionState.IRequiresSessionState {
         }
         catch (UnauthorizedAccessException) {
             // A folder whose ACL cannot be read is treated as not writable.
+            return false;
+        }
+        catch (PlatformNotSupportedException) {
+            // Where the platform keeps no NTFS rights (Mono on Linux) the ACL cannot be read either.
             return false;
         }
     }
