@@ -73,7 +73,7 @@
                 <asp:LinkButton ID="LB_KioskUsageChart" runat="server" CssClass="m_item" PostBackUrl="~/kioskusagechart.aspx?mode=3">Kiosk Usage Chart</asp:LinkButton>
                 <asp:LinkButton ID="LB_KioskMonthlyComparisonReport" runat="server" CssClass="m_item" PostBackUrl="~/KioskMonthComparisonReport.aspx?mode=3">Kiosk Month Comparison</asp:LinkButton>
                 <asp:LinkButton ID="LB_KioskCreationReport" runat="server" CssClass="m_item" PostBackUrl="~/KioskCreationReport.aspx?mode=3">Kiosk Creation Report</asp:LinkButton>
-                <asp:LinkButton ID="LB_KioskDatabaseInformationReport" runat="server" CssClass="m_item" PostBackUrl="~/database_information.aspx?mode=3">Database Information</asp:LinkButton>
+                <asp:LinkButton ID="LB_KioskDatabaseInformationReport" runat="server" CssClass="m_item" PostBackUrl="~/database_information_perkiosk.aspx?mode=3">Database Information</asp:LinkButton>
                 <asp:LinkButton ID="LB_AppLogReport" runat="server" CssClass="m_item" PostBackUrl="~/AppLogReport.aspx?mode=3">Application Log Report</asp:LinkButton>
                 <asp:LinkButton ID="LB_Uptime_Chart" runat="server" CssClass="m_item" PostBackUrl="~/kioskuptimechart.aspx?mode=3">Kiosk Uptime Chart</asp:LinkButton>
                 <asp:LinkButton ID="LB_MTBF_Status" runat="server" CssClass="m_item" PostBackUrl="~/MTBFComponentStatusReport.aspx?mode=3">MTBF Component Status</asp:LinkButton>

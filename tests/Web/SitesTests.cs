@@ -91,6 +91,8 @@ namespace Tests.Web
             Tab(b, "tabSiteReports");
             Assert.Contains("class=\"tab_reports_on\"", b.Html);
             Assert.Matches("<a[^>]*id=\"[^\"]*LB_OverviewReport\"[^>]*href=", b.Html);
+            Assert.Equal(HttpStatusCode.OK, b.Click("LB_OverviewReport"));
+            Assert.Equal("/overviewreport.aspx", b.Page);
 
             // The menu comes back on the tab last shown, and on the projects tab when asked to.
             b.Open("sitemgmt.aspx");
