@@ -1,4 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/lornetix.master" Inherits="sitesettings" ViewStateEncryptionMode="Always" Title="DormeRo Server Console - Site Settings" %>
+<%-- Encryption always on: the code asks for it in Page_Load, after Mono has read the posted event validation. --%>
 <asp:Content ID="cMain" ContentPlaceHolderID="cphMain" runat="server">
     <uc:HeaderTextPanel ID="htp" runat="server" />
     <h2><asp:Label ID="lbl_title" runat="server" Text="Site Settings" /></h2>
