@@ -142,3 +142,93 @@ CREATE TABLE IF NOT EXISTS tCatGroup (
     PRIMARY KEY (lCatId, group_id),
     CONSTRAINT FK__tCatGroup__lCatId FOREIGN KEY (lCatId) REFERENCES tCat (lCatId)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Synobex.PlaylistMgmt: playlists are catalogs under the site's catalog of media playlists, which
+-- their own type marks (ids fixed: PlaylistManager and the playlist page name them). A catalog's
+-- products are in tCatProd in their display order; it is written in one language.
+INSERT IGNORE INTO tCatType (lCatTypeId, vcName) VALUES (1, 'Media Playlists'), (2, 'Ad Playlist');
+
+ALTER TABLE tCat ADD COLUMN IF NOT EXISTS lParentCatId BIGINT NULL AFTER lCatId,
+    ADD COLUMN IF NOT EXISTS vcLangCode VARCHAR(10) NULL AFTER vcDesc;
+
+-- Synobex.BO.CopyNS: the media files of a site (copies), stored by their path under the site's URL
+-- base path, their kind, the server they are served from and the business they belong to.
+CREATE TABLE IF NOT EXISTS tResourceType (
+    lResourceTypeId BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    vcDesc VARCHAR(64) NOT NULL
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+INSERT IGNORE INTO tResourceType (lResourceTypeId, vcDesc) VALUES (1, 'Image'), (2, 'Mpeg'), (3, 'Video');
+
+CREATE TABLE IF NOT EXISTS tResourceServer (
+    lResourceServerId BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    vcProtocol VARCHAR(16) NOT NULL,
+    vcUrl VARCHAR(255) NOT NULL,
+    vcLogin VARCHAR(64) NULL,
+    vcPassword VARCHAR(64) NULL,
+    lUpdUserId BIGINT NOT NULL DEFAULT 0,
+    dtUpdDT DATETIME NULL
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS tCopy (
+    lCopyId BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    vcFilePath VARCHAR(255) NOT NULL,
+    lResourceTypeId BIGINT NOT NULL,
+    lResourceServerId BIGINT NULL,
+    lBusId BIGINT NOT NULL,
+    lWidth BIGINT NOT NULL DEFAULT 0,
+    lHeight BIGINT NOT NULL DEFAULT 0,
+    lDuration BIGINT NOT NULL DEFAULT 0,
+    lUpdUserId BIGINT NOT NULL DEFAULT 0,
+    dtUpdDT DATETIME NULL,
+    KEY IX_tCopy_vcFilePath (vcFilePath),
+    CONSTRAINT FK__tCopy__lResourceTypeId FOREIGN KEY (lResourceTypeId) REFERENCES tResourceType (lResourceTypeId),
+    CONSTRAINT FK__tCopy__lResourceServerId FOREIGN KEY (lResourceServerId) REFERENCES tResourceServer (lResourceServerId),
+    CONSTRAINT FK__tCopy__lBusId FOREIGN KEY (lBusId) REFERENCES tBus (lBusId)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Synobex.PlaylistMgmt.Ad: an ad is a product (tProd) of its owner with the copy it shows and how.
+CREATE TABLE IF NOT EXISTS tAd (
+    lProdId BIGINT NOT NULL PRIMARY KEY,
+    lCopyId BIGINT NOT NULL,
+    vcDesc VARCHAR(255) NULL,
+    lDuration BIGINT NOT NULL DEFAULT 0,
+    bLogEnabled TINYINT NOT NULL DEFAULT 0,
+    vcLogText VARCHAR(255) NULL,
+    vcActionURL VARCHAR(255) NULL,
+    bFullScreenOverride TINYINT NOT NULL DEFAULT 0,
+    CONSTRAINT FK__tAd__lProdId FOREIGN KEY (lProdId) REFERENCES tProd (lProdId),
+    CONSTRAINT FK__tAd__lCopyId FOREIGN KEY (lCopyId) REFERENCES tCopy (lCopyId)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS tCatProd (
+    lCatId BIGINT NOT NULL,
+    lProdId BIGINT NOT NULL,
+    iDisplayOrder INT NULL,
+    lUpdUserId BIGINT NOT NULL DEFAULT 0,
+    dtUpdDT DATETIME NULL,
+    PRIMARY KEY (lCatId, lProdId),
+    CONSTRAINT FK__tCatProd__lCatId FOREIGN KEY (lCatId) REFERENCES tCat (lCatId),
+    CONSTRAINT FK__tCatProd__lProdId FOREIGN KEY (lProdId) REFERENCES tProd (lProdId)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Proof of play (lwpop): the plays of each ad by each device (tblDevice; a kiosk's device_id), as
+-- the kiosks log them, counted by the hour they fall in.
+CREATE TABLE IF NOT EXISTS tAdPlayLogMsg (
+    lAdPlayLogMsgId BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    lDeviceId INT NOT NULL,
+    lProdId BIGINT NOT NULL,
+    dtEntryDT DATETIME NOT NULL,
+    lOccurCount INT NOT NULL DEFAULT 1,
+    KEY IX_tAdPlayLogMsg_lDeviceId_dtEntryDT (lDeviceId, dtEntryDT),
+    CONSTRAINT FK__tAdPlayLogMsg__lProdId FOREIGN KEY (lProdId) REFERENCES tProd (lProdId)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE OR REPLACE VIEW vwAdPlayLogMsg_Detail AS
+    SELECT m.lAdPlayLogMsgId, m.lDeviceId, m.lProdId, m.dtEntryDT, m.lOccurCount,
+        p.vcName AS AdDisplayName, p.lBusId AS AdOwnerId, b.vcName AS AdOwner
+    FROM tAdPlayLogMsg m INNER JOIN tProd p ON p.lProdId = m.lProdId INNER JOIN tBus b ON b.lBusId = p.lBusId;
+
+-- The businesses as the proof-of-play reports list them.
+CREATE OR REPLACE VIEW vwBus_Detail AS
+    SELECT b.lBusId, b.vcName AS BusinessName, b.SiteId AS BusinessSiteId FROM tBus b;

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Synobex.BO.CustomExceptions;
+
+namespace Synobex.BO.CopyNS
+{
+    /// <summary>
+    /// What kind of media a copy is (table tResourceType: Image, Mpeg, Video).
+    /// </summary>
+    public class ResourceType
+    {
+        public long ID { get; private set; }
+        public string Description { get; private set; }
+
+        internal ResourceType(long ID, string Description)
+        {
+            this.ID = ID;
+            this.Description = Description;
+        }
+
+        /// <summary>
+        /// The stored type; NoDataFoundException when there is none with that id.
+        /// </summary>
+        public ResourceType(string DBConnStr, long UserId, long ResourceTypeId)
+        {
+            DataTable dt = SynobexDatabase.GetDataTable(DBConnStr, "SELECT vcDesc FROM tResourceType WHERE lResourceTypeId = ?", ResourceTypeId);
+            if (dt.Rows.Count == 0)
+                throw new NoDataFoundException("There is no resource type with the id " + ResourceTypeId + ".");
+            ID = ResourceTypeId;
+            Description = Convert.ToString(dt.Rows[0]["vcDesc"]);
+        }
+    }
+
+    /// <summary>
+    /// Every resource type, by description.
+    /// </summary>
+    public class ResourceTypeCollection : List<ResourceType>
+    {
+        public ResourceTypeCollection(string DBConnStr)
+        {
+            foreach (DataRow row in SynobexDatabase.GetDataTable(DBConnStr, "SELECT lResourceTypeId, vcDesc FROM tResourceType ORDER BY vcDesc").Rows)
+            {
+                Add(new ResourceType(Convert.ToInt64(row["lResourceTypeId"]), Convert.ToString(row["vcDesc"])));
+            }
+        }
+    }
+}
