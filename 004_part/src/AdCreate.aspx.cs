@@ -21,10 +21,8 @@ using Synobex.CommonUtilities.AddonUtilLib;
 using Synobex.BO.CustomExceptions;
 using Synobex.PlaylistMgmt;
 
-using GlobalProperties = Synobex.CommonUtilities.Globals.Properties;
 using UtilityFunctions = serverlib.Sites.UtilityFunctions;
 using BusinessMgmtUIHelper = Synobex.BusinessMgmt.BusinessMgmtUIHelper;
-using LWUIKit = Synobex.CommonUtilities.AddonUtilLib.LWUIKit;
 using CommonAddonsUtil = Synobex.CommonUtilities.AddonUtilLib.CommonAddonsUtil;
 using Synobex.BO.BusinessNS;
 
@@ -33,7 +31,7 @@ public partial class Addons_MediaManagement_AdCreate : System.Web.UI.Page, IRequ
     #region --- Member Variables ---
 
     private const string conAddOnName = "MediaManagement",
-        conMediaMgmtPage = "MediaMgmt.aspx",
+        conMediaMgmtPage = "../LWPlaylistMgmtAddon/MediaMgmt.aspx",
         conAdCreatePage = "AdCreate.aspx?LeftNavHidden=true&",
 
         conNewAdMediaId = "newId",      // Key to media id in the request querystring for new ad
@@ -287,7 +285,7 @@ public partial class Addons_MediaManagement_AdCreate : System.Web.UI.Page, IRequ
     private void BindDDL()
     {
         ddlOwner.DataSource = BusinessMgmtUIHelper.GetSiteBusinesses(DBConnString, GlobalProperties.cSiteID,
-            Business.TypeEnum.AdvertisingCustomer, GlobalProperties.ShowInactiveProjSite);
+            Business.TypeEnum.Vendor, GlobalProperties.ShowInactiveProjSite);
         ddlOwner.DataValueField = "ID";
         ddlOwner.DataTextField = "Name";
         ddlOwner.DataBind();
@@ -358,7 +356,9 @@ public partial class Addons_MediaManagement_AdCreate : System.Web.UI.Page, IRequ
     {
         // Keeps the path from the first occurrence of the URL base path, written with backslashes.
         // With base "/res", "D:\web\res\Content\a" becomes "\res\Content\a". If the base does not
-        // occur, IndexOf returns -1 and Substring throws.
+        // occur, IndexOf returns -1 and Substring throws. A path with the platform's other separator
+        // ('/') is read with backslashes first, so the tag has the same form everywhere.
+        sDirPath = sDirPath.Replace(Path.DirectorySeparatorChar, '\\');
         return sDirPath.Substring(sDirPath.IndexOf(SiteResourcesURLBasePath.Replace("/", @"\")));
     }
 

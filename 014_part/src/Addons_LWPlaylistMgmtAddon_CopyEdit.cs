@@ -150,9 +150,9 @@ public class Addons_LWPlaylistMgmtAddon_CopyEdit : System.Web.UI.Page, System.We
         }
     }
     
-    public new SiteMasterPage Master {
+    public new lornetix Master {
         get {
-            return ((SiteMasterPage)(base.Master));
+            return ((lornetix)(base.Master));
         }
     }
     
@@ -512,6 +512,7 @@ public class Addons_LWPlaylistMgmtAddon_CopyEdit : System.Web.UI.Page, System.We
     }
     
     private string ConstructTag(string sDirPath) {
+        sDirPath = sDirPath.Replace(System.IO.Path.DirectorySeparatorChar, '\\');
         return sDirPath.Substring(sDirPath.IndexOf(SiteResourcesURLBasePath.Replace("/", "\\")));
     }
     
@@ -629,7 +630,7 @@ public class Addons_LWPlaylistMgmtAddon_CopyEdit : System.Web.UI.Page, System.We
     
     private void BindBusinessDDL() {
         Synobex.BO.BusinessNS.BusinessCollection businesses = Synobex.BusinessMgmt.BusinessMgmtUIHelper.GetSiteBusinesses(
-            DBConnStr, GlobalProperties.cSiteID, Synobex.BO.BusinessNS.Business.TypeEnum.PopAndPolitical, GlobalProperties.ShowInactiveProjSite);
+            DBConnStr, GlobalProperties.cSiteID, Synobex.BO.BusinessNS.Business.TypeEnum.Vendor, GlobalProperties.ShowInactiveProjSite);
 
         if( businesses.Count > 0 ) {
             this.ddlBusiness.DataSource = businesses;

@@ -53,11 +53,11 @@ public class Addons_LWPlaylistMgmtAddon_MediaMgmt : System.Web.UI.Page, IRequire
     private const string conSessionMediaLastTabIdx = "MediaEditLastTabIdx";
     private const string conMediaMgmtPage = "MediaMgmt.aspx";
     private const string conMediaMgmtPageNoNav = "MediaMgmt.aspx?LeftNavHidden=true";
-    private const string conPlaylistCreatePage = "PlaylistCreate.aspx?LeftNavHidden=true&id={0}&parentCat={1}";
+    private const string conPlaylistCreatePage = "../MediaManagement/PlaylistCreate.aspx?LeftNavHidden=true&id={0}&parentCat={1}";
     private const string conPlaylistViewPage = "PlaylistView.aspx";
     private const string conPlaylistDeletePage = "PlaylistDeleteConfirm.aspx";
 
-    private const string conAdEditPage = "AdCreate.aspx?LeftNavHidden=true&id={0}";
+    private const string conAdEditPage = "../MediaManagement/AdCreate.aspx?LeftNavHidden=true&id={0}";
     private const string conCopyEditPage = "CopyEdit.aspx?LeftNavHidden=true&{0}={1}&{2}={3}";
 
     private const string con_edit = "edit";
@@ -421,7 +421,7 @@ public class Addons_LWPlaylistMgmtAddon_MediaMgmt : System.Web.UI.Page, IRequire
         BusinessCollection busCollection = BusinessMgmtUIHelper.GetSiteBusinesses(
             DBConnString,
             (long)GlobalProperties.cSiteID,
-            Business.TypeEnum.Normal,
+            Business.TypeEnum.Site,
             GlobalProperties.ShowInactiveProjSite);
 
         BusExist = (busCollection != null) && (busCollection.Count > 0);
@@ -576,7 +576,9 @@ public class Addons_LWPlaylistMgmtAddon_MediaMgmt : System.Web.UI.Page, IRequire
     private string ConstructTag(string sDirPath)
     {
         // The tag is the physical path from the URL base folder onward, using backslashes. For
-        // example, with base "/res", "D:\web\res\Content\a" gives the tag "\res\Content\a".
+        // example, with base "/res", "D:\web\res\Content\a" gives the tag "\res\Content\a". A path with
+        // the platform's other separator ('/') is read with backslashes first.
+        sDirPath = sDirPath.Replace(Path.DirectorySeparatorChar, '\\');
         return sDirPath.Substring(sDirPath.IndexOf(SiteResourcesURLBasePath.Replace("/", @"\")));
     }
 

@@ -30,7 +30,7 @@ public partial class Addons_MediaManagement_PlaylistCreate : System.Web.UI.Page,
     const string conSessionActiveViewIndex = "PlaylistCreateActiveViewIndex";
     const string conSessionLastTabIdx = "PlaylistCreateLastTabIndex";
 
-    const string conPageUrlMediaMgmtPage = "MediaMgmt.aspx";
+    const string conPageUrlMediaMgmtPage = "../LWPlaylistMgmtAddon/MediaMgmt.aspx";
 
     const string conKeyInQS_PlaylistId = "id";
     const string conKeyInQS_ParentCat = "parentCat";
@@ -44,7 +44,7 @@ public partial class Addons_MediaManagement_PlaylistCreate : System.Web.UI.Page,
 
     string mAdOrderByClauseString = string.Empty;
 
-    string mDBConnStr = CommonAddonsUtil.GetDBConnStringUsingBrimetixServerLib();
+    string mDBConnStr = CommonAddonsUtil.GetDBConnStringUsingKioServerLib();
 
     private class PlaylistItemCollection : System.Collections.CollectionBase
     {

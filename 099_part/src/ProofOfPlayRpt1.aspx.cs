@@ -25,19 +25,19 @@ public partial class Addons_lwpop_ProofOfPlayRpt1 : System.Web.UI.Page
             // mode.
             switch (GlobalProperties.cPageMode)
             {
-                case GlobalProperties.PageModes.KioskMode:
+                case GlobalProperties.PageModes.Kiosk:
                     htpHeaderText.Text = "<b>Kiosk: </b>" + serverlib.Kiosks.UtilityFunctions
                         .GetKioskNameFromID(GlobalProperties.cSelectedKioskID);
                     break;
-                case GlobalProperties.PageModes.ProjectMode:
+                case GlobalProperties.PageModes.Project:
                     htpHeaderText.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions
                         .GetProjectNameFromID(GlobalProperties.cProjectID);
                     break;
-                case GlobalProperties.PageModes.GroupMode:
+                case GlobalProperties.PageModes.Group:
                     htpHeaderText.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions
                         .GetGroupNameFromID(GlobalProperties.cGroupID);
                     break;
-                case GlobalProperties.PageModes.SiteMode:
+                case GlobalProperties.PageModes.Site:
                 default:
                     htpHeaderText.Text = "<b>Site: </b>" + serverlib.Sites
                         .UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
@@ -53,12 +53,12 @@ public partial class Addons_lwpop_ProofOfPlayRpt1 : System.Web.UI.Page
 
     private void BindReport()
     {
-        // StartOfDay here and EndOfDay below make both chosen dates fully inclusive. For example,
+        // BeginingofDay here and EndofDay below make both chosen dates fully inclusive. For example,
         // the default range covers seven days back through the end of today.
         string sStartDate = UtilityFunctions.GetStandardISODateTimeString(dpStartDate.Value, UtilityFunctions
-            .ISODateTimeMode.StartOfDay, false);
+            .ISODateTimeMode.BeginingofDay, false);
         string sEndDate = UtilityFunctions.GetStandardISODateTimeString(dpEndDate.Value, UtilityFunctions
-            .ISODateTimeMode.EndOfDay, false);
+            .ISODateTimeMode.EndofDay, false);
 
         int[] iaDevIDs = GetDevIDArray();
 
@@ -103,20 +103,20 @@ public partial class Addons_lwpop_ProofOfPlayRpt1 : System.Web.UI.Page
 
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.GroupMode:
+            case GlobalProperties.PageModes.Group:
                 iaKioskIds = serverlib.Groups.UtilityFunctions.GetKioskIdsForGroupId(GlobalProperties
                     .cGroupID, GlobalProperties.ShowInactiveProjSite);
                 break;
-            case GlobalProperties.PageModes.ProjectMode:
+            case GlobalProperties.PageModes.Project:
                 iaKioskIds = serverlib.Projects.UtilityFunctions.GetKioskIdsForProjId(GlobalProperties
                     .cProjectID, GlobalProperties.ShowInactiveProjSite);
                 break;
-            case GlobalProperties.PageModes.KioskMode:
+            case GlobalProperties.PageModes.Kiosk:
                 // Kiosk mode reports only the selected kiosk, and ignores the
                 // inactive-project/site setting.
                 iaKioskIds = new int[] { GlobalProperties.cSelectedKioskID };
                 break;
-            case GlobalProperties.PageModes.SiteMode:
+            case GlobalProperties.PageModes.Site:
             default:
                 iaKioskIds = serverlib.Sites.UtilityFunctions.GetKioskIdsForSiteId(GlobalProperties.cSiteID, GlobalProperties
                     .ShowInactiveProjSite);

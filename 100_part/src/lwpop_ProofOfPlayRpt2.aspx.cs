@@ -17,11 +17,11 @@ using serverlib;
 using serverlib.Database;
 using serverlib.Sites;
 using serverlib.Kiosks;
-using serverlib.Ads;
-using serverlib.Messages;
 using serverlib.Groups;
 using serverlib.Projects;
-using serverlib.KioskStatusCriteria;
+using Groups = serverlib.Groups;
+using Projects = serverlib.Projects;
+using Kiosks = serverlib.Kiosks;
 
 public partial class Addons_lwpop_ProofOfPlayRpt2 : System.Web.UI.Page
 {
@@ -47,20 +47,20 @@ public partial class Addons_lwpop_ProofOfPlayRpt2 : System.Web.UI.Page
             GlobalProperties.PageModes pageMode = GlobalProperties.cPageMode;
             switch (pageMode)
             {
-                case GlobalProperties.PageModes.SingleKiosk: // Single Kiosk
+                case GlobalProperties.PageModes.Kiosk: // Single Kiosk
                     htpHeaderText.Text = "<b>Kiosk: </b>" + Kiosks.UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID);
                     break;
                 case GlobalProperties.PageModes.Project: 
                     htpHeaderText.Text = "<b>Project: </b>" + Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
                     break;
-                case GlobalProperties.PageModes.KioskGroup: 
+                case GlobalProperties.PageModes.Group: 
                     htpHeaderText.Text = "<b>Group: </b>" + Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
                     break;
                 case GlobalProperties.PageModes.Site: 
                 // Unknown modes fall back to the site header, matching the kiosk scope chosen in
                 // GetDevIDArray.
                 default:
-                    htpHeaderText.Text = "<b>Site: </b>" + Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                    htpHeaderText.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
                     break;
             }
 
@@ -103,7 +103,7 @@ public partial class Addons_lwpop_ProofOfPlayRpt2 : System.Web.UI.Page
 
     private int BindGrid(GridView gv, DateTime date)
     {
-        string dt = global::serverlib.Database.UtilityFunctions.GetStandardISODateTimeString(date, global::serverlib.Database.UtilityFunctions.ISODateTimeMode.DateAndTime, false);
+        string dt = global::serverlib.Database.UtilityFunctions.GetStandardISODateTimeString(date, global::serverlib.Database.UtilityFunctions.ISODateTimeMode.FullDateTime, false);
 
         int[] devIDs = GetDevIDArray();
         string devIDsList = global::serverlib.Database.UtilityFunctions.ConvertIntArrayToCS(devIDs);
@@ -140,19 +140,19 @@ public partial class Addons_lwpop_ProofOfPlayRpt2 : System.Web.UI.Page
         GlobalProperties.PageModes pageMode = GlobalProperties.cPageMode;
         switch (pageMode)
         {
-            case GlobalProperties.PageModes.KioskGroup: // Media Group
+            case GlobalProperties.PageModes.Group: // Media Group
                 kioskIDs = Groups.UtilityFunctions.GetKioskIdsForGroupId(GlobalProperties.cGroupID, GlobalProperties.ShowInactiveProjSite);
                 break;
             case GlobalProperties.PageModes.Project: // Project
                 kioskIDs = Projects.UtilityFunctions.GetKioskIdsForProjId(GlobalProperties.cProjectID, GlobalProperties.ShowInactiveProjSite);
                 break;
-            case GlobalProperties.PageModes.SingleKiosk: // Single Kiosk
+            case GlobalProperties.PageModes.Kiosk: // Single Kiosk
                 kioskIDs = new int[] { GlobalProperties.cSelectedKioskID };
                 break;
             case GlobalProperties.PageModes.Site: // Site
             // Unknown modes use the whole site, the same fallback as the header.
             default:
-                kioskIDs = Sites.UtilityFunctions.GetKioskIdsForSiteId(GlobalProperties.cSiteID, GlobalProperties.ShowInactiveProjSite);
+                kioskIDs = serverlib.Sites.UtilityFunctions.GetKioskIdsForSiteId(GlobalProperties.cSiteID, GlobalProperties.ShowInactiveProjSite);
                 break;
         }
 
@@ -251,7 +251,7 @@ public partial class Addons_lwpop_ProofOfPlayRpt2 : System.Web.UI.Page
     {
         StringBuilder sbHeaderText = new StringBuilder(String.Empty);
         //Formulate headerText
-        sbHeaderText.Append("<b>Site:</b> ").Append(Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID)).Append("<br/>")
+        sbHeaderText.Append("<b>Site:</b> ").Append(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID)).Append("<br/>")
                     .Append("Show total ad plays over the period of time.");
 
         htpHeaderText.Text = sbHeaderText.ToString();
