@@ -81,7 +81,7 @@ namespace Tests.Web
         }
 
         /// <summary>Removes what the tests stored for the business (its locations' kiosks, locations, users, products, addresses).</summary>
-        static void RemoveBusiness(long bus)
+        internal static void RemoveBusiness(long bus)
         {
             string addresses = ConsoleSite.Sql("SELECT GROUP_CONCAT(lAddressId) FROM (SELECT lAddressId FROM tStore WHERE lBusId = ? UNION SELECT lAddressId FROM tBus WHERE lBusId = ?) a", bus, bus);
             ConsoleSite.Sql("DELETE FROM tStoreDevice WHERE lStoreId IN (SELECT lStoreId FROM tStore WHERE lBusId = ?)", bus);

@@ -219,7 +219,7 @@ namespace Tests.Web
 
         /// <summary>
         /// Posts the page's form as multipart/form-data with one file, as the upload control's
-        /// script does (a plain submit of the form), and shows the answer.
+        /// script does (a plain submit of the form), and shows the answer (or the page it redirects to).
         /// </summary>
         public static void Upload(this Browser b, IDictionary<string, string> fields, string fileField, string fileName, byte[] content)
         {
@@ -248,6 +248,11 @@ namespace Tests.Web
             using (var s = req.GetRequestStream()) body.WriteTo(s);
             using (var r = (HttpWebResponse)req.GetResponse())
             {
+                if (r.StatusCode == HttpStatusCode.Redirect)
+                {
+                    b.Open(new Uri(new Uri(b.Url), r.Headers["Location"]).ToString());
+                    return;
+                }
                 Assert.Equal(HttpStatusCode.OK, r.StatusCode);
                 using (var reader = new StreamReader(r.GetResponseStream()))
                     typeof(Browser).GetProperty("Html").SetValue(b, reader.ReadToEnd());
