@@ -14,11 +14,12 @@ namespace Synobex.BO.CopyNS
         private readonly string m_DBConnStr;
         private readonly long m_UserId;
 
+        private string m_Protocol;
+        private string m_Url;
+        private string m_Login;
+        private string m_Password;
+
         public long ID { get; private set; }
-        public string Protocol { get; private set; }
-        public string Url { get; private set; }
-        public string Login { get; private set; }
-        public string Password { get; private set; }
 
         /// <summary>
         /// A new server, saved in the name of the given user.
@@ -38,10 +39,10 @@ namespace Synobex.BO.CopyNS
 
         public void LoadObjectProperties(string Protocol, string Url, string Login, string Password)
         {
-            this.Protocol = Protocol;
-            this.Url = Url;
-            this.Login = Login;
-            this.Password = Password;
+            m_Protocol = Protocol;
+            m_Url = Url;
+            m_Login = Login;
+            m_Password = Password;
         }
 
         /// <summary>
@@ -51,10 +52,10 @@ namespace Synobex.BO.CopyNS
         {
             if (ID > 0)
                 SynobexDatabase.Execute(m_DBConnStr, false, "UPDATE tResourceServer SET vcProtocol = ?, vcUrl = ?, vcLogin = ?, vcPassword = ?, lUpdUserId = ?, dtUpdDT = NOW() WHERE lResourceServerId = ?",
-                    Protocol, Url, Login, Password, m_UserId, ID);
+                    m_Protocol, m_Url, m_Login, m_Password, m_UserId, ID);
             else
                 ID = SynobexDatabase.Insert(m_DBConnStr, "INSERT INTO tResourceServer (vcProtocol, vcUrl, vcLogin, vcPassword, lUpdUserId, dtUpdDT) VALUES (?, ?, ?, ?, ?, NOW())",
-                    Protocol, Url, Login, Password, m_UserId);
+                    m_Protocol, m_Url, m_Login, m_Password, m_UserId);
             return true;
         }
     }

@@ -20,7 +20,8 @@ namespace Synobex.BO.CopyNS
         }
 
         /// <summary>
-        /// The stored type; NoDataFoundException when there is none with that id.
+        /// The stored type (types are only read, so the user is not needed); NoDataFoundException when
+        /// there is none with that id.
         /// </summary>
         public ResourceType(string DBConnStr, long UserId, long ResourceTypeId)
         {
