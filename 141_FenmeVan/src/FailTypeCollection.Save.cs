@@ -22,6 +22,30 @@ namespace FenmeVan
 			if (!SaveNeeded)
 				return false;
 
+			Record(ref dbConn, dbType, ManualChange);
+			return true;
+		}
+
+		/// <summary>
+		/// Records the kiosk's state again, as a manual change, when the status its failures give
+		/// under the thresholds in force now differs from RecordedStatus, the status last recorded
+		/// for it (after the failure alert settings changed). Gives false when the two agree.
+		/// </summary>
+		public bool ReEvaluate(ref OdbcConnection dbConn, DatabaseTypes dbType, KioskStatuses RecordedStatus)
+		{
+			if (CurrentStatus == RecordedStatus)
+				return false;
+
+			Record(ref dbConn, dbType, true);
+			return true;
+		}
+
+		/// <summary>
+		/// Writes the status row and its detail rows; the loaded snapshot then follows them.
+		/// </summary>
+		private void Record(ref OdbcConnection dbConn, DatabaseTypes dbType, bool ManualChange)
+		{
+			KioskStatuses NewStatus = CurrentStatus;
 			bool wasClosed = false;
 			try
 			{
@@ -58,7 +82,6 @@ namespace FenmeVan
 					ftLoaded.LoadValues(_statushist_id, ref dbConn, dbType);
 					_LoadedArray.Add(ftLoaded);
 				}
-				return true;
 			}
 			finally
 			{

@@ -206,7 +206,7 @@ namespace serverlib.FailureMgr
 		/// <summary>
 		/// Gets a list of all affected kiosks based on the failure alert level.
 		/// </summary>
-		internal int[] GetIntArrayOfKiosksForFailAlertLevel()
+		public int[] GetIntArrayOfKiosksForFailAlertLevel()
 		{
 			int[] theintarray = null;
 
@@ -457,14 +457,17 @@ namespace serverlib.FailureMgr
 			if (!DoesAllowTokenFailureMgrWrapper(ref ut))
 				throw new TokenPermissionException("The user token provided does not have the necessary permissions for editing this projects failure events.");
 
+			int[] thekiosks = GetIntArrayOfKiosksForFailAlertLevel();
 			OdbcConnection theconn = Database.UtilityFunctions.GetDBConnection();
 			// The restore statement covers every kiosk at this level, e.g. all kiosks of a site
 			// when fal is Site.
-			OdbcCommand thecmd = new OdbcCommand(SQLStrings.GetFailureMgrRestoreDefaultsSQL(GetIntArrayOfKiosksForFailAlertLevel()), theconn);
+			OdbcCommand thecmd = new OdbcCommand(SQLStrings.GetFailureMgrRestoreDefaultsSQL(thekiosks), theconn);
 			theconn.Open();
 			try
 			{
-				thecmd.ExecuteNonQuery();
+				// A level without kiosks has no kiosk rows to restore (the statement would list none).
+				if (thekiosks.Length > 0)
+					thecmd.ExecuteNonQuery();
 			    // After the defaults are written to the kiosk rows, the cached level settings are
 			    // removed too, so they cannot be reapplied over the defaults.
 			    if(fal != FailureAlertLevel.Kiosk)

@@ -12,31 +12,31 @@ namespace serverlib.Scheduling.QuietHours
     }
 
     /// <summary>
-    /// One quiet-hours schedule, a row of tbl_schedule: a window of Duration starting at StartTime
-    /// on the days the mode picks (every Interval days/weeks/months from StartDate; on the days of
-    /// DaysOfWeek, bit 0 = Sunday; on DayOfMonth), until EndDate if set. Stored as: active_start_date
-    /// yyyymmdd, start_time seconds after midnight, duration minutes.
+    /// One quiet-hours schedule (see ScheduleBase), a row of tbl_schedule. Stored as:
+    /// active_start_date yyyymmdd, start_time seconds after midnight, duration minutes.
     /// </summary>
-    public class Schedule
+    public class Schedule : ScheduleBase
     {
-        public Guid ID { get; private set; }
-        public string Description { get; set; }
-        public ScheduleMode Mode { get; set; }
-        public byte Interval { get; set; }
-        public DateTime StartDate { get; set; }
-        public DateTime? EndDate { get; set; }
-        public TimeSpan StartTime { get; set; }
-        public TimeSpan Duration { get; set; }
-        public byte DaysOfWeek { get; set; }
-        public byte DayOfMonth { get; set; }
-
         public Schedule(Guid id)
+            : base(id)
         {
-            ID = id;
-            Description = string.Empty;
-            StartDate = DateTime.Today;
-            Interval = 1;
-            DayOfMonth = 1;
+        }
+
+        private Schedule(ScheduleBase settings)
+            : base(settings)
+        {
+        }
+
+        /// <summary>A copy of the settings for the schedule editor.</summary>
+        public ScheduleBase ToScheduleBase()
+        {
+            return new ScheduleBase(this);
+        }
+
+        /// <summary>The schedule with the settings the editor gave back (same ID).</summary>
+        public static Schedule FromScheduleBase(ScheduleBase settings)
+        {
+            return new Schedule(settings);
         }
 
         public void Load(IDbConnection dbc)
