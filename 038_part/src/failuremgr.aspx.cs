@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.Odbc;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -9,6 +10,8 @@ using System.Web.UI.HtmlControls;
 
 using serverlib;
 using CS_Utility_Lib;
+using FailureMgr = serverlib.FailureMgr;
+using FenmeVan;
 
 public partial class failuremgr : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
 	protected ctrl_headertextpanel htp;
@@ -74,17 +77,17 @@ public partial class failuremgr : System.Web.UI.Page, System.Web.SessionState.IR
 
 		switch (GlobalProperties.cPageMode)
 		{
-			case GlobalProperties.PageModes.site:
+			case GlobalProperties.PageModes.Site:
 
 				CurrFailMgr = new serverlib.FailureMgr.FailureMgr(serverlib.FailureMgr.FailureAlertLevel.Site, GlobalProperties.cSiteID);
 				break;
 
-			case GlobalProperties.PageModes.project:
+			case GlobalProperties.PageModes.Project:
 
 				CurrFailMgr = new serverlib.FailureMgr.FailureMgr(serverlib.FailureMgr.FailureAlertLevel.Project, GlobalProperties.cProjectID);
 				break;
 
-			case GlobalProperties.PageModes.group:
+			case GlobalProperties.PageModes.Group:
 				// Only group mode switches the master page's left navigation, and this runs on
 				// every rebuild, not just the first load.
 				lornetix master = (lornetix)Master;
@@ -92,7 +95,7 @@ public partial class failuremgr : System.Web.UI.Page, System.Web.SessionState.IR
 				CurrFailMgr = new serverlib.FailureMgr.FailureMgr(serverlib.FailureMgr.FailureAlertLevel.Group, GlobalProperties.cGroupID);
 				break;
 
-			case GlobalProperties.PageModes.kiosk:
+			case GlobalProperties.PageModes.Kiosk:
 				CurrFailMgr = new serverlib.FailureMgr.FailureMgr(serverlib.FailureMgr.FailureAlertLevel.Kiosk, GlobalProperties.cSelectedKioskID);
 				break;
 
@@ -112,14 +115,14 @@ public partial class failuremgr : System.Web.UI.Page, System.Web.SessionState.IR
 		{
 			switch (GlobalProperties.cPageMode)
 			{
-				case GlobalProperties.PageModes.kiosk:
+				case GlobalProperties.PageModes.Kiosk:
 					lb_returntokioskmenu.Visible = true;
 					htp.Text = GlobalProperties.GetKioskHeaderString();
 					htp.Text += @"<div class='desc'>Modifies Alerts specific to this kiosk.</div>";
 					MacroMessage.Visible = false;
 					break;
 
-				case GlobalProperties.PageModes.project:
+				case GlobalProperties.PageModes.Project:
 
 					lb_returntoprojmenu.Visible = true;
 					htp.Text = @"<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
@@ -127,7 +130,7 @@ public partial class failuremgr : System.Web.UI.Page, System.Web.SessionState.IR
 					MacroMessage.Visible = true;
 					break;
 
-				case GlobalProperties.PageModes.site:
+				case GlobalProperties.PageModes.Site:
 
 					lb_returntositemenu.Visible = true;
 					htp.Text = @"<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
@@ -135,7 +138,7 @@ public partial class failuremgr : System.Web.UI.Page, System.Web.SessionState.IR
 					MacroMessage.Visible = true;
 					break;
 
-				case GlobalProperties.PageModes.group:
+				case GlobalProperties.PageModes.Group:
 
 					lb_returntogrpmenu.Visible = true;
 
@@ -166,17 +169,17 @@ public partial class failuremgr : System.Web.UI.Page, System.Web.SessionState.IR
 	protected void lb_returntomenu_Click(object sender, EventArgs e) {
 		switch (GlobalProperties.cPageMode) {
 
-			case GlobalProperties.PageModes.site:
+			case GlobalProperties.PageModes.Site:
 				Response.Redirect("~/sitemgmt.aspx");
 				break;
-			case GlobalProperties.PageModes.project:
+			case GlobalProperties.PageModes.Project:
 
 				Response.Redirect("~/projectmgmt.aspx");
 				break;
-			case GlobalProperties.PageModes.group:
+			case GlobalProperties.PageModes.Group:
 				Response.Redirect("~/groupview.aspx");
 				break;
-			case GlobalProperties.PageModes.kiosk:
+			case GlobalProperties.PageModes.Kiosk:
 				Response.Redirect("~/kioskmgmt.aspx");
 				break;
 		}
@@ -191,6 +194,21 @@ public partial class failuremgr : System.Web.UI.Page, System.Web.SessionState.IR
 
 		// Bind
 		gvFailItems.DataBind();
+	}
+
+	/// <summary>
+	/// Records again the status of each kiosk the settings cover whose failures, under the
+	/// thresholds and statuses now saved, give another status than the one last recorded.
+	/// </summary>
+	private void ReEvaluateCurrentStatus() {
+		OdbcConnection conn = (OdbcConnection)GlobalProperties.cDBConn;
+		DatabaseTypes dbType = (DatabaseTypes)serverlib.Database.Settings.DataBaseType;
+		foreach (int kioskId in CurrFailMgr.GetIntArrayOfKiosksForFailAlertLevel())
+		{
+			FailTypeCollection ftc = new FailTypeCollection(kioskId);
+			ftc.Load(ref conn, dbType);
+			ftc.ReEvaluate(ref conn, dbType, (KioskStatuses)serverlib.Kiosks.UtilityFunctions.GetCurrentKioskStatus(kioskId, conn));
+		}
 	}
 	#endregion
 

@@ -10,6 +10,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 using CS_Utility_Lib;
+using Database = CS_Utility_Lib.Database;
 using serverlib.Kiosks.Notifications;
 
 public partial class kiosknotifications : System.Web.UI.Page
@@ -53,16 +54,16 @@ public partial class kiosknotifications : System.Web.UI.Page
     {
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.KIOSK:
+            case GlobalProperties.PageModes.Kiosk:
                 CurrentList = new KioskEmailNotifyItemList(GlobalProperties.cSelectedKioskID);
                 break;
-            case GlobalProperties.PageModes.PROJECT:
+            case GlobalProperties.PageModes.Project:
                 CurrentList = new ProjectEmailNotifyItemList(GlobalProperties.cProjectID);
                 break;
-            case GlobalProperties.PageModes.SITE:
+            case GlobalProperties.PageModes.Site:
                 CurrentList = new SiteEmailNotifyItemList(GlobalProperties.cSiteID);
                 break;
-            case GlobalProperties.PageModes.GROUP:
+            case GlobalProperties.PageModes.Group:
                 CurrentList = new GroupEmailNotifyItemList(GlobalProperties.cGroupID);
                 break;
             default:
@@ -88,7 +89,7 @@ public partial class kiosknotifications : System.Web.UI.Page
         BindAddrList();
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.KIOSK:
+            case GlobalProperties.PageModes.Kiosk:
                 lb_returntokioskmenu.Visible = true;
                 lbl_titledetail.Text = GlobalProperties.GetKioskHeaderString();
                 lbl_titledetail.Text += "<div class='desc'>Modifies Alerts specific to this kiosk.</div>";
@@ -99,21 +100,21 @@ public partial class kiosknotifications : System.Web.UI.Page
                 // kiosk-level rules do not offer new-kiosk alerts.
                 gvAlertList.Columns[gvAlertList.Columns.Count - 2].Visible = false;
                 break;
-            case GlobalProperties.PageModes.PROJECT:
+            case GlobalProperties.PageModes.Project:
                 lb_returntoprojmenu.Visible = true;
                 lbl_titledetail.Text = "<div class='detloc'><b>Project: </b>"
                     + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID)
                     + "</div>";
                 lbl_titledetail.Text += "<div class='desc'>Modifies Alerts for any Kiosk in this Project.</div>";
                 break;
-            case GlobalProperties.PageModes.SITE:
+            case GlobalProperties.PageModes.Site:
                 lb_returntositemenu.Visible = true;
                 lbl_titledetail.Text = "<div class='detloc'><b>Site: </b>"
                     + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID)
                     + "</div>";
                 lbl_titledetail.Text += "<div class='desc'>Modifies Alerts for any Kiosk in this Site.</div>";
                 break;
-            case GlobalProperties.PageModes.GROUP:
+            case GlobalProperties.PageModes.Group:
                 lornetix master = (lornetix)this.Master;
                 // Only group mode switches the master page's left navigation.
                 master.SwitchleftNav_group();
@@ -251,16 +252,16 @@ public partial class kiosknotifications : System.Web.UI.Page
     {
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.KIOSK:
+            case GlobalProperties.PageModes.Kiosk:
                 Response.Redirect("~/kioskmgmt.aspx");
                 break;
-            case GlobalProperties.PageModes.PROJECT:
+            case GlobalProperties.PageModes.Project:
                 Response.Redirect("~/projectmgmt.aspx");
                 break;
-            case GlobalProperties.PageModes.SITE:
+            case GlobalProperties.PageModes.Site:
                 Response.Redirect("~/sitemgmt.aspx");
                 break;
-            case GlobalProperties.PageModes.GROUP:
+            case GlobalProperties.PageModes.Group:
                 Response.Redirect("~/groupview.aspx");
                 break;
             default:

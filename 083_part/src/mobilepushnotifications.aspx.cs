@@ -40,16 +40,16 @@ public class MobilePushNotifications : System.Web.UI.Page, IRequiresSessionState
         p.BackImageUrl = "~/images/RH_Pushnotifications.jpg";
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.Sites:
+            case GlobalProperties.PageModes.Site:
                 htp.Text = $"<b>Site: </b>{serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID, GlobalProperties.cDBConn)}";
                 break;
-            case GlobalProperties.PageModes.Groups:
+            case GlobalProperties.PageModes.Group:
                 htp.Text = $"<b>Group: </b>{serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID, GlobalProperties.cDBConn)}";
                 break;
-            case GlobalProperties.PageModes.Projects:
+            case GlobalProperties.PageModes.Project:
                 htp.Text = $"<b>Project: </b>{serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID, GlobalProperties.cDBConn)}";
                 break;
-            case GlobalProperties.PageModes.Kiosks:
+            case GlobalProperties.PageModes.Kiosk:
                 htp.Text = $"<b>Kiosk: </b>{serverlib.Kiosks.UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID, GlobalProperties.cDBConn)}";
                 break;
             default:
@@ -82,16 +82,16 @@ public class MobilePushNotifications : System.Web.UI.Page, IRequiresSessionState
         MobileDevice.MobileNotificationSettings settings;
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.Sites:
+            case GlobalProperties.PageModes.Site:
                 settings = MobileDevice.MobileNotificationSettings.GetSiteSettings(userId, GlobalProperties.cSiteID, GlobalProperties.cDBConn);
                 break;
-            case GlobalProperties.PageModes.Groups:
+            case GlobalProperties.PageModes.Group:
                 settings = MobileDevice.MobileNotificationSettings.GetGroupSettings(userId, GlobalProperties.cGroupID, GlobalProperties.cDBConn);
                 break;
-            case GlobalProperties.PageModes.Projects:
+            case GlobalProperties.PageModes.Project:
                 settings = MobileDevice.MobileNotificationSettings.GetProjectSettings(userId, GlobalProperties.cProjectID, GlobalProperties.cDBConn);
                 break;
-            case GlobalProperties.PageModes.Kiosks:
+            case GlobalProperties.PageModes.Kiosk:
                 settings = MobileDevice.MobileNotificationSettings.GetKioskSettings(userId, GlobalProperties.cSelectedKioskID, GlobalProperties.cDBConn);
                 break;
             default:
@@ -113,16 +113,16 @@ public class MobilePushNotifications : System.Web.UI.Page, IRequiresSessionState
         settings.StatusChanges = chkStatusChanges.Checked;
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.Sites:
+            case GlobalProperties.PageModes.Site:
                 MobileDevice.MobileNotificationSettings.SetSiteSettings(GlobalProperties.cUsertoken, userId, GlobalProperties.cSiteID, settings, GlobalProperties.cDBConn);
                 break;
-            case GlobalProperties.PageModes.Groups:
+            case GlobalProperties.PageModes.Group:
                 MobileDevice.MobileNotificationSettings.SetGroupSettings(GlobalProperties.cUsertoken, userId, GlobalProperties.cGroupID, settings, GlobalProperties.cDBConn);
                 break;
-            case GlobalProperties.PageModes.Projects:
+            case GlobalProperties.PageModes.Project:
                 MobileDevice.MobileNotificationSettings.SetProjectSettings(GlobalProperties.cUsertoken, userId, GlobalProperties.cProjectID, settings, GlobalProperties.cDBConn);
                 break;
-            case GlobalProperties.PageModes.Kiosks:
+            case GlobalProperties.PageModes.Kiosk:
                 MobileDevice.MobileNotificationSettings.SetKioskSettings(GlobalProperties.cUsertoken, userId, GlobalProperties.cSelectedKioskID, settings, GlobalProperties.cDBConn);
                 break;
             default:

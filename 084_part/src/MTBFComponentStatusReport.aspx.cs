@@ -17,7 +17,7 @@ public partial class MTBFComponentStatusReport : System.Web.UI.Page
         {
             switch (GlobalProperties.cPageMode)
             {
-                case GlobalProperties.PageModes.kiosk:
+                case GlobalProperties.PageModes.Kiosk:
                     htp.Text = GlobalProperties.GetKioskHeaderString();
                     // The Serial column is shown only for a single kiosk; in the averaged modes it
                     // keeps whatever visibility the markup gives it.
@@ -29,13 +29,13 @@ public partial class MTBFComponentStatusReport : System.Web.UI.Page
                         }
                     }
                     break;
-                case GlobalProperties.PageModes.project:
+                case GlobalProperties.PageModes.Project:
                     htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
                     break;
-                case GlobalProperties.PageModes.site:
+                case GlobalProperties.PageModes.Site:
                     htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
                     break;
-                case GlobalProperties.PageModes.group:
+                case GlobalProperties.PageModes.Group:
                     // This cast assumes the page always runs under the lornetix master page.
                     lornetix o = (lornetix)this.Master;
                     o.SwitchleftNav_group();
@@ -57,25 +57,25 @@ public partial class MTBFComponentStatusReport : System.Web.UI.Page
         MTBF_Comp_Hist[] h = null;
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.kiosk:
+            case GlobalProperties.PageModes.Kiosk:
                 k = serverlib.MTBF.Kiosk.GetMTBFComponents(GlobalProperties.cKioskID, GlobalProperties.cDBConn, GlobalProperties.cUsertoken);
                 h = serverlib.MTBF.Kiosk.GetMTBFCompAvgHist(GlobalProperties.cKioskID, GlobalProperties.cDBConn, GlobalProperties.cUsertoken);
                 this.lblCurrent.Text = "Current MTBF Data";
                 this.lblHistorical.Text = "Historical MTBF DATA for Kiosk";
                 break;
-            case GlobalProperties.PageModes.project:
+            case GlobalProperties.PageModes.Project:
                 k = serverlib.MTBF.Project.GetMTBFComponents(GlobalProperties.cProjectID, GlobalProperties.cDBConn, GlobalProperties.cUsertoken);
                 h = serverlib.MTBF.Project.GetMTBFCompAvgHist(GlobalProperties.cProjectID, GlobalProperties.cDBConn, GlobalProperties.cUsertoken);
                 this.lblCurrent.Text = "Current Average MTBF Data for Project";
                 this.lblHistorical.Text = "Historical MTBF DATA for Project";
                 break;
-            case GlobalProperties.PageModes.site:
+            case GlobalProperties.PageModes.Site:
                 k = serverlib.MTBF.Site.GetMTBFComponents(GlobalProperties.cSiteID, GlobalProperties.cDBConn, GlobalProperties.cUsertoken);
                 h = serverlib.MTBF.Site.GetMTBFCompAvgHist(GlobalProperties.cSiteID, GlobalProperties.cDBConn, GlobalProperties.cUsertoken);
                 this.lblCurrent.Text = "Current Average MTBF Data for Site";
                 this.lblHistorical.Text = "Historical MTBF DATA for Site";
                 break;
-            case GlobalProperties.PageModes.group:
+            case GlobalProperties.PageModes.Group:
                 k = serverlib.MTBF.Group.GetMTBFComponents(GlobalProperties.cGroupID, GlobalProperties.cDBConn, GlobalProperties.cUsertoken);
                 h = serverlib.MTBF.Group.GetMTBFCompAvgHist(GlobalProperties.cGroupID, GlobalProperties.cDBConn, GlobalProperties.cUsertoken);
                 this.lblCurrent.Text = "Current Average MTBF Data for Group";

@@ -7,6 +7,10 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using serverlib;
+using MTBF = serverlib.MTBF;
+using Projects = serverlib.Projects;
+using Groups = serverlib.Groups;
+using Sites = serverlib.Sites;
 using System.Data.OleDb;
 
 public class MTBFDeviceOverview : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState

@@ -5,10 +5,15 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using serverlib;
 using serverlib.MTBF;
+using MTBF = serverlib.MTBF;
+using Projects = serverlib.Projects;
+using Groups = serverlib.Groups;
+using Sites = serverlib.Sites;
 using AjaxControlToolkit;
 using FenmeVan;
 using System.Net.Mail;
 using System.Data;
+using System.Data.Odbc;
 using System.Text.RegularExpressions;
 using serverlib.Kiosks.Notifications;
 using System.Net.Configuration;
@@ -566,20 +571,50 @@ public partial class MTBFKioskComponents : System.Web.UI.Page
     }
 
     /// <summary>
+    /// Sets the kiosk's MTBF failures from its components (one past its warning or error time) and
+    /// saves them; when that changes the kiosk's status, the notification recipients are mailed.
+    /// </summary>
+    private void ReEvaluateCurrentStatus()
+    {
+        bool warn = false, err = false;
+        foreach (MTBF_Kiosk_Comp comp in MTBF.Kiosk.GetMTBFComponents(GlobalProperties.cKioskID, GlobalProperties.cDBConn, GlobalProperties.cUsertoken))
+        {
+            warn |= comp.WarnTime > 0 && comp.CurrentTime > comp.WarnTime;
+            err |= comp.ErrTime > 0 && comp.CurrentTime > comp.ErrTime;
+        }
+
+        OdbcConnection conn = (OdbcConnection)GlobalProperties.cDBConn;
+        DatabaseTypes dbType = (DatabaseTypes)serverlib.Database.Settings.DataBaseType;
+        FailTypeCollection ftc = new FailTypeCollection(GlobalProperties.cKioskID);
+        ftc.Load(ref conn, dbType);
+        ftc.ClearFailure(FailTypeIDs.MTBFDeviceWarning);
+        if (warn)
+            ftc.AddFailure(FailTypeIDs.MTBFDeviceWarning);
+        ftc.ClearFailure(FailTypeIDs.MTBFDeviceError);
+        if (err)
+            ftc.AddFailure(FailTypeIDs.MTBFDeviceError);
+
+        KioskStatuses oldStatus, newStatus;
+        FailTypeIDs[] cleared;
+        if (ftc.Save(ref conn, dbType, true, out oldStatus, out newStatus, out cleared))
+            SendKioskStatusEmail(GlobalProperties.cKioskID, getFailStatusfromStatus(oldStatus), getFailStatusfromStatus(newStatus), conn);
+    }
+
+    /// <summary>
     /// Any status other than OK or Warning maps to Error.
     /// </summary>
     private serverlib.FailureMgr.FailStatusType getFailStatusfromStatus(KioskStatuses inp)
     {
         switch (inp)
         {
-            case KioskStatuses.OK:
-                return serverlib.FailureMgr.FailStatusType.Ok;
-            case KioskStatuses.WarningMessages:
-                return serverlib.FailureMgr.FailStatusType.Warning;
-            case KioskStatuses.ErrorMessages:
-                return serverlib.FailureMgr.FailStatusType.Error;
+            case KioskStatuses.Good:
+                return serverlib.FailureMgr.FailStatusType.StatusKioskNormal;
+            case KioskStatuses.Warning:
+                return serverlib.FailureMgr.FailStatusType.StatusKioskWarning;
+            case KioskStatuses.Error:
+                return serverlib.FailureMgr.FailStatusType.StatusKioskError;
             default:
-                return serverlib.FailureMgr.FailStatusType.Error;
+                return serverlib.FailureMgr.FailStatusType.StatusKioskError;
         }
     }
 

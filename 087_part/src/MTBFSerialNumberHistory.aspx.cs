@@ -9,6 +9,8 @@ using System.Web.Profile;
 using System.Data;
 
 using serverlib;
+using MTBF = serverlib.MTBF;
+using Projects = serverlib.Projects;
 
 /// <summary>
 /// Lists a site's device types and shows the recorded components of a chosen type by serial

@@ -59,7 +59,7 @@ public partial class MTBFSiteComponents : System.Web.UI.Page {
 
             case "DelComp":
                 compTypeID = Convert.ToInt32(e.CommandArgument);
-                Site.DeleteNamesForSite(GlobalProperties.cSiteID, compTypeID, GlobalProperties.cUsertoken);
+                serverlib.MTBF.Site.DeleteNamesForSite(GlobalProperties.cSiteID, compTypeID, GlobalProperties.cUsertoken);
                 // Rebinding after the delete makes the grid reflect the site's current types.
                 BindCompList();
                 GlobalProperties.AddStartupAlert(this, "Component deleted successfully.");
@@ -68,7 +68,7 @@ public partial class MTBFSiteComponents : System.Web.UI.Page {
     }
 
     private void BindCompList() {
-        MTBF_Name[] compList = Site.GetMTBFNamesForSite(GlobalProperties.cSiteID, GlobalProperties.cDBConn, GlobalProperties.cUsertoken);
+        MTBF_Name[] compList = serverlib.MTBF.Site.GetMTBFNamesForSite(GlobalProperties.cSiteID, GlobalProperties.cDBConn, GlobalProperties.cUsertoken);
         gvMTBFNameList.DataSource = compList;
         gvMTBFNameList.DataBind();
     }

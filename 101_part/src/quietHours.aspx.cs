@@ -20,24 +20,23 @@ public partial class QuietHoursConfig : System.Web.UI.Page, System.Web.SessionSt
 				return ViewState["QuietHoursConfig_cQuietHours"] as QuietHoursBase;
 
 			QuietHoursBase _cQuietHours = null;
-			// Each mode lists the schedules of the level below it: Root lists site schedules, Site
-			// lists group ones, Group lists project ones and Project lists kiosk ones.
+			// Each mode lists the schedules of its own level: site, group, project or kiosk.
 			switch (GlobalProperties.cPageMode)
 			{
-				case GlobalProperties.PageModes.Root:
+				case GlobalProperties.PageModes.Site:
 				// An unrecognised mode falls back to site schedules, matching the fallback heading
 				// in Page_Load.
 				default:
 					_cQuietHours = new SiteQuietHours(GlobalProperties.cUsertoken, GlobalProperties.cSiteID, GlobalProperties.cDBConn);
 					break;
-				case GlobalProperties.PageModes.Site:
+				case GlobalProperties.PageModes.Group:
 					((lornetix)this.Master).SwitchleftNav_group();
 					_cQuietHours = new GroupQuietHours(GlobalProperties.cUsertoken, GlobalProperties.cGroupID, GlobalProperties.cDBConn);
 					break;
-				case GlobalProperties.PageModes.Group:
+				case GlobalProperties.PageModes.Project:
 					_cQuietHours = new ProjectQuietHours(GlobalProperties.cUsertoken, GlobalProperties.cProjectID, GlobalProperties.cDBConn);
 					break;
-				case GlobalProperties.PageModes.Project:
+				case GlobalProperties.PageModes.Kiosk:
 					_cQuietHours = new KioskQuietHours(GlobalProperties.cUsertoken, GlobalProperties.cKioskID, GlobalProperties.cDBConn);
 					break;
 			}
@@ -59,20 +58,20 @@ public partial class QuietHoursConfig : System.Web.UI.Page, System.Web.SessionSt
 
 			switch (GlobalProperties.cPageMode)
 			{
-				case GlobalProperties.PageModes.Root:
+				case GlobalProperties.PageModes.Site:
 				default:
 					htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
-					// The fallback case also points the return-to-menu control at Root.
-					if (GlobalProperties.cPageMode != GlobalProperties.PageModes.Root)
-						rtm.PageMode = GlobalProperties.PageModes.Root;
-					break;
-				case GlobalProperties.PageModes.Site:
-					htp.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+					// The fallback case also points the return-to-menu control at the site menu.
+					if (GlobalProperties.cPageMode != GlobalProperties.PageModes.Site)
+						rtm.PageMode = GlobalProperties.PageModes.Site;
 					break;
 				case GlobalProperties.PageModes.Group:
-					htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+					htp.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
 					break;
 				case GlobalProperties.PageModes.Project:
+					htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+					break;
+				case GlobalProperties.PageModes.Kiosk:
 					htp.Text = GlobalProperties.GetKioskHeaderString();
 					break;
 			}
