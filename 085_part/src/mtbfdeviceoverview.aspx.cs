@@ -10,7 +10,6 @@ using serverlib;
 using MTBF = serverlib.MTBF;
 using Projects = serverlib.Projects;
 using Groups = serverlib.Groups;
-using Sites = serverlib.Sites;
 using System.Data.OleDb;
 
 public class MTBFDeviceOverview : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
@@ -52,7 +51,7 @@ public class MTBFDeviceOverview : System.Web.UI.Page, System.Web.SessionState.IR
                     htp.Text = "<b>Group: </b>" + Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
                     break;
                 case GlobalProperties.PageModes.Site:
-                    htp.Text = "<b>Site: </b>" + Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                    htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
                     break;
             }
         }

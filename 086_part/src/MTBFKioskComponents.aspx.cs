@@ -8,7 +8,6 @@ using serverlib.MTBF;
 using MTBF = serverlib.MTBF;
 using Projects = serverlib.Projects;
 using Groups = serverlib.Groups;
-using Sites = serverlib.Sites;
 using AjaxControlToolkit;
 using FenmeVan;
 using System.Net.Mail;
@@ -169,7 +168,7 @@ public partial class MTBFKioskComponents : System.Web.UI.Page
             switch (GlobalProperties.cPageMode)
             {
                 case GlobalProperties.PageModes.Site:
-                    AllKIDS = Sites.UtilityFunctions.GetKioskIdsForSiteId(GlobalProperties.cSiteID, false, GlobalProperties.cDBConn);
+                    AllKIDS = serverlib.Sites.UtilityFunctions.GetKioskIdsForSiteId(GlobalProperties.cSiteID, false, GlobalProperties.cDBConn);
                     NewKIDS = serverlib.MTBF.Site.UtilityFunctions.GetActiveKioskIdsForSiteIdSansMTBFEntries(GlobalProperties.cSiteID, GlobalProperties.cDBConn);
                     break;
                 case GlobalProperties.PageModes.Group:
