@@ -595,7 +595,7 @@ public partial class MTBFKioskComponents : System.Web.UI.Page
 
         KioskStatuses oldStatus, newStatus;
         FailTypeIDs[] cleared;
-        if (ftc.Save(ref conn, dbType, true, out oldStatus, out newStatus, out cleared))
+        if (ftc.Save(ref conn, dbType, out oldStatus, out newStatus, out cleared))
             SendKioskStatusEmail(GlobalProperties.cKioskID, getFailStatusfromStatus(oldStatus), getFailStatusfromStatus(newStatus), conn);
     }
 

@@ -27,16 +27,16 @@ namespace FenmeVan
 		}
 
 		/// <summary>
-		/// Records the kiosk's state again, as a manual change, when the status its failures give
-		/// under the thresholds in force now differs from RecordedStatus, the status last recorded
-		/// for it (after the failure alert settings changed). Gives false when the two agree.
+		/// Records the kiosk's state again when the status its failures give under the thresholds in
+		/// force now differs from RecordedStatus, the status last recorded for it (after the failure
+		/// alert settings changed). Gives false when the two agree.
 		/// </summary>
 		public bool ReEvaluate(ref OdbcConnection dbConn, DatabaseTypes dbType, KioskStatuses RecordedStatus)
 		{
 			if (CurrentStatus == RecordedStatus)
 				return false;
 
-			Record(ref dbConn, dbType, true);
+			Record(ref dbConn, dbType, false);
 			return true;
 		}
 
