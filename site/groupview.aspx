@@ -39,7 +39,7 @@
             <asp:LinkButton ID="LB_GroupNotifications" runat="server" PostBackUrl="~/kiosknotifications.aspx?mode=2" CssClass="lnkbtn">Notifications</asp:LinkButton>
             <asp:LinkButton ID="LB_GroupFailureMgr" runat="server" PostBackUrl="~/failuremgr.aspx?mode=2" CssClass="lnkbtn">Failure Management</asp:LinkButton>
             <asp:LinkButton ID="LB_QuietHours" runat="server" PostBackUrl="~/quietHours.aspx?mode=2" CssClass="lnkbtn">Quiet Hours</asp:LinkButton>
-            <asp:LinkButton ID="LB_MTBFGroupComponents" runat="server" PostBackUrl="~/MTBFSiteComponents.aspx?mode=2" CssClass="lnkbtn">MTBF Components</asp:LinkButton>
+            <asp:LinkButton ID="LB_MTBFGroupComponents" runat="server" PostBackUrl="~/MTBFKioskComponents.aspx?mode=2" CssClass="lnkbtn">MTBF Components</asp:LinkButton>
             <asp:Repeater ID="rptAddonMgmt" runat="server" DataSource='<%# GlobalProperties.Addons.GetMenuItemsForTabDT("groupview", 1) %>'>
                 <ItemTemplate>
                     <asp:HyperLink ID="lnkAddon" runat="server" CssClass="lnkbtn" Enabled='<%# Eval("Enabled") %>'

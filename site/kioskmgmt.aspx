@@ -46,12 +46,12 @@
             <asp:LinkButton ID="btnKioskContentAudit" runat="server" PostBackUrl="~/fileauditconfig.aspx?mode=4" CssClass="lnkbtn">Content Audit</asp:LinkButton>
             <asp:LinkButton ID="btnChngKskProj" runat="server" PostBackUrl="~/changekioskproject.aspx" CssClass="lnkbtn">Change Project</asp:LinkButton>
             <asp:LinkButton ID="LB_KioskNotifications" runat="server" PostBackUrl="~/kiosknotifications.aspx?mode=4" CssClass="lnkbtn">Notifications</asp:LinkButton>
-            <asp:LinkButton ID="LB_PushNotify" runat="server" PostBackUrl="~/mobilepushnotifications.aspx" CssClass="lnkbtn">Push Notifications</asp:LinkButton>
+            <asp:LinkButton ID="LB_PushNotify" runat="server" PostBackUrl="~/mobilepushnotifications.aspx?mode=4" CssClass="lnkbtn">Push Notifications</asp:LinkButton>
             <asp:LinkButton ID="LB_SrvrCmdMgmt" runat="server" PostBackUrl="~/server_cmd_mgmt.aspx?mode=4" CssClass="lnkbtn">Server Commands</asp:LinkButton>
             <asp:LinkButton ID="LB_SysCmdMgmt" runat="server" PostBackUrl="~/syscmdmgmt.aspx?mode=4" CssClass="lnkbtn">System Commands</asp:LinkButton>
             <asp:LinkButton ID="LB_KioskFailureMgr" runat="server" PostBackUrl="~/failuremgr.aspx?mode=4" CssClass="lnkbtn">Failure Management</asp:LinkButton>
             <asp:LinkButton ID="LB_QuietHours" runat="server" PostBackUrl="~/quietHours.aspx?mode=4" CssClass="lnkbtn">Quiet Hours</asp:LinkButton>
-            <asp:LinkButton ID="LB_MTBFKioskComponents" runat="server" PostBackUrl="~/MTBFKioskComponents.aspx" CssClass="lnkbtn">MTBF Components</asp:LinkButton>
+            <asp:LinkButton ID="LB_MTBFKioskComponents" runat="server" PostBackUrl="~/MTBFKioskComponents.aspx?mode=4" CssClass="lnkbtn">MTBF Components</asp:LinkButton>
             <asp:Repeater ID="rptAddonUtils" runat="server" DataSource='<%# GlobalProperties.Addons.GetMenuItemsForTabDT("kioskmgmt", 1) %>'>
                 <ItemTemplate>
                     <asp:HyperLink ID="lnkAddon" runat="server" CssClass="lnkbtn" Enabled='<%# Eval("Enabled") %>'
