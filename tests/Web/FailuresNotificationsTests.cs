@@ -12,12 +12,13 @@ namespace Tests.Web
 {
     /// <summary>
     /// The failure manager, notifications, quiet hours and MTBF pages over HTTP, opened from the
-    /// site menu's tools and reports tabs.
+    /// links of the site menu and of the kiosk menu.
     /// </summary>
     [Collection("web console")]
     public class FailuresNotificationsTests
     {
         private readonly ConsoleSite _site;
+        static readonly Dictionary<string, string> None = new Dictionary<string, string>();
 
         public FailuresNotificationsTests(ConsoleSite site) { _site = site; }
 
@@ -26,12 +27,18 @@ namespace Tests.Web
         {
             var b = new Browser(_site);
             b.SignIn("admin", "admin");
-            Match nav = Regex.Match(b.Html, "<a[^>]*id=\"[^\"]*lnk_sites\"[^>]*href=\"([^\"]+)\"");
-            Assert.True(nav.Success, "No Site Management link in the left navigation");
-            b.Open(WebUtility.HtmlDecode(nav.Groups[1].Value));
-            b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf(tab));
+            b.FollowLink("lnk_sites");
+            b.Post(None, eventTarget: b.NameOf(tab));
             Assert.Equal(HttpStatusCode.OK, b.Click(link));
             return b;
+        }
+
+        /// <summary>Opens the kiosk's menu as the landing page's status grid links it and follows one of its utilities links.</summary>
+        static void FromKioskMenu(Browser b, int kiosk, string link)
+        {
+            b.Open("kioskmgmt.aspx?resettab=true&selected_kiosk_id=" + kiosk);
+            b.Post(None, eventTarget: b.NameOf("lb_utilities"));
+            Assert.Equal(HttpStatusCode.OK, b.Click(link));
         }
 
         /// <summary>The form-name prefix of the controls in the grid row that shows the text.</summary>
@@ -62,7 +69,7 @@ namespace Tests.Web
             var b = FromSiteMenu("tabSiteTools", "LB_SiteFailureMgr");
             Assert.Equal("/failuremgr.aspx", b.Page);
             string row = RowPrefix(b, failType, "numThreshold");
-            b.Post(new Dictionary<string, string> { { row + "numThreshold", "0" }, { row + "ddlNewStatus", "2" } }, eventTarget: b.NameOf("btnSave_l_button"));
+            b.Press("btnSave", new Dictionary<string, string> { { row + "numThreshold", "0" }, { row + "ddlNewStatus", "2" } });
             try
             {
                 b.Open(b.Url);
@@ -73,7 +80,7 @@ namespace Tests.Web
             }
             finally
             {
-                b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("btnResetDefaults_l_button"));
+                b.Press("btnResetDefaults");
             }
             b.Open(b.Url);
             Assert.Contains("name=\"" + row + "numThreshold\" value=\"3\"", b.Html);
@@ -96,7 +103,7 @@ namespace Tests.Web
             b.Post(new Dictionary<string, string> { { b.NameOf("ddlSelectAddr"), "0" } }, b.NameOf("btnSelectAddr"));
             b.Post(new Dictionary<string, string> { { b.NameOf("txtEmailAddr"), address }, { b.NameOf("chkMissedHB"), "on" } }, b.NameOf("btnAddRule"));
             Assert.Contains("Currently Editing " + address, b.Html);
-            b.Post(new Dictionary<string, string>(), b.NameOf("btnSaveAddr"));
+            b.Post(None, b.NameOf("btnSaveAddr"));
             Assert.Contains(">" + address + "</option>", b.Html);
 
             string site = ConsoleSite.Sql("SELECT site_id FROM tbl_site WHERE site_name = ?", KioskExample.Site);
@@ -124,6 +131,115 @@ namespace Tests.Web
             }
         }
 
+        /// <summary>The value of the option with the given text in the select list.</summary>
+        static string Option(Browser b, string select, string text)
+        {
+            Match option = Regex.Match(b.Html, "(?s)<select[^>]*id=\"[^\"]*" + select + "\"((?!</select>).)*<option[^>]*value=\"([^\"]*)\">" + Regex.Escape(text) + "</option>");
+            Assert.True(option.Success, "No option " + text + " in " + select);
+            return option.Groups[2].Value;
+        }
+
+        /// <summary>
+        /// Adds the component type on the site menu's MTBF component types page, then opens the MTBF
+        /// components page of a new kiosk of that name, registered through the kiosk example, from its kiosk menu.
+        /// </summary>
+        Browser KioskComponentsWithNewType(string type, string kiosk)
+        {
+            int id = KioskExample.Register(kiosk);
+            var b = FromSiteMenu("tabSiteTools", "LB_MTBFEditCompTypes");
+            Assert.Equal("/mtbfsitecomponents.aspx", b.Page);
+            b.Post(None, b.NameOf("btnAddComp"));
+            b.Post(new Dictionary<string, string> { { b.NameOf("txtCompTypeDesc"), type } }, b.NameOf("btnSaveCompType"));
+            Assert.Contains("MTBF Component Type saved successfully.", b.Html);
+            Assert.Contains("<td>" + type + "</td>", b.Html);
+            FromKioskMenu(b, id, "LB_MTBFKioskComponents");
+            Assert.Equal("/mtbfkioskcomponents.aspx", b.Page);
+            Assert.Contains("<span class='kiosklbl'>Kiosk: </span>" + kiosk, b.Html);
+            return b;
+        }
+
+        /// <summary>Adds a component of the type to the kiosk shown on the MTBF components page.</summary>
+        static void AddComponent(Browser b, string type, string description, string serial)
+        {
+            b.Post(None, b.NameOf("btnAddComp"));
+            b.Post(new Dictionary<string, string> { { b.NameOf("ddlMTBF"), Option(b, "ddlMTBF", type) }, { b.NameOf("txtDesc"), description }, { b.NameOf("txtSerial"), serial } }, b.NameOf("btnSaveAddComps"));
+            Assert.Contains("MTBF Component saved successfully.", b.Html);
+        }
+
+        /// <summary>
+        /// A component type added on the site menu, a kiosk given two components with serial numbers
+        /// and one of them replaced (the new part's serial entered): the device overview lists the
+        /// replaced part with the date it went out, the serial-number history finds both parts of
+        /// that place, and the status report shows the type now and in its history.
+        /// </summary>
+        [Fact]
+        public void AKiosksComponentsAreReplacedAndTheMtbfPagesShowThem()
+        {
+            string type = KioskExample.NewName("type"), name = KioskExample.NewName("m"), serial = name.ToUpperInvariant();
+            var b = KioskComponentsWithNewType(type, name);
+            AddComponent(b, type, "front printer", serial + "-A1");
+            AddComponent(b, type, "back printer", serial + "-B1");
+            string row = RowPrefix(b, serial + "-A1", "chkSelComp");
+            b.Post(new Dictionary<string, string> { { row + "chkSelComp", "on" } }, b.NameOf("btnReplaceComp"));
+            Assert.Contains("MTBF Component(s) replaced successfully.", b.Html);
+            b.PostForm(None, row + "lbEdit");
+            Assert.Contains("value=\"" + serial + "-A1\"", b.Html);
+            b.Post(new Dictionary<string, string> { { b.NameOf("txtESerial"), serial + "-A2" } }, b.NameOf("btnSaveEditComps"));
+            Assert.Contains("<td>" + serial + "-A2</td>", b.Html);
+            Assert.Contains("<td>" + serial + "-B1</td>", b.Html);
+
+            b = FromSiteMenu("tabSiteReports", "LB_MTBF_Devices");
+            Assert.Equal("/mtbfdeviceoverview.aspx", b.Page);
+            Assert.Contains("<td>" + serial + "-A2</td>", b.Html);
+            Assert.DoesNotContain(serial + "-A1", b.Html);
+            b.Post(None, eventTarget: b.NameOf("chkShowCurrentOnly"));
+            Assert.Matches("<td>" + serial + "-A1</td>((?!</tr>).)*<td>\\d+/\\d+/\\d+ [\\d:]+</td><td>\\d+/\\d+/\\d+ [\\d:]+</td>", b.Html);
+
+            // Nothing in the console links the serial-number history; it is opened by its address.
+            b.Open("MTBFSerialNumberHistory.aspx?mode=1");
+            b.Press("btnViewReport", new Dictionary<string, string> { { b.NameOf("ddlDeviceName"), Option(b, "ddlDeviceName", type) }, { b.NameOf("txtSerialNum"), serial + "-A" } });
+            Assert.Contains("<td>" + serial + "-A1</td>", b.Html);
+            Assert.Contains("<td>" + serial + "-A2</td>", b.Html);
+            Assert.DoesNotContain(serial + "-B1", b.Html);
+
+            b = FromSiteMenu("tabSiteReports", "LB_MTBF_Status");
+            Assert.Equal("/mtbfcomponentstatusreport.aspx", b.Page);
+            Assert.Matches("(?s)Current Average MTBF Data for Site.*<td>" + type + "</td>.*Historical MTBF DATA for Site.*<td>" + type + "</td>", b.Html);
+        }
+
+        /// <summary>Editing a component that another session has removed meanwhile is answered with the page's own message.</summary>
+        [Fact]
+        public void EditingAComponentRemovedMeanwhileIsAnsweredWithThePagesMessage()
+        {
+            string type = KioskExample.NewName("type"), name = KioskExample.NewName("m");
+            var b = KioskComponentsWithNewType(type, name);
+            AddComponent(b, type, "kiosk printer", name + "-P1");
+
+            var other = new Browser(_site);
+            other.SignIn("admin", "admin");
+            FromKioskMenu(other, int.Parse(ConsoleSite.Sql("SELECT kiosk_id FROM tbl_kiosk WHERE kiosk_name = ?", name)), "LB_MTBFKioskComponents");
+            other.Post(new Dictionary<string, string> { { RowPrefix(other, name + "-P1", "chkSelComp") + "chkSelComp", "on" } }, other.NameOf("btnDeleteComp"));
+            Assert.Contains("MTBF Component(s) deleted successfully.", other.Html);
+
+            b.PostForm(None, RowPrefix(b, name + "-P1", "chkSelComp") + "lbEdit");
+            Assert.Contains("Kiosk Component failed to load.", b.Html);
+        }
+
+        /// <summary>
+        /// The kiosk menu's push notifications page reads the mobile users from tbl_user_mobile,
+        /// which CreateDB's 4.8.4 module drops: on the current schema it ends on the error page.
+        /// </summary>
+        [Fact]
+        public void PushNotificationsEndOnTheErrorPageOnTheCurrentSchema()
+        {
+            int kiosk = KioskExample.Register(KioskExample.NewName("p"));
+            var b = new Browser(_site);
+            b.SignIn("admin", "admin");
+            FromKioskMenu(b, kiosk, "LB_PushNotify");
+            Assert.Equal("/error.aspx", b.Page);
+            Assert.Contains("tbl_user_mobile&#39; doesn&#39;t exist", b.Html);
+        }
+
         /// <summary>A weekly quiet-hours window of the site is kept after a reload, and deleting it takes it off the list.</summary>
         [Fact]
         public void QuietHoursAreKeptAfterAReload()
@@ -131,23 +247,23 @@ namespace Tests.Web
             string description = KioskExample.NewName("quiet");
             var b = FromSiteMenu("tabSiteTools", "LB_QuietHours");
             Assert.Equal("/quiethours.aspx", b.Page);
-            b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("btnAddSchedule_l_button"));
-            b.Post(new Dictionary<string, string>
+            b.Press("btnAddSchedule");
+            b.Press("btnSaveSched", new Dictionary<string, string>
             {
                 { b.NameOf("txtDescription"), description }, { b.NameOf("ddlMode"), "2" }, { b.NameOf("cblDaysOfWeek_0"), "on" },
                 { b.NameOf("txtStartTime"), "01:30" }, { b.NameOf("txtDuration"), "90" },
-            }, eventTarget: b.NameOf("btnSaveSched_l_button"));
-            b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("btnSaveAll_l_button"));
+            });
+            b.Press("btnSaveAll");
 
             b.Open(b.Url);
             Match row = Regex.Match(b.Html, "__doPostBack\\(&#39;([^&]+)&#39;,&#39;(Select\\$\\d+)&#39;\\)\"[^>]*>((?!</tr>).)*" + description, RegexOptions.Singleline);
             Assert.True(row.Success, "The schedule is not listed after a reload");
             Assert.Matches(description + "((?!</tr>).)*Weekly((?!</tr>).)*01:30:00((?!</tr>).)*01:30:00", b.Html);
 
-            b.Post(new Dictionary<string, string> { { "__EVENTTARGET", row.Groups[1].Value }, { "__EVENTARGUMENT", row.Groups[2].Value } });
+            b.PostForm(None, row.Groups[1].Value, row.Groups[2].Value);
             Assert.Contains("value=\"" + description + "\"", b.Html);
-            b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("btnDeleteSched_l_button"));
-            b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("btnSaveAll_l_button"));
+            b.Press("btnDeleteSched");
+            b.Press("btnSaveAll");
             b.Open(b.Url);
             Assert.DoesNotContain(description, b.Html);
         }
