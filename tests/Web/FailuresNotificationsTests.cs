@@ -112,7 +112,14 @@ namespace Tests.Web
             string log = Path.Combine(Environment.GetEnvironmentVariable("DORMERO_RUN") ?? Path.Combine(ServiceRun.Top, ".run"), "service", "smtp.log");
             try
             {
-                ConsoleSite.Sql("UPDATE tbl_site SET site_smtp_server = '127.0.0.1', site_smtp_port = 2525, site_from_email = 'server@example.test' WHERE site_id = ?", site);
+                // The site's mail goes through the SMTP server scripts/service.sh starts.
+                b = FromSiteMenu("tabSiteTools", "LB_SiteSettings");
+                var f = b.Fields();
+                f[b.NameOf("TB_From_Addr")] = "server@example.test";
+                f[b.NameOf("TB_SMTP_Addr")] = "127.0.0.1";
+                f[b.NameOf("numSMTPPort")] = "2525";
+                b.Press("btnSave", f);
+                Assert.Equal("/sitemgmt.aspx", b.Page);
                 // The kiosk's last heartbeat two hours back: at its 15 minute interval, 6 missed.
                 ConsoleSite.Sql("UPDATE tbl_heartbeat SET server_timestamp = ? WHERE kiosk_id = ?", DateTime.Now.AddHours(-2), kiosk);
                 Assert.Equal(0, ServiceRun.Bash("bash scripts/service.sh start"));
