@@ -69,6 +69,27 @@ namespace serverlib.Reports.KioskHeartbeats
         /// <returns>Datatable containning all the heartbeats retrieved</returns>
         public static DataTable GetHeartbeatsForKioskDS(UserToken ut, int KioskID, DateTime StartDate, DateTime EndDate, bool InsertNulls, KioskTimezoneType ktt, IDbConnection dbc)
         {
+            return GetHeartbeats(ut, KioskID, InsertNulls, SQLStrings.GetHeartbeatsForKioskSQL(StartDate, EndDate, KioskID, ktt), dbc);
+        }
+
+        /// <summary>
+        /// The heartbeats of a kiosk in a range as GetHeartbeatsForKioskDS gives them, with every
+        /// value the heartbeat carries (memory, handles, pages, drives, ...).
+        /// </summary>
+        public static DataTable GetHeartbeatsAndDetailsForKioskDS(UserToken ut, int KioskID, DateTime StartDate, DateTime EndDate, bool InsertNulls, KioskTimezoneType ktt)
+        {
+            using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                return GetHeartbeats(ut, KioskID, InsertNulls, SQLStrings.GetHeartbeatsAndDetailsForKioskSQL(StartDate, EndDate, KioskID, ktt), dbc);
+            }
+        }
+
+        /// <summary>
+        /// The rows the heartbeat query strSQL reads, for a user allowed the kiosk's heartbeats.
+        /// </summary>
+        private static DataTable GetHeartbeats(UserToken ut, int KioskID, bool InsertNulls, string strSQL, IDbConnection dbc)
+        {
             // The permission check resolves the kiosk's project first, so an unknown kiosk ID
             // fails here before any heartbeat query runs.
             if (!ut.DoesTokenAllow(RolePerms.ViewKioskHeartbeats, serverlib.Projects.UtilityFunctions.GetProjectIdFromKioskId(KioskID), RoleAccessType.Project))
@@ -77,9 +98,6 @@ namespace serverlib.Reports.KioskHeartbeats
             }
 
             DataTable dtHBs = null;
-
-            string strSQL =
-                SQLStrings.GetHeartbeatsForKioskSQL(StartDate, EndDate, KioskID, ktt);
 
             try
             {
@@ -269,7 +287,7 @@ namespace serverlib.Reports.KioskHeartbeats
         /// <param name="LastHB">The date-time of the last hearbeat received</param>
         /// <param name="HBInterval">The projected/recorded heartbeat interval</param>
         /// <returns>The maximum time a new heartbeat should be considered late</returns>
-        private static DateTime CalcMaxNextHBTime(DateTime LastHB, int HBInterval)
+        internal static DateTime CalcMaxNextHBTime(DateTime LastHB, int HBInterval)
         {
             // Grace is 10% of the interval but at least 3 minutes. Example: interval 15 gives
             // grace 3 and a deadline 18 minutes after LastHB; interval 60 gives grace 6 and 66

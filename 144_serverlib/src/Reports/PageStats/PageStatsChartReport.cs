@@ -9,6 +9,31 @@ namespace serverlib.Reports.PageStats
 {
 	public static class PageStatsChartReport
 	{
+		/// <summary>
+		/// Page hits per day (page_day, page_count) from StartDate to EndDate for the kiosks of the
+		/// comma-separated KIDs list; once a day has hits, every day of the range has a row.
+		/// </summary>
+		public static DataTable GetPageStatsChartByDayDT(DateTime StartDate, DateTime EndDate, serverlib.Reports.KioskTimezoneType ktt, string KIDs)
+		{
+			bool DTIsInUTC = false;
+			string DTFname = PageStatsReport.GetFieldNameForKTT(ktt, ref DTIsInUTC);
+			DataTable dt = serverlib.Reports.ChartTotals.Sum("tbl_kiosk_stats_det", DTFname, DTIsInUTC, "1", KIDs, StartDate, EndDate, true, "page_day", "page_count");
+			InsertDates(StartDate.Date, EndDate.Date, ref dt);
+			return dt;
+		}
+
+		/// <summary>
+		/// Page hits per hour of one day (page_hour, page_count), a row for every hour from 0 to 23.
+		/// </summary>
+		public static DataTable GetPageStatsChartByHourDT(DateTime SelectedDate, serverlib.Reports.KioskTimezoneType ktt, string KIDs)
+		{
+			bool DTIsInUTC = false;
+			string DTFname = PageStatsReport.GetFieldNameForKTT(ktt, ref DTIsInUTC);
+			DataTable dt = serverlib.Reports.ChartTotals.Sum("tbl_kiosk_stats_det", DTFname, DTIsInUTC, "1", KIDs, SelectedDate, SelectedDate, false, "page_hour", "page_count");
+			InsertHours(ref dt);
+			return dt;
+		}
+
 		private static void InsertDates(DateTime SD, DateTime ED, ref DataTable dt)
 		{
 			for (int i = 0; i < dt.Rows.Count; i++)

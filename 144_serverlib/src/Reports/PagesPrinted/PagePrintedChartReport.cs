@@ -15,6 +15,31 @@ namespace serverlib.Reports.PagesPrinted
     public static class PagePrintedChartReport
     {
         /// <summary>
+        /// Pages printed per day (page_day, prnt_cnt) from StartDate to EndDate for the kiosks of the
+        /// comma-separated KIDs list; once a day has page views, every day of the range has a row.
+        /// </summary>
+        public static DataTable GetPagesPrintedChartByDayDT(DateTime StartDate, DateTime EndDate, serverlib.Reports.KioskTimezoneType ktt, string KIDs)
+        {
+            bool DTIsInUTC = false;
+            string DTFname = serverlib.Reports.PageStats.PageStatsReport.GetFieldNameForKTT(ktt, ref DTIsInUTC);
+            DataTable dt = serverlib.Reports.ChartTotals.Sum("tbl_kiosk_stats_det", DTFname, DTIsInUTC, "print_count", KIDs, StartDate, EndDate, true, "page_day", "prnt_cnt");
+            InsertDates(StartDate.Date, EndDate.Date, ref dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// Pages printed per hour of one day (page_hour, prnt_cnt), a row for every hour from 0 to 23.
+        /// </summary>
+        public static DataTable GetPagesPrintedChartByHourDT(DateTime SelectedDate, serverlib.Reports.KioskTimezoneType ktt, string KIDs)
+        {
+            bool DTIsInUTC = false;
+            string DTFname = serverlib.Reports.PageStats.PageStatsReport.GetFieldNameForKTT(ktt, ref DTIsInUTC);
+            DataTable dt = serverlib.Reports.ChartTotals.Sum("tbl_kiosk_stats_det", DTFname, DTIsInUTC, "print_count", KIDs, SelectedDate, SelectedDate, false, "page_hour", "prnt_cnt");
+            InsertHours(ref dt);
+            return dt;
+        }
+
+        /// <summary>
         /// Fills hour gaps with zero-count rows so the chart shows every hour from 0 up to the last
         /// hour plus one (at most 23); rows must be sorted by page_hour ascending with integer
         /// hours.

@@ -6,6 +6,33 @@ namespace serverlib.Reports.SessionStats
     public class SessionStatsChartReport
     {
         /// <summary>
+        /// Sessions begun per day (session_day, session_count) from StartDate to EndDate for the
+        /// kiosks of the comma-separated KIDs list; once a day has sessions, every day of the range
+        /// has a row.
+        /// </summary>
+        public static DataTable GetSessionStatsChartByDayDT(DateTime StartDate, DateTime EndDate, KioskTimezoneType ktt, String KIDs)
+        {
+            Boolean DataIsUTC = false;
+            String startFieldName = SessionStatsReport.GetStartFieldNameForKTT(ktt, ref DataIsUTC);
+            DataTable dt = ChartTotals.Sum("tbl_kiosk_stats_master", startFieldName, DataIsUTC, "1", KIDs, StartDate, EndDate, true, "session_day", "session_count");
+            InsertDates(StartDate.Date, EndDate.Date, ref dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// Sessions begun per hour of one day (session_hour, session_count), a row for every hour
+        /// from 0 to 23.
+        /// </summary>
+        public static DataTable GetSessionStatsChartByHourDT(DateTime SelectedDate, KioskTimezoneType ktt, String KIDs)
+        {
+            Boolean DataIsUTC = false;
+            String startFieldName = SessionStatsReport.GetStartFieldNameForKTT(ktt, ref DataIsUTC);
+            DataTable dt = ChartTotals.Sum("tbl_kiosk_stats_master", startFieldName, DataIsUTC, "1", KIDs, SelectedDate, SelectedDate, false, "session_hour", "session_count");
+            InsertHours(ref dt);
+            return dt;
+        }
+
+        /// <summary>
         /// Fills gaps so every hour from 0 up to 23 has a row, with zero-count rows for missing
         /// hours. Assumes rows are sorted by session_hour ascending and already unique. An empty
         /// table is left unchanged.
