@@ -41,7 +41,7 @@ public class kiosk_heartbeat_chart : System.Web.UI.Page, System.Web.SessionState
 
             // Setup the date timezone type menus
             GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType,
-                serverlib.Reports.KioskTimezoneType.LocalWithDaylightSavings, GlobalProperties.KioskTimezoneTypeDDLDefault);
+                serverlib.Reports.KioskTimezoneType.KioskLocalTime | serverlib.Reports.KioskTimezoneType.ServerLocalTime, GlobalProperties.KioskTimezoneTypeDDLDefault);
 
             // Set header text
             htp1.Text = GlobalProperties.GetKioskHeaderString();

@@ -6,14 +6,12 @@ using Infragistics.UltraChart.Resources.Appearance;
 using Infragistics.UltraChart.Shared.Styles;
 
 using serverlib.Reports;
-using serverlib.XmlRPC;
-using serverlib.KioskActivity;
 using serverlib.Kiosks;
 
 using Infragistics.WebUI.UltraWebChart;
 using serverlib.Reports.KioskHeartbeats;
 
-public partial class kiosk_heartbeat_chart : System.Web.UI.Page
+public partial class kiosk_heartbeat_det_chart : System.Web.UI.Page
 {
 	public enum ReportModes
 	{
@@ -98,7 +96,7 @@ public partial class kiosk_heartbeat_chart : System.Web.UI.Page
 
 		if( !IsPostBack )
 		{
-			GlobalProperties.PopulateDateTimezoneTypeCombo( ddlTimestampType, KioskTimezoneType.KioskLocal, GlobalProperties.KioskTimezoneTypeDDLDefault );
+			GlobalProperties.PopulateDateTimezoneTypeCombo( ddlTimestampType, KioskTimezoneType.KioskLocalTime | KioskTimezoneType.ServerLocalTime, GlobalProperties.KioskTimezoneTypeDDLDefault );
 
 			// Make a datatable of the kiosk heartbeat options
 			BindModeList();

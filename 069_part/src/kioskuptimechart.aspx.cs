@@ -284,15 +284,15 @@ public partial class KioskUptimeChart : System.Web.UI.Page
         // the same order as the enum. Any other value leaves xaxisfield null.
         switch ((ReportMode)ddlReportMode.SelectedIndex)
         {
-            case ReportMode.Day:
+            case ReportMode.Daily:
                 xaxisfield = "day";
                 break;
 
-            case ReportMode.Week:
+            case ReportMode.Weekly:
                 xaxisfield = "week";
                 break;
 
-            case ReportMode.Month:
+            case ReportMode.Monthly:
                 xaxisfield = "month";
                 break;
         }

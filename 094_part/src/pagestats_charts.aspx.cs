@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Drawing;
 using System.Web.Profile;
 
-using Infragistics.UltraChart.Core.Layers;
 using Infragistics.UltraChart.Shared.Styles;
 
 using serverlib.Database;
@@ -129,11 +128,11 @@ public class pagestats_charts : System.Web.UI.Page
         {
             // The combo is filled only on the first load so that ViewState keeps the user's choice
             // across postbacks.
-            GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, KioskTimezoneType.NotKiosk,
+            GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, KioskTimezoneType.KioskLocalTime | KioskTimezoneType.ServerLocalTime,
                 GlobalProperties.KioskTimezoneTypeDDLDefault);
             switch (GlobalProperties.cPageMode)
             {
-                case GlobalProperties.PageModes.Individual:
+                case GlobalProperties.PageModes.Kiosk:
                     lb_returntokioskmenu.Visible = true;
                     htp1.Text = GlobalProperties.GetKioskHeaderString();
                     break;
@@ -452,7 +451,7 @@ public class pagestats_charts : System.Web.UI.Page
                 kids = serverlib.Projects.UtilityFunctions.GetKioskIdsForProjId(
                     GlobalProperties.cProjectID, ShowInactive);
                 break;
-            case GlobalProperties.PageModes.Individual:
+            case GlobalProperties.PageModes.Kiosk:
                 kids = new int[] { GlobalProperties.cSelectedKioskID };
                 break;
         }
@@ -529,7 +528,7 @@ public class pagestats_charts : System.Web.UI.Page
     {
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.Individual:
+            case GlobalProperties.PageModes.Kiosk:
                 Response.Redirect("~/kioskmgmt.aspx");
                 break;
             case GlobalProperties.PageModes.Project:

@@ -7,14 +7,11 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
-using serverlib.Reports.TopMenus;
 using serverlib.Reports.SessionStats;
-using serverlib.Users.WebPage_Security;
 using serverlib.Kiosks;
 using serverlib.Database;
 using serverlib.Groups;
 using serverlib.Projects;
-using serverlib.Clients;
 using serverlib.Reports;
 using serverlib.Sites;
 using Infragistics.UltraChart.Shared.Styles;
@@ -92,7 +89,7 @@ public partial class sessionstats_charts : System.Web.UI.Page
             // This fills the list only on first load. Later requests keep the user's choice
             // through ViewState, and the default comes from the last selection saved in
             // ddlTimestampType_SelectedIndexChanged.
-            GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, serverlib.Reports.KioskTimezoneType.Device, GlobalProperties.KioskTimezoneTypeDDLDefault);
+            GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, serverlib.Reports.KioskTimezoneType.KioskLocalTime | serverlib.Reports.KioskTimezoneType.ServerLocalTime, GlobalProperties.KioskTimezoneTypeDDLDefault);
 
             switch (GlobalProperties.cPageMode)
             {

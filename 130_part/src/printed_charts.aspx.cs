@@ -74,7 +74,7 @@ public partial class pagesprinted_charts : System.Web.UI.Page
         // that ViewState keeps them.
         if (!IsPostBack)
         {
-            GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, KioskTimezoneType.KIOSK_TIMEZONE, GlobalProperties.KioskTimezoneTypeDDLDefault);
+            GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, KioskTimezoneType.KioskLocalTime | KioskTimezoneType.ServerLocalTime, GlobalProperties.KioskTimezoneTypeDDLDefault);
             switch (GlobalProperties.cPageMode)
             {
                 case GlobalProperties.PageModes.Kiosk:
