@@ -27,9 +27,9 @@ namespace Tests.Web
 
         static string Day(DateTime d) => d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
 
-        static string Filetime(DateTime utc) => utc.ToFileTimeUtc().ToString();
+        internal static string Filetime(DateTime utc) => utc.ToFileTimeUtc().ToString();
 
-        static UserToken Admin()
+        internal static UserToken Admin()
         {
             using (var dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
             {
@@ -63,7 +63,7 @@ namespace Tests.Web
         }
 
         /// <summary>Signs in as admin and opens the report through its link on the reports tab of the site menu.</summary>
-        Browser OpenFromSiteMenu(string link, string page)
+        internal Browser OpenFromSiteMenu(string link, string page)
         {
             var b = new Browser(_site);
             b.SignIn("admin", "admin");
