@@ -36,14 +36,11 @@ namespace Tests.Web
         /// <summary>A day between one and seven years back (midnight UTC, the server's time here).</summary>
         static DateTime PastDay() => DateTime.Today.AddDays(-400 - new Random().Next(2000));
 
-        /// <summary>
-        /// Registers kiosks through the kiosk example (with the up time and memory the mobile kiosk
-        /// view wants in every heartbeat), runs the test and deletes them as the console does.
-        /// </summary>
+        /// <summary>Registers kiosks through the kiosk example, runs the test and deletes them as the console does.</summary>
         static void WithKiosks(int count, Action<string[], int[]> test)
         {
             string[] names = Enumerable.Range(0, count).Select(i => KioskExample.NewName("c")).ToArray();
-            int[] ids = names.Select(MobileKiosk.Register).ToArray();
+            int[] ids = names.Select(KioskExample.Register).ToArray();
             try { test(names, ids); }
             finally { foreach (int kid in ids) KioskSettings.DeleteKiosk(ReportsTests.Admin(), kid); }
         }
@@ -66,19 +63,15 @@ namespace Tests.Web
         /// <summary>A heartbeat of the kiosk sent at the given time of the kiosk's clock (UTC, no time zone bias).</summary>
         static void Heartbeat(string kiosk, DateTime kioskTime, params string[] values) =>
             Assert.StartsWith("OK", new KioskClient.KioskRequest(KioskExample.Site, kiosk, "U1", "mon_kiosk_heartbeat",
-                new[] { "HB@heartbeat_interval=15", "HB@time_zone_bias=0", "HB@up_time=3600", "HB@swap_kio_used=2048000" }.Concat(values).ToArray()) { Time = kioskTime }.Post(KioskExample.Url));
+                new[] { "HB@heartbeat_interval=15", "HB@time_zone_bias=0" }.Concat(values).ToArray()) { Time = kioskTime }.Post(KioskExample.Url));
 
-        /// <summary>
-        /// Picks the kiosk for the session as kiosk management (issue 14, not built yet) does: the
-        /// mobile console's kiosk view, which shares the session, picks it the same way.
-        /// </summary>
-        static void PickKiosk(Browser b, int kid)
+        /// <summary>Opens kiosk management for the kiosk (the landing page's link) and follows the link of its reports tab.</summary>
+        static void FromKioskManagement(Browser b, int kid, string link, string page)
         {
-            string agent = b.UserAgent;
-            b.UserAgent = "Mozilla/5.0 (Linux; Android 13; Pixel 7) AppleWebKit/537.36 Chrome/120.0 Mobile Safari/537.36";
-            b.Open("m/KioskView.aspx?sid=" + MobileKiosk.SiteOf(kid) + "&pid=" + MobileKiosk.ProjectOf(kid) + "&kid=" + kid);
-            Assert.Equal("/m/kioskview.aspx", b.Page);
-            b.UserAgent = agent;
+            Assert.Equal(HttpStatusCode.OK, b.Open("kioskmgmt.aspx?resettab=true&selected_kiosk_id=" + kid));
+            b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("lb_reports"));
+            Assert.Equal(HttpStatusCode.OK, b.Click(link));
+            Assert.Equal("/" + page, b.Page);
         }
 
         /// <summary>The kiosk picker's check box for the kiosk as Submit takes it: its server id and the value it posts when checked.</summary>
@@ -100,8 +93,7 @@ namespace Tests.Web
                 var b = new Browser(_site);
                 b.SignIn("admin", "admin");
 
-                PickKiosk(b, ids[1]);
-                b.Open("heartbeat_chart.aspx");
+                FromKioskManagement(b, ids[1], "btnHeartbeats_Chart", "heartbeat_chart.aspx");
                 Assert.Contains(kiosks[1], b.Html);
                 b.Submit("btnShow", "ddlTimestampType", "2", "dpStartDate", Day(yesterday), "dpEndDate", Day(yesterday));
                 ChartImage received = b.Chart("ucMainChart");
@@ -111,8 +103,7 @@ namespace Tests.Web
                 Assert.True(received.Count(First, 200) > 0);
 
                 // The other kiosk sent none that day: its line stays at 0.
-                PickKiosk(b, ids[0]);
-                b.Open("heartbeat_chart.aspx");
+                FromKioskManagement(b, ids[0], "btnHeartbeats_Chart", "heartbeat_chart.aspx");
                 b.Submit("btnShow", "ddlTimestampType", "2", "dpStartDate", Day(yesterday), "dpEndDate", Day(yesterday));
                 ChartImage none = b.Chart("ucMainChart");
                 Assert.Equal(0, none.Count(First, 200));
@@ -137,9 +128,7 @@ namespace Tests.Web
                 var b = new Browser(_site);
                 b.SignIn("admin", "admin");
 
-                // The page is linked from issue 15's heartbeat pages (not built yet): opened by its address.
-                PickKiosk(b, ids[1]);
-                b.Open("kiosk_heartbeat_det_chart.aspx");
+                FromKioskManagement(b, ids[1], "btnHeartbeats_Det_Chart", "kiosk_heartbeat_det_chart.aspx");
                 b.Submit("btnShow", "ddlReportMode", "1", "ddlTimestampType", "2", "dpStartDate", Day(yesterday), "dpEndDate", Day(yesterday));
                 ChartImage memory = b.Chart("ucMainChart");
                 Assert.StartsWith("Memory Load % vs. Time: ", memory.Alt);
@@ -153,8 +142,7 @@ namespace Tests.Web
                 Assert.NotEqual(memory.Png, drives.Png);
 
                 // The mode chosen last is preselected the next time; the other kiosk has no value that day.
-                PickKiosk(b, ids[0]);
-                b.Open("kiosk_heartbeat_det_chart.aspx");
+                FromKioskManagement(b, ids[0], "btnHeartbeats_Det_Chart", "kiosk_heartbeat_det_chart.aspx");
                 Assert.Matches("<option selected=\"selected\" value=\"8\">Free Disk Space</option>", b.Html);
                 b.Submit("btnShow", "ddlReportMode", "1", "ddlTimestampType", "2", "dpStartDate", Day(yesterday), "dpEndDate", Day(yesterday));
                 Assert.Equal(0, b.Chart("ucMainChart").Count(First, 200));
