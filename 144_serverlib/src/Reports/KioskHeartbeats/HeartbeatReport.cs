@@ -69,27 +69,6 @@ namespace serverlib.Reports.KioskHeartbeats
         /// <returns>Datatable containning all the heartbeats retrieved</returns>
         public static DataTable GetHeartbeatsForKioskDS(UserToken ut, int KioskID, DateTime StartDate, DateTime EndDate, bool InsertNulls, KioskTimezoneType ktt, IDbConnection dbc)
         {
-            return GetHeartbeats(ut, KioskID, InsertNulls, SQLStrings.GetHeartbeatsForKioskSQL(StartDate, EndDate, KioskID, ktt), dbc);
-        }
-
-        /// <summary>
-        /// The heartbeats of a kiosk in a range as GetHeartbeatsForKioskDS gives them, with every
-        /// value the heartbeat carries (memory, handles, pages, drives, ...).
-        /// </summary>
-        public static DataTable GetHeartbeatsAndDetailsForKioskDS(UserToken ut, int KioskID, DateTime StartDate, DateTime EndDate, bool InsertNulls, KioskTimezoneType ktt)
-        {
-            using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
-            {
-                dbc.Open();
-                return GetHeartbeats(ut, KioskID, InsertNulls, SQLStrings.GetHeartbeatsAndDetailsForKioskSQL(StartDate, EndDate, KioskID, ktt), dbc);
-            }
-        }
-
-        /// <summary>
-        /// The rows the heartbeat query strSQL reads, for a user allowed the kiosk's heartbeats.
-        /// </summary>
-        private static DataTable GetHeartbeats(UserToken ut, int KioskID, bool InsertNulls, string strSQL, IDbConnection dbc)
-        {
             // The permission check resolves the kiosk's project first, so an unknown kiosk ID
             // fails here before any heartbeat query runs.
             if (!ut.DoesTokenAllow(RolePerms.ViewKioskHeartbeats, serverlib.Projects.UtilityFunctions.GetProjectIdFromKioskId(KioskID), RoleAccessType.Project))
@@ -98,6 +77,9 @@ namespace serverlib.Reports.KioskHeartbeats
             }
 
             DataTable dtHBs = null;
+
+            string strSQL =
+                SQLStrings.GetHeartbeatsForKioskSQL(StartDate, EndDate, KioskID, ktt);
 
             try
             {
@@ -116,6 +98,29 @@ namespace serverlib.Reports.KioskHeartbeats
             finally
             {
                 dtHBs = null;
+            }
+        }
+
+        /// <summary>
+        /// The kiosk's heartbeats in the range with every column of tbl_heartbeat, newest first; with
+        /// InsertNulls a row without heartbeat_id stands for each gap in which heartbeats were missed.
+        /// </summary>
+        public static DataTable GetHeartbeatsAndDetailsForKioskDS(UserToken ut, int KioskID, DateTime StartDate, DateTime EndDate, bool InsertNulls, KioskTimezoneType ktt)
+        {
+            if (!ut.DoesTokenAllow(RolePerms.ViewKioskHeartbeats, serverlib.Projects.UtilityFunctions.GetProjectIdFromKioskId(KioskID), RoleAccessType.Project))
+            {
+                throw new TokenPermissionException("The user token provided does not provide the necessary priveleges for viewing this report.");
+            }
+
+            using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                DataTable dtHBs = Utils.GetDataTable(SQLStrings.GetHeartbeatsAndDetailsForKioskSQL(StartDate, EndDate, KioskID, ktt), dbc);
+                if (InsertNulls)
+                {
+                    InsertNullRows(ref dtHBs);
+                }
+                return dtHBs;
             }
         }
 
