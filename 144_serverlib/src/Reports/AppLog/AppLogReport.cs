@@ -115,15 +115,15 @@ namespace serverlib.Reports.AppLog
             string ksqln = (int)Settings.DataBaseType == (int)LORNETIXDatabaseType.DB_MSSQL ? "(tbl_kiosk.kiosk_name + '::' + tbl_kiosk.unit_name) AS Kiosk" : "CONCAT(tbl_kiosk.kiosk_name,'::', tbl_kiosk.unit_name) AS Kiosk";
 
             // check which group we are querying for
-            string subquery = LogGroup == null ? string.Empty : " AND tal.group_name = @LogGroup";
+            string subquery = LogGroup == null ? string.Empty : " AND tal.group_name = ?";
 
             // convert the list of KIDS to a CS
             string checkACSKIDchunk = UtilityFunctions.ConvertIntArrayToCS(KIDS);
 
             // form the outer shell
             qapp = "SELECT DISTINCT tbl_app_log_data_name.app_log_data_name_id, tbl_app_log_data_name.data_name FROM tbl_app_log_data_name INNER JOIN tbl_app_log_data ON tbl_app_log_data_name.app_log_data_name_id = tbl_app_log_data.app_log_data_name_id INNER JOIN tbl_app_log tal ON tbl_app_log_data.app_log_id = tal.app_log_id WHERE tal.kiosk_id IN ({0}){1}";
-            // The group filter goes in as the @LogGroup parameter, not as text, and is left out
-            // entirely when LogGroup is null so that every group is included.
+            // The group filter goes in as a ? parameter (ODBC binds by position), not as text, and is
+            // left out entirely when LogGroup is null so that every group is included.
             qapp = string.Format(qapp, checkACSKIDchunk, subquery);
 
             // Query the data base
@@ -184,7 +184,7 @@ namespace serverlib.Reports.AppLog
             using (IDbCommand cmd = dbc.CreateCommand())
             {
                 cmd.CommandText = query;
-                // Only add the parameter when the query has the @LogGroup filter, which is exactly
+                // Only add the parameter when the query has the group filter, which is exactly
                 // when LogGroup is not null.
                 if (LogGroup != null)
                 {
