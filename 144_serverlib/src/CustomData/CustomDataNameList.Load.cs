@@ -9,7 +9,7 @@ namespace serverlib.CustomData
         /// (Re)reads the names of this list's type and site (site 0: the server-wide names, stored
         /// with a NULL site), dropping unsaved changes.
         /// </summary>
-        private void LoadList()
+        public void LoadList()
         {
             NameList.Clear();
             DelList.Clear();

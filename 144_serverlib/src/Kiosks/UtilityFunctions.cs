@@ -987,5 +987,20 @@ namespace serverlib.Kiosks
                 return Convert.ToInt32(Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT COUNT(*) FROM tbl_kiosk WHERE device_id = ?", DeviceID)) > 1;
             }
         }
+
+        /// <summary>
+        /// The kiosks whose custom property of the given name holds the given text (anywhere in its
+        /// value), by kiosk and unit name, with their project and the value.
+        /// </summary>
+        public static DataTable KioskCustomPropertySearch(int NameId, string Value)
+        {
+            using (IDbConnection dbc = Database.UtilityFunctions.GetDBConnection())
+            {
+                dbc.Open();
+                return Database.UtilityFunctions.GetDataTableWithValues(dbc, "SELECT k.kiosk_id, k.kiosk_name, k.unit_name, p.Project, ci.item_data FROM tbl_kiosk_custom_info ci "
+                    + "INNER JOIN tbl_kiosk k ON k.kiosk_id = ci.kiosk_id INNER JOIN tbl_project p ON p.Project_ID = k.project_ID "
+                    + "WHERE ci.item_name_id = ? AND ci.item_data LIKE ? ORDER BY k.kiosk_name, k.unit_name", NameId, "%" + Value + "%");
+            }
+        }
     }
 }
