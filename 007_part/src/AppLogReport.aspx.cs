@@ -101,7 +101,7 @@ public class applogreport : System.Web.UI.Page, System.Web.SessionState.IRequire
         Master.LeftNavHidden = true;
 
         // Populate combo boxes.
-        GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, KioskTimezoneType.Kiosk | KioskTimezoneType.UTC, GlobalProperties.KioskTimezoneTypeDDLDefault);
+        GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, KioskTimezoneType.KioskLocalTime | KioskTimezoneType.KioskUTCTime, GlobalProperties.KioskTimezoneTypeDDLDefault);
 
         // The default range covers the last seven days through today.
         dpStartDate.Value = DateTime.Today.AddDays(-7);
@@ -162,9 +162,9 @@ public class applogreport : System.Web.UI.Page, System.Web.SessionState.IRequire
         string groupName = ddlGroups.SelectedIndex == 0 ? null : ddlGroups.SelectedItem.Text;
         KioskTimezoneType timezoneType = (KioskTimezoneType)Convert.ToInt32(ddlTimestampType.SelectedValue);
 
-        // The KioskTimezoneType.Kiosk query option uses local time, alias LocalTime, so treat it as a local time.
-        if (timezoneType == KioskTimezoneType.Kiosk)
-            timezoneType = KioskTimezoneType.LocalTime;
+        // The kiosk time option queries the kiosk's local time (KioskLocalTime), so treat it as a local time.
+        if (timezoneType == KioskTimezoneType.KioskLocalTime)
+            timezoneType = KioskTimezoneType.KioskLocalTime;
 
         switch (GlobalProperties.cPageMode)
         {
@@ -261,7 +261,7 @@ public class applogreport : System.Web.UI.Page, System.Web.SessionState.IRequire
         // In Kiosk mode the data was fetched as LocalTime, so the grid re-renders "Time" with
         // ToLocalTime. The Kiosk-mode view has no "Kiosk Name" column, so "Time" sits at cell 0
         // there and at cell 1 elsewhere.
-        if (Convert.ToInt32(ddlTimestampType.SelectedValue) == (int)serverlib.Reports.KioskTimezoneType.Kiosk)
+        if (Convert.ToInt32(ddlTimestampType.SelectedValue) == (int)serverlib.Reports.KioskTimezoneType.KioskLocalTime)
             e.Row.Cells[(GlobalProperties.cPageMode == GlobalProperties.PageModes.Kiosk) ? 0 : 1].Text = ((DateTime)DataBinder.Eval(e.Row.DataItem, "Time")).ToLocalTime().ToString();
     }
 
@@ -297,7 +297,7 @@ public class applogreport : System.Web.UI.Page, System.Web.SessionState.IRequire
         // grid shows.
         using (DataTable dt = CurrentData.ToTable())
         {
-            string filedata = Database.Utils.DatatableToCSV(dt, true);
+            string filedata = CS_Utility_Lib.Database.Utils.DatatableToCSV(dt, true);
 
             Response.Clear();
             Response.Buffer = true;

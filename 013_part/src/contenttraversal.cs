@@ -114,7 +114,7 @@ public class contenttraversal : System.Web.UI.Page, System.Web.SessionState.IReq
 
         if (!IsPostBack)
         {
-            GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, KioskTimezoneType.OriginalTimestamp, GlobalProperties.KioskTimezoneTypeDDLDefault);
+            GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, KioskTimezoneType.KioskLocalTime, GlobalProperties.KioskTimezoneTypeDDLDefault);
 
             // The default range is the last seven days up to now, so a first visit never starts
             // with an empty range.

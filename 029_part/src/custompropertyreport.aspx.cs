@@ -99,7 +99,7 @@ public partial class custompropertyreport : System.Web.UI.Page
     private void BindPropertyList()
     {
         cblCustomProps.Items.Clear();
-        serverlib.CustomData.CustomDataNameList myCustomDataNames = new serverlib.CustomData.CustomDataNameList(GlobalProperties.cSiteID, serverlib.CustomData.CustomDataType.KioskProp);
+        serverlib.CustomData.CustomDataNameList myCustomDataNames = new serverlib.CustomData.CustomDataNameList(GlobalProperties.cSiteID, serverlib.CustomData.CustomDataType.Kiosk);
         // The list holds custom property ids; GetCheckedCustomProps converts each selected value
         // with Convert.ToInt32.
         DataTable dt = myCustomDataNames.GetNameListDT();

@@ -172,7 +172,7 @@ public class custompropertysearch : System.Web.UI.Page, IRequiresSessionState
                 pnlSearchCriteria.Visible = false;
                 lblNoProps.Visible = true;
             }
-            btnCreateGroup.Visible = GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.DeployStandAloneUnit, GlobalProperties.cSiteID, RoleAccessType.Edit);
+            btnCreateGroup.Visible = GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditGroupsFull, GlobalProperties.cSiteID, RoleAccessType.Site);
         }
     }
 
@@ -393,16 +393,16 @@ public class custompropertysearch : System.Web.UI.Page, IRequiresSessionState
     private void PopulateGroupNode(TreeNode ParentNode, int ParentGroupId)
     {
         GroupSettings oParentGroup = new GroupSettings(ParentGroupId);
-        if (oParentGroup.GroupType != GroupItemType.Group)
+        if (oParentGroup.GroupType != GroupItemType.Groups)
         {
             return;
         }
         for (int child = 0; child < oParentGroup.Count; child++)
         {
-            if (oParentGroup[child].ItemType == GroupItemType.Group )
+            if (oParentGroup[child].ItemType == GroupItemType.Groups )
             {
                 GroupSettings oChildGroup = new GroupSettings(oParentGroup[child].ChildItemID);
-                if (oChildGroup.GroupType == GroupItemType.Group)
+                if (oChildGroup.GroupType == GroupItemType.Groups)
                 {
                     TreeNode tnNewNode = new TreeNode(oChildGroup.GroupName, oChildGroup.GroupID.ToString());
                     ParentNode.ChildNodes.Add(tnNewNode);
@@ -448,7 +448,7 @@ public class custompropertysearch : System.Web.UI.Page, IRequiresSessionState
         }
         GroupSettings oSelSubGroup = serverlib.Kiosks.UtilityFunctions.CreateGroupFromKioskList(GlobalProperties.cUsertoken, GlobalProperties.cSiteID,txtGroupName.Text, (int[])KioskIds.ToArray(typeof(int)));
         GroupSettings oParentGroup = new GroupSettings(Convert.ToInt32(tvParentGroup.SelectedValue));
-        oParentGroup.AddItem( new GroupItem(oSelSubGroup.GroupID,GroupItemType.Group));
+        oParentGroup.AddItem( new GroupItem(oSelSubGroup.GroupID,GroupItemType.Groups));
         oParentGroup.SaveSettings(GlobalProperties.cUsertoken);
     }
 

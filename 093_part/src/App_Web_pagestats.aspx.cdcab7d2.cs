@@ -59,7 +59,7 @@ public class pagestats : System.Web.UI.Page, System.Web.SessionState.IRequiresSe
         rightHeader.CssClass = "rightheader_pageusage";
         if (!IsPostBack)
         {
-            GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, serverlib.Reports.KioskTimezoneType.KioskLocal, GlobalProperties.KioskTimezoneTypeDDLDefault);
+            GlobalProperties.PopulateDateTimezoneTypeCombo(ddlTimestampType, serverlib.Reports.KioskTimezoneType.KioskLocalTime, GlobalProperties.KioskTimezoneTypeDDLDefault);
             switch (GlobalProperties.cPageMode)
             {
                 case GlobalProperties.PageModes.Kiosk:

@@ -44,16 +44,16 @@ public class SessionPageListReport : System.Web.UI.Page, System.Web.SessionState
         var timeViewMode = (KioskTimezoneType)Convert.ToInt32(this.ddlTimestampType.SelectedValue);
         switch (timeViewMode)
         {
-            case KioskTimezoneType.KioskTimezone:
+            case KioskTimezoneType.KioskLocalTime:
                 // Kiosk Timezone
                 DateTime utc = DateTime.SpecifyKind(DateTimeFieldData, DateTimeKind.Local);//data utc
                 return utc.ToString();
-            case KioskTimezoneType.LocalTimezone:
+            case KioskTimezoneType.ServerLocalTime:
                 // Local Timezone
                 DateTime local = DateTime.SpecifyKind(DateTimeFieldData, DateTimeKind.Utc);//data utc
                 return local.ToLocalTime().ToString();
         }
-        // Any other dropdown value, BothTimezone included, returns null and shows nothing.
+        // Any other value (the list offers only these two) returns null and shows nothing.
         return null;
     }
     protected string GetDataTz()
@@ -61,10 +61,10 @@ public class SessionPageListReport : System.Web.UI.Page, System.Web.SessionState
         var timeViewMode = (KioskTimezoneType)Convert.ToInt32(this.ddlTimestampType.SelectedValue);
         switch (timeViewMode)
         {
-            case KioskTimezoneType.KioskTimezone:
+            case KioskTimezoneType.KioskLocalTime:
                 // Kiosk Timezone
                 return serverlib.Kiosks.UtilityFunctions.GetTimeZoneDescForKioskID(GlobalProperties.cSelectedKioskID);
-            case KioskTimezoneType.LocalTimezone:
+            case KioskTimezoneType.ServerLocalTime:
                 // Local Timezone
                 return TimeZone.CurrentTimeZone.StandardName;
         }
@@ -111,27 +111,27 @@ public class SessionPageListReport : System.Web.UI.Page, System.Web.SessionState
 
         if (!IsPostBack)
         {
-            GlobalProperties.PopulateDateTimezoneTypeCombo(this.ddlTimestampType, KioskTimezoneType.BothTimezone, GlobalProperties.KioskTimezoneTypeDDLDefault);
+            GlobalProperties.PopulateDateTimezoneTypeCombo(this.ddlTimestampType, KioskTimezoneType.KioskLocalTime | KioskTimezoneType.ServerLocalTime, GlobalProperties.KioskTimezoneTypeDDLDefault);
 
             switch (GlobalProperties.cPageMode)
             {
-                case GlobalProperties.PageModes.KIOSK:
+                case GlobalProperties.PageModes.Kiosk:
 
                     // This text is overwritten at once by the kiosk header string.
                     Ctrl_headertextpanel1.Text = "KIOSK";
                     Ctrl_headertextpanel1.Text = GlobalProperties.GetKioskHeaderString();
                     break;
 
-                case GlobalProperties.PageModes.PROJECT:
+                case GlobalProperties.PageModes.Project:
 
                     Ctrl_headertextpanel1.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
                     break;
-                case GlobalProperties.PageModes.SITE:
+                case GlobalProperties.PageModes.Site:
 
                     Ctrl_headertextpanel1.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
                     break;
 
-                case GlobalProperties.PageModes.GROUP:
+                case GlobalProperties.PageModes.Group:
                     Ctrl_headertextpanel1.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
                     break;
             }
@@ -155,16 +155,16 @@ public class SessionPageListReport : System.Web.UI.Page, System.Web.SessionState
         DateTime dtEnd = dpEndDate.Value;
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.KIOSK:
+            case GlobalProperties.PageModes.Kiosk:
                 return SessionPageListingReport.RunKioskReport(GlobalProperties.cUsertoken, GlobalProperties.cSelectedKioskID, dtStart, dtEnd, (KioskTimezoneType)Convert.ToInt32(this.ddlTimestampType.SelectedValue));
 
-            case GlobalProperties.PageModes.PROJECT:
+            case GlobalProperties.PageModes.Project:
                 return SessionPageListingReport.RunProjectReport(GlobalProperties.cUsertoken, GlobalProperties.cProjectID, dtStart, dtEnd, this.ShowInactive, (KioskTimezoneType)Convert.ToInt32(this.ddlTimestampType.SelectedValue));
 
-            case GlobalProperties.PageModes.SITE:
+            case GlobalProperties.PageModes.Site:
                 return SessionPageListingReport.RunSiteReport(GlobalProperties.cUsertoken, GlobalProperties.cSiteID, dtStart, dtEnd, this.ShowInactive, (KioskTimezoneType)Convert.ToInt32(this.ddlTimestampType.SelectedValue));
 
-            case GlobalProperties.PageModes.GROUP:
+            case GlobalProperties.PageModes.Group:
                 return SessionPageListingReport.RunGroupReport(GlobalProperties.cUsertoken, GlobalProperties.cGroupID, dtStart, dtEnd, this.ShowInactive, (KioskTimezoneType)Convert.ToInt32(this.ddlTimestampType.SelectedValue));
 
             // In an unknown page mode the result is an empty array, so the "no session data" label
@@ -277,7 +277,7 @@ public class SessionPageListReport : System.Web.UI.Page, System.Web.SessionState
     }
 
     /// <summary>
-    /// ktt should be KioskTimezone or LocalTimezone; any other value leaves both times at
+    /// ktt should be KioskLocalTime or ServerLocalTime; any other value leaves both times at
     /// DateTime.MinValue.
     /// </summary>
     public static string FormatSessionTimeString(DateTime utcstart, DateTime utcend, int secduration, KioskTimezoneType ktt)
@@ -286,12 +286,12 @@ public class SessionPageListReport : System.Web.UI.Page, System.Web.SessionState
 
         switch (ktt)
         {
-            case KioskTimezoneType.KioskTimezone:
+            case KioskTimezoneType.KioskLocalTime:
                 // Kiosk Timezone
                 sessionstart = DateTime.SpecifyKind(utcstart, DateTimeKind.Local);//data utc
                 sessionend = DateTime.SpecifyKind(utcend, DateTimeKind.Local);
                 break;
-            case KioskTimezoneType.LocalTimezone:
+            case KioskTimezoneType.ServerLocalTime:
                 // Local Timezone
                 DateTime local = DateTime.SpecifyKind(utcstart, DateTimeKind.Utc);//data utc
                 sessionstart = local.ToLocalTime();

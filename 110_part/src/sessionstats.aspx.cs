@@ -26,9 +26,9 @@ public partial class sessionstats : System.Web.UI.Page
     }
     protected string GetFullDateString(DateTime dtField, string tz)
     {
-        // In LocalImaged mode, and whenever no zone name is given, the time is shown in the web
+        // In ServerLocalTime mode, and whenever no zone name is given, the time is shown in the web
         // server's local zone and the given zone name is ignored.
-        if (String.IsNullOrEmpty(tz) || Convert.ToInt32(this.ddlTimestampType.SelectedValue) == (int)KioskTimezoneType.LocalImaged)
+        if (String.IsNullOrEmpty(tz) || Convert.ToInt32(this.ddlTimestampType.SelectedValue) == (int)KioskTimezoneType.ServerLocalTime)
         {
             return dtField.ToLocalTime() + " " + TimeZoneInfo.Local.DisplayName;
         }
@@ -105,34 +105,34 @@ public partial class sessionstats : System.Web.UI.Page
         rssFeedLink.Attributes["rel"] = "alternate";
         rssFeedLink.Attributes["title"] = "Session Stats RSS Feed";
 
-        Feeds.FeedMode ddfeedMode = Feeds.FeedMode.SessionStatsKiosk;
+        serverlib.Feeds.FeedMode ddfeedMode = serverlib.Feeds.FeedMode.StatsSession_K;
         int requestid = GlobalProperties.cSelectedKioskID;
         htp.Text = GlobalProperties.GetKioskHeaderString();
 
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.DeviceManagement:
-                ddfeedMode = Feeds.FeedMode.SessionStatsProject;
+            case GlobalProperties.PageModes.Project:
+                ddfeedMode = serverlib.Feeds.FeedMode.StatsSession_P;
                 requestid = GlobalProperties.cProjectID;
-                htp.Text = "<b>Project: </b>" + Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
                 break;
-            case GlobalProperties.PageModes.DeviceSiteManagement:
-                ddfeedMode = Feeds.FeedMode.SessionStatsSite;
+            case GlobalProperties.PageModes.Site:
+                ddfeedMode = serverlib.Feeds.FeedMode.StatsSession_S;
                 requestid = GlobalProperties.cSiteID;
-                htp.Text = "<b>Site: </b>" + Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
                 break;
-            case GlobalProperties.PageModes.DeviceGroupManagement:
+            case GlobalProperties.PageModes.Group:
                 // In group mode the master page must be of type lornetix, or this cast throws.
                 lornetix mymaster = (lornetix)Master;
                 mymaster.SwitchleftNav_group();
-                ddfeedMode = Feeds.FeedMode.SessionStatsGroup;
+                ddfeedMode = serverlib.Feeds.FeedMode.StatsSession_G;
                 requestid = GlobalProperties.cGroupID;
-                htp.Text = "<b>Group: </b>" + Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+                htp.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
                 break;
         }
         // The feed id is built from the selected entity, the user and the feed mode, so each link
         // is tied to one user and one scope.
-        string mydata = Feeds.UtilityFunctions.EncryptFeedData(requestid, GlobalProperties.cUsertoken.UserID, ddfeedMode);
+        string mydata = serverlib.Feeds.UtilityFunctions.EncryptFeedData(requestid, GlobalProperties.cUsertoken.UserID, ddfeedMode);
         rssFeedLink.Href = this.ResolveClientUrl("~/rssFeed.aspx?id=" + mydata);
 
         // The master page must contain a "_HEAD" control and a "rightheader" Panel, or the calls
@@ -150,19 +150,19 @@ public partial class sessionstats : System.Web.UI.Page
         // Report.
         if (!IsPostBack)
         {
-            GlobalProperties.PopulateDateTimezoneTypeCombo(this.ddlTimestampType, KioskTimezoneType.DeviceConfigured, GlobalProperties.KioskTimezoneTypeDDLDefault);
+            GlobalProperties.PopulateDateTimezoneTypeCombo(this.ddlTimestampType, KioskTimezoneType.KioskLocalTime | KioskTimezoneType.ServerLocalTime, GlobalProperties.KioskTimezoneTypeDDLDefault);
             switch (GlobalProperties.cPageMode)
             {
-                case GlobalProperties.PageModes.KioskManagement:
+                case GlobalProperties.PageModes.Kiosk:
                     this.lb_returntokioskmenu.Visible = true;
                     break;
-                case GlobalProperties.PageModes.DeviceManagement:
+                case GlobalProperties.PageModes.Project:
                     this.lb_returntoprojmenu.Visible = true;
                     break;
-                case GlobalProperties.PageModes.DeviceSiteManagement:
+                case GlobalProperties.PageModes.Site:
                     this.lb_returntositemenu.Visible = true;
                     break;
-                case GlobalProperties.PageModes.DeviceGroupManagement:
+                case GlobalProperties.PageModes.Group:
                     this.lb_returntogrpmenu.Visible = true;
                     break;
             }
@@ -184,7 +184,7 @@ public partial class sessionstats : System.Web.UI.Page
         dtEnd = this.dpEndDate.Value;
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.DeviceSiteManagement:
+            case GlobalProperties.PageModes.Site:
                 dtRetDT = SessionStatsReport.GetSiteReport(GlobalProperties.cUsertoken
                         , GlobalProperties.cSiteID
                         , dtStart
@@ -192,7 +192,7 @@ public partial class sessionstats : System.Web.UI.Page
                         , this.ShowInactive
                         , (KioskTimezoneType)Convert.ToInt32(this.ddlTimestampType.SelectedValue));
                 break;
-            case GlobalProperties.PageModes.DeviceGroupManagement:
+            case GlobalProperties.PageModes.Group:
                 dtRetDT = SessionStatsReport.GetGroupReport(GlobalProperties.cUsertoken
                         , GlobalProperties.cGroupID
                         , dtStart
@@ -200,7 +200,7 @@ public partial class sessionstats : System.Web.UI.Page
                         , this.ShowInactive
                         , (KioskTimezoneType)Convert.ToInt32(this.ddlTimestampType.SelectedValue));
                 break;
-            case GlobalProperties.PageModes.DeviceManagement:
+            case GlobalProperties.PageModes.Project:
                 dtRetDT = SessionStatsReport.GetProjectReport(GlobalProperties.cUsertoken
                         , GlobalProperties.cProjectID
                         , dtStart
@@ -208,7 +208,7 @@ public partial class sessionstats : System.Web.UI.Page
                         , this.ShowInactive
                         , (KioskTimezoneType)Convert.ToInt32(this.ddlTimestampType.SelectedValue));
                 break;
-            case GlobalProperties.PageModes.KioskManagement:
+            case GlobalProperties.PageModes.Kiosk:
                 // A kiosk report takes no show-inactive flag. That setting applies only to the
                 // site, group and project reports.
                 dtRetDT = SessionStatsReport.GetKioskReport(GlobalProperties.cUsertoken
@@ -228,20 +228,20 @@ public partial class sessionstats : System.Web.UI.Page
         this.CurrentReportData = GetReportDT();
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.DeviceSiteManagement:
-                this.lblSummaryHead.Text = "Site Summary :: " + Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+            case GlobalProperties.PageModes.Site:
+                this.lblSummaryHead.Text = "Site Summary :: " + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
                 this.pnlMultiKiosk.Visible = true;
                 break;
-            case GlobalProperties.PageModes.DeviceGroupManagement:
-                this.lblSummaryHead.Text = "Group Summary :: " + Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+            case GlobalProperties.PageModes.Group:
+                this.lblSummaryHead.Text = "Group Summary :: " + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
                 this.pnlMultiKiosk.Visible = true;
                 break;
-            case GlobalProperties.PageModes.DeviceManagement:
-                this.lblSummaryHead.Text = "Project Summary :: " + Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+            case GlobalProperties.PageModes.Project:
+                this.lblSummaryHead.Text = "Project Summary :: " + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
                 this.pnlMultiKiosk.Visible = true;
                 break;
-            case GlobalProperties.PageModes.KioskManagement:
-                this.lblSummaryHead.Text = "Kiosk Summary :: " + Kiosks.UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID);
+            case GlobalProperties.PageModes.Kiosk:
+                this.lblSummaryHead.Text = "Kiosk Summary :: " + serverlib.Kiosks.UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID);
                 this.pnlMultiKiosk.Visible = false;
                 break;
         }
@@ -318,16 +318,16 @@ public partial class sessionstats : System.Web.UI.Page
         // A page mode outside these four does not redirect, and the page simply posts back.
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.KioskManagement:
+            case GlobalProperties.PageModes.Kiosk:
                 Response.Redirect("~/kioskmgmt.aspx");
                 break;
-            case GlobalProperties.PageModes.DeviceManagement:
+            case GlobalProperties.PageModes.Project:
                 Response.Redirect("~/projectmgmt.aspx");
                 break;
-            case GlobalProperties.PageModes.DeviceSiteManagement:
+            case GlobalProperties.PageModes.Site:
                 Response.Redirect("~/sitemgmt.aspx");
                 break;
-            case GlobalProperties.PageModes.DeviceGroupManagement:
+            case GlobalProperties.PageModes.Group:
                 Response.Redirect("~/groupview.aspx");
                 break;
         }
