@@ -25,11 +25,11 @@ namespace Tests.Web
 
         const string NoDate = "2020-01-01", NoDateEnd = "2020-01-31";
 
-        static string Day(DateTime d) => d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        internal static string Day(DateTime d) => d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
 
-        static string Filetime(DateTime utc) => utc.ToFileTimeUtc().ToString();
+        internal static string Filetime(DateTime utc) => utc.ToFileTimeUtc().ToString();
 
-        static UserToken Admin()
+        internal static UserToken Admin()
         {
             using (var dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
             {
@@ -39,7 +39,7 @@ namespace Tests.Web
         }
 
         /// <summary>Registers a kiosk through the kiosk example, runs the test and deletes the kiosk as the console does.</summary>
-        static void WithKiosk(Action<string, int> test)
+        internal static void WithKiosk(Action<string, int> test)
         {
             string kiosk = KioskExample.NewName("r");
             int kid = KioskExample.Register(kiosk);
@@ -62,13 +62,15 @@ namespace Tests.Web
                     "S@screen_category=Main", "S@time_on_page=60"));
         }
 
-        /// <summary>Signs in as admin and opens the report through its link on the reports tab of the site menu.</summary>
-        Browser OpenFromSiteMenu(string link, string page)
+        Browser OpenFromSiteMenu(string link, string page) => OpenFromSiteMenu(_site, link, page);
+
+        /// <summary>Signs in as admin and opens the page through its link on a tab of the site menu (the reports tab unless another is named).</summary>
+        internal static Browser OpenFromSiteMenu(ConsoleSite site, string link, string page, string tab = "tabSiteReports")
         {
-            var b = new Browser(_site);
+            var b = new Browser(site);
             b.SignIn("admin", "admin");
             b.Open("sitemgmt.aspx?resettab=true");
-            b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("tabSiteReports"));
+            b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf(tab));
             Assert.Equal(HttpStatusCode.OK, b.Click(link));
             Assert.Equal("/" + page.ToLowerInvariant(), b.Page);
             return b;
@@ -320,7 +322,7 @@ namespace Tests.Web
         /// <summary>The data rows of a grid as cell texts (header and pager rows left out); none when the grid is not shown.</summary>
         public static List<string[]> Rows(this Browser b, string grid)
         {
-            Match table = Regex.Match(b.Html, "(?s)<table[^>]*id=\"[A-Za-z0-9_]*_" + grid + "\".*?</table>");
+            Match table = Regex.Match(b.Html, "(?s)<table[^>]*id=\"([A-Za-z0-9_]*_)?" + grid + "\".*?</table>");
             var rows = new List<string[]>();
             foreach (Match tr in Regex.Matches(table.Value, "(?s)<tr[^>]*>(.*?)</tr>"))
             {
