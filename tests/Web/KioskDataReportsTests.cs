@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using serverlib.CustomData;
-using serverlib.Statistics.Categories;
 using Xunit;
 
 namespace Tests.Web
@@ -12,8 +11,9 @@ namespace Tests.Web
     /// <summary>
     /// The reports on what the kiosks send and hold (application log, content traversal, custom
     /// properties, page and session statistics) over HTTP, as admin, opened from the site menu.
-    /// The kiosk example sends its data on a day long past that no other test uses, and the
-    /// reports are asked for that day, so other kiosks of the site stay out of the comparisons.
+    /// The kiosk example sends its logs and statistics on a day long past that no other test uses,
+    /// and the reports are asked for that day, so other kiosks of the site stay out of the
+    /// comparisons; custom properties and statistics categories are made on the console's pages.
     /// </summary>
     [Collection("web console")]
     public class KioskDataReportsTests
@@ -92,61 +92,62 @@ namespace Tests.Web
         }
 
         /// <summary>
-        /// Gives each kiosk custom properties ("name=value") as the kiosk settings page does: a new
-        /// name joins the site's list, the values are saved with the kiosk; returns the name ids.
+        /// Gives the kiosk custom properties ("name=value") on its settings page, opened from kiosk
+        /// management: a name the site does not have yet is added as its "&lt;add new name&gt;".
         /// </summary>
-        static Dictionary<string, int> SetProperties(int siteId, IDictionary<int, string[]> kiosks)
+        void SetProperties(int kid, params string[] nameValues)
         {
-            var names = new CustomDataNameList(siteId, CustomDataType.Kiosk);
-            foreach (var kiosk in kiosks)
+            var none = new Dictionary<string, string>();
+            var b = new Browser(_site);
+            b.SignIn("admin", "admin");
+            b.Open("kioskmgmt.aspx?resettab=true&selected_kiosk_id=" + kid);
+            b.Post(none, eventTarget: b.NameOf("lb_utilities"));
+            b.Click("btnKioskSettings");
+            b.Post(none, eventTarget: b.NameOf("lb_properties"));
+            foreach (string[] nv in nameValues.Select(p => p.Split('=')))
             {
-                var props = new CustomKioskData(kiosk.Key);
-                foreach (string[] nv in kiosk.Value.Select(p => p.Split('=')))
-                {
-                    if (names.IndexOf(nv[0]) < 0)
-                    {
-                        names.AddName(nv[0]);
-                        names.SaveList();
-                    }
-                    props.Add(new CustomDataItem(kiosk.Key, names[names.IndexOf(nv[0])].NameID, nv[1]));
-                }
-                props.SaveItems(ReportsTests.Admin());
+                b.Post(none, b.NameOf("btnNewCustomProperty"));
+                string nameId = b.OptionValue("ddlPropName", nv[0]) ?? "-666";
+                b.Post(new Dictionary<string, string> { { b.NameOf("ddlPropName"), nameId } }, eventTarget: b.NameOf("ddlPropName"));
+                var fields = new Dictionary<string, string> { { b.NameOf("txtPropVal"), nv[1] } };
+                if (nameId == "-666") fields[b.NameOf("txtNewPropName")] = nv[0];
+                b.Post(fields, b.NameOf("btnSubmitProp"));
             }
-            return kiosks.Values.SelectMany(v => v).Select(p => p.Split('=')[0]).Distinct().ToDictionary(n => n, n => names[names.IndexOf(n)].NameID);
+            // Saved from the settings tab, where the ticked Active box goes with the form.
+            b.Post(none, eventTarget: b.NameOf("lb_settings"));
+            b.Post(new Dictionary<string, string> { { b.NameOf("chkActive"), "on" } }, b.NameOf("btnSave"));
+            Assert.Equal("/kioskmgmt.aspx", b.Page);
         }
 
-        /// <summary>Deletes property names of the site as the search page's manage view does (their values go with them).</summary>
-        static void DeleteProperties(int siteId, IEnumerable<int> nameIds)
-        {
-            var names = new CustomDataNameList(siteId, CustomDataType.Kiosk);
-            foreach (int id in nameIds)
-                names.RemoveAt(names.IndexOf(id));
-            names.SaveList();
-        }
-
-        /// <summary>Two kiosks with the properties Floor and Colour (names of their own); deletes the names afterwards.</summary>
-        static void WithPropertyKiosks(Action<string, int, string, int, Dictionary<string, int>> test)
+        /// <summary>Two kiosks with the properties Floor and Colour (names of their own); the names are deleted afterwards, their values with them.</summary>
+        void WithPropertyKiosks(Action<string, int, string, int, string, string> test)
         {
             ReportsTests.WithKiosk((k1, kid1) => ReportsTests.WithKiosk((k2, kid2) =>
             {
-                int siteId = int.Parse(ConsoleSite.Sql("SELECT site_id FROM tbl_site WHERE site_name = ?", KioskExample.Site));
                 string floor = Unique("Floor"), colour = Unique("Colour");
-                var ids = SetProperties(siteId, new Dictionary<int, string[]> {
-                    { kid1, new[] { floor + "=Level 2 East", colour + "=blue" } }, { kid2, new[] { floor + "=Level 3" } } });
-                try { test(k1, kid1, k2, kid2, ids); }
-                finally { DeleteProperties(siteId, ids.Values); }
+                try
+                {
+                    SetProperties(kid1, floor + "=Level 2 East", colour + "=blue");
+                    SetProperties(kid2, floor + "=Level 3");
+                    test(k1, kid1, k2, kid2, floor, colour);
+                }
+                finally
+                {
+                    var names = new CustomDataNameList(int.Parse(ConsoleSite.Sql("SELECT site_id FROM tbl_site WHERE site_name = ?", KioskExample.Site)), CustomDataType.Kiosk);
+                    foreach (string name in new[] { floor, colour }.Where(n => names.IndexOf(n) >= 0))
+                        names.RemoveAt(names.IndexOf(name));
+                    names.SaveList();
+                }
             }));
         }
 
         [Fact]
         public void CustomPropertySearchFindsTheKiosksWhosePropertyHoldsTheValue()
         {
-            WithPropertyKiosks((k1, kid1, k2, kid2, ids) =>
+            WithPropertyKiosks((k1, kid1, k2, kid2, floor, colour) =>
             {
-                string floor = ids.Keys.Single(n => n.StartsWith("Floor"));
                 var b = ReportsTests.OpenFromSiteMenu(_site, "LB_CstmPropSrch", "custompropertysearch.aspx", "tabSiteTools");
                 string floorId = b.OptionValue("ddlPropName", floor);
-                Assert.Equal(ids[floor].ToString(), floorId);
 
                 b.Submit("btnSearch", "ddlPropName", floorId, "txtPropVal", "2 east");
                 Assert.Equal(new[] { new[] { "", k1, "U1", "Unassigned", "Level 2 East" } }, b.Rows("gvResults"));
@@ -168,9 +169,8 @@ namespace Tests.Web
         [Fact]
         public void KioskPropertyReportShowsTheTickedPropertiesOfEachKioskAndItsCsvHoldsTheSameRows()
         {
-            WithPropertyKiosks((k1, kid1, k2, kid2, ids) =>
+            WithPropertyKiosks((k1, kid1, k2, kid2, floor, colour) =>
             {
-                string floor = ids.Keys.Single(n => n.StartsWith("Floor")), colour = ids.Keys.Single(n => n.StartsWith("Colour"));
                 var b = ReportsTests.OpenFromSiteMenu(_site, "LB_KioskPropertyReport", "custompropertyreport.aspx");
                 string page = b.Url;
 
@@ -194,18 +194,29 @@ namespace Tests.Web
             });
         }
 
-        /// <summary>Makes two statistics categories of the site as the category page does (a rule each) and deletes them afterwards.</summary>
-        static void WithCategories(Action<string, string> test)
+        /// <summary>Makes two statistics categories on the site's category page (a rule each, every page counted) and deletes the rules afterwards.</summary>
+        void WithCategories(Action<string, string> test)
         {
-            int siteId = int.Parse(ConsoleSite.Sql("SELECT site_id FROM tbl_site WHERE site_name = ?", KioskExample.Site));
+            var none = new Dictionary<string, string>();
             string maps = Unique("Maps"), shops = Unique("Shops");
-            foreach (string name in new[] { maps, shops })
-                new SiteCategory(siteId) { CategoryName = name }.Save(ReportsTests.Admin());
-            try { test(maps, shops); }
+            var b = ReportsTests.OpenFromSiteMenu(_site, "LB_StatsCatMgmt", "statscategorymgmt.aspx", "tabSiteTools");
+            try
+            {
+                foreach (string category in new[] { maps, shops })
+                {
+                    b.Post(none, b.NameOf("btnNewRule"));
+                    b.Post(new Dictionary<string, string> { { b.NameOf("txtRuleDesc"), category + " rule" }, { b.NameOf("txtRuleCat"), category } }, b.NameOf("btnSaveRule"));
+                    Assert.Contains("Rule saved successfully.", b.Html);
+                }
+                test(maps, shops);
+            }
             finally
             {
-                foreach (RuleSummary rule in SiteCategory.GetRulesForSite(siteId).Where(r => r.CategoryName == maps || r.CategoryName == shops))
-                    SiteCategory.DeleteCategory(siteId, rule.ACLID, ReportsTests.Admin());
+                foreach (string category in new[] { maps, shops })
+                {
+                    b.Open("statscategorymgmt.aspx?mode=1");
+                    if (b.Html.Contains(category + " rule")) b.RuleCommand(category + " rule", "lbDelRule");
+                }
             }
         }
 
