@@ -1,8 +1,13 @@
 <%@ Page Language="C#" MasterPageFile="~/lornetix.master" Inherits="custompropertysearch" Title="DormeRo Server Console - Custom Property Search" %>
+<%@ Register TagPrefix="uc" TagName="tabcontrol" Src="~/Addons/DeviceManager/tabcontrol.ascx" %>
 <asp:Content ID="cMain" ContentPlaceHolderID="cphMain" runat="server">
     <uc:HeaderTextPanel ID="htp" runat="server" />
     <uc:ReturnToMenu ID="rtmReturnToSite" runat="server" />
     <h2><asp:Label ID="lbl_title" runat="server" Text="Custom Property Search" /></h2>
+    <div class="tabs">
+        <uc:tabcontrol ID="ktSearch" runat="server" Text="Search" ViewToActivate="vwSearch" />
+        <uc:tabcontrol ID="ktManage" runat="server" Text="Manage Properties" ViewToActivate="vwManage" />
+    </div>
     <asp:MultiView ID="mvMain" runat="server" ActiveViewIndex="0">
         <asp:View ID="vwSearch" runat="server">
             <asp:Label ID="lblNoProps" runat="server" CssClass="nodata" Text="The kiosks of this site have no custom properties." />

@@ -159,6 +159,15 @@ namespace Tests.Web
                 b.Submit("btnSearch", "ddlPropName", floorId, "txtPropVal", "Level 4");
                 Assert.Empty(b.Rows("gvResults"));
                 Assert.Contains("No kiosk has this property value.", b.Html);
+
+                // The manage tab lists each name with the number of kiosks that have it, and deletes the ticked names.
+                b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("ktManage_LinkButton1"));
+                Assert.Equal(new[] { "", floor, "2" }, b.Row("gvPropList", floor));
+                Assert.Equal(new[] { "", colour, "1" }, b.Row("gvPropList", colour));
+                string tick = Regex.Match(b.Html, "name=\"([^\"]*chkSelProp)\"(?:(?!</tr>).)*<td>" + floor + "</td>", RegexOptions.Singleline).Groups[1].Value;
+                b.PostForm(new Dictionary<string, string> { { tick, "on" } }, b.NameOf("btnDelProps_l_button"));
+                Assert.DoesNotContain(floor, b.Html);
+                Assert.Contains(colour, b.Html);
             });
         }
 
