@@ -58,7 +58,7 @@ namespace Tests.Web
         }
 
         /// <summary>Signs in as admin and opens the chart through its link on the reports tab of the site menu.</summary>
-        Browser OpenFromSiteMenu(string link, string page) => new ReportsTests(_site).OpenFromSiteMenu(link, page);
+        Browser OpenFromSiteMenu(string link, string page) => ReportsTests.OpenFromSiteMenu(_site, link, page);
 
         /// <summary>A heartbeat of the kiosk sent at the given time of the kiosk's clock (UTC, no time zone bias).</summary>
         static void Heartbeat(string kiosk, DateTime kioskTime, params string[] values) =>
