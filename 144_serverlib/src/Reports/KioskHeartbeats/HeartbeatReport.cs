@@ -344,7 +344,7 @@ namespace serverlib.Reports.KioskHeartbeats
         /// <param name="LastHB">The date-time of the last hearbeat received</param>
         /// <param name="HBInterval">The projected/recorded heartbeat interval</param>
         /// <returns>The maximum time a new heartbeat should be considered late</returns>
-        private static DateTime CalcMaxNextHBTime(DateTime LastHB, int HBInterval)
+        internal static DateTime CalcMaxNextHBTime(DateTime LastHB, int HBInterval)
         {
             // Grace is 10% of the interval but at least 3 minutes. Example: interval 15 gives
             // grace 3 and a deadline 18 minutes after LastHB; interval 60 gives grace 6 and 66
