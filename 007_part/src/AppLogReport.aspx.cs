@@ -162,10 +162,6 @@ public class applogreport : System.Web.UI.Page, System.Web.SessionState.IRequire
         string groupName = ddlGroups.SelectedIndex == 0 ? null : ddlGroups.SelectedItem.Text;
         KioskTimezoneType timezoneType = (KioskTimezoneType)Convert.ToInt32(ddlTimestampType.SelectedValue);
 
-        // The kiosk time option queries the kiosk's local time (KioskLocalTime), so treat it as a local time.
-        if (timezoneType == KioskTimezoneType.KioskLocalTime)
-            timezoneType = KioskTimezoneType.KioskLocalTime;
-
         switch (GlobalProperties.cPageMode)
         {
             case GlobalProperties.PageModes.Kiosk:
