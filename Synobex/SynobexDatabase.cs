@@ -45,7 +45,7 @@ namespace Synobex
             using (OdbcConnection dbc = Open(ConnectionString))
             {
                 serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, null, false, SQL, Values);
-                return Convert.ToInt64(serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT LAST_INSERT_ID()"));
+                return Convert.ToInt64(serverlib.Database.UtilityFunctions.GetLastIdentity(dbc));
             }
         }
     }

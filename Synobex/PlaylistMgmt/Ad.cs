@@ -102,7 +102,7 @@ namespace Synobex.PlaylistMgmt
                 else
                 {
                     serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tProd (lBusId, vcName, dtUpdDT) VALUES (?, ?, NOW())", VendorID, DisplayName);
-                    details[details.Length - 1] = Convert.ToInt64(serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, true, "SELECT LAST_INSERT_ID()"));
+                    details[details.Length - 1] = Convert.ToInt64(serverlib.Database.UtilityFunctions.GetLastIdentity(dbt));
                     serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tAd (lCopyId, vcDesc, lDuration, bLogEnabled, vcLogText, vcActionURL, bFullScreenOverride, lProdId) " +
                         "VALUES (?, ?, ?, ?, ?, ?, ?, ?)", details);
                 }
