@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.Odbc;
 using System.Data.SqlClient;
+using Synobex.BO.CustomExceptions;
 
 namespace Synobex
 {
@@ -26,6 +27,17 @@ namespace Synobex
         {
             using (OdbcConnection dbc = Open(ConnectionString))
                 return serverlib.Database.UtilityFunctions.GetDataTableWithValues(dbc, SQL, Values);
+        }
+
+        /// <summary>
+        /// The first row the SELECT gives; NoDataFoundException with the message when it gives none.
+        /// </summary>
+        internal static DataRow GetRow(string ConnectionString, string NotFoundMessage, string SQL, params object[] Values)
+        {
+            DataTable dt = GetDataTable(ConnectionString, SQL, Values);
+            if (dt.Rows.Count == 0)
+                throw new NoDataFoundException(NotFoundMessage);
+            return dt.Rows[0];
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.Odbc;
-using Synobex.BO.CustomExceptions;
 
 namespace Synobex.PlaylistMgmt
 {
@@ -56,10 +55,7 @@ namespace Synobex.PlaylistMgmt
         {
             DBConnection = DBConnStr;
             m_LanguageID = LanguageID;
-            DataTable dt = SynobexDatabase.GetDataTable(DBConnStr, SelectSQL + " WHERE a.lProdId = ?", AdID);
-            if (dt.Rows.Count == 0)
-                throw new NoDataFoundException("There is no ad with the id " + AdID + ".");
-            Load(dt.Rows[0]);
+            Load(SynobexDatabase.GetRow(DBConnStr, "There is no ad with the id " + AdID + ".", SelectSQL + " WHERE a.lProdId = ?", AdID));
         }
 
         internal Ad(string DBConnStr, DataRow Row)

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Synobex.BO.BaseNS;
-using Synobex.BO.CustomExceptions;
 
 namespace Synobex.BO.BusinessNS
 {
@@ -72,10 +71,7 @@ namespace Synobex.BO.BusinessNS
         {
             m_DBConnStr = DBConnStr;
             m_UserId = UserId;
-            DataTable dt = SynobexDatabase.GetDataTable(DBConnStr, SelectSQL + " WHERE b.lBusId = ?", BusId);
-            if (dt.Rows.Count == 0)
-                throw new NoDataFoundException("There is no business with the id " + BusId + ".");
-            Load(dt.Rows[0]);
+            Load(SynobexDatabase.GetRow(DBConnStr, "There is no business with the id " + BusId + ".", SelectSQL + " WHERE b.lBusId = ?", BusId));
         }
 
         internal Business(string DBConnStr, DataRow Row)

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Synobex.BO.BaseNS;
-using Synobex.BO.CustomExceptions;
 
 namespace Synobex.BO.BusinessNS
 {
@@ -59,10 +58,7 @@ namespace Synobex.BO.BusinessNS
         {
             m_DBConnStr = DBConnStr;
             m_UserId = UserId;
-            DataTable dt = SynobexDatabase.GetDataTable(DBConnStr, SelectSQL, StoreId);
-            if (dt.Rows.Count == 0)
-                throw new NoDataFoundException("There is no location with the id " + StoreId + ".");
-            DataRow row = dt.Rows[0];
+            DataRow row = SynobexDatabase.GetRow(DBConnStr, "There is no location with the id " + StoreId + ".", SelectSQL, StoreId);
             ID = Convert.ToInt64(row["lStoreId"]);
             LoadObjectProperties(Convert.ToInt64(row["lBusId"]), Convert.ToString(row["vcDesc"]), Convert.ToString(row["vcContactName"]), Convert.ToString(row["vcContactEmail"]),
                 Address.FromRow(row), Convert.ToString(row["vcPhone1"]), Convert.ToString(row["vcPhone2"]), Convert.ToString(row["vcFax"]), Convert.ToString(row["vcStoreCode"]),

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Synobex.BO.CustomExceptions;
 
 namespace Synobex.BO.CatalogNS
 {
@@ -37,11 +36,9 @@ namespace Synobex.BO.CatalogNS
         {
             DBConnection = DBConnStr;
             m_UserId = UserId;
-            DataTable dt = SynobexDatabase.GetDataTable(DBConnStr, "SELECT lCatId, lParentCatId, lCatTypeId, SiteId, vcDisplayName, vcDesc, vcLangCode, dtUpdDT FROM tCat " +
+            DataRow row = SynobexDatabase.GetRow(DBConnStr, "There is no catalog with the id " + CatalogId + (LanguageId == null ? "." : " in the language " + LanguageId + "."),
+                "SELECT lCatId, lParentCatId, lCatTypeId, SiteId, vcDisplayName, vcDesc, vcLangCode, dtUpdDT FROM tCat " +
                 "WHERE lCatId = ? AND (? IS NULL OR vcLangCode = ?)", CatalogId, LanguageId, LanguageId);
-            if (dt.Rows.Count == 0)
-                throw new NoDataFoundException("There is no catalog with the id " + CatalogId + (LanguageId == null ? "." : " in the language " + LanguageId + "."));
-            DataRow row = dt.Rows[0];
             CatalogID = Convert.ToInt64(row["lCatId"]);
             ParentID = row["lParentCatId"] == DBNull.Value ? 0 : Convert.ToInt64(row["lParentCatId"]);
             CatalogTypeId = Convert.ToInt64(row["lCatTypeId"]);

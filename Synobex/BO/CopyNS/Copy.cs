@@ -79,10 +79,7 @@ namespace Synobex.BO.CopyNS
         public Copy(string DBConnStr, long UserId, long CopyId)
             : this(DBConnStr, UserId)
         {
-            DataTable dt = SynobexDatabase.GetDataTable(DBConnStr, SelectSQL + " WHERE c.lCopyId = ?", CopyId);
-            if (dt.Rows.Count == 0)
-                throw new NoDataFoundException("There is no copy with the id " + CopyId + ".");
-            Load(dt.Rows[0]);
+            Load(SynobexDatabase.GetRow(DBConnStr, "There is no copy with the id " + CopyId + ".", SelectSQL + " WHERE c.lCopyId = ?", CopyId));
         }
 
         internal Copy(string DBConnStr, DataRow Row)

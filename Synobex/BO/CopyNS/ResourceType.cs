@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Synobex.BO.CustomExceptions;
 
 namespace Synobex.BO.CopyNS
 {
@@ -25,11 +24,10 @@ namespace Synobex.BO.CopyNS
         /// </summary>
         public ResourceType(string DBConnStr, long UserId, long ResourceTypeId)
         {
-            DataTable dt = SynobexDatabase.GetDataTable(DBConnStr, "SELECT vcDesc FROM tResourceType WHERE lResourceTypeId = ?", ResourceTypeId);
-            if (dt.Rows.Count == 0)
-                throw new NoDataFoundException("There is no resource type with the id " + ResourceTypeId + ".");
+            DataRow row = SynobexDatabase.GetRow(DBConnStr, "There is no resource type with the id " + ResourceTypeId + ".",
+                "SELECT vcDesc FROM tResourceType WHERE lResourceTypeId = ?", ResourceTypeId);
             ID = ResourceTypeId;
-            Description = Convert.ToString(dt.Rows[0]["vcDesc"]);
+            Description = Convert.ToString(row["vcDesc"]);
         }
     }
 
