@@ -22,7 +22,6 @@ namespace Synobex.BO.CopyNS
         private long m_BusId;
         private long? m_ResourceServerId;
         private Business m_Business;
-        private ResourceServer m_ResourceServer;
 
         public long ID { get; private set; }
         public string FilePath { get; set; }
@@ -46,21 +45,11 @@ namespace Synobex.BO.CopyNS
         }
 
         /// <summary>
-        /// The server the copy is served from; null when it names none.
+        /// The server the copy is served from; null when it names none. Only set (no page reads it).
         /// </summary>
         public ResourceServer ResourceServer
         {
-            get
-            {
-                if (m_ResourceServer == null && m_ResourceServerId.HasValue)
-                    m_ResourceServer = new ResourceServerCollection(m_DBConnStr, "lResourceServerId = " + m_ResourceServerId.Value)[0];
-                return m_ResourceServer;
-            }
-            set
-            {
-                m_ResourceServer = value;
-                m_ResourceServerId = value == null ? (long?)null : value.ID;
-            }
+            set { m_ResourceServerId = value == null ? (long?)null : value.ID; }
         }
 
         /// <summary>
