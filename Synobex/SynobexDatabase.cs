@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.Odbc;
 using System.Data.SqlClient;
+using Synobex.BO.CustomExceptions;
 
 namespace Synobex
 {
@@ -29,6 +30,17 @@ namespace Synobex
         }
 
         /// <summary>
+        /// The first row the SELECT gives; NoDataFoundException with the message when it gives none.
+        /// </summary>
+        internal static DataRow GetRow(string ConnectionString, string NotFoundMessage, string SQL, params object[] Values)
+        {
+            DataTable dt = GetDataTable(ConnectionString, SQL, Values);
+            if (dt.Rows.Count == 0)
+                throw new NoDataFoundException(NotFoundMessage);
+            return dt.Rows[0];
+        }
+
+        /// <summary>
         /// The first column of the first row (Scalar) or the number of rows changed.
         /// </summary>
         internal static object Execute(string ConnectionString, bool Scalar, string SQL, params object[] Values)
@@ -45,7 +57,7 @@ namespace Synobex
             using (OdbcConnection dbc = Open(ConnectionString))
             {
                 serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, null, false, SQL, Values);
-                return Convert.ToInt64(serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT LAST_INSERT_ID()"));
+                return Convert.ToInt64(serverlib.Database.UtilityFunctions.GetLastIdentity(dbc));
             }
         }
     }
