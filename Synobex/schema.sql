@@ -125,10 +125,12 @@ CREATE TABLE IF NOT EXISTS tCatType (
 
 CREATE TABLE IF NOT EXISTS tCat (
     lCatId BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    lParentCatId BIGINT NULL,
     SiteId INT NOT NULL,
     lCatTypeId INT NOT NULL,
     vcDisplayName VARCHAR(100) NOT NULL,
     vcDesc VARCHAR(255) NULL,
+    vcLangCode VARCHAR(10) NULL,
     lUpdUserId BIGINT NOT NULL DEFAULT 0,
     dtUpdDT DATETIME NULL,
     CONSTRAINT FK__tCat__lCatTypeId FOREIGN KEY (lCatTypeId) REFERENCES tCatType (lCatTypeId)
@@ -147,9 +149,6 @@ CREATE TABLE IF NOT EXISTS tCatGroup (
 -- their own type marks (ids fixed: PlaylistManager and the playlist page name them). A catalog's
 -- products are in tCatProd in their display order; it is written in one language.
 INSERT IGNORE INTO tCatType (lCatTypeId, vcName) VALUES (1, 'Media Playlists'), (2, 'Ad Playlist');
-
-ALTER TABLE tCat ADD COLUMN IF NOT EXISTS lParentCatId BIGINT NULL AFTER lCatId,
-    ADD COLUMN IF NOT EXISTS vcLangCode VARCHAR(10) NULL AFTER vcDesc;
 
 -- Synobex.BO.CopyNS: the media files of a site (copies), stored by their path under the site's URL
 -- base path, their kind, the server they are served from and the business they belong to.
