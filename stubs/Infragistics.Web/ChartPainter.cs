@@ -1,14 +1,17 @@
 // Stand-in drawing shared by the two chart stand-ins (UltraChart here, and the
 // System.Web.UI.DataVisualization.Charting Chart, whose project compiles this file too): draws series
-// as a PNG with System.Drawing and keeps the PNG for the image handler that serves it.
+// as a PNG with System.Drawing, keeps the PNG for the image handler that serves it and writes the <img>
+// that names it.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using System.Web;
 using System.Web.Caching;
+using System.Web.UI;
 
 namespace ChartStandIn
 {
@@ -198,6 +201,23 @@ namespace ChartStandIn
             string key = Guid.NewGuid().ToString("N");
             HttpRuntime.Cache.Insert(Prefix + key, png, null, Cache.NoAbsoluteExpiration, TimeSpan.FromMinutes(20));
             return key;
+        }
+
+        /// <summary>
+        /// Draws the chart, keeps its PNG and writes the control's &lt;img&gt; (its id, the chart's title as alt
+        /// text, the size) whose URL, the handler's path with the PNG's key, answers with it. Attributes the
+        /// writer holds already (an image map's usemap) go on the &lt;img&gt; too.
+        /// </summary>
+        public static void RenderImage(HtmlTextWriter writer, Control control, string handlerPath, ChartPainter chart, int width, int height)
+        {
+            string key = Store(chart.ToPng(width, height));
+            writer.AddAttribute(HtmlTextWriterAttribute.Id, control.ClientID);
+            writer.AddAttribute(HtmlTextWriterAttribute.Src, control.ResolveUrl(handlerPath + "?i=" + key));
+            writer.AddAttribute(HtmlTextWriterAttribute.Alt, chart.Title ?? string.Empty);
+            writer.AddAttribute(HtmlTextWriterAttribute.Width, width.ToString(CultureInfo.InvariantCulture));
+            writer.AddAttribute(HtmlTextWriterAttribute.Height, height.ToString(CultureInfo.InvariantCulture));
+            writer.RenderBeginTag(HtmlTextWriterTag.Img);
+            writer.RenderEndTag();
         }
 
         /// <summary>Answers the request with the PNG its query's key names, or 404 when it is not (or no longer) kept.</summary>

@@ -99,14 +99,7 @@ namespace Infragistics.WebUI.UltraWebChart
         protected override void Render(HtmlTextWriter writer)
         {
             int width = Width.IsEmpty ? 700 : (int)Width.Value, height = Height.IsEmpty ? 350 : (int)Height.Value;
-            string key = ChartImages.Store(Draw().ToPng(width, height));
-            writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID);
-            writer.AddAttribute(HtmlTextWriterAttribute.Src, ResolveUrl("~/UltraChartImage.axd?i=" + key));
-            writer.AddAttribute(HtmlTextWriterAttribute.Alt, TitleTop.Text ?? string.Empty);
-            writer.AddAttribute(HtmlTextWriterAttribute.Width, width.ToString(CultureInfo.InvariantCulture));
-            writer.AddAttribute(HtmlTextWriterAttribute.Height, height.ToString(CultureInfo.InvariantCulture));
-            writer.RenderBeginTag(HtmlTextWriterTag.Img);
-            writer.RenderEndTag();
+            ChartImages.RenderImage(writer, this, "~/UltraChartImage.axd", Draw(), width, height);
         }
 
         /// <summary>The bound table as a chart: its first time or text column is the x axis, its numeric columns the series.</summary>

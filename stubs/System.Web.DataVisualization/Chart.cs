@@ -199,17 +199,10 @@ namespace System.Web.UI.DataVisualization.Charting
                 }
                 chart.Series.Add(plot);
             }
-            string key = ChartImages.Store(chart.ToPng(width, height));
 
             string map = ClientID + "ImageMap";
-            writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID);
-            writer.AddAttribute(HtmlTextWriterAttribute.Src, ResolveUrl("~/ChartImg.axd?i=" + key));
-            writer.AddAttribute(HtmlTextWriterAttribute.Alt, chart.Title ?? string.Empty);
-            writer.AddAttribute(HtmlTextWriterAttribute.Width, width.ToString(CultureInfo.InvariantCulture));
-            writer.AddAttribute(HtmlTextWriterAttribute.Height, height.ToString(CultureInfo.InvariantCulture));
             writer.AddAttribute("usemap", "#" + map);
-            writer.RenderBeginTag(HtmlTextWriterTag.Img);
-            writer.RenderEndTag();
+            ChartImages.RenderImage(writer, this, "~/ChartImg.axd", chart, width, height);
             writer.AddAttribute(HtmlTextWriterAttribute.Name, map);
             writer.AddAttribute(HtmlTextWriterAttribute.Id, map);
             writer.RenderBeginTag("map");
