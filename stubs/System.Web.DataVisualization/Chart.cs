@@ -56,8 +56,7 @@ namespace System.Web.UI.DataVisualization.Charting
 
     public class ChartArea : ChartNamedElement
     {
-        private readonly Axis axisX = new Axis(), axisY = new Axis();
-        public Axis AxisX { get { return axisX; } }
+        private readonly Axis axisY = new Axis();
         public Axis AxisY { get { return axisY; } }
     }
 
