@@ -67,7 +67,7 @@ namespace Krystalware.SlickUpload.Controls
             HttpPostedFile posted = Page.Request.Files[UniqueID];
             if (posted == null || string.IsNullOrEmpty(posted.FileName))
                 return false;
-            UploadedFile file = new UploadedFile(Path.GetFileName(posted.FileName.Replace('\\', '/')), posted.ContentType, posted.ContentLength);
+            UploadedFile file = new UploadedFile(Path.GetFileName(posted.FileName.Replace('\\', '/')), posted.ContentLength);
             file.LocationInfo["fileName"] = string.Empty;
             UploadStatus status;
             try

@@ -5,17 +5,15 @@ namespace Krystalware.SlickUpload
 {
     public class UploadedFile
     {
-        public UploadedFile(string clientName, string contentType, long contentLength)
+        public UploadedFile(string clientName, long contentLength)
         {
             ClientName = clientName;
-            ContentType = contentType;
             ContentLength = contentLength;
             LocationInfo = new Dictionary<string, string>();
         }
 
         /// <summary>The file's name on the client, without its folder.</summary>
         public string ClientName { get; private set; }
-        public string ContentType { get; private set; }
         public long ContentLength { get; private set; }
         /// <summary>Where the file was saved: "fileName" holds its full path on the server.</summary>
         public Dictionary<string, string> LocationInfo { get; private set; }
