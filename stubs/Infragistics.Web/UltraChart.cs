@@ -73,8 +73,7 @@ namespace Infragistics.UltraChart.Resources.Appearance
         public void DataBind()
         {
             DataTable table = DataSource as DataTable;
-            DataView view = DataSource as DataView;
-            Bound = table != null ? table.Copy() : view != null ? view.ToTable() : null;
+            Bound = table != null ? table.Copy() : null;
         }
     }
 }
