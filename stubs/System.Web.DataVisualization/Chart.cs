@@ -56,8 +56,7 @@ namespace System.Web.UI.DataVisualization.Charting
 
     public class ChartArea : ChartNamedElement
     {
-        private readonly Axis axisX = new Axis(), axisY = new Axis();
-        public Axis AxisX { get { return axisX; } }
+        private readonly Axis axisY = new Axis();
         public Axis AxisY { get { return axisY; } }
     }
 
@@ -199,17 +198,10 @@ namespace System.Web.UI.DataVisualization.Charting
                 }
                 chart.Series.Add(plot);
             }
-            string key = ChartImages.Store(chart.ToPng(width, height));
 
             string map = ClientID + "ImageMap";
-            writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID);
-            writer.AddAttribute(HtmlTextWriterAttribute.Src, ResolveUrl("~/ChartImg.axd?i=" + key));
-            writer.AddAttribute(HtmlTextWriterAttribute.Alt, chart.Title ?? string.Empty);
-            writer.AddAttribute(HtmlTextWriterAttribute.Width, width.ToString(CultureInfo.InvariantCulture));
-            writer.AddAttribute(HtmlTextWriterAttribute.Height, height.ToString(CultureInfo.InvariantCulture));
             writer.AddAttribute("usemap", "#" + map);
-            writer.RenderBeginTag(HtmlTextWriterTag.Img);
-            writer.RenderEndTag();
+            ChartImages.RenderImage(writer, this, "~/ChartImg.axd", chart, width, height);
             writer.AddAttribute(HtmlTextWriterAttribute.Name, map);
             writer.AddAttribute(HtmlTextWriterAttribute.Id, map);
             writer.RenderBeginTag("map");
