@@ -62,13 +62,7 @@ namespace serverlib.Reports.KioskHistory
             }
             sql += " ORDER BY h.timestamp, h.kiosk_id";
 
-            if (dbc != null)
-                return UtilityFunctions.GetDataTableWithValues(dbc, sql, values);
-            using (IDbConnection conn = UtilityFunctions.GetDBConnection())
-            {
-                conn.Open();
-                return UtilityFunctions.GetDataTableWithValues(conn, sql, values);
-            }
+            return UtilityFunctions.GetDataTableWithValues(dbc, sql, values);
         }
     }
 }
