@@ -73,7 +73,7 @@ namespace serverlib.Projects
             using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
             {
                 dbc.Open();
-                serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, null, false, "UPDATE tbl_kiosk SET download_rel_ID = ? WHERE project_ID = ?", RevId, ProjectId);
+                CS_Utility_Lib.Database.Utils.ExecuteNonQuery(SQLStrings.GetProjToolsProjRevUpdate(ProjectId, RevId), dbc);
             }
             Kiosks.ServerCommands.Utilities.PushCommandToKiosks(GetKioskIdsForProjId(ProjectId, true), Kiosks.ServerCommands.ServerCommandValues.PerformUpdate, DateTime.Now, false);
         }
