@@ -104,27 +104,47 @@ namespace serverlib.Users.Membership
                 using (IDbTransaction dbt = dbc.BeginTransaction())
                 {
                     foreach (UserGroupMembership ugm in _UGA_Deleted)
-                    {
-                        Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_role_custom_group WHERE user_id = ? AND group_id = ?", _user_id, ugm.GroupID);
-                        Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_group_members WHERE group_member_id = ?", ugm.MembershipID);
-                    }
+                        MembershipRows.Delete(dbc, dbt, "group", _user_id, ugm.GroupID, ugm.MembershipID);
                     foreach (UserGroupMembership ugm in _UGA_Array)
                     {
                         if (ugm.ImplicitMembership || (ugm.MembershipID != 0 && !ugm.fChanged)) continue;
-                        object role = ugm.RoleID == 0 ? null : (object)ugm.RoleID;
-                        if (ugm.MembershipID == 0)
-                            Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_group_members (user_id, group_id, role_id) VALUES (?, ?, ?)", _user_id, ugm.GroupID, role);
-                        else
-                            Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "UPDATE tbl_group_members SET role_id = ? WHERE group_member_id = ?", role, ugm.MembershipID);
-                        Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_role_custom_group WHERE user_id = ? AND group_id = ?", _user_id, ugm.GroupID);
-                        if (ugm.RoleID != 0) continue;
-                        foreach (string perm in ugm.CustomPermissions)
-                            Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_role_custom_group (user_id, group_id, perm_guid) VALUES (?, ?, ?)", _user_id, ugm.GroupID, perm);
+                        MembershipRows.Write(dbc, dbt, "group", _user_id, ugm.GroupID, ugm.MembershipID, ugm.RoleID, ugm.CustomPermissions);
                     }
                     dbt.Commit();
                 }
             }
             LoadMemberships();
+        }
+    }
+
+    /// <summary>
+    /// The rows of one explicit site, group or project membership: tbl_&lt;level&gt;_members and, for a
+    /// custom role (0), its permissions in tbl_role_custom_&lt;level&gt;. Level is "site", "group" or
+    /// "project".
+    /// </summary>
+    internal static class MembershipRows
+    {
+        internal static void Delete(IDbConnection dbc, IDbTransaction dbt, string Level, int UserId, int ItemId, int MembershipId)
+        {
+            Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_role_custom_" + Level + " WHERE user_id = ? AND " + Level + "_id = ?", UserId, ItemId);
+            Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_" + Level + "_members WHERE " + Level + "_member_id = ?", MembershipId);
+        }
+
+        /// <summary>
+        /// Adds the membership row (MembershipId 0) or updates it, and writes the custom permissions
+        /// again.
+        /// </summary>
+        internal static void Write(IDbConnection dbc, IDbTransaction dbt, string Level, int UserId, int ItemId, int MembershipId, int RoleId, string[] CustomPermissions)
+        {
+            object role = RoleId == 0 ? null : (object)RoleId;
+            if (MembershipId == 0)
+                Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_" + Level + "_members (user_id, " + Level + "_id, role_id) VALUES (?, ?, ?)", UserId, ItemId, role);
+            else
+                Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "UPDATE tbl_" + Level + "_members SET " + Level + "_id = ?, role_id = ? WHERE " + Level + "_member_id = ?", ItemId, role, MembershipId);
+            Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_role_custom_" + Level + " WHERE user_id = ? AND " + Level + "_id = ?", UserId, ItemId);
+            if (RoleId != 0) return;
+            foreach (string perm in CustomPermissions)
+                Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_role_custom_" + Level + " (user_id, " + Level + "_id, perm_guid) VALUES (?, ?, ?)", UserId, ItemId, perm);
         }
     }
 }

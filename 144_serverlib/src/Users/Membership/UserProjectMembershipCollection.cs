@@ -179,22 +179,11 @@ namespace serverlib.Users.Membership
                 using (IDbTransaction dbt = dbc.BeginTransaction())
                 {
                     foreach (UserProjectMembership upm in this._UPA_Deleted)
-                    {
-                        serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_role_custom_project WHERE user_id = ? AND project_id = ?", this._user_id, upm.ProjectID);
-                        serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_project_members WHERE project_member_id = ?", upm.MembershipID);
-                    }
+                        MembershipRows.Delete(dbc, dbt, "project", this._user_id, upm.ProjectID, upm.MembershipID);
                     foreach (UserProjectMembership upm in this._UPA_Array)
                     {
                         if (upm.ImplicitMembership || (upm.MembershipID != 0 && !upm.fChanged)) continue;
-                        object role = upm.RoleID == 0 ? null : (object)upm.RoleID;
-                        if (upm.MembershipID == 0)
-                            serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_project_members (user_id, project_id, role_id) VALUES (?, ?, ?)", this._user_id, upm.ProjectID, role);
-                        else
-                            serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "UPDATE tbl_project_members SET role_id = ? WHERE project_member_id = ?", role, upm.MembershipID);
-                        serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_role_custom_project WHERE user_id = ? AND project_id = ?", this._user_id, upm.ProjectID);
-                        if (upm.RoleID != 0) continue;
-                        foreach (string perm in upm.CustomPermissions)
-                            serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_role_custom_project (user_id, project_id, perm_guid) VALUES (?, ?, ?)", this._user_id, upm.ProjectID, perm);
+                        MembershipRows.Write(dbc, dbt, "project", this._user_id, upm.ProjectID, upm.MembershipID, upm.RoleID, upm.CustomPermissions);
                     }
                     dbt.Commit();
                 }

@@ -376,22 +376,11 @@ namespace serverlib.Users.Membership
                 using (IDbTransaction dbt = dbc.BeginTransaction())
                 {
                     foreach (UserSiteMembership usm in _USA_Deleted)
-                    {
-                        serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_role_custom_site WHERE user_id = ? AND site_id = ?", _user_id, usm.SiteID);
-                        serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_site_members WHERE site_member_id = ?", usm.MembershipID);
-                    }
+                        MembershipRows.Delete(dbc, dbt, "site", _user_id, usm.SiteID, usm.MembershipID);
                     foreach (UserSiteMembership usm in _USA_Array)
                     {
                         if (usm.ImplicitMembership || (usm.MembershipID != 0 && !usm.fChanged)) continue;
-                        object role = usm.RoleID == 0 ? null : (object)usm.RoleID;
-                        if (usm.MembershipID == 0)
-                            serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_site_members (user_id, site_id, role_id) VALUES (?, ?, ?)", _user_id, usm.SiteID, role);
-                        else
-                            serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "UPDATE tbl_site_members SET site_id = ?, role_id = ? WHERE site_member_id = ?", usm.SiteID, role, usm.MembershipID);
-                        serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "DELETE FROM tbl_role_custom_site WHERE user_id = ? AND site_id = ?", _user_id, usm.SiteID);
-                        if (usm.RoleID != 0) continue;
-                        foreach (string perm in usm.CustomPermissions)
-                            serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, dbt, false, "INSERT INTO tbl_role_custom_site (user_id, site_id, perm_guid) VALUES (?, ?, ?)", _user_id, usm.SiteID, perm);
+                        MembershipRows.Write(dbc, dbt, "site", _user_id, usm.SiteID, usm.MembershipID, usm.RoleID, usm.CustomPermissions);
                     }
                     dbt.Commit();
                 }
