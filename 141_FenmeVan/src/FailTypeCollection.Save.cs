@@ -57,7 +57,7 @@ namespace FenmeVan
 
 				using (OdbcTransaction trans = dbConn.BeginTransaction())
 				{
-					Exec(dbConn, trans, "INSERT INTO tbl_status_hist (kiosk_id, severity_level, status_timestamp, manual_change) VALUES (?, ?, ?, ?)",
+					serverlib.Database.UtilityFunctions.ExecuteWithValues(dbConn, trans, false, "INSERT INTO tbl_status_hist (kiosk_id, severity_level, status_timestamp, manual_change) VALUES (?, ?, ?, ?)",
 						_kiosk_id, (int)NewStatus, DateTime.Now, ManualChange ? 1 : 0);
 					_statushist_id = Convert.ToInt32(serverlib.Database.UtilityFunctions.GetLastIdentity(trans));
 
@@ -68,7 +68,7 @@ namespace FenmeVan
 							ft.StatusHistDetId = 0;
 							continue;
 						}
-						Exec(dbConn, trans, "INSERT INTO tbl_status_hist_det (statushist_id, failtype_id, fail_count, triggered) VALUES (?, ?, ?, ?)",
+						serverlib.Database.UtilityFunctions.ExecuteWithValues(dbConn, trans, false, "INSERT INTO tbl_status_hist_det (statushist_id, failtype_id, fail_count, triggered) VALUES (?, ?, ?, ?)",
 							_statushist_id, (int)ft.FailTypeId, ft.CurrentCount, ft.IsTriggered ? 1 : 0);
 						ft.StatusHistDetId = Convert.ToInt32(serverlib.Database.UtilityFunctions.GetLastIdentity(trans));
 					}
@@ -87,19 +87,6 @@ namespace FenmeVan
 			{
 				if (wasClosed)
 					try { dbConn.Close(); } catch (Exception) {}
-			}
-		}
-
-		/// <summary>
-		/// Runs one statement with its values in the transaction.
-		/// </summary>
-		private static void Exec(OdbcConnection dbConn, OdbcTransaction trans, string sql, params object[] values)
-		{
-			using (OdbcCommand cmd = new OdbcCommand(sql, dbConn, trans))
-			{
-				foreach (object v in values)
-					cmd.Parameters.AddWithValue("@p" + cmd.Parameters.Count, v);
-				cmd.ExecuteNonQuery();
 			}
 		}
 	}
