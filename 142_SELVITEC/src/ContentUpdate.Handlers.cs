@@ -51,7 +51,7 @@ namespace SELVITEC
                 MergeTables(TableMergeTypes.ContentRevisions, ref dtAll, part);
             }
 
-            DataTable settings = Globals.UtilityFunctions.Table(dbConn, null, "SELECT tbl_project.file_server_host AS p_host, tbl_project.url_base_path AS p_url, tbl_project.file_server_host_use_ssl AS p_ssl,"
+            DataTable settings = serverlib.Database.UtilityFunctions.GetDataTableWithValues(dbConn, "SELECT tbl_project.file_server_host AS p_host, tbl_project.url_base_path AS p_url, tbl_project.file_server_host_use_ssl AS p_ssl,"
                 + " tbl_site.file_server_host AS s_host, tbl_site.url_base_path AS s_url, tbl_site.file_server_host_use_ssl AS s_ssl"
                 + " FROM tbl_project INNER JOIN tbl_site ON tbl_project.site_id = tbl_site.site_id WHERE tbl_project.Project_ID = ?", ProjectID);
             string file_server = null, url_base = null;

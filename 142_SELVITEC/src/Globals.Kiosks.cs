@@ -103,41 +103,19 @@ namespace SELVITEC
             }
 
             /// <summary>
-            /// One statement with positional ? parameters (null values are sent as NULL).
-            /// </summary>
-            static OdbcCommand Command(OdbcConnection conn, OdbcTransaction trans, String query, Object[] values)
-            {
-                var cmd = new OdbcCommand(query, conn, trans);
-                for (int n = 0; n < values.Length; n++)
-                {
-                    cmd.Parameters.AddWithValue("@p" + n, NullToDBNull(values[n]));
-                }
-                return cmd;
-            }
-
-            /// <summary>
-            /// Runs the statement and returns the first column of the first row, or null.
+            /// Runs one statement with positional ? parameters (null values are sent as NULL) and
+            /// returns the first column of the first row, or null.
             /// </summary>
             static internal Object Scalar(OdbcConnection conn, OdbcTransaction trans, String query, params Object[] values)
             {
-                using (var cmd = Command(conn, trans, query, values))
+                using (var cmd = new OdbcCommand(query, conn, trans))
                 {
+                    for (int n = 0; n < values.Length; n++)
+                    {
+                        cmd.Parameters.AddWithValue("@p" + n, NullToDBNull(values[n]));
+                    }
                     return cmd.ExecuteScalar();
                 }
-            }
-
-            /// <summary>
-            /// Runs the query and returns its rows.
-            /// </summary>
-            static internal DataTable Table(OdbcConnection conn, OdbcTransaction trans, String query, params Object[] values)
-            {
-                var dt = new DataTable();
-                using (var cmd = Command(conn, trans, query, values))
-                using (var da = new OdbcDataAdapter(cmd))
-                {
-                    da.Fill(dt);
-                }
-                return dt;
             }
 
             /// <summary>

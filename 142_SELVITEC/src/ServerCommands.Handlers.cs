@@ -45,7 +45,7 @@ namespace SELVITEC
                 string query = "SELECT " + Globals.Constants.TOP1 + "server_cmd_id, cmd FROM tbl_server_cmd WHERE kiosk_id = ? AND cmd_sent_server_ts IS NULL"
                     + " AND ((use_kiosk_time = 0 AND cmd_runafter_ts <= ?) OR (use_kiosk_time <> 0 AND cmd_runafter_ts <= ?))"
                     + " ORDER BY cmd_runafter_ts, cmd_added_ts" + Globals.Constants.LIMIT1;
-                DataTable due = Globals.UtilityFunctions.Table(DBConn, trans, query, kioskId, serverNow, kioskNow);
+                DataTable due = serverlib.Database.UtilityFunctions.GetDataTableWithValues(DBConn, trans, query, kioskId, serverNow, kioskNow);
                 if (due.Rows.Count > 0)
                 {
                     cmd = Convert.ToInt32(due.Rows[0]["cmd"]);
@@ -93,7 +93,7 @@ namespace SELVITEC
                         { "kiosk_screenshot_id", req.JpegID.ToString() }, { "kiosk_id", kioskId }, { "server_ts", req.ServerTimestamp },
                         { "kiosk_ts", (object)req.KioskTimestamp ?? req.ServerTimestamp }, { "screenshot_path", path } }, false);
 
-                    DataTable all = Globals.UtilityFunctions.Table(DBConn, trans, "SELECT kiosk_screenshot_id, screenshot_path FROM tbl_kiosk_screenshot WHERE kiosk_id = ? ORDER BY server_ts DESC", kioskId);
+                    DataTable all = serverlib.Database.UtilityFunctions.GetDataTableWithValues(DBConn, trans, "SELECT kiosk_screenshot_id, screenshot_path FROM tbl_kiosk_screenshot WHERE kiosk_id = ? ORDER BY server_ts DESC", kioskId);
                     for (int i = max; i < all.Rows.Count; i++)
                     {
                         Globals.UtilityFunctions.Scalar(DBConn, trans, "DELETE FROM tbl_kiosk_screenshot WHERE kiosk_screenshot_id = ?", all.Rows[i]["kiosk_screenshot_id"]);

@@ -937,7 +937,16 @@ namespace serverlib.Database
         /// </summary>
         public static DataTable GetDataTableWithValues(IDbConnection dbc, string SQL, params object[] Values)
         {
-            using (OdbcCommand cmd = (OdbcCommand)CommandWithValues(dbc, null, SQL, Values))
+            return GetDataTableWithValues(dbc, null, SQL, Values);
+        }
+
+        /// <summary>
+        /// Reads the rows of one query with its values as ? parameters, on the transaction when one
+        /// is given.
+        /// </summary>
+        public static DataTable GetDataTableWithValues(IDbConnection dbc, IDbTransaction dbt, string SQL, params object[] Values)
+        {
+            using (OdbcCommand cmd = (OdbcCommand)CommandWithValues(dbc, dbt, SQL, Values))
             using (OdbcDataAdapter da = new OdbcDataAdapter(cmd))
             {
                 DataTable dt = new DataTable();
