@@ -20,11 +20,6 @@ namespace serverlib.Users.Roles
         private int _site_id;
         private List<string> _perms = new List<string>();
 
-        public int RoleID
-        {
-            get { return this._role_id; }
-        }
-
         public string RoleName
         {
             get { return this._role_name; }
@@ -84,7 +79,7 @@ namespace serverlib.Users.Roles
             return -1;
         }
 
-        public void LoadSettings()
+        private void LoadSettings()
         {
             using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
             {
