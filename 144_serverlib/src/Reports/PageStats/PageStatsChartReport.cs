@@ -15,9 +15,7 @@ namespace serverlib.Reports.PageStats
 		/// </summary>
 		public static DataTable GetPageStatsChartByDayDT(DateTime StartDate, DateTime EndDate, serverlib.Reports.KioskTimezoneType ktt, string KIDs)
 		{
-			bool DTIsInUTC = false;
-			string DTFname = PageStatsReport.GetFieldNameForKTT(ktt, ref DTIsInUTC);
-			DataTable dt = serverlib.Reports.ChartTotals.Sum("tbl_kiosk_stats_det", DTFname, DTIsInUTC, "1", KIDs, StartDate, EndDate, true, "page_day", "page_count");
+			DataTable dt = serverlib.Reports.ChartTotals.Read(SQLStrings.GetPageStatsChartByDaySQL(StartDate, EndDate, ktt, KIDs), false);
 			InsertDates(StartDate.Date, EndDate.Date, ref dt);
 			return dt;
 		}
@@ -27,9 +25,7 @@ namespace serverlib.Reports.PageStats
 		/// </summary>
 		public static DataTable GetPageStatsChartByHourDT(DateTime SelectedDate, serverlib.Reports.KioskTimezoneType ktt, string KIDs)
 		{
-			bool DTIsInUTC = false;
-			string DTFname = PageStatsReport.GetFieldNameForKTT(ktt, ref DTIsInUTC);
-			DataTable dt = serverlib.Reports.ChartTotals.Sum("tbl_kiosk_stats_det", DTFname, DTIsInUTC, "1", KIDs, SelectedDate, SelectedDate, false, "page_hour", "page_count");
+			DataTable dt = serverlib.Reports.ChartTotals.Read(SQLStrings.GetPageStatsChartByHourSQL(SelectedDate, ktt, KIDs), true);
 			InsertHours(ref dt);
 			return dt;
 		}

@@ -20,9 +20,7 @@ namespace serverlib.Reports.PagesPrinted
         /// </summary>
         public static DataTable GetPagesPrintedChartByDayDT(DateTime StartDate, DateTime EndDate, serverlib.Reports.KioskTimezoneType ktt, string KIDs)
         {
-            bool DTIsInUTC = false;
-            string DTFname = serverlib.Reports.PageStats.PageStatsReport.GetFieldNameForKTT(ktt, ref DTIsInUTC);
-            DataTable dt = serverlib.Reports.ChartTotals.Sum("tbl_kiosk_stats_det", DTFname, DTIsInUTC, "print_count", KIDs, StartDate, EndDate, true, "page_day", "prnt_cnt");
+            DataTable dt = serverlib.Reports.ChartTotals.Read(SQLStrings.GetPagePrintedChartByDaySQL(StartDate, EndDate, ktt, KIDs), false);
             InsertDates(StartDate.Date, EndDate.Date, ref dt);
             return dt;
         }
@@ -32,9 +30,7 @@ namespace serverlib.Reports.PagesPrinted
         /// </summary>
         public static DataTable GetPagesPrintedChartByHourDT(DateTime SelectedDate, serverlib.Reports.KioskTimezoneType ktt, string KIDs)
         {
-            bool DTIsInUTC = false;
-            string DTFname = serverlib.Reports.PageStats.PageStatsReport.GetFieldNameForKTT(ktt, ref DTIsInUTC);
-            DataTable dt = serverlib.Reports.ChartTotals.Sum("tbl_kiosk_stats_det", DTFname, DTIsInUTC, "print_count", KIDs, SelectedDate, SelectedDate, false, "page_hour", "prnt_cnt");
+            DataTable dt = serverlib.Reports.ChartTotals.Read(SQLStrings.GetPagePrintedChartByHourSQL(SelectedDate, ktt, KIDs), true);
             InsertHours(ref dt);
             return dt;
         }

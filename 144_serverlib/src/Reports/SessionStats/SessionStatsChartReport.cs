@@ -6,28 +6,24 @@ namespace serverlib.Reports.SessionStats
     public class SessionStatsChartReport
     {
         /// <summary>
-        /// Sessions begun per day (session_day, session_count) from StartDate to EndDate for the
+        /// Sessions ended per day (session_day, session_count) from StartDate to EndDate for the
         /// kiosks of the comma-separated KIDs list; once a day has sessions, every day of the range
         /// has a row.
         /// </summary>
         public static DataTable GetSessionStatsChartByDayDT(DateTime StartDate, DateTime EndDate, KioskTimezoneType ktt, String KIDs)
         {
-            Boolean DataIsUTC = false;
-            String startFieldName = SessionStatsReport.GetStartFieldNameForKTT(ktt, ref DataIsUTC);
-            DataTable dt = ChartTotals.Sum("tbl_kiosk_stats_master", startFieldName, DataIsUTC, "1", KIDs, StartDate, EndDate, true, "session_day", "session_count");
+            DataTable dt = ChartTotals.Read(SQLStrings.GetSessionStatsChartByDaySQL(StartDate, EndDate, ktt, KIDs), false);
             InsertDates(StartDate.Date, EndDate.Date, ref dt);
             return dt;
         }
 
         /// <summary>
-        /// Sessions begun per hour of one day (session_hour, session_count), a row for every hour
+        /// Sessions ended per hour of one day (session_hour, session_count), a row for every hour
         /// from 0 to 23.
         /// </summary>
         public static DataTable GetSessionStatsChartByHourDT(DateTime SelectedDate, KioskTimezoneType ktt, String KIDs)
         {
-            Boolean DataIsUTC = false;
-            String startFieldName = SessionStatsReport.GetStartFieldNameForKTT(ktt, ref DataIsUTC);
-            DataTable dt = ChartTotals.Sum("tbl_kiosk_stats_master", startFieldName, DataIsUTC, "1", KIDs, SelectedDate, SelectedDate, false, "session_hour", "session_count");
+            DataTable dt = ChartTotals.Read(SQLStrings.GetSessionStatsChartByHourSQL(SelectedDate, ktt, KIDs), true);
             InsertHours(ref dt);
             return dt;
         }
