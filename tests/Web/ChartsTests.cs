@@ -337,16 +337,9 @@ namespace Tests.Web
             Match img = Regex.Match(b.Html, "<img[^>]*id=\"[A-Za-z0-9_]*" + id + "\"[^>]*>");
             Assert.True(img.Success, "No chart " + id + " on " + b.Url);
             string src = WebUtility.HtmlDecode(Regex.Match(img.Value, "src=\"([^\"]+)\"").Groups[1].Value);
-            using (var r = (HttpWebResponse)Browser.Request(new Uri(new Uri(b.Url), src).ToString(), null, null))
-            using (var ms = new MemoryStream())
-            {
-                Assert.Equal(HttpStatusCode.OK, r.StatusCode);
-                Assert.Equal("image/png", r.ContentType);
-                r.GetResponseStream().CopyTo(ms);
-                var chart = new ChartImage { Png = ms.ToArray(), Alt = WebUtility.HtmlDecode(Regex.Match(img.Value, "alt=\"([^\"]*)\"").Groups[1].Value) };
-                chart.Bitmap = new Bitmap(new MemoryStream(chart.Png));
-                return chart;
-            }
+            var chart = new ChartImage { Png = b.Download(src, "image/png"), Alt = WebUtility.HtmlDecode(Regex.Match(img.Value, "alt=\"([^\"]*)\"").Groups[1].Value) };
+            chart.Bitmap = new Bitmap(new MemoryStream(chart.Png));
+            return chart;
         }
     }
 }

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Net;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using KioskClient;
 using serverlib.Kiosks;
@@ -236,9 +235,9 @@ namespace Tests.Web
             Match thumb = Regex.Match(b.Html, "<img src='(/screenshotimgsvc.aspx\\?size=1&ssid=([^']+))'");
             Assert.True(thumb.Success, "No screenshot thumbnail");
 
-            using (var full = Image.FromStream(new MemoryStream(b.Download("screenshotimgsvc.aspx?ssid=" + thumb.Groups[2].Value))))
+            using (var full = Image.FromStream(new MemoryStream(b.Download("screenshotimgsvc.aspx?ssid=" + thumb.Groups[2].Value, "image/jpeg"))))
                 Assert.Equal(new Size(320, 200), full.Size);
-            using (var small = Image.FromStream(new MemoryStream(b.Download(thumb.Groups[1].Value))))
+            using (var small = Image.FromStream(new MemoryStream(b.Download(thumb.Groups[1].Value, "image/jpeg"))))
                 Assert.Equal(new Size(150, 94), small.Size);
 
             string box = Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
@@ -275,23 +274,6 @@ namespace Tests.Web
             Assert.DoesNotContain("<td>" + k2 + "</td>", b.Html);
             Assert.Equal(before - 2, int.Parse(ConsoleSite.Sql("SELECT COUNT(*) FROM tbl_kiosk")));
             Assert.Equal("0", ConsoleSite.Sql("SELECT COUNT(*) FROM tbl_kiosk WHERE kiosk_name IN (?, ?)", k1, k2));
-        }
-    }
-
-    static class GroupsKiosksBrowser
-    {
-        /// <summary>The bytes of a file (an image) fetched in the browser's session, as an img element loads it.</summary>
-        public static byte[] Download(this Browser b, string path)
-        {
-            var cookies = (CookieContainer)typeof(Browser).GetField("_cookies", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(b);
-            using (var r = (HttpWebResponse)Browser.Request(new Uri(new Uri(b.Url), path).ToString(), cookies, null))
-            using (var ms = new MemoryStream())
-            {
-                Assert.Equal(HttpStatusCode.OK, r.StatusCode);
-                Assert.Equal("image/jpeg", r.ContentType);
-                r.GetResponseStream().CopyTo(ms);
-                return ms.ToArray();
-            }
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -215,48 +214,6 @@ namespace Tests.Web
             Match m = Regex.Match(b.Html, "<a[^>]*id=\"([A-Za-z0-9_]*_)?" + id + "\"[^>]*>");
             Assert.True(m.Success, "No link " + id + " on " + b.Url);
             b.Open(new Uri(new Uri(b.Url), WebUtility.HtmlDecode(Regex.Match(m.Value, "href=\"([^\"]*)\"").Groups[1].Value)).ToString());
-        }
-
-        /// <summary>
-        /// Posts the page's form as multipart/form-data with one file, as the upload control's
-        /// script does (a plain submit of the form), and shows the answer (or the page it redirects to).
-        /// </summary>
-        public static void Upload(this Browser b, IDictionary<string, string> fields, string fileField, string fileName, byte[] content)
-        {
-            var values = new Dictionary<string, string>();
-            foreach (Match m in Regex.Matches(b.Html, "<input[^>]*type=\"hidden\"[^>]*>"))
-            {
-                Match name = Regex.Match(m.Value, "\\sname=\"([^\"]*)\""), value = Regex.Match(m.Value, "\\svalue=\"([^\"]*)\"");
-                if (name.Success) values[name.Groups[1].Value] = WebUtility.HtmlDecode(value.Groups[1].Value);
-            }
-            foreach (var kv in fields) values[kv.Key] = kv.Value;
-            string boundary = "----upload" + Guid.NewGuid().ToString("N");
-            var body = new MemoryStream();
-            Action<string> write = text => { byte[] bytes = Encoding.UTF8.GetBytes(text); body.Write(bytes, 0, bytes.Length); };
-            foreach (var kv in values)
-                write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + kv.Key + "\"\r\n\r\n" + kv.Value + "\r\n");
-            write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
-            body.Write(content, 0, content.Length);
-            write("\r\n--" + boundary + "--\r\n");
-
-            var req = (HttpWebRequest)WebRequest.Create(b.Url);
-            req.Method = "POST";
-            req.AllowAutoRedirect = false;
-            req.UserAgent = b.UserAgent;
-            req.CookieContainer = (CookieContainer)typeof(Browser).GetField("_cookies", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(b);
-            req.ContentType = "multipart/form-data; boundary=" + boundary;
-            using (var s = req.GetRequestStream()) body.WriteTo(s);
-            using (var r = (HttpWebResponse)req.GetResponse())
-            {
-                if (r.StatusCode == HttpStatusCode.Redirect)
-                {
-                    b.Open(new Uri(new Uri(b.Url), r.Headers["Location"]).ToString());
-                    return;
-                }
-                Assert.Equal(HttpStatusCode.OK, r.StatusCode);
-                using (var reader = new StreamReader(r.GetResponseStream()))
-                    typeof(Browser).GetProperty("Html").SetValue(b, reader.ReadToEnd());
-            }
         }
     }
 }
