@@ -299,49 +299,4 @@ namespace Tests.Web
             Assert.True(int.Parse(missed.Groups[1].Value) > 0);
         }
     }
-
-    /// <summary>What the add-on tests do on a page beside the Browser's own helpers.</summary>
-    static class AddonPages
-    {
-        /// <summary>Presses a kbutton (its inner link's post-back) with the given fields.</summary>
-        public static HttpStatusCode Press(this Browser b, string kbutton, Dictionary<string, string> fields = null)
-        {
-            return b.Post(fields ?? new Dictionary<string, string>(), eventTarget: b.NameOf(kbutton + "_l_button"));
-        }
-
-        /// <summary>The first group of the pattern on the page, HTML-decoded (a link's address or post-back target).</summary>
-        public static string Href(this Browser b, string pattern)
-        {
-            Match m = Regex.Match(b.Html, pattern);
-            Assert.True(m.Success, "Nothing like " + pattern + " on " + b.Url);
-            return WebUtility.HtmlDecode(m.Groups[1].Value);
-        }
-
-        /// <summary>Follows the link whose address is the first group of the pattern.</summary>
-        public static HttpStatusCode FollowMatch(this Browser b, string pattern)
-        {
-            return b.Open(new Uri(new Uri(b.Url), b.Href(pattern)).ToString());
-        }
-
-        /// <summary>The value of the text box with the server id.</summary>
-        public static string ValueOf(this Browser b, string id)
-        {
-            Match box = Regex.Match(b.Html, "<input[^>]*id=\"[^\"]*" + id + "\"[^>]*>");
-            Assert.True(box.Success, "No box " + id);
-            Match value = Regex.Match(box.Value, "\\svalue=\"([^\"]*)\"");
-            return value.Success ? WebUtility.HtmlDecode(value.Groups[1].Value) : "";
-        }
-
-        /// <summary>The number of the grid's row that holds the text, counted as the pages' row scripts count (the header is 0).</summary>
-        public static int RowOf(this Browser b, string grid, string text)
-        {
-            Match table = Regex.Match(b.Html, "<table[^>]*id=\"[^\"]*" + grid + "\"[^>]*>(.*?)</table>", RegexOptions.Singleline);
-            Assert.True(table.Success, "No grid " + grid + " on " + b.Url);
-            string[] rows = Regex.Split(table.Groups[1].Value, "<tr");
-            for (int i = 1; i < rows.Length; i++)
-                if (rows[i].Contains(text)) return i - 1;
-            Assert.True(false, text + " is not in " + grid);
-            return -1;
-        }
-    }
 }

@@ -212,13 +212,6 @@ namespace Tests.Web
             return m.Groups[1].Value;
         }
 
-        /// <summary>Clicks the link button of the grid row that holds the given text.</summary>
-        public static void RuleCommand(this Browser b, string rowText, string button)
-        {
-            Match row = Regex.Match(b.Html, "(?s)<tr[^>]*>(?:(?!</tr>).)*" + Regex.Escape(rowText) + ".*?</tr>");
-            b.Post(new Dictionary<string, string>(), eventTarget: Regex.Match(row.Value, "__doPostBack\\(&#39;([^&]*" + button + ")&#39;").Groups[1].Value);
-        }
-
         /// <summary>
         /// Adds rows ([level, "tag", "text"] in JSON) to the tree's rows in its hidden field and posts
         /// them back, as the page's scripts do when a domain or page is added.

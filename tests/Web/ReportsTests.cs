@@ -290,85 +290,11 @@ namespace Tests.Web
         }
     }
 
-    /// <summary>Browser steps the report pages need: their grids, labels, CSV downloads and forms as a browser posts them.</summary>
+    /// <summary>What the report pages show beside the Browser's own readings.</summary>
     public static class ReportPageSteps
     {
-        /// <summary>
-        /// Posts the form as a browser does when the given kbutton is clicked: the text boxes and
-        /// selected options the page shows, with the given (server id, value) pairs in place of theirs.
-        /// </summary>
-        public static void Submit(this Browser b, string button, params string[] idValues)
-        {
-            var fields = Shown(b);
-            for (int i = 0; i < idValues.Length; i += 2)
-                fields[b.NameOf(idValues[i].StartsWith("dp") ? idValues[i] + "_txtDate" : idValues[i])] = idValues[i + 1];
-            b.Post(fields, eventTarget: b.NameOf(button + "_l_button"));
-        }
-
-        /// <summary>The text boxes and selected options the page shows, by form name.</summary>
-        static Dictionary<string, string> Shown(Browser b)
-        {
-            var fields = new Dictionary<string, string>();
-            foreach (Match m in Regex.Matches(b.Html, "<input[^>]*type=\"text\"[^>]*>"))
-                fields[Attr(m.Value, "name")] = WebUtility.HtmlDecode(Attr(m.Value, "value") ?? "");
-            foreach (Match m in Regex.Matches(b.Html, "(?s)<select name=\"([^\"]+)\".*?</select>"))
-            {
-                Match selected = Regex.Match(m.Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
-                if (selected.Success) fields[m.Groups[1].Value] = WebUtility.HtmlDecode(selected.Groups[1].Value);
-            }
-            return fields;
-        }
-
-        /// <summary>The value of the text box with the given server id.</summary>
-        public static string Value(this Browser b, string id) =>
-            WebUtility.HtmlDecode(Attr(Regex.Match(b.Html, "<input[^>]*id=\"[A-Za-z0-9_]*_" + id + "\"[^>]*>").Value, "value") ?? "");
-
         /// <summary>The leading number of the label with the given server id.</summary>
         public static int Number(this Browser b, string id) =>
             int.Parse(Regex.Match(b.Html, "<span id=\"[A-Za-z0-9_]*_" + id + "\">(\\d+)").Groups[1].Value);
-
-        /// <summary>The data rows of a grid as cell texts (header and pager rows left out); none when the grid is not shown.</summary>
-        public static List<string[]> Rows(this Browser b, string grid)
-        {
-            Match table = Regex.Match(b.Html, "(?s)<table[^>]*id=\"([A-Za-z0-9_]*_)?" + grid + "\".*?</table>");
-            var rows = new List<string[]>();
-            foreach (Match tr in Regex.Matches(table.Value, "(?s)<tr[^>]*>(.*?)</tr>"))
-            {
-                var cells = Regex.Matches(tr.Groups[1].Value, "(?s)<td[^>]*>(.*?)</td>").Cast<Match>()
-                    .Select(c => WebUtility.HtmlDecode(Regex.Replace(c.Groups[1].Value, "<[^>]+>", "")).Trim()).ToArray();
-                if (cells.Length > 1)
-                    rows.Add(cells.Select(c => c == "\u00a0" ? "" : c).ToArray());
-            }
-            return rows;
-        }
-
-        /// <summary>The one row of the grid that has a cell holding the given text.</summary>
-        public static string[] Row(this Browser b, string grid, string cell)
-        {
-            // A row past the grid's first page (other kiosks of the site come first): the pager's
-            // largest page size shows it, as a person would choose it.
-            Match size = Regex.Match(b.Html, "(?s)<select name=\"([^\"]*ddlPageSize)\".*?</select>");
-            if (!b.Rows(grid).Any(r => r.Contains(cell)) && size.Success)
-            {
-                var fields = Shown(b);
-                fields[size.Groups[1].Value] = Regex.Matches(size.Value, "value=\"([^\"]*)\"").Cast<Match>().Last().Groups[1].Value;
-                b.Post(fields, eventTarget: size.Groups[1].Value);
-            }
-            return b.Rows(grid).Single(r => r.Contains(cell));
-        }
-
-        /// <summary>Downloads the page's CSV (its btnGetCSV) and returns its lines split into fields.</summary>
-        public static string[][] Csv(this Browser b)
-        {
-            b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("btnGetCSV_l_button"));
-            Assert.DoesNotContain("<html", b.Html);
-            return b.Html.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.Split(',')).ToArray();
-        }
-
-        static string Attr(string tag, string attr)
-        {
-            Match m = Regex.Match(tag, "\\s" + attr + "=\"([^\"]*)\"");
-            return m.Success ? m.Groups[1].Value : null;
-        }
     }
 }

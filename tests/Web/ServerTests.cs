@@ -204,16 +204,4 @@ namespace Tests.Web
             Assert.Equal("0", ConsoleSite.Sql("SELECT COUNT(*) FROM tbl_syscmd WHERE syscmd_desc = ?", desc));
         }
     }
-
-    /// <summary>Browser steps the server pages need beyond ConsoleSite's Browser.</summary>
-    public static class BrowserSteps
-    {
-        /// <summary>Opens the address of the hyperlink whose id ends with the given server id.</summary>
-        public static void FollowLink(this Browser b, string id)
-        {
-            Match m = Regex.Match(b.Html, "<a[^>]*id=\"([A-Za-z0-9_]*_)?" + id + "\"[^>]*>");
-            Assert.True(m.Success, "No link " + id + " on " + b.Url);
-            b.Open(new Uri(new Uri(b.Url), WebUtility.HtmlDecode(Regex.Match(m.Value, "href=\"([^\"]*)\"").Groups[1].Value)).ToString());
-        }
-    }
 }

@@ -207,68 +207,10 @@ namespace Tests.Web
         }
     }
 
-    /// <summary>What a browser reads from or sends with the console's forms, beyond ConsoleSite's Browser.</summary>
+    /// <summary>What a browser reads from the console's pages, beyond ConsoleSite's Browser.</summary>
     static class UsersRolesBrowser
     {
-        static Match CheckBox(Browser b, string label)
-        {
-            Match m = Regex.Match(b.Html, "(<input id=\"[^\"]*\" type=\"checkbox\"[^>]*/>)<label for=\"[^\"]*\">" + Regex.Escape(label) + "</label>");
-            Assert.True(m.Success, "No check box " + label + " on " + b.Url);
-            return m;
-        }
-
-        static string Attr(string tag, string attr)
-        {
-            Match m = Regex.Match(tag, "\\s" + attr + "=\"([^\"]*)\"");
-            return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
-        }
-
-        public static string CheckBoxName(this Browser b, string label) => Attr(CheckBox(b, label).Groups[1].Value, "name");
-
-        /// <summary>The value a browser posts for a ticked box of a check box list (its item value).</summary>
-        public static string CheckBoxValue(this Browser b, string label) => Attr(CheckBox(b, label).Groups[1].Value, "value") ?? "on";
-
-        public static bool IsChecked(this Browser b, string label) => CheckBox(b, label).Groups[1].Value.Contains("checked=\"checked\"");
-
-        /// <summary>The value of the option with this text in the drop-down list, or null.</summary>
-        public static string OptionValue(this Browser b, string selectId, string text)
-        {
-            Match list = Regex.Match(b.Html, "<select[^>]*id=\"[A-Za-z0-9_]*" + selectId + "\"[^>]*>(.*?)</select>", RegexOptions.Singleline);
-            Match option = Regex.Match(list.Groups[1].Value, "<option[^>]*value=\"([^\"]*)\"[^>]*>" + Regex.Escape(text) + "</option>");
-            return option.Success ? option.Groups[1].Value : null;
-        }
-
-        public static string LinkHref(this Browser b, string id)
-        {
-            Match m = Regex.Match(b.Html, "<a[^>]*id=\"[A-Za-z0-9_]*_" + id + "\"[^>]*>");
-            Assert.True(m.Success, "No link " + id + " on " + b.Url);
-            return Attr(m.Value, "href");
-        }
-
         /// <summary>Whether the link is shown enabled (a disabled link button renders without href).</summary>
-        public static bool LinkEnabled(this Browser b, string id) => LinkHref(b, id) != null;
-
-        /// <summary>Selects the tree node with this text as its link does (target and "sel|..." argument as TreeView renders them).</summary>
-        public static HttpStatusCode ClickTreeNode(this Browser b, string text)
-        {
-            Match m = Regex.Match(b.Html, "__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*)&#39;\\)\">" + Regex.Escape(text) + "</a>");
-            Assert.True(m.Success, "No tree node " + text + " on " + b.Url);
-            return b.PostForm(new Dictionary<string, string>(), m.Groups[1].Value, m.Groups[2].Value);
-        }
-
-        /// <summary>
-        /// Posts as a browser does when a link is clicked: the ticked check boxes go with the form
-        /// (a box that is not sent counts as cleared), with the given fields and post-back target.
-        /// </summary>
-        public static HttpStatusCode PostForm(this Browser b, IDictionary<string, string> fields, string eventTarget, string argument = "")
-        {
-            var values = new Dictionary<string, string>();
-            foreach (Match m in Regex.Matches(b.Html, "<input[^>]*type=\"checkbox\"[^>]*checked=\"checked\"[^>]*>"))
-                values[Attr(m.Value, "name")] = Attr(m.Value, "value") ?? "on";
-            foreach (var kv in fields) values[kv.Key] = kv.Value;
-            values["__EVENTTARGET"] = eventTarget;
-            values["__EVENTARGUMENT"] = argument;
-            return b.Post(values);
-        }
+        public static bool LinkEnabled(this Browser b, string id) => b.LinkHref(id) != null;
     }
 }
