@@ -110,10 +110,10 @@ namespace Tests.Web
             try
             {
                 Assert.Equal(HttpStatusCode.OK, b.Open("Addons/BusinessManagement/BusinessDetail.aspx?lBusId=" + bus));
-                Assert.Equal(name, b.ValueOf("txtBusName"));
-                Assert.Equal("1 Main St", b.ValueOf("txtAddr1"));
-                Assert.Equal("Springfield", b.ValueOf("txtCity"));
-                Assert.Equal("62701", b.ValueOf("txtPostalCode"));
+                Assert.Equal(name, b.Value("txtBusName"));
+                Assert.Equal("1 Main St", b.Value("txtAddr1"));
+                Assert.Equal("Springfield", b.Value("txtCity"));
+                Assert.Equal("62701", b.Value("txtPostalCode"));
                 Assert.Contains("<option selected=\"selected\" value=\"IL\">Illinois</option>", b.Html);
                 Assert.Matches("<input[^>]*id=\"[^\"]*chkRetailer\"[^>]*checked=\"checked\"", b.Html);
                 Assert.DoesNotMatch("<input[^>]*id=\"[^\"]*chkVendor\"[^>]*checked=\"checked\"", b.Html);

@@ -141,9 +141,9 @@ namespace Tests.Web
         /// <summary>The value of the option with the given text in the select list.</summary>
         static string Option(Browser b, string select, string text)
         {
-            Match option = Regex.Match(b.Html, "(?s)<select[^>]*id=\"[^\"]*" + select + "\"((?!</select>).)*<option[^>]*value=\"([^\"]*)\">" + Regex.Escape(text) + "</option>");
-            Assert.True(option.Success, "No option " + text + " in " + select);
-            return option.Groups[2].Value;
+            string value = b.OptionValue(select, text);
+            Assert.True(value != null, "No option " + text + " in " + select);
+            return value;
         }
 
         /// <summary>

@@ -190,7 +190,7 @@ namespace Tests.Web
 
                 Tick(b, "btnViewReport", "Kiosk Name", floor, colour);
                 // The page opens the report in a window of its own.
-                b.Open(new Uri(new Uri(page), Regex.Match(b.Html, "window.open\\('([^']+)'\\)").Groups[1].Value).ToString());
+                b.FollowMatch("window.open\\('([^']+)'\\)");
                 Assert.Equal("/custompropertyreport_det.aspx", b.Page);
                 var rows = b.Rows("gvKioskProps").Where(r => r[1] == k1 || r[1] == k2).ToList();
                 Assert.Equal(new[] { new[] { kid1.ToString(), k1, "blue", "Level 2 East" }, new[] { kid2.ToString(), k2, "", "Level 3" } }.OrderBy(r => r[1]), rows);

@@ -121,7 +121,7 @@ namespace Tests.Web
             Assert.Equal("/addons/mediamanagement/adcreate.aspx", b.Page);
             b.ClickTreeNode(file);
             Assert.Equal(HttpStatusCode.OK, b.FollowMatch("window.location=&#39;(AdCreate\\.aspx\\?[^&]*&amp;id=new&amp;newId=" + copy + ")&#39;"));
-            Assert.Equal("/" + _folder + "/Content/" + file, b.ValueOf("txtFilePath"));
+            Assert.Equal("/" + _folder + "/Content/" + file, b.Value("txtFilePath"));
             var f = b.Fields();
             f[b.NameOf("txtDescription")] = description;
             f[b.NameOf("txtDuration")] = "15";
@@ -190,7 +190,7 @@ namespace Tests.Web
             SelectRow(b, "gvPlaylists", name);
             Assert.Equal("/addons/mediamanagement/playlistcreate.aspx", b.Page);
             string playlistPage = b.Url;
-            Assert.Equal(name, b.ValueOf("txtDisplayName"));
+            Assert.Equal(name, b.Value("txtDisplayName"));
             Assert.Equal(new[] { "1|Summer sale", "2|Spring sale" }, b.Rows("gvPlaylistItems").Select(r => r[0] + "|" + r[1]));
 
             // Publishing wants a content distribution group that holds the playlist.
