@@ -18,24 +18,19 @@ namespace Tests.Web
 
         public AddonsTests(ConsoleSite site) { _site = site; }
 
-        /// <summary>Signs in as admin and opens the site menu through the left navigation of the landing page.</summary>
-        Browser SiteMenu()
+        /// <summary>Signs in as admin and opens the add-on's item of the site menu's tab (tabSiteTools or tabSiteReports).</summary>
+        Browser FromSiteMenu(string tab, string title)
         {
-            var b = new Browser(_site);
-            b.SignIn("admin", "admin");
-            Assert.Equal("/main.aspx", b.Page);
-            b.FollowLink("lnk_sites");
-            Assert.Equal("/sitemgmt.aspx", b.Page);
+            var b = _site.Admin();
+            FromSiteMenu(b, tab, title);
             return b;
         }
 
-        /// <summary>Opens the add-on's item of the site menu's tab (tabSiteTools or tabSiteReports).</summary>
-        Browser FromSiteMenu(string tab, string title)
+        /// <summary>From a page with the left navigation, opens the add-on's item of the site menu's tab (through navigateaddon.aspx).</summary>
+        internal static void FromSiteMenu(Browser b, string tab, string title)
         {
-            var b = SiteMenu();
-            b.Post(NoFields, eventTarget: b.NameOf(tab));
+            b.SiteMenu(tab);
             Assert.Equal(HttpStatusCode.OK, b.FollowMatch("<a[^>]*href=\"(navigateaddon\\.aspx\\?aid=\\d+&amp;mid=\\d+)\"[^>]*>" + Regex.Escape(title) + "</a>"));
-            return b;
         }
 
         [Fact]
@@ -276,7 +271,7 @@ namespace Tests.Web
         {
             string kiosk = KioskExample.NewName();
             int id = KioskExample.Register(kiosk);
-            var b = SiteMenu();
+            var b = _site.SiteMenu();
             // Kiosk management for the kiosk, as the landing page's status grid links a kiosk, links the report.
             Assert.Equal(HttpStatusCode.OK, b.Open("kioskmgmt.aspx?resettab=true&selected_kiosk_id=" + id));
             Assert.Equal(HttpStatusCode.OK, b.Click("btnMissedHeartbeats"));
@@ -286,9 +281,7 @@ namespace Tests.Web
             // The kiosk's heartbeats stop: its one heartbeat is two hours old (the kiosk example's
             // heartbeats are stamped with the server's time, so the test ages it).
             ConsoleSite.Sql("UPDATE tbl_heartbeat SET server_timestamp = server_timestamp - INTERVAL 2 HOUR, kiosk_timestamp_local = kiosk_timestamp_local - INTERVAL 2 HOUR WHERE kiosk_id = ?", id);
-            b.FollowLink("lnk_sites");
-            b.Post(NoFields, eventTarget: b.NameOf("tabSiteReports"));
-            Assert.Equal(HttpStatusCode.OK, b.FollowMatch("<a[^>]*href=\"(navigateaddon\\.aspx\\?aid=\\d+&amp;mid=\\d+)\"[^>]*>Missed Heartbeats</a>"));
+            FromSiteMenu(b, "tabSiteReports", "Missed Heartbeats");
             Assert.Contains("Kiosk: </span>" + kiosk + " | <span class='unitlbl'>Unit: </span>U1", b.Html);
             Assert.Equal(1, b.RowOf("gvData1", "<td>1</td>"));
             Assert.DoesNotContain("No heartbeats were missed in this time.", b.Html);

@@ -22,16 +22,7 @@ namespace Tests.Web
         static readonly Dictionary<string, string> None = new Dictionary<string, string>();
 
         /// <summary>Signs in as admin and follows the given link of the site menu's tools tab.</summary>
-        Browser SiteTool(string link, string page)
-        {
-            var b = new Browser(_site);
-            b.SignIn("admin", "admin");
-            b.Open("sitemgmt.aspx?resettab=true");
-            b.Post(None, eventTarget: b.NameOf("tabSiteTools"));
-            Assert.Equal(HttpStatusCode.OK, b.Click(link));
-            Assert.Equal(page, b.Page);
-            return b;
-        }
+        Browser SiteTool(string link, string page) => ReportsTests.OpenFromSiteMenu(_site, link, page, "tabSiteTools");
 
         /// <summary>
         /// Makes a content package of the site on content management (a new release with the given
@@ -57,7 +48,7 @@ namespace Tests.Web
         /// <summary>Deletes the package on content management, as its Delete Release button does.</summary>
         void DeletePackage(int rev)
         {
-            var b = SiteTool("LB_ContentManagement", "/contentmgmt.aspx");
+            var b = SiteTool("LB_ContentManagement", "contentmgmt.aspx");
             b.Post(new Dictionary<string, string> { { b.NameOf("ddlSelRev"), rev.ToString() } }, b.NameOf("btnSelRev"));
             b.Post(None, b.NameOf("btnDelRev"));
             Assert.Null(b.OptionText("ddlSelRev", rev.ToString()));
@@ -68,7 +59,7 @@ namespace Tests.Web
         {
             int[] kiosks = { KioskExample.Register(KioskExample.NewName("c")), KioskExample.Register(KioskExample.NewName("c")) };
             string name = KioskExample.NewName("pkg");
-            var b = SiteTool("LB_ContentManagement", "/contentmgmt.aspx");
+            var b = SiteTool("LB_ContentManagement", "contentmgmt.aspx");
             int rev = NewPackage(b, name, "\\web\\", "menu.html");
             try
             {
@@ -100,11 +91,11 @@ namespace Tests.Web
         public void FilesCheckedInTheAuditTreeAreSavedToTheSitesAuditListAndADuplicateIsRefused()
         {
             string name = KioskExample.NewName("aud");
-            var content = SiteTool("LB_ContentManagement", "/contentmgmt.aspx");
+            var content = SiteTool("LB_ContentManagement", "contentmgmt.aspx");
             int rev = NewPackage(content, name, "\\" + name + "\\web\\", "menu.html", "\\" + name + "\\media\\", "logo.png");
             try
             {
-                var b = SiteTool("btnContentAudit", "/fileauditconfig.aspx");
+                var b = SiteTool("btnContentAudit", "fileauditconfig.aspx");
                 b.Post(None, b.NameOf("btnAddFile"));
                 // Checking the package checks the files under it (the page's NodeChecked handler), and both are added.
                 b.Post(new Dictionary<string, string> { { b.TreeCheckBox(name), "on" } }, b.NameOf("btnAddSel"));
@@ -138,7 +129,7 @@ namespace Tests.Web
             string kiosk = KioskExample.NewName("s");
             KioskExample.Register(kiosk);
             string rule = KioskExample.NewName("rule"), first = KioskExample.NewName("cat"), renamed = KioskExample.NewName("cat");
-            var b = SiteTool("LB_StatsCatMgmt", "/statscategorymgmt.aspx");
+            var b = SiteTool("LB_StatsCatMgmt", "statscategorymgmt.aspx");
             b.Post(None, b.NameOf("btnNewRule"));
             b.Post(new Dictionary<string, string> { { b.NameOf("txtRuleDesc"), rule }, { b.NameOf("txtRuleCat"), first } }, b.NameOf("btnSaveRule"));
             Assert.Contains("Rule saved successfully.", b.Html);

@@ -22,16 +22,8 @@ namespace Tests.Web
 
         public FailuresNotificationsTests(ConsoleSite site) { _site = site; }
 
-        /// <summary>Signs in as admin, opens the site menu from the left navigation and follows one of its links on the given tab.</summary>
-        Browser FromSiteMenu(string tab, string link)
-        {
-            var b = new Browser(_site);
-            b.SignIn("admin", "admin");
-            b.FollowLink("lnk_sites");
-            b.Post(None, eventTarget: b.NameOf(tab));
-            Assert.Equal(HttpStatusCode.OK, b.Click(link));
-            return b;
-        }
+        /// <summary>Signs in as admin, opens the site menu from the left navigation and follows one of its links on the given tab to its page.</summary>
+        Browser FromSiteMenu(string tab, string link, string page) => ReportsTests.OpenFromSiteMenu(_site, link, page, tab);
 
         /// <summary>Opens the kiosk's menu as the landing page's status grid links it and follows one of its utilities links.</summary>
         static void FromKioskMenu(Browser b, int kiosk, string link)
@@ -66,8 +58,7 @@ namespace Tests.Web
         {
             const string failType = "Kiosk Missed Consecutive Heartbeats";
             int kiosk = KioskExample.Register(KioskExample.NewName("f"));
-            var b = FromSiteMenu("tabSiteTools", "LB_SiteFailureMgr");
-            Assert.Equal("/failuremgr.aspx", b.Page);
+            var b = FromSiteMenu("tabSiteTools", "LB_SiteFailureMgr", "failuremgr.aspx");
             string row = RowPrefix(b, failType, "numThreshold");
             b.Press("btnSave", new Dictionary<string, string> { { row + "numThreshold", "0" }, { row + "ddlNewStatus", "2" } });
             try
@@ -98,8 +89,7 @@ namespace Tests.Web
         {
             string name = KioskExample.NewName("n"), address = "ops-" + name + "@example.test";
             int kiosk = KioskExample.Register(name);
-            var b = FromSiteMenu("tabSiteTools", "LB_SiteNotifications");
-            Assert.Equal("/kiosknotifications.aspx", b.Page);
+            var b = FromSiteMenu("tabSiteTools", "LB_SiteNotifications", "kiosknotifications.aspx");
             b.Post(new Dictionary<string, string> { { b.NameOf("ddlSelectAddr"), "0" } }, b.NameOf("btnSelectAddr"));
             b.Post(new Dictionary<string, string> { { b.NameOf("txtEmailAddr"), address }, { b.NameOf("chkMissedHB"), "on" } }, b.NameOf("btnAddRule"));
             Assert.Contains("Currently Editing " + address, b.Html);
@@ -113,7 +103,7 @@ namespace Tests.Web
             try
             {
                 // The site's mail goes through the SMTP server scripts/service.sh starts.
-                b = FromSiteMenu("tabSiteTools", "LB_SiteSettings");
+                b = FromSiteMenu("tabSiteTools", "LB_SiteSettings", "sitesettings.aspx");
                 var f = b.Fields();
                 f[b.NameOf("TB_From_Addr")] = "server@example.test";
                 f[b.NameOf("TB_SMTP_Addr")] = "127.0.0.1";
@@ -153,8 +143,7 @@ namespace Tests.Web
         Browser KioskComponentsWithNewType(string type, string kiosk)
         {
             int id = KioskExample.Register(kiosk);
-            var b = FromSiteMenu("tabSiteTools", "LB_MTBFEditCompTypes");
-            Assert.Equal("/mtbfsitecomponents.aspx", b.Page);
+            var b = FromSiteMenu("tabSiteTools", "LB_MTBFEditCompTypes", "mtbfsitecomponents.aspx");
             b.Post(None, b.NameOf("btnAddComp"));
             b.Post(new Dictionary<string, string> { { b.NameOf("txtCompTypeDesc"), type } }, b.NameOf("btnSaveCompType"));
             Assert.Contains("MTBF Component Type saved successfully.", b.Html);
@@ -195,8 +184,7 @@ namespace Tests.Web
             Assert.Contains("<td>" + serial + "-A2</td>", b.Html);
             Assert.Contains("<td>" + serial + "-B1</td>", b.Html);
 
-            b = FromSiteMenu("tabSiteReports", "LB_MTBF_Devices");
-            Assert.Equal("/mtbfdeviceoverview.aspx", b.Page);
+            b = FromSiteMenu("tabSiteReports", "LB_MTBF_Devices", "mtbfdeviceoverview.aspx");
             Assert.Contains("<td>" + serial + "-A2</td>", b.Html);
             Assert.DoesNotContain(serial + "-A1", b.Html);
             b.Post(None, eventTarget: b.NameOf("chkShowCurrentOnly"));
@@ -209,8 +197,7 @@ namespace Tests.Web
             Assert.Contains("<td>" + serial + "-A2</td>", b.Html);
             Assert.DoesNotContain(serial + "-B1", b.Html);
 
-            b = FromSiteMenu("tabSiteReports", "LB_MTBF_Status");
-            Assert.Equal("/mtbfcomponentstatusreport.aspx", b.Page);
+            b = FromSiteMenu("tabSiteReports", "LB_MTBF_Status", "mtbfcomponentstatusreport.aspx");
             Assert.Matches("(?s)Current Average MTBF Data for Site.*<td>" + type + "</td>.*Historical MTBF DATA for Site.*<td>" + type + "</td>", b.Html);
         }
 
@@ -252,8 +239,7 @@ namespace Tests.Web
         public void QuietHoursAreKeptAfterAReload()
         {
             string description = KioskExample.NewName("quiet");
-            var b = FromSiteMenu("tabSiteTools", "LB_QuietHours");
-            Assert.Equal("/quiethours.aspx", b.Page);
+            var b = FromSiteMenu("tabSiteTools", "LB_QuietHours", "quiethours.aspx");
             b.Press("btnAddSchedule");
             b.Press("btnSaveSched", new Dictionary<string, string>
             {

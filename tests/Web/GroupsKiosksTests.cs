@@ -54,15 +54,6 @@ namespace Tests.Web
 
         static readonly Dictionary<string, string> None = new Dictionary<string, string>();
 
-        /// <summary>Signs in as admin; the browser is on the landing page.</summary>
-        Browser Admin()
-        {
-            var b = new Browser(_site);
-            b.SignIn("admin", "admin");
-            Assert.Equal("/main.aspx", b.Page);
-            return b;
-        }
-
         /// <summary>A kiosk group made in the group view (left navigation, Create Group); the browser is on it.</summary>
         string CreateKioskGroup(Browser b)
         {
@@ -91,7 +82,7 @@ namespace Tests.Web
             string k1 = NewKiosk(), k2 = NewKiosk();
             KioskExample.Register(k1);
             KioskExample.Register(k2);
-            var b = Admin();
+            var b = _site.Admin();
             string group = CreateKioskGroup(b);
             b.Post(None, eventTarget: b.NameOf("tab_Grpmgmt"));
             Assert.Equal(HttpStatusCode.OK, b.Click("LB_GroupItems"));
@@ -148,7 +139,7 @@ namespace Tests.Web
         {
             string kiosk = NewKiosk();
             int id = KioskExample.Register(kiosk);
-            var b = Admin();
+            var b = _site.Admin();
             KioskManagement(b, id);
             b.Post(None, eventTarget: b.NameOf("lb_utilities"));
             Assert.Equal(HttpStatusCode.OK, b.Click("btnKioskSettings"));
@@ -170,7 +161,7 @@ namespace Tests.Web
         /// <summary>Opens the kiosk creation page of the site's first project, chosen on the site menu's projects tab.</summary>
         static void CreateKioskPage(Browser b)
         {
-            b.FollowLink("lnk_sites");
+            b.SiteMenu();
             Match project = Regex.Match(b.Html, "__doPostBack\\(&#39;([^&]*lbProject)&#39;,&#39;&#39;\\)\">Unassigned</a>");
             Assert.True(project.Success, "No project Unassigned on the site menu");
             b.Post(None, eventTarget: project.Groups[1].Value);
@@ -183,7 +174,7 @@ namespace Tests.Web
         public void AKioskCreatedInTheConsoleIsShownInKioskManagement()
         {
             string kiosk = NewKiosk();
-            var b = Admin();
+            var b = _site.Admin();
             CreateKioskPage(b);
             b.Post(new Dictionary<string, string> { { b.NameOf("TB_Kiosk_Name"), kiosk }, { b.NameOf("TB_Unit_Name"), "U7" }, { b.NameOf("TB_Kiosk_Desc"), "made in the console" } },
                 eventTarget: b.NameOf("btnAddKiosk_l_button"));
@@ -198,7 +189,7 @@ namespace Tests.Web
         {
             string kiosk = NewKiosk();
             KioskExample.Register(kiosk);
-            var b = Admin();
+            var b = _site.Admin();
             CreateKioskPage(b);
 
             b.Post(new Dictionary<string, string> { { b.NameOf("TB_Kiosk_Name"), "" }, { b.NameOf("TB_Unit_Name"), "U1" } }, eventTarget: b.NameOf("btnAddKiosk_l_button"));
@@ -227,7 +218,7 @@ namespace Tests.Web
             string answer = new KioskRequest(KioskExample.Site, kiosk, "U1", "screen_capture", "Bitmap@name=shot").AddFile("shot", jpeg).Post(KioskExample.Url);
             Assert.StartsWith("OK", answer);
 
-            var b = Admin();
+            var b = _site.Admin();
             KioskManagement(b, id);
             Assert.Equal(HttpStatusCode.OK, b.Click("btnScreenshots"));
             Assert.Equal("/kiosk_screenshots.aspx", b.Page);
@@ -255,9 +246,7 @@ namespace Tests.Web
             KioskExample.Register(k1);
             KioskExample.Register(k2);
             int before = int.Parse(ConsoleSite.Sql("SELECT COUNT(*) FROM tbl_kiosk"));
-            var b = Admin();
-            b.FollowLink("lnk_sites");
-            b.Post(None, eventTarget: b.NameOf("tabSiteTools"));
+            var b = _site.SiteMenu("tabSiteTools");
             Assert.Equal(HttpStatusCode.OK, b.Click("LB_MultiDeleteKiosks"));
             Assert.Equal("/multikioskdelete.aspx", b.Page);
 

@@ -53,14 +53,6 @@ namespace Tests.Web
             Directory.Delete(Path.Combine(ConsoleSite.Top, "site", _folder), true);
         }
 
-        /// <summary>Opens the site menu's tab and the add-on item with the title.</summary>
-        static void FromSiteMenu(Browser b, string tab, string title)
-        {
-            b.FollowLink("lnk_sites");
-            b.Post(NoFields, eventTarget: b.NameOf(tab));
-            Assert.Equal(HttpStatusCode.OK, b.FollowMatch("<a[^>]*href=\"(navigateaddon\\.aspx\\?aid=\\d+&amp;mid=\\d+)\"[^>]*>" + Regex.Escape(title) + "</a>"));
-        }
-
         /// <summary>
         /// Signs in as admin, creates the test's vendor through business management, gives the site
         /// the test's media folder in its site settings and opens Media Management, all from the site menu.
@@ -69,7 +61,7 @@ namespace Tests.Web
         {
             var b = new Browser(_site);
             b.SignIn("admin", "admin");
-            FromSiteMenu(b, "tabSiteTools", "Business Management");
+            AddonsTests.FromSiteMenu(b, "tabSiteTools", "Business Management");
             b.Press("kbtnCreateBusiness");
             b.Press("kbtnDetailSave", new Dictionary<string, string>
             {
@@ -78,8 +70,7 @@ namespace Tests.Web
             Assert.Contains("Business detail save successfully.", b.Html);
             _vendor = long.Parse(Regex.Match(b.Html, "id=\"[^\"]*lblBusId\">(\\d+)<").Groups[1].Value);
 
-            b.FollowLink("lnk_sites");
-            b.Post(NoFields, eventTarget: b.NameOf("tabSiteTools"));
+            b.SiteMenu("tabSiteTools");
             Assert.Equal(HttpStatusCode.OK, b.Click("LB_SiteSettings"));
             var f = b.Fields();
             f[b.NameOf("txtFileServerHost")] = "127.0.0.1";
@@ -87,7 +78,7 @@ namespace Tests.Web
             b.Post(f, eventTarget: b.NameOf("btnSave_l_button"));
             Assert.Equal("/sitemgmt.aspx", b.Page);
 
-            FromSiteMenu(b, "tabSiteTools", "Media Management");
+            AddonsTests.FromSiteMenu(b, "tabSiteTools", "Media Management");
             Assert.Equal("/addons/lwplaylistmgmtaddon/mediamgmt.aspx", b.Page);
             return b;
         }
@@ -157,7 +148,7 @@ namespace Tests.Web
             b.Press("kbtnAdEditSave", f);
             Assert.Contains("Ad data saved.", b.Html);
 
-            FromSiteMenu(b, "tabSiteTools", "Media Management");
+            AddonsTests.FromSiteMenu(b, "tabSiteTools", "Media Management");
             b.Post(NoFields, eventTarget: b.NameOf("ktabAds_LinkButton1"));
             Assert.Equal(new[] { ad1.ToString(), "Spring sale: two for one", spring, _vendorName, "15" }, b.Row("gvAds", spring));
             Assert.Equal(new[] { ad2.ToString(), "Summer sale", summer, _vendorName, "15" }, b.Row("gvAds", summer));
@@ -197,7 +188,7 @@ namespace Tests.Web
             b.Press("kbtnPublish", b.Fields());
             Assert.Contains("Playlist not assigned to any Content Distribution Group", b.Html);
 
-            FromSiteMenu(b, "tabSiteTools", "Content Distribution Groups");
+            AddonsTests.FromSiteMenu(b, "tabSiteTools", "Content Distribution Groups");
             b.Post(NoFields, b.NameOf("btnNewGroup"));
             string group = KioskExample.NewName("grp");
             b.Post(new Dictionary<string, string> { { b.NameOf("txtNewGroupName"), group } }, b.NameOf("btnNewSave"));
@@ -248,14 +239,14 @@ namespace Tests.Web
 
             // Media Management hides the left navigation until its own switch shows it.
             b.Post(NoFields, eventTarget: b.NameOf("btnSwitchToNavigation"));
-            FromSiteMenu(b, "tabSiteReports", "Proof of Play");
+            AddonsTests.FromSiteMenu(b, "tabSiteReports", "Proof of Play");
             Assert.Equal("/addons/lwpop/proofofplayrpt1.aspx", b.Page);
             Assert.Equal("7", b.Row("gvRpt1", spring)[2]);
             Assert.Equal("5", b.Row("gvRpt1", summer)[2]);
             b.Submit("btnViewReport", "ddlBusiness", _vendor.ToString());
             Assert.Equal(new[] { spring + "|7", summer + "|5" }, b.Rows("gvRpt1").Select(r => r[1] + "|" + r[2]));
 
-            FromSiteMenu(b, "tabSiteTools", "Media Management");
+            AddonsTests.FromSiteMenu(b, "tabSiteTools", "Media Management");
             b.Post(NoFields, eventTarget: b.NameOf("ktabReports_LinkButton1"));
             Assert.Equal(HttpStatusCode.OK, b.Click("LB_ProofOfPlayReport2"));
             Assert.Equal("/addons/lwpop/proofofplayrpt2.aspx", b.Page);

@@ -67,10 +67,7 @@ namespace Tests.Web
         /// <summary>Signs in as admin and opens the page through its link on a tab of the site menu (the reports tab unless another is named).</summary>
         internal static Browser OpenFromSiteMenu(ConsoleSite site, string link, string page, string tab = "tabSiteReports")
         {
-            var b = new Browser(site);
-            b.SignIn("admin", "admin");
-            b.Open("sitemgmt.aspx?resettab=true");
-            b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf(tab));
+            var b = site.SiteMenu(tab);
             Assert.Equal(HttpStatusCode.OK, b.Click(link));
             Assert.Equal("/" + page.ToLowerInvariant(), b.Page);
             return b;

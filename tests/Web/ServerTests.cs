@@ -30,16 +30,6 @@ namespace Tests.Web
             return b;
         }
 
-        /// <summary>Signs in as admin and opens the site menu's tools tab through the left navigation.</summary>
-        Browser SiteTools()
-        {
-            var b = new Browser(_site);
-            b.SignIn("admin", "admin");
-            b.FollowLink("lnk_sites");
-            b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("tabSiteTools"));
-            return b;
-        }
-
         /// <summary>
         /// The server menu keeps the tab last shown when a page returns to it, and the left
         /// navigation's link opens it on its first tab again.
@@ -108,7 +98,7 @@ namespace Tests.Web
         {
             string kiosk = KioskExample.NewName("cmd");
             KioskExample.Register(kiosk);
-            var b = SiteTools();
+            var b = _site.SiteMenu("tabSiteTools");
             b.Click("LB_SrvrCmdMgmt");
             Assert.Equal("/server_cmd_mgmt.aspx", b.Page);
             fields[b.NameOf("ddlCommandType")] = command;
@@ -156,7 +146,7 @@ namespace Tests.Web
         {
             string desc = KioskExample.NewName("syscmd");
             string file = KioskExample.NewName("u") + ".bat";
-            var b = SiteTools();
+            var b = _site.SiteMenu("tabSiteTools");
             b.Click("LB_SysCmdConfig");
             Assert.Equal("/syscmdconfig.aspx", b.Page);
             b.Post(new Dictionary<string, string> { { b.NameOf("ddlSiteCommands"), "0" } }, b.NameOf("btnSelectCommand"));
@@ -172,8 +162,7 @@ namespace Tests.Web
             Assert.Equal("echo hello\r\n", File.ReadAllText(Path.Combine(folder, stored)));
             Assert.False(File.Exists(Path.Combine(ConsoleSite.Top, "site", "App_Data", "SlickUpload", file.Substring(0, 1), file)));
 
-            b.FollowLink("lnk_sites");
-            b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("tabSiteTools"));
+            b.SiteMenu("tabSiteTools");
             b.Click("LB_SysCmdMgmt");
             Assert.Equal("/syscmdmgmt.aspx", b.Page);
             Assert.Contains("<option value=\"" + id + "\">" + desc + "</option>", b.Html);

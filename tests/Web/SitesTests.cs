@@ -16,19 +16,6 @@ namespace Tests.Web
 
         public SitesTests(ConsoleSite site) { _site = site; }
 
-        /// <summary>Signs in as admin and opens the site menu through the left navigation of the landing page.</summary>
-        Browser SiteMenu()
-        {
-            var b = new Browser(_site);
-            b.SignIn("admin", "admin");
-            Assert.Equal("/main.aspx", b.Page);
-            Match nav = Regex.Match(b.Html, "<a[^>]*id=\"[^\"]*lnk_sites\"[^>]*href=\"([^\"]+)\"");
-            Assert.True(nav.Success, "No Site Management link in the left navigation");
-            Assert.Equal(HttpStatusCode.OK, b.Open(WebUtility.HtmlDecode(nav.Groups[1].Value)));
-            Assert.Equal("/sitemgmt.aspx", b.Page);
-            return b;
-        }
-
         static void Tab(Browser b, string tab) { b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf(tab)); }
 
         /// <summary>From the site menu, the site tools tab and its Site Settings link.</summary>
@@ -64,7 +51,7 @@ namespace Tests.Web
         /// <summary>Deletes a project from its settings page, reached through the site menu.</summary>
         void DeleteProject(string project)
         {
-            var b = SiteMenu();
+            var b = _site.SiteMenu();
             if (!b.Html.Contains(">" + project + "</a>"))
                 return;
             OpenProject(b, project);
@@ -79,7 +66,7 @@ namespace Tests.Web
         [Fact]
         public void TheSiteMenuShowsTheProjectsToolsAndReportsTabsAndItsLinksLeadToTheirPages()
         {
-            var b = SiteMenu();
+            var b = _site.SiteMenu();
             Assert.Contains("Default Site", b.Html);
             Assert.Contains(">Unassigned</a>", b.Html);
 
@@ -112,7 +99,7 @@ namespace Tests.Web
             string before = ConsoleSite.Sql("SELECT CONCAT_WS('|', COALESCE(site_smtp_server, ''), COALESCE(site_smtp_port, 0), COALESCE(dbclean_rm_days, 0), server_cmd_delta) FROM tbl_site WHERE site_name = 'Default Site'");
             try
             {
-                var b = SiteMenu();
+                var b = _site.SiteMenu();
                 OpenSiteSettings(b);
                 var f = b.Fields();
                 f[b.NameOf("TB_SMTP_Addr")] = "smtp.sites-test.example";
@@ -168,7 +155,7 @@ namespace Tests.Web
                 again.Post(f, eventTarget: again.NameOf("btnSave_l_button"));
                 Assert.Contains("The site name specified is already in use.", again.Html);
 
-                var b = SiteMenu();
+                var b = _site.SiteMenu();
                 OpenSiteSettings(b);
                 b.Post(b.Fields(), eventTarget: b.NameOf("btnSiteChangeEnable"));
                 f = b.Fields();
@@ -192,7 +179,7 @@ namespace Tests.Web
             string first = Unique("proj-a-"), second = Unique("proj-b-");
             try
             {
-                var b = SiteMenu();
+                var b = _site.SiteMenu();
                 AddProject(b, first);
                 b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("lb_returntositemenu"));
                 AddProject(b, second);
@@ -237,7 +224,7 @@ namespace Tests.Web
             string target = Unique("proj-m-");
             try
             {
-                var b = SiteMenu();
+                var b = _site.SiteMenu();
                 AddProject(b, target);
                 b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("lb_returntositemenu"));
                 OpenProject(b, from);
@@ -271,7 +258,7 @@ namespace Tests.Web
         public void AnIgnoreStringIsAddedAndRemoved()
         {
             string text = Unique("ignore me ");
-            var b = SiteMenu();
+            var b = _site.SiteMenu();
             OpenProject(b, "Unassigned");
             Tab(b, "lb_Prjmgmt");
             b.Click("LB_IgnoreStrings");
@@ -306,7 +293,7 @@ namespace Tests.Web
             Directory.CreateDirectory(Path.Combine(ConsoleSite.Top, "site", folder));
             try
             {
-                var b = SiteMenu();
+                var b = _site.SiteMenu();
                 Tab(b, "tabSiteTools");
                 Assert.DoesNotContain("btnFileManager", b.Html);
 

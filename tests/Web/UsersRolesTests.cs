@@ -95,9 +95,7 @@ namespace Tests.Web
                 var user = new Browser(_site);
                 user.SignIn(logon, "pw-" + logon);
                 Assert.Equal("/main.aspx", user.Page);
-                user.FollowLink("lnk_sites");
-                Assert.Equal("/sitemgmt.aspx", user.Page);
-                user.Post(new Dictionary<string, string>(), eventTarget: user.NameOf("tabSiteTools"));
+                user.SiteMenu("tabSiteTools");
                 Assert.True(user.LinkEnabled("LB_SiteSettings"));
                 foreach (string other in new[] { "LB_AddProject", "LB_ContentManagement", "LB_SiteNotifications", "LB_SiteFailureMgr", "LB_SysCmdMgmt" })
                     Assert.False(user.LinkEnabled(other), other + " is enabled");
