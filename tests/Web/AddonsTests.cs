@@ -273,7 +273,7 @@ namespace Tests.Web
             int id = KioskExample.Register(kiosk);
             var b = _site.SiteMenu();
             // Kiosk management for the kiosk, as the landing page's status grid links a kiosk, links the report.
-            Assert.Equal(HttpStatusCode.OK, b.Open("kioskmgmt.aspx?resettab=true&selected_kiosk_id=" + id));
+            b.KioskMenu(id);
             Assert.Equal(HttpStatusCode.OK, b.Click("btnMissedHeartbeats"));
             Assert.Equal("/addons/missedhbreport/missedhbreport.aspx", b.Page);
             Assert.Contains("No heartbeats were missed in this time.", b.Html);

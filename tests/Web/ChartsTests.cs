@@ -68,8 +68,7 @@ namespace Tests.Web
         /// <summary>Opens kiosk management for the kiosk (the landing page's link) and follows the link of its reports tab.</summary>
         static void FromKioskManagement(Browser b, int kid, string link, string page)
         {
-            Assert.Equal(HttpStatusCode.OK, b.Open("kioskmgmt.aspx?resettab=true&selected_kiosk_id=" + kid));
-            b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("lb_reports"));
+            b.KioskMenu(kid, "lb_reports");
             Assert.Equal(HttpStatusCode.OK, b.Click(link));
             Assert.Equal("/" + page, b.Page);
         }

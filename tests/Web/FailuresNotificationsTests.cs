@@ -28,8 +28,7 @@ namespace Tests.Web
         /// <summary>Opens the kiosk's menu as the landing page's status grid links it and follows one of its utilities links.</summary>
         static void FromKioskMenu(Browser b, int kiosk, string link)
         {
-            b.Open("kioskmgmt.aspx?resettab=true&selected_kiosk_id=" + kiosk);
-            b.Post(None, eventTarget: b.NameOf("lb_utilities"));
+            b.KioskMenu(kiosk, "lb_utilities");
             Assert.Equal(HttpStatusCode.OK, b.Click(link));
         }
 

@@ -127,21 +127,13 @@ namespace Tests.Web
             Assert.Contains("Current Status: OK", b.Html);
         }
 
-        /// <summary>Opens kiosk management for the kiosk as the landing page's status grid links it.</summary>
-        static void KioskManagement(Browser b, int kiosk)
-        {
-            Assert.Equal(HttpStatusCode.OK, b.Open("kioskmgmt.aspx?resettab=true&selected_kiosk_id=" + kiosk));
-            Assert.Equal("/kioskmgmt.aspx", b.Page);
-        }
-
         [Fact]
         public void AKiosksPollIntervalChangedInItsSettingsIsKeptAndGivenToTheKiosk()
         {
             string kiosk = NewKiosk();
             int id = KioskExample.Register(kiosk);
             var b = _site.Admin();
-            KioskManagement(b, id);
-            b.Post(None, eventTarget: b.NameOf("lb_utilities"));
+            b.KioskMenu(id, "lb_utilities");
             Assert.Equal(HttpStatusCode.OK, b.Click("btnKioskSettings"));
             Assert.Equal("/kiosk_settings.aspx", b.Page);
             Assert.Contains("name=\"" + b.NameOf("numSvrCmdInt") + "\" value=\"0\"", b.Html);
@@ -219,7 +211,7 @@ namespace Tests.Web
             Assert.StartsWith("OK", answer);
 
             var b = _site.Admin();
-            KioskManagement(b, id);
+            b.KioskMenu(id);
             Assert.Equal(HttpStatusCode.OK, b.Click("btnScreenshots"));
             Assert.Equal("/kiosk_screenshots.aspx", b.Page);
             b.Post(None, eventTarget: b.NameOf("lb_iconview"));

@@ -39,8 +39,7 @@ namespace Tests.Web
         {
             var b = new Browser(_site);
             b.SignIn("admin", "admin");
-            Assert.Equal(HttpStatusCode.OK, b.Open("kioskmgmt.aspx?resettab=true&selected_kiosk_id=" + kid));
-            b.Post(None, eventTarget: b.NameOf(tab));
+            b.KioskMenu(kid, tab);
             return b;
         }
 

@@ -100,8 +100,7 @@ namespace Tests.Web
             var none = new Dictionary<string, string>();
             var b = new Browser(_site);
             b.SignIn("admin", "admin");
-            b.Open("kioskmgmt.aspx?resettab=true&selected_kiosk_id=" + kid);
-            b.Post(none, eventTarget: b.NameOf("lb_utilities"));
+            b.KioskMenu(kid, "lb_utilities");
             b.Click("btnKioskSettings");
             b.Post(none, eventTarget: b.NameOf("lb_properties"));
             foreach (string[] nv in nameValues.Select(p => p.Split('=')))
