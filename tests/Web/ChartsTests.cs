@@ -40,22 +40,14 @@ namespace Tests.Web
         static void WithKiosks(int count, Action<string[], int[]> test)
         {
             string[] names = Enumerable.Range(0, count).Select(i => KioskExample.NewName("c")).ToArray();
-            int[] ids = names.Select(KioskExample.Register).ToArray();
+            int[] ids = names.Select(n => KioskExample.Register(n)).ToArray();
             try { test(names, ids); }
             finally { foreach (int kid in ids) KioskSettings.DeleteKiosk(ReportsTests.Admin(), kid); }
         }
 
         /// <summary>One session of the kiosk: its pages a minute apart, each printed the given number of times.</summary>
-        static void Session(string kiosk, DateTime beginUtc, int pages, int prints = 0)
-        {
-            string guid = Guid.NewGuid().ToString();
-            Assert.StartsWith("OK", KioskExample.Send(kiosk, "stat_save_summary", "S@stats_id=1", "S@session_guid=" + guid, "S@session_begin_ts=" + ReportsTests.Filetime(beginUtc),
-                "S@session_end_ts=" + ReportsTests.Filetime(beginUtc.AddMinutes(pages)), "S@session_duration=" + (pages * 60), "S@kiosk_netbios_name=KIOSK1"));
-            for (int i = 0; i < pages; i++)
-                Assert.StartsWith("OK", KioskExample.Send(kiosk, "stat_save_detail", "S@stats_det_id=" + (i + 1), "S@session_guid=" + guid,
-                    "S@screen_timestamp=" + ReportsTests.Filetime(beginUtc.AddMinutes(i)), "S@screen_title=Page" + i, "S@screen_url=http://kiosk/" + i,
-                    "S@screen_category=Main", "S@time_on_page=60", "S@print_count=" + prints));
-        }
+        static void Session(string kiosk, DateTime beginUtc, int pages, int prints = 0) =>
+            ReportsTests.Session(kiosk, beginUtc, pages, "S@print_count=" + prints);
 
         /// <summary>Signs in as admin and opens the chart through its link on the reports tab of the site menu.</summary>
         Browser OpenFromSiteMenu(string link, string page) => ReportsTests.OpenFromSiteMenu(_site, link, page);

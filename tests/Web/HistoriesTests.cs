@@ -26,8 +26,6 @@ namespace Tests.Web
 
         static readonly Dictionary<string, string> None = new Dictionary<string, string>();
 
-        static string Filetime(DateTime utc) => utc.ToFileTimeUtc().ToString();
-
         static DateTime Cell(string text) => DateTime.Parse(text, CultureInfo.InvariantCulture);
 
         static void Heartbeat(string kiosk, int upTime, long freeOnC, params string[] more) =>
@@ -108,7 +106,7 @@ namespace Tests.Web
                 Heartbeat(kiosk, 5400, 943718400);
                 Thread.Sleep(1100);
                 Assert.StartsWith("OK", KioskExample.Send(kiosk, "mon_kiosk_event_upload", "EV@Log_num=1", "EV@Database=1", "EV@Event_ID=1001", "EV@Type=1",
-                    "EV@Time=" + Filetime(DateTime.UtcNow), "EV@Source=DormeRo", "EV=Printer jammed"));
+                    "EV@Time=" + ReportsTests.Filetime(DateTime.UtcNow), "EV@Source=DormeRo", "EV=Printer jammed"));
 
                 var b = KioskManagement(kid, "lb_reports");
                 Assert.Contains("Current Status: Warn", b.Html);
@@ -150,8 +148,8 @@ namespace Tests.Web
             ReportsTests.WithKiosk((kiosk, kid) =>
             {
                 DateTime begin = DateTime.UtcNow.AddMinutes(-30);
-                Assert.StartsWith("OK", KioskExample.Send(kiosk, "stat_save_summary", "S@stats_id=1", "S@session_guid=" + Guid.NewGuid(), "S@session_begin_ts=" + Filetime(begin),
-                    "S@session_end_ts=" + Filetime(begin.AddSeconds(185)), "S@session_duration=185", "S@kiosk_netbios_name=KIOSK1"));
+                Assert.StartsWith("OK", KioskExample.Send(kiosk, "stat_save_summary", "S@stats_id=1", "S@session_guid=" + Guid.NewGuid(), "S@session_begin_ts=" + ReportsTests.Filetime(begin),
+                    "S@session_end_ts=" + ReportsTests.Filetime(begin.AddSeconds(185)), "S@session_duration=185", "S@kiosk_netbios_name=KIOSK1"));
 
                 var b = History(kid, "lb_history", "LinkButton4", "/kiosk_statsupload_hist.aspx");
                 string[] row = b.Rows("gvStatsUploadHist").Single();

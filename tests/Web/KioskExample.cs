@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using KioskClient;
 using Xunit;
 
@@ -19,11 +20,14 @@ namespace Tests.Web
         /// <summary>Posts one request for the kiosk (unit U1) and returns the endpoint's answer.</summary>
         public static string Send(string kiosk, string command, params string[] body) => new KioskRequest(Site, kiosk, "U1", command, body).Post(Url);
 
-        /// <summary>Registers the kiosk with a first heartbeat and returns its id.</summary>
-        public static int Register(string kiosk)
+        /// <summary>A heartbeat of the kiosk as its first one registers it (15 minute interval, up an hour, UTC) with more values; the endpoint must take it.</summary>
+        public static void Heartbeat(string kiosk, params string[] more) =>
+            Assert.StartsWith("OK", Send(kiosk, "mon_kiosk_heartbeat", new[] { "HB@heartbeat_interval=15", "HB@up_time=3600", "HB@time_zone_bias=0" }.Concat(more).ToArray()));
+
+        /// <summary>Registers the kiosk with a first heartbeat (with more values when given) and returns its id.</summary>
+        public static int Register(string kiosk, params string[] heartbeat)
         {
-            string answer = Send(kiosk, "mon_kiosk_heartbeat", "HB@heartbeat_interval=15", "HB@up_time=3600", "HB@time_zone_bias=0");
-            Assert.StartsWith("OK", answer);
+            Heartbeat(kiosk, heartbeat);
             return int.Parse(ConsoleSite.Sql("SELECT kiosk_id FROM tbl_kiosk WHERE kiosk_name = ?", kiosk));
         }
     }

@@ -139,11 +139,7 @@ namespace Tests.Web
     static class MobileKiosk
     {
         /// <summary>Registers the kiosk with a first heartbeat that carries the values the kiosk view shows (memory, up time).</summary>
-        public static int Register(string kiosk)
-        {
-            Assert.StartsWith("OK", KioskExample.Send(kiosk, "mon_kiosk_heartbeat", "HB@heartbeat_interval=15", "HB@up_time=3600", "HB@time_zone_bias=0", "HB@swap_kio_used=2048000"));
-            return int.Parse(ConsoleSite.Sql("SELECT kiosk_id FROM tbl_kiosk WHERE kiosk_name = ?", kiosk));
-        }
+        public static int Register(string kiosk) => KioskExample.Register(kiosk, "HB@swap_kio_used=2048000");
 
         public static string ProjectOf(int kid) => ConsoleSite.Sql("SELECT project_ID FROM tbl_kiosk WHERE kiosk_id = ?", kid);
 

@@ -47,19 +47,24 @@ namespace Tests.Web
             finally { KioskSettings.DeleteKiosk(Admin(), kid); }
         }
 
-        static void Heartbeat(string kiosk) =>
-            Assert.StartsWith("OK", KioskExample.Send(kiosk, "mon_kiosk_heartbeat", "HB@heartbeat_interval=15", "HB@up_time=3600", "HB@time_zone_bias=0"));
+        /// <summary>An error (disk full) in the kiosk's DormeRo event log, sent now.</summary>
+        static void DiskFullEvent(string kiosk) =>
+            Assert.StartsWith("OK", KioskExample.Send(kiosk, "mon_kiosk_event_upload", "EV@Log_num=1", "EV@Database=1", "EV@Event_ID=1000", "EV@Type=2",
+                "EV@Time=" + Filetime(DateTime.UtcNow), "EV@Source=DormeRo", "EV=Disk full"));
 
-        /// <summary>One session of the kiosk with the given number of pages, as the kiosk uploads its statistics.</summary>
-        static void Session(string kiosk, DateTime beginUtc, int pages)
+        /// <summary>
+        /// One session of the kiosk with the given number of pages a minute apart, as the kiosk
+        /// uploads its statistics; each page's detail carries the given values too.
+        /// </summary>
+        internal static void Session(string kiosk, DateTime beginUtc, int pages, params string[] detail)
         {
             string guid = Guid.NewGuid().ToString();
             Assert.StartsWith("OK", KioskExample.Send(kiosk, "stat_save_summary", "S@stats_id=1", "S@session_guid=" + guid, "S@session_begin_ts=" + Filetime(beginUtc),
                 "S@session_end_ts=" + Filetime(beginUtc.AddMinutes(pages)), "S@session_duration=" + (pages * 60), "S@kiosk_netbios_name=KIOSK1"));
             for (int i = 0; i < pages; i++)
-                Assert.StartsWith("OK", KioskExample.Send(kiosk, "stat_save_detail", "S@stats_det_id=" + (i + 1), "S@session_guid=" + guid,
+                Assert.StartsWith("OK", KioskExample.Send(kiosk, "stat_save_detail", new[] { "S@stats_det_id=" + (i + 1), "S@session_guid=" + guid,
                     "S@screen_timestamp=" + Filetime(beginUtc.AddMinutes(i)), "S@screen_title=Page" + i, "S@screen_url=http://kiosk/" + i,
-                    "S@screen_category=Main", "S@time_on_page=60"));
+                    "S@screen_category=Main", "S@time_on_page=60" }.Concat(detail).ToArray()));
         }
 
         Browser OpenFromSiteMenu(string link, string page) => OpenFromSiteMenu(_site, link, page);
@@ -214,10 +219,9 @@ namespace Tests.Web
         {
             WithKiosk((kiosk, kid) =>
             {
-                Heartbeat(kiosk);
-                Heartbeat(kiosk);
-                Assert.StartsWith("OK", KioskExample.Send(kiosk, "mon_kiosk_event_upload", "EV@Log_num=1", "EV@Database=1", "EV@Event_ID=1000", "EV@Type=2",
-                    "EV@Time=" + Filetime(DateTime.UtcNow), "EV@Source=DormeRo", "EV=Disk full"));
+                KioskExample.Heartbeat(kiosk);
+                KioskExample.Heartbeat(kiosk);
+                DiskFullEvent(kiosk);
                 Session(kiosk, DateTime.UtcNow.AddDays(-40), 1);
 
                 // Three heartbeats, one event and one session upload, all received today.
@@ -269,9 +273,8 @@ namespace Tests.Web
         {
             WithKiosk((kiosk, kid) =>
             {
-                Heartbeat(kiosk);
-                Assert.StartsWith("OK", KioskExample.Send(kiosk, "mon_kiosk_event_upload", "EV@Log_num=1", "EV@Database=1", "EV@Event_ID=1000", "EV@Type=2",
-                    "EV@Time=" + Filetime(DateTime.UtcNow), "EV@Source=DormeRo", "EV=Disk full"));
+                KioskExample.Heartbeat(kiosk);
+                DiskFullEvent(kiosk);
                 Session(kiosk, DateTime.UtcNow.AddDays(-1), 2);
                 Session(kiosk, DateTime.UtcNow.AddDays(-400), 1);
 

@@ -18,8 +18,6 @@ namespace Tests.Web
 
         public UsersRolesTests(ConsoleSite site) { _site = site; }
 
-        static string NewName(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
-
         /// <summary>Opens a page of the server menu through the left navigation.</summary>
         static void ServerMenu(Browser b, string link)
         {
@@ -64,7 +62,7 @@ namespace Tests.Web
         [Fact]
         public void ANewUserWithARoleOfTwoPermissionsSeesTheLinksTheyAllowAndNotTheOthers()
         {
-            string roleName = NewName("role"), logon = NewName("u");
+            string roleName = KioskExample.NewName("role"), logon = KioskExample.NewName("u");
             var b = new Browser(_site);
             b.SignIn("admin", "admin");
             try
@@ -122,7 +120,7 @@ namespace Tests.Web
         [Fact]
         public void AdminResetsAUsersPasswordAndTheOldOneIsRefused()
         {
-            string logon = NewName("u");
+            string logon = KioskExample.NewName("u");
             var b = new Browser(_site);
             b.SignIn("admin", "admin");
             try
