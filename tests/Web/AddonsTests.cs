@@ -239,11 +239,7 @@ namespace Tests.Web
             string manage = b.Url;
             Assert.Contains("GID=", manage);
 
-            b.Post(NoFields, eventTarget: b.NameOf("ktabKiosks_LinkButton1"));
-            b.Post(NoFields, b.NameOf("btnAddKiosk"));
-            Match box = Regex.Match(b.Html, "<input name=\"([^\"]+)\" type=\"checkbox\" /><span[^>]*>" + kiosk + " :: U1</span>");
-            Assert.True(box.Success, "No " + kiosk + " in the kiosk picker");
-            b.Post(new Dictionary<string, string> { { box.Groups[1].Value, "on" } }, b.NameOf("btnAddSelectedKiosk"));
+            AddKioskToGroup(b, kiosk);
             b.Post(NoFields, b.NameOf("btnSave"));
             Assert.Equal("/addons/lwcontentdistributionaddon/grouplist.aspx", b.Page);
 
@@ -264,6 +260,16 @@ namespace Tests.Web
             b.Post(NoFields, b.NameOf("btnDeleteGroup"));
             Assert.Equal("/addons/lwcontentdistributionaddon/grouplist.aspx", b.Page);
             Assert.DoesNotContain(">" + group + "</a>", b.Html);
+        }
+
+        /// <summary>On a content distribution group's page, adds the kiosk (unit U1) through the picker of its kiosks tab.</summary>
+        internal static void AddKioskToGroup(Browser b, string kiosk)
+        {
+            b.Post(NoFields, eventTarget: b.NameOf("ktabKiosks_LinkButton1"));
+            b.Post(NoFields, b.NameOf("btnAddKiosk"));
+            Match box = Regex.Match(b.Html, "<input name=\"([^\"]+)\" type=\"checkbox\" /><span[^>]*>" + kiosk + " :: U1</span>");
+            Assert.True(box.Success, "No " + kiosk + " in the kiosk picker");
+            b.Post(new Dictionary<string, string> { { box.Groups[1].Value, "on" } }, b.NameOf("btnAddSelectedKiosk"));
         }
 
         [Fact]

@@ -193,10 +193,7 @@ namespace Tests.Web
             string group = KioskExample.NewName("grp");
             b.Post(new Dictionary<string, string> { { b.NameOf("txtNewGroupName"), group } }, b.NameOf("btnNewSave"));
             string manage = b.Url;
-            b.Post(NoFields, eventTarget: b.NameOf("ktabKiosks_LinkButton1"));
-            b.Post(NoFields, b.NameOf("btnAddKiosk"));
-            string box = Regex.Match(b.Html, "<input name=\"([^\"]+)\" type=\"checkbox\" /><span[^>]*>" + kiosk + " :: U1</span>").Groups[1].Value;
-            b.Post(new Dictionary<string, string> { { box, "on" } }, b.NameOf("btnAddSelectedKiosk"));
+            AddonsTests.AddKioskToGroup(b, kiosk);
             b.Post(NoFields, eventTarget: b.NameOf("ktabCatalogs_LinkButton1"));
             b.Post(NoFields, b.NameOf("btnAddCatalog"));
             b.Post(new Dictionary<string, string> { { b.NameOf("ddlCatTypeList"), b.OptionValue("ddlCatTypeList", "Ad Playlist") } }, eventTarget: b.NameOf("ddlCatTypeList"));
