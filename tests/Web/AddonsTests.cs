@@ -18,24 +18,19 @@ namespace Tests.Web
 
         public AddonsTests(ConsoleSite site) { _site = site; }
 
-        /// <summary>Signs in as admin and opens the site menu through the left navigation of the landing page.</summary>
-        Browser SiteMenu()
+        /// <summary>Signs in as admin and opens the add-on's item of the site menu's tab (tabSiteTools or tabSiteReports).</summary>
+        Browser FromSiteMenu(string tab, string title)
         {
-            var b = new Browser(_site);
-            b.SignIn("admin", "admin");
-            Assert.Equal("/main.aspx", b.Page);
-            b.FollowLink("lnk_sites");
-            Assert.Equal("/sitemgmt.aspx", b.Page);
+            var b = _site.Admin();
+            FromSiteMenu(b, tab, title);
             return b;
         }
 
-        /// <summary>Opens the add-on's item of the site menu's tab (tabSiteTools or tabSiteReports).</summary>
-        Browser FromSiteMenu(string tab, string title)
+        /// <summary>From a page with the left navigation, opens the add-on's item of the site menu's tab (through navigateaddon.aspx).</summary>
+        internal static void FromSiteMenu(Browser b, string tab, string title)
         {
-            var b = SiteMenu();
-            b.Post(NoFields, eventTarget: b.NameOf(tab));
+            b.SiteMenu(tab);
             Assert.Equal(HttpStatusCode.OK, b.FollowMatch("<a[^>]*href=\"(navigateaddon\\.aspx\\?aid=\\d+&amp;mid=\\d+)\"[^>]*>" + Regex.Escape(title) + "</a>"));
-            return b;
         }
 
         [Fact]
@@ -110,10 +105,10 @@ namespace Tests.Web
             try
             {
                 Assert.Equal(HttpStatusCode.OK, b.Open("Addons/BusinessManagement/BusinessDetail.aspx?lBusId=" + bus));
-                Assert.Equal(name, b.ValueOf("txtBusName"));
-                Assert.Equal("1 Main St", b.ValueOf("txtAddr1"));
-                Assert.Equal("Springfield", b.ValueOf("txtCity"));
-                Assert.Equal("62701", b.ValueOf("txtPostalCode"));
+                Assert.Equal(name, b.Value("txtBusName"));
+                Assert.Equal("1 Main St", b.Value("txtAddr1"));
+                Assert.Equal("Springfield", b.Value("txtCity"));
+                Assert.Equal("62701", b.Value("txtPostalCode"));
                 Assert.Contains("<option selected=\"selected\" value=\"IL\">Illinois</option>", b.Html);
                 Assert.Matches("<input[^>]*id=\"[^\"]*chkRetailer\"[^>]*checked=\"checked\"", b.Html);
                 Assert.DoesNotMatch("<input[^>]*id=\"[^\"]*chkVendor\"[^>]*checked=\"checked\"", b.Html);
@@ -244,11 +239,7 @@ namespace Tests.Web
             string manage = b.Url;
             Assert.Contains("GID=", manage);
 
-            b.Post(NoFields, eventTarget: b.NameOf("ktabKiosks_LinkButton1"));
-            b.Post(NoFields, b.NameOf("btnAddKiosk"));
-            Match box = Regex.Match(b.Html, "<input name=\"([^\"]+)\" type=\"checkbox\" /><span[^>]*>" + kiosk + " :: U1</span>");
-            Assert.True(box.Success, "No " + kiosk + " in the kiosk picker");
-            b.Post(new Dictionary<string, string> { { box.Groups[1].Value, "on" } }, b.NameOf("btnAddSelectedKiosk"));
+            AddKioskToGroup(b, kiosk);
             b.Post(NoFields, b.NameOf("btnSave"));
             Assert.Equal("/addons/lwcontentdistributionaddon/grouplist.aspx", b.Page);
 
@@ -271,14 +262,24 @@ namespace Tests.Web
             Assert.DoesNotContain(">" + group + "</a>", b.Html);
         }
 
+        /// <summary>On a content distribution group's page, adds the kiosk (unit U1) through the picker of its kiosks tab.</summary>
+        internal static void AddKioskToGroup(Browser b, string kiosk)
+        {
+            b.Post(NoFields, eventTarget: b.NameOf("ktabKiosks_LinkButton1"));
+            b.Post(NoFields, b.NameOf("btnAddKiosk"));
+            Match box = Regex.Match(b.Html, "<input name=\"([^\"]+)\" type=\"checkbox\" /><span[^>]*>" + kiosk + " :: U1</span>");
+            Assert.True(box.Success, "No " + kiosk + " in the kiosk picker");
+            b.Post(new Dictionary<string, string> { { box.Groups[1].Value, "on" } }, b.NameOf("btnAddSelectedKiosk"));
+        }
+
         [Fact]
         public void TheMissedHeartbeatReportListsTheGapOfAKioskWhoseHeartbeatsStopped()
         {
             string kiosk = KioskExample.NewName();
             int id = KioskExample.Register(kiosk);
-            var b = SiteMenu();
+            var b = _site.SiteMenu();
             // Kiosk management for the kiosk, as the landing page's status grid links a kiosk, links the report.
-            Assert.Equal(HttpStatusCode.OK, b.Open("kioskmgmt.aspx?resettab=true&selected_kiosk_id=" + id));
+            b.KioskMenu(id);
             Assert.Equal(HttpStatusCode.OK, b.Click("btnMissedHeartbeats"));
             Assert.Equal("/addons/missedhbreport/missedhbreport.aspx", b.Page);
             Assert.Contains("No heartbeats were missed in this time.", b.Html);
@@ -286,9 +287,7 @@ namespace Tests.Web
             // The kiosk's heartbeats stop: its one heartbeat is two hours old (the kiosk example's
             // heartbeats are stamped with the server's time, so the test ages it).
             ConsoleSite.Sql("UPDATE tbl_heartbeat SET server_timestamp = server_timestamp - INTERVAL 2 HOUR, kiosk_timestamp_local = kiosk_timestamp_local - INTERVAL 2 HOUR WHERE kiosk_id = ?", id);
-            b.FollowLink("lnk_sites");
-            b.Post(NoFields, eventTarget: b.NameOf("tabSiteReports"));
-            Assert.Equal(HttpStatusCode.OK, b.FollowMatch("<a[^>]*href=\"(navigateaddon\\.aspx\\?aid=\\d+&amp;mid=\\d+)\"[^>]*>Missed Heartbeats</a>"));
+            FromSiteMenu(b, "tabSiteReports", "Missed Heartbeats");
             Assert.Contains("Kiosk: </span>" + kiosk + " | <span class='unitlbl'>Unit: </span>U1", b.Html);
             Assert.Equal(1, b.RowOf("gvData1", "<td>1</td>"));
             Assert.DoesNotContain("No heartbeats were missed in this time.", b.Html);
@@ -297,51 +296,6 @@ namespace Tests.Web
             Match missed = Regex.Match(b.Html, "id=\"[^\"]*gvData2\".*?<td>[^<]+</td><td>[^<]*</td><td>(\\d+)</td>", RegexOptions.Singleline);
             Assert.True(missed.Success, "No missed heartbeat listed");
             Assert.True(int.Parse(missed.Groups[1].Value) > 0);
-        }
-    }
-
-    /// <summary>What the add-on tests do on a page beside the Browser's own helpers.</summary>
-    static class AddonPages
-    {
-        /// <summary>Presses a kbutton (its inner link's post-back) with the given fields.</summary>
-        public static HttpStatusCode Press(this Browser b, string kbutton, Dictionary<string, string> fields = null)
-        {
-            return b.Post(fields ?? new Dictionary<string, string>(), eventTarget: b.NameOf(kbutton + "_l_button"));
-        }
-
-        /// <summary>The first group of the pattern on the page, HTML-decoded (a link's address or post-back target).</summary>
-        public static string Href(this Browser b, string pattern)
-        {
-            Match m = Regex.Match(b.Html, pattern);
-            Assert.True(m.Success, "Nothing like " + pattern + " on " + b.Url);
-            return WebUtility.HtmlDecode(m.Groups[1].Value);
-        }
-
-        /// <summary>Follows the link whose address is the first group of the pattern.</summary>
-        public static HttpStatusCode FollowMatch(this Browser b, string pattern)
-        {
-            return b.Open(new Uri(new Uri(b.Url), b.Href(pattern)).ToString());
-        }
-
-        /// <summary>The value of the text box with the server id.</summary>
-        public static string ValueOf(this Browser b, string id)
-        {
-            Match box = Regex.Match(b.Html, "<input[^>]*id=\"[^\"]*" + id + "\"[^>]*>");
-            Assert.True(box.Success, "No box " + id);
-            Match value = Regex.Match(box.Value, "\\svalue=\"([^\"]*)\"");
-            return value.Success ? WebUtility.HtmlDecode(value.Groups[1].Value) : "";
-        }
-
-        /// <summary>The number of the grid's row that holds the text, counted as the pages' row scripts count (the header is 0).</summary>
-        public static int RowOf(this Browser b, string grid, string text)
-        {
-            Match table = Regex.Match(b.Html, "<table[^>]*id=\"[^\"]*" + grid + "\"[^>]*>(.*?)</table>", RegexOptions.Singleline);
-            Assert.True(table.Success, "No grid " + grid + " on " + b.Url);
-            string[] rows = Regex.Split(table.Groups[1].Value, "<tr");
-            for (int i = 1; i < rows.Length; i++)
-                if (rows[i].Contains(text)) return i - 1;
-            Assert.True(false, text + " is not in " + grid);
-            return -1;
         }
     }
 }

@@ -40,22 +40,14 @@ namespace Tests.Web
         static void WithKiosks(int count, Action<string[], int[]> test)
         {
             string[] names = Enumerable.Range(0, count).Select(i => KioskExample.NewName("c")).ToArray();
-            int[] ids = names.Select(KioskExample.Register).ToArray();
+            int[] ids = names.Select(n => KioskExample.Register(n)).ToArray();
             try { test(names, ids); }
             finally { foreach (int kid in ids) KioskSettings.DeleteKiosk(ReportsTests.Admin(), kid); }
         }
 
         /// <summary>One session of the kiosk: its pages a minute apart, each printed the given number of times.</summary>
-        static void Session(string kiosk, DateTime beginUtc, int pages, int prints = 0)
-        {
-            string guid = Guid.NewGuid().ToString();
-            Assert.StartsWith("OK", KioskExample.Send(kiosk, "stat_save_summary", "S@stats_id=1", "S@session_guid=" + guid, "S@session_begin_ts=" + ReportsTests.Filetime(beginUtc),
-                "S@session_end_ts=" + ReportsTests.Filetime(beginUtc.AddMinutes(pages)), "S@session_duration=" + (pages * 60), "S@kiosk_netbios_name=KIOSK1"));
-            for (int i = 0; i < pages; i++)
-                Assert.StartsWith("OK", KioskExample.Send(kiosk, "stat_save_detail", "S@stats_det_id=" + (i + 1), "S@session_guid=" + guid,
-                    "S@screen_timestamp=" + ReportsTests.Filetime(beginUtc.AddMinutes(i)), "S@screen_title=Page" + i, "S@screen_url=http://kiosk/" + i,
-                    "S@screen_category=Main", "S@time_on_page=60", "S@print_count=" + prints));
-        }
+        static void Session(string kiosk, DateTime beginUtc, int pages, int prints = 0) =>
+            ReportsTests.Session(kiosk, beginUtc, pages, "S@print_count=" + prints);
 
         /// <summary>Signs in as admin and opens the chart through its link on the reports tab of the site menu.</summary>
         Browser OpenFromSiteMenu(string link, string page) => ReportsTests.OpenFromSiteMenu(_site, link, page);
@@ -68,8 +60,7 @@ namespace Tests.Web
         /// <summary>Opens kiosk management for the kiosk (the landing page's link) and follows the link of its reports tab.</summary>
         static void FromKioskManagement(Browser b, int kid, string link, string page)
         {
-            Assert.Equal(HttpStatusCode.OK, b.Open("kioskmgmt.aspx?resettab=true&selected_kiosk_id=" + kid));
-            b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("lb_reports"));
+            b.KioskMenu(kid, "lb_reports");
             Assert.Equal(HttpStatusCode.OK, b.Click(link));
             Assert.Equal("/" + page, b.Page);
         }
@@ -337,16 +328,9 @@ namespace Tests.Web
             Match img = Regex.Match(b.Html, "<img[^>]*id=\"[A-Za-z0-9_]*" + id + "\"[^>]*>");
             Assert.True(img.Success, "No chart " + id + " on " + b.Url);
             string src = WebUtility.HtmlDecode(Regex.Match(img.Value, "src=\"([^\"]+)\"").Groups[1].Value);
-            using (var r = (HttpWebResponse)Browser.Request(new Uri(new Uri(b.Url), src).ToString(), null, null))
-            using (var ms = new MemoryStream())
-            {
-                Assert.Equal(HttpStatusCode.OK, r.StatusCode);
-                Assert.Equal("image/png", r.ContentType);
-                r.GetResponseStream().CopyTo(ms);
-                var chart = new ChartImage { Png = ms.ToArray(), Alt = WebUtility.HtmlDecode(Regex.Match(img.Value, "alt=\"([^\"]*)\"").Groups[1].Value) };
-                chart.Bitmap = new Bitmap(new MemoryStream(chart.Png));
-                return chart;
-            }
+            var chart = new ChartImage { Png = b.Download(src, "image/png"), Alt = WebUtility.HtmlDecode(Regex.Match(img.Value, "alt=\"([^\"]*)\"").Groups[1].Value) };
+            chart.Bitmap = new Bitmap(new MemoryStream(chart.Png));
+            return chart;
         }
     }
 }

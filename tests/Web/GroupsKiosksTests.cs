@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Net;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using KioskClient;
 using serverlib.Kiosks;
@@ -55,15 +54,6 @@ namespace Tests.Web
 
         static readonly Dictionary<string, string> None = new Dictionary<string, string>();
 
-        /// <summary>Signs in as admin; the browser is on the landing page.</summary>
-        Browser Admin()
-        {
-            var b = new Browser(_site);
-            b.SignIn("admin", "admin");
-            Assert.Equal("/main.aspx", b.Page);
-            return b;
-        }
-
         /// <summary>A kiosk group made in the group view (left navigation, Create Group); the browser is on it.</summary>
         string CreateKioskGroup(Browser b)
         {
@@ -92,7 +82,7 @@ namespace Tests.Web
             string k1 = NewKiosk(), k2 = NewKiosk();
             KioskExample.Register(k1);
             KioskExample.Register(k2);
-            var b = Admin();
+            var b = _site.Admin();
             string group = CreateKioskGroup(b);
             b.Post(None, eventTarget: b.NameOf("tab_Grpmgmt"));
             Assert.Equal(HttpStatusCode.OK, b.Click("LB_GroupItems"));
@@ -137,21 +127,13 @@ namespace Tests.Web
             Assert.Contains("Current Status: OK", b.Html);
         }
 
-        /// <summary>Opens kiosk management for the kiosk as the landing page's status grid links it.</summary>
-        static void KioskManagement(Browser b, int kiosk)
-        {
-            Assert.Equal(HttpStatusCode.OK, b.Open("kioskmgmt.aspx?resettab=true&selected_kiosk_id=" + kiosk));
-            Assert.Equal("/kioskmgmt.aspx", b.Page);
-        }
-
         [Fact]
         public void AKiosksPollIntervalChangedInItsSettingsIsKeptAndGivenToTheKiosk()
         {
             string kiosk = NewKiosk();
             int id = KioskExample.Register(kiosk);
-            var b = Admin();
-            KioskManagement(b, id);
-            b.Post(None, eventTarget: b.NameOf("lb_utilities"));
+            var b = _site.Admin();
+            b.KioskMenu(id, "lb_utilities");
             Assert.Equal(HttpStatusCode.OK, b.Click("btnKioskSettings"));
             Assert.Equal("/kiosk_settings.aspx", b.Page);
             Assert.Contains("name=\"" + b.NameOf("numSvrCmdInt") + "\" value=\"0\"", b.Html);
@@ -171,7 +153,7 @@ namespace Tests.Web
         /// <summary>Opens the kiosk creation page of the site's first project, chosen on the site menu's projects tab.</summary>
         static void CreateKioskPage(Browser b)
         {
-            b.FollowLink("lnk_sites");
+            b.SiteMenu();
             Match project = Regex.Match(b.Html, "__doPostBack\\(&#39;([^&]*lbProject)&#39;,&#39;&#39;\\)\">Unassigned</a>");
             Assert.True(project.Success, "No project Unassigned on the site menu");
             b.Post(None, eventTarget: project.Groups[1].Value);
@@ -184,7 +166,7 @@ namespace Tests.Web
         public void AKioskCreatedInTheConsoleIsShownInKioskManagement()
         {
             string kiosk = NewKiosk();
-            var b = Admin();
+            var b = _site.Admin();
             CreateKioskPage(b);
             b.Post(new Dictionary<string, string> { { b.NameOf("TB_Kiosk_Name"), kiosk }, { b.NameOf("TB_Unit_Name"), "U7" }, { b.NameOf("TB_Kiosk_Desc"), "made in the console" } },
                 eventTarget: b.NameOf("btnAddKiosk_l_button"));
@@ -199,7 +181,7 @@ namespace Tests.Web
         {
             string kiosk = NewKiosk();
             KioskExample.Register(kiosk);
-            var b = Admin();
+            var b = _site.Admin();
             CreateKioskPage(b);
 
             b.Post(new Dictionary<string, string> { { b.NameOf("TB_Kiosk_Name"), "" }, { b.NameOf("TB_Unit_Name"), "U1" } }, eventTarget: b.NameOf("btnAddKiosk_l_button"));
@@ -228,17 +210,17 @@ namespace Tests.Web
             string answer = new KioskRequest(KioskExample.Site, kiosk, "U1", "screen_capture", "Bitmap@name=shot").AddFile("shot", jpeg).Post(KioskExample.Url);
             Assert.StartsWith("OK", answer);
 
-            var b = Admin();
-            KioskManagement(b, id);
+            var b = _site.Admin();
+            b.KioskMenu(id);
             Assert.Equal(HttpStatusCode.OK, b.Click("btnScreenshots"));
             Assert.Equal("/kiosk_screenshots.aspx", b.Page);
             b.Post(None, eventTarget: b.NameOf("lb_iconview"));
             Match thumb = Regex.Match(b.Html, "<img src='(/screenshotimgsvc.aspx\\?size=1&ssid=([^']+))'");
             Assert.True(thumb.Success, "No screenshot thumbnail");
 
-            using (var full = Image.FromStream(new MemoryStream(b.Download("screenshotimgsvc.aspx?ssid=" + thumb.Groups[2].Value))))
+            using (var full = Image.FromStream(new MemoryStream(b.Download("screenshotimgsvc.aspx?ssid=" + thumb.Groups[2].Value, "image/jpeg"))))
                 Assert.Equal(new Size(320, 200), full.Size);
-            using (var small = Image.FromStream(new MemoryStream(b.Download(thumb.Groups[1].Value))))
+            using (var small = Image.FromStream(new MemoryStream(b.Download(thumb.Groups[1].Value, "image/jpeg"))))
                 Assert.Equal(new Size(150, 94), small.Size);
 
             string box = Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
@@ -256,9 +238,7 @@ namespace Tests.Web
             KioskExample.Register(k1);
             KioskExample.Register(k2);
             int before = int.Parse(ConsoleSite.Sql("SELECT COUNT(*) FROM tbl_kiosk"));
-            var b = Admin();
-            b.FollowLink("lnk_sites");
-            b.Post(None, eventTarget: b.NameOf("tabSiteTools"));
+            var b = _site.SiteMenu("tabSiteTools");
             Assert.Equal(HttpStatusCode.OK, b.Click("LB_MultiDeleteKiosks"));
             Assert.Equal("/multikioskdelete.aspx", b.Page);
 
@@ -275,23 +255,6 @@ namespace Tests.Web
             Assert.DoesNotContain("<td>" + k2 + "</td>", b.Html);
             Assert.Equal(before - 2, int.Parse(ConsoleSite.Sql("SELECT COUNT(*) FROM tbl_kiosk")));
             Assert.Equal("0", ConsoleSite.Sql("SELECT COUNT(*) FROM tbl_kiosk WHERE kiosk_name IN (?, ?)", k1, k2));
-        }
-    }
-
-    static class GroupsKiosksBrowser
-    {
-        /// <summary>The bytes of a file (an image) fetched in the browser's session, as an img element loads it.</summary>
-        public static byte[] Download(this Browser b, string path)
-        {
-            var cookies = (CookieContainer)typeof(Browser).GetField("_cookies", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(b);
-            using (var r = (HttpWebResponse)Browser.Request(new Uri(new Uri(b.Url), path).ToString(), cookies, null))
-            using (var ms = new MemoryStream())
-            {
-                Assert.Equal(HttpStatusCode.OK, r.StatusCode);
-                Assert.Equal("image/jpeg", r.ContentType);
-                r.GetResponseStream().CopyTo(ms);
-                return ms.ToArray();
-            }
         }
     }
 }

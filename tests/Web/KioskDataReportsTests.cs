@@ -100,8 +100,7 @@ namespace Tests.Web
             var none = new Dictionary<string, string>();
             var b = new Browser(_site);
             b.SignIn("admin", "admin");
-            b.Open("kioskmgmt.aspx?resettab=true&selected_kiosk_id=" + kid);
-            b.Post(none, eventTarget: b.NameOf("lb_utilities"));
+            b.KioskMenu(kid, "lb_utilities");
             b.Click("btnKioskSettings");
             b.Post(none, eventTarget: b.NameOf("lb_properties"));
             foreach (string[] nv in nameValues.Select(p => p.Split('=')))
@@ -190,7 +189,7 @@ namespace Tests.Web
 
                 Tick(b, "btnViewReport", "Kiosk Name", floor, colour);
                 // The page opens the report in a window of its own.
-                b.Open(new Uri(new Uri(page), Regex.Match(b.Html, "window.open\\('([^']+)'\\)").Groups[1].Value).ToString());
+                b.FollowMatch("window.open\\('([^']+)'\\)");
                 Assert.Equal("/custompropertyreport_det.aspx", b.Page);
                 var rows = b.Rows("gvKioskProps").Where(r => r[1] == k1 || r[1] == k2).ToList();
                 Assert.Equal(new[] { new[] { kid1.ToString(), k1, "blue", "Level 2 East" }, new[] { kid2.ToString(), k2, "", "Level 3" } }.OrderBy(r => r[1]), rows);

@@ -53,14 +53,6 @@ namespace Tests.Web
             Directory.Delete(Path.Combine(ConsoleSite.Top, "site", _folder), true);
         }
 
-        /// <summary>Opens the site menu's tab and the add-on item with the title.</summary>
-        static void FromSiteMenu(Browser b, string tab, string title)
-        {
-            b.FollowLink("lnk_sites");
-            b.Post(NoFields, eventTarget: b.NameOf(tab));
-            Assert.Equal(HttpStatusCode.OK, b.FollowMatch("<a[^>]*href=\"(navigateaddon\\.aspx\\?aid=\\d+&amp;mid=\\d+)\"[^>]*>" + Regex.Escape(title) + "</a>"));
-        }
-
         /// <summary>
         /// Signs in as admin, creates the test's vendor through business management, gives the site
         /// the test's media folder in its site settings and opens Media Management, all from the site menu.
@@ -69,7 +61,7 @@ namespace Tests.Web
         {
             var b = new Browser(_site);
             b.SignIn("admin", "admin");
-            FromSiteMenu(b, "tabSiteTools", "Business Management");
+            AddonsTests.FromSiteMenu(b, "tabSiteTools", "Business Management");
             b.Press("kbtnCreateBusiness");
             b.Press("kbtnDetailSave", new Dictionary<string, string>
             {
@@ -78,8 +70,7 @@ namespace Tests.Web
             Assert.Contains("Business detail save successfully.", b.Html);
             _vendor = long.Parse(Regex.Match(b.Html, "id=\"[^\"]*lblBusId\">(\\d+)<").Groups[1].Value);
 
-            b.FollowLink("lnk_sites");
-            b.Post(NoFields, eventTarget: b.NameOf("tabSiteTools"));
+            b.SiteMenu("tabSiteTools");
             Assert.Equal(HttpStatusCode.OK, b.Click("LB_SiteSettings"));
             var f = b.Fields();
             f[b.NameOf("txtFileServerHost")] = "127.0.0.1";
@@ -87,7 +78,7 @@ namespace Tests.Web
             b.Post(f, eventTarget: b.NameOf("btnSave_l_button"));
             Assert.Equal("/sitemgmt.aspx", b.Page);
 
-            FromSiteMenu(b, "tabSiteTools", "Media Management");
+            AddonsTests.FromSiteMenu(b, "tabSiteTools", "Media Management");
             Assert.Equal("/addons/lwplaylistmgmtaddon/mediamgmt.aspx", b.Page);
             return b;
         }
@@ -121,7 +112,7 @@ namespace Tests.Web
             Assert.Equal("/addons/mediamanagement/adcreate.aspx", b.Page);
             b.ClickTreeNode(file);
             Assert.Equal(HttpStatusCode.OK, b.FollowMatch("window.location=&#39;(AdCreate\\.aspx\\?[^&]*&amp;id=new&amp;newId=" + copy + ")&#39;"));
-            Assert.Equal("/" + _folder + "/Content/" + file, b.ValueOf("txtFilePath"));
+            Assert.Equal("/" + _folder + "/Content/" + file, b.Value("txtFilePath"));
             var f = b.Fields();
             f[b.NameOf("txtDescription")] = description;
             f[b.NameOf("txtDuration")] = "15";
@@ -157,7 +148,7 @@ namespace Tests.Web
             b.Press("kbtnAdEditSave", f);
             Assert.Contains("Ad data saved.", b.Html);
 
-            FromSiteMenu(b, "tabSiteTools", "Media Management");
+            AddonsTests.FromSiteMenu(b, "tabSiteTools", "Media Management");
             b.Post(NoFields, eventTarget: b.NameOf("ktabAds_LinkButton1"));
             Assert.Equal(new[] { ad1.ToString(), "Spring sale: two for one", spring, _vendorName, "15" }, b.Row("gvAds", spring));
             Assert.Equal(new[] { ad2.ToString(), "Summer sale", summer, _vendorName, "15" }, b.Row("gvAds", summer));
@@ -190,22 +181,19 @@ namespace Tests.Web
             SelectRow(b, "gvPlaylists", name);
             Assert.Equal("/addons/mediamanagement/playlistcreate.aspx", b.Page);
             string playlistPage = b.Url;
-            Assert.Equal(name, b.ValueOf("txtDisplayName"));
+            Assert.Equal(name, b.Value("txtDisplayName"));
             Assert.Equal(new[] { "1|Summer sale", "2|Spring sale" }, b.Rows("gvPlaylistItems").Select(r => r[0] + "|" + r[1]));
 
             // Publishing wants a content distribution group that holds the playlist.
             b.Press("kbtnPublish", b.Fields());
             Assert.Contains("Playlist not assigned to any Content Distribution Group", b.Html);
 
-            FromSiteMenu(b, "tabSiteTools", "Content Distribution Groups");
+            AddonsTests.FromSiteMenu(b, "tabSiteTools", "Content Distribution Groups");
             b.Post(NoFields, b.NameOf("btnNewGroup"));
             string group = KioskExample.NewName("grp");
             b.Post(new Dictionary<string, string> { { b.NameOf("txtNewGroupName"), group } }, b.NameOf("btnNewSave"));
             string manage = b.Url;
-            b.Post(NoFields, eventTarget: b.NameOf("ktabKiosks_LinkButton1"));
-            b.Post(NoFields, b.NameOf("btnAddKiosk"));
-            string box = Regex.Match(b.Html, "<input name=\"([^\"]+)\" type=\"checkbox\" /><span[^>]*>" + kiosk + " :: U1</span>").Groups[1].Value;
-            b.Post(new Dictionary<string, string> { { box, "on" } }, b.NameOf("btnAddSelectedKiosk"));
+            AddonsTests.AddKioskToGroup(b, kiosk);
             b.Post(NoFields, eventTarget: b.NameOf("ktabCatalogs_LinkButton1"));
             b.Post(NoFields, b.NameOf("btnAddCatalog"));
             b.Post(new Dictionary<string, string> { { b.NameOf("ddlCatTypeList"), b.OptionValue("ddlCatTypeList", "Ad Playlist") } }, eventTarget: b.NameOf("ddlCatTypeList"));
@@ -248,14 +236,14 @@ namespace Tests.Web
 
             // Media Management hides the left navigation until its own switch shows it.
             b.Post(NoFields, eventTarget: b.NameOf("btnSwitchToNavigation"));
-            FromSiteMenu(b, "tabSiteReports", "Proof of Play");
+            AddonsTests.FromSiteMenu(b, "tabSiteReports", "Proof of Play");
             Assert.Equal("/addons/lwpop/proofofplayrpt1.aspx", b.Page);
             Assert.Equal("7", b.Row("gvRpt1", spring)[2]);
             Assert.Equal("5", b.Row("gvRpt1", summer)[2]);
             b.Submit("btnViewReport", "ddlBusiness", _vendor.ToString());
             Assert.Equal(new[] { spring + "|7", summer + "|5" }, b.Rows("gvRpt1").Select(r => r[1] + "|" + r[2]));
 
-            FromSiteMenu(b, "tabSiteTools", "Media Management");
+            AddonsTests.FromSiteMenu(b, "tabSiteTools", "Media Management");
             b.Post(NoFields, eventTarget: b.NameOf("ktabReports_LinkButton1"));
             Assert.Equal(HttpStatusCode.OK, b.Click("LB_ProofOfPlayReport2"));
             Assert.Equal("/addons/lwpop/proofofplayrpt2.aspx", b.Page);
