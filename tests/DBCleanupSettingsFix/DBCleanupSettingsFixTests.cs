@@ -1,4 +1,5 @@
 using System;
+using System.Data.Odbc;
 using System.IO;
 using Tests.Service;
 using Xunit;
@@ -14,21 +15,27 @@ namespace Tests.DBCleanupSettingsFix
         {
             if (ServiceRun.Bash("mariadb -h127.0.0.1 -P3306 -uroot -p\"$DORMERO_DB_ADMIN_PASS\" -N -e 'SELECT COUNT(*) FROM tbl_user' \"$DORMERO_DB_NAME\"") != 0)
                 ServiceRun.Bash("bash 123_CreateDB/run-createdb.sh create");
-            string site = ServiceRun.Value("SELECT MIN(site_id) FROM tbl_site");
-            string before = ServiceRun.Value("SELECT CONCAT_WS(',', IFNULL(dbclean_rm_days, 'NULL'), IFNULL(dbclean_cu_days, 'NULL'), IFNULL(dbclean_stats_days, 'NULL')) FROM tbl_site WHERE site_id = " + site);
+            int site = int.Parse(ServiceRun.Value("SELECT MIN(site_id) FROM tbl_site"));
+            var before = new object[3];
+            using (var dbc = ServiceRun.Db())
+            using (var read = new OdbcCommand("SELECT dbclean_rm_days, dbclean_cu_days, dbclean_stats_days FROM tbl_site WHERE site_id = ?", dbc))
+            {
+                read.Parameters.AddWithValue("p0", site);
+                using (var r = read.ExecuteReader()) { r.Read(); r.GetValues(before); }
+            }
             string[] conf = ServiceRun.Value("SELECT GROUP_CONCAT(description ORDER BY parameter) FROM tbl_conf WHERE parameter IN ('dbclean_cu_days', 'dbclean_rm_days', 'dbclean_stats_days')").Split(',');
             try
             {
                 // Server: content updates 20 days, remote monitoring 30, statistics unlimited (0).
                 Sql("UPDATE tbl_conf SET description = CASE parameter WHEN 'dbclean_cu_days' THEN '20' WHEN 'dbclean_rm_days' THEN '30' ELSE '0' END WHERE parameter IN ('dbclean_cu_days', 'dbclean_rm_days', 'dbclean_stats_days')");
                 // Site: no remote monitoring value, more content-update days than allowed, -5 statistics days.
-                Sql("UPDATE tbl_site SET dbclean_rm_days = NULL, dbclean_cu_days = 50, dbclean_stats_days = -5 WHERE site_id = " + site);
+                Exec("UPDATE tbl_site SET dbclean_rm_days = NULL, dbclean_cu_days = 50, dbclean_stats_days = -5 WHERE site_id = ?", site);
 
                 var first = Fix();
                 Assert.Equal(0, first.Item1);
                 Assert.Equal("Site DB cleanup settings successfully updated.", first.Item2);
-                string fixedValues = "SELECT CONCAT_WS(',', dbclean_rm_days, dbclean_cu_days, dbclean_stats_days) FROM tbl_site WHERE site_id = " + site;
-                Assert.Equal("30,20,5", ServiceRun.Value(fixedValues));
+                string fixedValues = "SELECT CONCAT_WS(',', dbclean_rm_days, dbclean_cu_days, dbclean_stats_days) FROM tbl_site WHERE site_id = ?";
+                Assert.Equal("30,20,5", ServiceRun.Value(fixedValues, site));
 
                 // A trigger counts the rows the second run updates.
                 Sql("DROP TRIGGER IF EXISTS trg_fix_count; CREATE TABLE IF NOT EXISTS fix_count (n INT); DELETE FROM fix_count; " +
@@ -36,14 +43,13 @@ namespace Tests.DBCleanupSettingsFix
                 var second = Fix();
                 Assert.Equal(0, second.Item1);
                 Assert.Equal("0", ServiceRun.Value("SELECT COUNT(*) FROM fix_count"));
-                Assert.Equal("30,20,5", ServiceRun.Value(fixedValues));
+                Assert.Equal("30,20,5", ServiceRun.Value(fixedValues, site));
             }
             finally
             {
                 Sql("DROP TRIGGER IF EXISTS trg_fix_count; DROP TABLE IF EXISTS fix_count");
-                string[] b = before.Split(',');
-                Sql(string.Format("UPDATE tbl_site SET dbclean_rm_days = {0}, dbclean_cu_days = {1}, dbclean_stats_days = {2} WHERE site_id = {3}", b[0], b[1], b[2], site));
-                Sql(string.Format("UPDATE tbl_conf SET description = CASE parameter WHEN 'dbclean_cu_days' THEN '{0}' WHEN 'dbclean_rm_days' THEN '{1}' ELSE '{2}' END WHERE parameter IN ('dbclean_cu_days', 'dbclean_rm_days', 'dbclean_stats_days')", conf[0], conf[1], conf[2]));
+                Exec("UPDATE tbl_site SET dbclean_rm_days = ?, dbclean_cu_days = ?, dbclean_stats_days = ? WHERE site_id = ?", before[0], before[1], before[2], site);
+                Exec("UPDATE tbl_conf SET description = CASE parameter WHEN 'dbclean_cu_days' THEN ? WHEN 'dbclean_rm_days' THEN ? ELSE ? END WHERE parameter IN ('dbclean_cu_days', 'dbclean_rm_days', 'dbclean_stats_days')", conf[0], conf[1], conf[2]);
             }
         }
 
@@ -60,6 +66,11 @@ namespace Tests.DBCleanupSettingsFix
             Assert.Equal(1, result.Item1);
             Assert.Equal("", result.Item2);
             Directory.Delete(dir, true);
+        }
+
+        static void Exec(string sql, params object[] args)
+        {
+            using (var dbc = ServiceRun.Db()) ServiceRun.Exec(dbc, sql, args);
         }
 
         static void Sql(string sql)

@@ -28,7 +28,7 @@ namespace Tests.Service
         readonly string dir = Path.Combine(Path.GetTempPath(), "lornetix-" + Guid.NewGuid().ToString("N"));
         readonly List<Process> helpers = new List<Process>();
         readonly StringBuilder mail = new StringBuilder();
-        readonly Dictionary<string, string> restore = new Dictionary<string, string>();
+        readonly List<KeyValuePair<string, object[]>> restore = new List<KeyValuePair<string, object[]>>();
         public int SiteId, ProjectId, KioskId, FreshKioskId, AclId, OldCat, NewCat, ReleaseId, ReleaseDetId, OldHeartbeat, NewHeartbeat, OldEvent, NewEvent;
         public int ExitCode = -1;
         public string PushAnswer = string.Empty;
@@ -54,12 +54,18 @@ namespace Tests.Service
             return dbc;
         }
 
-        public static string Value(string sql)
+        /// <summary>The first value a query gives, its values as ? parameters.</summary>
+        public static string Value(string sql, params object[] args)
         {
-            using (var dbc = Db()) return Convert.ToString(Utils.GetDataObject(sql, dbc));
+            using (var dbc = Db())
+            using (var cmd = new OdbcCommand(sql, dbc))
+            {
+                foreach (object a in args) cmd.Parameters.AddWithValue("p" + cmd.Parameters.Count, a ?? DBNull.Value);
+                return Convert.ToString(cmd.ExecuteScalar());
+            }
         }
 
-        static int Exec(OdbcConnection dbc, string sql, params object[] args)
+        internal static int Exec(OdbcConnection dbc, string sql, params object[] args)
         {
             using (var cmd = new OdbcCommand(sql, dbc))
             {
@@ -69,11 +75,13 @@ namespace Tests.Service
             return Convert.ToInt32(Utils.GetDataObject("SELECT LAST_INSERT_ID()", dbc));
         }
 
-        void Keep(OdbcConnection dbc, string table, string column, string where, object value)
+        /// <summary>Sets a column of the row whose key column holds the key, and keeps its value for the clean-up.</summary>
+        void Keep(OdbcConnection dbc, string table, string column, string keyColumn, object key, object value)
         {
-            object old = Utils.GetDataObject("SELECT " + column + " FROM " + table + " WHERE " + where, dbc);
-            restore["UPDATE " + table + " SET " + column + " = ? WHERE " + where] = old == null || old == DBNull.Value ? null : Convert.ToString(old);
-            Exec(dbc, "UPDATE " + table + " SET " + column + " = ? WHERE " + where, value);
+            string update = "UPDATE " + table + " SET " + column + " = ? WHERE " + keyColumn + " = ?";
+            object old = Value("SELECT " + column + " FROM " + table + " WHERE " + keyColumn + " = ?", key);
+            restore.Add(new KeyValuePair<string, object[]>(update, new[] { old, key }));
+            Exec(dbc, update, value, key);
         }
 
         void Seed()
@@ -87,11 +95,11 @@ namespace Tests.Service
                 KioskId = serverlib.Kiosks.KioskSettings.CreateKiosk(UserToken.ServiceToken, ProjectId, name, "u1", "service test kiosk").KioskID;
 
                 // Mail through the SMTP server of this run; retention: 30 days of remote monitoring.
-                Keep(dbc, "tbl_site", "site_smtp_server", "site_id = " + SiteId, "127.0.0.1");
-                Keep(dbc, "tbl_site", "site_smtp_port", "site_id = " + SiteId, SmtpPort);
-                Keep(dbc, "tbl_site", "site_from_email", "site_id = " + SiteId, "server@example.test");
-                Keep(dbc, "tbl_site", "dbclean_rm_days", "site_id = " + SiteId, 30);
-                Keep(dbc, "tbl_conf", "description", "parameter = 'service_hb_interval'", "0.1");
+                Keep(dbc, "tbl_site", "site_smtp_server", "site_id", SiteId, "127.0.0.1");
+                Keep(dbc, "tbl_site", "site_smtp_port", "site_id", SiteId, SmtpPort);
+                Keep(dbc, "tbl_site", "site_from_email", "site_id", SiteId, "server@example.test");
+                Keep(dbc, "tbl_site", "dbclean_rm_days", "site_id", SiteId, 30);
+                Keep(dbc, "tbl_conf", "description", "parameter", "service_hb_interval", "0.1");
 
                 Exec(dbc, "UPDATE tbl_project SET active = 1 WHERE Project_ID = ?", ProjectId);
                 // A kiosk last heard of two hours ago, every 10 minutes, with a limit of 3 misses.
@@ -185,7 +193,7 @@ namespace Tests.Service
             // when it is not up), which queues it at the service once the service listens.
             using (var web = new Tests.Web.ConsoleSite())
             {
-                string url = web.BaseUrl + "kiosk/default.aspx", site = Value("SELECT site_name FROM tbl_site WHERE site_id = " + SiteId);
+                string url = web.BaseUrl + "kiosk/default.aspx", site = Value("SELECT site_name FROM tbl_site WHERE site_id = ?", SiteId);
                 PushAnswer = new KioskClient.KioskRequest(site, KioskName, "u1", "register_push_id", "Id=knownA") { Platform = "Android" }.Post(url);
                 for (int i = 0; i < 30 && PushAnswer.StartsWith("OK"); i++)
                 {
@@ -205,25 +213,23 @@ namespace Tests.Service
             Log = ReadLog();
 
             // What the jobs left, read before the run's rows are removed.
-            foreach (var q in new Dictionary<string, string> {
-                { "hb_missed_email", "SELECT hb_missed_email FROM tbl_kiosk WHERE kiosk_id = " + KioskId },
-                { "fresh", "SELECT CONCAT(hb_missed_email, '|', (SELECT COUNT(*) FROM tbl_status_hist WHERE kiosk_id = " + FreshKioskId + ")) FROM tbl_kiosk WHERE kiosk_id = " + FreshKioskId },
-                { "status", "SELECT severity_level FROM tbl_status_hist WHERE kiosk_id = " + KioskId + " ORDER BY statushist_id DESC LIMIT 1" },
-                { "checksum", "SELECT CONCAT(checksum, '|', filelength) FROM tbl_release_det WHERE Change_ID = " + ReleaseDetId },
-                { "local", "SELECT TIME(kiosk_timestamp_local) FROM tbl_heartbeat WHERE heartbeat_id = " + NewHeartbeat },
-                { "acl", "SELECT GROUP_CONCAT(d.screen_url, ':', c.stats_cat_id) FROM tbl_kiosk_stats_det_cat c JOIN tbl_kiosk_stats_det d ON d.kiosk_stats_det_id = c.kiosk_stats_det_id WHERE d.kiosk_id = " + KioskId + " AND c.acl_id = " + AclId },
-                { "heartbeats", "SELECT GROUP_CONCAT(heartbeat_id) FROM tbl_heartbeat WHERE heartbeat_id IN (" + OldHeartbeat + "," + NewHeartbeat + ")" },
-                { "events", "SELECT GROUP_CONCAT(event_entry_id) FROM tbl_event_entries WHERE event_entry_id IN (" + OldEvent + "," + NewEvent + ")" } })
-                Left[q.Key] = Value(q.Value);
+            Left["hb_missed_email"] = Value("SELECT hb_missed_email FROM tbl_kiosk WHERE kiosk_id = ?", KioskId);
+            Left["fresh"] = Value("SELECT CONCAT(hb_missed_email, '|', (SELECT COUNT(*) FROM tbl_status_hist WHERE kiosk_id = ?)) FROM tbl_kiosk WHERE kiosk_id = ?", FreshKioskId, FreshKioskId);
+            Left["status"] = Value("SELECT severity_level FROM tbl_status_hist WHERE kiosk_id = ? ORDER BY statushist_id DESC LIMIT 1", KioskId);
+            Left["checksum"] = Value("SELECT CONCAT(checksum, '|', filelength) FROM tbl_release_det WHERE Change_ID = ?", ReleaseDetId);
+            Left["local"] = Value("SELECT TIME(kiosk_timestamp_local) FROM tbl_heartbeat WHERE heartbeat_id = ?", NewHeartbeat);
+            Left["acl"] = Value("SELECT GROUP_CONCAT(d.screen_url, ':', c.stats_cat_id) FROM tbl_kiosk_stats_det_cat c JOIN tbl_kiosk_stats_det d ON d.kiosk_stats_det_id = c.kiosk_stats_det_id WHERE d.kiosk_id = ? AND c.acl_id = ?", KioskId, AclId);
+            Left["heartbeats"] = Value("SELECT GROUP_CONCAT(heartbeat_id) FROM tbl_heartbeat WHERE heartbeat_id IN (?, ?)", OldHeartbeat, NewHeartbeat);
+            Left["events"] = Value("SELECT GROUP_CONCAT(event_entry_id) FROM tbl_event_entries WHERE event_entry_id IN (?, ?)", OldEvent, NewEvent);
         }
 
         bool AllJobsDone()
         {
             string log = ReadLog();
             return Mail.Contains("Missed heartbeat: " + KioskName) && log.Contains("Finished Running DB Cleanup") && log.Contains("licence server refused")
-                && Value("SELECT COUNT(*) FROM tbl_kiosk_stats_cat_acl_main WHERE acl_id = " + AclId + " AND process_acl_guid = 'g2'") == "1"
-                && Value("SELECT COUNT(*) FROM tbl_heartbeat WHERE heartbeat_id = " + NewHeartbeat + " AND kiosk_timestamp_local IS NOT NULL") == "1"
-                && Value("SELECT COUNT(*) FROM tbl_chksum_queue WHERE release_det_id = " + ReleaseDetId) == "0";
+                && Value("SELECT COUNT(*) FROM tbl_kiosk_stats_cat_acl_main WHERE acl_id = ? AND process_acl_guid = 'g2'", AclId) == "1"
+                && Value("SELECT COUNT(*) FROM tbl_heartbeat WHERE heartbeat_id = ? AND kiosk_timestamp_local IS NOT NULL", NewHeartbeat) == "1"
+                && Value("SELECT COUNT(*) FROM tbl_chksum_queue WHERE release_det_id = ?", ReleaseDetId) == "0";
         }
 
         string ReadLog()
@@ -240,19 +246,21 @@ namespace Tests.Service
             using (var dbc = Db())
             {
                 foreach (var r in restore) Exec(dbc, r.Key, r.Value);
-                try { Exec(dbc, "DELETE FROM tbl_kiosk_stats_det_cat WHERE acl_id = " + AclId); } catch { }
+                try { Exec(dbc, "DELETE FROM tbl_kiosk_stats_det_cat WHERE acl_id = ?", AclId); } catch { }
                 foreach (int kiosk in new[] { KioskId, FreshKioskId })
                     try { if (kiosk > 0) serverlib.Kiosks.KioskSettings.DeleteKiosk(UserToken.ServiceToken, kiosk); } catch { }
                 try { if (ProjectId > 0) serverlib.Projects.ProjectSettings.DeleteProject(UserToken.ServiceToken, ProjectId, null); } catch { }
-                foreach (string sql in new[] {
-                    "DELETE FROM tbl_chksum_queue WHERE release_det_id = " + ReleaseDetId, "DELETE FROM tbl_release_det WHERE Change_ID = " + ReleaseDetId,
-                    "DELETE FROM tbl_release WHERE ID = " + ReleaseId,
-                    "DELETE FROM tbl_kiosk_stats_cat_acl_dom WHERE acl_id = " + AclId, "DELETE FROM tbl_kiosk_stats_cat_acl_site WHERE acl_id = " + AclId,
-                    "DELETE FROM tbl_kiosk_stats_cat_acl_main WHERE acl_id = " + AclId,
-                    "DELETE FROM tbl_kiosk_stats_category WHERE stats_cat_id IN (" + OldCat + "," + NewCat + ")",
-                    "DELETE FROM tbl_event_sources WHERE event_source_name = '" + KioskName + "'",
-                    "DELETE FROM tbl_email_address WHERE email_address = 'ops-" + KioskName + "@example.test'" })
-                    try { Exec(dbc, sql); } catch { }
+                foreach (var d in new[] {
+                    ("DELETE FROM tbl_chksum_queue WHERE release_det_id = ?", new object[] { ReleaseDetId }),
+                    ("DELETE FROM tbl_release_det WHERE Change_ID = ?", new object[] { ReleaseDetId }),
+                    ("DELETE FROM tbl_release WHERE ID = ?", new object[] { ReleaseId }),
+                    ("DELETE FROM tbl_kiosk_stats_cat_acl_dom WHERE acl_id = ?", new object[] { AclId }),
+                    ("DELETE FROM tbl_kiosk_stats_cat_acl_site WHERE acl_id = ?", new object[] { AclId }),
+                    ("DELETE FROM tbl_kiosk_stats_cat_acl_main WHERE acl_id = ?", new object[] { AclId }),
+                    ("DELETE FROM tbl_kiosk_stats_category WHERE stats_cat_id IN (?, ?)", new object[] { OldCat, NewCat }),
+                    ("DELETE FROM tbl_event_sources WHERE event_source_name = ?", new object[] { KioskName }),
+                    ("DELETE FROM tbl_email_address WHERE email_address = ?", new object[] { "ops-" + KioskName + "@example.test" }) })
+                    try { Exec(dbc, d.Item1, d.Item2); } catch { }
             }
         }
 
