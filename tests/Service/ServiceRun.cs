@@ -79,7 +79,12 @@ namespace Tests.Service
         void Keep(OdbcConnection dbc, string table, string column, string keyColumn, object key, object value)
         {
             string update = "UPDATE " + table + " SET " + column + " = ? WHERE " + keyColumn + " = ?";
-            object old = Value("SELECT " + column + " FROM " + table + " WHERE " + keyColumn + " = ?", key);
+            object old;
+            using (var cmd = new OdbcCommand("SELECT " + column + " FROM " + table + " WHERE " + keyColumn + " = ?", dbc))
+            {
+                cmd.Parameters.AddWithValue("p0", key);
+                old = cmd.ExecuteScalar();   // DBNull where the column is empty, put back as NULL
+            }
             restore.Add(new KeyValuePair<string, object[]>(update, new[] { old, key }));
             Exec(dbc, update, value, key);
         }
