@@ -26,7 +26,7 @@ bash scripts/db.sh >/dev/null
 ini=$DORMERO_RUN/etc/DormeRoServer.ini
 grep -q '^AndroidPushServerUrl=' "$ini" || printf '\nAndroidPushServerUrl=http://127.0.0.1:8732/gcm/send\nAndroidPushKeyUrl=http://127.0.0.1:8732/KWSGCMKEY.dat\n' >> "$ini"
 
-setsid /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 >"$dir/smtp.log" 2>&1 < /dev/null &
+setsid /usr/bin/python3 -u -m aiosmtpd -n -l 127.0.0.1:2525 >"$dir/smtp.log" 2>&1 < /dev/null &
 echo $! > "$dir/smtp.pid"
 setsid mono "$top/stubs/PushServer/bin/Debug/PushServer.exe" 8732 "$dir/push" >"$dir/push.log" 2>&1 < /dev/null &
 echo $! > "$dir/push.pid"
