@@ -58,20 +58,12 @@ namespace Tests.Service
         public static string Value(string sql, params object[] args)
         {
             using (var dbc = Db())
-            using (var cmd = new OdbcCommand(sql, dbc))
-            {
-                foreach (object a in args) cmd.Parameters.AddWithValue("p" + cmd.Parameters.Count, a ?? DBNull.Value);
-                return Convert.ToString(cmd.ExecuteScalar());
-            }
+                return Convert.ToString(serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, sql, args));
         }
 
         internal static int Exec(OdbcConnection dbc, string sql, params object[] args)
         {
-            using (var cmd = new OdbcCommand(sql, dbc))
-            {
-                foreach (object a in args) cmd.Parameters.AddWithValue("p" + cmd.Parameters.Count, a ?? DBNull.Value);
-                cmd.ExecuteNonQuery();
-            }
+            serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, null, false, sql, args);
             return Convert.ToInt32(Utils.GetDataObject("SELECT LAST_INSERT_ID()", dbc));
         }
 
@@ -79,12 +71,8 @@ namespace Tests.Service
         void Keep(OdbcConnection dbc, string table, string column, string keyColumn, object key, object value)
         {
             string update = "UPDATE " + table + " SET " + column + " = ? WHERE " + keyColumn + " = ?";
-            object old;
-            using (var cmd = new OdbcCommand("SELECT " + column + " FROM " + table + " WHERE " + keyColumn + " = ?", dbc))
-            {
-                cmd.Parameters.AddWithValue("p0", key);
-                old = cmd.ExecuteScalar();   // DBNull where the column is empty, put back as NULL
-            }
+            // DBNull where the column is empty, put back as NULL
+            object old = serverlib.Database.UtilityFunctions.ExecuteWithValues(dbc, null, true, "SELECT " + column + " FROM " + table + " WHERE " + keyColumn + " = ?", key);
             restore.Add(new KeyValuePair<string, object[]>(update, new[] { old, key }));
             Exec(dbc, update, value, key);
         }
