@@ -32,7 +32,7 @@
         <asp:View ID="Vw_GroupManagement" runat="server" OnActivate="Vw_GroupManagement_Activate">
             <asp:LinkButton ID="LB_GroupSettings" runat="server" PostBackUrl="~/groupsettings.aspx" CssClass="lnkbtn">Group Settings</asp:LinkButton>
             <asp:LinkButton ID="LB_GroupItems" runat="server" PostBackUrl="~/groupitems.aspx" CssClass="lnkbtn">Group Items</asp:LinkButton>
-            <asp:LinkButton ID="LB_ContentManagement" runat="server" PostBackUrl="~/contentmgmt.aspx?mode=2" CssClass="lnkbtn">Content Management</asp:LinkButton>
+            <asp:LinkButton ID="LB_ContentManagement" runat="server" PostBackUrl="~/contentmgmt.aspx?mode=3" CssClass="lnkbtn">Content Management</asp:LinkButton>
             <asp:LinkButton ID="btnContentAudit" runat="server" PostBackUrl="~/fileauditconfig.aspx?mode=2" CssClass="lnkbtn">Content Audit</asp:LinkButton>
             <asp:LinkButton ID="LB_SysCmdMgmt" runat="server" PostBackUrl="~/syscmdmgmt.aspx?mode=2" CssClass="lnkbtn">System Commands</asp:LinkButton>
             <asp:LinkButton ID="LB_SrvrCmdMgmt" runat="server" PostBackUrl="~/server_cmd_mgmt.aspx?mode=2" CssClass="lnkbtn">Server Commands</asp:LinkButton>

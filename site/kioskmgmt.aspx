@@ -15,7 +15,7 @@
         <asp:View ID="View_Reports" runat="server" OnActivate="View_Reports_Activate">
             <asp:LinkButton ID="btnHeartbeats" runat="server" PostBackUrl="~/kiosk_heartbeat.aspx" CssClass="lnkbtn">Heartbeats</asp:LinkButton>
             <asp:LinkButton ID="btnHeartbeats_Chart" runat="server" PostBackUrl="~/heartbeat_chart.aspx" CssClass="lnkbtn">Heartbeat Chart</asp:LinkButton>
-            <asp:LinkButton ID="btnMissedHeartbeats" runat="server" PostBackUrl="~/Addons/MissedHBReport/MissedHBReport.aspx" CssClass="lnkbtn">Missed Heartbeats</asp:LinkButton>
+            <asp:LinkButton ID="btnMissedHeartbeats" runat="server" PostBackUrl="~/Addons/MissedHBReport/MissedHBReport.aspx?mode=4" CssClass="lnkbtn">Missed Heartbeats</asp:LinkButton>
             <asp:LinkButton ID="btnHeartbeats_Det_Chart" runat="server" PostBackUrl="~/kiosk_heartbeat_det_chart.aspx" CssClass="lnkbtn">Heartbeat Detail Chart</asp:LinkButton>
             <asp:LinkButton ID="btnEvents" runat="server" PostBackUrl="~/eventlogview.aspx" CssClass="lnkbtn">Events</asp:LinkButton>
             <asp:LinkButton ID="btnUrgentEvents" runat="server" PostBackUrl="~/eventlogview.aspx?urgent=true" CssClass="lnkbtn">Urgent Events</asp:LinkButton>
@@ -42,7 +42,7 @@
         </asp:View>
         <asp:View ID="View_Utilities" runat="server" OnActivate="View_Utilities_Activate">
             <asp:LinkButton ID="btnKioskSettings" runat="server" PostBackUrl="~/kiosk_settings.aspx" CssClass="lnkbtn">Kiosk Settings</asp:LinkButton>
-            <asp:LinkButton ID="btnKioskContent" runat="server" PostBackUrl="~/contentmgmt.aspx?mode=4" CssClass="lnkbtn">Content Management</asp:LinkButton>
+            <asp:LinkButton ID="btnKioskContent" runat="server" PostBackUrl="~/contentmgmt.aspx?mode=1" CssClass="lnkbtn">Content Management</asp:LinkButton>
             <asp:LinkButton ID="btnKioskContentAudit" runat="server" PostBackUrl="~/fileauditconfig.aspx?mode=4" CssClass="lnkbtn">Content Audit</asp:LinkButton>
             <asp:LinkButton ID="btnChngKskProj" runat="server" PostBackUrl="~/changekioskproject.aspx" CssClass="lnkbtn">Change Project</asp:LinkButton>
             <asp:LinkButton ID="LB_KioskNotifications" runat="server" PostBackUrl="~/kiosknotifications.aspx?mode=4" CssClass="lnkbtn">Notifications</asp:LinkButton>

@@ -40,7 +40,7 @@
                 <asp:LinkButton ID="LB_CreateKiosk" runat="server" CssClass="m_item" PostBackUrl="~/createkiosk.aspx?mode=3">Create Kiosk</asp:LinkButton>
                 <asp:LinkButton ID="btnChngKskProj" runat="server" CssClass="m_item" PostBackUrl="~/changekioskproject.aspx?mode=3">Move Kiosks to Another Project</asp:LinkButton>
                 <asp:LinkButton ID="LB_MultiDeleteKiosks" runat="server" CssClass="m_item" PostBackUrl="~/multikioskdelete.aspx?mode=3">Delete Kiosks</asp:LinkButton>
-                <asp:LinkButton ID="LB_ContentManagement" runat="server" CssClass="m_item" PostBackUrl="~/contentmgmt.aspx?mode=3">Content Management</asp:LinkButton>
+                <asp:LinkButton ID="LB_ContentManagement" runat="server" CssClass="m_item" PostBackUrl="~/contentmgmt.aspx?mode=2">Content Management</asp:LinkButton>
                 <asp:LinkButton ID="btnContentAudit" runat="server" CssClass="m_item" PostBackUrl="~/fileauditconfig.aspx?mode=3">Content Audit</asp:LinkButton>
                 <asp:LinkButton ID="LB_SysCmdMgmt" runat="server" CssClass="m_item" PostBackUrl="~/syscmdmgmt.aspx?mode=3">System Commands</asp:LinkButton>
                 <asp:LinkButton ID="LB_SrvrCmdMgmt" runat="server" CssClass="m_item" PostBackUrl="~/server_cmd_mgmt.aspx?mode=3">Server Commands</asp:LinkButton>

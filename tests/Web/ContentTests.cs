@@ -166,6 +166,46 @@ namespace Tests.Web
             Assert.DoesNotContain(rule, b.Html);
         }
 
+        [Fact]
+        public void ContentManagementAndTheMissedHeartbeatReportOpenAtTheLevelOfTheMenuThatLinksThem()
+        {
+            string kiosk = KioskExample.NewName("c");
+            int id = KioskExample.Register(kiosk);
+            // The project menu of the kiosk's project (its link on the site menu), its tools tab.
+            var b = _site.SiteMenu();
+            b.Post(None, eventTarget: b.Href("__doPostBack\\(&#39;([^&]*lbProject)&#39;,&#39;&#39;\\)\">Unassigned</a>"));
+            b.Post(None, eventTarget: b.NameOf("lb_Prjmgmt"));
+            Assert.Equal(HttpStatusCode.OK, b.Click("LB_ContentManagement"));
+            Assert.Contains("<b>Project: </b>Unassigned", b.Html);
+
+            b.KioskMenu(id, "lb_utilities");
+            Assert.Equal(HttpStatusCode.OK, b.Click("btnKioskContent"));
+            Assert.Contains("Kiosk: </span>" + kiosk + " | ", b.Html);
+            b.KioskMenu(id, "lb_reports");
+            Assert.Equal(HttpStatusCode.OK, b.Click("btnMissedHeartbeats"));
+            Assert.Contains("Kiosk: </span>" + kiosk + " | ", b.Html);
+
+            // A group made in the group view (left navigation, Create Group), deleted through its settings afterwards.
+            string group = KioskExample.NewName("g");
+            b.FollowLink("lnk_groupview");
+            b.Post(None, eventTarget: b.NameOf("lnkbtn_CreateGroup"));
+            b.Post(new Dictionary<string, string> { { b.NameOf("txtGroupName"), group }, { b.NameOf("ddlGrpType"), "3" } }, eventTarget: b.NameOf("btnSave_l_button"));
+            try
+            {
+                b.Post(None, eventTarget: b.NameOf("tab_Grpmgmt"));
+                Assert.Equal(HttpStatusCode.OK, b.Click("LB_ContentManagement"));
+                Assert.Contains("<b>Group: </b>" + group, b.Html);
+            }
+            finally
+            {
+                b.Open("groupview.aspx?resettab=true");
+                b.Post(None, eventTarget: b.NameOf("tab_Grpmgmt"));
+                b.Click("LB_GroupSettings");
+                b.Press("btnDelGrpHid");
+                Assert.Equal("", ConsoleSite.Sql("SELECT group_id FROM tbl_group WHERE group_name = ?", group));
+            }
+        }
+
         /// <summary>One session of the kiosk with the given number of pages, all in the category.</summary>
         static void Statistics(string kiosk, string category, int pages)
         {
