@@ -256,5 +256,31 @@ namespace Tests.Web
             Assert.Equal(before - 2, int.Parse(ConsoleSite.Sql("SELECT COUNT(*) FROM tbl_kiosk")));
             Assert.Equal("0", ConsoleSite.Sql("SELECT COUNT(*) FROM tbl_kiosk WHERE kiosk_name IN (?, ?)", k1, k2));
         }
+
+        [Fact]
+        public void AGroupOfGroupsTakesAGroupThroughAddItems()
+        {
+            var b = _site.Admin();
+            string member = CreateKioskGroup(b);
+            // Up to the site's group, where the group of groups is made beside the kiosk group.
+            b.Post(None, b.NameOf("btnUpOneLevel"));
+            string group = KioskExample.NewName("g");
+            _groups.Add(group);
+            b.Post(None, eventTarget: b.NameOf("lnkbtn_CreateGroup"));
+            b.Post(new Dictionary<string, string> { { b.NameOf("txtGroupName"), group }, { b.NameOf("ddlGrpType"), "1" } }, eventTarget: b.NameOf("btnSave_l_button"));
+            Assert.Contains("<b>Group: </b>" + group, b.Html);
+            b.Post(None, eventTarget: b.NameOf("tab_Grpmgmt"));
+            b.Click("LB_GroupItems");
+
+            // Add Items offers the site's groups under the site's own group.
+            Assert.Equal(HttpStatusCode.OK, b.Post(None, eventTarget: b.NameOf("ImageButton3_l_button")));
+            Match box = Regex.Match(b.Html, "<input name=\"([^\"]+)\" type=\"checkbox\" /><span[^>]*>" + member + "</span>");
+            Assert.True(box.Success, "No " + member + " in the group picker");
+            b.Post(new Dictionary<string, string> { { box.Groups[1].Value, "on" } }, eventTarget: b.NameOf("ImageButton4_l_button"));
+            b.Post(None, eventTarget: b.NameOf("btnSave_l_button"));
+            Assert.Equal("/groupview.aspx", b.Page);
+            b.Post(None, eventTarget: b.NameOf("tab_GrpItems"));
+            Assert.Contains(">" + member + "</a>", b.Html);
+        }
     }
 }

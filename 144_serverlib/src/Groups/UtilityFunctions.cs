@@ -162,7 +162,7 @@ namespace serverlib.Groups
         }
 
         /// <summary>
-        /// Groups of the site that no other group holds.
+        /// Groups of the site that no other group holds, the site's own root group left out.
         /// </summary>
         public static DataTable GetOrphanedGroupsForSite(int SiteID)
         {
@@ -170,7 +170,8 @@ namespace serverlib.Groups
             {
                 dbc.Open();
                 return serverlib.Database.UtilityFunctions.GetDataTableWithValues(dbc, "SELECT g.group_id, g.group_name, g.group_type FROM tbl_group g WHERE g.owner_site_id = ?"
-                    + " AND g.group_id NOT IN (SELECT group_child_id FROM tbl_group_group WHERE group_child_id IS NOT NULL) ORDER BY g.group_name", SiteID);
+                    + " AND g.group_id NOT IN (SELECT group_child_id FROM tbl_group_group WHERE group_child_id IS NOT NULL)"
+                    + " AND g.group_id NOT IN (SELECT group_id FROM tbl_site WHERE group_id IS NOT NULL) ORDER BY g.group_name", SiteID);
             }
         }
     }
