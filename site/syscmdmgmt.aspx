@@ -23,5 +23,5 @@
     <uc:kbutton ID="btnDelSelFiles" runat="server" Text="Delete Selected" CausesValidation="false" OnClick="btnDelSelFiles_Click" />
     <p><asp:Label ID="Label2" runat="server" Text="Command: " /><asp:DropDownList ID="ddlAction" runat="server" DataTextField="Description" DataValueField="CmdId" /></p>
     <p><asp:Label ID="Label5" runat="server" Text="Run after: " /><igtxt:WebDateTimeEdit ID="wdteExecDate" runat="server" /></p>
-    <uc:kbutton ID="btnAddNew" runat="server" Text="Apply Command" CausesValidation="false" />
+    <uc:kbutton ID="btnAddNew" runat="server" Text="Apply Command" CausesValidation="false" OnClick="btnAddNew_Click" />
 </asp:Content>

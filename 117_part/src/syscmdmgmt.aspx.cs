@@ -195,6 +195,53 @@ public class SystemCommandPage : System.Web.UI.Page
         return true;
     }
 
+    /// <summary>
+    /// Queues the chosen command, to run after the date given, for every kiosk of the page mode's
+    /// site, group or project, or for the selected kiosk, whose pending list is then shown again.
+    /// </summary>
+    protected void btnAddNew_Click(object sender, EventArgs e)
+    {
+        if (ddlAction.SelectedValue == "0")
+        {
+            GlobalProperties.AddStartupAlert(this, "Please select a command.");
+            return;
+        }
+        if (!valid_date())
+        {
+            GlobalProperties.AddStartupAlert(this, "Please enter a valid date.");
+            return;
+        }
+
+        int CmdId = Convert.ToInt32(ddlAction.SelectedValue);
+        bool applied = false;
+        switch (GlobalProperties.cPageMode)
+        {
+            case GlobalProperties.PageModes.Site:
+                applied = serverlib.Kiosks.SystemCommands.UtilityFunctions.ApplySysCmdToSite(GlobalProperties.cUsertoken, CmdId, mytime, GlobalProperties.cSiteID, ref myexc);
+                break;
+            case GlobalProperties.PageModes.Group:
+                applied = serverlib.Kiosks.SystemCommands.UtilityFunctions.ApplySysCmdToGroup(GlobalProperties.cUsertoken, CmdId, mytime, GlobalProperties.cGroupID, ref myexc);
+                break;
+            case GlobalProperties.PageModes.Project:
+                applied = serverlib.Kiosks.SystemCommands.UtilityFunctions.ApplySysCmdToProject(GlobalProperties.cUsertoken, CmdId, mytime, GlobalProperties.cProjectID, ref myexc);
+                break;
+            case GlobalProperties.PageModes.Kiosk:
+                applied = serverlib.Kiosks.SystemCommands.UtilityFunctions.ApplySysCmdToKiosk(GlobalProperties.cUsertoken, CmdId, mytime, GlobalProperties.cSelectedKioskID, ref myexc);
+                if (applied)
+                {
+                    KCC = new serverlib.Kiosks.SystemCommands.KioskCmdCollection(GlobalProperties.cSelectedKioskID);
+                    GridLabel.Text = "<h2>Pending custom commands for the selected kiosk.</h2>";
+                    BindMyGrid();
+                }
+                break;
+        }
+
+        if (applied)
+            GlobalProperties.AddStartupAlert(this, "Command successfully applied.");
+        else
+            GlobalProperties.AddStartupAlert(this, "An error occurred while applying the command: " + myexc.Message);
+    }
+
     protected void btnSelAllFiles_Click(object sender, EventArgs e)
     {
         // The header checkbox is flipped first, and every row's checkbox is then set to match it.
