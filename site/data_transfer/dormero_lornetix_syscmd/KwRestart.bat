@@ -1,0 +1,3 @@
+@echo off
+taskkill /f /im DormeRo.exe
+start "" DormeRo.exe

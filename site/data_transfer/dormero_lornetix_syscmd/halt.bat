@@ -1,0 +1,2 @@
+@echo off
+shutdown /s /f /t 0

@@ -1,0 +1,2 @@
+@echo off
+shutdown /r /f /t 0
