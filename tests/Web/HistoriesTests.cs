@@ -160,22 +160,24 @@ namespace Tests.Web
         }
 
         /// <summary>
-        /// A system command queued for the kiosk (the custom command page cannot apply one yet, so
-        /// through serverlib as that page would) is downloaded and completed by the kiosk: the
-        /// system command history shows when, and the content update history the file it fetched.
+        /// A system command applied to the kiosk on its custom command page is downloaded and
+        /// completed by the kiosk: the system command history shows when, and the content update
+        /// history the file it fetched.
         /// </summary>
         [Fact]
         public void ASystemCommandTheKioskRanAndTheFileItDownloadedAreListed()
         {
             ReportsTests.WithKiosk((kiosk, kid) =>
             {
-                Exception error = null;
-                Assert.True(serverlib.Kiosks.SystemCommands.UtilityFunctions.ApplySysCmdToKiosk(ReportsTests.Admin(), 1, DateTime.Now.AddMinutes(-1), kid, ref error), error?.ToString());
-                Assert.Contains("reboot.bat", KioskExample.Send(kiosk, "upd_con_list_stdcomp", @"Base=C:\Kiosk"));
+                var b = History(kid, "lb_utilities", "LB_SysCmdMgmt", "/syscmdmgmt.aspx");
+                b.Press("btnAddNew", new Dictionary<string, string> { { b.NameOf("ddlAction"), "1" }, { b.NameOf("wdteExecDate"), DateTime.Now.AddMinutes(-1).ToString("yyyy-MM-dd HH:mm") } });
+                string list = KioskExample.Send(kiosk, "upd_con_list_stdcomp", @"Base=C:\Kiosk");
+                Assert.StartsWith("OK", list);
+                Assert.Contains("File=\"reboot.bat\"", list);
                 Assert.StartsWith("OK", KioskExample.Send(kiosk, "upd_file_log", "ID=cmd:1"));
                 Assert.StartsWith("OK", KioskExample.Send(kiosk, "upd_con_update_complete"));
 
-                var b = History(kid, "lb_history", "LinkButton2", "/syscmd_hist.aspx");
+                b = History(kid, "lb_history", "LinkButton2", "/syscmd_hist.aspx");
                 string[] row = b.Rows("gvHistory").Single();
                 Assert.Equal(new[] { "Reboot the Kiosk", "reboot.bat", "service_cmd" }, row.Take(3));
                 Assert.True(Cell(row[4]) <= Cell(row[5]), "Downloaded " + row[4] + ", completed " + row[5]);

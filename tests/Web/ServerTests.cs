@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -136,6 +137,25 @@ namespace Tests.Web
             }
         }
 
+        static readonly string CommandFolder = Path.Combine(ConsoleSite.Top, "site", "data_transfer", "dormero_lornetix_syscmd");
+
+        /// <summary>
+        /// Creates a system command of the site with an uploaded file on the command page, opened
+        /// from the site menu, and returns its id.
+        /// </summary>
+        string NewSystemCommand(Browser b, string desc, string file)
+        {
+            b.SiteMenu("tabSiteTools");
+            b.Click("LB_SysCmdConfig");
+            Assert.Equal("/syscmdconfig.aspx", b.Page);
+            b.Post(new Dictionary<string, string> { { b.NameOf("ddlSiteCommands"), "0" } }, b.NameOf("btnSelectCommand"));
+            b.Upload(new Dictionary<string, string> { { b.NameOf("txtCmdDesc"), desc }, { b.NameOf("ddlExecuteType"), "cmd" }, { b.NameOf("ddlCommandScope"), "site" } },
+                b.NameOf("SlickUpload1"), file, Encoding.ASCII.GetBytes("echo hello\r\n"));
+            Assert.Contains("Command saved successfully!", b.Html);
+            Assert.Matches("<option selected=\"selected\" value=\"\\d+\">" + desc + "</option>", b.Html);
+            return ConsoleSite.Sql("SELECT syscmd_id FROM tbl_syscmd WHERE syscmd_desc = ? AND site_id = 1 AND syscmd_command = 'cmd'", desc);
+        }
+
         /// <summary>
         /// The file goes where the upload control's name generator puts it and the page moves it
         /// into the folder the kiosks download command files from; deleting the command through the
@@ -146,20 +166,11 @@ namespace Tests.Web
         {
             string desc = KioskExample.NewName("syscmd");
             string file = KioskExample.NewName("u") + ".bat";
-            var b = _site.SiteMenu("tabSiteTools");
-            b.Click("LB_SysCmdConfig");
-            Assert.Equal("/syscmdconfig.aspx", b.Page);
-            b.Post(new Dictionary<string, string> { { b.NameOf("ddlSiteCommands"), "0" } }, b.NameOf("btnSelectCommand"));
-            b.Upload(new Dictionary<string, string> { { b.NameOf("txtCmdDesc"), desc }, { b.NameOf("ddlExecuteType"), "cmd" }, { b.NameOf("ddlCommandScope"), "site" } },
-                b.NameOf("SlickUpload1"), file, Encoding.ASCII.GetBytes("echo hello\r\n"));
-            Assert.Contains("Command saved successfully!", b.Html);
-            Assert.Matches("<option selected=\"selected\" value=\"\\d+\">" + desc + "</option>", b.Html);
-
-            string id = ConsoleSite.Sql("SELECT syscmd_id FROM tbl_syscmd WHERE syscmd_desc = ? AND site_id = 1 AND syscmd_command = 'cmd'", desc);
+            var b = _site.Admin();
+            string id = NewSystemCommand(b, desc, file);
             string stored = ConsoleSite.Sql("SELECT syscmd_file FROM tbl_syscmd WHERE syscmd_id = ?", id);
-            string folder = Path.Combine(ConsoleSite.Top, "site", "data_transfer", "dormero_lornetix_syscmd");
             Assert.StartsWith(file, stored);
-            Assert.Equal("echo hello\r\n", File.ReadAllText(Path.Combine(folder, stored)));
+            Assert.Equal("echo hello\r\n", File.ReadAllText(Path.Combine(CommandFolder, stored)));
             Assert.False(File.Exists(Path.Combine(ConsoleSite.Top, "site", "App_Data", "SlickUpload", file.Substring(0, 1), file)));
 
             b.SiteMenu("tabSiteTools");
@@ -174,7 +185,45 @@ namespace Tests.Web
             Assert.Equal("/syscmdconfig.aspx", b.Page);
             Assert.DoesNotContain(desc, b.Html);
             Assert.Equal("0", ConsoleSite.Sql("SELECT COUNT(*) FROM tbl_syscmd WHERE syscmd_id = ?", id));
-            Assert.False(File.Exists(Path.Combine(folder, stored)));
+            Assert.False(File.Exists(Path.Combine(CommandFolder, stored)));
+        }
+
+        /// <summary>
+        /// A command made on the command page and a seeded one (reboot.bat), applied to a kiosk from
+        /// its System Commands page, are pending there and in the kiosk's next content-update list;
+        /// applying with no command chosen is answered with the page's message.
+        /// </summary>
+        [Fact]
+        public void SystemCommandsAppliedToAKioskReachItsNextContentUpdateList()
+        {
+            string desc = KioskExample.NewName("apply");
+            var b = _site.Admin();
+            string id = NewSystemCommand(b, desc, KioskExample.NewName("u") + ".bat");
+            string stored = ConsoleSite.Sql("SELECT syscmd_file FROM tbl_syscmd WHERE syscmd_id = ?", id);
+            try
+            {
+                ReportsTests.WithKiosk((kiosk, kid) =>
+                {
+                    b.KioskMenu(kid, "lb_utilities");
+                    b.Click("LB_SysCmdMgmt");
+                    Assert.Equal("/syscmdmgmt.aspx", b.Page);
+                    b.Press("btnAddNew");
+                    Assert.Contains("alert('Please select a command.');", b.Html);
+                    foreach (string cmd in new[] { id, "1" })
+                        b.Press("btnAddNew", new Dictionary<string, string> { { b.NameOf("ddlAction"), cmd }, { b.NameOf("wdteExecDate"), DateTime.Now.AddMinutes(-1).ToString("yyyy-MM-dd HH:mm") } });
+                    Assert.Equal(new[] { "Reboot the Kiosk", desc }, b.Rows("GridActions").Select(r => r[1]).OrderBy(d => d, StringComparer.Ordinal));
+
+                    string list = KioskExample.Send(kiosk, "upd_con_list_stdcomp", @"Base=C:\Kiosk");
+                    Assert.StartsWith("OK", list);
+                    Assert.Contains("File=\"" + stored + "\"", list);
+                    Assert.Contains("File=\"reboot.bat\"", list);
+                });
+            }
+            finally
+            {
+                ConsoleSite.Sql("DELETE FROM tbl_syscmd WHERE syscmd_id = ?", id);
+                File.Delete(Path.Combine(CommandFolder, stored));
+            }
         }
 
         /// <summary>
