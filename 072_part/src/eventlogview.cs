@@ -1,6 +1,6 @@
 /// <summary>
-/// The event log modes of the console's event log view (eventlogview.aspx, which is not in the
-/// tree); the mobile kiosk view reads the kiosk's logs in one of them.
+/// The event log modes of the console's event log view (eventlogview.aspx); the mobile kiosk view
+/// reads the kiosk's logs in one of them.
 /// </summary>
 public partial class eventlogview
 {
