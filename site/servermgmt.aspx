@@ -19,7 +19,7 @@
             <asp:LinkButton ID="LB_ServerEventLog" runat="server" CssClass="m_item" PostBackUrl="~/eventlogview.aspx">Server Event Log</asp:LinkButton>
             <asp:LinkButton ID="LB_DatabaseInformation" runat="server" CssClass="m_item" PostBackUrl="~/database_information.aspx">Database Information</asp:LinkButton>
             <asp:LinkButton ID="LB_DatabaseInformation_perKiosk" runat="server" CssClass="m_item" PostBackUrl="~/database_information_perkiosk.aspx">Database Information per Kiosk</asp:LinkButton>
-            <asp:LinkButton ID="LB_KioskDuplicates" runat="server" CssClass="m_item">Kiosk Duplicates</asp:LinkButton>
+            <asp:LinkButton ID="LB_KioskDuplicates" runat="server" CssClass="m_item" PostBackUrl="~/kioskduplicates.aspx">Kiosk Duplicates</asp:LinkButton>
             <asp:Repeater ID="rptAddonReport" runat="server" DataSource='<%# GlobalProperties.Addons.GetMenuItemsForTabDT("servermgmt", 1) %>'>
                 <ItemTemplate><asp:HyperLink ID="lnkAddon" runat="server" CssClass="m_item" Enabled='<%# Eval("Enabled") %>'
                     NavigateUrl='<%# "~/navigateaddon.aspx?aid=" + Eval("AddonIndex") + "&mid=" + Eval("MenuItemIndex") %>'><%# Server.HtmlEncode(Convert.ToString(Eval("Title"))) %></asp:HyperLink></ItemTemplate>

@@ -8,7 +8,8 @@ namespace Tests.Web
 {
     /// <summary>
     /// The event log view (eventlogview.aspx) from kiosk management's Events and Urgent Events, the
-    /// server menu's Server Event Log and the error page's link, as admin.
+    /// server menu's Server Event Log and the error page's link, and the server menu's Kiosk
+    /// Duplicates (kioskduplicates.aspx), as admin.
     /// </summary>
     [Collection("web console")]
     public class EventLogsTests
@@ -66,6 +67,34 @@ namespace Tests.Web
                 b.Open("error.aspx");
                 b.FollowMatch("href=\"(eventlogview.aspx)\"");
                 Assert.Contains(b.Rows("gvEvents"), r => r[4] == driver);
+            });
+        }
+
+        /// <summary>
+        /// Two kiosks of one site with the same kiosk and unit name: neither the endpoint (which
+        /// finds the registered kiosk by its names) nor the console's new kiosk page (which refuses
+        /// the pair) makes the second, so its row is written directly.
+        /// </summary>
+        [Fact]
+        public void KiosksSharingNameAndUnitInASiteAreListedWithTheirCount()
+        {
+            ReportsTests.WithKiosk((kiosk, kid) =>
+            {
+                int twin = ConsoleSite.Insert("INSERT INTO tbl_kiosk (kiosk_name, unit_name, project_ID, active, platform_id, Timestamp) VALUES (?, 'U1', ?, 1, 100, NOW())",
+                    kiosk, int.Parse(ConsoleSite.Sql("SELECT project_ID FROM tbl_kiosk WHERE kiosk_id = ?", kid)));
+                try
+                {
+                    var b = _site.Admin();
+                    b.FollowLink("lnk_server");
+                    b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("tabServerReports"));
+                    Assert.Equal(HttpStatusCode.OK, b.Click("LB_KioskDuplicates"));
+                    Assert.Equal("/kioskduplicates.aspx", b.Page);
+                    Assert.Equal(new[] { KioskExample.Site, kiosk, "U1", "2" }, b.Row("gvDuplicates", kiosk));
+                }
+                finally
+                {
+                    ConsoleSite.Sql("DELETE FROM tbl_kiosk WHERE kiosk_id = ?", twin);
+                }
             });
         }
     }
