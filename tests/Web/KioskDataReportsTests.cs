@@ -316,6 +316,12 @@ namespace Tests.Web
                 Assert.Contains(">Number of Sessions: 0</span>", b.Html);
                 Assert.Contains(">Max. Session Time: ERR</span>", b.Html);
                 Assert.DoesNotContain("<h4 class=\"kiosk\">", b.Html);
+
+                // The CSV in Kiosk Local Time holds the sessions the page lists.
+                b.Submit("btnViewReport", OnPastDay("ddlTimestampType", "2"));
+                string[][] csv = b.Csv();
+                Assert.Equal(new[] { "kiosk_id", "session_guid", "session_duration", "session_begin_ts_local", "session_end_ts_local", "timezone_disp_name" }, csv[0]);
+                Assert.Equal(new[] { kid + " 180", kid + " 60" }, csv.Skip(1).Select(r => r[0] + " " + r[2]));
             });
         }
 

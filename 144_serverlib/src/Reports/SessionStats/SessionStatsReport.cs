@@ -67,10 +67,10 @@ namespace serverlib.Reports.SessionStats
                     return null;
                 }
 
-                // Works on a copy so callers cannot change the cached sessions. This sort uses the
-                // UTC column names even when the table holds the local ones.
+                // Works on a copy so callers cannot change the cached sessions. The begin and end
+                // columns are the fourth and fifth the query selects: the UTC or the local ones.
                 DataTable tmp = sessions.Copy();
-                tmp.DefaultView.Sort = "kiosk_id ASC, session_begin_ts ASC, session_end_ts ASC, session_guid ASC";
+                tmp.DefaultView.Sort = "kiosk_id ASC, " + tmp.Columns[3].ColumnName + " ASC, " + tmp.Columns[4].ColumnName + " ASC, session_guid ASC";
                 return tmp.DefaultView.ToTable();
             }
         }
