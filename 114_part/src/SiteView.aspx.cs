@@ -135,9 +135,9 @@ public class m_SiteView : Page
                 break;
             case GroupItemType.Kiosks:
                 e.IconItem.Icon = m_controls_IconItem.Icons.Kiosk;
-                // The project id comes from the current global context, not from the item row.
+                // The project id is the kiosk's own, as the status and project tabs link a kiosk.
                 e.IconItem.NavigateURL = string.Format("~/m/KioskView.aspx?sid={0}&gid={1}&pid={2}&kid={3}",
-                    GlobalProperties.cSiteID, GlobalProperties.MobileProperties.cGroupID, GlobalProperties.cProjectID, itemId);
+                    GlobalProperties.cSiteID, GlobalProperties.MobileProperties.cGroupID, serverlib.Projects.UtilityFunctions.GetProjectIdFromKioskId((int)itemId, GlobalProperties.cDBConn), itemId);
                 break;
         }
     }

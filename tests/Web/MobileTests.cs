@@ -57,6 +57,42 @@ namespace Tests.Web
         }
 
         [Fact]
+        public void AGroupOnTheGroupsTabOpensItsKioskInASessionThatOpenedNoProject()
+        {
+            string kiosk = KioskExample.NewName("m"), group = KioskExample.NewName("g");
+            int kid = MobileKiosk.Register(kiosk);
+            // The group and its kiosk are made in the desktop console's group view.
+            var none = new Dictionary<string, string>();
+            var d = _site.Admin();
+            d.FollowLink("lnk_groupview");
+            d.Post(none, eventTarget: d.NameOf("lnkbtn_CreateGroup"));
+            d.Post(new Dictionary<string, string> { { d.NameOf("txtGroupName"), group }, { d.NameOf("ddlGrpType"), "3" } }, eventTarget: d.NameOf("btnSave_l_button"));
+            d.Post(none, eventTarget: d.NameOf("tab_Grpmgmt"));
+            d.Click("LB_GroupItems");
+            d.Post(none, eventTarget: d.NameOf("ImageButton3_l_button"));
+            string box = Regex.Match(d.Html, "<input name=\"([^\"]+)\" type=\"checkbox\" /><span[^>]*>" + kiosk + " / U1</span>").Groups[1].Value;
+            d.Post(new Dictionary<string, string> { { box, "on" } }, eventTarget: d.NameOf("ImageButton4_l_button"));
+            d.Post(none, eventTarget: d.NameOf("btnSave_l_button"));
+            int gid = int.Parse(ConsoleSite.Sql("SELECT group_id FROM tbl_group WHERE group_name = ?", group));
+            try
+            {
+                var b = Phone();
+                b.MobileSignIn("admin", "admin");
+                b.OpenSite(MobileKiosk.SiteOf(kid));
+                b.Follow("SiteView.aspx?sid=" + MobileKiosk.SiteOf(kid) + "&gid=" + gid + "&ti=2");
+                b.Follow("KioskView.aspx?sid=" + MobileKiosk.SiteOf(kid) + "&gid=" + gid + "&pid=");
+                Assert.Equal("/m/kioskview.aspx", b.Page);
+                Assert.Contains("<span class=\"lbl\">Kiosk:</span>" + kiosk + "</span>", b.Html);
+            }
+            finally
+            {
+                ConsoleSite.Sql("DELETE FROM tbl_group_kiosk WHERE group_id = ?", gid);
+                ConsoleSite.Sql("DELETE FROM tbl_group_group WHERE group_child_id = ?", gid);
+                ConsoleSite.Sql("DELETE FROM tbl_group WHERE group_id = ?", gid);
+            }
+        }
+
+        [Fact]
         public void AKioskInWarningLinksToItsStatusWithTheFailure()
         {
             string kiosk = KioskExample.NewName("m");
