@@ -349,6 +349,7 @@ public partial class Addons_BusinessManagement_LocationDetail : System.Web.UI.Pa
 
             lblLocId.Text = theStore.ID.ToString();
 
+            txtDesc.Text = theStore.Description;
             txtContactName.Text = theStore.ContactName;
 
             txtAddr1.Text = theStore.Address.Line1;

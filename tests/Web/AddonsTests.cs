@@ -162,7 +162,12 @@ namespace Tests.Web
                 b.Post(NoFields, eventTarget: b.NameOf("ktabBusDetails_LinkButton1"));
                 b.Press("kbtnDelete");
                 Assert.Contains("Delete all locations before deleting business " + name + ".", b.Html);
-                b.Open("Addons/BusinessManagement/LocationDetail.aspx?lLocId=" + ConsoleSite.Sql("SELECT lStoreId FROM tStore WHERE lBusId = ?", bus) + "&lBusId=" + bus);
+                // The location opened from its row shows its description, and a save of another box keeps it.
+                b.Post(NoFields, eventTarget: b.NameOf("ktabLocations_LinkButton1"));
+                b.FollowMatch("window.location=&#39;(LocationDetail\\.aspx\\?lLocId=\\d+&amp;lBusId=" + bus + ")&#39;");
+                Assert.Equal("Lobby", b.Value("txtDesc"));
+                b.Submit("kbtnSave", "txtCity", "Capital City");
+                Assert.Contains("Manage Details of Location: 2 Station Rd, Capital City, OH", b.Html);
                 b.Press("kbtnDelete");
                 Assert.Contains("Delete all devices before deleting location Lobby.", b.Html);
             }
