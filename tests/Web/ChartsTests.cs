@@ -270,6 +270,31 @@ namespace Tests.Web
         }
 
         [Fact]
+        public void KioskUptimeChartRunAgainAfterALegendDownloadDrawsOnlyTheKioskLeftTicked()
+        {
+            WithKiosks(2, (kiosks, ids) =>
+            {
+                var b = OpenFromSiteMenu("LB_Uptime_Chart", "kioskuptimechart.aspx");
+                b.Submit("btnRunReport", PickerBox(b, kiosks[0]).Concat(PickerBox(b, kiosks[1])).Concat(new[] { "ddlTimeMode", "2", "ddlReportMode", "Day" }).ToArray());
+                Assert.Contains("title=\"" + kiosks[0] + " :: U1\"", b.Html);
+
+                // The download leaves the page as it was: Run Report is then posted from it with the first kiosk unticked.
+                var again = b.Fields();
+                foreach (Match h in Regex.Matches(b.Html, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+                    again[h.Groups[1].Value] = WebUtility.HtmlDecode(h.Groups[2].Value);
+                again.Remove(b.NameOf(PickerBox(b, kiosks[0])[0]));
+                again["__EVENTTARGET"] = b.NameOf("btnRunReport_l_button");
+                Match legend = Regex.Match(b.Html, "<area [^>]*title=\"" + kiosks[0] + " :: U1\"[^>]*href=\"javascript:__doPostBack\\(([^,]+),([^)]+)\\)\"");
+                b.PostForm(new Dictionary<string, string>(), WebUtility.HtmlDecode(legend.Groups[1].Value).Trim('\''), WebUtility.HtmlDecode(legend.Groups[2].Value).Trim('\''));
+                Assert.DoesNotContain("<html", b.Html);
+
+                b.Post(again);
+                Assert.Contains("title=\"" + kiosks[1] + " :: U1\"", b.Html);
+                Assert.DoesNotContain("title=\"" + kiosks[0] + " :: U1\"", b.Html);
+            });
+        }
+
+        [Fact]
         public void KioskUsageChartDrawsTheSessionsAndPagesOfEachPickedKioskAndItsCsvHoldsThem()
         {
             WithKiosks(2, (kiosks, ids) =>

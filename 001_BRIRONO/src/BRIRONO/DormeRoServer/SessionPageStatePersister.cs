@@ -27,7 +27,12 @@ namespace BRIRONO.DormeRoServer
             Pair state = (key == null || Page.Session == null) ? null : Page.Session[key] as Pair;
             if (state == null)
                 return;
-            ViewState = state.First;
+            // Mono's Page takes the names of the controls requiring post data (the view state's second
+            // half) out of the list it is given as it loads them: each post gets a copy of the list, so
+            // a later post from the same page finds it as it was saved. The rest is kept as it is.
+            Pair view = state.First as Pair;
+            List<string> requiring = view == null ? null : view.Second as List<string>;
+            ViewState = requiring == null ? state.First : new Pair(view.First, new List<string>(requiring));
             ControlState = state.Second;
         }
 
