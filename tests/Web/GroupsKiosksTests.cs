@@ -150,6 +150,25 @@ namespace Tests.Web
             Assert.Equal("1", ConsoleSite.Sql("SELECT active FROM tbl_kiosk WHERE kiosk_id = ?", id));
         }
 
+        [Fact]
+        public void AKiosksActiveBoxSurvivesAVisitToItsCustomPropertiesAndASave()
+        {
+            string kiosk = NewKiosk();
+            int id = KioskExample.Register(kiosk);
+            var b = _site.Admin();
+            b.KioskMenu(id, "lb_utilities");
+            b.Click("btnKioskSettings");
+            Assert.True(b.IsChecked("Active"));
+
+            // The tabs post as a browser does: the second post comes from a view that does not show the box.
+            b.PostForm(None, b.NameOf("lb_properties"));
+            b.PostForm(None, b.NameOf("lb_settings"));
+            Assert.True(b.IsChecked("Active"));
+            b.Post(b.Fields(), b.NameOf("btnSave"));
+            Assert.Equal("/kioskmgmt.aspx", b.Page);
+            Assert.Equal("1", ConsoleSite.Sql("SELECT active FROM tbl_kiosk WHERE kiosk_id = ?", id));
+        }
+
         /// <summary>Opens the kiosk creation page of the site's first project, chosen on the site menu's projects tab.</summary>
         static void CreateKioskPage(Browser b)
         {

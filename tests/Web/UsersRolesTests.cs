@@ -187,6 +187,29 @@ namespace Tests.Web
         }
 
         [Fact]
+        public void AUsersActiveBoxSurvivesAVisitToTheMembershipsAndASaveThere()
+        {
+            string logon = KioskExample.NewName("u");
+            var b = new Browser(_site);
+            b.SignIn("admin", "admin");
+            try
+            {
+                CreateUser(b, logon, "pw-" + logon);
+                SelectUser(b, logon);
+                string active = "name=\"" + b.NameOf("chkActive") + "\" checked=\"checked\"";
+                Assert.Contains(active, b.Html);
+
+                // Saved from the memberships tab, which does not show the box.
+                b.PostForm(new Dictionary<string, string>(), b.NameOf("btnUserMemberships"));
+                b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("btnSaveUser1_l_button"));
+                Assert.Contains("alert('User saved successfully!');", b.Html);
+                Assert.Equal("1", ConsoleSite.Sql("SELECT active FROM tbl_user WHERE logon = ?", logon));
+                Assert.Contains(active, b.Html);
+            }
+            finally { RemoveUser(logon); }
+        }
+
+        [Fact]
         public void NamesInUseAreRefusedWithThePagesMessages()
         {
             var b = new Browser(_site);
