@@ -188,8 +188,7 @@ namespace Tests.Web
             // A group made in the group view (left navigation, Create Group), deleted through its settings afterwards.
             string group = KioskExample.NewName("g");
             b.FollowLink("lnk_groupview");
-            b.Post(None, eventTarget: b.NameOf("lnkbtn_CreateGroup"));
-            b.Post(new Dictionary<string, string> { { b.NameOf("txtGroupName"), group }, { b.NameOf("ddlGrpType"), "3" } }, eventTarget: b.NameOf("btnSave_l_button"));
+            b.CreateGroup(group, "3");
             try
             {
                 b.Post(None, eventTarget: b.NameOf("tab_Grpmgmt"));

@@ -61,20 +61,12 @@ namespace Tests.Web
             _groups.Add(name);
             b.FollowLink("lnk_groupview");
             Assert.Equal("/groupview.aspx", b.Page);
-            b.Post(None, eventTarget: b.NameOf("lnkbtn_CreateGroup"));
-            Assert.Equal("/creategroup.aspx", b.Page);
-            b.Post(new Dictionary<string, string> { { b.NameOf("txtGroupName"), name }, { b.NameOf("ddlGrpType"), "3" } }, eventTarget: b.NameOf("btnSave_l_button"));
-            Assert.Equal("/groupview.aspx", b.Page);
-            Assert.Contains("<b>Group: </b>" + name, b.Html);
+            b.CreateGroup(name, "3");
             return name;
         }
 
         /// <summary>The form name of the picker's check box for the kiosk (unit U1), or null when the tree does not offer it.</summary>
-        static string PickerBox(Browser b, string kiosk)
-        {
-            Match m = Regex.Match(b.Html, "<input name=\"([^\"]+)\" type=\"checkbox\" /><span[^>]*>" + kiosk + " / U1</span>");
-            return m.Success ? m.Groups[1].Value : null;
-        }
+        static string PickerBox(Browser b, string kiosk) => b.PickerBox(kiosk + " / U1");
 
         [Fact]
         public void AdminCreatesAKioskGroupPutsTwoKiosksInItSeesThemInTheGroupViewAndOpensOne()
@@ -285,17 +277,15 @@ namespace Tests.Web
             b.Post(None, b.NameOf("btnUpOneLevel"));
             string group = KioskExample.NewName("g");
             _groups.Add(group);
-            b.Post(None, eventTarget: b.NameOf("lnkbtn_CreateGroup"));
-            b.Post(new Dictionary<string, string> { { b.NameOf("txtGroupName"), group }, { b.NameOf("ddlGrpType"), "1" } }, eventTarget: b.NameOf("btnSave_l_button"));
-            Assert.Contains("<b>Group: </b>" + group, b.Html);
+            b.CreateGroup(group, "1");
             b.Post(None, eventTarget: b.NameOf("tab_Grpmgmt"));
             b.Click("LB_GroupItems");
 
             // Add Items offers the site's groups under the site's own group.
             Assert.Equal(HttpStatusCode.OK, b.Post(None, eventTarget: b.NameOf("ImageButton3_l_button")));
-            Match box = Regex.Match(b.Html, "<input name=\"([^\"]+)\" type=\"checkbox\" /><span[^>]*>" + member + "</span>");
-            Assert.True(box.Success, "No " + member + " in the group picker");
-            b.Post(new Dictionary<string, string> { { box.Groups[1].Value, "on" } }, eventTarget: b.NameOf("ImageButton4_l_button"));
+            string box = b.PickerBox(member);
+            Assert.True(box != null, "No " + member + " in the group picker");
+            b.Post(new Dictionary<string, string> { { box, "on" } }, eventTarget: b.NameOf("ImageButton4_l_button"));
             b.Post(None, eventTarget: b.NameOf("btnSave_l_button"));
             Assert.Equal("/groupview.aspx", b.Page);
             b.Post(None, eventTarget: b.NameOf("tab_GrpItems"));

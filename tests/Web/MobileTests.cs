@@ -65,13 +65,11 @@ namespace Tests.Web
             var none = new Dictionary<string, string>();
             var d = _site.Admin();
             d.FollowLink("lnk_groupview");
-            d.Post(none, eventTarget: d.NameOf("lnkbtn_CreateGroup"));
-            d.Post(new Dictionary<string, string> { { d.NameOf("txtGroupName"), group }, { d.NameOf("ddlGrpType"), "3" } }, eventTarget: d.NameOf("btnSave_l_button"));
+            d.CreateGroup(group, "3");
             d.Post(none, eventTarget: d.NameOf("tab_Grpmgmt"));
             d.Click("LB_GroupItems");
             d.Post(none, eventTarget: d.NameOf("ImageButton3_l_button"));
-            string box = Regex.Match(d.Html, "<input name=\"([^\"]+)\" type=\"checkbox\" /><span[^>]*>" + kiosk + " / U1</span>").Groups[1].Value;
-            d.Post(new Dictionary<string, string> { { box, "on" } }, eventTarget: d.NameOf("ImageButton4_l_button"));
+            d.Post(new Dictionary<string, string> { { d.PickerBox(kiosk + " / U1"), "on" } }, eventTarget: d.NameOf("ImageButton4_l_button"));
             d.Post(none, eventTarget: d.NameOf("btnSave_l_button"));
             int gid = int.Parse(ConsoleSite.Sql("SELECT group_id FROM tbl_group WHERE group_name = ?", group));
             try
