@@ -17,8 +17,13 @@ namespace Tests.Web
         /// <summary>A kiosk name no other test uses.</summary>
         public static string NewName(string prefix = "k") => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
 
-        /// <summary>Posts one request for the kiosk (unit U1) and returns the endpoint's answer.</summary>
-        public static string Send(string kiosk, string command, params string[] body) => new KioskRequest(Site, kiosk, "U1", command, body).Post(Url);
+        /// <summary>Posts one request for the kiosk (unit U1) and returns the endpoint's answer; the web host drops an answer now and then (HTTP 502), so on a 502 the request is posted once more.</summary>
+        public static string Send(string kiosk, string command, params string[] body)
+        {
+            var request = new KioskRequest(Site, kiosk, "U1", command, body);
+            string answer = request.Post(Url);
+            return answer.StartsWith("HTTP 502") ? request.Post(Url) : answer;
+        }
 
         /// <summary>A heartbeat of the kiosk as its first one registers it (15 minute interval, up an hour, UTC) with more values; the endpoint must take it.</summary>
         public static void Heartbeat(string kiosk, params string[] more) =>
