@@ -184,7 +184,7 @@ public class GlobalProperties
             // Each logon with a user token adds an entry to the application-wide user list;
             // nothing here takes entries off again, so repeated logons in one session add further
             // entries.
-            if (value.UserToken != null)
+            if (value != null && value.UserToken != null)
                 LoggedOnUsers.Add(new ConsoleUser(HttpContext.Current.Session.SessionID, value.UserToken, DateTime.Now));
         }
     }
