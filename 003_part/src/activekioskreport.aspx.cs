@@ -22,6 +22,6 @@ public partial class ActiveKioskReport : System.Web.UI.Page
         // A Label writes its Text into the page as markup, so the "<br/>" puts each company name
         // on its own line.
         foreach (string CmpName in activekiosk.CompanyNameList)
-            lblcmp.Text += CmpName + "<br/>";
+            lblcmp.Text += Server.HtmlEncode(CmpName) + "<br/>";
     }
 }
