@@ -414,7 +414,9 @@ public partial class Addons_MediaManagement_AdCreate : System.Web.UI.Page, IRequ
     protected void kbtnSave_Click(object sender, EventArgs e)
     {
         SetAdId();
+        int iOwnerIdx = ddlOwner.SelectedIndex;
         SetMediaId();
+        ddlOwner.SelectedIndex = iOwnerIdx;
         try
         {
             Ad objAdvt;
@@ -768,10 +770,8 @@ public partial class Addons_MediaManagement_AdCreate : System.Web.UI.Page, IRequ
     /// <param name="e">Event handler's generated object including new page index.</param>
     protected void gvCopy_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {
-        CopyCollection oCopyCollection = new CopyCollection(this.DBConnString);
         gvCopy.PageIndex = e.NewPageIndex;
-        gvCopy.DataSource = oCopyCollection;
-        gvCopy.DataBind();
+        BindCopyGridView();
     }
 
     #endregion
