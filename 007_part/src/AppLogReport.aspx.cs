@@ -119,13 +119,13 @@ public class applogreport : System.Web.UI.Page, System.Web.SessionState.IRequire
                 htp.Text = GlobalProperties.GetKioskHeaderString();
                 break;
             case GlobalProperties.PageModes.Project:
-                htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                htp.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
                 break;
             case GlobalProperties.PageModes.Site:
-                htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                 break;
             case GlobalProperties.PageModes.Group:
-                htp.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+                htp.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
                 break;
         }
     }
@@ -168,7 +168,8 @@ public class applogreport : System.Web.UI.Page, System.Web.SessionState.IRequire
                 dt = AppLogReport.GetKioskAppLogReport(GlobalProperties.cSelectedKioskID, GlobalProperties.ShowInactiveProjSite, groupName, dpStartDate.Value, dpEndDate.Value, timezoneType, GlobalProperties.cUsertoken, GlobalProperties.cDBConn);
 
                 // Remove the "Kiosk Name" column since we only need a single column for the report.
-                dt.Columns.RemoveAt(0);
+                if (dt != null)
+                    dt.Columns.RemoveAt(0);
 
                 break;
             case GlobalProperties.PageModes.Project:
@@ -207,9 +208,8 @@ public class applogreport : System.Web.UI.Page, System.Web.SessionState.IRequire
     {
         _sortColumnInd = -1;
         // Look up the "SORT" column again on each bind so its cells can be hidden; -1 means the
-        // table has none and nothing is hidden. CurrentData must be non-null here, because a null
-        // report throws on this line.
-        for (int i = 0; i < CurrentData.Table.Columns.Count; i++)
+        // table has none or there is no report, and nothing is hidden.
+        for (int i = 0; CurrentData != null && i < CurrentData.Table.Columns.Count; i++)
         {
             if (CurrentData.Table.Columns[i].Caption == "SORT")
             {
