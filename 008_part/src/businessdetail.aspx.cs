@@ -590,6 +590,8 @@ public partial class Addons_BusinessManagement_BusinessDetail : System.Web.UI.Pa
         }
         catch (Synobex.BO.CustomExceptions.NoDataFoundException)
         {
+            gvRetailLocations.DataSource = null;
+            gvRetailLocations.DataBind();
             // We don't necessary need to show this error message, this is not a error.
             // This exception is to ensure the business logic is enforce.
         }
