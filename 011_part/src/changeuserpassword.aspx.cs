@@ -51,8 +51,9 @@ public partial class changeuserpassword : System.Web.UI.Page
         {
             us = new serverlib.Users.UserSettings(UserId);
 
-            // Verify their logon, using their regular logon name
-            if (! serverlib.Security.AuthenticateUser(us.Logon, txtOldPass.Text, ref ut))
+            // Verify their logon, using their regular logon name; only users changing their own
+            // password give it, another user's password is changed without it
+            if (UserId == GlobalProperties.cUsertoken.UserID && ! serverlib.Security.AuthenticateUser(us.Logon, txtOldPass.Text, ref ut))
             {
                 GlobalProperties.AddStartupAlert(this, "Current password is invalid.");
                 return;
