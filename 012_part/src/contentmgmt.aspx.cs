@@ -914,7 +914,7 @@ public partial class contentmgmt : System.Web.UI.Page
             curPath = curPath.Replace('/', '\\');
             curPath = curPath.Trim('\\', ' ', '\0', '\r', '\n');
             curPath = "\\" + curPath;
-            if (curPath.StartsWith(this.ddlBatchChangeClientPathsOldPath.SelectedValue))
+            if (curPath == this.ddlBatchChangeClientPathsOldPath.SelectedValue || curPath.StartsWith(this.ddlBatchChangeClientPathsOldPath.SelectedValue.TrimEnd('\\') + "\\"))
             {
                 curPath = curPath.Remove(0, this.ddlBatchChangeClientPathsOldPath.SelectedValue.Length);
                 curPath = this.txtBatchChangeClientPathsNewPath.Text + curPath;
