@@ -403,7 +403,7 @@ public class Addons_LWPlaylistMgmtAddon_CopyEdit : System.Web.UI.Page, System.We
     
     private void GetHeaderDetail() {
         System.Text.StringBuilder sMsg = new System.Text.StringBuilder(string.Empty);
-        sMsg.Append("<b>Site:</b> ").Append(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
+        sMsg.Append("<b>Site:</b> ").Append(Server.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID)));
         if ((this.CopyId > 0)) {
             sMsg.Append("&nbsp;&nbsp;&nbsp;&nbsp;<br /> ").Append("Manage the details of the copy.");
         }
@@ -572,6 +572,7 @@ public class Addons_LWPlaylistMgmtAddon_CopyEdit : System.Web.UI.Page, System.We
         if ((iMaxLen == 0)) {
             iMaxLen = conDefaultMaxFileLen;
         }
+        this.MaxFileLength = iMaxLen;
         this.lblNote.Text = string.Format("<b>NOTE:</b> File size must be less than {0}MBs", (iMaxLen / 1000000).ToString());
     }
     
@@ -666,9 +667,10 @@ public class Addons_LWPlaylistMgmtAddon_CopyEdit : System.Web.UI.Page, System.We
                 case ".png":
                     // get height & width
                     try {
-                        System.Drawing.Bitmap imgProp = new System.Drawing.Bitmap(fileInfo.FullName);
-                        this.txtHeight.Text = imgProp.Height.ToString();
-                        this.txtWidth.Text = imgProp.Width.ToString();
+                        using (System.Drawing.Bitmap imgProp = new System.Drawing.Bitmap(fileInfo.FullName)) {
+                            this.txtHeight.Text = imgProp.Height.ToString();
+                            this.txtWidth.Text = imgProp.Width.ToString();
+                        }
                         this.lblHeight.Visible = true;
                         this.lblWidth.Visible = true;
                         this.txtHeight.Visible = true;
@@ -819,9 +821,10 @@ public class Addons_LWPlaylistMgmtAddon_CopyEdit : System.Web.UI.Page, System.We
                         case ".bmp":
                         case ".png":
                             // get height & width
-                            System.Drawing.Bitmap imgProp = new System.Drawing.Bitmap(fileInfo.FullName);
-                            theCopy.Height = imgProp.Height; 
-                            theCopy.Width = imgProp.Width;
+                            using (System.Drawing.Bitmap imgProp = new System.Drawing.Bitmap(fileInfo.FullName)) {
+                                theCopy.Height = imgProp.Height; 
+                                theCopy.Width = imgProp.Width;
+                            }
                             theCopy.ResourceType = new Synobex.BO.CopyNS.ResourceType(DBConnStr, GlobalProperties.cUsertoken.UserID, long.Parse( this.ddlResourceType.Items.FindByText("Image").Value ) );
                             break;
                         case ".avi":
@@ -898,7 +901,11 @@ public class Addons_LWPlaylistMgmtAddon_CopyEdit : System.Web.UI.Page, System.We
             
             if ((sPostedFileName.LastIndexOf("\\") + 1) < sPostedFileName.Length) {
                 sFileName = sPostedFileName.Substring((sPostedFileName.LastIndexOf("\\") + 1));
+                sFileName = sFileName.Substring(sFileName.LastIndexOf("/") + 1);
                 sFilePath = string.Format("{0}\\{1}", nodePath, sFileName);
+                if (!IsInsideFolder(nodePath, sFilePath) || !IsAllowedUploadExtension(sFileName)) {
+                    throw new System.Exception("Invalid upload file name format.");
+                }
             }
             else {
                 throw new System.Exception("Invalid upload file name format.");
@@ -948,10 +955,40 @@ public class Addons_LWPlaylistMgmtAddon_CopyEdit : System.Web.UI.Page, System.We
         }
     }
     
+    private static bool IsAllowedUploadExtension(string sFileName) {
+        // Any media type may be uploaded (other extensions take the chosen resource type); only
+        // files the web server would run, or read as its settings, are refused in the content tree
+        // (Windows drops trailing dots and spaces from a file name, so they are dropped here too).
+        switch (System.IO.Path.GetExtension(sFileName.TrimEnd('.', ' ')).ToLower()) {
+            case ".aspx":
+            case ".asmx":
+            case ".ashx":
+            case ".asax":
+            case ".ascx":
+            case ".master":
+            case ".axd":
+            case ".svc":
+            case ".soap":
+            case ".rem":
+            case ".xamlx":
+            case ".xoml":
+            case ".asp":
+            case ".cshtml":
+            case ".vbhtml":
+            case ".config":
+                return false;
+            default:
+                return true;
+        }
+    }
+    
     private static bool IsInsideFolder(string sFolder, string sPath) {
-        string sBase = System.IO.Path.GetFullPath(sFolder).TrimEnd('\\', '/') + "\\";
+        // The full path separates with a backslash on Windows and with '/' where the runtime maps the
+        // backslashes the code joins (Mono), so either may follow the folder.
+        string sBase = System.IO.Path.GetFullPath(sFolder).TrimEnd('\\', '/');
         string sFull = System.IO.Path.GetFullPath(sPath);
-        return sFull.StartsWith(sBase, System.StringComparison.OrdinalIgnoreCase);
+        return sFull.Length > sBase.Length && (sFull[sBase.Length] == '\\' || sFull[sBase.Length] == '/')
+            && sFull.StartsWith(sBase, System.StringComparison.OrdinalIgnoreCase);
     }
     
     protected void Vw_Return_Activate(object sender, System.EventArgs e) {
