@@ -258,7 +258,7 @@ public partial class CtrlUserJournal : UserControl
         // ones.
         if (je.IsPublic)
         {
-            lblEntriesViewUser.Text = "Entered By: " + serverlib.Users.UtilityFunctions.GetUserNameFromId(je.UserId) + "<br />";
+            lblEntriesViewUser.Text = "Entered By: " + HttpUtility.HtmlEncode(serverlib.Users.UtilityFunctions.GetUserNameFromId(je.UserId)) + "<br />";
         }
         lblEntriesViewUser.Visible = je.IsPublic;
             
