@@ -432,7 +432,7 @@ public partial class Addons_LWContentDistributionAddon_GroupManage : System.Web.
                     break;
                 }
             }
-            if (!found) CurrNode.ChildNodes.Add(Node);
+            if (!found || mvMain.GetActiveView() == vwAddKiosk) CurrNode.ChildNodes.Add(Node);
             Node = null;
         }
     }
