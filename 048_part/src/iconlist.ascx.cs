@@ -200,9 +200,16 @@ public partial class m_controls_IconList : DataBoundUserControl
     protected override void OnInit(EventArgs e)
     {
         base.OnInit(e);
+    }
+    
+    /// <summary>
+    /// Page Load event handler.
+    /// </summary>
+    protected void Page_Load(object sender, EventArgs e)
+    {
         // The posted value comes from the hidden field registered in Render, which the prev, next
-        // and page picker scripts change on the client. It is read here in OnInit, before view
-        // state loads, so PageIndex still holds its default of 0 at this point.
+        // and page picker scripts change on the client. It is read here in Page_Load, after view
+        // state loads, so PageIndex holds the index of the previous request at this point.
         if (PostedPageIndex == null) return;
         if (PageIndex != PostedPageIndex.Value)
         {
@@ -214,21 +221,13 @@ public partial class m_controls_IconList : DataBoundUserControl
     }
     
     /// <summary>
-    /// Page Load event handler.
-    /// </summary>
-    protected void Page_Load(object sender, EventArgs e)
-    {
-
-    }
-    
-    /// <summary>
     /// Renders the control and registers the hidden page index field.
     /// </summary>
     protected override void Render(HtmlTextWriter writer)
     {
         base.Render(writer);
-        // The field carries the unclamped PageIndex, so the client scripts add or subtract one
-        // from the value the server holds.
+        // The field carries PageIndex as clamped in OnPreRender, so the client scripts add or
+        // subtract one from the page shown.
         Page.ClientScript.RegisterHiddenField(this.ClientID + ClientIDSeparator + "hfPageIndex", PageIndex.ToString());
     }
 
@@ -265,9 +264,9 @@ public partial class m_controls_IconList : DataBoundUserControl
             // Calculate item render range.
             var pageIndex = PageIndex;
             var pageCount = PageCount;
-            // Clamps an index left past the end after the list shrinks; only the local copy
-            // changes, PageIndex itself keeps the old value.
-            if (pageIndex >= pageCount) pageIndex = pageCount - 1;
+            // Clamps an index left past the end after the list shrinks; PageIndex is updated too,
+            // so the hidden field carries the clamped value.
+            if (pageIndex >= pageCount) PageIndex = pageIndex = pageCount - 1;
             ddlPages.Items.Clear();
             for (int ci = 1; ci <= pageCount; ci++)
             {
