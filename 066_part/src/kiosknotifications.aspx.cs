@@ -135,9 +135,12 @@ public partial class kiosknotifications : System.Web.UI.Page
         Dictionary<String, String> sortedEmailAddrs = new Dictionary<String, String>();
         for (int i = 0; i < CurrentList.Count; i++)
         {
-            // Existing recipients are keyed by lowercased address and valued by pkID. Two items
-            // whose addresses differ only in case make Add throw.
-            sortedEmailAddrs.Add(CurrentList[i].EmailAddress.ToLower(), CurrentList[i].pkID.ToString());
+            // Existing recipients are keyed by lowercased address and valued by pkID. Of two items
+            // whose addresses differ only in case, only the first is listed.
+            if (!sortedEmailAddrs.ContainsKey(CurrentList[i].EmailAddress.ToLower()))
+            {
+                sortedEmailAddrs.Add(CurrentList[i].EmailAddress.ToLower(), CurrentList[i].pkID.ToString());
+            }
         }
 
         using (DataTable lst = Database.Utils.GetDataTable(
