@@ -17,8 +17,7 @@ using serverlib.Kiosks;
 public partial class KioskTreePicker : System.Web.UI.UserControl {
 	
 	protected void Page_PreRender(object sender, EventArgs e) {
-		// Postbacks add nothing to the header.
-		if (IsPostBack) { return; }
+		// Header controls are not kept across postbacks, so they are added on every request.
 		Response.Cache.SetCacheability(HttpCacheability.NoCache);
 		Response.Cache.SetNoStore();
 		HtmlHead head = Page.Header;
@@ -56,7 +55,7 @@ public partial class KioskTreePicker : System.Web.UI.UserControl {
 			string projectName = serverlib.Database.UtilityFunctions.GetRowValString(dr, projectNameIndex, null);
 			// Projects with no name are left out of the tree.
 			if (projectName != null) {
-				if (i > 0) { sb.Append(','); }
+				if (sb[sb.Length - 1] != '[') { sb.Append(','); }
 				sb.Append("{n:\"" + EscapeForJson(projectName) + "\",i:\"p" + projectID + "\",arr:[");
 				DataTable dt2 = serverlib.Kiosks.UtilityFunctions.GetProjectKioskListDT(ut, projectID, false);
 				int kioskIDIndex = dt2.Columns.IndexOf("KioskID");
