@@ -54,14 +54,14 @@ public class m_KioskView : System.Web.UI.Page, System.Web.SessionState.IRequires
     /// <summary>
     /// Keys the cached event table for this page instance and is handed on to the detail link. When
     /// it is missing, the page redirects to itself with a fresh id. Redirect with true ends the
-    /// request, so the return is only reached with a non-empty id. The "&amp;" assumes the URL
-    /// already has a query string.
+    /// request, so the return is only reached with a non-empty id. The separator is "&amp;" when
+    /// the URL already has a query string, else "?".
     /// </summary>
     private string DataID {
         get {
             string result = Request.QueryString["eldid"];
             if (string.IsNullOrEmpty(result)) {
-                Response.Redirect(Request.RawUrl + "&eldid=" + Utils.EncodeGuid(Guid.NewGuid()), true);
+                Response.Redirect(Request.RawUrl + (Request.RawUrl.Contains("?") ? "&" : "?") + "eldid=" + Utils.EncodeGuid(Guid.NewGuid()), true);
             }
             return result;
         }
