@@ -208,6 +208,10 @@ public class m_controls_List : DataBoundUserControl {
     
     protected override void OnInit(System.EventArgs e) {
         base.OnInit(e);
+    }
+    
+    protected override void OnLoad(System.EventArgs e) {
+        base.OnLoad(e);
         // The hidden field is the client's page number, changed by the Prev/Next scripts or the
         // page selector. PageIndexChanged is raised only when the posted value differs from the
         // stored one.
@@ -225,7 +229,7 @@ public class m_controls_List : DataBoundUserControl {
     
     /// <summary>
     /// The hidden field is written after the control renders and always carries the current
-    /// PageIndex. The client scripts change it, and OnInit reads it on the next post.
+    /// PageIndex. The client scripts change it, and OnLoad reads it on the next post.
     /// </summary>
     protected override void Render(System.Web.UI.HtmlTextWriter writer) {
         base.Render(writer);
@@ -254,10 +258,10 @@ public class m_controls_List : DataBoundUserControl {
             int pageIndex = this.PageIndex;
             int pageCount = this.PageCount;
             // A stored index past the end, for example after the list shrank, is clamped to the
-            // last page. For this render only the local copy changes; PageIndex itself stays as it
-            // was.
+            // last page. PageIndex is updated too, so the hidden field carries the clamped value.
             if ((pageIndex >= pageCount)) {
                 pageIndex = (pageCount - 1);
+                this.PageIndex = pageIndex;
             }
             this.ddlPages.Items.Clear();
             for (int i = 1; (i <= pageCount); i = (i + 1)) {
@@ -280,7 +284,7 @@ public class m_controls_List : DataBoundUserControl {
             this.btnPrev.Visible = (pageIndex > 0);
             this.btnNext.Visible = (pageIndex < (pageCount - 1));
             // These scripts only change the hidden field before the postback. The new index
-            // reaches the server through OnInit.
+            // reaches the server through OnLoad.
             this.btnPrev.OnClientClick = string.Format("$(\'#{0}\').val(parseInt($(\'#{0}\').val()) - 1);", (this.ClientID + ClientIDSeparator + "hfPageIndex"));
             this.btnNext.OnClientClick = string.Format("$(\'#{0}\').val(parseInt($(\'#{0}\').val()) + 1);", (this.ClientID + ClientIDSeparator + "hfPageIndex"));
             this.ddlPages.Attributes["onchange"] = string.Format("$(\'#{1}\').val($(\'#{0}\').val());", this.ddlPages.ClientID, (this.ClientID + ClientIDSeparator + "hfPageIndex"));
