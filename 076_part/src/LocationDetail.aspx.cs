@@ -317,7 +317,7 @@ public partial class Addons_BusinessManagement_LocationDetail : System.Web.UI.Pa
     private void ShowErrorMessage(string Message)
     {
         lblErrorMsg.Text = Message;
-        Session["LastTabIdx"] = Session[m_conSessionTabIdx];
+        Session["LastTabIdx"] = Session[m_conSessionTabIdx] ?? MV_MAIN.ActiveViewIndex;
         Session[m_conSessionTabIdx] = (int)TabsOnPage.Error;
 
         GetActiveTab();        
@@ -376,7 +376,7 @@ public partial class Addons_BusinessManagement_LocationDetail : System.Web.UI.Pa
         if (this.BusId > 0)
         {
             Synobex.BO.BusinessNS.Business theBus = new Synobex.BO.BusinessNS.Business(DBConnString, this.BusId);
-            sbDet.Append("&nbsp;&nbsp;&nbsp;&nbsp;<b>Business:</b> ").Append(theBus.Name).Append("<br/>");
+            sbDet.Append("&nbsp;&nbsp;&nbsp;&nbsp;<b>Business:</b> ").Append(HttpUtility.HtmlEncode(theBus.Name)).Append("<br/>");
         }
 
         switch (this.ActiveTabOnPage)
@@ -385,7 +385,7 @@ public partial class Addons_BusinessManagement_LocationDetail : System.Web.UI.Pa
                 if (this.LocId > 0)
                 {
                     Synobex.BO.BusinessNS.Store theStore = new Synobex.BO.BusinessNS.Store(DBConnString, GlobalProperties.cUsertoken.UserID, this.LocId);
-                    sbDet.Append("Manage Details of Location: ").Append(theStore.Address.Line1).Append(", ").Append(theStore.Address.City).Append(", ").Append(theStore.Address.State);
+                    sbDet.Append("Manage Details of Location: ").Append(HttpUtility.HtmlEncode(theStore.Address.Line1)).Append(", ").Append(HttpUtility.HtmlEncode(theStore.Address.City)).Append(", ").Append(HttpUtility.HtmlEncode(theStore.Address.State));
                 }
                 else
                 {
