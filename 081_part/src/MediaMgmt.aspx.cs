@@ -680,10 +680,13 @@ public class Addons_LWPlaylistMgmtAddon_MediaMgmt : System.Web.UI.Page, IRequire
     }
     private void BindAds()
     {
-        // Each bind resets the ad sort to description ascending. The paging handler reuses these
-        // ViewState values.
-        ViewState[conSessionAdSortDir] = "ASC";
-        ViewState[conSessionAdSortExp] = "vcdesc";
+        // The ad sort starts as description ascending when none is stored yet. The paging handler
+        // reuses these ViewState values.
+        if (ViewState[conSessionAdSortExp] == null)
+        {
+            ViewState[conSessionAdSortDir] = "ASC";
+            ViewState[conSessionAdSortExp] = "vcdesc";
+        }
         AdOrderByClause = ViewState[conSessionAdSortExp] + " " + ViewState[conSessionAdSortDir];
 
         Ads oAds = new Ads(DBConnString, 0L, 0L, "EN");
@@ -1022,7 +1025,7 @@ public class Addons_LWPlaylistMgmtAddon_MediaMgmt : System.Web.UI.Page, IRequire
             // path. The edit and delete cells are left out so their buttons can post back instead.
             for (int rowID = 0; rowID <= 2; rowID++)
                 e.Row.Cells[rowID].Attributes.Add("onclick", string.Format("openChild('CopyView.aspx?{0}&{1}={2}', 'MediaView', '{3}')",
-                    "LeftNavHidden=true", "sFileName", sFilePath, "scrollbars=1"));
+                    "LeftNavHidden=true", "sFileName", sFilePath.Replace(@"\", @"\\").Replace("'", @"\'"), "scrollbars=1"));
         }
     }
 
@@ -1190,6 +1193,13 @@ public class Addons_LWPlaylistMgmtAddon_MediaMgmt : System.Web.UI.Page, IRequire
         // The parent is captured before the delete, so the tree selection can move up to it
         // afterwards.
         DirectoryInfo diParentDir = diCurrentDir.Parent;
+        DirectoryInfo diRootDir = new DirectoryInfo(Request.MapPath(string.Format("{0}/Content", SiteResourcesURLBasePath)));
+        if (string.Equals(diCurrentDir.FullName.TrimEnd(Path.DirectorySeparatorChar), diRootDir.FullName.TrimEnd(Path.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase))
+        {
+            Session[m_conSessionTabIdx] = (int)Tabs.Copies;
+            ShowErrorMessage("The root folder cannot be deleted.");
+            return;
+        }
         DirectoryInfo[] aDirs = diCurrentDir.GetDirectories();
         FileInfo[] aFiles = diCurrentDir.GetFiles();
 
