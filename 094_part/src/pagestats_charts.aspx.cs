@@ -146,7 +146,7 @@ public class pagestats_charts : System.Web.UI.Page
                         // The kiosk count in the header always leaves inactive kiosks out (false),
                         // whatever ShowInactive is, so it can differ from the number of kiosks
                         // charted.
-                        htp1.Text = "<p>Project: " + projName + "</p>" +
+                        htp1.Text = "<p>Project: " + HttpUtility.HtmlEncode(projName) + "</p>" +
                             "<p>Active Kiosks: " + serverlib.Projects.UtilityFunctions.GetKioskIdsForProjId(GlobalProperties.cProjectID, false).Length + "</p>";
                     }
                     else
@@ -163,7 +163,7 @@ public class pagestats_charts : System.Web.UI.Page
                     {
                         htp1.Visible = true;
                         htp1.Text =
-                            "<p>Site: " + siteName + "</p>" +
+                            "<p>Site: " + HttpUtility.HtmlEncode(siteName) + "</p>" +
                             "<p>Active Kiosks: " + serverlib.Sites.UtilityFunctions.GetKioskIdsForSiteId(GlobalProperties.cSiteID, false).Length + "</p>";
                     }
                     else
@@ -184,7 +184,7 @@ public class pagestats_charts : System.Web.UI.Page
                     {
                         htp1.Visible = true;
                         htp1.Text =
-                            "<p>Group: " + groupName + "</p>" +
+                            "<p>Group: " + HttpUtility.HtmlEncode(groupName) + "</p>" +
                             "<p>Active Kiosks: " + serverlib.Groups.UtilityFunctions.GetKioskIdsForGroupId(GlobalProperties.cGroupID, false).Length + "</p>";
                     }
                     else
