@@ -218,7 +218,7 @@ public partial class Addons_MediaManagement_PlaylistCreate : System.Web.UI.Page,
 
 
             PlaylistItemCollection myItems = new PlaylistItemCollection();
-            myItems = (PlaylistItemCollection)Cache["myData"];
+            myItems = (PlaylistItemCollection)Cache[GetItemsCacheKey()] ?? myItems;
             // Display order is the 1-based position in the cached list. For example, the third row
             // gets 3.
             for (int i = 0; i < myItems.Count; i++)
@@ -375,7 +375,7 @@ public partial class Addons_MediaManagement_PlaylistCreate : System.Web.UI.Page,
         if (isSuccess)
         {
             PlaylistItemCollection myItems = new PlaylistItemCollection();
-            myItems = (PlaylistItemCollection)Cache["myData"];
+            myItems = (PlaylistItemCollection)Cache[GetItemsCacheKey()] ?? myItems;
             try
             {
                 for (int i = 0; i < myItems.Count; i++)
@@ -392,6 +392,11 @@ public partial class Addons_MediaManagement_PlaylistCreate : System.Web.UI.Page,
         return isSuccess;
 
     }
+    private string GetItemsCacheKey()
+    {
+        return string.Format("myData_{0}_{1}", Session.SessionID, this.mPlaylistIdInQS);
+    }
+
     private void BindPlaylistItems(Playlist myPlaylist)
     {
         if (myPlaylist == null)
@@ -415,13 +420,14 @@ public partial class Addons_MediaManagement_PlaylistCreate : System.Web.UI.Page,
             myItems.Add(item);
         }
 
-        // The item list lives in the application Cache under the fixed key "myData". Each bind
-        // replaces it, and moves, save and publish all read it back from there.
-        Cache.Insert("myData", myItems);
+        // The item list lives in the application Cache under a key made from "myData", the
+        // session and the playlist id. Each bind replaces it, and moves, save and publish all
+        // read it back from there.
+        Cache.Insert(GetItemsCacheKey(), myItems);
         ds = null;
 
         gvPlaylistItems.DataKeyNames = new string[] { "lProdId" };
-        gvPlaylistItems.DataSource = Cache["myData"];
+        gvPlaylistItems.DataSource = Cache[GetItemsCacheKey()];
         gvPlaylistItems.DataBind();
     }
     #endregion
@@ -606,7 +612,7 @@ public partial class Addons_MediaManagement_PlaylistCreate : System.Web.UI.Page,
         int index = 0;
 
         PlaylistItemCollection myItems = new PlaylistItemCollection();
-        myItems = (PlaylistItemCollection)Cache["myData"];
+        myItems = (PlaylistItemCollection)Cache[GetItemsCacheKey()];
 
         PlaylistItemCollection newMyItems = new PlaylistItemCollection();
 
@@ -655,10 +661,10 @@ public partial class Addons_MediaManagement_PlaylistCreate : System.Web.UI.Page,
 
         // The list is removed and reinserted under the same key, so the grid and later saves see
         // the new order.
-        Cache.Remove("myData");
-        Cache.Insert("myData", myItems);
+        Cache.Remove(GetItemsCacheKey());
+        Cache.Insert(GetItemsCacheKey(), myItems);
 
-        gvPlaylistItems.DataSource = Cache["myData"];
+        gvPlaylistItems.DataSource = Cache[GetItemsCacheKey()];
         gvPlaylistItems.DataBind();
     }
 
@@ -676,7 +682,7 @@ public partial class Addons_MediaManagement_PlaylistCreate : System.Web.UI.Page,
         int index = 0;
 
         PlaylistItemCollection myItems = new PlaylistItemCollection();
-        myItems = (PlaylistItemCollection)Cache["myData"];
+        myItems = (PlaylistItemCollection)Cache[GetItemsCacheKey()];
 
         PlaylistItemCollection newMyItems = new PlaylistItemCollection();
         // The last item cannot move down, so the list is left unchanged.
@@ -712,10 +718,10 @@ public partial class Addons_MediaManagement_PlaylistCreate : System.Web.UI.Page,
 
 
 
-        Cache.Remove("myData");
-        Cache.Insert("myData", newMyItems);
+        Cache.Remove(GetItemsCacheKey());
+        Cache.Insert(GetItemsCacheKey(), newMyItems);
 
-        gvPlaylistItems.DataSource = Cache["myData"];
+        gvPlaylistItems.DataSource = Cache[GetItemsCacheKey()];
         gvPlaylistItems.DataBind();
     }
 
