@@ -114,14 +114,14 @@ public class projectsettings : System.Web.UI.Page, System.Web.SessionState.IRequ
         {
             if (CreateNewProj == false)
             {
-                htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                htp.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
                 PopulateForm();
                 BindSiteRevisionList();
 
             }
             else
             {
-                htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                 htp.Text += "<div class='desc'>Add a New Project Definition to DormeRo Server.</div>";
 
                 // A new project has no saved state yet, so the active flag and default release
