@@ -175,11 +175,10 @@ public partial class Addons_lwpop_ProofOfPlayRpt1 : System.Web.UI.Page
     protected void gvRpt1_Sorting(object sender, GridViewSortEventArgs e)
     {
         // DataSource is not kept across postbacks. A header click on a later request finds it
-        // null, so the sort is cancelled rather than dereferencing a missing view.
+        // null, so the report is bound again before the view is sorted.
         if (gvRpt1.DataSource == null)
         {
-            e.Cancel = true;
-            return;
+            BindReport();
         }
 
         DataView dv = gvRpt1.DataSource as DataView;
