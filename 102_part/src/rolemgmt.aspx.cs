@@ -121,6 +121,7 @@ public class rolemgmt : System.Web.UI.Page
             txtRoleDesc.Text = RS.RoleDescription;
             // A SiteID of 0 marks a server-wide role.
             ddlRoleLevel.SelectedIndex = RS.SiteID == 0 ? 0 : 1;
+            pnlServerPerms.Visible = GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditAdminUsers, 0, RoleAccessType.Server) && ddlRoleLevel.SelectedIndex == 0;
             SetPermsListsFromRS(RS);
         }
 
