@@ -5,6 +5,11 @@ public class PrefixFolderFileNameGeneratorCS : IFileNameGenerator
 {
 	public string GenerateFileName(Krystalware.SlickUpload.UploadedFile file)
 	{	
-		return Path.Combine(file.ClientName.Substring(0, 1), file.ClientName);
+		string name = Path.GetFileName(file.ClientName ?? string.Empty);
+
+		if (name.Trim('.').Length == 0)
+			name = Path.GetRandomFileName();
+
+		return Path.Combine(name.Substring(0, 1), name);
 	}
 }
