@@ -326,6 +326,8 @@ public partial class syscmdconfig : System.Web.UI.Page
 
     protected void SlickUpload1_UploadComplete(object sender, Krystalware.SlickUpload.Controls.UploadStatusEventArgs e)
     {   //We're gonna store the uploaded file in /data_transfer/dormero_lornetix_syscmd
+        if (AdminLevel == UserAdminLevel.None) return;
+
         Krystalware.SlickUpload.UploadedFile upfile = (Krystalware.SlickUpload.UploadedFile)e.UploadedFiles[0];
 
         string sourceFilename = upfile.LocationInfo["fileName"].ToString();
