@@ -146,7 +146,7 @@ public class Addons_DeviceManager_tabcontrol : System.Web.UI.UserControl
     {
 		get
 		{
-			return (System.Web.UI.WebControls.View)FindControlRecursive(this.Page, ViewToActivate);
+			return FindControlRecursive(this.Page, ViewToActivate) as System.Web.UI.WebControls.View;
 		}
 	}
     
@@ -231,7 +231,7 @@ public class Addons_DeviceManager_tabcontrol : System.Web.UI.UserControl
 	{
 		// Active is always recomputed here, so any value assigned to it before PreRender is
 		// overwritten.
-		Active = (MultiviewtoWork.GetActiveView() == MyView) ;
+		Active = (MultiviewtoWork != null && MultiviewtoWork.GetActiveView() == MyView) ;
 
 		
 		if (Active)
