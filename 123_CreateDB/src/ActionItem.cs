@@ -122,6 +122,10 @@ namespace CreateDB
                     this.SetVarValue = idact.InsertedValue.ToString();
                     idact = null;
                 }
+                else
+                {
+                    this.SetVarValue = Parent_AIL.LastInsertedValue.ToString();
+                }
             }
             // The indexer assigns the value, so setting the same name again replaces the earlier
             // value.
