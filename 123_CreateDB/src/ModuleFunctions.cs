@@ -2,6 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.Collections;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Resources;
@@ -111,9 +112,9 @@ namespace CreateDB
                     module.EntryPointMethod = node["EntryPointMethod"].InnerText;
 
                     double sortorder;
-                    // SortOrder is parsed with the current culture. A fractional order fits
+                    // SortOrder is parsed with the invariant culture. A fractional order fits
                     // between others, e.g. 1.5 runs after 1 and before 2.
-                    if (!Double.TryParse(node["SortOrder"].InnerText, out sortorder)) throw new Exception("'SortOrder' is not a valid number.");
+                    if (!Double.TryParse(node["SortOrder"].InnerText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out sortorder)) throw new Exception("'SortOrder' is not a valid number.");
                     module.SortOrder = sortorder;
 
                     modules.Add(module);
