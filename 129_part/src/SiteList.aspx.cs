@@ -55,9 +55,9 @@ public class m_SiteList : System.Web.UI.Page
             Master.TopBannerTitle = "Site List";
 
             var dtSiteList = GlobalProperties.MobileProperties.cSiteList;
-            // The icon list is shown only when there are two or more sites; otherwise the user
+            // The icon list is shown unless there is exactly one site; in that case the user
             // goes straight to the one site.
-            if (dtSiteList.Rows.Count > 1)
+            if (dtSiteList.Rows.Count != 1)
             {
                 lSiteList.DataSource = dtSiteList;
                 lSiteList.DataBind();
