@@ -93,8 +93,8 @@ namespace Infragistics.WebUI
 			get
 			{
 				Object o = this.ViewState[StateIDID];
-				// Falls back to the default field ID unless OnPreRender recorded a different ID
-				// assigned to the hidden field.
+				// Falls back to the default field ID unless OnPreRender recorded a different client
+				// ID for the hidden field.
 				return (o is string) ? (string)o : GetStateFieldID();
 			}
 			set
@@ -265,7 +265,15 @@ namespace Infragistics.WebUI
 					// stays in place.
 					HttpRequest request = page.IsPostBack ? page.Request : null;
 					if (request != null)
-						return request.Form[this.StateID];
+					{
+						// The field is posted under its UniqueID, which carries the naming
+						// container's prefix when the extender sits in one.
+						Control container = this.NamingContainer;
+						string name = this.GetStateFieldID();
+						if (container != null && !(container is Page))
+							name = container.UniqueID + this.IdSeparator + name;
+						return request.Form[name];
+					}
 				}
 				catch (Exception) 
 				{
@@ -330,11 +338,11 @@ namespace Infragistics.WebUI
 			HiddenField stateHidden = new HiddenField();
 			string stateFieldID = this.GetStateFieldID();
 			stateHidden.ID = stateFieldID;
-			// Adding the field to the naming container can change its ID, so the actual ID is read
-			// back afterwards.
+			// Inside a naming container the field's client ID gets the container's prefix, so the
+			// rendered client ID is read back afterwards.
 			this.Controls.Add(stateHidden);
-			if (!stateFieldID.Equals(stateHidden.ID))
-				StateID = stateHidden.ID;
+			if (!stateFieldID.Equals(stateHidden.ClientID))
+				StateID = stateHidden.ClientID;
 			// Seeds the field so the client starts from the last known size.
 			stateHidden.Value = this.StateValue;
 		}
