@@ -326,8 +326,9 @@ namespace Infragistics.Web.UI.NavigationControls
             _baseImageDir = this.StyleBot.ImageDirectoryResolved();
 
             List<string> auxImageList = new List<string>();
-            // _renderCheckBoxes is set in RenderNodes, which runs after this, so on the first
-            // render this still holds its default false and the checkbox images are left out.
+            // _renderCheckBoxes is set here as well as in RenderNodes, so the checkbox images are
+            // written before any node needs them.
+            _renderCheckBoxes = (_dataTree.CheckBoxMode == CheckBoxMode.Off) ? false : true;
             if (_renderCheckBoxes)
             {
                 auxImageList.Add("ig_checkbox_off.gif");
