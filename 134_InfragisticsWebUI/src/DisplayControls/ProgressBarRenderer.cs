@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web;
@@ -259,9 +260,15 @@ namespace Infragistics.Web.UI.DisplayControls
                 }
                 else
                 {
-                    // A pixel interval is turned into a percentage of Height, even for horizontal
-                    // bars. A 10px step on a 50px height is a 20% step.
-                    tempGroupInterval = 100.0f * snapInterval.Value / _progressBar.Height.Value;
+                    // A pixel interval is turned into a percentage of the bar length (Width for
+                    // horizontal bars, Height for vertical ones, 100px when unset). A 10px step on
+                    // a 50px length is a 20% step.
+                    double barLength = _progressBar.Orientation == LayoutOrientation.Horizontal
+                        ? _progressBar.Width.Value
+                        : _progressBar.Height.Value;
+                    if (barLength <= 0)
+                        barLength = 100;
+                    tempGroupInterval = 100.0f * snapInterval.Value / barLength;
                     int intGroupIndex = (int)(percentageComplete / tempGroupInterval);
                     groupToDraw = intGroupIndex * tempGroupInterval;
                 }
@@ -271,9 +278,8 @@ namespace Infragistics.Web.UI.DisplayControls
                 groupToDraw = percentageComplete;
             }
 
-            // ToString uses the current culture, so the decimal separator can vary between
-            // cultures.
-            string groupLabel = (100.0f - groupToDraw).ToString() + "%" ;
+            // ToString uses the invariant culture, so the decimal separator is always a period.
+            string groupLabel = (100.0f - groupToDraw).ToString(CultureInfo.InvariantCulture) + "%" ;
             return groupLabel;
         }
     }
