@@ -948,8 +948,12 @@ namespace Infragistics.Web.UI.EditorControls
             set
             {
                 // This goes through List rather than InnerList, so the CollectionBase hooks run.
-                // The new item's owner is not set here.
+                // The new item's owner is set here and the collection is reserialized.
+                if (value != null)
+                    value.owner = this;
                 List[index] = value;
+                if (value != null)
+                    SaveProps();
             }
         }
 
