@@ -173,7 +173,7 @@ namespace Infragistics.Web.UI.EditorControls
 			// This closes the design DIV or the hidden runtime DIV. Both can't be open at once,
 			// because widthRendered is only set in design mode and UseHiddenDivWrapper is only
 			// read outside it.
-			if ( widthRendered || editor.UseHiddenDivWrapper )
+			if ( widthRendered || ( !designMode && editor.UseHiddenDivWrapper ) )
 				writer.RenderEndTag();
 		}
 
