@@ -475,6 +475,7 @@ namespace Infragistics.Web.UI.EditorControls
             // so no second calendar is added. The loop runs backwards over the keys; order does
             // not matter because any match returns.
             if (page.IsPostBack
+                && ScriptManager.GetCurrent(page) != null
                 && ScriptManager.GetCurrent(page).IsInAsyncPostBack
                 && page.Request != null
                 && page.Request.Form != null)
