@@ -485,6 +485,7 @@ namespace Infragistics.Web.UI.EditorControls
 				}
 			}
 
+			this.RealText = this.txt.ToString();
 			this.UpdateDesigner0();
 		}
 		#endregion //RealText
@@ -733,6 +734,7 @@ namespace Infragistics.Web.UI.EditorControls
 			{
 				this.txt = txt;
 				this.RealText = txt.ToString();
+				this.realText = true;
 				this.UpdateDesigner0();
 			}
 
@@ -851,6 +853,7 @@ namespace Infragistics.Web.UI.EditorControls
 			{
 				this.txt = txt;
 				this.RealText = txt.ToString();
+				this.realText = true;
 				this.UpdateDesigner0();
 			}
 
