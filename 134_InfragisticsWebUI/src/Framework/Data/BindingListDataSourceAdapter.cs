@@ -69,15 +69,23 @@ namespace Infragistics.Web.UI.Framework.Data
 
 			try
 			{
+				List<int> positions = new List<int>();
 				foreach (DictionaryEntry entry in keys)
 				{
 					// Only integer key values are removed, and they are used as row positions, not
 					// key values; other keys are ignored.
 					if (entry.Value is int)
 					{
-						Source.RemoveAt((int) entry.Value);
-						removeCount++;
+						positions.Add((int) entry.Value);
 					}
+				}
+				// Remove from the highest position down so earlier removals do not shift later ones.
+				positions.Sort();
+				positions.Reverse();
+				foreach (int position in positions)
+				{
+					Source.RemoveAt(position);
+					removeCount++;
 				}
 			}
 			catch (Exception ex)
