@@ -112,6 +112,8 @@ namespace Infragistics.Web.UI.Framework.Data
             {
                 System.ComponentModel.NullableConverter n = new System.ComponentModel.NullableConverter(toType);
                 toType = n.UnderlyingType;
+                if (toType.Equals(valueType))
+                    return value;
             }
 
             // need special case to handle GUIDs since changeTypes cant typecast them
