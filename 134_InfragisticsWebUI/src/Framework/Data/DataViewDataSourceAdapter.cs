@@ -237,15 +237,14 @@ namespace Infragistics.Web.UI.Framework.Data
 						// still called, with a count of 0 and no error.
 						affectedRecords++;
 					}
-					catch( Exception ex )
-					{
-						if ( !callback( affectedRecords , ex  ) )
-							throw ex;
-					}
 					finally
 					{
-						// EndEdit runs even after a failure, so the row never stays in edit mode.
-						row.EndEdit( );
+						// The edit is committed on success and cancelled after a failure, so the
+						// row never stays in edit mode.
+						if ( affectedRecords > 0 )
+							row.EndEdit( );
+						else
+							row.CancelEdit( );
 					}
 				}
 			}
@@ -288,9 +287,11 @@ namespace Infragistics.Web.UI.Framework.Data
 				return;
 			}
 
+			DataRowView row = null;
+
 			try
 			{
-				DataRowView row = this.Source.AddNew( );
+				row = this.Source.AddNew( );
 
 				foreach ( DictionaryEntry entry in values )
 				{
@@ -304,6 +305,9 @@ namespace Infragistics.Web.UI.Framework.Data
 			}
 			catch( Exception ex )
 			{
+				if ( row != null )
+					row.CancelEdit( );
+
 				if ( !callback( 0 , ex  ) )
 					throw ex;
 
@@ -342,14 +346,19 @@ namespace Infragistics.Web.UI.Framework.Data
 
 			try
 			{
+				object[] keysArray = new object[keys.Count];
+				int index = 0;
+
 				foreach ( DictionaryEntry key in keys)
 				{
-					// Each key value is looked up separately as a single-column key. When no row
-					// is found, the resulting exception is passed to the callback, which receives
-					// 0.
-					this.Source.Table.Rows.Find( key.Value ).Delete( );
-					affectedRecords++;
+					keysArray[index++] = key.Value;
 				}
+
+				// The key values are looked up together as one primary key. When no row
+				// is found, the resulting exception is passed to the callback, which receives
+				// 0.
+				this.Source.Table.Rows.Find( keysArray ).Delete( );
+				affectedRecords++;
 			}
 			catch( Exception ex )
 			{
@@ -372,6 +381,9 @@ namespace Infragistics.Web.UI.Framework.Data
 			// With a non-null Source, its Count is used, which reflects the current RowFilter.
 			if ( this.Source == null && this.Records != null )
 				return this.Records.Count;
+
+			if ( this.Source == null )
+				return 0;
 
 			return this.Source.Count;
 		}
