@@ -87,9 +87,12 @@ namespace Infragistics.Web.UI.Framework.Data
 			if ( this.Source == null )
 				return;
 
-			// The view is taken from the constructor's source and cast to XmlDataSourceView, so
-			// any other hierarchical source yields a null view here.
-			XmlDataSourceView dsView = ( ( IDataSource )this._source ).GetView( string.Empty ) as XmlDataSourceView;
+			// The view is taken from Source and cast to XmlDataSourceView, so
+			// any other hierarchical source yields a null view and is skipped here.
+			IDataSource ds = this.Source as IDataSource;
+			XmlDataSourceView dsView = ds == null ? null : ds.GetView( string.Empty ) as XmlDataSourceView;
+			if ( dsView == null )
+				return;
 
 			this.InitSchemaFromEnumerable( dsView.Select( DataSourceSelectArguments.Empty ) );
 		}
