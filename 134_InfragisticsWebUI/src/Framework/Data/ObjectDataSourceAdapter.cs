@@ -150,7 +150,7 @@ namespace Infragistics.Web.UI.Framework.Data
             }
             if (this.DataSourceView.CanPage)
             {
-                if (this.Records != null && this.Records != null)
+                if (this.Records != null && this.Records.GetType() == typeof(DataRecordCollection))
                     return;
 
                 this.SetRecords(new DataRecordCollection(this));
