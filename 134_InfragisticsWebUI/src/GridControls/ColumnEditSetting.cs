@@ -215,7 +215,7 @@ namespace Infragistics.Web.UI.GridControls
 					{
 						// compare against BaseValidator rather than the interface
 						BaseValidator bv = pageValidators[j] as BaseValidator;
-						if ( bv != null && bv.ID.Equals( validatorid ) && ( gridid == null || bv.ControlToValidate.Equals( gridid ) ) )
+						if ( bv != null && validatorid.Equals( bv.ID ) && ( gridid == null || bv.ControlToValidate.Equals( gridid ) ) )
 						{
 							validatorid = bv.ClientID;
 							break;
