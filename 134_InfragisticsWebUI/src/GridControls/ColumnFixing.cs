@@ -158,6 +158,8 @@ namespace Infragistics.Web.UI.GridControls
 			{
 				GridBehaviorsImageButton button = new GridBehaviorsImageButton(Grid.RunBot, "",
 					SR.GetString("LD_WDG_ColFix_PinBtnToolTip"));
+				if (((IStateManager)this).IsTrackingViewState)
+					((IStateManager)button).TrackViewState();
 				
 				if (this._pinButton != null)
 				{	
@@ -205,6 +207,8 @@ namespace Infragistics.Web.UI.GridControls
 			{
 				GridBehaviorsImageButton button = new GridBehaviorsImageButton(Grid.RunBot, "",
 					SR.GetString("LD_WDG_ColFix_UnpinBtnToolTip"));
+				if (((IStateManager)this).IsTrackingViewState)
+					((IStateManager)button).TrackViewState();
 
 				if (this._unpinButton != null)
 				{
