@@ -327,9 +327,14 @@ namespace Infragistics.Web.UI.GridControls
         /// <param name="collections"></param>
         protected override void LoadClientCollections(object[] collections)
         {
-            // Index 0 is this behavior's settings dictionary, keyed by column key. A null
-            // dictionary or an empty array would throw here.
+            if (collections == null || collections.Length == 0)
+                return;
+
+            // Index 0 is this behavior's settings dictionary, keyed by column key. It may be null
+            // if no settings were sent.
             Dictionary<string, object> columnMoveds = collections[0] as Dictionary<string, object>;
+            if (columnMoveds == null)
+                return;
             foreach (var entry in columnMoveds)
             {
                 // Get the Setting object for the column, if any.
@@ -371,7 +376,7 @@ namespace Infragistics.Web.UI.GridControls
                     object[] item = (object[])entry.Value;
 
                     // Get the Setting object for the column, if any.
-                    ColumnMoveSetting setting = this._ColumnMoveSettings[(string)item[TransactionColumnKeyIndex]];
+                    ColumnMoveSetting setting = this.ColumnSettings[(string)item[TransactionColumnKeyIndex]];
 
                     // If no Setting object exists for that column, create it.
                     if (setting == null)
