@@ -162,7 +162,8 @@ namespace Infragistics.Web.UI.GridControls
 
             // Assign default max height for editor if not already set.
             // This is to avoid the scrolllist growing too tall if there are a lot of items.
-            this.EditorControl.DropDownContainerMaxHeight = Unit.Pixel(200);
+            if (this.EditorControl.DropDownContainerMaxHeight.Value == 0)
+                this.EditorControl.DropDownContainerMaxHeight = Unit.Pixel(200);
             // There is a problem with dismissing the scroll list while the fade/animation effect is occurring when the user scrolls.
             // Disabling the effect will stop the problem but the quick removal of the list might startle some.
             this.EditorControl.EnableAnimations = false;

@@ -654,8 +654,9 @@ namespace Infragistics.Web.UI.GridControls
             base.InitializeEditor();
             EditorControl.EnableDropDownAsChild = false;
             // The list is capped at 200 pixels so a long item list scrolls inside the grid instead
-            // of growing the page.
-            EditorControl.DropDownContainerMaxHeight = System.Web.UI.WebControls.Unit.Pixel(200);
+            // of growing the page, unless the page set its own height.
+            if (EditorControl.DropDownContainerMaxHeight.Value == 0)
+                EditorControl.DropDownContainerMaxHeight = System.Web.UI.WebControls.Unit.Pixel(200);
             EditorControl.EnableAnimations = false;
         }
 
