@@ -190,8 +190,9 @@ namespace Infragistics.Web.UI.GridControls
 			// The keys are field indexes sent as strings. After the Fields entry is restored, its
 			// properties are copied to the Columns entry that has the same key, so both stay in
 			// step.
-			Dictionary<string, object> gridFieldDict = collections[0] as Dictionary<string, object>;
+			Dictionary<string, object> gridFieldDict = (collections != null && collections.Length > 0) ? collections[0] as Dictionary<string, object> : null;
             GridField field1, field2;
+			if (gridFieldDict != null)
 			foreach (KeyValuePair<string, object> pair in gridFieldDict)
 			{
 				field1 = (GridField)this.Grid.Fields[int.Parse(pair.Key)];
@@ -244,7 +245,7 @@ namespace Infragistics.Web.UI.GridControls
 		protected override void LoadClientCollectionsTransactionList(object[] collections)
 		{
 			base.LoadClientCollectionsTransactionList(collections);
-			Dictionary<string, object> gridFieldDict = collections[0] as Dictionary<string, object>;
+			Dictionary<string, object> gridFieldDict = (collections != null && collections.Length > 0) ? collections[0] as Dictionary<string, object> : null;
 			if (gridFieldDict != null && gridFieldDict.Count > 0)
 			{
                 GridField field1, field2;
