@@ -282,7 +282,10 @@ namespace Infragistics.Web.UI.GridControls
 
         public void CopyTo( Array array, int index )
         {
-            this._idPairs.CopyTo( array as Dictionary<string, object>[], index );
+            for ( int i = 0; i < this._idPairs.Count; i++ )
+            {
+                array.SetValue( this[ i ], index + i );
+            }
         }
 
         public int Count
