@@ -192,14 +192,16 @@ namespace Infragistics.Web.UI.GridControls
 			foreach (object childData in hEnumerable)
 			{
 				hData = hEnumerable.GetHierarchyData(childData);
-				// A new group starts only when Type changes between neighbours; if a type shows up
-				// again after another type, dict.Add throws for the duplicate key. Input must be
-				// grouped by type.
+				// The group is looked up only when Type changes between neighbours; a type that
+				// shows up again after another type is added to its existing group.
 				if (currentType != hData.Type)
 				{
 					currentType = hData.Type;
-					dataCollection = new List<IHierarchyData>();
-					dict.Add(currentType, dataCollection);
+					if (!dict.TryGetValue(currentType, out dataCollection))
+					{
+						dataCollection = new List<IHierarchyData>();
+						dict.Add(currentType, dataCollection);
+					}
 				}
 
 				dataCollection.Add(hData);
