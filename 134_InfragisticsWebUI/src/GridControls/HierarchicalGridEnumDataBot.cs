@@ -47,7 +47,7 @@ namespace Infragistics.Web.UI.GridControls
 		{
 			// Return the IEnumerable with no parent for an empty string path.
 			if ( String.IsNullOrEmpty( dataPath ) )
-				return null;
+				return (IHierarchicalEnumerable)new WHDGListHierarchicalEnumerable( Data, _keyFields );
 
 			// Create an IHierarchicalEnumerable instance from the data.
 			WHDGListHierarchicalEnumerable parentEnum =
