@@ -313,7 +313,7 @@ namespace Infragistics.Web.UI.GridControls
 			string strVal = this.FormatValue( value );
 			// For DateTime columns, a null value with no formatted result stays null rather than
 			// becoming an empty string.
-			if ( strVal != null || this.Type.FullName == "System.DateTime" )
+			if ( strVal != null || ( this.Type != null && this.Type.FullName == "System.DateTime" ) )
 			{
 				if ( value != null && strVal == null )
 				{
