@@ -399,11 +399,10 @@ namespace Infragistics.Web.UI.GridControls
         {
             get { return GetValue<int>(PAGE_INDEX, DefaultPageIndex); }
             // Changing to a different page clears the active cell, since that cell may not exist
-            // on the new page. The grid dereferences Grid before the null check below, so the
-            // setter expects a grid to be present.
+            // on the new page. Without a grid there is no active cell to clear.
             set
             {
-                var activation = Grid.Behaviors.GetBehavior<Activation>();
+                var activation = Grid != null ? Grid.Behaviors.GetBehavior<Activation>() : null;
                 if (activation != null)
                 {
                     if (value != this.PageIndex)
