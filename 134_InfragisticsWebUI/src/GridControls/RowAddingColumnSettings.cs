@@ -75,6 +75,9 @@ namespace Infragistics.Web.UI.GridControls
 		public void Insert( int index, RowAddingColumnSetting item )
 		{
 			base.InternalInsert( index, item );
+
+			if ( this.IsTrackingViewState )
+				this.SetDirty();
 		}
 
 		#endregion //Insert
