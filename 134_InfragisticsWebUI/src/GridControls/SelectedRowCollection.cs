@@ -52,12 +52,14 @@ namespace Infragistics.Web.UI.GridControls
 		/// <returns>Result of comparing two IDPairs.</returns>
         protected override bool EqualsIDPairs(Dictionary<string, object> itemA, Dictionary<string, object> itemB)
 		{
-			// Rows match only when both the index and the key are equal.
+			// Rows match on the key when both have one, otherwise on the index.
 			IDPair pairA = itemA as IDPair;
 			IDPair pairB = itemB as IDPair;
 			if (pairA == null || pairB == null)
 				return false;
-			return pairA.Index == pairB.Index && AreKeysEqual(pairA.Key, pairB.Key);
+			if (pairA.Key != null && pairB.Key != null)
+				return AreKeysEqual(pairA.Key, pairB.Key);
+			return pairA.Index == pairB.Index;
 		}
 	}
 	#endregion //SelectedRowCollection
