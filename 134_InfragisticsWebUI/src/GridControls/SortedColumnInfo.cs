@@ -225,9 +225,9 @@ namespace Infragistics.Web.UI.GridControls
 		{
 			base.OnClear();
 
-			// Clearing passes false to RequireDataBinding, unlike the other changes, which pass
-			// true.
-			this._grid.RequireDataBinding(false);
+			// Clearing away a sort forces a rebind, like the other changes. Clearing an empty list,
+			// as restoring the sort from view state does, only asks for a first bind.
+			this._grid.RequireDataBinding(this.Count > 0);
 		}
 
 		/// <summary>

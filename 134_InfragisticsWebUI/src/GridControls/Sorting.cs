@@ -279,8 +279,8 @@ namespace Infragistics.Web.UI.GridControls
                 {
                     lastSortedColumn = this.SortedColumns[this.SortedColumns.Count - 1].Column;
                 }
-                // Raised even when the state is empty, in which case no rebind was requested
-                // above.
+                // Raised even when the state is empty, in which case only clearing a previous sort
+                // above requested a rebind.
                 OnColumnSorted(lastSortedColumn);
 
 				//existing selections are no longer valid after sorting
