@@ -279,7 +279,7 @@ namespace Infragistics.Web.UI.ListControls
                 // With no selected index, this returns the value last cached by the setter, or an
                 // empty string.
                 int index = SelectedItemIndex;
-				if (index >= 0)
+				if (index >= 0 && index < Items.Count)
                 {
 					return Items[index].Value;
 				}
@@ -1580,10 +1580,10 @@ namespace Infragistics.Web.UI.ListControls
                 }
             }
 
-            if (!shouldRebind && this.EnableAutoFiltering == AutoFiltering.Off)
+            if (!shouldRebind && this.EnableAutoFiltering != AutoFiltering.Off)
     		{
                 // The text-field row filter is built only when nothing else filters: no pending
-                // items request, auto filtering off, and no ItemsRequested handler attached.
+                // items request, auto filtering on, and no ItemsRequested handler attached.
                 if (DropDownEvents[ServerEvent_ItemsRequested] == null)
                 {
                     string rowFilter = this.GetFilterRuleString(this.TextField, this.PreviousFilterValue);
