@@ -147,7 +147,7 @@ namespace Infragistics.Web.UI.NavigationControls
         #region Private properties
         protected override int PropCount
         {
-            get { return (int)DataMenuGroupSettingsProps.PropCount; }
+            get { return (int)DataMenuGroupSettingsProps.Count; }
         }
         #endregion //Private properties
 
