@@ -258,11 +258,11 @@ namespace Infragistics.Web.UI.NavigationControls
                 if (this.NavControl == null)
                     return;
 
-                // Setting false clears the menu's SelectedItem outright, even when that property
-                // currently points at a different item.
+                // Setting false clears the menu's SelectedItem only when that property
+                // currently points at this item.
                 if (value)
                     ((WebDataMenu)this.NavControl).SelectedItem = this;
-                else
+                else if (((WebDataMenu)this.NavControl).SelectedItem == this)
                     ((WebDataMenu)this.NavControl).SelectedItem = null;
             }
         }
@@ -590,7 +590,7 @@ namespace Infragistics.Web.UI.NavigationControls
             item.ImageToolTip = this.ImageToolTip;
             item.Key = this.Key;
             item.NavigateUrl = this.NavigateUrl;
-            item.Selected = this.Selected;
+            item.SetValue(ClientUIFlags.Selected, this.Selected);
             item.Target = this.Target;
             item.TemplateId = this.TemplateId;
             item.Text = this.Text;
