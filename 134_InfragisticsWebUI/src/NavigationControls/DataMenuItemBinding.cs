@@ -69,9 +69,9 @@ namespace Infragistics.Web.UI.NavigationControls
             
             if (_imageUrlDescriptor != null)
             {
-                // This throws if the bound column holds null. The image is set before base
+                // A null in the bound column yields an empty image URL. The image is set before base
                 // binding, so base binding could overwrite it.
-                item.ImageUrl = _imageUrlDescriptor.GetValue(value).ToString();
+                item.ImageUrl = Convert.ToString(_imageUrlDescriptor.GetValue(value));
             }
             
             base.BindValue(webObject, value);
