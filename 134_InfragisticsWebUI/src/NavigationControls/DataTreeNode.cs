@@ -156,9 +156,9 @@ namespace Infragistics.Web.UI.NavigationControls
 				this.SetValue( PropertyIDs.Expanded, value );
 
                 // Collapsing can hide the active node inside this subtree, so the tree is asked to
-                // move it to a visible node; this dereferences DataTree, so the node must already
-                // belong to a WebDataTree.
-                if ( !value )
+                // move it to a visible node; this is skipped while the node does not yet belong
+                // to a WebDataTree.
+                if ( !value && this.DataTree != null )
                     this.DataTree.EnsureActiveVisible( this );
 			}
 		}
