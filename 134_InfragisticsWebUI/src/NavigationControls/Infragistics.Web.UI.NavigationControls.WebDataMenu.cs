@@ -1146,8 +1146,9 @@ namespace Infragistics.Web.UI.NavigationControls
 			// bind the key
 			if (this._keyDescriptor != null)
 			{
-                // A null key value throws here, unlike the other fields, which map null to null.
-                ni.Key = this._keyDescriptor.GetValue(value).ToString();
+                // A null key value maps to an empty string, so Key stays non-null.
+                object o = this._keyDescriptor.GetValue(value);
+                ni.Key = (o != null) ? o.ToString() : String.Empty;
 			}
 
 			// bind the target
