@@ -752,10 +752,9 @@ namespace Infragistics.Web.UI.NavigationControls
 				}
 			}
 
-			// This assigns only the local variable; the pair returned below keeps the address it
-			// already held.
+			// The selected item's address is stored in the pair returned below.
 			if ( this.SelectedItem != null )
-				selectedItemAdress = this.SelectedItem.FullAddress;
+				( (Pair)this._controlState ).Second = this.SelectedItem.FullAddress;
 
 			return this._controlState;
 		} 
