@@ -1430,7 +1430,11 @@ namespace Infragistics.Web.UI.NavigationControls
                 foreach (DataTreeNode n in this.AllNodes)
                 {
                     if (n.HasChildren)
-                        expansionList.Add( new Pair(n.FullAddress, n.Expanded));
+                    {
+                        String adr = n.FullAddress;
+                        expansionList.RemoveAll(delegate(Pair p) { return adr.Equals(p.First); });
+                        expansionList.Add( new Pair(adr, n.Expanded));
+                    }
                 }
             }
 			return this._controlState;
