@@ -2370,6 +2370,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 			this.TemplateUpdateControlsHandler = passin.TemplateUpdateControlsHandler;
 			this.ValueListSelChangeHandler = passin.ValueListSelChangeHandler;
 			this.XmlHTTPResponseHandler = passin.XmlHTTPResponseHandler;
+			this.AfterSortColumnHandler = passin.AfterSortColumnHandler;
+			this.BeforeSortColumnHandler = passin.BeforeSortColumnHandler;
+			this.AfterRowUpdateHandler = passin.AfterRowUpdateHandler;
+			this.BeforeRowUpdateHandler = passin.BeforeRowUpdateHandler;
 
 			// Returning this lets a caller chain the copy or use it in an expression. The same
 			// instance is returned whether or not anything was copied.
