@@ -170,9 +170,10 @@ namespace Infragistics.WebUI.UltraWebNavigator
 		}
 		void System.Collections.ICollection.CopyTo(Array array, int index)
 		{
-			for (int i = 0; i < this.Count; i++) 
+			int i = 0;
+			foreach (Level level in this) 
 			{
-				array.SetValue(this[i], i);
+				array.SetValue(level, i++);
 			}
 		}
 		/// <summary>
@@ -270,23 +271,19 @@ namespace Infragistics.WebUI.UltraWebNavigator
 			public bool MoveNext()
 			{
 				this.location++;
-				if (this.location >= count)
-				{
-					return false;
-				}
 				//Get to the next one.
-				while (this.theLevels[this.location] == null)
+				while (this.location < LEVELCOUNT && this.theLevels.item(this.location) == null)
 				{
 					this.location++;
 				}
-				return true;
+				return this.location < LEVELCOUNT;
 			}
 
 			public object Current
 			{
 				get
 				{
-					if (this.location >= count)
+					if (this.location >= LEVELCOUNT)
 					{
 						//Trying to enumerate too far
 						return null;
