@@ -632,6 +632,13 @@ namespace Infragistics.WebUI.UltraWebNavigator
 			this.NodeCollapse = "";
 			this.NodeExpand = "";
 			this.DemandLoad = "";
+			this.DragStart = "";
+			this.Drag = "";
+			this.Drop = "";
+			this.DragEnd = "";
+			this.DragEnter = "";
+			this.DragLeave = "";
+			this.DragOver = "";
 		}
 		#endregion 
 		#region CopyFrom
@@ -661,6 +668,13 @@ namespace Infragistics.WebUI.UltraWebNavigator
 			this.NodeCollapse = passin.NodeCollapse;
 			this.NodeExpand = passin.NodeExpand;
 			this.DemandLoad = passin.DemandLoad;
+			this.DragStart = passin.DragStart;
+			this.Drag = passin.Drag;
+			this.Drop = passin.Drop;
+			this.DragEnd = passin.DragEnd;
+			this.DragEnter = passin.DragEnter;
+			this.DragLeave = passin.DragLeave;
+			this.DragOver = passin.DragOver;
 			return passin;
 		}
 
@@ -729,6 +743,27 @@ namespace Infragistics.WebUI.UltraWebNavigator
 
 			if(passin.DemandLoad != null)
 				this.DemandLoad = passin.DemandLoad;
+
+			if(passin.DragStart != null)
+				this.DragStart = passin.DragStart;
+
+			if(passin.Drag != null)
+				this.Drag = passin.Drag;
+
+			if(passin.Drop != null)
+				this.Drop = passin.Drop;
+
+			if(passin.DragEnd != null)
+				this.DragEnd = passin.DragEnd;
+
+			if(passin.DragEnter != null)
+				this.DragEnter = passin.DragEnter;
+
+			if(passin.DragLeave != null)
+				this.DragLeave = passin.DragLeave;
+
+			if(passin.DragOver != null)
+				this.DragOver = passin.DragOver;
 
             return passin;
         }
