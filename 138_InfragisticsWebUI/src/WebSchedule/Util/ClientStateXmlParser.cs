@@ -81,7 +81,7 @@ namespace Infragistics.WebUI.WebSchedule.Util
 					PropertyDescriptor descriptor = TypeDescriptor.GetProperties(currentObj).Find(node2.Name, ignoreCase);
 					if (descriptor != null) {
 						object val = descriptor.GetValue(currentObj);
-						ProcessXmlData(control, node2, val);
+						ProcessXmlData(control, node2, val, ignoreCase);
 					}
 				}
 			}
