@@ -127,13 +127,13 @@ namespace Infragistics.Web.UI.EditorControls
             // The ToolTipFormat should be specified on the level of the RatingImage.
             this.WriteClientOnlyProperty("wrtf", _webRating.RatingImage.ToolTipFormat);
 
-            // Style indexes 6 and 7 are the "ControlFocus" and "ControlDisabled" roles in
+            // Style indexes 6 and 12 are the "ControlFocus" and "ControlDisabled" roles in
             // AppStyleInfo. Reordering the role list changes them.
             this.WriteClientOnlyProperty("wrf", this.StyleBot.GetStyleClassString(6));
             this.WriteClientOnlyProperty("wrea", _webRating.EnableAnimations);
             this.WriteClientOnlyProperty("wrti", _webRating.TabIndex);
             this.WriteClientOnlyProperty("wrfc", _webRating.EnableFocusOnClick);
-            this.WriteClientOnlyProperty("wre", this.StyleBot.GetStyleClassString(7));
+            this.WriteClientOnlyProperty("wre", this.StyleBot.GetStyleClassString(12));
 
             // Always written, so the client knows whether the CSS-class keys below are present.
             this.WriteClientOnlyProperty("wrh5", _webRating.EnableHtml5RenderingResolved);
