@@ -47,8 +47,8 @@ namespace Infragistics.Web.UI.EditorControls
                     if (double.IsNaN(val))
                     {
                         // The first item starts from the owner's MinimumValue. Other items use the
-                        // previous item's stored Value.
-                        double prevVal = (0 == index) ? ((WebRating)_ownerCollection.Owner).MinimumValue : _ownerCollection[index - 1].Value;
+                        // previous item's calculated value.
+                        double prevVal = (0 == index) ? ((WebRating)_ownerCollection.Owner).MinimumValue : _ownerCollection[index - 1].CalculatedValue;
 
                         double nextVal = double.NaN;
                         // Kept as a double so the range math below is done in floating point.
