@@ -267,7 +267,7 @@ namespace Infragistics.Web.UI.EditorControls
 			get
 			{
 				return (ButtonDisplay)this.GetValue( CustomButtonDisplayID, 
-					(int)ButtonDisplay.None );
+					(int)this.DefaultCustomButtonDisplay );
 			}
 			set
 			{
@@ -800,17 +800,17 @@ namespace Infragistics.Web.UI.EditorControls
 		{
 			get
 			{
-				// The spin buttons are checked before IsDataPossible. CustomButton is not checked
-				// at all, so a changed custom button alone leaves this object empty.
-				if ( this.ShouldSerializeUpperSpinButton() || this.ShouldSerializeLowerSpinButton() )         
+				// The spin and custom buttons are checked before IsDataPossible.
+				if ( this.ShouldSerializeUpperSpinButton() || this.ShouldSerializeLowerSpinButton() || this.ShouldSerializeCustomButton() )         
 					return false;
 
 				if ( !this.IsDataPossible )
 					return true;
 
 				// Each default here must match the matching getter and DefaultValue attribute, for
-				// example SpinDelay 200 and SpeedUpRate 3. ButtonImgCssClass is not compared.
+				// example SpinDelay 200 and SpeedUpRate 3.
 				return this.SpinDelay == DefSpinDelay &&
+					this.ButtonImgCssClass.Length == 0 &&
 					this.SpeedUpRate == 3 &&
 					this.SpinOnArrowKeys == true &&
 					this.SpinOnReadOnly == false &&
