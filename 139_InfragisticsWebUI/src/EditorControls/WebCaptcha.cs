@@ -1201,7 +1201,13 @@ namespace Infragistics.Web.UI.EditorControls
 					{
 						return;
 					}
-					long previous = ( long )this.Page.Session[ FormSubmissionTimeoutGuid ];
+					object stored = this.Page.Session[ FormSubmissionTimeoutGuid ];
+					if ( stored == null )
+					{
+						this.IsValid = false;
+						return;
+					}
+					long previous = ( long )stored;
 					long current = DateTime.Now.Ticks;
 					long numticks = current - previous;
 					TimeSpan span = new TimeSpan( numticks );
