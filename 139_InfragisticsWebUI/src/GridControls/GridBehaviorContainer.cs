@@ -204,7 +204,7 @@ namespace Infragistics.Web.UI.GridControls
 				{
 					if (_this.Behaviors[j].Enabled)
 					{
-						((IClientState)_this.Behaviors[j]).LoadClientState(objects[i] as object[]);
+						((IClientState)_this.Behaviors[j]).LoadClientState(objects[baseRet + i] as object[]);
 						i++;
 					}
 				}
