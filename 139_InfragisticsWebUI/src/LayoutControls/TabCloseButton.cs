@@ -30,8 +30,8 @@ namespace Infragistics.Web.UI.LayoutControls
         private const string ToolTipID              = "TBS7";
 
         /// <summary>
-        /// Count of index-built keys walked by Reset and IsEmpty, which build keys from the index,
-        /// so the key constants must keep their numeric suffix order.
+        /// Count of keys walked by Reset and IsEmpty, which build keys from the index (index 7 is
+        /// ToolTipID, whose prefix differs), so the key constants must keep their numeric suffix order.
         /// </summary>
         private const int NumberOfProps             = 8;
 
@@ -269,9 +269,10 @@ namespace Infragistics.Web.UI.LayoutControls
                     continue;
                 }
 
-                if (GetValue("TCB" + i).Length > 0)
+                string key = (i == 7) ? ToolTipID : "TCB" + i;
+                if (GetValue(key).Length > 0)
                 {
-                    SetValue("TCB" + i, string.Empty);
+                    SetValue(key, string.Empty);
                 }
             }
         }
@@ -299,7 +300,8 @@ namespace Infragistics.Web.UI.LayoutControls
                         continue;
                     }
 
-                    if (GetValue("TCB" + i).Length > 0)
+                    string key = (i == 7) ? ToolTipID : "TCB" + i;
+                    if (GetValue(key).Length > 0)
                         return false;
                 }
 
