@@ -161,7 +161,7 @@ namespace Infragistics.Web.UI.NavigationControls
                 {
                     if ( value == true )
                         this.Menu.SelectedItem = this;
-                    else
+                    else if (this.Menu.SelectedItem == this)
                         this.Menu.ClearSelectedItem();
                 }
 
@@ -320,7 +320,7 @@ namespace Infragistics.Web.UI.NavigationControls
             item.ImageToolTip = this.ImageToolTip;
             item.Key = this.Key;
             item.NavigateUrl = this.NavigateUrl;
-            item.Selected = this.Selected;
+            item.SetValue(ClientUIFlags.Selected, this.Selected);
             item.Target = this.Target;
             item.TemplateId = this.TemplateId;
             item.Text = this.Text;
