@@ -63,7 +63,7 @@ namespace Infragistics.Web.UI.NavigationControls
 
             // The image URL is set before the base binding runs, so the base can overwrite it.
             if (this._imageUrlDescriptor != null)
-                item.ImageUrl = this._imageUrlDescriptor.GetValue(value).ToString();
+                item.ImageUrl = Convert.ToString(this._imageUrlDescriptor.GetValue(value));
 
             base.BindValue(webObject, value);
         }
