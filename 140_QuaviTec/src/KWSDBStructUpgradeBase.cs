@@ -61,7 +61,8 @@ namespace QuaviTec
             // version after every queued step has run.
             base.ActionList.Add(new DataStructuresUpgradeAction(base.TargetVersion));
 
-            base.PerformUpdate();
+            if (!base.PerformUpdate())
+                return false;
 
             // Updates the in-memory version so later modules compare against the version just
             // reached rather than the one read at startup.
