@@ -66,14 +66,14 @@ namespace QuaviTec
                     CreateDB.TriggerEvent.OnDelete,
                     new CreateDB.ActionItem[] {
                         new CreateDB.GenericSQLStatementAction("declare " + CreateDB.Utils.Database.GetLocalDBVarName("d_roleid") + " int;"), 
-                        new CreateDB.GenericSQLStatementAction("set " + CreateDB.Utils.Database.GetLocalDBVarName("d_roleid") + " = (select role_id from " + 
+                        new CreateDB.GenericSQLStatementAction("set " + CreateDB.Utils.Database.GetLocalDBVarName("d_roleid") + " = (select min(role_id) from " + 
                             CreateDB.Utils.Database.GetDBTriggerTable(false) + ");"),
 
-                        new CreateDB.RowDataUpdate("tbl_group_members", "role_id", "NULL", "role_id = " + CreateDB.Utils.Database.GetLocalDBVarName("d_roleid")),
-                        new CreateDB.RowDataUpdate("tbl_project_members", "role_id", "NULL", "role_id = " + CreateDB.Utils.Database.GetLocalDBVarName("d_roleid")),
-                        new CreateDB.RowDataUpdate("tbl_server_members", "role_id", "NULL", "role_id = " + CreateDB.Utils.Database.GetLocalDBVarName("d_roleid"))
+                        new CreateDB.RowDataUpdate("tbl_group_members", "role_id", "NULL", "role_id in (select role_id from " + CreateDB.Utils.Database.GetDBTriggerTable(false) + ")"),
+                        new CreateDB.RowDataUpdate("tbl_project_members", "role_id", "NULL", "role_id in (select role_id from " + CreateDB.Utils.Database.GetDBTriggerTable(false) + ")"),
+                        new CreateDB.RowDataUpdate("tbl_server_members", "role_id", "NULL", "role_id in (select role_id from " + CreateDB.Utils.Database.GetDBTriggerTable(false) + ")")
                     },
-                    new CreateDB.RowDataDeleteAction("tbl_role", "role_id = " + CreateDB.Utils.Database.GetLocalDBVarName("d_roleid"))));
+                    new CreateDB.RowDataDeleteAction("tbl_role", "role_id in (select role_id from " + CreateDB.Utils.Database.GetDBTriggerTable(false) + ")")));
 
                 // Now add the trigger for the site delete to fix permissions
                 ActionList.Add(new CreateDB.TriggerCreateAction(
