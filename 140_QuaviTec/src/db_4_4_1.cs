@@ -58,8 +58,9 @@ namespace QuaviTec
                             // joins.
                             statement = "UPDATE tbl_status_hist_det SET triggered = 1 FROM " +
                             "tbl_status_hist_det INNER JOIN " +
+                            "tbl_status_hist ON tbl_status_hist_det.statushist_id = tbl_status_hist.statushist_id INNER JOIN " +
                             "tbl_failtypes ON tbl_status_hist_det.failtype_id = tbl_failtypes.failtype_id INNER JOIN " +
-                            "tbl_failalert_kiosk ON tbl_status_hist_det.failtype_id = tbl_failalert_kiosk.failtype_id WHERE " +
+                            "tbl_failalert_kiosk ON tbl_status_hist_det.failtype_id = tbl_failalert_kiosk.failtype_id AND tbl_status_hist.kiosk_id = tbl_failalert_kiosk.kiosk_id WHERE " +
                             "(tbl_failalert_kiosk.kiosk_id = " + row["kiosk_id"].ToString() + ") AND " +
                             "(" +
                             "(tbl_failtypes.fail_hardoccur = 0 AND tbl_status_hist_det.fail_count >= tbl_failalert_kiosk.occur_count) OR " +
@@ -71,10 +72,11 @@ namespace QuaviTec
                         case CreateDB.DatabaseEngineTypes.MySQLServer:
                             // MySQL uses the multi-table UPDATE syntax. The join conditions move
                             // into WHERE.
-                            statement = "UPDATE tbl_status_hist_det, tbl_failtypes, tbl_failalert_kiosk SET " +
+                            statement = "UPDATE tbl_status_hist_det, tbl_status_hist, tbl_failtypes, tbl_failalert_kiosk SET " +
                             "tbl_status_hist_det.triggered = 1 WHERE " +
                             "(tbl_failalert_kiosk.kiosk_id = " + row["kiosk_id"].ToString() + ") AND " +
                             "(tbl_status_hist_det.failtype_id = tbl_failtypes.failtype_id) AND (tbl_status_hist_det.failtype_id = tbl_failalert_kiosk.failtype_id) AND " +
+                            "(tbl_status_hist_det.statushist_id = tbl_status_hist.statushist_id) AND (tbl_status_hist.kiosk_id = tbl_failalert_kiosk.kiosk_id) AND " +
                             "(" +
                             "(tbl_failtypes.fail_hardoccur = 0 AND tbl_status_hist_det.fail_count >= tbl_failalert_kiosk.occur_count) OR " +
                             "(tbl_failtypes.fail_hardoccur = 1 AND tbl_status_hist_det.fail_count >= tbl_failtypes.fail_occur_default)" +
