@@ -205,9 +205,11 @@ namespace SELVITEC {
                         }
                         else {
                             DateTime dt = new DateTime((long)timestampUTC.Value);
-                            // time_zone_bias.Value throws if the report has a tick-format
-                            // last_page_time but no time_zone_bias.
-                            this.last_page_time = DateTime.SpecifyKind(dt.AddMinutes((double)this.time_zone_bias.Value), DateTimeKind.Local);
+                            // A tick-format last_page_time with no time_zone_bias leaves the
+                            // property null.
+                            if (this.time_zone_bias != null) {
+                                this.last_page_time = DateTime.SpecifyKind(dt.AddMinutes((double)this.time_zone_bias.Value), DateTimeKind.Local);
+                            }
                         }
                         break;
 
