@@ -265,21 +265,23 @@ namespace LORNETIX_Service {
 
             Globals.LogEvent("LORNETIXService", "DBCleanupLoop:  Running DB Cleanup.", System.Diagnostics.EventLogEntryType.Information);
 
-            using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection()) {
-                dbc.Open();
-                if (this.Debug) {
-                    Globals.LogEvent("LORNETIXService", "DBCleanupLoop:  DBCleanupLoop successfully created database connection.", System.Diagnostics.EventLogEntryType.Information);
+            try {
+                using (IDbConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection()) {
+                    dbc.Open();
+                    if (this.Debug) {
+                        Globals.LogEvent("LORNETIXService", "DBCleanupLoop:  DBCleanupLoop successfully created database connection.", System.Diagnostics.EventLogEntryType.Information);
+                    }
+
+                    updateBatchSize();
+
+                    SiteLoop(dbc);
+                    ScreenshotLoop(dbc);
+                    Globals.LogEvent("LORNETIXService", "DBCleanupLoop:  Finished Running DB Cleanup.", System.Diagnostics.EventLogEntryType.Information);
                 }
-
-                updateBatchSize();
-
-                SiteLoop(dbc);
-                ScreenshotLoop(dbc);
-                Globals.LogEvent("LORNETIXService", "DBCleanupLoop:  Finished Running DB Cleanup.", System.Diagnostics.EventLogEntryType.Information);
-
-                // The alarm is re-armed only after a completed pass. In interval mode this
-                // computes the next run as now plus the interval, so the interval is measured from
-                // the end of the previous cleanup, not from its start.
+            } finally {
+                // The alarm is re-armed after every pass, including one that ends in an error. In
+                // interval mode this computes the next run as now plus the interval, so the interval
+                // is measured from the end of the previous cleanup, not from its start.
                 SetupAlarm();
             }
         }
