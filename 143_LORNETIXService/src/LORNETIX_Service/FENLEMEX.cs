@@ -107,7 +107,8 @@ namespace LORNETIX_Service
                 // LORNETIX Service shutdown tasks
                 ShutDown();
             }
-            else if (powerStatus == PowerBroadcastStatus.ResumeSuspend) // resume
+            else if (powerStatus == PowerBroadcastStatus.ResumeSuspend ||
+                     powerStatus == PowerBroadcastStatus.QuerySuspendFailed) // resume or suspend denied
             {
                 // LORNETIX Service startup tasks
                 StartUp();
@@ -199,7 +200,11 @@ namespace LORNETIX_Service
                 // service control manager for 250 ms more, so the stop is not timed out.
                 while (taskList.HasWorkingTasks && sw.Elapsed.TotalSeconds < 30)
                 {
-                    RequestAdditionalTime(250);
+                    try
+                    {
+                        RequestAdditionalTime(250);
+                    }
+                    catch (InvalidOperationException) { }
                     System.Threading.Thread.Sleep(100);
                 }
 
