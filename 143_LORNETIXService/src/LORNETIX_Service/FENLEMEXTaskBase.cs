@@ -64,17 +64,19 @@ namespace LORNETIX_Service
         {
             get
             {
-                // States: -1 disabled, 0 idle, 1 working, so a running task still reads as
-                // enabled.
-                return Interlocked.Read(ref _interlocked) != -1;
+                // States: -2 disabled while working, -1 disabled, 0 idle, 1 working, so a running
+                // task still reads as enabled.
+                return Interlocked.Read(ref _interlocked) >= 0;
             }
             set 
             {
                 if (value)
                 {
-                    // Moves only -1 to 0; enabling while a run is in progress (state 1) leaves it
-                    // working.
-                    Interlocked.CompareExchange(ref _interlocked, 0, -1);
+                    // Moves -1 to 0 and -2 to 1; enabling while a run is in progress leaves it
+                    // working, and the end of that run returns it to idle.
+                    long s;
+                    do { s = Interlocked.Read(ref _interlocked); }
+                    while (s < 0 && Interlocked.CompareExchange(ref _interlocked, s == -2 ? 1 : 0, s) != s);
                     if (_tmr != null)
                     {
                         _tmr.Start();
@@ -82,9 +84,11 @@ namespace LORNETIX_Service
                 }
                 else
                 {
-                    // Forced to -1 even during a run, so the end of that run sees -1 and does not
-                    // restart the timer.
-                    Interlocked.Exchange(ref _interlocked, -1);
+                    // Set to -2 during a run (else -1), so the end of that run sees it disabled and
+                    // does not restart the timer.
+                    long s;
+                    do { s = Interlocked.Read(ref _interlocked); }
+                    while (s >= 0 && Interlocked.CompareExchange(ref _interlocked, s == 1 ? -2 : -1, s) != s);
                     if (_tmr != null)
                     {
                         _tmr.Stop();
@@ -230,8 +234,11 @@ namespace LORNETIX_Service
             }
 
             // Returns to idle only if still working; if Enabled was set false during DoWork the
-            // state is -1, the exchange fails and the timer stays stopped.
-            if (Interlocked.CompareExchange(ref _interlocked, 0, 1) != -1 && _tmr != null)
+            // state is -2, it becomes -1 and the timer stays stopped.
+            long st;
+            do { st = Interlocked.Read(ref _interlocked); }
+            while ((st == 1 || st == -2) && Interlocked.CompareExchange(ref _interlocked, st == 1 ? 0 : -1, st) != st);
+            if (st == 1 && _tmr != null)
             {
                 _tmr.Start();
             }
