@@ -180,8 +180,8 @@ namespace LORNETIX_Service
 
         /// <summary>
         /// For each active site, this loads the site's mail settings and site quiet hours and then
-        /// walks its projects. Any exception ends the walk for every remaining site. The site quiet
-        /// hours and the group quiet hours cache are cleared at the end.
+        /// walks its projects. An exception for one site is logged and the walk goes on with the
+        /// next site. The site quiet hours and the group quiet hours cache are cleared at the end.
         /// </summary>
         private void SiteLoop(ref OdbcConnection dbConn)
         {
@@ -214,6 +214,10 @@ namespace LORNETIX_Service
 
                         ProjectLoop(siteId, siteName, ref dbConn);
                     }
+                    catch (Exception ex)
+                    {
+                        Globals.LogEvent("LORNETIXService", "An error occurred in SiteLoop() for one site.\r\nDetails:\r\n" + ex.ToString(), EventLogEntryType.Error);
+                    }
                     finally
                     {
                         // The mail sender and server fields are cleared after each site, so the
@@ -225,7 +229,10 @@ namespace LORNETIX_Service
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Globals.LogEvent("LORNETIXService", "An error occurred in SiteLoop().\r\nDetails:\r\n" + ex.ToString(), EventLogEntryType.Error);
+            }
             finally
             {
                 // free the resources
@@ -239,8 +246,8 @@ namespace LORNETIX_Service
         }
 
         /// <summary>
-        /// An exception for one project ends the loop over the rest of this site's projects. It is
-        /// swallowed here, so SiteLoop carries on with the next site.
+        /// An exception for one project is logged and the loop goes on with the next project. Other
+        /// exceptions are logged here, so SiteLoop carries on with the next site.
         /// </summary>
         private void ProjectLoop(int SiteId, string SiteName, ref OdbcConnection dbConn)
         {
@@ -253,17 +260,27 @@ namespace LORNETIX_Service
                 int projId; string projName;
                 foreach (DataRow drProject in dtProjects.Rows)
                 {
-                    projId = Convert.ToInt32(drProject["Project_ID"]);
-                    projName = drProject["Project"].ToString();
+                    try
+                    {
+                        projId = Convert.ToInt32(drProject["Project_ID"]);
+                        projName = drProject["Project"].ToString();
 
-                    // The project quiet hours must be set before KioskLoop runs, because
-                    // IsInQuietHours dereferences this field for every kiosk.
-                    this.cProjQuietHours = new serverlib.Scheduling.QuietHours.ProjectQuietHours(serverlib.Users.Roles.UserToken.ServiceToken, projId, dbConn);
+                        // The project quiet hours must be set before KioskLoop runs, because
+                        // IsInQuietHours dereferences this field for every kiosk.
+                        this.cProjQuietHours = new serverlib.Scheduling.QuietHours.ProjectQuietHours(serverlib.Users.Roles.UserToken.ServiceToken, projId, dbConn);
 
-                    KioskLoop(SiteName, SiteId, projId, projName, ref dbConn);
+                        KioskLoop(SiteName, SiteId, projId, projName, ref dbConn);
+                    }
+                    catch (Exception ex)
+                    {
+                        Globals.LogEvent("LORNETIXService", "An error occurred in ProjectLoop() for a project of site " + SiteName + ".\r\nDetails:\r\n" + ex.ToString(), EventLogEntryType.Error);
+                    }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Globals.LogEvent("LORNETIXService", "An error occurred in ProjectLoop().\r\nDetails:\r\n" + ex.ToString(), EventLogEntryType.Error);
+            }
             finally
             {
                 this.cProjQuietHours = null;
@@ -444,11 +461,11 @@ namespace LORNETIX_Service
                 da.Fill(tblSettings);
             
                 // If there is no service_hb_interval row, the default interval is used and the
-                // method returns false. That makes the current pass skip SiteLoop.
+                // method returns true, so the current pass still runs SiteLoop.
                 if (tblSettings == null || tblSettings.Rows.Count <= 0)
                 {
                     TimerInterval   = DefaultTimerInterval;
-                    return false;
+                    return true;
                 }
 
                 double workDbl;
