@@ -166,7 +166,7 @@ namespace LORNETIX_Service
                     // Exponential backoff of 500 * 2^FailCounter ms: the 1st failure waits 1000,
                     // the 2nd 2000, and the 9th 256000. The 10th would be 512000, so it is capped
                     // at 300000 (5 minutes).
-                    long exBackoff = (int)Math.Pow(2.0, nm.FailCounter) * 500;
+                    long exBackoff = (long)Math.Min(Math.Pow(2.0, nm.FailCounter) * 500, 300000);
                     if (exBackoff > 300000)
                     {
                         exBackoff = 300000;
@@ -322,7 +322,7 @@ namespace LORNETIX_Service
                     nm.FailCounter++;
                     // Same backoff curve as for HTTP failures, 500 * 2^FailCounter ms capped at
                     // 300000.
-                    long exBackoff = (int)Math.Pow(2.0, nm.FailCounter) * 500;
+                    long exBackoff = (long)Math.Min(Math.Pow(2.0, nm.FailCounter) * 500, 300000);
                     if (exBackoff > 300000)
                     {
                         exBackoff = 300000;
