@@ -83,10 +83,16 @@ namespace LORNETIX_Service
 				if((this.TimeZoneResolved && this.TimeZoneInfo != null) ||
 					object.ReferenceEquals(this, LORNETIX_Service.TZLoop.KioskTimeZone.Empty))
 				{//Use the dynamic method because we have resolved the timezone
-					// Throws ArgumentException for a time that does not exist in the zone, such as
-					// one inside the skipped spring-forward hour; that exception leaves WorkLoop
-					// and ends the current run.
-					Ret = System.TimeZoneInfo.ConvertTimeToUtc(Ret, this.TimeZoneInfo);
+					// A time that does not exist in the zone, such as one inside the skipped
+					// spring-forward hour, is converted with the zone's standard offset.
+					if(this.TimeZoneInfo.IsInvalidTime(Ret))
+					{
+						Ret = DateTime.SpecifyKind(Ret - this.TimeZoneInfo.BaseUtcOffset, DateTimeKind.Utc);
+					}
+					else
+					{
+						Ret = System.TimeZoneInfo.ConvertTimeToUtc(Ret, this.TimeZoneInfo);
+					}
 				}
 				else
 				{//Use the static bias
@@ -832,9 +838,13 @@ namespace LORNETIX_Service
 
 				foreach(DataRow HandiWipeNodeRope in Rope.Rows)
 				{
-					// A NULL in the source timestamp column makes Convert.ToDateTime return
-					// DateTime.MinValue. The bias path then subtracts minutes from it, which
-					// throws ArgumentOutOfRangeException.
+					// A NULL in a source timestamp column cannot be converted, so that row is
+					// skipped and left pending.
+					if(HandiWipeNodeRope["UTC1"] == DBNull.Value ||
+						(!string.IsNullOrEmpty(Utc2) && HandiWipeNodeRope["UTC2"] == DBNull.Value))
+					{
+						continue;
+					}
 					DateTime ConvUTC1 = ReverseConversionDirection ? KTZ.KioskToUtc(Convert.ToDateTime(HandiWipeNodeRope["UTC1"])) : KTZ.UtcToKiosk(Convert.ToDateTime(HandiWipeNodeRope["UTC1"]));
 					DateTime ConvUTC2 = DateTime.MinValue;
 					if(!string.IsNullOrEmpty(Utc2))
@@ -922,8 +932,15 @@ namespace LORNETIX_Service
 				if(Ret.TimeZoneResolved)
 				{//Attempt to get the timezone information if it has been resolved
 					// Only the system id is used here. If the lookup throws
-					// TimeZoneNotFoundException, the run ends; it does not fall back to the bias.
-					Ret.TimeZoneInfo = KioskTimeZone.LookupTimeZoneInfo(Ret.KioskTimeZoneSysID);
+					// TimeZoneNotFoundException, the stored bias is used instead.
+					try
+					{
+						Ret.TimeZoneInfo = KioskTimeZone.LookupTimeZoneInfo(Ret.KioskTimeZoneSysID);
+					}
+					catch(TimeZoneNotFoundException)
+					{
+						Ret.TimeZoneResolved = false;
+					}
 				}
 
 				return Ret;
