@@ -32,7 +32,7 @@ namespace serverlib
 
         protected DBAppLock(OdbcConnection dbc, OdbcTransaction dbt, string lockVarName)
         {
-            disposed = false;
+            disposed = true;
 
             dbConn = dbc;
             dbTran = dbt;
@@ -45,6 +45,8 @@ namespace serverlib
             {
                 throw new Exception("Failed to get lock");
             }
+
+            disposed = false;
         }
 
         ~DBAppLock()
