@@ -6,6 +6,7 @@ using System.Data;
 using System.Data.Odbc;
 using System.Configuration;
 using System.IO;
+using System.Globalization;
 using Microsoft.Win32;
 using CS_Utility_Lib;
 using CS_Utility_Lib.Database;
@@ -459,11 +460,11 @@ namespace serverlib.Database
             }
             public void Add( string colName, float colVal)
             {
-                _Add(colName, colVal.ToString());
+                _Add(colName, colVal.ToString(CultureInfo.InvariantCulture));
             }
             public void Add( string colName, double colVal)
             {
-                _Add(colName, colVal.ToString());
+                _Add(colName, colVal.ToString(CultureInfo.InvariantCulture));
             }
             public void Add( string colName, DateTime colVal)
             {
