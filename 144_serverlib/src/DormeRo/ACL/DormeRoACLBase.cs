@@ -64,7 +64,8 @@ namespace serverlib.DormeRo.ACL
         protected virtual bool CheckDomain(DormeRoACLDomainEntry dom, string strURLHost)
         {
             return ((string.IsNullOrEmpty(strURLHost) && string.Compare(dom.DomainName, EMPTYSTRING) == 0) ||
-                (strURLHost.IndexOf(dom.DomainName, StringComparison.InvariantCultureIgnoreCase) >= 0));
+                string.Equals(strURLHost, dom.DomainName.TrimStart('.'), StringComparison.InvariantCultureIgnoreCase) ||
+                strURLHost.EndsWith("." + dom.DomainName.TrimStart('.'), StringComparison.InvariantCultureIgnoreCase));
         }
         /* || ||||||||||||||||||||| || */
         /* || Abstract Methods: |||| || */
