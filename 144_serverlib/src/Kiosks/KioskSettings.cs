@@ -449,11 +449,7 @@ namespace serverlib.Kiosks
         /// <param name="NewProjDLRelID">New download release ID for the kiosk.</param>
         private static void ChangeProject(UserToken ut, int[] KioskIds, int? NewProjID, int NewProjCurrRelID, int NewProjDLRelID)
         {
-            OdbcConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection();
-            foreach (int kid in KioskIds)
-            {
-                KioskHistory.Record_MoveKiosk(kid, (NewProjID.HasValue) ? NewProjID.Value : 0, NewProjDLRelID, NewProjCurrRelID, dbc);
-            }
+            List<int[]> moves = new List<int[]>();
             int newprojid, newprojcurrid, newprojdlid, siteid;
             int oldsiteid, oldprojid;
             int? tmpprojid;
@@ -498,8 +494,16 @@ namespace serverlib.Kiosks
                     tc.CommandType = TransactionCommandTypes.ExecuteNonQuery;
                     tcl.Add(tc);
                 }
+                moves.Add(new int[] { kid, newprojid, newprojdlid, newprojcurrid });
             }
-            CS_Utility_Lib.Database.Utils.ExecuteSQLTransaction(tcl.ToArray(), dbc);
+            using (OdbcConnection dbc = serverlib.Database.UtilityFunctions.GetDBConnection())
+            {
+                foreach (int[] mv in moves)
+                {
+                    KioskHistory.Record_MoveKiosk(mv[0], mv[1], mv[2], mv[3], dbc);
+                }
+                CS_Utility_Lib.Database.Utils.ExecuteSQLTransaction(tcl.ToArray(), dbc);
+            }
         }
 
         public static string GetRemoteConnectString(int kioskID)
