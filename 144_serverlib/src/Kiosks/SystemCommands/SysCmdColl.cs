@@ -114,7 +114,13 @@ namespace serverlib.Kiosks.SystemCommands
         /// <remarks>After creating this command, you must still upload the file.</remarks>
         public static CmdItem CreateNew(Users.Roles.UserToken ut, int SiteId, string Description, string Filename, string Command, bool ServerWide, int SiteID)
         {
-            if (!ut.DoesTokenAllow(Users.Roles.RolePerms.ConfigSiteSysCmds, SiteId, Users.Roles.RoleAccessType.Site))
+            if (ServerWide)
+            {
+                if (!ut.DoesTokenAllow(Users.Roles.RolePerms.ConfigAllSysCmds, 0, Users.Roles.RoleAccessType.Server))
+                    throw new Users.Roles.TokenPermissionException("You do not have permission to configure server-wide system commands.");
+            }
+
+            if (!ut.DoesTokenAllow(Users.Roles.RolePerms.ConfigSiteSysCmds, (ServerWide) ? SiteId : SiteID, Users.Roles.RoleAccessType.Site))
                 throw new Users.Roles.TokenPermissionException("You do not have permissions to configure system commands on this Site.");
 
             string sql = "insert into tbl_syscmd (syscmd_desc, syscmd_file, syscmd_command, site_id, isShipped) values ('" + serverlib.Database.UtilityFunctions.SmartFixStr(Description, false) + "', '" + serverlib.Database.UtilityFunctions.SmartFixStr(Filename, false) + "', '" + serverlib.Database.UtilityFunctions.SmartFixStr(Command, false) + "', ";
@@ -137,7 +143,13 @@ namespace serverlib.Kiosks.SystemCommands
         /// <param name="ut">The UserToken of the current user.</param>
         public void Save(Users.Roles.UserToken ut, int SiteId)
         {
-            if (!ut.DoesTokenAllow(Users.Roles.RolePerms.ConfigSiteSysCmds, SiteId, Users.Roles.RoleAccessType.Site))
+            if (this.IsServerWideCmd)
+            {
+                if (!ut.DoesTokenAllow(Users.Roles.RolePerms.ConfigAllSysCmds, 0, Users.Roles.RoleAccessType.Server))
+                    throw new Users.Roles.TokenPermissionException("You do not have permission to configure server-wide system commands.");
+            }
+
+            if (!ut.DoesTokenAllow(Users.Roles.RolePerms.ConfigSiteSysCmds, (this.IsServerWideCmd) ? SiteId : this.SiteId, Users.Roles.RoleAccessType.Site))
                 throw new Users.Roles.TokenPermissionException("You do not have permissions to configure system commands on this Site.");
 
             if (this.CmdId == 0) throw new Exception("The Command item has not yet been created. CreateNew() must be called first.");
