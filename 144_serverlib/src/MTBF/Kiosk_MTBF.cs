@@ -184,6 +184,13 @@ namespace serverlib.MTBF
 			if (!ut.DoesTokenAllow(RolePerms.EditProjectMTBFKioskComponents, serverlib.Projects.UtilityFunctions.GetProjectIdFromKioskId(KioskId, dbConn), RoleAccessType.Project))
 				throw new TokenPermissionException("The user token provided does not have permission to perform this action.");
 
+			bool wasClosed = false;
+			if (dbConn.State != ConnectionState.Open)
+			{
+				dbConn.Open();
+				wasClosed = true;
+			}
+
 			// The history copy and the reset must succeed together; without the transaction a
 			// failure could reset the time without keeping the old reading.
 			using (var t = dbConn.BeginTransaction())
@@ -208,6 +215,9 @@ namespace serverlib.MTBF
 				// If Commit is not reached, disposing the transaction discards both statements.
 				t.Commit();
 			}
+
+			if (wasClosed)
+				dbConn.Close();
         }
         #endregion
     }
