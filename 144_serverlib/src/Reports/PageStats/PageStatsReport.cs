@@ -219,7 +219,7 @@ namespace serverlib.Reports.PageStats
 					"AND (tbl_kiosk_stats_det." + DTFname + " >= '" + UtilityFunctions.GetStandardISODateTimeString(StartDate, UtilityFunctions.ISODateTimeMode.BeginingofDay, UTCQ) + "') " +
 					"AND (tbl_kiosk_stats_det." + DTFname + " <= '" + UtilityFunctions.GetStandardISODateTimeString(EndDate, UtilityFunctions.ISODateTimeMode.EndofDay, UTCQ) + "') " +
 					") " +
-					"GROUP BY " + strMode + ", tbl_kiosk_stats_det.print_count " +
+					"GROUP BY " + strMode + " " +
 					"ORDER BY hits DESC, ttltime DESC";
 
 				_ReportData = Utils.GetDataTable(ReportCommand, dbc);
