@@ -60,7 +60,7 @@ namespace serverlib.Users.Membership
             this._UPA_Deleted = new ArrayList();
             this._user_id = UID;
             this._site_id = SID;
-            this.LoadMemberships();
+            this.LoadMemberships(dbc);
         }
 
         public static UserProjectMembershipCollection GetUserProjectMembershipCollection(int UID, int SID)
