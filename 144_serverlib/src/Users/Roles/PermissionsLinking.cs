@@ -166,13 +166,14 @@ namespace serverlib.Users.Roles
                     iOverrideeType = (int)drDR["OverrideeType"];
                     uuOverrideeVal = (string)drDR["OverrideeVal"];
 
-                    // Looks only for the direct reverse link (B overrides A when A overrides B).
-                    // Longer loops such as A to B to C to A are not found, and
-                    // GetEquivalentPermsLists recurses on those.
+                    // Looks for the direct reverse link (B overrides A when A overrides B), then
+                    // for longer loops such as A to B to C to A, on which
+                    // GetEquivalentPermsLists would recurse.
                     drsRow = linkTable.Select("OverriderType = " + iOverrideeType + " AND OverriderVal = '" + serverlib.Database.UtilityFunctions.SmartFixStr(uuOverrideeVal, false) + "' AND OverrideeType = " + iOverriderType + " AND OverrideeVal = '" + serverlib.Database.UtilityFunctions.SmartFixStr(uuOverriderVal, false) + "'");
                     
 
                     if (drsRow.Length > 0) throw new Exception("There is a circular dependency in the permission linking table. LinkId " + iPermLinkId.ToString() + ".  OverriderType = '" + iOverriderType + "' AND OverriderVal = '" + uuOverriderVal + "' AND OverrideeType = '" + iOverrideeType + "' AND OverrideeVal = '" + uuOverrideeVal + "'");
+                    if (this.HasOverriderPath(iOverriderType, uuOverriderVal, iOverrideeType, uuOverrideeVal)) throw new Exception("There is a circular dependency in the permission linking table. LinkId " + iPermLinkId.ToString() + ".  OverriderType = '" + iOverriderType + "' AND OverriderVal = '" + uuOverriderVal + "' AND OverrideeType = '" + iOverrideeType + "' AND OverrideeVal = '" + uuOverrideeVal + "'");
 
                     iPermLinkId = -1;
                     iOverriderType = -1;
@@ -185,6 +186,29 @@ namespace serverlib.Users.Roles
             }
             #endregion
         } // VerifyLinkIntegrity
+
+
+        // True when the target permission is reached by following overriders upward from the start.
+        private bool HasOverriderPath(int iFromType, string uuFromVal, int iTargetType, string uuTargetVal)
+        {
+            Hashtable visited = new Hashtable();
+            Stack pending = new Stack();
+            pending.Push(new object[] { iFromType, uuFromVal });
+            while (pending.Count > 0)
+            {
+                object[] current = (object[])pending.Pop();
+                string key = current[0] + "|" + current[1];
+                if (visited.ContainsKey(key)) continue;
+                visited[key] = true;
+                DataRow[] drsRow = linkTable.Select("OverrideeType = " + current[0] + " AND OverrideeVal = '" + serverlib.Database.UtilityFunctions.SmartFixStr((string)current[1], false) + "'");
+                foreach (DataRow dr in drsRow)
+                {
+                    if ((int)dr["OverriderType"] == iTargetType && string.Compare((string)dr["OverriderVal"], uuTargetVal, !linkTable.CaseSensitive) == 0) return true;
+                    pending.Push(new object[] { (int)dr["OverriderType"], (string)dr["OverriderVal"] });
+                }
+            }
+            return false;
+        } // HasOverriderPath
 
 
         /// <summary>
