@@ -123,6 +123,7 @@ namespace serverlib.Users.Roles
                     throw new TokenPermissionException("Only a UserToken instance is allowed to add sites to a site collection.");
                 }
             }
+            catch (TokenPermissionException) { throw; }
             catch { }
 
 			int intExists = IndexOf(ProjToAddorUpdate.ProjectID);
