@@ -304,9 +304,10 @@ namespace serverlib.Users
                     using ( IDbConnection conn = serverlib.Database.UtilityFunctions.GetDBConnection())
                     {
                         conn.Open();
+                        UserSettings stored = level == UserChangeLevels.User ? new UserSettings(_user_id, conn) : this;
                         using (IDbTransaction trans = conn.BeginTransaction())
                         {
-                            Utils.ExecuteNonQuery(SQLStrings.GetUserSettingsUpdateSQL(_user_id, _first_name, _last_name, _active, _default_site_id, _email_address, _logon, _can_change_own_password), trans);
+                            Utils.ExecuteNonQuery(SQLStrings.GetUserSettingsUpdateSQL(_user_id, _first_name, _last_name, stored._active, _default_site_id, _email_address, _logon, stored._can_change_own_password), trans);
 
                             // Recreate API keys.
                             Utils.ExecuteNonQuery("DELETE FROM tbl_user_api_key WHERE user_id = " + _user_id, trans);
