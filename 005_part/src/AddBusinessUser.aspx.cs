@@ -232,7 +232,7 @@ public partial class Addons_BusinessManagement_AddBusinessUser : System.Web.UI.P
         StringBuilder oHeaderText;
         oHeaderText = new StringBuilder(string.Empty);
 
-        oHeaderText.AppendFormat("<b>Site: </b>{0}", serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
+        oHeaderText.AppendFormat("<b>Site: </b>{0}", HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID)));
         if (BusId > 0)
         {
             Business busBusiness = new Business(this.DBConnString, BusId);

@@ -230,7 +230,7 @@ public class Addons_BusinessManagement_BusMgmt : System.Web.UI.Page, System.Web.
     private void SetHeaderDetail()
     {
         StringBuilder sb = new StringBuilder(string.Empty);
-        sb.AppendFormat("<b>Site: </b>{0}<br/>", serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
+        sb.AppendFormat("<b>Site: </b>{0}<br/>", Server.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID)));
         // Any value outside the three tabs leaves only the site line in the header.
         switch (ActiveTabOnPage)
         {

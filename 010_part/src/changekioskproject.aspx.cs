@@ -27,7 +27,7 @@ public partial class ChangeKioskProject : System.Web.UI.Page
             switch (GlobalProperties.cPageMode) {
                 case GlobalProperties.PageModes.Project:
                     lb_returntoprojmenu.Visible = true;
-                    htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                    htp.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
                     break;
                 case GlobalProperties.PageModes.Kiosk:
                 default:

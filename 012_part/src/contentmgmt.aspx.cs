@@ -99,17 +99,17 @@ public partial class contentmgmt : System.Web.UI.Page
                     break;
                 case PageMode.Project:
                     lb_returntoprojmenu.Visible =true;
-                    htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                    htp.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
                     lblDeleteWarn.Text = "*Currently a default revision. To enable deleting, deactivate or remove it from the project setting \"Default Content Revision\"";
                     break;
                 case PageMode.Site:
                     lb_returntositemenu.Visible =true;
-                    htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                    htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                     lblDeleteWarn.Text = "*Currently a default revision. To enable deleting, deactivate or remove it from the site setting \"Default Content Revision\"";
                     break;
                 case PageMode.Group:
                     lb_returntogrpmenu.Visible=true;
-                    htp.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+                    htp.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
                     break;
                 default:
                     break;
@@ -284,7 +284,7 @@ public partial class contentmgmt : System.Web.UI.Page
         }
         this.lblRelDlCntVal.Text = this.SelectedRevision.DownloadCount.ToString();
         this.lblRelModTimeVal.Text = this.SelectedRevision.LastModified.ToString();
-        this.lblRelModUserVal.Text = serverlib.Users.UtilityFunctions.GetUserNameFromId(this.SelectedRevision.LastModifiedById);
+        this.lblRelModUserVal.Text = Server.HtmlEncode(serverlib.Users.UtilityFunctions.GetUserNameFromId(this.SelectedRevision.LastModifiedById));
         this.chkIsBaseRev.Checked = this.SelectedRevision.IsBaseRevision;
         long totFileSize = 0;
         string strFileCountVal;

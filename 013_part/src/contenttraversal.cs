@@ -142,11 +142,11 @@ public class contenttraversal : System.Web.UI.Page, System.Web.SessionState.IReq
                     break;
                 case GlobalProperties.PageModes.Project:
                     lb_returntoprojmenu.Visible = true;
-                    htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                    htp.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
                     break;
                 case GlobalProperties.PageModes.Site:
                     lb_returntositemenu.Visible = true;
-                    htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                    htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                     break;
                 case GlobalProperties.PageModes.Group:
                     // Only group mode casts the master page to lornetix to switch its left navigation
@@ -154,7 +154,7 @@ public class contenttraversal : System.Web.UI.Page, System.Web.SessionState.IReq
                     lornetix mp = (lornetix)Master;
                     mp.SwitchleftNav_group();
                     lb_returntogrpmenu.Visible = true;
-                    htp.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+                    htp.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
                     break;
             }
         }

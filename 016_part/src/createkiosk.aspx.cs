@@ -23,7 +23,7 @@ public partial class createkiosk : System.Web.UI.Page
         {
             // The header is built only on first load; on postback htp keeps its text from view
             // state, so the project lookup is not repeated.
-            htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+            htp.Text = "<b>Project: </b>" + Server.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
             htp.Text += "<div class='desc'>Add a New Kiosk to this Project</div>";
         }
     }

@@ -348,7 +348,7 @@
             if (entry.IsPublic) {
                 // The author's name is shown only for public entries; for private ones the label
                 // is hidden below and keeps whatever text it had before.
-                lblEntriesViewUser.Text = "Entered By: " + global::serverlib.Users.UtilityFunctions.GetUserNameFromId(entry.UserId) + "<br />";
+                lblEntriesViewUser.Text = "Entered By: " + global::System.Web.HttpUtility.HtmlEncode(global::serverlib.Users.UtilityFunctions.GetUserNameFromId(entry.UserId)) + "<br />";
             }
             lblEntriesViewUser.Visible = entry.IsPublic;
             lblEntriesViewDate.Text = "Date: " + entry.EntryDate.ToString();

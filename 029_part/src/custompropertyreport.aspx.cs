@@ -78,12 +78,12 @@ public partial class custompropertyreport : System.Web.UI.Page
             case PageModes.Site:
                 lb_returntositemenu.Visible = true;
                 lb_returntoprojmenu.Visible = false;
-                htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                 break;
             case PageModes.Project:
                 lb_returntositemenu.Visible = false;
                 lb_returntoprojmenu.Visible = true;
-                htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                htp.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
                 break;
         }
 

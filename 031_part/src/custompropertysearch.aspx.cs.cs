@@ -157,7 +157,7 @@ public class custompropertysearch : System.Web.UI.Page, IRequiresSessionState
 
         if (!this.IsPostBack)
         {
-            htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+            htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
             htp.Text += "<div class='desc'>Search and manage custom kiosk properties.</div>";
             BindResultsGrid();
             BindPropLists();

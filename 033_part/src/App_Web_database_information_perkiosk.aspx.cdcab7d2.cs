@@ -143,7 +143,7 @@ public class databaseInformationPerKiosk : System.Web.UI.Page, System.Web.Sessio
                 break;
 
             case GlobalProperties.PageModes.Project:
-                this.Ctrl_headertextpanel1.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                this.Ctrl_headertextpanel1.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
                 this.btnReturnToServerMenu.Visible = false; 
                 this.btnReturnToSiteMenu.Visible = false;
                 this.btnReturnToProjectMenu.Visible = true;
@@ -151,7 +151,7 @@ public class databaseInformationPerKiosk : System.Web.UI.Page, System.Web.Sessio
                 this.btnReturnToGroupMenu.Visible = false;
                 break;
             case GlobalProperties.PageModes.Site:
-                this.Ctrl_headertextpanel1.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                this.Ctrl_headertextpanel1.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                 this.btnReturnToServerMenu.Visible = false;
                 this.btnReturnToSiteMenu.Visible = true;
                 this.btnReturnToProjectMenu.Visible = false;
@@ -159,7 +159,7 @@ public class databaseInformationPerKiosk : System.Web.UI.Page, System.Web.Sessio
                 this.btnReturnToGroupMenu.Visible = false;
                 break;
             case GlobalProperties.PageModes.Group:
-                this.Ctrl_headertextpanel1.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+                this.Ctrl_headertextpanel1.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
                 this.btnReturnToServerMenu.Visible = false;
                 this.btnReturnToSiteMenu.Visible = false;
                 this.btnReturnToProjectMenu.Visible = false;

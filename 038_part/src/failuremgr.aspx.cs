@@ -125,7 +125,7 @@ public partial class failuremgr : System.Web.UI.Page, System.Web.SessionState.IR
 				case GlobalProperties.PageModes.Project:
 
 					lb_returntoprojmenu.Visible = true;
-					htp.Text = @"<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+					htp.Text = @"<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
 					htp.Text += @"<div class='desc'>Modifies Alerts for any Kiosk in this Project.</div>";
 					MacroMessage.Visible = true;
 					break;
@@ -133,7 +133,7 @@ public partial class failuremgr : System.Web.UI.Page, System.Web.SessionState.IR
 				case GlobalProperties.PageModes.Site:
 
 					lb_returntositemenu.Visible = true;
-					htp.Text = @"<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+					htp.Text = @"<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
 					htp.Text += @"<div class='desc'>Modifies Alerts for any Kiosk in this Site.</div>";
 					MacroMessage.Visible = true;
 					break;
@@ -142,7 +142,7 @@ public partial class failuremgr : System.Web.UI.Page, System.Web.SessionState.IR
 
 					lb_returntogrpmenu.Visible = true;
 
-					htp.Text = @"<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+					htp.Text = @"<b>Group: </b>" + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
 					htp.Text += @"<div class='desc'>Modifies Alerts for any Kiosk in this Group.</div>";
 					MacroMessage.Visible = true;
 					break;

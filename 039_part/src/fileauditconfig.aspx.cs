@@ -153,19 +153,19 @@ public partial class fileauditconfig : System.Web.UI.Page
                case GlobalProperties.PageModes.Project:
                    {
                        lb_returntoprojmenu.Visible = true;
-                       htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                       htp.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
                        break;
                    }
                case GlobalProperties.PageModes.Site:
                    {
                        lb_returntositemenu.Visible = true;
-                       htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                       htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                        break;
                    }
                case GlobalProperties.PageModes.Group:
                    {
                        lb_returntogrpmenu.Visible = true;
-                       htp.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+                       htp.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
                        break;
                    }
            }

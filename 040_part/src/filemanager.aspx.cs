@@ -63,7 +63,7 @@ public class FileManager : Page, System.Web.SessionState.IRequiresSessionState {
             fmFiles.RootPath = ss.URLBasePath;
         }
 
-        htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID, GlobalProperties.cDBConn);
+        htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID, GlobalProperties.cDBConn));
 
         Panel rightHeader = (Panel)Master.FindControl("rightheader");
         rightHeader.CssClass = "rightheader";

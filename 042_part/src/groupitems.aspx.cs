@@ -64,7 +64,7 @@ public class groupitems : System.Web.UI.Page, System.Web.SessionState.IRequiresS
 
         if (!IsPostBack)
         {
-            this.htp.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+            this.htp.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
             this.BindItemGrid();
         }
     }

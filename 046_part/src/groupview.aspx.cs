@@ -149,7 +149,7 @@ public partial class groupview : System.Web.UI.Page
 
         if (!IsPostBack)
         {
-            htp.Text = "<b>Group: </b>" + GroupUtils.GetGroupNameFromID(GlobalProperties.cGroupID);
+            htp.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(GroupUtils.GetGroupNameFromID(GlobalProperties.cGroupID));
             BindGroupItemList(true);
             BindBreadCrumbs();
         }

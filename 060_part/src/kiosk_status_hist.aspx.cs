@@ -304,7 +304,7 @@ public partial class kiosk_status_hist : System.Web.UI.Page
     // changing the page or size.
     if (!IsPostBack)
     {
-      htp.Text = "<b>Kiosk: </b>" + serverlib.Kiosks.UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID);
+      htp.Text = "<b>Kiosk: </b>" + HttpUtility.HtmlEncode(serverlib.Kiosks.UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID));
       htp.Text += "<div class='desc'>Displays the Status Changes for a Kiosk.</div>";
 
 

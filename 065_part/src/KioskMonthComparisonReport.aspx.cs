@@ -120,10 +120,10 @@ public partial class KioskMonthComparisonReport : System.Web.UI.Page
         // Kiosk mode, set header name accordingly
         switch (GlobalProperties.cPageMode)
         {
-            case GlobalProperties.PageModes.Group: Ctrl_headertextpanel1.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID); break;
+            case GlobalProperties.PageModes.Group: Ctrl_headertextpanel1.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID)); break;
             case GlobalProperties.PageModes.Kiosk: Ctrl_headertextpanel1.Text = GlobalProperties.GetKioskHeaderString(); break;
-            case GlobalProperties.PageModes.Project: Ctrl_headertextpanel1.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID); break;
-            case GlobalProperties.PageModes.Site: Ctrl_headertextpanel1.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID); break;
+            case GlobalProperties.PageModes.Project: Ctrl_headertextpanel1.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID)); break;
+            case GlobalProperties.PageModes.Site: Ctrl_headertextpanel1.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID)); break;
         }
         Ctrl_headertextpanel1.Visible = !string.IsNullOrEmpty(Ctrl_headertextpanel1.Text);
         ((lornetix)Master).LeftNavHidden = true;

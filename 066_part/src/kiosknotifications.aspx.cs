@@ -103,14 +103,14 @@ public partial class kiosknotifications : System.Web.UI.Page
             case GlobalProperties.PageModes.Project:
                 lb_returntoprojmenu.Visible = true;
                 lbl_titledetail.Text = "<div class='detloc'><b>Project: </b>"
-                    + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID)
+                    + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID))
                     + "</div>";
                 lbl_titledetail.Text += "<div class='desc'>Modifies Alerts for any Kiosk in this Project.</div>";
                 break;
             case GlobalProperties.PageModes.Site:
                 lb_returntositemenu.Visible = true;
                 lbl_titledetail.Text = "<div class='detloc'><b>Site: </b>"
-                    + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID)
+                    + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID))
                     + "</div>";
                 lbl_titledetail.Text += "<div class='desc'>Modifies Alerts for any Kiosk in this Site.</div>";
                 break;
@@ -120,7 +120,7 @@ public partial class kiosknotifications : System.Web.UI.Page
                 master.SwitchleftNav_group();
                 lb_returntogrpmenu.Visible = true;
                 lbl_titledetail.Text = "<div class='detloc'><b>Group: </b>"
-                    + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID)
+                    + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID))
                     + "</div>";
                 lbl_titledetail.Text += "<div class='desc'>Modifies Alerts for any Kiosk in this Group.</div>";
                 break;

@@ -114,16 +114,16 @@ public partial class KioskUsageOverviewReport : System.Web.UI.Page
                 Ctrl_headertextpanel1.Text = GlobalProperties.GetKioskHeaderString();
                 break;
             case GlobalProperties.PageModes.Project:
-                Ctrl_headertextpanel1.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                Ctrl_headertextpanel1.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
                 break;
             case GlobalProperties.PageModes.Site:
-                Ctrl_headertextpanel1.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                Ctrl_headertextpanel1.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                 break;
             case GlobalProperties.PageModes.Group:
                 // Group mode also switches the master page's left navigation.
                 lornetix lornetix = (lornetix)Master;
                 lornetix.SwitchleftNav_group();
-                Ctrl_headertextpanel1.Text = "<b>Group: </b>" +  serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+                Ctrl_headertextpanel1.Text = "<b>Group: </b>" +  HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
                 break;
         }
         // Modes not listed leave the text empty, which hides the panel.

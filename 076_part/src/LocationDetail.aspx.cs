@@ -371,7 +371,7 @@ public partial class Addons_BusinessManagement_LocationDetail : System.Web.UI.Pa
     {
         StringBuilder sbDet = new StringBuilder(string.Empty);
 
-        sbDet.AppendFormat("<b>Site: </b>{0}", serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
+        sbDet.AppendFormat("<b>Site: </b>{0}", HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID)));
 
         if (this.BusId > 0)
         {

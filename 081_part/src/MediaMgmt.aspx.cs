@@ -1306,7 +1306,7 @@ public class Addons_LWPlaylistMgmtAddon_MediaMgmt : System.Web.UI.Page, IRequire
     {
         StringBuilder sbDetail = new StringBuilder(string.Empty);
         sbDetail.Append("<b>Site:</b> ")
-                .Append(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID))
+                .Append(HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID)))
                 .Append("<br/>Manage the Media details for the site.");
 
         lblHeaderDetail.Text = sbDetail.ToString();

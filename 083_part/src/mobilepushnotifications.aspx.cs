@@ -41,13 +41,13 @@ public class MobilePushNotifications : System.Web.UI.Page, IRequiresSessionState
         switch (GlobalProperties.cPageMode)
         {
             case GlobalProperties.PageModes.Site:
-                htp.Text = $"<b>Site: </b>{serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID, GlobalProperties.cDBConn)}";
+                htp.Text = $"<b>Site: </b>{HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID, GlobalProperties.cDBConn))}";
                 break;
             case GlobalProperties.PageModes.Group:
-                htp.Text = $"<b>Group: </b>{serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID, GlobalProperties.cDBConn)}";
+                htp.Text = $"<b>Group: </b>{HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID, GlobalProperties.cDBConn))}";
                 break;
             case GlobalProperties.PageModes.Project:
-                htp.Text = $"<b>Project: </b>{serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID, GlobalProperties.cDBConn)}";
+                htp.Text = $"<b>Project: </b>{HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID, GlobalProperties.cDBConn))}";
                 break;
             case GlobalProperties.PageModes.Kiosk:
                 htp.Text = $"<b>Kiosk: </b>{serverlib.Kiosks.UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID, GlobalProperties.cDBConn)}";

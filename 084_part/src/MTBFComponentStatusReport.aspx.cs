@@ -30,16 +30,16 @@ public partial class MTBFComponentStatusReport : System.Web.UI.Page
                     }
                     break;
                 case GlobalProperties.PageModes.Project:
-                    htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                    htp.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
                     break;
                 case GlobalProperties.PageModes.Site:
-                    htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                    htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                     break;
                 case GlobalProperties.PageModes.Group:
                     // This cast assumes the page always runs under the lornetix master page.
                     lornetix o = (lornetix)this.Master;
                     o.SwitchleftNav_group();
-                    htp.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+                    htp.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
                     break;
             }
             // Binds both grids on first load, so the report shows without pressing the button.

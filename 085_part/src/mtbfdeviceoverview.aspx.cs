@@ -43,15 +43,15 @@ public class MTBFDeviceOverview : System.Web.UI.Page, System.Web.SessionState.IR
                     htp.Text = GlobalProperties.GetKioskHeaderString();
                     break;
                 case GlobalProperties.PageModes.Project:
-                    htp.Text = "<b>Project: </b>" + Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                    htp.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
                     break;
                 case GlobalProperties.PageModes.Group:
                     ((lornetix)this.Master).SwitchleftNav_group();
 
-                    htp.Text = "<b>Group: </b>" + Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+                    htp.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
                     break;
                 case GlobalProperties.PageModes.Site:
-                    htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                    htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                     break;
             }
         }

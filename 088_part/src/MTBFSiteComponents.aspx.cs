@@ -15,7 +15,7 @@ public partial class MTBFSiteComponents : System.Web.UI.Page {
         // The header and list are built only on first load; postbacks keep them through ViewState.
         if (!IsPostBack) {
             htp.Text = "<div class='desc'>Manage MTBF component types for kiosks in a site.</div>";
-            htp.Text += "<b>Site:</b> " + UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+            htp.Text += "<b>Site:</b> " + HttpUtility.HtmlEncode(UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
             BindCompList();
         }
     }

@@ -106,12 +106,12 @@ public class multi_kiosk_delete : System.Web.UI.Page, IRequiresSessionState
         {
             case GlobalProperties.PageModes.Site:
                 btnCancel.NavigateUrl = "~/sitemgmt.aspx";
-                htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                 cTable = MultiKioskDelete.GetTableForSite(GlobalProperties.cUsertoken, GlobalProperties.cSiteID, GlobalProperties.ShowInactiveProjSite, GlobalProperties.cDBConn);
                 break;
             case GlobalProperties.PageModes.Project:
                 btnCancel.NavigateUrl = "~/projectmgmt.aspx";
-                htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                htp.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
                 cTable = MultiKioskDelete.GetTableForProject(GlobalProperties.cUsertoken, GlobalProperties.cProjectID, GlobalProperties.ShowInactiveProjSite, GlobalProperties.cDBConn);
                 break;
         }

@@ -135,20 +135,20 @@ public partial class overviewreport : System.Web.UI.Page
 				this.lb_returntositemenu.Visible = true;
 				this.lb_returntogrpmenu.Visible = false;
 				this.lb_returntoprojmenu.Visible = false;
-				this.htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+				this.htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
 				break;
 			case OverviewMode.Group:
 				((lornetix)Master).SwitchleftNav_group();
 				this.lb_returntositemenu.Visible = false;
 				this.lb_returntogrpmenu.Visible = true;
 				this.lb_returntoprojmenu.Visible = false;
-				this.htp.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+				this.htp.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
 				break;
 			case OverviewMode.Project:
 				this.lb_returntositemenu.Visible = false;
 				this.lb_returntogrpmenu.Visible = false;
 				this.lb_returntoprojmenu.Visible = true;
-				this.htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+				this.htp.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
 				break;
 		}
 

@@ -68,11 +68,11 @@ public class pagestats : System.Web.UI.Page, System.Web.SessionState.IRequiresSe
                     break;
                 case GlobalProperties.PageModes.Project:
                     lb_returntoprojmenu.Visible = true;
-                    htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                    htp.Text = "<b>Project: </b>" + Server.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
                     break;
                 case GlobalProperties.PageModes.Site:
                     lb_returntositemenu.Visible = true;
-                    htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                    htp.Text = "<b>Site: </b>" + Server.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                     break;
                 case GlobalProperties.PageModes.Group:
                     // Only group mode switches the master page's left navigation, which requires
@@ -80,7 +80,7 @@ public class pagestats : System.Web.UI.Page, System.Web.SessionState.IRequiresSe
                     lornetix master = (lornetix)Master;
                     master.SwitchleftNav_group();
                     lb_returntogrpmenu.Visible = true;
-                    htp.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+                    htp.Text = "<b>Group: </b>" + Server.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
                     break;
             }
             // The first load shows the last seven days up to now.

@@ -758,7 +758,7 @@ public partial class Addons_MediaManagement_PlaylistCreate : System.Web.UI.Page,
     {
         StringBuilder mySB = new StringBuilder(string.Empty);
 
-        mySB.Append(@"<b>Site:</b> ").Append(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
+        mySB.Append(@"<b>Site:</b> ").Append(Server.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID)));
 
         // Set the header detail
         if (this.mPlaylistIdInQS == -1)

@@ -222,7 +222,7 @@ public partial class projectmgmt : System.Web.UI.Page
     {
         Panel pnlRightHeader = (Panel)Master.FindControl("rightheader");
         pnlRightHeader.CssClass = "rightheader_PrjMgmt";
-        lbl_titleProject.Text = serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+        lbl_titleProject.Text = HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
 
         // The remembered tab is used only if it is still a valid view index and the request did
         // not ask for a tab reset; otherwise the first tab (kiosks) is shown.

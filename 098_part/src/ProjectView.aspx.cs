@@ -17,7 +17,7 @@ public partial class m_ProjectView : System.Web.UI.Page
         {
             //Set the page banner title
             String prjname = serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID, GlobalProperties.cDBConn);
-            Master.TopBannerTitle = string.Format("Project: '{0}'", prjname);
+            Master.TopBannerTitle = string.Format("Project: '{0}'", Server.HtmlEncode(prjname));
             BindKioskList();
         }
     }

@@ -26,21 +26,21 @@ public partial class Addons_lwpop_ProofOfPlayRpt1 : System.Web.UI.Page
             switch (GlobalProperties.cPageMode)
             {
                 case GlobalProperties.PageModes.Kiosk:
-                    htpHeaderText.Text = "<b>Kiosk: </b>" + serverlib.Kiosks.UtilityFunctions
-                        .GetKioskNameFromID(GlobalProperties.cSelectedKioskID);
+                    htpHeaderText.Text = "<b>Kiosk: </b>" + HttpUtility.HtmlEncode(serverlib.Kiosks.UtilityFunctions
+                        .GetKioskNameFromID(GlobalProperties.cSelectedKioskID));
                     break;
                 case GlobalProperties.PageModes.Project:
-                    htpHeaderText.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions
-                        .GetProjectNameFromID(GlobalProperties.cProjectID);
+                    htpHeaderText.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions
+                        .GetProjectNameFromID(GlobalProperties.cProjectID));
                     break;
                 case GlobalProperties.PageModes.Group:
-                    htpHeaderText.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions
-                        .GetGroupNameFromID(GlobalProperties.cGroupID);
+                    htpHeaderText.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions
+                        .GetGroupNameFromID(GlobalProperties.cGroupID));
                     break;
                 case GlobalProperties.PageModes.Site:
                 default:
-                    htpHeaderText.Text = "<b>Site: </b>" + serverlib.Sites
-                        .UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                    htpHeaderText.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites
+                        .UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                     break;
             }
 
@@ -196,7 +196,7 @@ public partial class Addons_lwpop_ProofOfPlayRpt1 : System.Web.UI.Page
         System.Text.StringBuilder sb = new System.Text.StringBuilder(string.Empty);
 
         sb.Append("<b>Site:</b> ")
-            .Append(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID))
+            .Append(HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID)))
             .Append("<br/>")
             .Append("Show total ad plays over the period of time.");
 

@@ -48,19 +48,19 @@ public partial class Addons_lwpop_ProofOfPlayRpt2 : System.Web.UI.Page
             switch (pageMode)
             {
                 case GlobalProperties.PageModes.Kiosk: // Single Kiosk
-                    htpHeaderText.Text = "<b>Kiosk: </b>" + Kiosks.UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID);
+                    htpHeaderText.Text = "<b>Kiosk: </b>" + HttpUtility.HtmlEncode(Kiosks.UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID));
                     break;
                 case GlobalProperties.PageModes.Project: 
-                    htpHeaderText.Text = "<b>Project: </b>" + Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                    htpHeaderText.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
                     break;
                 case GlobalProperties.PageModes.Group: 
-                    htpHeaderText.Text = "<b>Group: </b>" + Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+                    htpHeaderText.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
                     break;
                 case GlobalProperties.PageModes.Site: 
                 // Unknown modes fall back to the site header, matching the kiosk scope chosen in
                 // GetDevIDArray.
                 default:
-                    htpHeaderText.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                    htpHeaderText.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                     break;
             }
 
@@ -251,7 +251,7 @@ public partial class Addons_lwpop_ProofOfPlayRpt2 : System.Web.UI.Page
     {
         StringBuilder sbHeaderText = new StringBuilder(String.Empty);
         //Formulate headerText
-        sbHeaderText.Append("<b>Site:</b> ").Append(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID)).Append("<br/>")
+        sbHeaderText.Append("<b>Site:</b> ").Append(HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID))).Append("<br/>")
                     .Append("Show total ad plays over the period of time.");
 
         htpHeaderText.Text = sbHeaderText.ToString();

@@ -60,16 +60,16 @@ public partial class QuietHoursConfig : System.Web.UI.Page, System.Web.SessionSt
 			{
 				case GlobalProperties.PageModes.Site:
 				default:
-					htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+					htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
 					// The fallback case also points the return-to-menu control at the site menu.
 					if (GlobalProperties.cPageMode != GlobalProperties.PageModes.Site)
 						rtm.PageMode = GlobalProperties.PageModes.Site;
 					break;
 				case GlobalProperties.PageModes.Group:
-					htp.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+					htp.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
 					break;
 				case GlobalProperties.PageModes.Project:
-					htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+					htp.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
 					break;
 				case GlobalProperties.PageModes.Kiosk:
 					htp.Text = GlobalProperties.GetKioskHeaderString();

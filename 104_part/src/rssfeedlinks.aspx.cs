@@ -77,7 +77,7 @@ public class FeedLinksPage : System.Web.UI.Page
                 fm1 = FeedMode.Heartbeat_P;
                 fm2 = FeedMode.StatusChange_P;
                 fm3 = FeedMode.StatsSession_P;
-                lbl_titledetail.Text = pageModeName + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                lbl_titledetail.Text = pageModeName + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
 
                 break;
             case GlobalProperties.PageModes.Site:
@@ -88,7 +88,7 @@ public class FeedLinksPage : System.Web.UI.Page
                 fm1 = FeedMode.Heartbeat_S;
                 fm2 = FeedMode.StatusChange_S;
                 fm3 = FeedMode.StatsSession_S;
-                lbl_titledetail.Text = pageModeName + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                lbl_titledetail.Text = pageModeName + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
 
                 break;
             case GlobalProperties.PageModes.Group:
@@ -99,7 +99,7 @@ public class FeedLinksPage : System.Web.UI.Page
                 fm1 = FeedMode.Heartbeat_G;
                 fm2 = FeedMode.StatusChange_G;
                 fm3 = FeedMode.StatsSession_G;
-                lbl_titledetail.Text = pageModeName + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+                lbl_titledetail.Text = pageModeName + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
 
                 break;
             default:

@@ -80,7 +80,7 @@ public class server_cmd_mgmt : System.Web.UI.Page, System.Web.SessionState.IRequ
 			switch (GlobalProperties.cPageMode)
 			{
 				case GlobalProperties.PageModes.Site:
-					this.htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+					this.htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
 
 					// Site, group and project modes only push new commands, so the list is hidden
 					// and the add form stays open with no cancel.
@@ -94,7 +94,7 @@ public class server_cmd_mgmt : System.Web.UI.Page, System.Web.SessionState.IRequ
 					lornetix k = (lornetix)this.Master;
 					k.SwitchleftNav_group();
 
-					this.htp.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+					this.htp.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
 
 					this.pnlCommandList.Visible = false;
 					this.pnlAddNew.Visible = true;
@@ -103,7 +103,7 @@ public class server_cmd_mgmt : System.Web.UI.Page, System.Web.SessionState.IRequ
 					break;
 
 				case GlobalProperties.PageModes.Project:
-					this.htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+					this.htp.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
 
 					this.pnlCommandList.Visible = false;
 					this.pnlAddNew.Visible = true;

@@ -82,7 +82,7 @@ public partial class ServerActivityReport : System.Web.UI.Page
                 string kioskDesc = null;
                 if (serverlib.Kiosks.UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID, ref kioskName, ref unitName, ref kioskDesc))
                 {
-                    Ctrl_headertextpanel1.Text = "<b>Kiosk: </b>" + kioskName + "<b> | Unit: </b>" + unitName + "<div class='desc'><b>Description: </b>" + ((kioskDesc.Length > 0) ? kioskDesc : "...") + "</div>";
+                    Ctrl_headertextpanel1.Text = "<b>Kiosk: </b>" + HttpUtility.HtmlEncode(kioskName) + "<b> | Unit: </b>" + HttpUtility.HtmlEncode(unitName) + "<div class='desc'><b>Description: </b>" + ((kioskDesc.Length > 0) ? HttpUtility.HtmlEncode(kioskDesc) : "...") + "</div>";
                 }
                 else
                 {
@@ -90,13 +90,13 @@ public partial class ServerActivityReport : System.Web.UI.Page
                 }
                 break;
             case GlobalProperties.PageModes.Project:
-                Ctrl_headertextpanel1.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                Ctrl_headertextpanel1.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
                 break;
             case GlobalProperties.PageModes.Site:
-                Ctrl_headertextpanel1.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                Ctrl_headertextpanel1.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                 break;
             case GlobalProperties.PageModes.Group:
-                Ctrl_headertextpanel1.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+                Ctrl_headertextpanel1.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
                 break;
         }
         Ctrl_headertextpanel1.Visible = (!String.IsNullOrEmpty(Ctrl_headertextpanel1.Text));

@@ -114,12 +114,12 @@ public partial class sessionstats : System.Web.UI.Page
             case GlobalProperties.PageModes.Project:
                 ddfeedMode = serverlib.Feeds.FeedMode.StatsSession_P;
                 requestid = GlobalProperties.cProjectID;
-                htp.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                htp.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
                 break;
             case GlobalProperties.PageModes.Site:
                 ddfeedMode = serverlib.Feeds.FeedMode.StatsSession_S;
                 requestid = GlobalProperties.cSiteID;
-                htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                 break;
             case GlobalProperties.PageModes.Group:
                 // In group mode the master page must be of type lornetix, or this cast throws.
@@ -127,7 +127,7 @@ public partial class sessionstats : System.Web.UI.Page
                 mymaster.SwitchleftNav_group();
                 ddfeedMode = serverlib.Feeds.FeedMode.StatsSession_G;
                 requestid = GlobalProperties.cGroupID;
-                htp.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+                htp.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
                 break;
         }
         // The feed id is built from the selected entity, the user and the feed mode, so each link
@@ -229,19 +229,19 @@ public partial class sessionstats : System.Web.UI.Page
         switch (GlobalProperties.cPageMode)
         {
             case GlobalProperties.PageModes.Site:
-                this.lblSummaryHead.Text = "Site Summary :: " + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                this.lblSummaryHead.Text = "Site Summary :: " + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                 this.pnlMultiKiosk.Visible = true;
                 break;
             case GlobalProperties.PageModes.Group:
-                this.lblSummaryHead.Text = "Group Summary :: " + serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID);
+                this.lblSummaryHead.Text = "Group Summary :: " + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID(GlobalProperties.cGroupID));
                 this.pnlMultiKiosk.Visible = true;
                 break;
             case GlobalProperties.PageModes.Project:
-                this.lblSummaryHead.Text = "Project Summary :: " + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID);
+                this.lblSummaryHead.Text = "Project Summary :: " + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(GlobalProperties.cProjectID));
                 this.pnlMultiKiosk.Visible = true;
                 break;
             case GlobalProperties.PageModes.Kiosk:
-                this.lblSummaryHead.Text = "Kiosk Summary :: " + serverlib.Kiosks.UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID);
+                this.lblSummaryHead.Text = "Kiosk Summary :: " + HttpUtility.HtmlEncode(serverlib.Kiosks.UtilityFunctions.GetKioskNameFromID(GlobalProperties.cSelectedKioskID));
                 this.pnlMultiKiosk.Visible = false;
                 break;
         }

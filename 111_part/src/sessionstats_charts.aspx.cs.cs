@@ -107,7 +107,7 @@ public partial class sessionstats_charts : System.Web.UI.Page
                         htp1.Visible = true;
                         // The count here always passes false, so it may differ from the kiosk set
                         // that GetKIDS charts when ShowInactive is set.
-                        htp1.Text = "<p>Project: " + ProjectName + "</p>"
+                        htp1.Text = "<p>Project: " + HttpUtility.HtmlEncode(ProjectName) + "</p>"
                             + "<p>Active Kiosks: " + serverlib.Projects.UtilityFunctions.GetKioskIdsForProjId(GlobalProperties.cProjectID, false).Length + "</p>";
                     }
                     else
@@ -123,7 +123,7 @@ public partial class sessionstats_charts : System.Web.UI.Page
                     if (SiteName != null)
                     {
                         htp1.Visible = true;
-                        htp1.Text = "<p>Site: " + SiteName + "</p>"
+                        htp1.Text = "<p>Site: " + HttpUtility.HtmlEncode(SiteName) + "</p>"
                             + "<p>Active Kiosks: " + serverlib.Sites.UtilityFunctions.GetKioskIdsForSiteId(GlobalProperties.cSiteID, false).Length + "</p>";
                     }
                     else
@@ -140,7 +140,7 @@ public partial class sessionstats_charts : System.Web.UI.Page
                     if (GroupName != null)
                     {
                         htp1.Visible = true;
-                        htp1.Text = "<p>Group: " + GroupName + "</p>" +
+                        htp1.Text = "<p>Group: " + HttpUtility.HtmlEncode(GroupName) + "</p>" +
                             "<p>Active Kiosks: " + serverlib.Groups.UtilityFunctions.GetKioskIdsForGroupId(GlobalProperties.cGroupID, false).Length + "</p>";
                     }
                     else

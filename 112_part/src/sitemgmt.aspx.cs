@@ -178,7 +178,7 @@ public partial class Sites : System.Web.UI.Page
         // text in ViewState.
         if (!IsPostBack)
         {
-            htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+            htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
         }
     }
 

@@ -146,7 +146,7 @@ public class sitesettings : System.Web.UI.Page
 
             if (Request["createnew"] != "true")
             {
-                htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
             }
 
             SysConfig conf = new SysConfig();

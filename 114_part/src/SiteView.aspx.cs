@@ -41,7 +41,7 @@ public class m_SiteView : Page
         if (!IsPostBack)
         {
             string siteName = serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID, GlobalProperties.cDBConn);
-            Master.TopBannerTitle = string.Format("Site: '{0}'", siteName);
+            Master.TopBannerTitle = string.Format("Site: '{0}'", Server.HtmlEncode(siteName));
 
             BindStatusOverview();
             BindProjectList();

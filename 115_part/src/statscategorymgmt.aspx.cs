@@ -74,7 +74,7 @@ public partial class StatsCategoryMgmt : System.Web.UI.Page {
         {
             //Set startup conditions
             htpHeaderText.Text = "<div class='desc'>Manage stats categories for kiosks in a site.</div>";
-            htpHeaderText.Text += "<b>Site:</b> " + UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+            htpHeaderText.Text += "<b>Site:</b> " + HttpUtility.HtmlEncode(UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
             BindRuleList();
         }
     }

@@ -118,7 +118,7 @@ public partial class syscmdconfig : System.Web.UI.Page
         if (!IsPostBack)
         {
             this.GridLabel.Text = "<h2>Modify custom commands available to be issued to kiosks.</h2>";
-            htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+            htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
             BindCommandList();
         }
     }

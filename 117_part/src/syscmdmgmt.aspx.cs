@@ -76,8 +76,8 @@ public class SystemCommandPage : System.Web.UI.Page
                     // delete from.
                     btnDelSelFiles.Visible = false;
 
-                    HeaderTextPanel.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(
-                                         GlobalProperties.cSiteID);
+                    HeaderTextPanel.Text = "<b>Site: </b>" + Server.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(
+                                         GlobalProperties.cSiteID));
                     break;
 
                 case GlobalProperties.PageModes.Group:
@@ -88,8 +88,8 @@ public class SystemCommandPage : System.Web.UI.Page
                     lb_returntogrpmenu.Visible = true;
                     btnDelSelFiles.Visible = false;
 
-                    HeaderTextPanel.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions.GetGroupNameFromID
-                                         (GlobalProperties.cGroupID);
+                    HeaderTextPanel.Text = "<b>Group: </b>" + Server.HtmlEncode(serverlib.Groups.UtilityFunctions.GetGroupNameFromID
+                                         (GlobalProperties.cGroupID));
                     break;
 
                 case GlobalProperties.PageModes.Project:
@@ -97,8 +97,8 @@ public class SystemCommandPage : System.Web.UI.Page
                     lb_returntoprojmenu.Visible = true;
                     btnDelSelFiles.Visible = false;
 
-                    HeaderTextPanel.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions.GetProjectNameFromID(
-                                         GlobalProperties.cProjectID);
+                    HeaderTextPanel.Text = "<b>Project: </b>" + Server.HtmlEncode(serverlib.Projects.UtilityFunctions.GetProjectNameFromID(
+                                         GlobalProperties.cProjectID));
                     break;
 
                 case GlobalProperties.PageModes.Kiosk:

@@ -89,7 +89,7 @@ public partial class pagesprinted_charts : System.Web.UI.Page
                         this.htp1.Visible = true;
                         // This count passes false where GetKIDS passes ShowInactive, so the header
                         // figure can differ from the kiosks in the chart.
-                        htp1.Text = "<p>Project: " + projName + "</p>" +
+                        htp1.Text = "<p>Project: " + Server.HtmlEncode(projName) + "</p>" +
                                     "<p>Active Kiosks: " + serverlib.Projects.UtilityFunctions.GetKioskIdsForProjId(GlobalProperties.cProjectID, false).Length + "</p>";
                     }
                     else
@@ -103,7 +103,7 @@ public partial class pagesprinted_charts : System.Web.UI.Page
                     if (siteName != null)
                     {
                         this.htp1.Visible = true;
-                        htp1.Text = "<p>Site: " + siteName + "</p>" +
+                        htp1.Text = "<p>Site: " + Server.HtmlEncode(siteName) + "</p>" +
                                     "<p>Active Kiosks: " + serverlib.Sites.UtilityFunctions.GetKioskIdsForSiteId(GlobalProperties.cSiteID, false).Length + "</p>";
                     }
                     else
@@ -120,7 +120,7 @@ public partial class pagesprinted_charts : System.Web.UI.Page
                     if (grpName != null)
                     {
                         this.htp1.Visible = true;
-                        htp1.Text = "<p>Group: " + grpName + "</p>" +
+                        htp1.Text = "<p>Group: " + Server.HtmlEncode(grpName) + "</p>" +
                                     "<p>Active Kiosks: " + serverlib.Groups.UtilityFunctions.GetKioskIdsForGroupId(GlobalProperties.cGroupID, false).Length + "</p>";
                     }
                     else
