@@ -210,11 +210,10 @@ public partial class Addons_lwpop_ProofOfPlayRpt2 : System.Web.UI.Page
     {
         GridView gv = sender as GridView;
         // DataSource is not kept across postbacks, so a sort request that arrives without freshly
-        // bound data is cancelled.
+        // bound data binds the grid's hour again before the view is sorted.
         if (gv.DataSource == null)
         {
-            e.Cancel = true;
-            return;
+            BindGrid(gv, Convert.ToDateTime(((HiddenField)gv.NamingContainer.FindControl("hfValue")).Value));
         }
 
         DataView dv = gv.DataSource as DataView;
