@@ -100,10 +100,11 @@ namespace Infragistics.Web.UI.GridControls
 		protected override void LoadClientCollections(object[] data)
 		{
 			// This will be the columnSettings
-			var dic = data[0] as Dictionary<string, object>;
+			var dic = (data != null && data.Length > 0) ? data[0] as Dictionary<string, object> : null;
 
 			// data[0] must be a dictionary from column key to that column's client property array.
-			// A null dictionary throws here.
+			// A null dictionary loads nothing.
+			if (dic != null)
 			foreach (KeyValuePair<string, object> pair in dic)
 			{
 				// Keys with no matching column setting are skipped without an error.

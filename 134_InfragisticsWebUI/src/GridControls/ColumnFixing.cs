@@ -1884,7 +1884,8 @@ namespace Infragistics.Web.UI.GridControls
 		{
 			// data[0] maps column keys to client property arrays. A setting is created for any key
 			// not yet present.
-			Dictionary<string, object> columnDictionary = data[0] as Dictionary<string, object>;
+			Dictionary<string, object> columnDictionary = (data != null && data.Length > 0) ? data[0] as Dictionary<string, object> : null;
+			if (columnDictionary != null)
 			foreach (KeyValuePair<string, object> colElementPair in columnDictionary)
 			{
 				ColumnFixingSetting colPropCollection = ColumnSettings[colElementPair.Key];
@@ -1908,8 +1909,8 @@ namespace Infragistics.Web.UI.GridControls
 		protected override void LoadClientCollectionsTransactionList(object[] collections)
 		{
 			base.LoadClientCollectionsTransactionList(collections);
-			Dictionary<string, object> columnTrasactions =
-				collections[0] as Dictionary<string, object>;
+			Dictionary<string, object> columnTrasactions = (collections != null && collections.Length > 0) ?
+				collections[0] as Dictionary<string, object> : null;
 			if (columnTrasactions != null && columnTrasactions.Count > 0)
 			{
 				foreach (KeyValuePair<string, object> transaction in columnTrasactions)

@@ -265,8 +265,13 @@ namespace Infragistics.Web.UI.GridControls
         /// <param name="collections"></param>
         protected override void LoadClientCollections(object[] collections)
         {
-            // A null dictionary or an empty array would throw here.
+            if (collections == null || collections.Length == 0)
+                return;
+
+            // It may be null if no settings were sent.
             Dictionary<string, object> columnResizes = collections[0] as Dictionary<string, object>;
+            if (columnResizes == null)
+                return;
 
             foreach (var entry in columnResizes)
             {
@@ -293,9 +298,9 @@ namespace Infragistics.Web.UI.GridControls
         protected override void LoadClientCollectionsTransactionList(object[] collections)
         {
             base.LoadClientCollectionsTransactionList(collections);
+            if (collections == null || collections.Length == 0)
+                return;
 
-            // Unlike the moving behavior, this does not check for a null or empty array, so
-            // collections[0] throws in that case.
             Dictionary<string, object> columnResizeds = collections[0] as Dictionary<string, object>;
             // The dictionary may be null if no settings are being changed.
             if (columnResizeds != null && columnResizeds.Count > 0)
@@ -305,7 +310,7 @@ namespace Infragistics.Web.UI.GridControls
                     object[] item = (object[])entry.Value;
 
                     // Get the Setting object for the column, if any.
-                    ColumnResizeSetting setting = this._columnResizeSettings[(string)item[TransactionColumnKeyIndex]];
+                    ColumnResizeSetting setting = this.ColumnSettings[(string)item[TransactionColumnKeyIndex]];
 
                     // If no Setting object exists for that column, create it.
                     if (setting == null)

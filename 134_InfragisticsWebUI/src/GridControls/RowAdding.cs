@@ -472,7 +472,8 @@ namespace Infragistics.Web.UI.GridControls
 		{
 			// data[0] is expected to map column keys to serialized settings; columns with no
 			// matching setting are skipped.
-			Dictionary<string, object> columns = data[0] as Dictionary<string, object>;
+			Dictionary<string, object> columns = ( data != null && data.Length > 0 ) ? data[0] as Dictionary<string, object> : null;
+			if ( columns != null )
 			foreach ( KeyValuePair<string, object> pair in columns )
 			{
 				RowAddingColumnSetting setting = this.ColumnSettings[pair.Key];

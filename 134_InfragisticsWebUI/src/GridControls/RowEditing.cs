@@ -699,10 +699,11 @@ namespace Infragistics.Web.UI.GridControls
         /// Loads client collections
         /// </summary>
         protected override void LoadClientCollections( object[] collections ) {
-            // Only collections[0] is read, as a dictionary keyed by column key. If the cast fails
-            // and dic is null, the foreach throws.
-            Dictionary<string, object> dic = collections[0] as Dictionary<string, object>;
+            // Only collections[0] is read, as a dictionary keyed by column key. A missing or null
+            // entry loads nothing.
+            Dictionary<string, object> dic = ( collections != null && collections.Length > 0 ) ? collections[0] as Dictionary<string, object> : null;
             RowEditingClientBinding binding;
+            if( dic != null )
             foreach( KeyValuePair<string, object> pair in dic ) {
                 binding = this.ClientBindings[pair.Key];
                 if( binding != null ) {

@@ -725,7 +725,8 @@ namespace Infragistics.Web.UI.GridControls
 		{
 			// The first element maps column keys to setting state; settings missing for a key are
 			// created and added.
-			Dictionary<string, object> settings = data[0] as Dictionary<string, object>;
+			Dictionary<string, object> settings = (data != null && data.Length > 0) ? data[0] as Dictionary<string, object> : null;
+			if (settings != null)
 			foreach (KeyValuePair<string, object> pair in settings)
 			{
 				SortingColumnSetting setting = this.ColumnSettings[pair.Key];

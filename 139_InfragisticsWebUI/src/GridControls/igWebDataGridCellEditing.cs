@@ -926,8 +926,9 @@ namespace Infragistics.Web.UI.GridControls
 
         protected override void LoadClientCollections(object[] data)
         {
-            // data[0] must hold a dictionary keyed by column key; a null there throws in the loop.
-            System.Collections.Generic.Dictionary<string, object> columnStates = data[0] as System.Collections.Generic.Dictionary<string, object>;
+            // data[0] holds a dictionary keyed by column key; a missing or null one loads nothing.
+            System.Collections.Generic.Dictionary<string, object> columnStates = (data != null && data.Length > 0) ? data[0] as System.Collections.Generic.Dictionary<string, object> : null;
+            if (columnStates != null)
             foreach (System.Collections.Generic.KeyValuePair<string, object> entry in columnStates)
             {
                 // Keys with no matching column setting are skipped, so client state for removed
