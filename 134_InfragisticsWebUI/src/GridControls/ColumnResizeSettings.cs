@@ -84,8 +84,9 @@ namespace Infragistics.Web.UI.GridControls
         /// <param name="item">The ColumnResizeSettings to insert into the collection.</param>
         public void Insert(int index, ColumnResizeSetting item)
         {
-            // Unlike Add, Insert does not mark the collection dirty.
             base.InternalInsert(index, (ICollectionObject)item);
+            if (this.IsTrackingViewState)
+                this.SetDirty();
         }
         #endregion Insert
 

@@ -67,6 +67,10 @@ namespace Infragistics.Web.UI.GridControls
         public void Insert( int index, EditingColumnSetting item )
         {
             base.InternalInsert( index, item );
+            if ( ( ( IStateManager )this ).IsTrackingViewState )
+            {
+                SetDirty();
+            }
         }
 
         /// <summary>

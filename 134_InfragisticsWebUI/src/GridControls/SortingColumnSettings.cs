@@ -50,6 +50,11 @@ namespace Infragistics.Web.UI.GridControls
         public void Insert( int index, SortingColumnSetting item )
         {
             base.InternalInsert( index, item );
+
+            if ( ( ( IStateManager )this ).IsTrackingViewState )
+            {
+                SetDirty();
+            }
         }
 
         /// <summary>

@@ -100,6 +100,11 @@ namespace Infragistics.Web.UI.GridControls
 			// down one before the insert.
 			DeleteColumnFilterIfExists(item);
             base.InternalInsert( index, item );
+
+			if (((IStateManager)this).IsTrackingViewState)
+			{
+				this.SetDirty();
+			}
         }
 
         /// <summary>
@@ -437,6 +442,11 @@ namespace Infragistics.Web.UI.GridControls
         {
             // Inserts without any duplicate-key check.
             base.InternalInsert(index, item);
+
+			if (((IStateManager)this).IsTrackingViewState)
+			{
+                this.SetDirty();
+			}
         }
 
         /// <summary>
