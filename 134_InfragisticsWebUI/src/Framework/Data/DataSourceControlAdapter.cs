@@ -238,11 +238,11 @@ namespace Infragistics.Web.UI.Framework.Data
 				this.SetRecords( new FilterableRecordsCollection( this ) );
 				return;
 			}
-			if ( this.Records != null && this.Records != null )
+			if ( this.Records != null && this.Records.GetType() == typeof( DataRecordCollection ) )
                 return;
 
-            // Reached only when no records collection exists yet; an existing collection of any
-            // type is reused.
+            // Reached when no plain records collection exists yet; a filterable one left from an
+            // earlier filtered select is replaced.
             this.SetRecords( new DataRecordCollection( this ) );
         }
 

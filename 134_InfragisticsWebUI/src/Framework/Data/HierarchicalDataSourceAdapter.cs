@@ -152,7 +152,7 @@ namespace Infragistics.Web.UI.Framework.Data
 				this.SetRecords( new FilterableRecordsCollection( this ) );
 				return;
 			}
-			if ( this.Records != null && this.Records != null )
+			if ( this.Records != null && this.Records.GetType() == typeof( DataRecordCollection ) )
                 return;
 
             this.SetRecords( new DataRecordCollection( this ) );
