@@ -1005,6 +1005,7 @@ namespace serverlib.Users.Roles
 						"add sites to a site collection.");
 				}
 			}
+			catch(TokenPermissionException){throw;}
 			catch{}
 
 			//Find it.
@@ -1124,6 +1125,7 @@ namespace serverlib.Users.Roles
 						"add groups to a group collection.");
 				}
 			}
+			catch(TokenPermissionException){throw;}
 			catch{}
 			//Find it.
 			int i = IndexOf(GrpToAddorUpdate.GroupID);
