@@ -92,6 +92,46 @@ namespace Tests.CreateDatabase
         }
 
         [Fact]
+        public void UpgradeTo441MarksEachKiosksFailuresByItsOwnThreshold()
+        {
+            const string db = "createdb_test_441";
+            Drop(db);
+            var (rc, _) = Tool("create", db, CreatedDatabase.User, CreatedDatabase.Pass, "config=" + ConfUpTo(4, 4, 0));
+            Assert.Equal(0, rc);
+            // Two kiosks with 5 missed heartbeats each (failure type 1); the first alerts at 3, the
+            // second at 10.
+            int[] kiosks = new int[2];
+            using (var dbc = Connect(db))
+            {
+                Func<string, object[], int> exec = (sql, args) =>
+                {
+                    using (var cmd = new OdbcCommand(sql, dbc))
+                    {
+                        foreach (object a in args) cmd.Parameters.AddWithValue("p" + cmd.Parameters.Count, a);
+                        cmd.ExecuteNonQuery();
+                    }
+                    using (var cmd = new OdbcCommand("SELECT LAST_INSERT_ID()", dbc))
+                        return Convert.ToInt32(cmd.ExecuteScalar());
+                };
+                int project = exec("INSERT INTO tbl_project (Project) VALUES ('p441')", new object[0]);
+                for (int i = 0; i < 2; i++)
+                {
+                    kiosks[i] = exec("INSERT INTO tbl_kiosk (kiosk_name, unit_name, project_ID) VALUES (?, 'u1', ?)", new object[] { "k441-" + i, project });
+                    exec("INSERT INTO tbl_failalert_kiosk (kiosk_id, failtype_id, occur_count) VALUES (?, 1, ?)", new object[] { kiosks[i], i == 0 ? 3 : 10 });
+                    int hist = exec("INSERT INTO tbl_status_hist (kiosk_id, severity_level, status_timestamp) VALUES (?, 1, NOW())", new object[] { kiosks[i] });
+                    exec("INSERT INTO tbl_status_hist_det (statushist_id, failtype_id, fail_count) VALUES (?, 1, 5)", new object[] { hist });
+                }
+            }
+
+            var (rc2, _) = Tool("upgrade", db, CreatedDatabase.User, CreatedDatabase.Pass, "config=" + ConfUpTo(4, 4, 1));
+            Assert.Equal(0, rc2);
+            Assert.Equal("4.4.1", DSVersion(db));
+            foreach (int i in new[] { 0, 1 })
+                Assert.Equal(i == 0 ? 1L : 0L, Count("SELECT d.triggered FROM `" + db + "`.tbl_status_hist_det d INNER JOIN `" + db + "`.tbl_status_hist h ON d.statushist_id = h.statushist_id WHERE h.kiosk_id = ?", kiosks[i]));
+            Drop(db);
+        }
+
+        [Fact]
         public void FailedModuleShowsItsErrorAndLeavesRetry()
         {
             // An existing login (the administrator's) with another password than the settings hold.

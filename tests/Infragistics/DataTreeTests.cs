@@ -22,6 +22,11 @@ namespace Tests.Infragistics
             Assert.Equal("Servers", nodes.FindNodeByText("Servers").Text);
             Assert.Same(kiosks, lobby.ParentItem);
             Assert.Equal("Kiosks/Lobby", lobby.GetFullPath("/"));
+
+            // such a node has no tree whose active node a collapse could hide
+            kiosks.Expanded = true;
+            kiosks.Expanded = false;
+            Assert.False(kiosks.Expanded);
         }
 
         [Fact]

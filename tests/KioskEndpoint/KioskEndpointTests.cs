@@ -58,11 +58,13 @@ namespace Tests.KioskEndpoint
         public void FirstHeartbeatRegistersTheKioskWithItsHeartbeat()
         {
             string kiosk = NewKiosk();
+            // a client of version 80000 or later sends last_page_time as DateTime ticks, here with no time_zone_bias
             Ok(Send(kiosk, "mon_kiosk_heartbeat", "HB@heartbeat_interval=15", "HB@CPU_idle=93", "HB@memory_used=2048000", "HB@client_version=80100",
+                "HB@last_page_URL=http://shop.example/a", "HB@last_page_time=" + DateTime.UtcNow.AddMinutes(-3).Ticks,
                 "HB/DRV/D@l=C:;f=104857600", "HB/MD/DV@n=Receipt printer;s=4;t=1", "HB/WMI/I@c=Win32_BIOS;p=Version;v=1.2"));
 
             int kid = Convert.ToInt32(Db("SELECT kiosk_id FROM tbl_kiosk WHERE kiosk_name = ? AND unit_name = 'U1' AND platform_id = 100 AND last_hb_server_ts IS NOT NULL", kiosk));
-            Assert.Equal(1L, Count("SELECT COUNT(*) FROM tbl_heartbeat WHERE kiosk_id = ? AND heartbeat_interval = 15 AND CPU_idle = 93 AND memory_used = 2000 AND drive_1 = 'C:'", kid));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM tbl_heartbeat WHERE kiosk_id = ? AND heartbeat_interval = 15 AND CPU_idle = 93 AND memory_used = 2000 AND drive_1 = 'C:' AND last_page_URL = 'http://shop.example/a'", kid));
             Assert.Equal(1L, Count("SELECT COUNT(*) FROM tbl_heartbeat_mon_devices d INNER JOIN tbl_heartbeat h ON d.heartbeat_id = h.heartbeat_id WHERE h.kiosk_id = ? AND d.device_status = 4", kid));
             Assert.Equal(1L, Count("SELECT COUNT(*) FROM tbl_heartbeat_addlinfo a INNER JOIN tbl_heartbeat h ON a.heartbeat_id = h.heartbeat_id WHERE h.kiosk_id = ? AND a.value = '1.2'", kid));
             // 100 MB free on C: and a low-paper printer count as failures

@@ -127,13 +127,14 @@ namespace Tests.Service
                 ReleaseDetId = Exec(dbc, "INSERT INTO tbl_release_det (ID, Filename) VALUES (?, 'content.bin')", ReleaseId);
                 Exec(dbc, "INSERT INTO tbl_chksum_queue (release_det_id, local_file_path) VALUES (?, ?)", ReleaseDetId, file);
 
-                // A statistics ACL of the site moved to another category: shop pages stay, others leave.
+                // A statistics ACL of the site moved to another category: shop pages stay, others leave,
+                // also those of a host whose name only contains the shop's domain.
                 int oldCat = OldCat = Exec(dbc, "INSERT INTO tbl_kiosk_stats_category (stats_cat_name) VALUES (?)", name + "-old");
                 NewCat = Exec(dbc, "INSERT INTO tbl_kiosk_stats_category (stats_cat_name) VALUES (?)", name + "-new");
                 AclId = Exec(dbc, "INSERT INTO tbl_kiosk_stats_cat_acl_main (stats_cat_id, acl_type, acl_update_guid, process_acl_guid) VALUES (?, 1, 'g2', 'g1')", NewCat);
                 Exec(dbc, "INSERT INTO tbl_kiosk_stats_cat_acl_site (acl_id, site_id) VALUES (?, ?)", AclId, SiteId);
                 Exec(dbc, "INSERT INTO tbl_kiosk_stats_cat_acl_dom (acl_id, dom_name, dom_type, sort) VALUES (?, 'shop.example', 0, 0)", AclId);
-                foreach (string url in new[] { "http://shop.example/a", "http://other.example/b" })
+                foreach (string url in new[] { "http://shop.example/a", "http://other.example/b", "http://myshop.example/c" })
                 {
                     int det = Exec(dbc, "INSERT INTO tbl_kiosk_stats_det (kiosk_id, session_guid, mdb_id, screen_timestamp, screen_url) VALUES (?, ?, ?, ?, ?)", KioskId, name, url.Length, utc.AddHours(-1), url);
                     Exec(dbc, "INSERT INTO tbl_kiosk_stats_det_cat (kiosk_stats_det_id, stats_cat_id, acl_id) VALUES (?, ?, ?)", det, oldCat, AclId);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -88,7 +89,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void ARetailerIsCreatedWithItsAddressAndFoundAgainAfterAReload()
+        public void ARetailerIsCreatedWithItsAddressAndFoundAgainAfterAReloadAndItsLastLocationIsDeleted()
         {
             var b = FromSiteMenu("tabSiteTools", "Business Management");
             b.Press("kbtnCreateBusiness");
@@ -112,6 +113,23 @@ namespace Tests.Web
                 Assert.Contains("<option selected=\"selected\" value=\"IL\">Illinois</option>", b.Html);
                 Assert.Matches("<input[^>]*id=\"[^\"]*chkRetailer\"[^>]*checked=\"checked\"", b.Html);
                 Assert.DoesNotMatch("<input[^>]*id=\"[^\"]*chkVendor\"[^>]*checked=\"checked\"", b.Html);
+
+                // A location added on the Locations tab and deleted there again leaves the tab empty.
+                b.Post(NoFields, eventTarget: b.NameOf("ktabLocations_LinkButton1"));
+                b.Press("kbtnCreateLocation");
+                b.Press("kbtnSave", new Dictionary<string, string>
+                {
+                    { b.NameOf("txtDesc"), "Kiosk corner" }, { b.NameOf("txtAddr1"), "9 Mill Lane" }, { b.NameOf("txtCity"), "Ogdenville" },
+                    { b.NameOf("txtPostalCode"), "62566" }, { b.NameOf("ddlState"), "OH" },
+                });
+                Assert.Contains("Manage Details of Location: 9 Mill Lane, Ogdenville, OH", b.Html);
+                Assert.Equal(HttpStatusCode.OK, b.Open("Addons/BusinessManagement/BusinessDetail.aspx?lBusId=" + bus));
+                b.Post(NoFields, eventTarget: b.NameOf("ktabLocations_LinkButton1"));
+                Assert.Equal("9 Mill Lane", b.Rows("gvRetailLocations").Single()[1]);
+                b.Press("kbtnLocSave", new Dictionary<string, string> { { b.NameOf("hdnChangeLocRows"), b.RowOf("gvRetailLocations", ">9 Mill Lane<") + ";" } });
+                Assert.Equal("0", ConsoleSite.Sql("SELECT COUNT(*) FROM tStore WHERE lBusId = ?", bus));
+                Assert.Empty(b.Rows("gvRetailLocations"));
+                Assert.DoesNotContain("9 Mill Lane", b.Html);
 
                 b.Open("Addons/BusinessManagement/BusMgmt.aspx");
                 b.Post(NoFields, eventTarget: b.NameOf("ktabRetailers_LinkButton1"));
@@ -143,8 +161,11 @@ namespace Tests.Web
                 string state = b.NameOf("ddlState");
                 b.Press("kbtnSave", fields);
                 Assert.Contains("Must select a state for this business.", b.Html);
+                // Return brings the location's details back as they were typed.
+                b.Press("kbtnReturnError");
+                Assert.DoesNotContain("Must select a state for this business.", b.Html);
+                Assert.Equal("2 Station Rd", b.Value("txtAddr1"));
                 fields[state] = "OH";
-                b.Post(NoFields, eventTarget: b.NameOf("ktabLocDetail_LinkButton1"));
                 b.Press("kbtnSave", fields);
                 Assert.Contains("Manage Details of Location: 2 Station Rd, Shelbyville, OH", b.Html);
 
@@ -230,7 +251,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void AContentDistributionGroupGetsAKioskAndLosesItAgain()
+        public void AContentDistributionGroupWithTheKiosksProjectGetsTheKioskAndLosesItAgain()
         {
             string kiosk = KioskExample.NewName();
             KioskExample.Register(kiosk);
@@ -244,6 +265,14 @@ namespace Tests.Web
             string manage = b.Url;
             Assert.Contains("GID=", manage);
 
+            // The kiosk example's kiosks are in the project Unassigned; with the project in the
+            // group, the kiosk picker still offers the kiosk.
+            b.Post(NoFields, eventTarget: b.NameOf("ktabProjects_LinkButton1"));
+            b.Post(NoFields, b.NameOf("btnAddProj"));
+            string project = b.PickerBox("Unassigned");
+            Assert.True(project != null, "No Unassigned in the project picker");
+            b.Post(new Dictionary<string, string> { { project, "on" } }, b.NameOf("btnAddSelectedProj"));
+            Assert.Contains("<td>Unassigned</td>", b.Html);
             AddKioskToGroup(b, kiosk);
             b.Post(NoFields, b.NameOf("btnSave"));
             Assert.Equal("/addons/lwcontentdistributionaddon/grouplist.aspx", b.Page);

@@ -167,7 +167,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void ContentManagementAndTheMissedHeartbeatReportOpenAtTheLevelOfTheMenuThatLinksThem()
+        public void ContentManagementAndTheMissedHeartbeatAndAppLogReportsOpenAtTheLevelOfTheMenuThatLinksThem()
         {
             string kiosk = KioskExample.NewName("c");
             int id = KioskExample.Register(kiosk);
@@ -194,6 +194,14 @@ namespace Tests.Web
                 b.Post(None, eventTarget: b.NameOf("tab_Grpmgmt"));
                 Assert.Equal(HttpStatusCode.OK, b.Click("LB_ContentManagement"));
                 Assert.Contains("<b>Group: </b>" + group, b.Html);
+
+                // The group has no kiosks: its application log report opens without entries.
+                b.Open("groupview.aspx?resettab=true");
+                b.Post(None, eventTarget: b.NameOf("tab_reports"));
+                Assert.Equal(HttpStatusCode.OK, b.Click("LB_AppLogReport"));
+                Assert.Equal("/applogreport.aspx", b.Page);
+                Assert.Contains("<b>Group: </b>" + group, b.Html);
+                Assert.Empty(b.Rows("gvData"));
             }
             finally
             {

@@ -81,7 +81,8 @@ namespace Tests.Web
         /// <summary>
         /// A mail address set on the site's notifications for missed heartbeats gets the LORNETIX
         /// service's mail (scripts/service.sh, its SMTP log) once a kiosk registered through the
-        /// kiosk example has missed its heartbeats.
+        /// kiosk example has missed its heartbeats. The address typed again in capitals is added
+        /// beside it, and the page still opens.
         /// </summary>
         [Fact]
         public void ASiteNotificationMailsTheAddressWhenAKioskMissesItsHeartbeats()
@@ -101,6 +102,16 @@ namespace Tests.Web
             string log = Path.Combine(Environment.GetEnvironmentVariable("DORMERO_RUN") ?? Path.Combine(ServiceRun.Top, ".run"), "service", "smtp.log");
             try
             {
+                // The address typed again in capitals is added beside it, and the page opens again.
+                b = FromSiteMenu("tabSiteTools", "LB_SiteNotifications", "kiosknotifications.aspx");
+                b.Post(new Dictionary<string, string> { { b.NameOf("ddlSelectAddr"), "0" } }, b.NameOf("btnSelectAddr"));
+                b.Post(new Dictionary<string, string> { { b.NameOf("txtEmailAddr"), address.ToUpperInvariant() }, { b.NameOf("chkMissedHB"), "on" } }, b.NameOf("btnAddRule"));
+                Assert.Contains("Currently Editing " + address.ToUpperInvariant(), b.Html);
+                b.Post(None, b.NameOf("btnSaveAddr"));
+                Assert.Contains(">" + address + "</option>", b.Html);
+                b = FromSiteMenu("tabSiteTools", "LB_SiteNotifications", "kiosknotifications.aspx");
+                Assert.Contains(">" + address + "</option>", b.Html);
+
                 // The site's mail goes through the SMTP server scripts/service.sh starts.
                 b = FromSiteMenu("tabSiteTools", "LB_SiteSettings", "sitesettings.aspx");
                 var f = b.Fields();
@@ -121,7 +132,7 @@ namespace Tests.Web
             {
                 ServiceRun.Bash("bash scripts/service.sh stop");
                 ConsoleSite.Sql("UPDATE tbl_site SET site_smtp_server = NULLIF(?, ''), site_smtp_port = NULLIF(?, ''), site_from_email = NULLIF(?, '') WHERE site_id = ?", smtp[0], smtp[1], smtp[2], site);
-                const string ofAddress = "SELECT e.email_site_id FROM tbl_email_site e JOIN tbl_email_address a ON a.email_address_id = e.email_address_id WHERE a.email_address = ?";
+                const string ofAddress = "SELECT e.email_site_id FROM tbl_email_site e JOIN tbl_email_address a ON a.email_address_id = e.email_address_id WHERE LOWER(a.email_address) = ?";
                 ConsoleSite.Sql("DELETE FROM tbl_emailrules_site WHERE email_site_id IN (" + ofAddress + ")", address);
                 ConsoleSite.Sql("DELETE FROM tbl_email_site WHERE email_site_id IN (SELECT email_site_id FROM (" + ofAddress + ") AS t)", address);
             }

@@ -37,10 +37,12 @@ namespace Tests.Web
                 "S@session_end_ts=" + ReportsTests.Filetime(beginUtc.AddMinutes(pages.Length)), "S@session_duration=" + (pages.Length * 60), "S@client_version=600"));
             for (int i = 0; i < pages.Length; i++)
             {
+                // "url|title|category", and "|prints" for a page printed from
                 string[] page = pages[i].Split('|');
-                Assert.StartsWith("OK", KioskExample.Send(kiosk, "stat_save_detail", "S@stats_det_id=" + (i + 1), "S@session_guid=" + guid,
+                Assert.StartsWith("OK", KioskExample.Send(kiosk, "stat_save_detail", new[] { "S@stats_det_id=" + (i + 1), "S@session_guid=" + guid,
                     "S@screen_timestamp=" + ReportsTests.Filetime(beginUtc.AddMinutes(i)), "S@screen_url=" + page[0], "S@screen_title=" + page[1],
-                    "S@screen_category=" + page[2], "S@time_on_page=60", "S@screen_level=" + i, "S@client_version=600"));
+                    "S@screen_category=" + page[2], "S@time_on_page=60", "S@screen_level=" + i, "S@client_version=600" }
+                    .Concat(page.Skip(3).Select(prints => "S@print_count=" + prints)).ToArray()));
             }
         }
 
@@ -234,7 +236,7 @@ namespace Tests.Web
             WithCategories((maps, shops) => ReportsTests.WithKiosk((kiosk, kid) =>
             {
                 Session(kiosk, Past.AddHours(10), "http://kiosk/home|Home|" + maps, "http://kiosk/maps|Floor plan|" + maps, "http://kiosk/shop|Shop|" + shops);
-                Session(kiosk, Past.AddHours(11), "http://kiosk/home|Home|" + maps, "http://kiosk/shop|Shop|" + shops, "http://kiosk/admin|Service|NO_DISPLAY");
+                Session(kiosk, Past.AddHours(11), "http://kiosk/home|Home|" + maps + "|2", "http://kiosk/shop|Shop|" + shops, "http://kiosk/admin|Service|NO_DISPLAY");
 
                 var b = ReportsTests.OpenFromSiteMenu(_site, "LB_PageStats", "pagestats.aspx");
                 string mapsId = b.OptionValue("ddlCategory", maps), shopsId = b.OptionValue("ddlCategory", shops);
@@ -245,6 +247,8 @@ namespace Tests.Web
                 b.Submit("btnViewReport", OnPastDay("ddlCategory", ""));
                 var rows = b.Rows("gvPageStats");
                 Assert.Equal(new[] { "Floor plan 1 20.0%", "Home 2 40.0%", "Shop 2 40.0%" }, rows.Take(3).Select(r => string.Join(" ", r.Skip(1).Take(3))).OrderBy(r => r));
+                // A page printed from on one visit only is still one row, with the prints of both.
+                Assert.Equal("2", rows.Single(r => r[1] == "Home")[4]);
                 Assert.Equal(new[] { "Tot:", "", "5", "" }, rows[3].Take(4));
                 Assert.Equal("300", rows[3][7]);
 

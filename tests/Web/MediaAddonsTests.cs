@@ -13,7 +13,7 @@ namespace Tests.Web
     /// menu with its media upload, the ad and playlist pages it opens (MediaManagement) and the
     /// proof-of-play reports (lwpop). Each test has its own media folder (site/&lt;name&gt;/Content, as
     /// the installer makes the site's), made the Default Site's URL base path through the site
-    /// settings page, and its own vendor, who owns its media and ads.
+    /// settings page, and its own vendor, who owns its media and, unless another is picked, its ads.
     /// </summary>
     [Collection("web console")]
     public class MediaAddonsTests : IDisposable
@@ -26,6 +26,7 @@ namespace Tests.Web
         private readonly string _settingsBefore;
         private readonly string _vendorName = KioskExample.NewName("vendor");
         private long _vendor;
+        private long _otherVendor;
         private long _playlist;
 
         public MediaAddonsTests(ConsoleSite site)
@@ -42,12 +43,16 @@ namespace Tests.Web
             ConsoleSite.Sql("DELETE FROM tCatGroup WHERE lCatId = ?", _playlist);
             ConsoleSite.Sql("DELETE FROM tCatProd WHERE lCatId = ?", _playlist);
             ConsoleSite.Sql("DELETE FROM tCat WHERE lCatId = ?", _playlist);
-            if (_vendor > 0)
+            long[] vendors = new[] { _vendor, _otherVendor }.Where(v => v > 0).ToArray();
+            foreach (long vendor in vendors)
             {
                 foreach (string table in new[] { "tAdPlayLogMsg", "tCatProd", "tAd" })
-                    ConsoleSite.Sql("DELETE FROM " + table + " WHERE lProdId IN (SELECT lProdId FROM tProd WHERE lBusId = ?)", _vendor);
-                ConsoleSite.Sql("DELETE FROM tCopy WHERE lBusId = ?", _vendor);
-                AddonsTests.RemoveBusiness(_vendor);
+                    ConsoleSite.Sql("DELETE FROM " + table + " WHERE lProdId IN (SELECT lProdId FROM tProd WHERE lBusId = ?)", vendor);
+            }
+            foreach (long vendor in vendors)
+            {
+                ConsoleSite.Sql("DELETE FROM tCopy WHERE lBusId = ?", vendor);
+                AddonsTests.RemoveBusiness(vendor);
             }
             ConsoleSite.Sql("DELETE FROM tResourceServer WHERE vcUrl LIKE ?", "%/" + _folder);
             Directory.Delete(Path.Combine(ConsoleSite.Top, "site", _folder), true);
@@ -61,14 +66,7 @@ namespace Tests.Web
         {
             var b = new Browser(_site);
             b.SignIn("admin", "admin");
-            AddonsTests.FromSiteMenu(b, "tabSiteTools", "Business Management");
-            b.Press("kbtnCreateBusiness");
-            b.Press("kbtnDetailSave", new Dictionary<string, string>
-            {
-                { b.NameOf("txtBusName"), _vendorName }, { b.NameOf("ddlState"), "IL" }, { b.NameOf("chkVendor"), "on" },
-            });
-            Assert.Contains("Business detail save successfully.", b.Html);
-            _vendor = long.Parse(Regex.Match(b.Html, "id=\"[^\"]*lblBusId\">(\\d+)<").Groups[1].Value);
+            _vendor = NewVendor(b, _vendorName);
 
             b.SiteMenu("tabSiteTools");
             Assert.Equal(HttpStatusCode.OK, b.Click("LB_SiteSettings"));
@@ -81,6 +79,19 @@ namespace Tests.Web
             AddonsTests.FromSiteMenu(b, "tabSiteTools", "Media Management");
             Assert.Equal("/addons/lwplaylistmgmtaddon/mediamgmt.aspx", b.Page);
             return b;
+        }
+
+        /// <summary>Creates a vendor through business management, from the site menu; returns its id.</summary>
+        static long NewVendor(Browser b, string name)
+        {
+            AddonsTests.FromSiteMenu(b, "tabSiteTools", "Business Management");
+            b.Press("kbtnCreateBusiness");
+            b.Press("kbtnDetailSave", new Dictionary<string, string>
+            {
+                { b.NameOf("txtBusName"), name }, { b.NameOf("ddlState"), "IL" }, { b.NameOf("chkVendor"), "on" },
+            });
+            Assert.Contains("Business detail save successfully.", b.Html);
+            return long.Parse(Regex.Match(b.Html, "id=\"[^\"]*lblBusId\">(\\d+)<").Groups[1].Value);
         }
 
         /// <summary>Uploads the file into the Content folder from Media Management's media tab as the vendor's image; returns its copy id.</summary>
@@ -103,9 +114,10 @@ namespace Tests.Web
 
         /// <summary>
         /// Makes an ad of the copy from Media Management's ads tab: the file in the ad page's folder
-        /// tree, its row in the media list, the ad's details. Returns the ad's id from the ads tab.
+        /// tree, its row in the media list, the ad's details. The owner the page offers is the
+        /// vendor, who owns the media; another can be picked. Returns the ad's id from the ads tab.
         /// </summary>
-        long NewAd(Browser b, string file, long copy, string description)
+        long NewAd(Browser b, string file, long copy, string description, long owner = 0)
         {
             b.Post(NoFields, eventTarget: b.NameOf("ktabAds_LinkButton1"));
             b.Press("kbtnCreateNewAd");
@@ -114,6 +126,9 @@ namespace Tests.Web
             Assert.Equal(HttpStatusCode.OK, b.FollowMatch("window.location=&#39;(AdCreate\\.aspx\\?[^&]*&amp;id=new&amp;newId=" + copy + ")&#39;"));
             Assert.Equal("/" + _folder + "/Content/" + file, b.Value("txtFilePath"));
             var f = b.Fields();
+            Assert.Equal(_vendor.ToString(), f[b.NameOf("ddlOwner")]);
+            if (owner != 0)
+                f[b.NameOf("ddlOwner")] = owner.ToString();
             f[b.NameOf("txtDescription")] = description;
             f[b.NameOf("txtDuration")] = "15";
             f[b.NameOf("chkLoggingEnabled")] = "on";
@@ -132,12 +147,15 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void TwoAdsAreMadeOfUploadedMediaAndOneAdsTextIsEdited()
+        public void TwoAdsAreMadeOfUploadedMediaForTheOwnersPickedAndOneAdsTextIsEdited()
         {
+            string otherName = KioskExample.NewName("vendor");
+            _otherVendor = NewVendor(_site.Admin(), otherName);
             var b = MediaManagement();
             long copy1 = Upload(b, "spring.png"), copy2 = Upload(b, "summer.png");
             Assert.NotEqual(copy1, copy2);
-            long ad1 = NewAd(b, "spring.png", copy1, "Spring sale"), ad2 = NewAd(b, "summer.png", copy2, "Summer sale");
+            // The summer ad is given to another vendor than the one who owns its media.
+            long ad1 = NewAd(b, "spring.png", copy1, "Spring sale"), ad2 = NewAd(b, "summer.png", copy2, "Summer sale", _otherVendor);
 
             string spring = "/" + _folder + "/Content/spring.png", summer = "/" + _folder + "/Content/summer.png";
             SelectRow(b, "gvAds", spring);
@@ -151,7 +169,7 @@ namespace Tests.Web
             AddonsTests.FromSiteMenu(b, "tabSiteTools", "Media Management");
             b.Post(NoFields, eventTarget: b.NameOf("ktabAds_LinkButton1"));
             Assert.Equal(new[] { ad1.ToString(), "Spring sale: two for one", spring, _vendorName, "15" }, b.Row("gvAds", spring));
-            Assert.Equal(new[] { ad2.ToString(), "Summer sale", summer, _vendorName, "15" }, b.Row("gvAds", summer));
+            Assert.Equal(new[] { ad2.ToString(), "Summer sale", summer, otherName, "15" }, b.Row("gvAds", summer));
         }
 
         [Fact]
@@ -222,7 +240,7 @@ namespace Tests.Web
         /// counts by ad, device and hour in tAdPlayLogMsg.
         /// </summary>
         [Fact]
-        public void PlaysOfBothAdsByTheKioskAreCountedOnBothProofOfPlayReports()
+        public void PlaysOfBothAdsByTheKioskAreCountedOnBothProofOfPlayReportsAndSortedByTheClickedColumn()
         {
             int kiosk = KioskExample.Register(KioskExample.NewName());
             var b = MediaManagement();
@@ -230,7 +248,7 @@ namespace Tests.Web
             long ad2 = NewAd(b, "summer.png", Upload(b, "summer.png"), "Summer sale");
             string device = ConsoleSite.Sql("SELECT device_id FROM tbl_kiosk WHERE kiosk_id = ?", kiosk);
             DateTime one = DateTime.Today.AddHours(1), two = DateTime.Today.AddHours(2);
-            foreach (var play in new[] { Tuple.Create(ad1, one, 3), Tuple.Create(ad1, two, 4), Tuple.Create(ad2, one, 5) })
+            foreach (var play in new[] { Tuple.Create(ad1, one, 6), Tuple.Create(ad1, two, 1), Tuple.Create(ad2, one, 5) })
                 ConsoleSite.Sql("INSERT INTO tAdPlayLogMsg (lDeviceId, lProdId, dtEntryDT, lOccurCount) VALUES (?, ?, ?, ?)", device, play.Item1, play.Item2, play.Item3);
             string spring = "/" + _folder + "/Content/spring.png", summer = "/" + _folder + "/Content/summer.png";
 
@@ -242,16 +260,27 @@ namespace Tests.Web
             Assert.Equal("5", b.Row("gvRpt1", summer)[2]);
             b.Submit("btnViewReport", "ddlBusiness", _vendor.ToString());
             Assert.Equal(new[] { spring + "|7", summer + "|5" }, b.Rows("gvRpt1").Select(r => r[1] + "|" + r[2]));
+            // A header click sorts the report by its column.
+            b.PostForm(new Dictionary<string, string> { { b.NameOf("ddlBusiness"), _vendor.ToString() } },
+                b.Href("__doPostBack\\(&#39;([^&]*gvRpt1)&#39;,&#39;Sort\\$PlayCount"), "Sort$PlayCount");
+            Assert.Equal(new[] { summer + "|5", spring + "|7" }, b.Rows("gvRpt1").Select(r => r[1] + "|" + r[2]));
 
             AddonsTests.FromSiteMenu(b, "tabSiteTools", "Media Management");
             b.Post(NoFields, eventTarget: b.NameOf("ktabReports_LinkButton1"));
             Assert.Equal(HttpStatusCode.OK, b.Click("LB_ProofOfPlayReport2"));
             Assert.Equal("/addons/lwpop/proofofplayrpt2.aspx", b.Page);
             Func<DateTime, string> hour = dt => Regex.Match(b.Html, "(?s)<h3>" + dt.ToString("yyyy-MM-dd HH:mm") + "</h3>(.*?)(<h3>|$)").Groups[1].Value;
-            Assert.Matches("<td>" + spring + "</td><td>3</td>", hour(one));
+            Assert.Matches("<td>" + spring + "</td><td>6</td>", hour(one));
             Assert.Matches("<td>" + summer + "</td><td>5</td>", hour(one));
-            Assert.Matches("<td>" + spring + "</td><td>4</td>", hour(two));
+            Assert.Matches("<td>" + spring + "</td><td>1</td>", hour(two));
             Assert.DoesNotContain(summer, hour(two));
+
+            // A header click sorts an hour by its column; the hour 01:00 is the repeater's second item (ctl01).
+            b.Submit("btnViewReport", "ddlBusiness", _vendor.ToString());
+            Assert.Equal(new[] { spring + "|6", summer + "|5" }, b.Rows("ctl01_gvReport").Select(r => r[1] + "|" + r[2]));
+            b.PostForm(new Dictionary<string, string> { { b.NameOf("ddlBusiness"), _vendor.ToString() } },
+                b.Href("__doPostBack\\(&#39;([^&]*ctl01\\$gvReport)&#39;,&#39;Sort\\$PlayCount"), "Sort$PlayCount");
+            Assert.Equal(new[] { summer + "|5", spring + "|6" }, b.Rows("ctl01_gvReport").Select(r => r[1] + "|" + r[2]));
         }
     }
 }

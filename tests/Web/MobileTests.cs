@@ -22,7 +22,7 @@ namespace Tests.Web
         Browser Phone() => new Browser(_site) { UserAgent = "Mozilla/5.0 (Linux; Android 13; Pixel 7) AppleWebKit/537.36 Chrome/120.0 Mobile Safari/537.36" };
 
         [Fact]
-        public void AdminSignsInSeesTheSiteListAndOpensTheDefaultSite()
+        public void AdminSignsInSeesTheSiteListAndOpensTheDefaultSiteAndAUserOfNoSiteSeesAnEmptyList()
         {
             var b = Phone();
             b.MobileSignIn("admin", "admin");
@@ -35,6 +35,26 @@ namespace Tests.Web
             Assert.Equal("/m/siteview.aspx", b.Page);
             Assert.Contains("<h1>Site: '" + KioskExample.Site + "'</h1>", b.Html);
             Assert.Contains("<span>" + ConsoleSite.Sql("SELECT MIN(Project) FROM tbl_project p INNER JOIN tbl_site s ON s.site_id = p.site_id WHERE s.site_name = ?", KioskExample.Site) + "</span>", b.Html);
+
+            // A user of no site (made in the desktop console, then taken out of the default site)
+            // sees the site list, empty.
+            string logon = KioskExample.NewName("u");
+            try
+            {
+                var d = _site.Admin();
+                UsersRolesTests.CreateUser(d, logon, "pw-" + logon);
+                Assert.Contains("alert('User saved successfully!');", d.Html);
+                ConsoleSite.Sql("DELETE FROM tbl_site_members WHERE user_id = (SELECT user_id FROM tbl_user WHERE logon = ?)", logon);
+                var user = Phone();
+                user.MobileSignIn(logon, "pw-" + logon);
+                Assert.Equal("/m/sitelist.aspx", user.Page);
+                Assert.Contains("<h1>Site List</h1>", user.Html);
+            }
+            finally
+            {
+                ConsoleSite.Sql("DELETE FROM tbl_site_members WHERE user_id = (SELECT user_id FROM tbl_user WHERE logon = ?)", logon);
+                UsersRolesTests.RemoveUser(logon);
+            }
         }
 
         [Fact]

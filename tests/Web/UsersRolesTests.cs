@@ -38,7 +38,7 @@ namespace Tests.Web
         }
 
         /// <summary>Opens the user page and saves a new active user of the default site (the page's answer stays in b.Html).</summary>
-        static void CreateUser(Browser b, string logon, string password)
+        internal static void CreateUser(Browser b, string logon, string password)
         {
             ServerMenu(b, "lnkUsers");
             b.Post(new Dictionary<string, string> { { b.NameOf("ddlUsers"), "0" } }, eventTarget: b.NameOf("btnSelectUser_l_button"));
@@ -57,7 +57,7 @@ namespace Tests.Web
             b.Post(new Dictionary<string, string> { { b.NameOf("ddlUsers"), b.OptionValue("ddlUsers", logon + " Tester") } }, eventTarget: b.NameOf("btnSelectUser_l_button"));
         }
 
-        static void RemoveUser(string logon) => ConsoleSite.Sql("DELETE FROM tbl_user WHERE logon = ?", logon);
+        internal static void RemoveUser(string logon) => ConsoleSite.Sql("DELETE FROM tbl_user WHERE logon = ?", logon);
 
         [Fact]
         public void ANewUserWithARoleOfTwoPermissionsSeesTheLinksTheyAllowAndNotTheOthers()
@@ -76,6 +76,12 @@ namespace Tests.Web
                 Assert.Equal(roleName, b.Value("txtRoleName"));
                 Assert.Equal(2, Regex.Matches(b.Html, "type=\"checkbox\"[^>]*checked=\"checked\"").Count);
                 Assert.True(b.IsChecked("Edit Site Configuration") && b.IsChecked("View Site Overview Report"));
+
+                // a server role read next shows the server permissions, which the site role hides
+                Assert.DoesNotContain("cblServerPerms", b.Html);
+                b.Post(new Dictionary<string, string> { { b.NameOf("ddlRoles"), b.OptionValue("ddlRoles", "Server Administrator") } }, eventTarget: b.NameOf("btnSelectRole_l_button"));
+                Assert.Equal("Server Administrator", b.Value("txtRoleName"));
+                Assert.Contains("cblServerPerms", b.Html);
 
                 CreateUser(b, logon, "pw-" + logon);
                 Assert.Contains("alert('User saved successfully!');", b.Html);

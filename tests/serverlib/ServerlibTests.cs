@@ -79,6 +79,34 @@ namespace Tests.Serverlib
             }
         }
 
+        /// <summary>A kiosk moved to the project its name matches ("[Auto Using Regex]") has the move in its history.</summary>
+        [Fact]
+        public void AKioskMovedByTheProjectsNamePatternHasTheMoveInItsHistory()
+        {
+            UserToken ut = Admin();
+            SiteSettings site = SiteSettings.CreateSite(ut, Unique("site"));
+            try
+            {
+                ProjectSettings from = ProjectSettings.CreateProject(ut, site.SiteID, "Unassigned");
+                string toName = Unique("lobby");
+                ProjectSettings to = ProjectSettings.CreateProject(ut, site.SiteID, toName);
+                string kioskName = Unique("lobby-k");
+                KioskSettings kiosk = KioskSettings.CreateKiosk(ut, from.ProjectID, kioskName, "U1", null);
+                using (var dbc = Db())
+                    Sql(dbc, "UPDATE tbl_project SET kiosk_name_regex = '^lobby-' WHERE Project_ID = ?", to.ProjectID);
+
+                KioskSettings.ChangeProject(ut, new[] { kiosk.KioskID }, (int?)null);
+
+                Assert.Equal(to.ProjectID, new KioskSettings(kiosk.KioskID).ProjectID);
+                using (var dbc = Db())
+                    Assert.Equal(1L, Convert.ToInt64(Sql(dbc, "SELECT COUNT(*) FROM tbl_kiosk_history WHERE kiosk_id = ? AND action = 'Move' AND new_project = ?", kiosk.KioskID, toName)));
+            }
+            finally
+            {
+                SiteSettings.DeleteSite(ut, site.SiteID, null);
+            }
+        }
+
         [Fact]
         public void UserWithoutPermissionGetsTokenPermissionException()
         {
