@@ -26,21 +26,21 @@ public partial class Addons_lwpop_ProofOfPlayRpt1 : System.Web.UI.Page
             switch (GlobalProperties.cPageMode)
             {
                 case GlobalProperties.PageModes.Kiosk:
-                    htpHeaderText.Text = "<b>Kiosk: </b>" + serverlib.Kiosks.UtilityFunctions
-                        .GetKioskNameFromID(GlobalProperties.cSelectedKioskID);
+                    htpHeaderText.Text = "<b>Kiosk: </b>" + HttpUtility.HtmlEncode(serverlib.Kiosks.UtilityFunctions
+                        .GetKioskNameFromID(GlobalProperties.cSelectedKioskID));
                     break;
                 case GlobalProperties.PageModes.Project:
-                    htpHeaderText.Text = "<b>Project: </b>" + serverlib.Projects.UtilityFunctions
-                        .GetProjectNameFromID(GlobalProperties.cProjectID);
+                    htpHeaderText.Text = "<b>Project: </b>" + HttpUtility.HtmlEncode(serverlib.Projects.UtilityFunctions
+                        .GetProjectNameFromID(GlobalProperties.cProjectID));
                     break;
                 case GlobalProperties.PageModes.Group:
-                    htpHeaderText.Text = "<b>Group: </b>" + serverlib.Groups.UtilityFunctions
-                        .GetGroupNameFromID(GlobalProperties.cGroupID);
+                    htpHeaderText.Text = "<b>Group: </b>" + HttpUtility.HtmlEncode(serverlib.Groups.UtilityFunctions
+                        .GetGroupNameFromID(GlobalProperties.cGroupID));
                     break;
                 case GlobalProperties.PageModes.Site:
                 default:
-                    htpHeaderText.Text = "<b>Site: </b>" + serverlib.Sites
-                        .UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+                    htpHeaderText.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites
+                        .UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
                     break;
             }
 
@@ -175,11 +175,10 @@ public partial class Addons_lwpop_ProofOfPlayRpt1 : System.Web.UI.Page
     protected void gvRpt1_Sorting(object sender, GridViewSortEventArgs e)
     {
         // DataSource is not kept across postbacks. A header click on a later request finds it
-        // null, so the sort is cancelled rather than dereferencing a missing view.
+        // null, so the report is bound again before the view is sorted.
         if (gvRpt1.DataSource == null)
         {
-            e.Cancel = true;
-            return;
+            BindReport();
         }
 
         DataView dv = gvRpt1.DataSource as DataView;
@@ -197,7 +196,7 @@ public partial class Addons_lwpop_ProofOfPlayRpt1 : System.Web.UI.Page
         System.Text.StringBuilder sb = new System.Text.StringBuilder(string.Empty);
 
         sb.Append("<b>Site:</b> ")
-            .Append(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID))
+            .Append(HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID)))
             .Append("<br/>")
             .Append("Show total ad plays over the period of time.");
 

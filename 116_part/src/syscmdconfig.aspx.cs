@@ -118,7 +118,7 @@ public partial class syscmdconfig : System.Web.UI.Page
         if (!IsPostBack)
         {
             this.GridLabel.Text = "<h2>Modify custom commands available to be issued to kiosks.</h2>";
-            htp.Text = "<b>Site: </b>" + serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID);
+            htp.Text = "<b>Site: </b>" + HttpUtility.HtmlEncode(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(GlobalProperties.cSiteID));
             BindCommandList();
         }
     }
@@ -326,6 +326,8 @@ public partial class syscmdconfig : System.Web.UI.Page
 
     protected void SlickUpload1_UploadComplete(object sender, Krystalware.SlickUpload.Controls.UploadStatusEventArgs e)
     {   //We're gonna store the uploaded file in /data_transfer/dormero_lornetix_syscmd
+        if (AdminLevel == UserAdminLevel.None) return;
+
         Krystalware.SlickUpload.UploadedFile upfile = (Krystalware.SlickUpload.UploadedFile)e.UploadedFiles[0];
 
         string sourceFilename = upfile.LocationInfo["fileName"].ToString();

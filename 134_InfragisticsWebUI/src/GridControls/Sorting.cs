@@ -279,8 +279,8 @@ namespace Infragistics.Web.UI.GridControls
                 {
                     lastSortedColumn = this.SortedColumns[this.SortedColumns.Count - 1].Column;
                 }
-                // Raised even when the state is empty, in which case no rebind was requested
-                // above.
+                // Raised even when the state is empty, in which case only clearing a previous sort
+                // above requested a rebind.
                 OnColumnSorted(lastSortedColumn);
 
 				//existing selections are no longer valid after sorting
@@ -725,7 +725,8 @@ namespace Infragistics.Web.UI.GridControls
 		{
 			// The first element maps column keys to setting state; settings missing for a key are
 			// created and added.
-			Dictionary<string, object> settings = data[0] as Dictionary<string, object>;
+			Dictionary<string, object> settings = (data != null && data.Length > 0) ? data[0] as Dictionary<string, object> : null;
+			if (settings != null)
 			foreach (KeyValuePair<string, object> pair in settings)
 			{
 				SortingColumnSetting setting = this.ColumnSettings[pair.Key];

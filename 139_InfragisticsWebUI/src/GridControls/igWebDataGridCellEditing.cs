@@ -654,8 +654,9 @@ namespace Infragistics.Web.UI.GridControls
             base.InitializeEditor();
             EditorControl.EnableDropDownAsChild = false;
             // The list is capped at 200 pixels so a long item list scrolls inside the grid instead
-            // of growing the page.
-            EditorControl.DropDownContainerMaxHeight = System.Web.UI.WebControls.Unit.Pixel(200);
+            // of growing the page, unless the page set its own height.
+            if (EditorControl.DropDownContainerMaxHeight.Value == 0)
+                EditorControl.DropDownContainerMaxHeight = System.Web.UI.WebControls.Unit.Pixel(200);
             EditorControl.EnableAnimations = false;
         }
 
@@ -925,8 +926,9 @@ namespace Infragistics.Web.UI.GridControls
 
         protected override void LoadClientCollections(object[] data)
         {
-            // data[0] must hold a dictionary keyed by column key; a null there throws in the loop.
-            System.Collections.Generic.Dictionary<string, object> columnStates = data[0] as System.Collections.Generic.Dictionary<string, object>;
+            // data[0] holds a dictionary keyed by column key; a missing or null one loads nothing.
+            System.Collections.Generic.Dictionary<string, object> columnStates = (data != null && data.Length > 0) ? data[0] as System.Collections.Generic.Dictionary<string, object> : null;
+            if (columnStates != null)
             foreach (System.Collections.Generic.KeyValuePair<string, object> entry in columnStates)
             {
                 // Keys with no matching column setting are skipped, so client state for removed
