@@ -642,9 +642,9 @@ namespace LORNETIX_Service
 		private void WorkLoop(IDbConnection dbc)
 		{
 			string SQLCmd = "SELECT DISTINCT kiosk_id FROM tbl_kiosk_timezone";
-			using(DataTable Taffy = CS_Utility_Lib.Database.Utils.GetDataTable(SQLCmd, this.SqlTimeout, dbc))
+			using(DataTable dtKiosks = CS_Utility_Lib.Database.Utils.GetDataTable(SQLCmd, this.SqlTimeout, dbc))
 			{
-				if(Taffy == null || Taffy.Rows.Count < 1)
+				if(dtKiosks == null || dtKiosks.Rows.Count < 1)
 				{//Nothing to do
 					return;
 				}
@@ -655,15 +655,15 @@ namespace LORNETIX_Service
 				//Keep track of how long the sql updates took
 				Stopwatch SQLTimer = Stopwatch.StartNew();
 
-				foreach(DataRow TaffyRow in Taffy.Rows)
+				foreach(DataRow drKiosk in dtKiosks.Rows)
 				{
-					if(TaffyRow["kiosk_id"] == null ||
-						TaffyRow["kiosk_id"] == DBNull.Value)
+					if(drKiosk["kiosk_id"] == null ||
+						drKiosk["kiosk_id"] == DBNull.Value)
 					{//Can't do anything
 						continue;
 					}
 
-					int KID = Convert.ToInt32(TaffyRow["kiosk_id"]);
+					int KID = Convert.ToInt32(drKiosk["kiosk_id"]);
 
 					// The budget is passed by ref so updates made inside the table loops count
 					// against the caps checked here.
@@ -829,27 +829,27 @@ namespace LORNETIX_Service
 				SQLCmd += " ORDER BY " + OrderBy;
 			}
 
-			using(DataTable Rope = CS_Utility_Lib.Database.Utils.GetDataTable(SQLCmd, this.SqlTimeout, dbc))
+			using(DataTable dt = CS_Utility_Lib.Database.Utils.GetDataTable(SQLCmd, this.SqlTimeout, dbc))
 			{
-				if(Rope == null || Rope.Rows.Count < 1)
+				if(dt == null || dt.Rows.Count < 1)
 				{//Nothing to do
 					return;
 				}
 
-				foreach(DataRow HandiWipeNodeRope in Rope.Rows)
+				foreach(DataRow dr in dt.Rows)
 				{
 					// A NULL in a source timestamp column cannot be converted, so that row is
 					// skipped and left pending.
-					if(HandiWipeNodeRope["UTC1"] == DBNull.Value ||
-						(!string.IsNullOrEmpty(Utc2) && HandiWipeNodeRope["UTC2"] == DBNull.Value))
+					if(dr["UTC1"] == DBNull.Value ||
+						(!string.IsNullOrEmpty(Utc2) && dr["UTC2"] == DBNull.Value))
 					{
 						continue;
 					}
-					DateTime ConvUTC1 = ReverseConversionDirection ? KTZ.KioskToUtc(Convert.ToDateTime(HandiWipeNodeRope["UTC1"])) : KTZ.UtcToKiosk(Convert.ToDateTime(HandiWipeNodeRope["UTC1"]));
+					DateTime ConvUTC1 = ReverseConversionDirection ? KTZ.KioskToUtc(Convert.ToDateTime(dr["UTC1"])) : KTZ.UtcToKiosk(Convert.ToDateTime(dr["UTC1"]));
 					DateTime ConvUTC2 = DateTime.MinValue;
 					if(!string.IsNullOrEmpty(Utc2))
 					{
-						ConvUTC2 = ReverseConversionDirection ? KTZ.KioskToUtc(Convert.ToDateTime(HandiWipeNodeRope["UTC2"])) : KTZ.UtcToKiosk(Convert.ToDateTime(HandiWipeNodeRope["UTC2"]));
+						ConvUTC2 = ReverseConversionDirection ? KTZ.KioskToUtc(Convert.ToDateTime(dr["UTC2"])) : KTZ.UtcToKiosk(Convert.ToDateTime(dr["UTC2"]));
 					}
 
 					SQLCmd = "UPDATE " + TblName + " SET ";
@@ -866,7 +866,7 @@ namespace LORNETIX_Service
 					}
 					// Numeric keys are used without quotes. Any other key is quoted, with embedded
 					// single quotes doubled.
-					SQLCmd += " WHERE " + PriKey + "=" + (CS_Utility_Lib.Utils.IsNumeric(HandiWipeNodeRope["ID"].ToString()) ? HandiWipeNodeRope["ID"] : "'" + HandiWipeNodeRope["ID"].ToString().Replace("'", "''") + "'");
+					SQLCmd += " WHERE " + PriKey + "=" + (CS_Utility_Lib.Utils.IsNumeric(dr["ID"].ToString()) ? dr["ID"] : "'" + dr["ID"].ToString().Replace("'", "''") + "'");
 
 					// Each row is committed in its own transaction, so a failure partway through
 					// keeps the rows that were already updated.
@@ -911,10 +911,10 @@ namespace LORNETIX_Service
 			// row, and only the first row is used.
 			string SQL = "SELECT " + (serverlib.Database.Settings.DataBaseType == serverlib.Database.LORNETIXDatabaseType.DB_MSSQL ? "TOP 1 " : string.Empty) + "* FROM tbl_kiosk_timezone WHERE kiosk_id = " + KID + " ORDER BY server_time_recvd_utc DESC" +
 				(serverlib.Database.Settings.DataBaseType == serverlib.Database.LORNETIXDatabaseType.DB_MYSQL41 ? " LIMIT 1" : string.Empty);
-			using(DataTable Taffy = CS_Utility_Lib.Database.Utils.GetDataTable(SQL, SqlTimeout, dbc))
+			using(DataTable dt = CS_Utility_Lib.Database.Utils.GetDataTable(SQL, SqlTimeout, dbc))
 			{
-				if(Taffy == null ||
-					Taffy.Rows.Count < 1)
+				if(dt == null ||
+					dt.Rows.Count < 1)
 				{
 					return null;
 				}
@@ -922,12 +922,12 @@ namespace LORNETIX_Service
 				LORNETIX_Service.TZLoop.KioskTimeZone Ret = new KioskTimeZone();
 
 				Ret.KioskID = KID;
-				Ret.KioskTimeZoneBias = Convert.ToInt32(Taffy.Rows[0]["timezone_bias"]);
-				Ret.KioskTimeZoneID = Convert.ToInt64(Taffy.Rows[0]["kiosk_timezone_id"]);
-				Ret.KioskTimeZoneSysID = Convert.ToString(Taffy.Rows[0]["timezone_sys_id"]);
-				Ret.KioskTimeZoneDispName = Convert.ToString(Taffy.Rows[0]["timezone_disp_name"]);
-				Ret.TimeZoneRecievedTime = Convert.ToDateTime(Taffy.Rows[0]["server_time_recvd_utc"]);
-				Ret.TimeZoneResolved = Convert.ToBoolean(Taffy.Rows[0]["timezone_resolved"]);
+				Ret.KioskTimeZoneBias = Convert.ToInt32(dt.Rows[0]["timezone_bias"]);
+				Ret.KioskTimeZoneID = Convert.ToInt64(dt.Rows[0]["kiosk_timezone_id"]);
+				Ret.KioskTimeZoneSysID = Convert.ToString(dt.Rows[0]["timezone_sys_id"]);
+				Ret.KioskTimeZoneDispName = Convert.ToString(dt.Rows[0]["timezone_disp_name"]);
+				Ret.TimeZoneRecievedTime = Convert.ToDateTime(dt.Rows[0]["server_time_recvd_utc"]);
+				Ret.TimeZoneResolved = Convert.ToBoolean(dt.Rows[0]["timezone_resolved"]);
 
 				if(Ret.TimeZoneResolved)
 				{//Attempt to get the timezone information if it has been resolved
