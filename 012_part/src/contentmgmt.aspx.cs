@@ -223,9 +223,9 @@ public partial class contentmgmt : System.Web.UI.Page
         bool visible = (SelectedRevId != 0 && SelectedRevId != -666);
         if (visible)
         {
-            bool isDefault = !serverlib.ContentUpdate.UtilityFunctions.IsReleaseDefault(this.SelectedRevId, GlobalProperties.cDBConn);
-            this.btnDelRev.Visible = isDefault;
-            this.lblDeleteWarn.Visible = !isDefault;
+            bool isNotDefault = !serverlib.ContentUpdate.UtilityFunctions.IsReleaseDefault(this.SelectedRevId, GlobalProperties.cDBConn);
+            this.btnDelRev.Visible = isNotDefault;
+            this.lblDeleteWarn.Visible = !isNotDefault;
         }
         else
         {
