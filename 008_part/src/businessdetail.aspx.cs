@@ -373,11 +373,11 @@ public partial class Addons_BusinessManagement_BusinessDetail : System.Web.UI.Pa
         {
             // While the grid binds, a row is created before its data key is added, so the key is
             // read from the row's data then.
-            string stype = (e.Row.DataItem != null ? DataBinder.Eval(e.Row.DataItem, gvRetailLocations.DataKeyNames[0]) : gvRetailLocations.DataKeys[LocRowIdx-1].Value).ToString();
+            string sLocId = (e.Row.DataItem != null ? DataBinder.Eval(e.Row.DataItem, gvRetailLocations.DataKeyNames[0]) : gvRetailLocations.DataKeys[LocRowIdx-1].Value).ToString();
             for (int i = 0; i < LocCheckColumn; i++)
             {
                 e.Row.Cells[i].Attributes.Add("onclick", String.Format("window.location='{0}'",
-                 String.Format("LocationDetail.aspx?lLocId={0}&lBusId={1}", stype, BusId))); 
+                 String.Format("LocationDetail.aspx?lLocId={0}&lBusId={1}", sLocId, BusId))); 
                 e.Row.Cells[i].Attributes.Add("onmouseover", "LWShowTooltip('Click here to view details about this location.', 260)");
                 e.Row.Cells[i].Attributes.Add("onmouseout", "LWHideTooltip()"); 
             }
