@@ -101,12 +101,12 @@ public class Addon
                 // value falls back to.
                 int accesslevel = Int32.MinValue;
                 if (row.Table.Columns.Contains("AccessLevel")) {
-                    string strana = row["AccessLevel"].ToString();
+                    string strAccessLevel = row["AccessLevel"].ToString();
                     // AccessLevel may be given either as a number or as a RoleAccessType name; a
                     // number outside the defined enum values is treated like no level at all.
-                    if (!Int32.TryParse(strana, out accesslevel)) {
-                        if (Enum.IsDefined(typeof(RoleAccessType), strana)) {
-                            accesslevel = (int)Enum.Parse(typeof(RoleAccessType), strana);
+                    if (!Int32.TryParse(strAccessLevel, out accesslevel)) {
+                        if (Enum.IsDefined(typeof(RoleAccessType), strAccessLevel)) {
+                            accesslevel = (int)Enum.Parse(typeof(RoleAccessType), strAccessLevel);
                         } else {
                             accesslevel = Int32.MinValue;
                         }
@@ -163,10 +163,10 @@ public class Addon
                 // step when changing either.
                 int accesslevel = Int32.MinValue;
                 if (row.Table.Columns.Contains("AccessLevel")) {
-                    string strana = row["AccessLevel"].ToString();
-                    if (!Int32.TryParse(strana, out accesslevel)) {
-                        if (Enum.IsDefined(typeof(RoleAccessType), strana)) {
-                            accesslevel = (int)Enum.Parse(typeof(RoleAccessType), strana);
+                    string strAccessLevel = row["AccessLevel"].ToString();
+                    if (!Int32.TryParse(strAccessLevel, out accesslevel)) {
+                        if (Enum.IsDefined(typeof(RoleAccessType), strAccessLevel)) {
+                            accesslevel = (int)Enum.Parse(typeof(RoleAccessType), strAccessLevel);
                         } else {
                             accesslevel = Int32.MinValue;
                         }
