@@ -45,32 +45,32 @@ public class projectsettings : System.Web.UI.Page, System.Web.SessionState.IRequ
         {
             // The mode is cached in ViewState on first read so postbacks keep it even if the query
             // string changes; only a bool stored under "anp" is trusted.
-            object __o = ViewState["anp"];
-            if (__o != null && __o.GetType() == typeof(bool))
-                return (bool)__o;
+            object stored = ViewState["anp"];
+            if (stored != null && stored.GetType() == typeof(bool))
+                return (bool)stored;
 
             // "anp" accepts an integer (any value above 0 means create, so "1" is true and "0" or
             // "-3" false) or a bool string such as "true"; missing or unparseable input means
             // edit.
-            string __s = Request.QueryString["anp"];
-            if (string.IsNullOrEmpty(__s))
+            string anp = Request.QueryString["anp"];
+            if (string.IsNullOrEmpty(anp))
             {
                 ViewState["anp"] = false;
                 return false;
             }
 
-            int __i;
-            if (int.TryParse(__s, out __i))
+            int number;
+            if (int.TryParse(anp, out number))
             {
-                ViewState["anp"] = (__i > 0);
-                return (__i > 0);
+                ViewState["anp"] = (number > 0);
+                return (number > 0);
             }
 
-            bool __b;
-            if (bool.TryParse(__s, out __b))
+            bool flag;
+            if (bool.TryParse(anp, out flag))
             {
-                ViewState["anp"] = __b;
-                return __b;
+                ViewState["anp"] = flag;
+                return flag;
             }
 
             //Default to false/editing
