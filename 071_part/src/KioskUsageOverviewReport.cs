@@ -285,9 +285,9 @@ public partial class KioskUsageOverviewReport : System.Web.UI.Page
 
         // If the stored size is not one of the listed sizes, the first listed size becomes the
         // stored size.
-        ListItem i2 = pageSizeDropDownList.Items.FindByValue(GridPageSize.ToString());
-        if (i2 != null)
-            pageSizeDropDownList.SelectedIndex = pageSizeDropDownList.Items.IndexOf(i2);
+        ListItem sizeItem = pageSizeDropDownList.Items.FindByValue(GridPageSize.ToString());
+        if (sizeItem != null)
+            pageSizeDropDownList.SelectedIndex = pageSizeDropDownList.Items.IndexOf(sizeItem);
         else
         {
             this.GridPageSize = Convert.ToInt32(pageSizeDropDownList.Items[0].Value);
