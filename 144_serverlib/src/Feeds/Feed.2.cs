@@ -164,7 +164,7 @@ namespace serverlib.Feeds
 
             // Index of the added "kid" column. It is set when the first table is cloned and tags
             // every imported row with its kiosk.
-            int __kiosk_idwtf = -1;
+            int id_kid = -1;
 
             foreach (int k in idArr)
             {
@@ -188,7 +188,7 @@ namespace serverlib.Feeds
                     // with the extra "kid" column appended after the source columns.
                     dt = tmpDT.Clone();
                     dt.Columns.Add("kid", typeof(int));
-                    __kiosk_idwtf = dt.Columns.IndexOf("kid");
+                    id_kid = dt.Columns.IndexOf("kid");
                 }
 
                 // Copy the rows
@@ -198,7 +198,7 @@ namespace serverlib.Feeds
                     dt.ImportRow(r);
                     // ImportRow appends at the end, so the last row is the one just imported and
                     // gets its kiosk id here.
-                    dt.Rows[dt.Rows.Count - 1][__kiosk_idwtf] = k;
+                    dt.Rows[dt.Rows.Count - 1][id_kid] = k;
 
                     // The check comes after the import, so up to max + 1 rows per kiosk are
                     // copied.
@@ -249,7 +249,7 @@ namespace serverlib.Feeds
             int id_scriptErrors = -1;
             int id_activeTime = -1;
 
-            int kioskId = 0;
+            int heartbeatId = 0;
             int pagesNum = 0;
             int upTimeNum = 0;
             bool bfirst = false;
@@ -271,16 +271,16 @@ namespace serverlib.Feeds
                 // up_time holds the number of missed beats.
                 if (serverlib.Database.UtilityFunctions.GetRowVal(r, id_heartbeatid) != null)
                 {
-                    kioskId = (int)r[id_heartbeatid];  
+                    heartbeatId = (int)r[id_heartbeatid];  
                     pagesNum = (int)r[id_pagesServed];
                 }
                 else
                 {
-					kioskId = -1;  
+					heartbeatId = -1;  
 				}
                 upTimeNum = (int)r[id_upTime];
                 DateTime serverTime = (DateTime)r[id_timestamp];
-                int kid = (int)r[__kiosk_idwtf];
+                int kid = (int)r[id_kid];
 
                 string nameAddon = string.Empty;
                 FeedItem nFi = new FeedItem();
@@ -292,14 +292,14 @@ namespace serverlib.Feeds
                     nameAddon = " (" + kioskTag + " | " + locationTag + ')';
                 }
 
-                if (kioskId != -1)
+                if (heartbeatId != -1)
                 {
                     nFi.head = "--" + ' ' + serverTime.ToString() + nameAddon + ' ' + "--";
-                    nFi.userData = kioskId.ToString();
+                    nFi.userData = heartbeatId.ToString();
 
                     DataTable hbDetails = serverlib.Reports.KioskHeartbeats.HeartbeatReport.GetHeartbeatDetailsDS(
                         ut,
-                        kioskId
+                        heartbeatId
                         );
 
                     if (hbDetails != null)
@@ -534,7 +534,7 @@ namespace serverlib.Feeds
             int manual_change = 0;
             string nameAddon = string.Empty;
             string strike = "--";
-            DateTime __tCurr;
+            DateTime statusTime;
 
             TableMaker itemBody = new TableMaker();
             itemBody.tagTable = tagTable;
@@ -561,10 +561,10 @@ namespace serverlib.Feeds
                     nameAddon = " (" + kioskTag + " | " + locationTag + ')';
                 }
 
-                __tCurr = (DateTime)r[timeColId];
+                statusTime = (DateTime)r[timeColId];
 
 
-                fi.head = strike + ' ' + __tCurr.ToString() + nameAddon + ' ' + strike;
+                fi.head = strike + ' ' + statusTime.ToString() + nameAddon + ' ' + strike;
                 fi.userData = r[id_statushist].ToString();
                 fi.body = cdataBegin;
 
