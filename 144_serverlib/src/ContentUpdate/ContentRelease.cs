@@ -321,23 +321,23 @@ namespace serverlib.ContentUpdate
         public static DataTable GetUpdateCommandListDT()
         {
             //build datatable to store list
-            DataTable eventList = new DataTable("UpdateCommand");
-            eventList.Columns.Add("Name", typeof(string));
-            eventList.Columns.Add("Value", typeof(int));
+            DataTable commandList = new DataTable("UpdateCommand");
+            commandList.Columns.Add("Name", typeof(string));
+            commandList.Columns.Add("Value", typeof(int));
 
             //populate datatable with update commands
             int[] ucVals = (int[])Enum.GetValues(typeof(UpdateCommand));
-            UpdateCommand themeEvent;
+            UpdateCommand updateCommand;
             DataRow dr;
             foreach (int uc in ucVals)
             {
-                themeEvent = (UpdateCommand)uc;
-                dr = eventList.NewRow();
-                dr["Name"] = GetUpdateCommandDesc(themeEvent);
+                updateCommand = (UpdateCommand)uc;
+                dr = commandList.NewRow();
+                dr["Name"] = GetUpdateCommandDesc(updateCommand);
                 dr["Value"] = uc;
-                eventList.Rows.Add(dr);
+                commandList.Rows.Add(dr);
             }
-            return eventList;
+            return commandList;
         }
         public static bool IsReleaseDefault(int id, IDbConnection dbConn)
         {
