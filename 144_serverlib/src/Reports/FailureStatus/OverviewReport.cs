@@ -51,12 +51,12 @@ namespace serverlib.Reports.FailureStatus
         {
             DataTable dt = null, dtOut = null;
             DataRow dr = null;
-            int SeverityLevel2;
+            int groupSeverityLevel;
 
             string strSQL = SQLStrings.GetOverviewSQL(ut, SiteId, fShowInActiveKiosks);
             // Seed severity that a real row is presumed not to have, so the first row always gets
             // a group header.
-            SeverityLevel2 = 7734;
+            groupSeverityLevel = 7734;
 
             dt = Utils.GetDataTable(strSQL, dbc);
 
@@ -82,7 +82,7 @@ namespace serverlib.Reports.FailureStatus
                 // Rows must be sorted by severity_level; a header row with only severity set is
                 // emitted each time the level changes, and a DBNull level makes the conversion
                 // throw.
-                if (dt.Rows[i]["severity_level"] != null && Convert.ToInt32(dt.Rows[i]["severity_level"]) != SeverityLevel2)
+                if (dt.Rows[i]["severity_level"] != null && Convert.ToInt32(dt.Rows[i]["severity_level"]) != groupSeverityLevel)
                 {
                     //Insert a header row
                     dr = dtOut.NewRow();
@@ -90,7 +90,7 @@ namespace serverlib.Reports.FailureStatus
                     dr["severity_level"] = dt.Rows[i]["severity_level"];
                     dtOut.Rows.Add(dr);
 
-                    SeverityLevel2 = Convert.ToInt32(dt.Rows[i]["severity_level"]);
+                    groupSeverityLevel = Convert.ToInt32(dt.Rows[i]["severity_level"]);
 
                     dr = null;
                 }
