@@ -252,16 +252,16 @@ namespace serverlib.Users.Roles
                 // at this point, this permission could be 'overridden' by another one
 
                 // so go and get all of its overriders
-                LORNETIXPermission[] fenlemex = this.GetEquivalentPermsLists(lornetixTemp.Perm, lornetixTemp.PermType, false);
-                foreach (LORNETIXPermission lornetixWss in fenlemex)
+                LORNETIXPermission[] overriders = this.GetEquivalentPermsLists(lornetixTemp.Perm, lornetixTemp.PermType, false);
+                foreach (LORNETIXPermission overrider in overriders)
                 {
-                    if (!outData.Contains(lornetixWss))
+                    if (!outData.Contains(overrider))
                     {
-                        outData.Add(lornetixWss);
+                        outData.Add(overrider);
                     }
                 } // foreach
 
-                fenlemex = null;
+                overriders = null;
             } // forach
 
             return (LORNETIXPermission[])outData.ToArray(typeof(LORNETIXPermission));
