@@ -492,10 +492,10 @@ internal class DataTreeBot : NavBot
       List<Pair> nodes = ( List<Pair> )p.First;
       foreach ( Pair b in nodes )
       {
-        DataTreeNode taskNode = ResolveItem( ( string )b.First ) as DataTreeNode;
-        if ( taskNode != null )
+        DataTreeNode node = ResolveItem( ( string )b.First ) as DataTreeNode;
+        if ( node != null )
         {
-          taskNode.Expanded = ( bool )b.Second;
+          node.Expanded = ( bool )b.Second;
         }
       }
     }

@@ -1606,13 +1606,13 @@ namespace Infragistics.Web.UI.GridControls
                 
                 for (int i = 0; i < this._expandingRow.RowIslands.Count; i++)
                 {
-                    ContainerGrid qualaTro = this._expandingRow.RowIslands[i];
+                    ContainerGrid rowIsland = this._expandingRow.RowIslands[i];
 
-                    qualaTro.GenerateHiddenCssClasses();
+                    rowIsland.GenerateHiddenCssClasses();
 
-                    qualaTro.IsRenderingForLoadOnDemand = true;
+                    rowIsland.IsRenderingForLoadOnDemand = true;
 
-                    string tmp = qualaTro.GetRenderHTML();
+                    string tmp = rowIsland.GetRenderHTML();
 
                     callbackObject.ReturnList.Add(tmp);
                 }

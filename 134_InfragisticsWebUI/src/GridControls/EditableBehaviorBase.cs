@@ -732,7 +732,7 @@ namespace Infragistics.Web.UI.GridControls
 		/// editor and bit 2 for the date editor, so 3 means both.
 		/// </summary>
 		internal int Flag = -1;
-		InitializeDefaultEditorsEventHandler ai;
+		InitializeDefaultEditorsEventHandler _initializeDefaultEditors;
  
 		private EventHandler _pagePreRenderComplete;
 		private EventHandler _pageLoadComplete;
@@ -752,11 +752,11 @@ namespace Infragistics.Web.UI.GridControls
 		{
 			add
 			{
-				ai += value;
+				_initializeDefaultEditors += value;
 			}
 			remove
 			{
-				ai -= value;
+				_initializeDefaultEditors -= value;
 			}
 		}
 		#endregion //Pulic Events
@@ -1038,7 +1038,7 @@ namespace Infragistics.Web.UI.GridControls
 			bool date = ( flag & 2 ) == 2;
 
 			// With both editors needed and no listener, there is nothing to hide or report.
-			bool hasLst = ( ai != null );
+			bool hasLst = ( _initializeDefaultEditors != null );
 
 			// get default editors
 			if ( num && date && !hasLst )
@@ -1078,7 +1078,7 @@ namespace Infragistics.Web.UI.GridControls
 				}
 			}
 			if ( hasLst && ( dnumEd != null || ddtEd != null ) )
-				this.ai( p, new DefaultEditorsEventArgs( dnumEd, ddtEd ) );
+				this._initializeDefaultEditors( p, new DefaultEditorsEventArgs( dnumEd, ddtEd ) );
 
 			this.Unload();
 		}
@@ -1120,7 +1120,7 @@ namespace Infragistics.Web.UI.GridControls
 			this._pageLoadComplete = null;
 			this._page = null;
 			this._grid = null;
-			this.ai = null;
+			this._initializeDefaultEditors = null;
 
 		}
 		#endregion //Unload

@@ -563,10 +563,10 @@ namespace Infragistics.Web.UI.NavigationControls
         {
             if (dtn.Selected)
                 list.Add(dtn);
-            NavItemCollection chiles = dtn.Nodes;
-            for (int ii = 0; ii < chiles.Count; ii++)
+            NavItemCollection children = dtn.Nodes;
+            for (int ii = 0; ii < children.Count; ii++)
             {
-                this.addSelectedNodes(list, (DataTreeNode)chiles.GetItem(ii));
+                this.addSelectedNodes(list, (DataTreeNode)children.GetItem(ii));
             }
         }
 

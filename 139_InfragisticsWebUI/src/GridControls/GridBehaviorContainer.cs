@@ -40,10 +40,10 @@ namespace Infragistics.Web.UI.GridControls
 			{
 				if (_this.Behaviors[i].Enabled)
 				{
-					IColumnSettings afh = _this.Behaviors[i] as IColumnSettings;
-					if (afh != null)
+					IColumnSettings columnSettingsBehavior = _this.Behaviors[i] as IColumnSettings;
+					if (columnSettingsBehavior != null)
 					{
-						afh.ColumnSettings.DetachEventHandlers();
+						columnSettingsBehavior.ColumnSettings.DetachEventHandlers();
 					}
 
 					((IGridBehavior)_this.Behaviors[i]).OnUnload();
