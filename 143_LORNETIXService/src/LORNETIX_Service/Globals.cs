@@ -65,7 +65,7 @@ namespace LORNETIX_Service
     /// <summary>
     /// The first parameter is never used; the source is always DispName.
     /// </summary>
-    internal static void LogEvent(string FuckYouMS, string Message, EventLogEntryType EntryType)
+    internal static void LogEvent(string Source, string Message, EventLogEntryType EntryType)
     {
       try
       {
