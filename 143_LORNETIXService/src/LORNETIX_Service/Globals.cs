@@ -224,11 +224,11 @@ namespace LORNETIX_Service
       // Order matters: kiosk groups and project groups are gathered first, then parents are added
       // for each of those direct groups.
       if (!GetKioskParentIds(kioskId, dbc, out siteId, out projId, out siteGroupId)) { throw new Exception("Couldn't get site id or project id."); }
-      GetGroupsGeneric(3, groupList, kioskId, dbc);
-      GetGroupsGeneric(2, groupList, projId, dbc);
-      // i is fixed at the starting count; mode 1 recurses by itself, so the parents added while
+      GetGroupsGeneric(serverlib.Groups.GroupItemType.Kiosks, groupList, kioskId, dbc);
+      GetGroupsGeneric(serverlib.Groups.GroupItemType.Projects, groupList, projId, dbc);
+      // i is fixed at the starting count; the Groups mode recurses by itself, so the parents added while
       // looping do not need another pass.
-      for (int i = groupList.Count, j = 0; j < i; j++) { GetGroupsGeneric(1, groupList, groupList[j], dbc); }
+      for (int i = groupList.Count, j = 0; j < i; j++) { GetGroupsGeneric(serverlib.Groups.GroupItemType.Groups, groupList, groupList[j], dbc); }
       // The site's own group is excluded from the result even if it was reached through the
       // hierarchy.
       groupList.Remove(siteGroupId);
@@ -236,23 +236,23 @@ namespace LORNETIX_Service
     /// <summary>
     /// Fetches the groups of a specified type for the specified ID into the specified list.
     /// </summary>
-    /// <param name="mode">The mode to fetch the groups by (KIOSK - kiosk to group ID, PROJECT - project to group ID, GROUP - group to group ID).</param>
+    /// <param name="mode">The mode to fetch the groups by (Kiosks - kiosk to group ID, Projects - project to group ID, Groups - group to group ID).</param>
     /// <param name="groupList">The list where the group data should be placed.</param>
     /// <param name="ID">The ID of the item for which its groups are being fetched.</param>
     /// <param name="dbc">The DB connection to fetch the group information.</param>
     /// <returns>Returns whether or not any data was returned from the database.</returns>
-    private static bool GetGroupsGeneric(int mode, List<int> groupList, int ID, System.Data.IDbConnection dbc)
+    private static bool GetGroupsGeneric(serverlib.Groups.GroupItemType mode, List<int> groupList, int ID, System.Data.IDbConnection dbc)
     {
       string SQLStr = null;
       switch (mode)
       {
-        case 1:
+        case serverlib.Groups.GroupItemType.Groups:
           SQLStr = "SELECT group_parent_id FROM tbl_group_group WHERE (group_child_id = " + ID.ToString() + ");";
           break;
-        case 2:
+        case serverlib.Groups.GroupItemType.Projects:
           SQLStr = "SELECT tbl_group.group_id FROM tbl_group_project INNER JOIN tbl_group ON tbl_group_project.group_id = tbl_group.group_id WHERE (project_id = " + ID.ToString() + ") ORDER BY group_name;";
           break;
-        case 3:
+        case serverlib.Groups.GroupItemType.Kiosks:
           SQLStr = "SELECT tbl_group.group_id FROM tbl_group_kiosk INNER JOIN tbl_group ON tbl_group_kiosk.group_id = tbl_group.group_id WHERE (kiosk_id = " + ID.ToString() + ") ORDER BY group_name;";
           break;
         default:
@@ -273,7 +273,7 @@ namespace LORNETIX_Service
           RetVal = true;
           // Only group-to-group lookups recurse upward; the kiosk and project lookups return
           // direct groups only.
-          if (mode == 1) { GetGroupsGeneric(1, groupList, gId, dbc); }
+          if (mode == serverlib.Groups.GroupItemType.Groups) { GetGroupsGeneric(serverlib.Groups.GroupItemType.Groups, groupList, gId, dbc); }
         }
       }
 
