@@ -168,7 +168,7 @@ namespace Tests.Web
             Match project = Regex.Match(b.Html, "__doPostBack\\(&#39;([^&]*lbProject)&#39;,&#39;&#39;\\)\">Unassigned</a>");
             Assert.True(project.Success, "No project Unassigned on the site menu");
             b.Post(None, eventTarget: project.Groups[1].Value);
-            // The project page (issue 13) links its Create Kiosk button here.
+            // The project page links its Create Kiosk button here.
             Assert.Equal(HttpStatusCode.OK, b.Open("createkiosk.aspx?mode=3"));
             Assert.Contains("<b>Project: </b>Unassigned", b.Html);
         }
