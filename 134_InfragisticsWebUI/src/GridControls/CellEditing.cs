@@ -186,13 +186,13 @@ namespace Infragistics.Web.UI.GridControls
 		/// </summary>
 		public override ColumnSettingCollection CreateColumnSettings()
 		{
-			EditingColumnSettings require = new EditingColumnSettings(this.Grid);
+			EditingColumnSettings settings = new EditingColumnSettings(this.Grid);
 			// A collection created after tracking has begun must track as well, otherwise changes
 			// made to it in this request are not saved to view state.
 			if (this.IsTrackingViewState)
-				((IStateManager)require).TrackViewState();
+				((IStateManager)settings).TrackViewState();
 
-			return require;
+			return settings;
 		}
 
 		#endregion // CreateColumnSettings

@@ -22,9 +22,9 @@ namespace Infragistics.Web.UI.LayoutControls
         public SplitterPane Add()
 		{
             // The cast throws if CreateLayoutPane returns a different pane type.
-            SplitterPane newtab = (SplitterPane)CreateLayoutPane();
-			Add(newtab);
-			return (newtab);
+            SplitterPane pane = (SplitterPane)CreateLayoutPane();
+			Add(pane);
+			return (pane);
 		}
 
 		/// <summary>
