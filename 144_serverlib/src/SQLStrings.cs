@@ -173,8 +173,8 @@ namespace serverlib
 			//
 			// Field length checks
 			//
-			if (PhoneNumber.Length > 12)
-				throw new ArgumentOutOfRangeException("PhoneNumber is too long, limit is " + 12 + " characters.");
+			if (PhoneNumber.Length > DataBaseFieldLengths.tbl_kiosk.phone_num)
+				throw new ArgumentOutOfRangeException("PhoneNumber is too long, limit is " + DataBaseFieldLengths.tbl_kiosk.phone_num + " characters.");
 
 			switch(serverlib.Database.Settings.DataBaseType)
 			{
@@ -371,8 +371,8 @@ namespace serverlib
 			//
 			// Field length checks
 			//
-			if (RoleName.Length > 50)
-				throw new ArgumentOutOfRangeException("RoleName is too long, limit is " + 50 + " characters.");
+			if (RoleName.Length > DataBaseFieldLengths.tbl_role.role_name)
+				throw new ArgumentOutOfRangeException("RoleName is too long, limit is " + DataBaseFieldLengths.tbl_role.role_name + " characters.");
 
 			// AddNewRole
 			return "INSERT INTO tbl_role (role_name, site_id) VALUES('" + RoleName + "', " + (SiteID == 0 ? "NULL" : SiteID.ToString()) + ")";
@@ -395,10 +395,10 @@ namespace serverlib
 			//
 			// Field length checks
 			//
-			if (role_name.Length > 50)
-				throw new ArgumentOutOfRangeException("role_name is too long, limit is " + 50 + " characters.");
-			if (role_longdesc.Length > 1073741823)
-				throw new ArgumentOutOfRangeException("role_longdesc is too long, limit is " + 1073741823 + " characters.");
+			if (role_name.Length > DataBaseFieldLengths.tbl_role.role_name)
+				throw new ArgumentOutOfRangeException("role_name is too long, limit is " + DataBaseFieldLengths.tbl_role.role_name + " characters.");
+			if (role_longdesc.Length > DataBaseFieldLengths.tbl_role.role_longdesc)
+				throw new ArgumentOutOfRangeException("role_longdesc is too long, limit is " + DataBaseFieldLengths.tbl_role.role_longdesc + " characters.");
 
 
 			return "UPDATE tbl_role SET role_name = '" + role_name 
@@ -576,10 +576,10 @@ namespace serverlib
 			//
 			// Field length checks
 			//
-			if (UserName.Length > 80)
-				throw new ArgumentOutOfRangeException("UserName is too long, limit is " + 80 + " characters.");
-			if (Password.Length > 20)
-				throw new ArgumentOutOfRangeException("Password is too long, limit is " + 20 + " characters.");
+			if (UserName.Length > DataBaseFieldLengths.tbl_user.logon)
+				throw new ArgumentOutOfRangeException("UserName is too long, limit is " + DataBaseFieldLengths.tbl_user.logon + " characters.");
+			if (Password.Length > DataBaseFieldLengths.tbl_user.password)
+				throw new ArgumentOutOfRangeException("Password is too long, limit is " + DataBaseFieldLengths.tbl_user.password + " characters.");
 
 			string sSalt = Guid.NewGuid().ToString();
 
@@ -609,12 +609,12 @@ namespace serverlib
 			//
 			// Field length checks
 			//
-			if (FirstName != null && FirstName.Length > 30)
-				throw new ArgumentOutOfRangeException("FirstName is too long, limit is " + 30 + " characters.");
-			if (LastName != null && LastName.Length > 30)
-				throw new ArgumentOutOfRangeException("LastName is too long, limit is " + 30 + " characters.");
-			if (EmailAddress != null && EmailAddress.Length > 80)
-				throw new ArgumentOutOfRangeException("EmailAddress is too long, limit is " + 80 + " characters.");
+			if (FirstName != null && FirstName.Length > DataBaseFieldLengths.tbl_user.first_name)
+				throw new ArgumentOutOfRangeException("FirstName is too long, limit is " + DataBaseFieldLengths.tbl_user.first_name + " characters.");
+			if (LastName != null && LastName.Length > DataBaseFieldLengths.tbl_user.last_name)
+				throw new ArgumentOutOfRangeException("LastName is too long, limit is " + DataBaseFieldLengths.tbl_user.last_name + " characters.");
+			if (EmailAddress != null && EmailAddress.Length > DataBaseFieldLengths.tbl_user.email_address)
+				throw new ArgumentOutOfRangeException("EmailAddress is too long, limit is " + DataBaseFieldLengths.tbl_user.email_address + " characters.");
 
 			return "UPDATE tbl_user SET first_name = " + (FirstName == null ? "NULL" : "'" + FirstName + "'") +
 														 ", last_name = " + (LastName == null ? "NULL" : "'" + LastName + "'") +
