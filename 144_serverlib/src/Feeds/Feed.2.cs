@@ -118,19 +118,17 @@ namespace serverlib.Feeds
 
             items = new FeedCollection();
 
-            int fMode = (int)mode;
-            
             int[] idArr = null;
             CalcDataNameAndIdArr(dataId, ref idArr);
 
-            // Mode values 1–4 are heartbeat feeds, 5–8 are status feeds and 9–12 are stats feeds,
-            // each covering kiosk, project, site and group. Any other value yields a single error
-            // item.
-            if (fMode >= 1 && fMode <= 4)
+            // The Heartbeat modes are heartbeat feeds, the StatusChange modes are status feeds and
+            // the StatsSession modes are stats feeds, each covering kiosk, project, site and group.
+            // Any other value yields a single error item.
+            if (mode >= FeedMode.Heartbeat_K && mode <= FeedMode.Heartbeat_G)
                 HeartbeatFeed(idArr);
-            else if (fMode >= 5 && fMode <= 8)
+            else if (mode >= FeedMode.StatusChange_K && mode <= FeedMode.StatusChange_G)
                 StatusFeed(idArr);
-            else if (fMode >= 9 && fMode <= 12)
+            else if (mode >= FeedMode.StatsSession_K && mode <= FeedMode.StatsSession_G)
                 StatsSessionFeed(idArr);
             else
                 AddError("Invalid id");
@@ -461,7 +459,7 @@ namespace serverlib.Feeds
                     // userData joins the count and the timestamp, so each missed entry stays
                     // distinct even though it has no heartbeat id.
                     nFi.userData = upTimeNum.ToString() + '.' + serverTime.ToString();
-                    nFi.body = "<![CDATA[<font color='red'>should have been before:</font> " +
+                    nFi.body = cdataBegin + "<font color='red'>should have been before:</font> " +
                             serverTime.ToString() + cdataEnd;
                 }
                 items.Add(nFi);
