@@ -627,7 +627,7 @@ namespace serverlib.Kiosks
         public static DataTable GetProjectKioskListDT(UserToken ut, int ProjectID, Boolean fShowInActiveKiosks, IDbConnection dbc)
         {
             DataTable dtReturn = new DataTable();
-            DataTable dtKiosks = new DataTable();
+            DataTable dtKiosks;
             string szQuery = String.Empty;
 
             dtReturn.Columns.Add("KioskID",typeof(int));
