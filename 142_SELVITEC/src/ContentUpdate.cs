@@ -596,14 +596,14 @@ namespace SELVITEC
         private static void TweakTable(ref DataTable working, String file_server, String base_path, String url_base, bool use_ssl)
         {
             String URI_Protocol = string.Empty;
-            String attention = string.Empty;
+            String urlPath = string.Empty;
 
             char[] trimChars = new char[] { '\r', '\n', ' ', '\0', '\\' };
 
             foreach (DataRow dr in working.Rows)
             {
                 URI_Protocol = string.Empty;
-                attention = string.Empty;
+                urlPath = string.Empty;
                 trimChars = new char[] { '\r', '\n', ' ', '\0', '\\' };
 
                 // Modify Windows Path
@@ -623,32 +623,32 @@ namespace SELVITEC
                 // Generate URL
                 if (dr["url"] != DBNull.Value)
                 {
-                    attention = url_base;
+                    urlPath = url_base;
                     //Append slash if needed
                     if (!url_base.EndsWith("/") && !dr["url"].ToString().StartsWith("/"))
                     {
-                        attention += "/";
+                        urlPath += "/";
                     }
 
-                    attention += dr["url"].ToString();
+                    urlPath += dr["url"].ToString();
                 }
                 else
                 {
                     // Rows without a relative url use url_old as given.
-                    attention = dr["url_old"].ToString();
+                    urlPath = dr["url_old"].ToString();
                 }
 
                 // Clean Protocol from file server if needed
                 URI_Protocol += file_server.Replace("http://", string.Empty).Replace("https://", string.Empty).Replace("ftp://", string.Empty).Replace("/", string.Empty);
 
                 //Append slash if needed
-                if (!attention.StartsWith("/") && !URI_Protocol.EndsWith("/"))
+                if (!urlPath.StartsWith("/") && !URI_Protocol.EndsWith("/"))
                 {
                     URI_Protocol += "/";
                 }
 
                 //Add URL to Protocol URL
-                URI_Protocol += attention.Replace("//", "/");
+                URI_Protocol += urlPath.Replace("//", "/");
 
                 dr["url"] = URI_Protocol;
 
@@ -717,8 +717,8 @@ namespace SELVITEC
                 // skipping that command.
                 if (!System.IO.File.Exists(SyscmdFileName))
                 {
-                    string erroReport = string.Format("Could not find file \"{0}\" for custom command \"{1}\"", SyscmdFileName, dr["syscmd_desc"]);
-                    throw new Exception(erroReport);
+                    string errorReport = string.Format("Could not find file \"{0}\" for custom command \"{1}\"", SyscmdFileName, dr["syscmd_desc"]);
+                    throw new Exception(errorReport);
                 }
 
                 var fi = new System.IO.FileInfo(SyscmdFileName);
