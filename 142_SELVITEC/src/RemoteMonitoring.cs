@@ -27,14 +27,14 @@ namespace SELVITEC
         public static void mon_kiosk_event_query()
         {
             int kioskId;
-            bool older_query = false;
+            bool isUrgent = false;
             const string msg_overrun = "Event Query failed because the xml data could not be parsed.";
             const string msg_noinfo = "Event Query failed because the recordset was empty.";
             const string msg_smallrecords = "Event Query failed because the recordset had less than the required number of columns.";
             const string msg_nokname = "Event Query failed because the recordset did not specify a kiosk name.";
             const string msg_nounitname = "Event Query failed because the recordset did not specify a unit name.";
             const string msg_invalidkioskid = "Event Query failed because an invalid kiosk id was retrieved from the database.";
-            object UrgentEvents = null;
+            object eventCount = null;
             OdbcConnection DBConn = Globals.GlobalDBConn;
 
             try
@@ -75,19 +75,19 @@ namespace SELVITEC
                 // the max_urg_evt_ column instead of max_evt_.
                 if (Globals.CurrentClientData.Columns.Contains("Urgent"))
                 {
-                    older_query = Convert.ToInt32(Globals.CurrentClientData.Rows[0]["Urgent"]) > 0;
+                    isUrgent = Convert.ToInt32(Globals.CurrentClientData.Rows[0]["Urgent"]) > 0;
                 }
                 // The column name is built from the request's Database number. A number outside
                 // 0..4 yields a null name and a malformed SELECT. That SELECT throws, and the
                 // general catch below reports the error to the kiosk.
-                UrgentEvents = Database.Utils.GetDataObject("SELECT " + evt_field_name(older_query, Convert.ToInt32(Globals.CurrentClientData.Rows[0]["Database"])) + " FROM tbl_kiosk WHERE kiosk_id = " + kioskId.ToString(), DBConn);
+                eventCount = Database.Utils.GetDataObject("SELECT " + evt_field_name(isUrgent, Convert.ToInt32(Globals.CurrentClientData.Rows[0]["Database"])) + " FROM tbl_kiosk WHERE kiosk_id = " + kioskId.ToString(), DBConn);
                 // A kiosk row with no stored count, or no row at all, is reported as zero events
                 // rather than as an error.
-                if (UrgentEvents == null || UrgentEvents == DBNull.Value)
+                if (eventCount == null || eventCount == DBNull.Value)
                 {
-                    UrgentEvents = 0;
+                    eventCount = 0;
                 }
-                EndResponse.ReturnSuccess(Convert.ToInt32((object)UrgentEvents));
+                EndResponse.ReturnSuccess(Convert.ToInt32((object)eventCount));
             }
             catch (System.Threading.ThreadAbortException err)
             {
@@ -99,7 +99,7 @@ namespace SELVITEC
             }
             finally
             {
-                UrgentEvents = null;
+                eventCount = null;
                 DBConn = null;
             }
         }
