@@ -68,22 +68,22 @@ namespace SELVITEC
 
             // Local time is best effort: any failure to look up the kiosk's time zone is treated
             // like having none, and parsing still succeeds.
-            KioskTimeZone tmKTX = null;
+            KioskTimeZone ktz = null;
             try
             {
-                tmKTX = Globals.UtilityFunctions.GetTimeZoneForKioskID(KioskID);
+                ktz = Globals.UtilityFunctions.GetTimeZoneForKioskID(KioskID);
             }
             catch(Exception)
             {
-                tmKTX = KioskTimeZone.Empty;
+                ktz = KioskTimeZone.Empty;
             }
 
             // Empty is compared by reference, so only the shared Empty instance counts as "no time
             // zone"; in that case TimeStampLocal stays null.
-            if (tmKTX == null || (object)tmKTX == (object)KioskTimeZone.Empty)
+            if (ktz == null || (object)ktz == (object)KioskTimeZone.Empty)
                 return;
 
-            _app_log_ts_local = tmKTX.UtcToKiosk(_app_log_ts_utc);
+            _app_log_ts_local = ktz.UtcToKiosk(_app_log_ts_utc);
         }
 
         #region IExecutableClientRequestData Members
