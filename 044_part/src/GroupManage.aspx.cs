@@ -484,8 +484,7 @@ public partial class Addons_LWContentDistributionAddon_GroupManage : System.Web.
 
     protected void btnAddSelectedProj_Click(object sender, EventArgs e)
     {
-        List<GroupItem> items = new List<GroupItem>();
-        items = GetCheckedItems(tvProjPicker);
+        List<GroupItem> items = GetCheckedItems(tvProjPicker);
         foreach (GroupItem item in items)
         {
             GSProjCache.AddItem(item);
@@ -552,8 +551,7 @@ public partial class Addons_LWContentDistributionAddon_GroupManage : System.Web.
 
     protected void btnAddSelectedKiosk_Click(object sender, EventArgs e)
     {
-        List<GroupItem> items = new List<GroupItem>();
-        items = GetCheckedItems(tvKioskPicker);
+        List<GroupItem> items = GetCheckedItems(tvKioskPicker);
         foreach (GroupItem item in items)
         {
             GSKioskCache.AddItem(item);

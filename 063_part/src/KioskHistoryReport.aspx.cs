@@ -163,11 +163,9 @@ public partial class KioskHistoryReport : System.Web.UI.Page
         DateTime StartDateTime = dpStartDateTimespan.Value;
         DateTime EndDateTime = dpEndDateTimespan.Value;
 
-        KioskHistoryEventType eventType = KioskHistoryEventType.None;
-
         // The drop-down values are the numeric values of KioskHistoryEventType, so a non-numeric
         // value would throw here.
-        eventType = (KioskHistoryEventType)int.Parse(ddl_event_type.SelectedValue);
+        KioskHistoryEventType eventType = (KioskHistoryEventType)int.Parse(ddl_event_type.SelectedValue);
 
         switch (GlobalProperties.cPageMode)
         {

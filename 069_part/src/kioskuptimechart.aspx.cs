@@ -384,10 +384,8 @@ public partial class KioskUptimeChart : System.Web.UI.Page
         Response.AddHeader("Content-Disposition", "attachment;filename=\"KioskUptime_" + table.ExtendedProperties["kiosk_id"] + ".csv\"");
         Response.Charset = "";
 
-        string data = string.Empty;
-       
         // The second argument is passed as true to the CSV helper.
-        data = CS_Utility_Lib.Database.Utils.DatatableToCSV(table, true);
+        string data = CS_Utility_Lib.Database.Utils.DatatableToCSV(table, true);
 
         // emit the data
         Response.Output.Write(data);

@@ -328,8 +328,7 @@ public class KioskUsageChart : System.Web.UI.Page
 		Response.AddHeader("Content-Disposition", "attachment;filename=SessionStats.csv");
 		Response.Charset = "";
 
-		string csvString = string.Empty;
-		csvString = CS_Utility_Lib.Database.Utils.DatatableToCSV(cReportData, true);
+		string csvString = CS_Utility_Lib.Database.Utils.DatatableToCSV(cReportData, true);
 
 		Response.Output.Write(csvString);
 		// Response.End stops the page so no page markup is appended to the file.

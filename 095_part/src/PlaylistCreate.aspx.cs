@@ -611,8 +611,7 @@ public partial class Addons_MediaManagement_PlaylistCreate : System.Web.UI.Page,
         bool bRemovalCarried = false;
         int index = 0;
 
-        PlaylistItemCollection myItems = new PlaylistItemCollection();
-        myItems = (PlaylistItemCollection)Cache[GetItemsCacheKey()];
+        PlaylistItemCollection myItems = (PlaylistItemCollection)Cache[GetItemsCacheKey()];
 
         PlaylistItemCollection newMyItems = new PlaylistItemCollection();
 
@@ -681,8 +680,7 @@ public partial class Addons_MediaManagement_PlaylistCreate : System.Web.UI.Page,
         bool bRemovalCarried = false;
         int index = 0;
 
-        PlaylistItemCollection myItems = new PlaylistItemCollection();
-        myItems = (PlaylistItemCollection)Cache[GetItemsCacheKey()];
+        PlaylistItemCollection myItems = (PlaylistItemCollection)Cache[GetItemsCacheKey()];
 
         PlaylistItemCollection newMyItems = new PlaylistItemCollection();
         // The last item cannot move down, so the list is left unchanged.

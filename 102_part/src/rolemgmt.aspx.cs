@@ -129,14 +129,12 @@ public class rolemgmt : System.Web.UI.Page
 
     private void BindPermsLists()
     {
-        int RepColumns = 1;
-
         cblServerPerms.Items.Clear();
         cblServerPerms.DataSource = UtilityFunctions.GetPermissionsFromTypeDT(RoleAccessType.Server);
         cblServerPerms.DataBind();
         // One column per five permissions, clamped to between one and two. For example, 4 items
         // give 0, raised to 1; 12 give 2; 30 give 6, cut to 2.
-        RepColumns = Convert.ToInt32(Math.Truncate((decimal)cblServerPerms.Items.Count / 5));
+        int RepColumns = Convert.ToInt32(Math.Truncate((decimal)cblServerPerms.Items.Count / 5));
         if (RepColumns < 1) RepColumns = 1; if (RepColumns > 2) RepColumns = 2;
         cblServerPerms.RepeatColumns = RepColumns;
 
