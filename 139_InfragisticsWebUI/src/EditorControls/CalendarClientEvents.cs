@@ -104,7 +104,7 @@ namespace Infragistics.Web.UI.EditorControls
 		[LocalizedDescription("LD_CalendarClientEvents_VisibleMonthChanging")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
         [Infragistics.Web.UI.Framework.ClientSideEventArguments("sender", "Infragistics.Web.UI.WebMonthCalendar", "eventArgs", "Infragistics.Web.UI.VisibleMonthChangingEventArgs")]
         [Infragistics.Web.UI.Framework.SwitchToDesignView(true)]
         public string VisibleMonthChanging
@@ -127,7 +127,7 @@ namespace Infragistics.Web.UI.EditorControls
 		[LocalizedDescription("LD_CalendarClientEvents_VisibleMonthChanged")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
         [Infragistics.Web.UI.Framework.ClientSideEventArguments("sender", "Infragistics.Web.UI.WebMonthCalendar", "eventArgs", "Infragistics.Web.UI.VisibleMonthChangedEventArgs")]
         [Infragistics.Web.UI.Framework.SwitchToDesignView(true)]
 		public string VisibleMonthChanged
@@ -149,7 +149,7 @@ namespace Infragistics.Web.UI.EditorControls
 		[LocalizedDescription("LD_CalendarClientEvents_SelectionChanging")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
         [Infragistics.Web.UI.Framework.ClientSideEventArguments("sender", "Infragistics.Web.UI.WebMonthCalendar", "eventArgs", "Infragistics.Web.UI.CalendarSelectionChangingEventArgs")]
         [Infragistics.Web.UI.Framework.SwitchToDesignView(true)]
 		public string SelectionChanging
@@ -172,7 +172,7 @@ namespace Infragistics.Web.UI.EditorControls
 		[LocalizedDescription("LD_CalendarClientEvents_SelectionChanged")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
         [Infragistics.Web.UI.Framework.ClientSideEventArguments("sender", "Infragistics.Web.UI.WebMonthCalendar", "eventArgs", "Infragistics.Web.UI.CalendarSelectionChangedEventArgs")]
         [Infragistics.Web.UI.Framework.SwitchToDesignView(true)]
 		public string SelectionChanged
@@ -195,7 +195,7 @@ namespace Infragistics.Web.UI.EditorControls
 		[LocalizedDescription("LD_CalendarClientEvents_RenderDay")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
         [Infragistics.Web.UI.Framework.ClientSideEventArguments("sender", "Infragistics.Web.UI.WebMonthCalendar", "eventArgs", "Infragistics.Web.UI.CalendarRenderDayEventArgs")]
         [Infragistics.Web.UI.Framework.SwitchToDesignView(true)]
         public string RenderDay
@@ -218,7 +218,7 @@ namespace Infragistics.Web.UI.EditorControls
 		[LocalizedDescription("LD_CalendarClientEvents_MouseDown")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
         [Infragistics.Web.UI.Framework.ClientSideEventArguments("sender", "Infragistics.Web.UI.WebMonthCalendar", "eventArgs", "Infragistics.Web.UI.CancelEventArgs")]
         [Infragistics.Web.UI.Framework.SwitchToDesignView(true)]
         public string MouseDown
@@ -236,7 +236,7 @@ namespace Infragistics.Web.UI.EditorControls
 		[LocalizedDescription("LD_CalendarClientEvents_MouseOver")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
         [Infragistics.Web.UI.Framework.ClientSideEventArguments("sender", "Infragistics.Web.UI.WebMonthCalendar", "eventArgs", "Infragistics.Web.UI.EventArgs")]
         [Infragistics.Web.UI.Framework.SwitchToDesignView(true)]
         public string MouseOver
@@ -254,7 +254,7 @@ namespace Infragistics.Web.UI.EditorControls
 		[LocalizedDescription("LD_CalendarClientEvents_MouseOut")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
         [Infragistics.Web.UI.Framework.ClientSideEventArguments("sender", "Infragistics.Web.UI.WebMonthCalendar", "eventArgs", "Infragistics.Web.UI.EventArgs")]
         [Infragistics.Web.UI.Framework.SwitchToDesignView(true)]
         public string MouseOut
@@ -272,7 +272,7 @@ namespace Infragistics.Web.UI.EditorControls
         [LocalizedDescription("LD_CalendarClientEvents_KeyDown")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
         [Infragistics.Web.UI.Framework.ClientSideEventArguments("sender", "Infragistics.Web.UI.WebMonthCalendar", "eventArgs", "Infragistics.Web.UI.CancelEventArgs")]
         [Infragistics.Web.UI.Framework.SwitchToDesignView(true)]
 		public string KeyDown
@@ -290,7 +290,7 @@ namespace Infragistics.Web.UI.EditorControls
 		[LocalizedDescription("LD_CalendarClientEvents_Focus")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
         [Infragistics.Web.UI.Framework.ClientSideEventArguments("sender", "Infragistics.Web.UI.WebMonthCalendar", "eventArgs", "Infragistics.Web.UI.EventArgs")]
         [Infragistics.Web.UI.Framework.SwitchToDesignView(true)]
         public string Focus
@@ -308,7 +308,7 @@ namespace Infragistics.Web.UI.EditorControls
 		[LocalizedDescription("LD_CalendarClientEvents_Blur")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
         [Infragistics.Web.UI.Framework.ClientSideEventArguments("sender", "Infragistics.Web.UI.WebMonthCalendar", "eventArgs", "Infragistics.Web.UI.EventArgs")]
         [Infragistics.Web.UI.Framework.SwitchToDesignView(true)]
         public string Blur
@@ -331,7 +331,7 @@ namespace Infragistics.Web.UI.EditorControls
 		[LocalizedDescription("LD_CalendarClientEvents_ListOpening")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
         [Infragistics.Web.UI.Framework.ClientSideEventArguments("sender", "Infragistics.Web.UI.WebMonthCalendar", "eventArgs", "Infragistics.Web.UI.CalendarListOpeningEventArgs")]
         [Infragistics.Web.UI.Framework.SwitchToDesignView(true)]
         public string ListOpening
@@ -349,7 +349,7 @@ namespace Infragistics.Web.UI.EditorControls
 		[LocalizedDescription("LD_CalendarClientEvents_ListOpened")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
         [Infragistics.Web.UI.Framework.ClientSideEventArguments("sender", "Infragistics.Web.UI.WebMonthCalendar", "eventArgs", "Infragistics.Web.UI.CalendarListOpenedEventArgs")]
         [Infragistics.Web.UI.Framework.SwitchToDesignView(true)]
         public string ListOpened
@@ -367,7 +367,7 @@ namespace Infragistics.Web.UI.EditorControls
 		[LocalizedDescription("LD_CalendarClientEvents_ListClosing")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
         [Infragistics.Web.UI.Framework.ClientSideEventArguments("sender", "Infragistics.Web.UI.WebMonthCalendar", "eventArgs", "Infragistics.Web.UI.CalendarListCloseEventArgs")]
         [Infragistics.Web.UI.Framework.SwitchToDesignView(true)]
         public string ListClosing
@@ -385,7 +385,7 @@ namespace Infragistics.Web.UI.EditorControls
 		[LocalizedDescription("LD_CalendarClientEvents_ListClosed")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
         [Infragistics.Web.UI.Framework.ClientSideEventArguments("sender", "Infragistics.Web.UI.WebMonthCalendar", "eventArgs", "Infragistics.Web.UI.CalendarListCloseEventArgs")]
         [Infragistics.Web.UI.Framework.SwitchToDesignView(true)]
         public string ListClosed
@@ -403,7 +403,7 @@ namespace Infragistics.Web.UI.EditorControls
         [LocalizedDescription("LD_CalendarClientEvents_ListAnimationStopped")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
         [Infragistics.Web.UI.Framework.ClientSideEventArguments("sender", "Infragistics.Web.UI.WebMonthCalendar", "eventArgs", "Infragistics.Web.UI.CalendarListAnimationStoppedEventArgs")]
         [Infragistics.Web.UI.Framework.SwitchToDesignView(true)]
         public string ListAnimationStopped

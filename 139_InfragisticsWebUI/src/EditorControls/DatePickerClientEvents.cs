@@ -47,7 +47,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebDatePicker.CalendarOpening"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebDatePicker", "eventArgs", "Infragistics.Web.UI.CancelEventArgs" )]
 		[LocalizedDescription( "LD_DatePickerClientEvents_CalendarOpening" )]
 		[DefaultValue( "" )]
@@ -71,7 +71,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebDatePicker.CalendarOpened"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebDatePicker", "eventArgs", "Infragistics.Web.UI.EventArgs" )]
 		[LocalizedDescription( "LD_DatePickerClientEvents_CalendarOpened" )]
 		[DefaultValue( "" )]
@@ -95,7 +95,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebDatePicker.CalendarClosed"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebDatePicker", "eventArgs", "Infragistics.Web.UI.TextEditorValueChangingEventArgs" )]
 		[LocalizedDescription( "LD_DatePickerClientEvents_CalendarClosed" )]
 		[DefaultValue( "" )]
@@ -119,7 +119,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebDatePicker.CalendarAnimationStopped"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebDatePicker", "eventArgs", "Infragistics.Web.UI.DatePickerAnimationStoppedEventArgs" )]
 		[LocalizedDescription( "LD_DatePickerClientEvents_CalendarAnimationStopped" )]
 		[DefaultValue( "" )]

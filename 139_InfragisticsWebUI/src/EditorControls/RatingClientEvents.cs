@@ -41,7 +41,7 @@ namespace Infragistics.Web.UI.EditorControls
         /// Design-time editor, resolved by name. The version and key must match the design assembly
         /// that is deployed.
         /// </summary>
-        private const string ClientSideEventEditorTypeName = "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb";
+        private const string ClientSideEventEditorTypeName = "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb";
 
         /// <summary>
         /// The order must follow IDs 3-10, since names are added after the base names.

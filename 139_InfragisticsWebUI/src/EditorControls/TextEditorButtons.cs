@@ -198,7 +198,7 @@ namespace Infragistics.Web.UI.EditorControls
 		[ DefaultValue( "" ) ]
 		[ NotifyParentProperty( true ) ]
 		[ LocalizedDescription("LD_TextEditor_TextEditorButtons_ListOfValues") ]
-		[ Editor( "Infragistics.Web.UI.Design.StringListWithPipesUITypeEditor,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
+		[ Editor( "Infragistics.Web.UI.Design.StringListWithPipesUITypeEditor,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
 			typeof( UITypeEditor ) ) ]
 		public string ListOfValues
 		{

@@ -75,7 +75,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">The Value Changing and ValueChanged events are different in that this is cancelable and sends the new text before it has been validated or set.</p>
 		/// <p class="body">This event is sent even if the restriction model is set to set the text directly without any validation.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebTextEditor", "eventArgs", "Infragistics.Web.UI.TextEditorValueChangingEventArgs" )]
 		[LocalizedDescription( "LD_TextEditorClientEvents_ValueChanging" )]
 		[DefaultValue( "" )]
@@ -100,7 +100,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebTextEditor.ValueChanged"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebTextEditor", "eventArgs", "Infragistics.Web.UI.TextEditorValueChangedEventArgs" )]
 		[LocalizedDescription( "LD_TextEditorClientEvents_ValueChanged" )]
 		[DefaultValue( "" )]
@@ -125,7 +125,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebTextEditor.TextChanged"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebTextEditor", "eventArgs", "Infragistics.Web.UI.TextEditorTextChangedEventArgs" )]
 		[LocalizedDescription( "LD_TextEditorClientEvents_TextChanged" )]
 		[DefaultValue( "" )]
@@ -151,7 +151,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebTextEditor.KeyDown"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebTextEditor", "eventArgs", "Infragistics.Web.UI.TextEditorKeyEventArgs" )]
 		[LocalizedDescription( "LD_TextEditorClientEvents_KeyDown" )]
 		[DefaultValue( "" )]
@@ -176,7 +176,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebTextEditor.KeyPress"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebTextEditor", "eventArgs", "Infragistics.Web.UI.TextEditorKeyPressEventArgs" )]
 		[LocalizedDescription( "LD_TextEditorClientEvents_KeyPress" )]
 		[DefaultValue( "" )]
@@ -201,7 +201,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebTextEditor.KeyUp"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebTextEditor", "eventArgs", "Infragistics.Web.UI.TextEditorKeyEventArgs" )]
 		[LocalizedDescription( "LD_TextEditorClientEvents_KeyUp" )]
 		[DefaultValue( "" )]
@@ -226,7 +226,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebTextEditor.Focus"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebTextEditor", "eventArgs", "Infragistics.Web.UI.EventArgs" )]
 		[LocalizedDescription( "LD_TextEditorClientEvents_Focus" )]
 		[DefaultValue( "" )]
@@ -250,7 +250,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebTextEditor.Blur"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebTextEditor", "eventArgs", "Infragistics.Web.UI.EventArgs" )]
 		[LocalizedDescription( "LD_TextEditorClientEvents_Blur" )]
 		[DefaultValue( "" )]
@@ -277,7 +277,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebTextEditor.Spin"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebTextEditor", "eventArgs", "Infragistics.Web.UI.TextEditorSpinEventArgs" )]
 		[LocalizedDescription( "LD_TextEditorClientEvents_Spin" )]
 		[DefaultValue( "" )]
@@ -305,7 +305,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebTextEditor.InvalidValueEntered"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebTextEditor", "eventArgs", "Infragistics.Web.UI.EventArgs" )]
 		[LocalizedDescription( "LD_TextEditorClientEvents_InvalidValue" )]
 		[DefaultValue( "" )]
@@ -330,7 +330,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebTextEditor.MouseDown"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebTextEditor", "eventArgs", "Infragistics.Web.UI.CancelEventArgs" )]
 		[LocalizedDescription( "LD_TextEditorClientEvents_MouseDown" )]
 		[DefaultValue( "" )]
@@ -355,7 +355,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebTextEditor.MouseUp"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebTextEditor", "eventArgs", "Infragistics.Web.UI.EventArgs" )]
 		[LocalizedDescription( "LD_TextEditorClientEvents_MouseUp" )]
 		[DefaultValue( "" )]
@@ -380,7 +380,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebTextEditor.MouseMove"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebTextEditor", "eventArgs", "Infragistics.Web.UI.EventArgs" )]
 		[LocalizedDescription( "LD_TextEditorClientEvents_MouseMove" )]
 		[DefaultValue( "" )]
@@ -404,7 +404,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebTextEditor.MouseOut"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebTextEditor", "eventArgs", "Infragistics.Web.UI.EventArgs" )]
 		[LocalizedDescription( "LD_TextEditorClientEvents_MouseOut" )]
 		[DefaultValue( "" )]
@@ -429,7 +429,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <p class="body">This property represents the client-side event that occurs when <see cref="WebTextEditor.CustomButtonClick"/> event fires.</p>
 		/// <p class="body">Click the popup (at run-time) to display the Code Editor -&#160;in which you enter the JavaScript that is to be executed when the specific client-side event takes place.</p>
 		/// </remarks>
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( System.Drawing.Design.UITypeEditor ) )]
 		[ClientSideEventArguments( "sender", "Infragistics.Web.UI.WebTextEditor", "eventArgs", "Infragistics.Web.UI.CancelEventArgs" )]
 		[LocalizedDescription( "LD_TextEditorClientEvents_CustomButton" )]
 		[DefaultValue( "" )]

@@ -21,7 +21,7 @@ namespace Infragistics.Web.UI.EditorControls
 	[ ValidationProperty( "InputValue" ), ParseChildren( true ), PersistChildren( false ) ]
 	[ UltraLicense( "WebCaptcha" ) ]
     [LicenseProvider( typeof( UltraLicenseProvider ) )] 
-    [Designer( "Infragistics.Web.UI.Design.WebCaptchaDesigner,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb" )]
+    [Designer( "Infragistics.Web.UI.Design.WebCaptchaDesigner,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb" )]
 	[ToolboxData("<{0}:WebCaptcha runat=\"server\" Width=\"250px\"></{0}:WebCaptcha>")]
 	public class WebCaptcha : ControlMain, IValidator, IPostBackDataHandler, INamingContainer
 	{

@@ -376,7 +376,7 @@ namespace Infragistics.Web.UI.GridControls
 		[LocalizedCategory("LC_Data")]
 		[LocalizedDescription("LD_WDG_P_DataKeyFields")]
 		[DefaultValue("")]
-		[Editor("Infragistics.Web.UI.Design.BandSchemaDropDownUITypeEditor,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.BandSchemaDropDownUITypeEditor,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public virtual string DataKeyFields
 		{
 			get { return GetValue<string>(DATA_KEY_FIELDS_KEY, string.Empty); }
@@ -901,7 +901,7 @@ namespace Infragistics.Web.UI.GridControls
 		/// <summary>
 		/// Gets the collection of columns.
 		/// </summary>
-		[Editor("Infragistics.Web.UI.Design.BandColumnsTypeEditor,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))] 
+		[Editor("Infragistics.Web.UI.Design.BandColumnsTypeEditor,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))] 
 		[LocalizedCategory("LC_Layout")]
 		[LocalizedDescription("LD_WDG_P_Columns")]
 		[MergableProperty(false)]
@@ -935,14 +935,14 @@ namespace Infragistics.Web.UI.GridControls
 		/// <summary>
 		/// Configuration for behaviors such as column moving.
 		/// </summary>
-		[Editor("Infragistics.Web.UI.Design.BandBehaviorsTypeEditor,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.BandBehaviorsTypeEditor,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[LocalizedCategory("LC_Behavior")]
 		[LocalizedDescription("LD_P_Behaviors")]
 		[DefaultValue(null)]
 		[MergableProperty(false)]
 		[PersistenceMode(PersistenceMode.InnerProperty)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-		[TypeConverter("Infragistics.Web.UI.Design.ExpandableCollectionConverter,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb")]
+		[TypeConverter("Infragistics.Web.UI.Design.ExpandableCollectionConverter,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb")]
 		[NotifyParentProperty(true)]
 		public Behaviors Behaviors
 		{

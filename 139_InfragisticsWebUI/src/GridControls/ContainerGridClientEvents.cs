@@ -66,7 +66,7 @@ namespace Infragistics.Web.UI.GridControls
         [LocalizedDescription("LD_CV_WHDGEventsPopulating")]
         [NotifyParentProperty(true)]
         [DefaultValue("")]
-        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 
 		[ClientSideEventArguments("sender", "Infragistics.Web.UI.ContainerGrid", "eventArgs", "Infragistics.Web.UI.CancelContainerGridRowEventArgs")]
@@ -94,7 +94,7 @@ namespace Infragistics.Web.UI.GridControls
         [LocalizedDescription("LD_CV_WHDGEventsPopulated")]
         [NotifyParentProperty(true)]
         [DefaultValue("")]
-        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 
 		[ClientSideEventArguments("sender", "Infragistics.Web.UI.ContainerGrid", "row", "Infragistics.Web.UI.ContainerGridRow")]
@@ -122,7 +122,7 @@ namespace Infragistics.Web.UI.GridControls
         [LocalizedDescription("LD_CV_WHDGEventsRowExpanding")]
         [NotifyParentProperty(true)]
         [DefaultValue("")]
-        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 
 		[ClientSideEventArguments("sender", "Infragistics.Web.UI.ContainerGrid", "eventArgs", "Infragistics.Web.UI.CancelContainerGridRowEventArgs")]
@@ -150,7 +150,7 @@ namespace Infragistics.Web.UI.GridControls
         [LocalizedDescription("LD_CV_WHDGEventsRowExpanded")]
         [NotifyParentProperty(true)]
         [DefaultValue("")]
-        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 
 		[ClientSideEventArguments("sender", "Infragistics.Web.UI.ContainerGrid", "eventArgs", "Infragistics.Web.UI.ContainerGridRowEventArgs")]
@@ -176,7 +176,7 @@ namespace Infragistics.Web.UI.GridControls
         [LocalizedDescription("LD_CV_WHDGEventsRowCollapsing")]
         [NotifyParentProperty(true)]
         [DefaultValue("")]
-        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 
 		[ClientSideEventArguments("sender", "Infragistics.Web.UI.ContainerGrid", "eventArgs", "Infragistics.Web.UI.CancelContainerGridRowEventArgs")]
@@ -202,7 +202,7 @@ namespace Infragistics.Web.UI.GridControls
         [LocalizedDescription("LD_CV_WHDGEventsRowCollapsed")]
         [NotifyParentProperty(true)]
         [DefaultValue("")]
-        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 
 		[ClientSideEventArguments("sender", "Infragistics.Web.UI.ContainerGrid", "eventArgs", "Infragistics.Web.UI.ContainerGridRowEventArgs")]
@@ -228,7 +228,7 @@ namespace Infragistics.Web.UI.GridControls
         [LocalizedDescription("LD_CV_WHDGEventsGroupedRowExpanding")]
         [NotifyParentProperty(true)]
         [DefaultValue("")]
-        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 
 		[ClientSideEventArguments("sender", "Infragistics.Web.UI.ContainerGrid", "eventArgs", "Infragistics.Web.UI.CancelGroupedRowEventArgs")]
@@ -256,7 +256,7 @@ namespace Infragistics.Web.UI.GridControls
         [LocalizedDescription("LD_CV_WHDGEventsGroupedRowExpanded")]
         [NotifyParentProperty(true)]
         [DefaultValue("")]
-        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 
 		[ClientSideEventArguments("sender", "Infragistics.Web.UI.ContainerGrid", "eventArgs", "Infragistics.Web.UI.GroupedRowEventArgs")]
@@ -282,7 +282,7 @@ namespace Infragistics.Web.UI.GridControls
         [LocalizedDescription("LD_CV_WHDGEventsGroupedRowCollapsing")]
         [NotifyParentProperty(true)]
         [DefaultValue("")]
-        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 
 		[ClientSideEventArguments("sender", "Infragistics.Web.UI.ContainerGrid", "eventArgs", "Infragistics.Web.UI.CancelGroupedRowEventArgs")]
@@ -308,7 +308,7 @@ namespace Infragistics.Web.UI.GridControls
         [LocalizedDescription("LD_CV_WHDGEventsGroupedRowCollapsed")]
         [NotifyParentProperty(true)]
         [DefaultValue("")]
-        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 
 		[ClientSideEventArguments("sender", "Infragistics.Web.UI.ContainerGrid", "eventArgs", "Infragistics.Web.UI.GroupedRowEventArgs")]
@@ -334,7 +334,7 @@ namespace Infragistics.Web.UI.GridControls
         [LocalizedDescription("LD_CV_WHDGEventsGroupedColumnsChanging")]
         [NotifyParentProperty(true)]
         [DefaultValue("")]
-        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 
 		[ClientSideEventArguments("sender", "Infragistics.Web.UI.ContainerGrid", "eventArgs", "Infragistics.Web.UI.CancelGroupedColumnsEventArgs")]
@@ -362,7 +362,7 @@ namespace Infragistics.Web.UI.GridControls
         [LocalizedDescription("LD_CV_WHDGEventsGroupedColumnsChanged")]
         [NotifyParentProperty(true)]
         [DefaultValue("")]
-        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 
 		[ClientSideEventArguments("sender", "Infragistics.Web.UI.ContainerGrid", "eventArgs", "Infragistics.Web.UI.GroupedColumnsEventArgs")]

@@ -58,7 +58,7 @@ namespace Infragistics.Web.UI.GridControls
 		/// </summary>
 		protected const int NumberOfProperties = 18;
 
-		private const string ClientSideEventEditor = "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb";
+		private const string ClientSideEventEditor = "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb";
 
 
 

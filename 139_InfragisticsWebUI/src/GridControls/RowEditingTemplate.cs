@@ -17,7 +17,7 @@ namespace Infragistics.Web.UI.GridControls
 	/// </summary>
 	[ParentObjectType(typeof(EditingCore))]
 	[LocalizedDescription("BHVRD_RowEditingTemplate")]
-	[GridBehaviorDesigner("Infragistics.Web.UI.Design.RowEditingTemplateDesigner,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb")]
+	[GridBehaviorDesigner("Infragistics.Web.UI.Design.RowEditingTemplateDesigner,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb")]
 	[Infragistics.Web.UI.Framework.LocalizedDisplayName("BHVR_RowEditingTemplate")]
 	public class RowEditingTemplate : GridBehavior, ITemplateBehavior, IClearBehaviorColumnInfo, IInheritableBehavior, IHierarchicalBehavior
 	{
@@ -68,7 +68,7 @@ namespace Infragistics.Web.UI.GridControls
 		[PersistenceMode(PersistenceMode.InnerProperty)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		[MergableProperty(false)]
-		[Editor("Infragistics.Web.UI.Design.ClientBindingsUITypeEditor,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientBindingsUITypeEditor,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[NotifyParentProperty(true)]
 		[DefaultValue((string)null)]
 		[LocalizedDescription("LD_P_ERT_CLIENTBINDINGS")]
@@ -85,7 +85,7 @@ namespace Infragistics.Web.UI.GridControls
 		}
 
 		[DefaultValue("")]
-		[Editor("Infragistics.Web.UI.Design.TemplateButtonIDsUITypeEditor,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.TemplateButtonIDsUITypeEditor,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[NotifyParentProperty(true)]
 		[LocalizedDescription("LD_P_ERT_OKButton")]
 		public virtual string OKButton
@@ -101,7 +101,7 @@ namespace Infragistics.Web.UI.GridControls
 		}
 
 		[DefaultValue("")]
-		[Editor("Infragistics.Web.UI.Design.TemplateButtonIDsUITypeEditor,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.TemplateButtonIDsUITypeEditor,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[NotifyParentProperty(true)]
 		[LocalizedDescription("LD_P_ERT_CancelButton")]
 		public virtual string CancelButton

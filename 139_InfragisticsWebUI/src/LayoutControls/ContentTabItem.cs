@@ -474,7 +474,7 @@ namespace Infragistics.Web.UI.LayoutControls
         [
         LocalizedDescription("LD_ContentTabItem_P_ImageUrl"),
         LocalizedCategory("LC_Appearance"),
-        Editor("Infragistics.Web.UI.Design.CollectionObjectUrlEditor,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor)),
+        Editor("Infragistics.Web.UI.Design.CollectionObjectUrlEditor,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor)),
         UrlProperty(),
         DefaultValue(""),
         NotifyParentProperty(true)
@@ -494,7 +494,7 @@ namespace Infragistics.Web.UI.LayoutControls
         [
         LocalizedDescription("LD_ContentTabItem_P_HoverImageUrl"),
         LocalizedCategory("LC_Appearance"),
-        Editor("Infragistics.Web.UI.Design.CollectionObjectUrlEditor,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor)),
+        Editor("Infragistics.Web.UI.Design.CollectionObjectUrlEditor,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor)),
         UrlProperty(),
         DefaultValue(""),
         NotifyParentProperty(true)
@@ -514,7 +514,7 @@ namespace Infragistics.Web.UI.LayoutControls
         [
         LocalizedDescription("LD_ContentTabItem_P_SelectedImageUrl"),
         LocalizedCategory("LC_Appearance"),
-        Editor("Infragistics.Web.UI.Design.CollectionObjectUrlEditor,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor)),
+        Editor("Infragistics.Web.UI.Design.CollectionObjectUrlEditor,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor)),
         UrlProperty(),
         DefaultValue(""),
         NotifyParentProperty(true)
@@ -534,7 +534,7 @@ namespace Infragistics.Web.UI.LayoutControls
         [
         LocalizedDescription("LD_ContentTabItem_P_DisabledImageUrl"),
         LocalizedCategory("LC_Appearance"),
-        Editor("Infragistics.Web.UI.Design.CollectionObjectUrlEditor,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor)),
+        Editor("Infragistics.Web.UI.Design.CollectionObjectUrlEditor,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor)),
         UrlProperty(),
         DefaultValue(""),
         NotifyParentProperty(true)
@@ -554,7 +554,7 @@ namespace Infragistics.Web.UI.LayoutControls
         [
         LocalizedDescription("LD_ContentTabItem_P_ActiveImageUrl"),
         LocalizedCategory("LC_Appearance"),
-        Editor("Infragistics.Web.UI.Design.CollectionObjectUrlEditor,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor)),
+        Editor("Infragistics.Web.UI.Design.CollectionObjectUrlEditor,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor)),
         UrlProperty(),
         DefaultValue(""),
         NotifyParentProperty(true)

@@ -45,7 +45,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_MouseOver")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string MouseOver
 		{
@@ -73,7 +73,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_MouseOut")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string MouseOut
 		{
@@ -94,7 +94,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_MouseDown")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string MouseDown
 		{
@@ -115,7 +115,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_Scrolling")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string Scrolling
 		{
@@ -136,7 +136,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_Scrolled")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string Scrolled
 		{
@@ -157,7 +157,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_SelectedIndexChanging")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string SelectedIndexChanging
 		{
@@ -178,7 +178,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_SelectedIndexChanged")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string SelectedIndexChanged
 		{
@@ -201,7 +201,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_Loaded")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string Loaded
 		{
@@ -222,7 +222,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_TabClosing")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string TabClosing
 		{
@@ -243,7 +243,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_TabClosed")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string TabClosed
 		{
@@ -265,7 +265,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_AjaxSubmitting")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string AjaxSubmitting
 		{
@@ -286,7 +286,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_AjaxSubmitted")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string AjaxSubmitted
 		{
@@ -307,7 +307,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_AjaxLoaded")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string AjaxLoaded
 		{
@@ -329,7 +329,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_UrlSubmitting")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string UrlSubmitting
 		{
@@ -350,7 +350,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_UrlSubmitted")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string UrlSubmitted
 		{
@@ -371,7 +371,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_UrlLoadRequest")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string UrlLoadRequest
 		{
@@ -392,7 +392,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_UrlLoaded")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string UrlLoaded
 		{
@@ -413,7 +413,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_IndicatorShow")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string IndicatorShow
 		{
@@ -434,7 +434,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_IndicatorHide")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string IndicatorHide
 		{
@@ -455,7 +455,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_Focus")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string Focus
 		{
@@ -476,7 +476,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_Blur")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string Blur
 		{
@@ -497,7 +497,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_KeyDown")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string KeyDown
 		{
@@ -518,7 +518,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_ActiveTabChange")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string ActiveTabChange
 		{
@@ -539,7 +539,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_TabMovingStart")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string TabMovingStart
 		{
@@ -560,7 +560,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_TabMoving")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string TabMoving
 		{
@@ -581,7 +581,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_TabMoved")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string TabMoved
 		{
@@ -604,7 +604,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_TabMovingEnd")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string TabMovingEnd
 		{
@@ -625,7 +625,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_TabMovedEnd")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string TabMovedEnd
 		{
@@ -648,7 +648,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_TabAdding")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string TabAdding
 		{
@@ -669,7 +669,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_TabAdded")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string TabAdded
 		{
@@ -692,7 +692,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription("LD_TabClientEvents_P_TabAddAnimationEnded")]
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[SwitchToDesignView(true)]
 		public string TabAddAnimationEnded
 		{
@@ -713,7 +713,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription( "LD_TabClientEvents_P_StartEditing" )]
 		[DefaultValue( "" )]
 		[NotifyParentProperty( true )]
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( UITypeEditor ) )]
 		[SwitchToDesignView( true )]
 		public string StartEditing
 		{
@@ -734,7 +734,7 @@ namespace Infragistics.Web.UI.LayoutControls
 		[LocalizedDescription( "LD_TabClientEvents_P_EndEditing" )]
 		[DefaultValue( "" )]
 		[NotifyParentProperty( true )]
-		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( UITypeEditor ) )]
+		[Editor( "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof( UITypeEditor ) )]
 		[SwitchToDesignView( true )]
 		public string EndEditing
 		{

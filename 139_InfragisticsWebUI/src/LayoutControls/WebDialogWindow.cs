@@ -21,7 +21,7 @@ namespace Infragistics.Web.UI.LayoutControls
 
 	[PersistChildren(false)]
 	[ParseChildren(true)]
-	[Designer("Infragistics.Web.UI.Design.DialogWindowDesigner,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb")]
+	[Designer("Infragistics.Web.UI.Design.DialogWindowDesigner,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb")]
 	[ToolboxData("<{0}:WebDialogWindow runat=\"server\" Width=\"400px\" Height=\"300px\" ></{0}:WebDialogWindow>")]
 	[UltraLicense("WebDialogWindow")]
 	[LicenseProvider(typeof(UltraLicenseProvider))]

@@ -17,7 +17,7 @@ namespace Infragistics.Web.UI.LayoutControls
 
 		#region [Members]
 
-		private const string ClientSideEventEditorType = "Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb";
+		private const string ClientSideEventEditorType = "Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb";
 
 		/// <summary>
 		/// Client event IDs start at 3 because the base class holds the names before them. Each ID

@@ -164,7 +164,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_ItemMouseDown")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string ItemMouseDown
 		{
 			// The value is the handler name stored in slot ItemMouseDownID. When nothing has been
@@ -202,7 +202,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_ItemMouseOut")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string ItemMouseOut
 		{
 			get
@@ -236,7 +236,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_ItemMouseOver")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string ItemMouseOver
 		{
 			get
@@ -270,7 +270,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_ValueChanging")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string ValueChanging
 		{
 			get
@@ -306,7 +306,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_ValueChanged")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string ValueChanged
 		{
 			get
@@ -342,7 +342,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_Focus")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string Focus
 		{
 			get
@@ -377,7 +377,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_Blur")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string Blur
 		{
 			get
@@ -411,7 +411,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_InputKeyDown")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string InputKeyDown
 		{
 			get
@@ -445,7 +445,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_InputKeyUp")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string InputKeyUp
 		{
 			get
@@ -480,7 +480,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_SelectionChanging")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string SelectionChanging
 		{
 			get
@@ -516,7 +516,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_SelectionChanged")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string SelectionChanged
 		{
 			get
@@ -553,7 +553,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_DropDownClosing")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string DropDownClosing
 		{
 			get
@@ -587,7 +587,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_DropDownOpening")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string DropDownOpening
 		{
 			get
@@ -621,7 +621,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_DropDownClosed")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string DropDownClosed
 		{
 			get
@@ -655,7 +655,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_DropDownOpened")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string DropDownOpened
 		{
 			get
@@ -689,7 +689,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_ItemsRequested")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string ItemsRequested
 		{
 			get
@@ -723,7 +723,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_AutoFilterStarted")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string AutoFilterStarted
 		{
 			get
@@ -759,7 +759,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_AutoFilterStarting")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string AutoFilterStarting
 		{
 			get
@@ -796,7 +796,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_InputMouseDown")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string InputMouseDown
 		{
 			get
@@ -830,7 +830,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_InputMouseOver")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string InputMouseOver
 		{
 			get
@@ -864,7 +864,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_InputMouseOut")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string InputMouseOut
 		{
 			get
@@ -899,7 +899,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_ItemAdded")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string ItemAdded
 		{
 			get
@@ -934,7 +934,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_ItemRemoved")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string ItemRemoved
 		{
 			get
@@ -966,7 +966,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_ItemInserted")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string ItemInserted
 		{
 			get
@@ -1000,7 +1000,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_ActivationChanging")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string ActivationChanging
 		{
 			get
@@ -1034,7 +1034,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_ActivationChanged")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string ActivationChanged
 		{
 			get
@@ -1065,7 +1065,7 @@ namespace Infragistics.Web.UI.ListControls
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
 		[ClientSideEventArguments("sender", "Infragistics.Web.UI.WebDropDown", "eventArgs", "Infragistics.Web.UI.DropDownControlEventArgs")]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[LocalizedDescription("LD_DD_CE_DataBinding")]
         [SwitchToDesignView(true)]
         
@@ -1098,7 +1098,7 @@ namespace Infragistics.Web.UI.ListControls
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
 		[ClientSideEventArguments("sender", "Infragistics.Web.UI.WebDropDown", "eventArgs", "Infragistics.Web.UI.DropDownControlEventArgs")]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
         [SwitchToDesignView(true)]
         
 		[LocalizedDescription("LD_DD_CE_DataBound")]
@@ -1133,7 +1133,7 @@ namespace Infragistics.Web.UI.ListControls
 		[DefaultValue("")]
 		[NotifyParentProperty(true)]
 		[ClientSideEventArguments("sender", "Infragistics.Web.UI.WebDropDown", "eventArgs", "Infragistics.Web.UI.DropDownControlEventArgs")]
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		[LocalizedDescription("LD_DD_CE_ItemRendering")]
         [SwitchToDesignView(true)]
         
@@ -1170,7 +1170,7 @@ namespace Infragistics.Web.UI.ListControls
 		[LocalizedDescription("LD_DD_CE_ItemRendered")]
         [SwitchToDesignView(true)]
         
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string ItemRendered
 		{
 			get

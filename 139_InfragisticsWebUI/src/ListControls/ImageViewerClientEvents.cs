@@ -141,7 +141,7 @@ namespace Infragistics.Web.UI.ListControls
 		/// <seealso cref="Infragistics.Web.UI.ListControls.WebImageViewer.Items"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItem"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItemCollection"/>
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
 			typeof(System.Drawing.Design.UITypeEditor))]
 		[DefaultValue("")]
 		[Framework.ClientSideEventArguments("sender","Infragistics.Web.UI.WebImageViewer","eventArgs","Infragistics.Web.UI.EventArgs")]
@@ -184,7 +184,7 @@ namespace Infragistics.Web.UI.ListControls
 		/// <seealso cref="Infragistics.Web.UI.ListControls.WebImageViewer.Items"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItem"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItemCollection"/>
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
 			typeof(System.Drawing.Design.UITypeEditor))]
 		[DefaultValue("")]
 		[Framework.ClientSideEventArguments("sender","Infragistics.Web.UI.WebImageViewer","eventArgs","Infragistics.Web.UI.EventArgs")]
@@ -226,7 +226,7 @@ namespace Infragistics.Web.UI.ListControls
 		/// <seealso cref="Infragistics.Web.UI.ListControls.WebImageViewer.Items"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItem"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItemCollection"/>
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
 			typeof(System.Drawing.Design.UITypeEditor))]
 		[DefaultValue("")]
 		[Framework.ClientSideEventArguments("sender","Infragistics.Web.UI.WebImageViewer","eventArgs","Infragistics.Web.UI.ImageViewerEventArgs")]
@@ -268,7 +268,7 @@ namespace Infragistics.Web.UI.ListControls
 		/// <seealso cref="Infragistics.Web.UI.ListControls.WebImageViewer.Items"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItem"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItemCollection"/>
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
 			typeof(System.Drawing.Design.UITypeEditor))]
 		[DefaultValue("")]
 		[Framework.ClientSideEventArguments("sender","Infragistics.Web.UI.WebImageViewer","eventArgs","Infragistics.Web.UI.ImageViewerButtonEventArgs")]
@@ -310,7 +310,7 @@ namespace Infragistics.Web.UI.ListControls
 		/// <seealso cref="Infragistics.Web.UI.ListControls.WebImageViewer.Items"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItem"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItemCollection"/>
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
 			typeof(System.Drawing.Design.UITypeEditor))]
 		[DefaultValue("")]
 		[Framework.ClientSideEventArguments("sender","Infragistics.Web.UI.WebImageViewer","eventArgs","Infragistics.Web.UI.ImageViewerButtonEventArgs")]
@@ -351,7 +351,7 @@ namespace Infragistics.Web.UI.ListControls
 		/// <seealso cref="Infragistics.Web.UI.ListControls.WebImageViewer.Items"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItem"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItemCollection"/>
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
 			typeof(System.Drawing.Design.UITypeEditor))]
 		[DefaultValue("")]
 		[Framework.ClientSideEventArguments("sender","Infragistics.Web.UI.WebImageViewer","eventArgs","Infragistics.Web.UI.ImageViewerEventArgs")]
@@ -394,7 +394,7 @@ namespace Infragistics.Web.UI.ListControls
 		/// <seealso cref="Infragistics.Web.UI.ListControls.WebImageViewer.Items"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItem"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItemCollection"/>
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
 			typeof(System.Drawing.Design.UITypeEditor))]
 		[DefaultValue("")]
 		[Framework.ClientSideEventArguments("sender","Infragistics.Web.UI.WebImageViewer","eventArgs","Infragistics.Web.UI.ImageViewerEventArgs")]
@@ -437,7 +437,7 @@ namespace Infragistics.Web.UI.ListControls
 		/// <seealso cref="Infragistics.Web.UI.ListControls.WebImageViewer.Items"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItem"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItemCollection"/>
-		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
+		[Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
 			typeof(System.Drawing.Design.UITypeEditor))]
 		[DefaultValue("")]
 		[Framework.ClientSideEventArguments("sender","Infragistics.Web.UI.WebImageViewer","eventArgs","Infragistics.Web.UI.ImageViewerEventArgs")]
@@ -479,7 +479,7 @@ namespace Infragistics.Web.UI.ListControls
 		/// <seealso cref="Infragistics.Web.UI.ListControls.WebImageViewer.Items"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItem"/>
 		/// <seealso cref="Infragistics.Web.UI.ListControls.ImageItemCollection"/>
-        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
+        [Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
             typeof(System.Drawing.Design.UITypeEditor))]
         [DefaultValue("")]
         [Framework.ClientSideEventArguments("sender", "Infragistics.Web.UI.WebImageViewer", "eventArgs", "Infragistics.Web.UI.ImageViewerEventArgs")]

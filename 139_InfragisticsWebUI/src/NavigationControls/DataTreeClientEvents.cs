@@ -323,7 +323,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_KeyDown"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string KeyDown
 		{
 			get
@@ -354,7 +354,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_KeyPress"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string KeyPress
 		{
 			get
@@ -381,7 +381,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_KeyUp"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string KeyUp
 		{
 			get
@@ -408,7 +408,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeClick"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeClick
 		{
 			get
@@ -435,7 +435,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeCollapsed"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeCollapsed
 		{
 			get
@@ -462,7 +462,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeCollapsing"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeCollapsing
 		{
 			get
@@ -489,7 +489,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeExpanded"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeExpanded
 		{
 			get
@@ -516,7 +516,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeExpanding"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeExpanding
 		{
 			get
@@ -543,7 +543,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeHovered"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeHovered
 		{
 			get
@@ -570,7 +570,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeUnhovered"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeUnhovered
 		{
 			get
@@ -597,7 +597,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodePopulated"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodePopulated
 		{
 			get
@@ -624,7 +624,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodePopulating"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodePopulating
 		{
 			get
@@ -651,7 +651,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.NodeEditingEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeEditingEntered"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeEditingEntered
 		{
 			get
@@ -677,7 +677,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.CancelNodeEditingEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeEditingEntering"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeEditingEntering
 		{
 			get
@@ -703,7 +703,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.NodeEditingEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeEditingExited"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeEditingExited
 		{
 			get
@@ -729,7 +729,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.CancelNodeEditingEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeEditingExiting"), 
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeEditingExiting
 		{
 			get
@@ -755,7 +755,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.TextChangeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeEditingTextChanged"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeEditingTextChanged
 		{
 			get
@@ -781,7 +781,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.TextChangeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeEditingTextChanging"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeEditingTextChanging
 		{
 			get
@@ -807,7 +807,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeSelectionEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_SelectionChanged"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string SelectionChanged
 		{
 			get
@@ -834,7 +834,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeSelectionEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_SelectionChanging"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string SelectionChanging
 		{
 			get
@@ -859,7 +859,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeCheckBoxSelectionEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_CheckBoxSelectionChanged"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 
 		public string CheckBoxSelectionChanged
 		{
@@ -885,7 +885,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeChecking"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeChecking
 		{
 			get
@@ -911,7 +911,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeDragMoveEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_DragStart"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string DragStart
 		{
 			get
@@ -938,7 +938,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeDragMoveEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_DragOver"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 
 		public string DragMove
 		{
@@ -966,7 +966,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeDragDropEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_DragEnter"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string DragEnter
 		{
 			get
@@ -993,7 +993,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeDragDropEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_DragLeave"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string DragLeave
 		{
 			get
@@ -1020,7 +1020,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeDragDropEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_DragEnd"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string DragEnd
 		{
 			get
@@ -1047,7 +1047,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeDragDropEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_DragCancel"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string DragCancel
 		{
 			get
@@ -1074,7 +1074,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeDragDropEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_DragDroped"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeDropped
 		{
 			get
@@ -1101,7 +1101,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeDragDropEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_DragDroping"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeDropping
 		{
 			get
@@ -1127,7 +1127,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeActivationEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_ActivationChanged"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string ActivationChanged
 		{
 			get
@@ -1154,7 +1154,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeActivationEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_ActivationChanging"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string ActivationChanging
 		{
 			get
@@ -1179,7 +1179,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeRangeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_DataBinding"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string DataBinding
 		{
 			get
@@ -1204,7 +1204,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeRangeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_DataBound"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string DataBound
 		{
 			get
@@ -1230,7 +1230,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeRendering"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeRendering
 		{
 			get
@@ -1255,7 +1255,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeRendered"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeRendered
 		{
 			get
@@ -1281,7 +1281,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeRangeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeCollectionRendering"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeCollectionRendering
 		{
 			get
@@ -1307,7 +1307,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeRangeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeCollectionRendered"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeCollectionRendered
 		{
 			get
@@ -1333,7 +1333,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeAdding"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeAdding
 		{
 			get
@@ -1359,7 +1359,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeAdded"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeAdded
 		{
 			get
@@ -1385,7 +1385,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeRemoving"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeRemoving
 		{
 			get
@@ -1411,7 +1411,7 @@ namespace Infragistics.Web.UI.NavigationControls
 			 "eventArgs", "Infragistics.Web.UI.DataTreeNodeEventArgs"),
 		SwitchToDesignView(true),
 		LocalizedDescription("LD_DT_CE_NodeRemoved"),
-		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
+		Editor("Infragistics.Web.UI.Design.ClientSideEventEditor, Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor))]
 		public string NodeRemoved
 		{
 			get

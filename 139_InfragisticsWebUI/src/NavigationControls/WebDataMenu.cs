@@ -23,7 +23,7 @@ namespace Infragistics.Web.UI.NavigationControls
 	[LicenseProvider(typeof(UltraLicenseProvider))]
 	[ParseChildren(true)]
 	[PersistChildren(false)]
-	[Designer("Infragistics.Web.UI.Design.DataMenuDesigner,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb")]	
+	[Designer("Infragistics.Web.UI.Design.DataMenuDesigner,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb")]	
 	[ToolboxData("<{0}:WebDataMenu runat=\"server\" ></{0}:WebDataMenu>")]
 	[DefaultEvent("ItemClick")]
 	#endregion // UI Members
@@ -453,7 +453,7 @@ namespace Infragistics.Web.UI.NavigationControls
 		/// <summary>
 		/// The items of the menu.
 		/// </summary>
-		[Editor("Infragistics.Web.UI.Design.HierarchicalCollectionTypeEditor,Fensarix.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("Infragistics.Web.UI.Design.HierarchicalCollectionTypeEditor,Infragistics4.Web.Design.v11.1, Version=11.1.20111.2238, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(System.Drawing.Design.UITypeEditor))]
 		[PersistenceMode( PersistenceMode.InnerProperty )]
 		[LocalizedDescription("LD_DM_P_Items")]
 		[LocalizedCategory("LC_Behavior")]
