@@ -514,7 +514,7 @@ namespace serverlib
 
 			if (fShowInActiveKiosks == false)
 			{
-				sSQL += " and k.Active = " + ((int)1).ToString();
+				sSQL += " and k.Active = 1";
 			}
 
 			sSQL += " Order By severity_level desc, p.project asc, k.kiosk_name asc, k.unit_name asc";
