@@ -380,23 +380,23 @@ namespace CreateDB
             /// True only when both the user name and password settings are present and a connection
             /// can be opened with them.
             /// </summary>
-            public static bool TestUserAndPassRegKeys(ICreateDBSettings productkey)
+            public static bool TestUserAndPassRegKeys(ICreateDBSettings settings)
             {
-                if (!HaveUserAndPassRegKeys(productkey))
+                if (!HaveUserAndPassRegKeys(settings))
                     return (false);
-                return (ConnectWithUserAndPassRegKeys(productkey));
+                return (ConnectWithUserAndPassRegKeys(settings));
             }
             /// <summary>
             /// Opens a connection only to prove the credentials work. The finally block disposes it
             /// whether the attempt succeeded or threw.
             /// </summary>
-            internal static bool ConnectWithUserAndPassRegKeys(ICreateDBSettings productkey)
+            internal static bool ConnectWithUserAndPassRegKeys(ICreateDBSettings settings)
             {
                 OdbcConnection dbConnPassRegUser = null;
                 System.Exception conex = null;
                 try
                 {
-                    return Callbacks.Database.GetODBCConn(Globals.DatabaseEngineType, Globals.DatabaseServerHost, string.Empty, productkey.DBUserName, productkey.DBPassword, Program.ForceDriverName, out dbConnPassRegUser, ref conex);
+                    return Callbacks.Database.GetODBCConn(Globals.DatabaseEngineType, Globals.DatabaseServerHost, string.Empty, settings.DBUserName, settings.DBPassword, Program.ForceDriverName, out dbConnPassRegUser, ref conex);
 
                 }
                 finally
@@ -411,16 +411,16 @@ namespace CreateDB
             /// Each read is wrapped because the settings getters may throw; a throwing getter
             /// counts the same as a missing value.
             /// </summary>
-            internal static bool HaveUserAndPassRegKeys(ICreateDBSettings productkey)
+            internal static bool HaveUserAndPassRegKeys(ICreateDBSettings settings)
             {
-                if (productkey == null)
+                if (settings == null)
                     return (false);
 
                 string DBString = null;
 
                 try
                 {
-                    DBString = productkey.DBUserName;
+                    DBString = settings.DBUserName;
                 }
                 catch (Exception) { }
                 if (string.IsNullOrEmpty(DBString))
@@ -429,7 +429,7 @@ namespace CreateDB
                 DBString = null;
                 try
                 {
-                    DBString = productkey.DBPassword;
+                    DBString = settings.DBPassword;
                 }
                 catch (Exception) { }
                 if (string.IsNullOrEmpty(DBString))
