@@ -19,7 +19,7 @@ namespace LORNETIX_Service
         /// <summary>
         /// Tracks dispatch state.
         /// </summary>
-        private long _interlocked;
+        private long _state;
 
         /// <summary>
         /// Gets a description of what this task does.
@@ -66,7 +66,7 @@ namespace LORNETIX_Service
             {
                 // States: -2 disabled while working, -1 disabled, 0 idle, 1 working, so a running
                 // task still reads as enabled.
-                return Interlocked.Read(ref _interlocked) >= 0;
+                return Interlocked.Read(ref _state) >= 0;
             }
             set 
             {
@@ -75,8 +75,8 @@ namespace LORNETIX_Service
                     // Moves -1 to 0 and -2 to 1; enabling while a run is in progress leaves it
                     // working, and the end of that run returns it to idle.
                     long s;
-                    do { s = Interlocked.Read(ref _interlocked); }
-                    while (s < 0 && Interlocked.CompareExchange(ref _interlocked, s == -2 ? 1 : 0, s) != s);
+                    do { s = Interlocked.Read(ref _state); }
+                    while (s < 0 && Interlocked.CompareExchange(ref _state, s == -2 ? 1 : 0, s) != s);
                     if (_tmr != null)
                     {
                         _tmr.Start();
@@ -87,8 +87,8 @@ namespace LORNETIX_Service
                     // Set to -2 during a run (else -1), so the end of that run sees it disabled and
                     // does not restart the timer.
                     long s;
-                    do { s = Interlocked.Read(ref _interlocked); }
-                    while (s >= 0 && Interlocked.CompareExchange(ref _interlocked, s == 1 ? -2 : -1, s) != s);
+                    do { s = Interlocked.Read(ref _state); }
+                    while (s >= 0 && Interlocked.CompareExchange(ref _state, s == 1 ? -2 : -1, s) != s);
                     if (_tmr != null)
                     {
                         _tmr.Stop();
@@ -114,7 +114,7 @@ namespace LORNETIX_Service
         {
             get
             {
-                return Interlocked.Read(ref _interlocked) == 1;
+                return Interlocked.Read(ref _state) == 1;
             }
             protected set 
             {
@@ -122,11 +122,11 @@ namespace LORNETIX_Service
                 {
                     // The compare-exchange only moves between 0 and 1, so this setter cannot
                     // enable or disable the task.
-                    Interlocked.CompareExchange(ref _interlocked, 1, 0);
+                    Interlocked.CompareExchange(ref _state, 1, 0);
                 }
                 else
                 {
-                    Interlocked.CompareExchange(ref _interlocked, 0, 1);
+                    Interlocked.CompareExchange(ref _state, 0, 1);
                 }
             }
         }
@@ -190,7 +190,7 @@ namespace LORNETIX_Service
         {
             // Starts disabled (-1); the timer is created stopped, so nothing dispatches until
             // Enabled is set true.
-            _interlocked = -1;
+            _state = -1;
             Interval = interval;
         }
 
@@ -203,7 +203,7 @@ namespace LORNETIX_Service
         {
             // Only the 0 (idle) state may move to 1, so a timer tick and a StartWork call that
             // arrive together dispatch once, and a disabled task (-1) never runs.
-            if (Interlocked.CompareExchange(ref _interlocked, 1, 0) != 0)
+            if (Interlocked.CompareExchange(ref _state, 1, 0) != 0)
             {
                 // Already dispatching, or the task is disabled.
                 return;
@@ -236,8 +236,8 @@ namespace LORNETIX_Service
             // Returns to idle only if still working; if Enabled was set false during DoWork the
             // state is -2, it becomes -1 and the timer stays stopped.
             long st;
-            do { st = Interlocked.Read(ref _interlocked); }
-            while ((st == 1 || st == -2) && Interlocked.CompareExchange(ref _interlocked, st == 1 ? 0 : -1, st) != st);
+            do { st = Interlocked.Read(ref _state); }
+            while ((st == 1 || st == -2) && Interlocked.CompareExchange(ref _state, st == 1 ? 0 : -1, st) != st);
             if (st == 1 && _tmr != null)
             {
                 _tmr.Start();
@@ -250,9 +250,9 @@ namespace LORNETIX_Service
         /// <remarks>
         /// If this member is called when previously attempting to dispatch, nothing
         /// happens. Otherwise, the task is dispatched as if by a timer event.
-        /// Note that once the interlocked property is set to 1, the timer attached
+        /// Note that once the state is set to 1, the timer attached
         /// to this instance will be disabled. It will be reenabled upon the task
-        /// completion (IsWorking set back to false) only if the interlocked state
+        /// completion (IsWorking set back to false) only if the state
         /// is zero.
         /// </remarks>
         public void StartWork()
