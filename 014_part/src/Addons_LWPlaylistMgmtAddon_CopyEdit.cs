@@ -733,7 +733,6 @@ public class Addons_LWPlaylistMgmtAddon_CopyEdit : System.Web.UI.Page, System.We
     
     private Infragistics.WebUI.UltraWebNavigator.Node CreateFolderTree(System.IO.DirectoryInfo diRootDir) {
         Infragistics.WebUI.UltraWebNavigator.Node newNode = new Infragistics.WebUI.UltraWebNavigator.Node();
-        string path = this.ConstructTag(diRootDir.FullName);
         newNode.Text = diRootDir.Name;
         newNode.Expanded = true;
         newNode.Tag = this.ConstructTag(diRootDir.FullName);

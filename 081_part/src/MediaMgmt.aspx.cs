@@ -1018,9 +1018,6 @@ public class Addons_LWPlaylistMgmtAddon_MediaMgmt : System.Web.UI.Page, IRequire
 
             string sFilePath = string.Format("{0}/{1}", sSiteSpecificPath, sFileName);
 
-            lblFileName = (Label)e.Row.FindControl("lblCopyID");
-            string sCopyId = lblFileName.Text;
-
             // Clicking any of the first three cells opens the viewer for the file's site-relative
             // path. The edit and delete cells are left out so their buttons can post back instead.
             for (int rowID = 0; rowID <= 2; rowID++)

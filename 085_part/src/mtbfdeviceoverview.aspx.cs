@@ -108,11 +108,5 @@ public class MTBFDeviceOverview : System.Web.UI.Page, System.Web.SessionState.IR
 
     protected void gvCurrent_RowDataBound(object sender, GridViewRowEventArgs e)
     {
-        // Header, footer and pager rows have no DataRowView behind them, so the cast below must
-        // not reach them.
-        if (e.Row.RowType != DataControlRowType.DataRow)
-            return;
-
-        DataRowView drv_tmp = (DataRowView)e.Row.DataItem;
     }
 }

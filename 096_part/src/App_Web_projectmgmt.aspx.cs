@@ -412,8 +412,6 @@ public partial class projectmgmt : System.Web.UI.Page
     {
 
         gvKiosks.PagerSettings.Visible = true;
-
-        DataControlRowType rowType = e.Row.RowType;        
     }
     protected void DataListPager1_SelectedPageChanged(object sender, EventArgs e)
     {
