@@ -578,7 +578,7 @@ namespace Infragistics.WebUI
 		#region MinimumWidth
 
 		[
-		DefaultValue(0),
+		DefaultValue(MinimumWidthDefault),
 		LocalizedCategory("LC_Behavior"),
 		LocalizedDescription("LD_WebResizingExtender_P_MinimumWidth")
 		]
@@ -600,7 +600,7 @@ namespace Infragistics.WebUI
 		#region MinimumHeight		
 
 		[
-		DefaultValue(0),
+		DefaultValue(MinimumHeightDefault),
 		LocalizedCategory("LC_Behavior"),
 		LocalizedDescription("LD_WebResizingExtender_P_MinimumHeight")
 		]
@@ -622,7 +622,7 @@ namespace Infragistics.WebUI
 		#region MaximumWidth
 
 		[
-		DefaultValue(10000),
+		DefaultValue(MaximumWidthDefault),
 		LocalizedCategory("LC_Behavior"),
 		LocalizedDescription("LD_WebResizingExtender_P_MaximumWidth")
 		]
@@ -644,7 +644,7 @@ namespace Infragistics.WebUI
 		#region MaximumHeight
 
 		[
-		DefaultValue(10000),
+		DefaultValue(MaximumHeightDefault),
 		LocalizedCategory("LC_Behavior"),
 		LocalizedDescription("LD_WebResizingExtender_P_MaximumHeight")
 		]

@@ -27,8 +27,8 @@ namespace Infragistics.Web.UI.EditorControls
 		internal static readonly Unit DefaultImageHeight = Unit.Pixel(60);
 
 		/// <summary>
-		/// These defaults must match the DefaultValue attributes and the field initializers below,
-		/// or the designer will persist values it treats as changed.
+		/// These defaults must match the DefaultValue attributes below, or the designer will persist
+		/// values it treats as changed. The fields below start from them.
 		/// </summary>
 		private const NoiseLevel DefaultBackgroundNoise = NoiseLevel.Medium;
 		private const NoiseLevel DefaultFontWarping = NoiseLevel.Low;
@@ -54,22 +54,22 @@ namespace Infragistics.Web.UI.EditorControls
 		
 		private Unit _width = DefaultImageWidth;
 		private Unit _height = DefaultImageHeight;
-		private NoiseLevel _backgroundNoise = NoiseLevel.Medium;
-		private NoiseLevel _fontWarping = NoiseLevel.Low;
-		private NoiseLevel _linesNoise = NoiseLevel.Medium;
-		private NoiseLevel _rotationNoise = NoiseLevel.Low;
+		private NoiseLevel _backgroundNoise = DefaultBackgroundNoise;
+		private NoiseLevel _fontWarping = DefaultFontWarping;
+		private NoiseLevel _linesNoise = DefaultLinesNoise;
+		private NoiseLevel _rotationNoise = DefaultRotationNoise;
 		private Color _textColor = DefaultTextColor;
 		private Color _backgroundColor = DefaultBackgroundColor;
 		private string _text = "";
 		private string _altText = "";
 		private string _toolTip = "";
-		private FontStyle _fontStyle = FontStyle.Bold;
-		private int _fontSize = 40;
-		private string _fontName = "Comic Sans MS";
-		private string _charSet = "0123456789ABCDEFGHJKLMNPQRSTUVWXYZabcdefghijkmnpqrstuvwxyz";
-		private int _length = 5;
+		private FontStyle _fontStyle = DefaultFontStyle;
+		private int _fontSize = DefaultFontSize;
+		private string _fontName = DefaultFontName;
+		private string _charSet = DefaultCharSet;
+		private int _length = DefaultTextLength;
 		private bool _uniqueChars = true;
-		private HatchStyle _backgroundStyle = HatchStyle.DashedHorizontal;
+		private HatchStyle _backgroundStyle = DefaultBackgroundStyle;
 		private Color _backgroundStyleColor = DefaultBackgroundStyleColor;
 
 		/// <summary>

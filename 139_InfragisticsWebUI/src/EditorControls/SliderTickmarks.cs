@@ -781,8 +781,8 @@ namespace Infragistics.Web.UI.EditorControls
 			get
 			{
                 // When no value is stored, the default from the constant below is returned. It
-                // must match the DefaultValue attribute and the IsEmpty check, or the designer and
-                // IsEmpty will disagree about what counts as default.
+                // must match the DefaultValue attribute, or the designer and IsEmpty will disagree
+                // about what counts as default.
                 return (SliderTickmarksLocation)GetValue(LocationID, (int)SliderTickmarks.DefaultLocation);
 			}
 			set
@@ -839,8 +839,6 @@ namespace Infragistics.Web.UI.EditorControls
 		{
 			get
 			{
-				// This default of 4 is also written out as a literal in IsEmpty, so changing
-				// DefaultNumberOfMinorTickMarks means changing that comparison too.
 				return GetValue(NumberOfMinorTickmarksID, SliderTickmarks.DefaultNumberOfMinorTickMarks );
 			}
 			set
@@ -1176,19 +1174,16 @@ namespace Infragistics.Web.UI.EditorControls
 				{
 					return true;
 				}
-                // These literals repeat the Default constants below and the DefaultValue
-                // attributes. All three must change together, or a default setting will be
-                // reported as data.
                 return this.LabelFormatString.Length == 0 &&
-                    this.Location == SliderTickmarksLocation.Both &&
-                    this.LabelLocation == SliderTickmarkLabelLocation.BottomOrRight &&
-                    this.NumberOfLabels == 2 &&
-                    this.NumberOfMajorTickmarks == 3 &&
-                    this.NumberOfMinorTickmarks == 4 &&
-                    this.TickmarkClickAction == SliderTickmarkClickAction.None &&
-                    this.TickmarkDoubleClickAction == SliderTickmarkClickAction.MoveToTick &&
-                    this.LabelClickAction == SliderTickmarkLabelClickAction.None &&
-                    this.LabelDoubleClickAction == SliderTickmarkLabelClickAction.MoveToLabel &&
+                    this.Location == DefaultLocation &&
+                    this.LabelLocation == DefaultLabelLocation &&
+                    this.NumberOfLabels == DefaultNumberOfLabels &&
+                    this.NumberOfMajorTickmarks == DefaultNumberOfMajorTickMarks &&
+                    this.NumberOfMinorTickmarks == DefaultNumberOfMinorTickMarks &&
+                    this.TickmarkClickAction == DefaultTickmarkClickAction &&
+                    this.TickmarkDoubleClickAction == DefaultTickmarkDoubleClickAction &&
+                    this.LabelClickAction == DefaultLabelClickAction &&
+                    this.LabelDoubleClickAction == DefaultLabelDoubleClickAction &&
                     this.CustomLabelsText.Length == 0 && 
                     !this.ShouldSerializeCssClasses();
 			}

@@ -192,7 +192,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// </summary>
 		/// <value>Default is 600</value>
 		/// <seealso cref="EnableCaptchaImageRegeneration"/>
-		[DefaultValue(600)]
+		[DefaultValue(DefaultCaptchaImageRegenerationTimeout)]
 		[LocalizedDescription("LD_C_P_CaptchaImageRegenerationTimeout")]
 		[LocalizedCategory("LC_Behavior")]
 		public int CaptchaImageRegenerationTimeout
