@@ -121,7 +121,7 @@ public class AddonMenuItem
             return true;
         }
         //Check that permission matches RAT
-        if ((int)serverlib.Users.Roles.UtilityFunctions.GetPermissionType(this._required_perm_val) != (int)(this._role_access_type)) {
+        if ((int)serverlib.Users.Roles.UtilityFunctions.GetPermissionType(this._required_perm_val) != this._role_access_type) {
             // A permission whose own scope differs from the item's access type is treated as
             // misconfigured, and the item is shown rather than hidden.
             return true;
@@ -317,7 +317,7 @@ public class AddonNavMenuItem
             return true;
         }
         //Check that permission matches RAT
-        if ((int)serverlib.Users.Roles.UtilityFunctions.GetPermissionType(this._required_perm_val) != (int)(this._role_access_type)) {
+        if ((int)serverlib.Users.Roles.UtilityFunctions.GetPermissionType(this._required_perm_val) != this._role_access_type) {
             // Same case as for AddonMenuItem: a scope mismatch shows the link.
             return true;
         }

@@ -200,7 +200,7 @@ public partial class Addons_MediaManagement_AdCreate : System.Web.UI.Page, IRequ
             // A digits-only id with no newId opens the edit view. Every other combination,
             // including id=new&newId=..., opens the create view.
             if (Request.QueryString[conAdId] != null &&
-                !Regex.IsMatch(Request.QueryString[conAdId].ToString(), "[^0-9]") &&
+                !Regex.IsMatch(Request.QueryString[conAdId], "[^0-9]") &&
                 Request.QueryString[conNewAdMediaId] == null)
             {
                 SetActiveTab(Tabs.AdsEdit, false);
@@ -233,7 +233,7 @@ public partial class Addons_MediaManagement_AdCreate : System.Web.UI.Page, IRequ
             // This repeats the edit-view test from Page_Load. It runs after the event handlers so
             // the panel visibility wins over what BindCopyGridView set.
             if (Request.QueryString[conAdId] != null && 
-                !Regex.IsMatch(Request.QueryString[conAdId].ToString(), "[^0-9]") && 
+                !Regex.IsMatch(Request.QueryString[conAdId], "[^0-9]") && 
                 Request.QueryString[conNewAdMediaId] == null)
             {
                 // Existing ad edit page
@@ -243,8 +243,8 @@ public partial class Addons_MediaManagement_AdCreate : System.Web.UI.Page, IRequ
                 pnlAdData.Visible = true;
             }
             else if (Request.QueryString[conAdId] != null && Request.QueryString[conNewAdMediaId] != null &&
-                     Request.QueryString[conAdId].ToString() == "new" &&
-                     !Regex.IsMatch(Request.QueryString[conNewAdMediaId].ToString(), "[^0-9]"))
+                     Request.QueryString[conAdId] == "new" &&
+                     !Regex.IsMatch(Request.QueryString[conNewAdMediaId], "[^0-9]"))
             {
                 // New ad from selected media page 
                 lblErrorMsg.Text = "";
@@ -322,9 +322,9 @@ public partial class Addons_MediaManagement_AdCreate : System.Web.UI.Page, IRequ
         txtFilePath.Text = "(none selected)";
 
         if (AdId == -1 && Request.QueryString[conNewAdMediaId] != null &&
-            !Regex.IsMatch(Request.QueryString[conNewAdMediaId].ToString(), "[^0-9]"))
+            !Regex.IsMatch(Request.QueryString[conNewAdMediaId], "[^0-9]"))
         {
-            MediaId = Request.QueryString[conNewAdMediaId].ToString();
+            MediaId = Request.QueryString[conNewAdMediaId];
             CopyCollection oCopyCollection = new CopyCollection(DBConnString);
             // Loads the whole collection and picks the copy whose ID equals MediaId by string
             // comparison.
@@ -343,7 +343,7 @@ public partial class Addons_MediaManagement_AdCreate : System.Web.UI.Page, IRequ
     private void SetAdId()
     {
         string sRequestAdvtId = Request.QueryString[conAdId] != null ?
-                Request.QueryString[conAdId].ToString() : string.Empty;
+                Request.QueryString[conAdId] : string.Empty;
 
         // Only a string made entirely of digits gives an ad id. Missing, empty, "new" or non-digit
         // values all give -1, which means a new ad. Digit strings beyond the int range make

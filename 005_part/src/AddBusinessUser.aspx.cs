@@ -273,7 +273,7 @@ public partial class Addons_BusinessManagement_AddBusinessUser : System.Web.UI.P
 
                 for (int i = 0; i < busUsers.Count; i++)
                 {
-                    if ((int)busUsers[i] == iUserId)
+                    if (busUsers[i] == iUserId)
                     {
                         DataRow r;
                         r = busUsersDt.NewRow();
@@ -339,7 +339,7 @@ public partial class Addons_BusinessManagement_AddBusinessUser : System.Web.UI.P
                     {
                         for (int i = 0; i < busUsers.Count; i++)
                         {
-                            if ((int)busUsers[i] == iUserId)
+                            if (busUsers[i] == iUserId)
                     {
                                 bAddUser = false;
                                 break;

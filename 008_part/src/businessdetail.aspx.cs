@@ -74,7 +74,7 @@ public partial class Addons_BusinessManagement_BusinessDetail : System.Web.UI.Pa
     {
         if (!String.IsNullOrEmpty(Request.QueryString["lBusId"]))
         {
-            if (Request.QueryString["lBusId"].ToString().ToLower() != "new")
+            if (Request.QueryString["lBusId"].ToLower() != "new")
                 BusId = Convert.ToInt64(Request.QueryString["lBusId"]);
         }
 
@@ -92,7 +92,7 @@ public partial class Addons_BusinessManagement_BusinessDetail : System.Web.UI.Pa
             {
                 Session["BusDetailActiveTabIdx"] = 0.ToString();
             }
-            else if (Request.QueryString["return"] != null && !Convert.ToBoolean(Request.QueryString["return"].ToString()))
+            else if (Request.QueryString["return"] != null && !Convert.ToBoolean(Request.QueryString["return"]))
             {
                 Session["BusDetailActiveTabIdx"] = 0.ToString();
             }
@@ -551,7 +551,7 @@ public partial class Addons_BusinessManagement_BusinessDetail : System.Web.UI.Pa
                     sysUserLogin = dataRow[userNameColumn].ToString();
                     for (int i = 0; i < busUsers.Count; i++)
                     {
-                        if ((int)busUsers[i] == sysUserId)
+                        if (busUsers[i] == sysUserId)
                         {
                             // found! now add this row
                             DataRow newRow = joinedUserTable.NewRow();

@@ -147,7 +147,7 @@ public class Addons_BusinessManagement_BusMgmt : System.Web.UI.Page, System.Web.
             {
                 Session.Add("BusMgmtActiveTabIdx", 0.ToString());
             }
-            else if (Request.QueryString["return"] != null && Convert.ToBoolean(Request.QueryString["return"].ToString()) == false)
+            else if (Request.QueryString["return"] != null && Convert.ToBoolean(Request.QueryString["return"]) == false)
             {
                 Session.Add("BusMgmtActiveTabIdx", 0.ToString());
             }

@@ -372,7 +372,7 @@ public class Addons_LWPlaylistMgmtAddon_CopyEdit : System.Web.UI.Page, System.We
                 this.FileName = string.Empty;
             }
             else {
-                this.FileName = this.Request.QueryString[Addons_LWPlaylistMgmtAddon_CopyEdit.conQSFileName].ToString();
+                this.FileName = this.Request.QueryString[Addons_LWPlaylistMgmtAddon_CopyEdit.conQSFileName];
                 this.FileName = this.FileName.StartsWith("/") ? this.FileName.Substring(1) : this.FileName;
                 this.Session[Addons_LWPlaylistMgmtAddon_CopyEdit.conSessionFileName] = this.FileName;
             }

@@ -37,7 +37,7 @@ public partial class kiosk_status_hist : System.Web.UI.Page
           ViewState["StatHistGridPageSize"].GetType() != typeof(int))
       {
         if ((GlobalProperties.cUsertoken["StatHistGridPageSize"] == null) || !Utils.IsNumeric(GlobalProperties.cUsertoken["StatHistGridPageSize"]))
-          ViewState["StatHistGridPageSize"] = (int)15;
+          ViewState["StatHistGridPageSize"] = 15;
         else
           ViewState["StatHistGridPageSize"] = System.Convert.ToInt32(GlobalProperties.cUsertoken["StatHistGridPageSize"]);
       }

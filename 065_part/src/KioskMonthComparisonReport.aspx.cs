@@ -368,7 +368,7 @@ public partial class KioskMonthComparisonReport : System.Web.UI.Page
     {
         // The export is built from the sorted view, not the grid, so it holds every row and not
         // only the current page.
-        string csvData = CS_Utility_Lib.Database.Utils.DatatableToCSV((DataTable)LastStatsData.DefaultView.ToTable(), true);
+        string csvData = CS_Utility_Lib.Database.Utils.DatatableToCSV(LastStatsData.DefaultView.ToTable(), true);
 
         Response.Clear();
         Response.Buffer = true;

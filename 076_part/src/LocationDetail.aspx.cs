@@ -122,7 +122,7 @@ public partial class Addons_BusinessManagement_LocationDetail : System.Web.UI.Pa
             BusId = Convert.ToInt64(Request.QueryString["lBusId"]);
         }
 
-        if (!string.IsNullOrEmpty(Request.QueryString["lLocId"]) && Request.QueryString["lLocId"].ToString().ToLower() != "new")
+        if (!string.IsNullOrEmpty(Request.QueryString["lLocId"]) && Request.QueryString["lLocId"].ToLower() != "new")
         {
             LocId = Convert.ToInt64(Request.QueryString["lLocId"]);
         }

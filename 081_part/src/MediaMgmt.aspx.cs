@@ -247,7 +247,7 @@ public class Addons_LWPlaylistMgmtAddon_MediaMgmt : System.Web.UI.Page, IRequire
             // navigation is hidden.
             if (Request.QueryString[conQSNavHidden] != null)
             {
-                bHidden = Convert.ToBoolean(Request.QueryString[conQSNavHidden].ToString());
+                bHidden = Convert.ToBoolean(Request.QueryString[conQSNavHidden]);
             }
             else if (Session[conSessionNavHidden] != null)
             {
@@ -452,7 +452,7 @@ public class Addons_LWPlaylistMgmtAddon_MediaMgmt : System.Web.UI.Page, IRequire
 
         if (Request.QueryString[conQSNavHidden] != null)
         {
-            bLeftNavHidden = Convert.ToBoolean(Request.QueryString[conQSNavHidden].ToString());
+            bLeftNavHidden = Convert.ToBoolean(Request.QueryString[conQSNavHidden]);
             bQueryStringOk = true;
         }
         else if (Session[conSessionNavHidden] != null)

@@ -31,7 +31,7 @@ public partial class MTBFKioskComponents : System.Web.UI.Page
     {
         get
         {
-            object tmpKCompList = (object)ViewState["MTBFKioskCompList_cache"];
+            object tmpKCompList = ViewState["MTBFKioskCompList_cache"];
             if (tmpKCompList != null && tmpKCompList is List<MTBF_Kiosk_Comp>)
                 return tmpKCompList as List<MTBF_Kiosk_Comp>;
             else
@@ -39,7 +39,7 @@ public partial class MTBFKioskComponents : System.Web.UI.Page
         }
         set
         {
-            ViewState["MTBFKioskCompList_cache"] = (object)value;
+            ViewState["MTBFKioskCompList_cache"] = value;
         }
     }
 
@@ -47,7 +47,7 @@ public partial class MTBFKioskComponents : System.Web.UI.Page
     {
         get
         {
-            object tmpKCompList = (object)ViewState["vMTBFKioskCompList_cache"];
+            object tmpKCompList = ViewState["vMTBFKioskCompList_cache"];
             if (tmpKCompList != null && tmpKCompList is List<vAddComp>)
                 return tmpKCompList as List<vAddComp>;
             else
@@ -55,7 +55,7 @@ public partial class MTBFKioskComponents : System.Web.UI.Page
         }
         set
         {
-            ViewState["vMTBFKioskCompList_cache"] = (object)value;
+            ViewState["vMTBFKioskCompList_cache"] = value;
         }
     }
 
@@ -83,7 +83,7 @@ public partial class MTBFKioskComponents : System.Web.UI.Page
     {
         get
         {
-            object tmpKComp = (object)ViewState["MTBFKioskComp_cache"];
+            object tmpKComp = ViewState["MTBFKioskComp_cache"];
             if (tmpKComp != null && tmpKComp is MTBF_Kiosk_Comp)
                 return tmpKComp as MTBF_Kiosk_Comp;
             else
@@ -91,7 +91,7 @@ public partial class MTBFKioskComponents : System.Web.UI.Page
         }
         set
         {
-            ViewState["MTBFKioskComp_cache"] = (object)value;
+            ViewState["MTBFKioskComp_cache"] = value;
         }
     }
 
@@ -99,7 +99,7 @@ public partial class MTBFKioskComponents : System.Web.UI.Page
     {
         get
         {
-            object tmpKComp = (object)ViewState["vMTBFKioskComp_cache"];
+            object tmpKComp = ViewState["vMTBFKioskComp_cache"];
             if (tmpKComp != null && tmpKComp is vAddComp)
                 return tmpKComp as vAddComp;
             else
@@ -107,7 +107,7 @@ public partial class MTBFKioskComponents : System.Web.UI.Page
         }
         set
         {
-            ViewState["vMTBFKioskComp_cache"] = (object)value;
+            ViewState["vMTBFKioskComp_cache"] = value;
         }
     }
 
@@ -115,7 +115,7 @@ public partial class MTBFKioskComponents : System.Web.UI.Page
     {
         get
         {
-            object tmpKIDList = (object)ViewState["MTBFAllKIDS_cache"];
+            object tmpKIDList = ViewState["MTBFAllKIDS_cache"];
             if (tmpKIDList != null && tmpKIDList is int[])
                 return tmpKIDList as int[];
             else
@@ -123,7 +123,7 @@ public partial class MTBFKioskComponents : System.Web.UI.Page
         }
         set
         {
-            ViewState["MTBFAllKIDS_cache"] = (object)value;
+            ViewState["MTBFAllKIDS_cache"] = value;
         }
     }
 
@@ -131,7 +131,7 @@ public partial class MTBFKioskComponents : System.Web.UI.Page
     {
         get
         {
-            object tmpKIDList = (object)ViewState["MTBFNewKIDS_cache"];
+            object tmpKIDList = ViewState["MTBFNewKIDS_cache"];
             if (tmpKIDList != null && tmpKIDList is int[])
                 return tmpKIDList as int[];
             else
@@ -139,7 +139,7 @@ public partial class MTBFKioskComponents : System.Web.UI.Page
         }
         set
         {
-            ViewState["MTBFNewKIDS_cache"] = (object)value;
+            ViewState["MTBFNewKIDS_cache"] = value;
         }
     }
     #endregion

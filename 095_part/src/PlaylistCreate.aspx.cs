@@ -271,7 +271,7 @@ public partial class Addons_MediaManagement_PlaylistCreate : System.Web.UI.Page,
             // The revision number is the publish time to the second. It names the server folder,
             // the revision and the saved XML, so two publishes within the same second share one
             // value.
-            string s_RevNum = string.Format("{0}", DateTime.Now.ToString("yyyyMMddHHmmss"));
+            string s_RevNum = DateTime.Now.ToString("yyyyMMddHHmmss");
             // The server copy sits in a folder named after the revision. The client copy drops
             // that folder, so each new revision replaces the same client file.
             string s_ContentServerFilePath = string.Format("{0}/{1}/{2}.xml",ContentPath,s_RevNum,this.mPlaylistIdInQS.ToString());
@@ -733,7 +733,7 @@ public partial class Addons_MediaManagement_PlaylistCreate : System.Web.UI.Page,
     /// </summary>
     private void SetPlaylistId()
     {
-        string sQueryPlaylistId = Request.QueryString[conKeyInQS_PlaylistId] != null ? Request.QueryString[conKeyInQS_PlaylistId].ToString() : string.Empty;
+        string sQueryPlaylistId = Request.QueryString[conKeyInQS_PlaylistId] != null ? Request.QueryString[conKeyInQS_PlaylistId] : string.Empty;
         //if we have only numbers in the string... 
         if (string.IsNullOrEmpty(sQueryPlaylistId) || Regex.IsMatch(sQueryPlaylistId, @"[^0-9]") || sQueryPlaylistId == "new")
             mPlaylistIdInQS = -1;
@@ -741,7 +741,7 @@ public partial class Addons_MediaManagement_PlaylistCreate : System.Web.UI.Page,
             mPlaylistIdInQS = int.Parse(sQueryPlaylistId);
 
 
-        sQueryPlaylistId = Request.QueryString[conKeyInQS_ParentCat] != null ? Request.QueryString[conKeyInQS_ParentCat].ToString() : string.Empty;
+        sQueryPlaylistId = Request.QueryString[conKeyInQS_ParentCat] != null ? Request.QueryString[conKeyInQS_ParentCat] : string.Empty;
         //if we have only numbers in the string... 
         if (string.IsNullOrEmpty(sQueryPlaylistId) || Regex.IsMatch(sQueryPlaylistId, @"[^0-9]"))
             mPlaylistParentCatInQS = 0;

@@ -32,7 +32,7 @@ public partial class projectmgmt : System.Web.UI.Page
                 {
                     // With no usable saved size the grid gets 1000000 rows per page, which in
                     // practice shows every kiosk on one page.
-                    ViewState["projkioskgridepagesize"] = (Int32)1000000;
+                    ViewState["projkioskgridepagesize"] = 1000000;
                 }
                 else
                 {
@@ -47,7 +47,7 @@ public partial class projectmgmt : System.Web.UI.Page
             // The setter writes the user token as well as ViewState so the chosen size outlives
             // this page and is picked up on the next visit.
             GlobalProperties.cUsertoken["projkioskgridepagesize"] =  value.ToString();
-            ViewState["projkioskgridepagesize"] = (Int32)value;
+            ViewState["projkioskgridepagesize"] = value;
         }
     }
 

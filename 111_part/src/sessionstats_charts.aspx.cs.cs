@@ -54,7 +54,7 @@ public partial class sessionstats_charts : System.Web.UI.Page
             // something other than a Boolean. The cast on the return line can therefore never
             // fail.
             if (ViewState["ShowInactive"] == null
-                || (ViewState["ShowInactive"] as Object).GetType() != typeof(Boolean))
+                || ViewState["ShowInactive"].GetType() != typeof(Boolean))
             {
                 ViewState["ShowInactive"] = GlobalProperties.ShowInactiveProjSite;
             }

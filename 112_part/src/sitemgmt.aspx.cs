@@ -26,7 +26,7 @@ public partial class Sites : System.Web.UI.Page
             {
                 if (((GlobalProperties.cUsertoken["SiteProjectGridPageSize"] == null)) || !Utils.IsNumeric(GlobalProperties.cUsertoken["SiteProjectGridPageSize"]))
                 {
-                    ViewState["SiteProjectGridPageSize"] = (int)1000000;
+                    ViewState["SiteProjectGridPageSize"] = 1000000;
                 }
                 else
                 {

@@ -444,8 +444,8 @@ public partial class usermgmt : Page
         chkCanChangePass.Checked = SelectedUserSettings.CanChangeOwnPassword;
         chkActive.Checked = SelectedUserSettings.IsActive;
         chkActive.Enabled = chkCanChangePass.Enabled = SelectedUserId != GlobalProperties.cUsertoken.UserID;
-        ((Control)btnDeleteUser2).Visible = changeLevel == UserSettings.UserChangeLevels.Server;
-        ((Control)btnChangeUsername).Visible = changeLevel == UserSettings.UserChangeLevels.Server;
+        btnDeleteUser2.Visible = changeLevel == UserSettings.UserChangeLevels.Server;
+        btnChangeUsername.Visible = changeLevel == UserSettings.UserChangeLevels.Server;
         pnlGeneralSettings.Enabled = changeLevel == UserSettings.UserChangeLevels.Server;
     }
 
@@ -520,17 +520,17 @@ public partial class usermgmt : Page
             pnlGeneralSettings.Enabled = true;
             pnlUserTabs.Visible = true;
             rfvLogonName.Enabled = false;
-            ((Control)btnDeleteUser2).Visible = true;
+            btnDeleteUser2.Visible = true;
             txtLogonName.Enabled = false;
             txtLogonName.ForeColor = System.Drawing.Color.Gray;
             if (GlobalProperties.cUsertoken.UserID != SelectedUserSettings.UserID)
             {
-                ((Control)btnChangeUsername).Visible = true;
+                btnChangeUsername.Visible = true;
             }
             else
             {
-                ((Control)btnChangeUsername).Visible = false;
-                ((Control)btnDeleteUser2).Visible = false;
+                btnChangeUsername.Visible = false;
+                btnDeleteUser2.Visible = false;
             }
         }
         else
@@ -538,9 +538,9 @@ public partial class usermgmt : Page
             pnlGeneralSettings.Enabled = true;
             pnlUserTabs.Visible = false;
             rfvLogonName.Enabled = true;
-            ((Control)btnDeleteUser2).Visible = false;
+            btnDeleteUser2.Visible = false;
             txtLogonName.Enabled = true;
-            ((Control)btnChangeUsername).Visible = false;
+            btnChangeUsername.Visible = false;
         }
         MV_Main.SetActiveView(vwEditUser);
         vwEditUser_Activate(vwEditUser, EventArgs.Empty);
@@ -567,7 +567,7 @@ public partial class usermgmt : Page
         {
             txtLogonName.Enabled = true;
             txtLogonName.ForeColor = System.Drawing.Color.Empty;
-            ((Control)btnChangeUsername).Visible = false;
+            btnChangeUsername.Visible = false;
         }
     }
 
@@ -1236,7 +1236,7 @@ public partial class usermgmt : Page
                 }
                 ddlNewSiteName.Items.Add(new ListItem(row["site_name"].ToString(), row["site_id"].ToString()));
             }
-            ((Control)btnApplyAdd).Visible = ddlNewSiteName.Items.Count > 0;
+            btnApplyAdd.Visible = ddlNewSiteName.Items.Count > 0;
             if (ddlNewSiteName.Items.Count <= 0)
             {
                 ddlNewSiteName.Items.Add(new ListItem("[No Sites Available]", null));
@@ -1253,7 +1253,7 @@ public partial class usermgmt : Page
                     ddlNewProjSiteName.Items.Add(new ListItem(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(siteId), siteId.ToString()));
                 }
             }
-            ((Control)btnApplyAdd).Visible = ddlNewProjSiteName.Items.Count > 0;
+            btnApplyAdd.Visible = ddlNewProjSiteName.Items.Count > 0;
             if (ddlNewProjSiteName.Items.Count <= 0)
             {
                 ddlNewProjSiteName.Items.Add(new ListItem("[No Sites Available]", null));
@@ -1270,7 +1270,7 @@ public partial class usermgmt : Page
                     ddlNewGrpSiteName.Items.Add(new ListItem(serverlib.Sites.UtilityFunctions.GetSiteNameFromSiteId(siteId), siteId.ToString()));
                 }
             }
-            ((Control)btnApplyAdd).Visible = ddlNewGrpSiteName.Items.Count > 0;
+            btnApplyAdd.Visible = ddlNewGrpSiteName.Items.Count > 0;
             if (ddlNewGrpSiteName.Items.Count <= 0)
             {
                 ddlNewGrpSiteName.Items.Add(new ListItem("[No Sites Available]", null));
@@ -1284,7 +1284,7 @@ public partial class usermgmt : Page
         if (!CS_Utility_Lib.Utils.IsNumeric(ddlNewProjSiteName.SelectedValue))
         {
             ddlNewProjName.Items.Add(new ListItem("[No Projects Available]", null));
-            ((Control)btnApplyAdd).Visible = false;
+            btnApplyAdd.Visible = false;
             return;
         }
         int siteId = Convert.ToInt32(ddlNewProjSiteName.SelectedValue);
@@ -1313,7 +1313,7 @@ public partial class usermgmt : Page
                 ddlNewProjName.Items.Add(new ListItem(row["Project"].ToString(), row["Project_ID"].ToString()));
             }
         }
-        ((Control)btnApplyAdd).Visible = ddlNewProjName.Items.Count > 0;
+        btnApplyAdd.Visible = ddlNewProjName.Items.Count > 0;
         if (ddlNewProjName.Items.Count <= 0)
         {
             ddlNewProjName.Items.Add(new ListItem("[No Projects Available]", null));
@@ -1365,7 +1365,7 @@ public partial class usermgmt : Page
         if (!CS_Utility_Lib.Utils.IsNumeric(ddlNewGrpSiteName.SelectedValue))
         {
             ddlNewGrpName.Items.Add(new ListItem("[No Groups Available]", null));
-            ((Control)btnApplyAdd).Visible = false;
+            btnApplyAdd.Visible = false;
             return;
         }
         int siteId = Convert.ToInt32(ddlNewGrpSiteName.SelectedValue);
@@ -1394,7 +1394,7 @@ public partial class usermgmt : Page
                 ddlNewGrpName.Items.Add(new ListItem(row["group_name"].ToString(), row["group_id"].ToString()));
             }
         }
-        ((Control)btnApplyAdd).Visible = ddlNewGrpName.Items.Count > 0;
+        btnApplyAdd.Visible = ddlNewGrpName.Items.Count > 0;
         if (ddlNewGrpName.Items.Count <= 0)
         {
             ddlNewGrpName.Items.Add(new ListItem("[No Groups Available]", null));

@@ -42,7 +42,7 @@ public class FileComparer : System.Collections.IComparer
         // descending.
         if (file1 == null & file2 != null)
         {
-            if ((int)m_direction == (int)System.Web.UI.WebControls.SortDirection.Descending)
+            if (m_direction == System.Web.UI.WebControls.SortDirection.Descending)
             {
                 return 1;
             }
@@ -53,7 +53,7 @@ public class FileComparer : System.Collections.IComparer
         }
         if (file1 != null & file2 == null)
         {
-            if ((int)m_direction == (int)System.Web.UI.WebControls.SortDirection.Descending)
+            if (m_direction == System.Web.UI.WebControls.SortDirection.Descending)
             {
                 return -1;
             }
@@ -67,7 +67,7 @@ public class FileComparer : System.Collections.IComparer
 
             // Descending order is made by swapping the operands rather than negating the result,
             // so an equal pair still returns 0.
-            if ((int)m_direction == (int)System.Web.UI.WebControls.SortDirection.Descending)
+            if (m_direction == System.Web.UI.WebControls.SortDirection.Descending)
             {
                 return file2.CreationTime.CompareTo(file1.CreationTime);
             }
