@@ -70,7 +70,7 @@ namespace LORNETIX_Service {
 
         private void updateBatchSize() {
             IniFile kwssini = null;
-            object dbgval = null;
+            object dbval = null;
 
             try {
                 if (Debug)
@@ -86,10 +86,10 @@ namespace LORNETIX_Service {
                     return;
                 }
 
-                dbgval = kwssini.GetInteger(string.Empty, "dbcleanup_batch", 1000);
+                dbval = kwssini.GetInteger(string.Empty, "dbcleanup_batch", 1000);
 
                 //If null dbval was returned, val type is not int or value is below 1, use the default
-                if ((dbgval == null) || !(dbgval is int) || (((int)dbgval) < 1)) {
+                if ((dbval == null) || !(dbval is int) || (((int)dbval) < 1)) {
                     Interlocked.Exchange(ref _batchSize, 1000);
 
                     if (Debug)
@@ -98,39 +98,39 @@ namespace LORNETIX_Service {
                     return;
                 }
 
-                Interlocked.Exchange(ref _batchSize, (int)dbgval);
+                Interlocked.Exchange(ref _batchSize, (int)dbval);
 
             } catch (Exception) {
                 return;
             } finally {
                 kwssini = null;
-                dbgval = null;
+                dbval = null;
             }
         }
 
         int SqlTimeout {
             get {
                 IniFile kwssini = null;
-                object dbgval = null;
+                object dbval = null;
 
                 try {
                     kwssini = serverlib.Globals.SettingsIni;
                     if (kwssini == null)
                         return 28800;
 
-                    dbgval = kwssini.GetInteger(string.Empty, "dbcleanup_sqltimeout", 28800);
+                    dbval = kwssini.GetInteger(string.Empty, "dbcleanup_sqltimeout", 28800);
 
                     //If null dbval was returned, or val type is not int return the default
-                    if ((dbgval == null) || (dbgval.GetType() != typeof(int))) {
+                    if ((dbval == null) || (dbval.GetType() != typeof(int))) {
                         return 28800;
                     }
 
-                    return (int)dbgval;
+                    return (int)dbval;
                 } catch (Exception) {
                     return 28800;
                 } finally {
                     kwssini = null;
-                    dbgval = null;
+                    dbval = null;
                 }
             }
         }
@@ -657,7 +657,7 @@ namespace LORNETIX_Service {
 
             // Database rows are trimmed first, so files whose rows were just removed count as
             // orphans in the directory walk below.
-            this.ScreenshotLoop2(dbc);
+            this.TrimScreenshotRows(dbc);
 
             if (!this.Enabled)
                 return;
@@ -757,7 +757,7 @@ namespace LORNETIX_Service {
             }
         }
 
-        private void ScreenshotLoop2(IDbConnection dbc) {
+        private void TrimScreenshotRows(IDbConnection dbc) {
             string sql = "SELECT tbl_project.site_id, tbl_kiosk.kiosk_id FROM tbl_kiosk INNER JOIN tbl_project ON tbl_kiosk.project_ID = tbl_project.Project_ID ORDER BY tbl_project.site_id ASC";
             using (DataTable dt = Utils.GetDataTable(sql, dbc)) {
 
