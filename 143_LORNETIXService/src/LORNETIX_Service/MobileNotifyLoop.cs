@@ -352,10 +352,10 @@ namespace LORNETIX_Service
                     // block is disposed.
                     using (new DBAppLock(odbcConn, md5lock))
                     {
-                        string sqlLing =
+                        string sql =
  @"UPDATE tbl_kiosk SET push_notify_id = {0} WHERE kiosk_id = {1}";
-                        sqlLing = String.Format(sqlLing, Globals.SmartDBFixString(pid, true, true), kid);
-                        Utils.ExecuteNonQuery(sqlLing, odbcConn);
+                        sql = String.Format(sql, Globals.SmartDBFixString(pid, true, true), kid);
+                        Utils.ExecuteNonQuery(sql, odbcConn);
                     }
                 }
                 // Returns false if the update threw, so a new canonical id is not announced to the
