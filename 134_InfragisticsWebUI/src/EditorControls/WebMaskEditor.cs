@@ -351,10 +351,10 @@ namespace Infragistics.Web.UI.EditorControls
                     case MaskDataMode.RawTextWithLiterals:
                     case MaskDataMode.RawTextWithRequiredPromptsAndLiterals:
                         // this includes possible optional values to the data
-                        return GetTxt((MaskDataMode)mode, EmptyPositionChar);
+                        return GetTxt(mode, EmptyPositionChar);
 
                     default:
-                        return GetRawTxt((MaskDataMode)mode, false);
+                        return GetRawTxt(mode, false);
                 }
             }
             set

@@ -68,7 +68,7 @@ namespace Infragistics.Web.UI.EditorControls
 		private const int DropDownYearRowsDef = 7;
 		private const int DropDownYearColumnsDef = 3;
 		private const int DropDownMonthColumnsDef = 2;
-		private const int CellSpacingDef = (int)0;
+		private const int CellSpacingDef = 0;
         
 		#region Member Variables
 

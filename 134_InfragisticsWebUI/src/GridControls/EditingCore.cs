@@ -390,7 +390,7 @@ namespace Infragistics.Web.UI.GridControls
 
 				DataSourceObjectView dataView = this.Grid.GetCrudDataView();
 
-				GridRecord dataRow = new GridRecord();
+				GridRecord dataRow;
 				//We may have multiple rowIDs
 				foreach (Dictionary<string, object> item in (object[])value)
 				{

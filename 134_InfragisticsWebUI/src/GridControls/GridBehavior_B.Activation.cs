@@ -495,7 +495,7 @@ namespace Infragistics.Web.UI.GridControls
             // Each queued change is raised once, in the order it was loaded from client state.
             foreach (Pair o in this.EventList)
             {
-                GridActivationProps prop = (GridActivationProps)((Pair)o).First;
+                GridActivationProps prop = (GridActivationProps)o.First;
                 if (prop == GridActivationProps.ActiveCell)
                 {
                     Pair data = (Pair)o.Second;

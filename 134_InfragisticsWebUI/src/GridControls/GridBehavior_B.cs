@@ -96,7 +96,7 @@ namespace Infragistics.Web.UI.GridControls
         {
             // Slot 0 of the positional property store holds the behavior name, so every behavior
             // writes its name before any other value is set.
-            this.SetValue((int)0, this.Name);
+            this.SetValue(0, this.Name);
         }
 
         #endregion

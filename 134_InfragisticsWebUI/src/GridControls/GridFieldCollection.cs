@@ -164,7 +164,7 @@ namespace Infragistics.Web.UI.GridControls
                 throw new NotSupportedException(string.Format("Provided field of type '{0}' cannot be removed from the columns collection. Only BoundDataField or TemplateDataField fields are supported.", item.GetType().FullName));
 
             base.Remove(collectionObject);
-            ((GridField)item).GridFieldChanged -= new EventHandler(item_GridFieldChanged);
+            item.GridFieldChanged -= new EventHandler(item_GridFieldChanged);
             if (Grid != null)
                 this.Grid.Fields.Clear();
         }

@@ -374,8 +374,7 @@ namespace Infragistics.Web.UI.ListControls
 
                                 if (likeDataAdapter is DataViewDataSourceAdapter)
                                 {
-                                    ((DataViewDataSourceAdapter)likeDataAdapter)
-                                        .ClearPartOfRowFilter(oldRowFilterExpression);
+                                    likeDataAdapter.ClearPartOfRowFilter(oldRowFilterExpression);
                                 }
                             }
                             

@@ -1641,7 +1641,7 @@ namespace Infragistics.Web.UI.ListControls
                 }
                 else
                 {
-                    RunBot.SetValue(DropDownKey.SelectedIndex, (int)-1);
+                    RunBot.SetValue(DropDownKey.SelectedIndex, -1);
                 }
             }
         }
