@@ -82,24 +82,24 @@ public partial class Addons_BusinessManagement_BusinessDetail : System.Web.UI.Pa
         {
             BindStatesDropdown();
             CommonAddonsUtil.AssignCSSToRightHeader("rightheader_BusinessDetails");
-            // Look if there is a session variable for Business tab index populated.  The value is set to Zero (Zero) if the
+            // Look if there is a session variable for Business tab index populated.  The value is set to Zero (the details tab) if the
             // Request.QueryString["return"] is False or Nothing.  When value in variable, ViewIndex is loaded with those values on
             // page load.  This method is most reliable across browser, session is maintain on the webserver and the clear session
             // whenever the page is loaded without query string.
 
-            // Everything is empty then reset it to 0
+            // Everything is empty then reset it to the details tab
             if (Request.QueryString["return"] == null || Session["BusDetailActiveTabIdx"] == null)
             {
-                Session["BusDetailActiveTabIdx"] = 0.ToString();
+                Session["BusDetailActiveTabIdx"] = ((int)TabsOnPage.BusDetails).ToString();
             }
             else if (Request.QueryString["return"] != null && !Convert.ToBoolean(Request.QueryString["return"]))
             {
-                Session["BusDetailActiveTabIdx"] = 0.ToString();
+                Session["BusDetailActiveTabIdx"] = ((int)TabsOnPage.BusDetails).ToString();
             }
             else if (Session["BusDetailActiveTabIdx"] != null && Convert.ToInt16(Session["BusDetailActiveTabIdx"].ToString()) < 0)
             {
-                // Uknown state reset to 0
-                Session["BusDetailActiveTabIdx"] = 0.ToString();
+                // Uknown state reset to the details tab
+                Session["BusDetailActiveTabIdx"] = ((int)TabsOnPage.BusDetails).ToString();
             }
 
             SetActiveTab(Convert.ToInt32(Session["BusDetailActiveTabIdx"]), false);

@@ -145,15 +145,15 @@ public class Addons_BusinessManagement_BusMgmt : System.Web.UI.Page, System.Web.
             // Businesses tab.
             if ((Request.QueryString["return"] == null) || (Session["BusMgmtActiveTabIdx"] == null))
             {
-                Session.Add("BusMgmtActiveTabIdx", 0.ToString());
+                Session.Add("BusMgmtActiveTabIdx", ((int)TabsOnPage.Businesses).ToString());
             }
             else if (Request.QueryString["return"] != null && Convert.ToBoolean(Request.QueryString["return"]) == false)
             {
-                Session.Add("BusMgmtActiveTabIdx", 0.ToString());
+                Session.Add("BusMgmtActiveTabIdx", ((int)TabsOnPage.Businesses).ToString());
             }
             else if (Session["BusMgmtActiveTabIdx"] != null && Convert.ToInt16(Session["BusMgmtActiveTabIdx"].ToString()) < 0)
             {
-                Session.Add("BusMgmtActiveTabIdx", 0.ToString());
+                Session.Add("BusMgmtActiveTabIdx", ((int)TabsOnPage.Businesses).ToString());
             }
             // The saved index must stay within 0 to 2. A larger value would set
             // MultiView.ActiveViewIndex out of range, which throws.

@@ -116,7 +116,7 @@ public class Addons_LWPlaylistMgmtAddon_CopyEdit : System.Web.UI.Page, System.We
     
     private const string m_conSessionLastTabIdx = "MediaEditLastTabIdx";
     
-    private int m_iMaxFileLen = 4096000;
+    private int m_iMaxFileLen = conDefaultMaxFileLen;
     
     private int m_iResourceServerID = 2;
     
@@ -323,11 +323,11 @@ public class Addons_LWPlaylistMgmtAddon_CopyEdit : System.Web.UI.Page, System.We
             else if ((Addons_LWPlaylistMgmtAddon_CopyEdit.Tabs)this.MV_MAIN.ActiveViewIndex == Addons_LWPlaylistMgmtAddon_CopyEdit.Tabs.Error) {
             }
             else {
-                this.MV_MAIN.ActiveViewIndex = 0;
+                this.MV_MAIN.ActiveViewIndex = ((int)(Addons_LWPlaylistMgmtAddon_CopyEdit.Tabs.MediaEdit));
             }
         }
         else if ((this.Page.IsPostBack == false)) {
-            this.MV_MAIN.ActiveViewIndex = 0;
+            this.MV_MAIN.ActiveViewIndex = ((int)(Addons_LWPlaylistMgmtAddon_CopyEdit.Tabs.MediaEdit));
             this.Session[Addons_LWPlaylistMgmtAddon_CopyEdit.m_conSessionTabIdx] = this.MV_MAIN.ActiveViewIndex;
         }
     }
@@ -1032,7 +1032,7 @@ public class Addons_LWPlaylistMgmtAddon_CopyEdit : System.Web.UI.Page, System.We
             this.Session[Addons_LWPlaylistMgmtAddon_CopyEdit.m_conSessionTabIdx] = this.MV_MAIN.ActiveViewIndex;
         }
         else {
-            this.Session[Addons_LWPlaylistMgmtAddon_CopyEdit.m_conSessionTabIdx] = 0;
+            this.Session[Addons_LWPlaylistMgmtAddon_CopyEdit.m_conSessionTabIdx] = ((int)(Addons_LWPlaylistMgmtAddon_CopyEdit.Tabs.MediaEdit));
         }
         this.MV_MAIN.ActiveViewIndex = int.Parse(this.Session[Addons_LWPlaylistMgmtAddon_CopyEdit.m_conSessionTabIdx].ToString());
     }

@@ -313,7 +313,7 @@ public class Addons_LWPlaylistMgmtAddon_MediaMgmt : System.Web.UI.Page, IRequire
                 if (!boolSetActiveTab)
                 {
                     SetActiveTab(Convert.ToInt32(Tabs.Copies), false);
-                    Session[m_conSessionTabIdx] = Session[conSessionMediaLastTabIdx] = 0;
+                    Session[m_conSessionTabIdx] = Session[conSessionMediaLastTabIdx] = (int)Tabs.Copies;
                 }
 
                 if (!IsPostBack)
@@ -336,7 +336,7 @@ public class Addons_LWPlaylistMgmtAddon_MediaMgmt : System.Web.UI.Page, IRequire
 
             if (!Page.IsPostBack)
             {
-                if (MV_MAIN.ActiveViewIndex == 0 || MV_MAIN.ActiveViewIndex == 1)
+                if (MV_MAIN.ActiveViewIndex == (int)Tabs.Copies || MV_MAIN.ActiveViewIndex == (int)Tabs.Ads)
                 {
                     // This reads the LeftNavHidden query value, not MediaUploaded. The message
                     // shows only when both keys are present and LeftNavHidden parses as true.
