@@ -1,5 +1,4 @@
 using CreateDB;
-using CreateDB.Interfaces;
 
 namespace QuaviTec
 {

@@ -1,5 +1,4 @@
 using CreateDB;
-using CreateDB.Interfaces;
 using System;
 using System.Linq;
 
