@@ -109,7 +109,7 @@ namespace LORNETIX_Service
             mainTmr.Elapsed += new ElapsedEventHandler(mainTmr_Elapsed);
 
             TimerInterval = DefaultTimerInterval;
-            mainTmr.Interval = (double) TimerInterval;
+            mainTmr.Interval = TimerInterval;
         }
         #endregion
 

@@ -68,7 +68,7 @@ namespace LORNETIX_Service
 				{//Use the static bias
 					//Adding a negative number will subtract, a positive number will add so by using
 					// the a minus bias we will always have the correct direction
-					Ret = Ret.AddMinutes((double)this.KioskTimeZoneBias);
+					Ret = Ret.AddMinutes(this.KioskTimeZoneBias);
 				}
 
 				return Ret;
@@ -98,7 +98,7 @@ namespace LORNETIX_Service
 				{//Use the static bias
 					//Adding a negative number will subtract, a positive number will add so by using
 					// the a plus bias we will always have the correct direction
-					Ret = Ret.AddMinutes((double)-this.KioskTimeZoneBias);
+					Ret = Ret.AddMinutes(-this.KioskTimeZoneBias);
 				}
 
 				return Ret;
