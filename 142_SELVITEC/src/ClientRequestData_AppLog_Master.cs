@@ -80,7 +80,7 @@ namespace SELVITEC
 
             // Empty is compared by reference, so only the shared Empty instance counts as "no time
             // zone"; in that case TimeStampLocal stays null.
-            if (ktz == null || (object)ktz == (object)KioskTimeZone.Empty)
+            if (ktz == null || ktz == KioskTimeZone.Empty)
                 return;
 
             _app_log_ts_local = ktz.UtcToKiosk(_app_log_ts_utc);

@@ -246,12 +246,12 @@ namespace SELVITEC
             /// <summary>
             /// Selects the 1 value for MS SQL Server databases (e.g. SELECT TOP 1 * FROM).
             /// </summary>
-            public static string TOP1 = ((int)Settings.DatabaseType == (int)SqlDatabaseTypes.MSSQL) ? "TOP 1 " : String.Empty;
+            public static string TOP1 = (Settings.DatabaseType == SqlDatabaseTypes.MSSQL) ? "TOP 1 " : String.Empty;
 
             /// <summary>
             /// Selects the 1 value for MySQL databases (e.g. LIMIT 1).
             /// </summary>
-            public static string LIMIT1 = ((int)Settings.DatabaseType == (int)SqlDatabaseTypes.MSSQL) ? String.Empty : " LIMIT 1";
+            public static string LIMIT1 = (Settings.DatabaseType == SqlDatabaseTypes.MSSQL) ? String.Empty : " LIMIT 1";
         }
         #endregion "
 
@@ -1421,7 +1421,7 @@ namespace SELVITEC
             /// </summary>
             static public KioskTimeZone GetTimeZoneForKioskID(int KID)
             {
-                String query = Constants.DatabaseSelect + " " + (((int)Settings.DatabaseType == (int)SqlDatabaseTypes.MSSQL) ? "TOP 1 " : String.Empty) + "* FROM tbl_kiosk_timezone WHERE kiosk_id = " + KID + " ORDER BY server_time_recvd_utc DESC" + ((Settings.DatabaseType == SqlDatabaseTypes.MySQL) ? " LIMIT 1" : String.Empty);
+                String query = Constants.DatabaseSelect + " " + ((Settings.DatabaseType == SqlDatabaseTypes.MSSQL) ? "TOP 1 " : String.Empty) + "* FROM tbl_kiosk_timezone WHERE kiosk_id = " + KID + " ORDER BY server_time_recvd_utc DESC" + ((Settings.DatabaseType == SqlDatabaseTypes.MySQL) ? " LIMIT 1" : String.Empty);
 
                 var dt = CS_Utility_Lib.Database.Utils.GetDataTable(query, Globals.GlobalDBConn);
 

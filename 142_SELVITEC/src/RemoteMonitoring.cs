@@ -87,7 +87,7 @@ namespace SELVITEC
                 {
                     eventCount = 0;
                 }
-                EndResponse.ReturnSuccess(Convert.ToInt32((object)eventCount));
+                EndResponse.ReturnSuccess(Convert.ToInt32(eventCount));
             }
             catch (System.Threading.ThreadAbortException err)
             {
