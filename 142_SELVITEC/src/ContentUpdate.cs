@@ -602,10 +602,6 @@ namespace SELVITEC
 
             foreach (DataRow dr in working.Rows)
             {
-                URI_Protocol = string.Empty;
-                urlPath = string.Empty;
-                trimChars = new char[] { '\r', '\n', ' ', '\0', '\\' };
-
                 // Modify Windows Path
                 URI_Protocol = base_path.TrimEnd(trimChars) + "\\";
                 URI_Protocol += dr["client_path"].ToString().Trim(trimChars);

@@ -1836,8 +1836,6 @@ namespace SELVITEC
                     Recordset rst = new Recordset();
                     ADODB.Stream stream = new ADODB.Stream();
 
-                    rst = new Recordset();
-
                     stream.Open(Missing.Value, ConnectModeEnum.adModeUnknown, StreamOpenOptionsEnum.adOpenStreamUnspecified, String.Empty, String.Empty);
                     stream.WriteText(xml, StreamWriteEnum.adWriteChar);
                     stream.Position = 0;
