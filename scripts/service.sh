@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Starts the LORNETIX service (143) under mono-service, the Windows service host's stand-in, after
+# Starts the LORNETIX service (LORNETIXService/) under mono-service, the Windows service host's stand-in, after
 # the database (scripts/db.sh), with what it talks to on this machine: an SMTP server (Debian's
 # aiosmtpd on 127.0.0.1:2525, printing what arrives to .run/service/smtp.log) and the push-server
 # stand-in (stubs/PushServer on 127.0.0.1:8732, serving .run/service/push). DormeRoServer.ini gets
@@ -31,5 +31,5 @@ echo $! > "$dir/smtp.pid"
 setsid mono "$top/stubs/PushServer/bin/Debug/PushServer.exe" 8732 "$dir/push" >"$dir/push.log" 2>&1 < /dev/null &
 echo $! > "$dir/push.pid"
 # mono-service wants absolute paths; its lock file holds the service's pid.
-mono-service -l:"$dir/lornetix.pid" -d:"$top/143_LORNETIXService/bin/Debug" LORNETIXService.exe
+mono-service -l:"$dir/lornetix.pid" -d:"$top/LORNETIXService/bin/Debug" LORNETIXService.exe
 echo "LORNETIX service started (event log in ${MONO_EVENTLOG_TYPE#local:}; mail in $dir/smtp.log)"

@@ -9,8 +9,8 @@ dotnet build DormeRoServer.sln -nologo -v q -clp:ErrorsOnly
 # The database is made by CreateDB's own Create, driven through its form under Xvfb; an Upgrade of
 # it then runs as a no-op.
 mariadb -h127.0.0.1 -uroot -p"$DORMERO_DB_ADMIN_PASS" -e "USE \`$DORMERO_DB_NAME\`" 2>/dev/null \
-    || bash 123_CreateDB/run-createdb.sh create
-bash 123_CreateDB/run-createdb.sh upgrade
+    || bash CreateDB/run-createdb.sh create
+bash CreateDB/run-createdb.sh upgrade
 # The web console and the kiosk endpoint, under nginx + fastcgi-mono-server4.
 bash scripts/web.sh start
 trap 'bash scripts/web.sh stop' EXIT

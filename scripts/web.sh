@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts the web console (site/ at /) and, when its site folder exists, the kiosk endpoint
-# (142_SELVITEC/site at /kiosk/) under nginx + fastcgi-mono-server4 on 127.0.0.1, after the database
+# (SELVITEC/site at /kiosk/) under nginx + fastcgi-mono-server4 on 127.0.0.1, after the database
 # (scripts/db.sh). The port is a setting: DORMERO_WEB_PORT (default 8080); the FastCGI server
 # listens on DORMERO_FCGI_PORT (default 9080). nginx's configuration and the logs go under .run/web.
 # `web.sh stop` stops both; `web.sh start` (the default) restarts them when they run.
@@ -26,9 +26,9 @@ bash scripts/db.sh >/dev/null
 
 apps="/:$top/site"
 kiosk=""
-if [ -d "$top/142_SELVITEC/site" ]; then
-    apps="$apps,/kiosk:$top/142_SELVITEC/site"
-    kiosk="location /kiosk/ { alias $top/142_SELVITEC/site/; fastcgi_pass 127.0.0.1:$fport; include /etc/nginx/fastcgi_params;
+if [ -d "$top/SELVITEC/site" ]; then
+    apps="$apps,/kiosk:$top/SELVITEC/site"
+    kiosk="location /kiosk/ { alias $top/SELVITEC/site/; fastcgi_pass 127.0.0.1:$fport; include /etc/nginx/fastcgi_params;
             fastcgi_param PATH_INFO \"\"; fastcgi_param SCRIPT_FILENAME \$request_filename; }"
 fi
 

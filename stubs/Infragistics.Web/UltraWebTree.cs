@@ -1,4 +1,4 @@
-// Stand-in for the classic UltraWebTree of Infragistics.WebUI.UltraWebNavigator (beside 137's Level/Levels): a
+// Stand-in for the classic UltraWebTree of Infragistics.WebUI.UltraWebNavigator (beside its Level/Levels): a
 // tree that renders its nodes as nested lists, keeps them across post-backs in view state, and posts back a node's
 // check box (NodeChecked), a click on a node (NodeSelectionChanged) and the nodes as the page's scripts edit them.
 using System;

@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 namespace Tests.CreateDatabase
 {
     /// <summary>
-    /// Runs CreateDB through its form (123_CreateDB/run-createdb.sh under Xvfb) on a database of its
+    /// Runs CreateDB through its form (CreateDB/run-createdb.sh under Xvfb) on a database of its
     /// own: a registry stand-in and DormeRoServer.ini in a temporary folder name the database, the
     /// application login and its password; the administrator is the one of scripts/db.sh.
     /// </summary>
@@ -40,7 +40,7 @@ namespace Tests.CreateDatabase
 
             string logs = Path.Combine(Run.BinDir, "Logs");
             DateTime start = DateTime.Now.AddSeconds(-1);
-            var psi = new ProcessStartInfo("bash", "\"" + Path.Combine(Top, "123_CreateDB", "run-createdb.sh") + "\" " + mode + " " + args)
+            var psi = new ProcessStartInfo("bash", "\"" + Path.Combine(Top, "CreateDB", "run-createdb.sh") + "\" " + mode + " " + args)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

@@ -14,7 +14,7 @@ namespace Tests.DBCleanupSettingsFix
         public void SitesGetTheServerCapsAndASecondRunChangesNothing()
         {
             if (ServiceRun.Bash("mariadb -h127.0.0.1 -P3306 -uroot -p\"$DORMERO_DB_ADMIN_PASS\" -N -e 'SELECT COUNT(*) FROM tbl_user' \"$DORMERO_DB_NAME\"") != 0)
-                ServiceRun.Bash("bash 123_CreateDB/run-createdb.sh create");
+                ServiceRun.Bash("bash CreateDB/run-createdb.sh create");
             int site = int.Parse(ServiceRun.Value("SELECT MIN(site_id) FROM tbl_site"));
             var before = new object[3];
             using (var dbc = ServiceRun.Db())

@@ -42,7 +42,7 @@ namespace Tests.Service
         {
             Directory.CreateDirectory(dir);
             if (Bash("mariadb -h127.0.0.1 -P3306 -uroot -p\"$DORMERO_DB_ADMIN_PASS\" -N -e 'SELECT COUNT(*) FROM tbl_user' \"$DORMERO_DB_NAME\"") != 0)
-                Bash("bash 123_CreateDB/run-createdb.sh create");
+                Bash("bash CreateDB/run-createdb.sh create");
             try { Seed(); Start(); }
             finally { Cleanup(); }
         }
