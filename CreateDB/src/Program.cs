@@ -1,503 +1,604 @@
 using System;
-using System.Diagnostics;
-using System.Windows.Forms;
+using System.Collections;
 using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Diagnostics;
+using System.Reflection;
+using System.Xml;
+using System.IO;
+using System.Security;
+using System.Security.Cryptography;
+using System.Diagnostics.CodeAnalysis;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Data.Odbc;
+using Microsoft.Win32;
+using System.Threading;
+using System.Globalization;
+using CS_Utility_Lib;
 
 namespace CreateDB
 {
-    /// <summary>
-    /// Every value read through Program.MainForm is looked up by accessor name, such as
-    /// "get_SelectedDBEngine". Renaming a property on the form therefore breaks these members at
-    /// run time, not at compile time.
-    /// </summary>
-    public static class Globals
+    static class Program
     {
-        #region Readonly Functions
-        public static bool Silent
+        #region Private Vars
+        private const string EventLogSource = "CreateDB";
+        private static FormMain _mainForm;
+        private static EZWindowWrapper _mainFormHandle;
+        private static string _configFilePath;
+        private static XmlDocument _configFile;
+        private static bool _silent;
+        private static bool _noRollbackOnFail;
+        private static string _forceDriverName;
+        private static string _promptODBCPooling;
+        private static ArrayList _CmdArgs;
+        private static Dictionary<string, string> _dictCmdArgs;
+        private static FileStream _debugLog;
+        private static NameObjectCollection _noc;
+        private static Int32 _exitCode;
+        #endregion
+
+        #region Private Properties
+        internal static FormMain MainForm
         {
-            get { return Program.Silent; }
+            get { return _mainForm; }
         }
 
-        public static bool NoRollbackOnFail
+        internal static EZWindowWrapper MainFormHandle
         {
-            get { return Program.NoRollbackOnFail; }
+            get { return _mainFormHandle; }
         }
 
-        public static DatabaseEngineTypes DatabaseEngineType
+        internal static XmlDocument ConfigFile
         {
-            get
-            {
-                return (DatabaseEngineTypes)SafeInvokeHelper.Invoke(Program.MainForm, "get_SelectedDBEngine", new object[0]);
-            }
-        }
-        
-        public static System.Version DatabaseEngineVersion 
-        {
-            get
-            {
-                return (System.Version)SafeInvokeHelper.Invoke(Program.MainForm, "get_DatabaseEngineVersion", new object[0]);
-            }
-            set
-            {
-                SafeInvokeHelper.Invoke(Program.MainForm, "set_DatabaseEngineVersion", new object[] { value });
-            }
+            get { return _configFile; }
         }
 
-        public static RunModes RunMode
+        internal static Boolean Silent
         {
-            get
-            {
-                return (RunModes)SafeInvokeHelper.Invoke(Program.MainForm, "get_SelectedRunMode", new object[0]);
-            }
+            get { return _silent; }
         }
 
-        /// <summary>
-        /// This connection carries ActiveDBTransaction, so its statements are undone if that
-        /// transaction is rolled back.
-        /// </summary>
-        internal static System.Data.Odbc.OdbcConnection ActiveDBConnection
+        internal static Boolean NoRollbackOnFail
         {
-            get
-            {
-                return (System.Data.Odbc.OdbcConnection)SafeInvokeHelper.Invoke(Program.MainForm, "get_DBConn", new object[0]);
-            }
+            get { return _noRollbackOnFail; }
         }
 
-        /// <summary>
-        /// This second connection is never given a transaction here. Work sent through it is not
-        /// undone by rolling back ActiveDBTransaction.
-        /// </summary>
-        internal static System.Data.Odbc.OdbcConnection ActiveDBConnectionNoTrans
+        internal static String ForceDriverName
         {
-            get
-            {
-                return (System.Data.Odbc.OdbcConnection)SafeInvokeHelper.Invoke(Program.MainForm, "get_DBConn2", new object[0]);
-            }
+            get { return _forceDriverName; }
+            set { _forceDriverName = value; }
         }
 
-        internal static System.Data.Odbc.OdbcTransaction ActiveDBTransaction
+        internal static String PromptODBCPooling
         {
-            get
-            {
-                return (System.Data.Odbc.OdbcTransaction)SafeInvokeHelper.Invoke(Program.MainForm, "get_DBTrans", new object[0]);
-            }
-        }
-
-        public static string DatabaseServerHost
-        {
-            get
-            {
-                return (string)SafeInvokeHelper.Invoke(Program.MainForm, "get_DBHost", new object[0]);
-            }
-        }
-
-        public static string DatabaseName
-        {
-            get
-            {
-                return (string)SafeInvokeHelper.Invoke(Program.MainForm, "get_DatabaseName", new object[0]);
-            }
-        }
-
-        public static string ForceDriverName
-        {
-            get
-            {
-                return Program.ForceDriverName;
-            }
+            get { return _promptODBCPooling; }
+            set { _promptODBCPooling = value; }
         }
 
         /// <summary>
-        /// Because the Obsolete error flag is true, any call to this fails to compile.
+        /// Marked as an error-level obsolete member, so any code that reads it fails to compile;
+        /// CommandLineArgs holds the same switches keyed by name.
         /// </summary>
-        [Obsolete("Please use CommandLineArguments instead.", true)]
-        public static string[] CommandLineArgs
+        [Obsolete("Please use the CommandLineArgs dictionary instead.", true)]
+        public static String[] CmdArgs
         {
             get
             {
-                lock (Program.CmdArgs)
+                String[] RetVal;
+                lock (_CmdArgs)
                 {
-                    return Program.CmdArgs;
+                    RetVal = (String[])_CmdArgs.ToArray(typeof(String));
                 }
-            }
-        }
-
-        public static Dictionary<string, string> CommandLineArguments
-        {
-            get
-            {
-                lock (Program.CommandLineArgs)
-                {
-                    return Program.CommandLineArgs;
-                }
-            }
-        }
-
-        public static NameObjectCollection ApplicationVars
-        {
-            get
-            {
-                lock (Program.noc)
-                {
-                    return Program.noc;
-                }
+                return RetVal;
             }
         }
 
         /// <summary>
-        /// Returns null when the form has no settings module. A non-null object that is not an
-        /// ICreateDBSettings throws InvalidCastException.
+        /// Holds only switches the parser does not consume itself; a repeated key keeps its last
+        /// value, and a switch with no "=value" maps to an empty string.
         /// </summary>
-        public static ICreateDBSettings SettingsModule
+        public static Dictionary<String, String> CommandLineArgs { get { return _dictCmdArgs; } }
+
+        internal static FileStream DebugLog { get { return _debugLog; } }
+
+        internal static Boolean LogToFile
         {
-            get
-            {
-                object p = SafeInvokeHelper.Invoke(Program.MainForm, "get_SettingsModule", new object[0]);
-
-                if (p == null)
-                    return null;
-
-                return (ICreateDBSettings)p;
-            }
+            get { return _debugLog != null; }
         }
 
-        public static bool CurrentModuleNotNeeded
+        internal static NameObjectCollection noc
         {
-            get
+            get { return _noc; }
+        }
+
+        /// <summary>
+        /// Reads and writes go through Interlocked so a value set on another thread is seen when
+        /// Main copies it to Environment.ExitCode.
+        /// </summary>
+        internal static Int32 ExitCode
+        {
+            // Comparing against 0 and swapping in 0 never changes the field, so this is an atomic
+            // read.
+            get { return Interlocked.CompareExchange(ref _exitCode, 0, 0); }
+            set { Interlocked.Exchange(ref _exitCode, value); }
+        }
+        #endregion
+
+        [STAThread]
+        static void Main(string[] Args)
+        {
+            Application.ThreadException += new ThreadExceptionEventHandler(Application_ThreadException);
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.Automatic);
+
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            _configFilePath = "CreateDB.conf";
+            _configFile = null;
+            _silent = false;
+            _noRollbackOnFail = false;
+            _CmdArgs = new ArrayList();
+            _dictCmdArgs = new Dictionary<String, String>();
+            _debugLog = null;
+            _noc = new NameObjectCollection();
+            _exitCode = 0;
+            _forceDriverName = null;
+
+            // Switches are handled in order, so a later "config=" or "forcedrivername=" replaces
+            // an earlier one, and "debuglog" can open the log before the config file loads.
+            foreach (String eachArg in Args)
             {
-                object CurrMod = null;
-                try
+                Int32 tmp1;
+                String Key;
+                String Value;
+
+                // Only the first '=' splits the key from the value, so "a=b=c" gives key "a" and
+                // value "b=c"; "a=" leaves Value null.
+                tmp1 = eachArg.IndexOf('=');
+                Key = null;
+                Value = null;
+
+                if (tmp1 < 0)
                 {
-                    CurrMod = SafeInvokeHelper.Invoke(Program.MainForm, "get_CurrModule", new object[0]);
-
-                    // The exact type must match, so a subclass of Module reads as false here.
-                    if (CurrMod == null || CurrMod.GetType() != typeof(CreateDB.Module))
-                        return false;
-
-                    // Locks the module object so reads and writes of NotNeeded from different
-                    // threads are serialized.
-                    lock (CurrMod)
+                    Key = eachArg;
+                }
+                else
+                {
+                    Key = eachArg.Substring(0, tmp1);
+                    if (eachArg.Length > tmp1 + 1)
                     {
-                        return ((Module)CurrMod).NotNeeded;
+                        Value = eachArg.Substring(tmp1 + 1);
                     }
                 }
-                finally
-                {
-                    CurrMod = null;
-                }
-            }
-            set
-            {
-                object CurrMod = null;
-                try
-                {
-                    CurrMod = SafeInvokeHelper.Invoke(Program.MainForm, "get_CurrModule", new object[0]);
 
-                    // With no current Module the value is dropped without any error.
-                    if (CurrMod == null || CurrMod.GetType() != typeof(CreateDB.Module))
-                        return;
-
-                    lock (CurrMod)
+                // A single leading '/' or '-' is dropped, so "/silent", "-silent" and "silent" all
+                // match; a lone "/" becomes an empty key.
+                if (Key.StartsWith("/") || Key.StartsWith("-"))
+                {
+                    if (Key.Length > 1)
                     {
-                        ((Module)CurrMod).NotNeeded = value;
+                        Key = Key.Substring(1);
+                    }
+                    else
+                    {
+                        Key = String.Empty;
                     }
                 }
-                finally
+
+                // Keys are compared case-sensitively, so "/Silent" falls through to the default
+                // branch.
+                switch (Key)
                 {
-                    CurrMod = null;
-                }   // Try
+                    case "config":
+                        // A bare "config" with no value sets the path to null, and the Load call
+                        // below then fails into the error path.
+                        _configFilePath = Value;
+                        break;
+                    case "silent":
+                        _silent = true;
+                        break;
+                    case "debuglog":
+                        StartLogFile();
+                        break;
+                    case "norollback":
+                        _noRollbackOnFail = true;
+                        break;
+                    case "forcedrivername":
+                        _forceDriverName = Value;
+                        break;
+                    default:
+                        _CmdArgs.Add(eachArg);
+                        if (_dictCmdArgs.ContainsKey(Key))
+                        {
+                            _dictCmdArgs[Key] = Value ?? String.Empty;
+                        }
+                        else
+                        {
+                            _dictCmdArgs.Add(Key, Value ?? String.Empty);
+                        }
+                        break;
+                }
+            }
+
+            // A missing or malformed config file ends the run with exit code 2, and the form is
+            // never shown.
+            try
+            {
+                _configFile = new XmlDocument();
+                _configFile.Load(_configFilePath);
+            }
+            catch (Exception e)
+            {
+                _configFile = null;
+                LogEvent("Failed to load config file '" + _configFilePath + "'\r\n\r\nDetails:\r\n\r\n" + e.ToString(), EventLogEntryType.Error);
+                Callbacks.ShowMessageBox("Error", "Failed to load the config file.", MessageBoxButtons.OK, MessageBoxIcon.None);
+                ExitCode = 2;
+            }
+
+            if (_configFile != null)
+            {
+                _mainForm = new FormMain();
+                // The handle is created before Application.Run so message boxes can have the form
+                // as owner from the start.
+                _mainFormHandle = new EZWindowWrapper(_mainForm.Handle);
+                try
+                {
+                    Application.Run(_mainForm);
+                }
+                catch (Exception e)
+                {
+                    LogEvent("An unhandled exception occurred.\r\n\r\nDetails:\r\n\r\n" + e.ToString(), EventLogEntryType.Error);
+                    ExitCode = 2;
+                }
+            }
+
+            // Runs on every path, so the debug log is flushed and closed even when the config
+            // failed to load.
+            CloseLogFile();
+            Environment.ExitCode = ExitCode;
+        }
+
+        static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
+        {
+            LogEvent("An unhandled exception occurred.\r\n\r\nDetails:\r\n\r\n" + e.Exception.ToString(), EventLogEntryType.Error);
+        }
+
+        #region Logging Stuff
+        internal static void LogEvent(string Message, EventLogEntryType LogType)
+        {
+            LogEvent(Message, LogType, true);
+        }
+        /// <summary>
+        /// Writing to the event log fails without an error when the "CreateDB" source is missing or
+        /// cannot be created; the file log is still attempted.
+        /// </summary>
+        internal static void LogEvent(string Message, EventLogEntryType LogType, bool WriteToLogFile)
+        {
+            try
+            {
+                EventLog.WriteEntry(EventLogSource, Message, LogType);
+            }
+            catch (Exception) { }
+
+            try
+            {
+                if (WriteToLogFile)
+                {
+                    WriteToLog("EVENT LOG " + LogType.ToString().ToUpper() + ":\r\n" + Message);
+                }
+            }
+            catch (Exception) { }
+        }
+
+        #endregion
+
+        #region General Utility Functions
+        internal static bool IsNumeric(string inString)
+        {
+            double dd;
+            return double.TryParse(inString, NumberStyles.Any,
+                                   NumberFormatInfo.InvariantInfo,
+                                   out dd);
+        }
+
+        /// <summary>
+        /// Checks only the native registry view under HKLM; a failure to open the key counts as
+        /// "not installed".
+        /// </summary>
+        internal static bool OdbcDriverExists(String DriverName)
+        {
+            RegistryKey driverKey = null;
+            try
+            {
+                driverKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\ODBC\ODBCINST.INI\");
+                if (driverKey == null)
+                {
+                    return false;
+                }
+
+                return (driverKey.OpenSubKey(DriverName) != null);
+            }
+            catch
+            {
+                return false;
+            }
+            finally
+            {
+                try
+                {
+                    // driverKey is null when OpenSubKey returned null; the empty catch absorbs
+                    // that case.
+                    driverKey.Close();
+                }
+                catch { }
+                driverKey = null;
+            }
+        }
+
+        /// <summary>
+        /// Returns false with the exception in Exc instead of throwing. The connection is opened
+        /// and closed once only to test it, and DBConn comes back closed.
+        /// </summary>
+        internal static bool CreateOdbcConn(DatabaseEngineTypes DBType, String DBServer, String DBName, String DBUser, String DBPassword, String forceDriverName, out OdbcConnection DBConn, ref Exception Exc)
+        {
+            String DriverName = null;
+            OdbcConnectionStringBuilder OBCS = new OdbcConnectionStringBuilder();
+            
+            try
+            {
+                DBConn = null;
+                Exc = null;
+                if (!String.IsNullOrEmpty(forceDriverName))
+                {
+                    if (!OdbcDriverExists(forceDriverName))
+                    {
+                        // A driver forced by name that is missing fails the call; it never falls
+                        // back to the automatic choice below.
+                        throw new Exception("The ODBC driver named '" + forceDriverName + "' does not exist on this system.");
+                    }
+                    DriverName = forceDriverName;
+                }
+                else
+                {
+                    switch (DBType)
+                    {
+                        // Tries driver names newest first. The last name in each chain is used
+                        // without checking, so when no driver is installed, Open reports the
+                        // error.
+                        case DatabaseEngineTypes.MySQLServer:
+                            DriverName = "MySQL ODBC 5.2 Unicode Driver";
+                            if (!OdbcDriverExists(DriverName))
+                            {
+                                DriverName = "MySQL ODBC 5.2w Driver";
+                                if (!OdbcDriverExists(DriverName))
+                                {
+                                    DriverName = "MySQL ODBC 5.2 ANSI Driver";
+                                    if (!OdbcDriverExists(DriverName))
+                                    {
+                                        DriverName = "MySQL ODBC 5.2a Driver";
+                                        if (!OdbcDriverExists(DriverName))
+                                        {
+                                            DriverName = "MySQL ODBC 5.1 Driver";
+                                            if (!OdbcDriverExists(DriverName))
+                                            {
+                                                DriverName = "MySQL ODBC 3.51 Driver";
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            break;
+                        case DatabaseEngineTypes.MicrosoftSQLServer:
+                            DriverName = "SQL Server Native Client 11.0";
+                            if (!OdbcDriverExists(DriverName))
+                            {
+                                DriverName = "SQL Server Native Client 10.0";
+                                if (!OdbcDriverExists(DriverName))
+                                {
+                                    DriverName = "SQL Server";
+                                }
+                            }
+                            break;
+                        // An unknown engine type returns false and leaves Exc null, so the caller
+                        // gets no reason.
+                        default:
+                            return false;
+                    }
+                }
+
+                // The prompt is shown only when the registry shows pooling off on the driver; a
+                // driver with no registry key yields null and skips it.
+                if (!String.IsNullOrEmpty(PromptODBCPooling))
+                {
+                    Nullable<Boolean> _poolingEnabled = GetDriverPoolingEnabled(DriverName);
+                    if (_poolingEnabled.HasValue && !_poolingEnabled.Value)
+                    {
+                        // "$$$DRIVER$$$" in the configured prompt text is replaced with the chosen
+                        // driver name.
+                        DialogResult _promptResult = MessageBox.Show(MainFormHandle, PromptODBCPooling.Replace("$$$DRIVER$$$", DriverName), "Connection Pooling", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
+                        switch (_promptResult)
+                        {
+                            case DialogResult.No:
+                                break;
+                            case DialogResult.Yes:
+                                EnableDriverPooling(DriverName);
+                                break;
+                            default:
+                                // Cancel and closing the dialog both land here and fail the
+                                // connection attempt.
+                                throw new Exception("User cancelled.");
+                        }
+                    }
+                }
+                // Cleared on every call after the first reaches this point, so the prompt is shown
+                // at most once per run.
+                PromptODBCPooling = null;
+
+                OBCS.Add("Server", DBServer);
+                OBCS.Add("Database", DBName);
+                OBCS.Add("Uid", DBUser);
+                OBCS.Add("Pwd", DBPassword);
+                OBCS.Driver = DriverName;
+                if (DBType == DatabaseEngineTypes.MySQLServer)
+                {
+                    // Sent only for MySQL connections: 27 plus multiple statements (67108864),
+                    // without which Connector/ODBC fails on CREATE TRIGGER ... BEGIN ...; END.
+                    OBCS.Add("Option", "67108891");
+                }
+                DBConn = new OdbcConnection(OBCS.ToString());
+
+                DBConn.Open();
+                DBConn.Close();
+
+                return true;
+            }
+            catch (Exception e)
+            {
+                Exc = e;
+                DBConn = null;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Checks both the 64-bit and the 32-bit (Wow6432Node) registry views. It returns true only
+        /// if every key found has CPTimeout &gt; 0, and null if neither key exists. For example, 60
+        /// and "0" give false.
+        /// </summary>
+        private static Nullable<Boolean> GetDriverPoolingEnabled(String driver)
+        {
+            String[] keys = new String[] { @"SOFTWARE\ODBC\ODBCINST.INI\" + driver, @"SOFTWARE\Wow6432Node\ODBC\ODBCINST.INI\" + driver };
+            Nullable<Boolean> retval = null;
+
+            foreach (String key in keys)
+            {   
+                using(RegistryKey driverKey = Registry.LocalMachine.OpenSubKey(key, false))
+                {
+                    if (driverKey == null) { continue; }
+
+                    // A CPTimeout that is missing, non-numeric or stored as a non-string type
+                    // counts as 0, meaning pooling is off.
+                    String _timeOut = driverKey.GetValue("CPTimeout", "0") as String;
+                    Int32 _intTimeOut;
+                    if (!Int32.TryParse(_timeOut, out _intTimeOut))
+                    {
+                        _intTimeOut = 0;
+                    }
+
+                    if (!retval.HasValue)
+                    {
+                        retval = (_intTimeOut > 0);
+                    }
+                    else
+                    {
+                        retval = retval.Value && (_intTimeOut > 0);
+                    }
+
+                    // Stops at the first view with pooling off; later views cannot turn the result
+                    // back to true.
+                    if(!retval.Value)
+                    {
+                        return retval;
+                    }
+                }
+            }
+
+            return retval;
+        }
+
+        /// <summary>
+        /// Needs write access to HKLM, so it throws without administrator rights; CreateOdbcConn
+        /// turns that into a failed connection. An existing positive timeout is left as it is.
+        /// </summary>
+        private static void EnableDriverPooling(String driver)
+        {
+            String[] keys = new String[] { @"SOFTWARE\ODBC\ODBCINST.INI\" + driver, @"SOFTWARE\Wow6432Node\ODBC\ODBCINST.INI\" + driver };
+            foreach (String key in keys)
+            {
+                using (RegistryKey driverKey = Registry.LocalMachine.OpenSubKey(key, true))
+                {
+                    if (driverKey == null) { continue; }
+
+                    String _timeOut = driverKey.GetValue("CPTimeout", "0") as String;
+                    Int32 _intTimeOut;
+                    if (!Int32.TryParse(_timeOut, out _intTimeOut))
+                    {
+                        _intTimeOut = 0;
+                    }
+
+                    if (_intTimeOut <= 0)
+                    {
+                        // Written as a string value because GetDriverPoolingEnabled reads it with
+                        // "as String" and would treat a DWORD as 0.
+                        driverKey.SetValue("CPTimeout", "60", RegistryValueKind.String);
+                        driverKey.Flush();
+                    }
+                }
+            }
+        }
+
+        private static void StartLogFile()
+        {
+            String strDirName = null;
+            try
+            {
+                // Calling this again, such as a repeated "debuglog" switch, closes the open log
+                // first.
+                CloseLogFile();
+
+                strDirName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+                if (!strDirName.EndsWith("\\"))
+                {
+                    strDirName += "\\";
+                }
+                strDirName += "Logs\\";
+
+                if (!Directory.Exists(strDirName)) { Directory.CreateDirectory(strDirName); }
+                // Named after the local time, with '/' and ':' replaced so the name is a valid
+                // file name. The exact name depends on the culture's date format.
+                strDirName = strDirName + DateTime.Now.ToString().Replace("/", "-").Replace(":", ".") + ".log";
+
+                // FileShare.Read lets the log be viewed while the tool is running.
+                _debugLog = new FileStream(strDirName, FileMode.Append, FileAccess.Write, FileShare.Read);
+            }
+            catch (Exception e)
+            {
+                LogEvent("Failed to created debug log.\r\n\r\nDetails:\r\n\r\n" + e.ToString(), EventLogEntryType.Error);
+                _debugLog = null;
+            }
+            finally
+            {
+                strDirName = null;
+            }
+        }
+
+        private static void CloseLogFile()
+        {
+            if (_debugLog != null)
+            {
+                try { _debugLog.Close(); }
+                catch (Exception) { }
+                _debugLog = null;
             }
         }
         #endregion
-    }
-
-    public static class Callbacks
-    {
-        /// <summary>
-        /// Marks module messages so they can be told apart in the log. DebugWriteToLog adds no
-        /// prefix.
-        /// </summary>
-        private const string EventLogPrefix = "[MODULE]::";
-
-        public static void LogEvent(string Message, EventLogEntryType LogType, bool WriteToLogFile)
+        #region Other I/O
+        internal static void WriteToLog(String TextToWrite)
         {
-            Program.LogEvent(EventLogPrefix + Message, LogType, WriteToLogFile);
-        }
+            // This check must come first: lock on a null _debugLog would throw.
+            if (!LogToFile) { return; }
 
-        public static void LogEvent(string Message, EventLogEntryType LogType)
-        {
-            Program.LogEvent(EventLogPrefix + Message, LogType);
-        }
-
-        public static void DebugWriteToLog(string Message)
-        {
-            Program.WriteToLog(Message);
-        }
-
-        public static DialogResult ShowMessageBox(string Caption, string Message, MessageBoxButtons Btns)
-        {
-            return ShowMessageBox(Caption, Message, Btns, MessageBoxIcon.None);
-        }
-
-        public static DialogResult ShowMessageBox(string Caption, string Message, MessageBoxButtons Btns, MessageBoxIcon Icon)
-        {
-            // In silent mode no box is shown and None is returned. Callers must treat None as "no
-            // answer".
-            if (Program.Silent)
+            lock (_debugLog)
             {
-                return DialogResult.None;
-            }
-
-            // Passing the main form as owner keeps the box in front of it.
-            if (Program.MainFormHandle != null)
-            {
-                return MessageBox.Show(Program.MainFormHandle, Message, Caption, (System.Windows.Forms.MessageBoxButtons)Btns, Icon);
-            }
-            else
-            {
-                return MessageBox.Show(Message, Caption, (System.Windows.Forms.MessageBoxButtons)Btns, Icon);
-            }   // If (Program.MainFormHandle != Nothing)
-        }
-
-        public static void UpdateModuleProgressPercent(int Percent)
-        {
-            // Clamped to 0..100, so -5 becomes 0 and 150 becomes 100.
-            if (Percent < 0)
-            {
-                Percent = 0;
-            }
-
-            if (Percent > 100)
-            {
-                Percent = 100;
-            }
-
-            SafeInvokeHelper.Invoke(Program.MainForm, "set_ModuleProgressPercent", new object[] { Percent });
-        }
-
-        public static void UpdateModuleProgressText(string ModuleProgressText)
-        {
-            SafeInvokeHelper.Invoke(Program.MainForm, "set_ModuleProgressText", new object[] { ModuleProgressText });
-        }
-
-        public static class Database
-        {
-            /// <summary>
-            /// Passes a null forceDriverName.
-            /// </summary>
-            [Obsolete("Use new overload that takes 'forceDriverName'", true)]
-            public static bool GetODBCConn(DatabaseEngineTypes DBType, string DBServer, string DBName, string DBUser, string DBPassword, out System.Data.Odbc.OdbcConnection DBConn, ref Exception Exc)
-            {
-                return Program.CreateOdbcConn(DBType, DBServer, DBName, DBUser, DBPassword, null, out DBConn, ref Exc);
-            }
-
-            public static bool GetODBCConn(DatabaseEngineTypes DBType, string DBServer, string DBName, string DBUser, string DBPassword, string forceDriverName, out System.Data.Odbc.OdbcConnection DBConn, ref Exception Exc)
-            {
-                return Program.CreateOdbcConn(DBType, DBServer, DBName, DBUser, DBPassword, forceDriverName, out DBConn, ref Exc);
-            }
-
-            /// <summary>
-            /// Doubles single quotes so the value can sit inside a '...' literal, e.g. O'Brien
-            /// becomes O''Brien. A null input, or a failure reading the engine type, returns null.
-            /// </summary>
-            public static string DBFixStr(string InString)
-            {
-                string ret = InString;
-
-                try
-                {
-                    ret = ret.Replace("'", "''");
-
-                    switch (Globals.DatabaseEngineType)
-                    {
-                        case DatabaseEngineTypes.MySQLServer:
-                            // MySQL reads backslash as an escape inside string literals by
-                            // default, so C:\x becomes C:\\x. Doubling quotes first adds no
-                            // backslashes, so the order of the two replacements does not matter.
-                            ret = ret.Replace("\\", "\\\\");
-                            break;
-                        case DatabaseEngineTypes.MicrosoftSQLServer:
-                            break;
-						default:
-							break;
-                    }
-                    return ret;
-                }
-                catch
-                {
-                    return null;
-                }
-                finally
-                {
-                    ret = null;
-                }
-            }
-
-            /// <summary>
-            /// Uses the open transaction unless NoRollbackOnFail is set.
-            /// </summary>
-            public static bool ExecuteNonQuery(string SQL, int Timeout, out Exception exc)
-            {
-                return ExecuteNonQuery(SQL, Timeout, true, out exc);
-            }
-
-            /// <summary>
-            /// Never throws. Failures, including empty SQL, return false with the exception in exc.
-            /// Timeout is in seconds, and 0 means no limit.
-            /// </summary>
-            public static bool ExecuteNonQuery(string SQL, int Timeout, bool UseTransaction, out Exception exc)
-            {
-                System.Data.Odbc.OdbcCommand cmd = null;
-
-                try
-                {
-                    exc = null;
-
-                    if (string.IsNullOrEmpty(SQL))
-                    {
-                        throw new ArgumentException("SQL is null or empty.", "SQL");
-                    }
-
-                    // When NoRollbackOnFail is set, every statement goes to the connection without
-                    // a transaction, even with UseTransaction true.
-                    if (UseTransaction && !Globals.NoRollbackOnFail)
-                    {
-                        cmd = new System.Data.Odbc.OdbcCommand(SQL, Globals.ActiveDBConnection, Globals.ActiveDBTransaction);
-                    }
-                    else
-                    {
-                        cmd = new System.Data.Odbc.OdbcCommand(SQL, Globals.ActiveDBConnectionNoTrans);
-                    }   // If (UseTransaction && !Globals.NoRollbackOnFail)
-
-                    cmd.CommandTimeout = Timeout;
-                    cmd.ExecuteNonQuery();
-
-                    return true;
-                }
-                catch (Exception ex)
-                {
-                    exc = ex;
-                    return false;
-                }
-                finally
-                {
-                    if (cmd != null) { try { cmd.Dispose(); } catch { } cmd = null; }
-                }   // Try
-            }
-
-            public static bool ExecuteScalar(string sql, int Timeout, out object ReturnValue, out Exception exc)
-            {
-                return ExecuteScalar(sql, Timeout, true, out ReturnValue, out exc);
-            }
-
-            /// <summary>
-            /// On success ReturnValue is null when the query returns no rows, or DBNull when the
-            /// first column is NULL. It is always null on failure.
-            /// </summary>
-            public static bool ExecuteScalar(string sql, int Timeout, bool UseTransaction, out object ReturnValue, out Exception exc)
-            {
-                System.Data.Odbc.OdbcCommand cmd = null;
-                try
-                {
-                    ReturnValue = null;
-                    exc = null;
-
-                    if (string.IsNullOrEmpty(sql))
-                    {
-                        throw new ArgumentException("sql is null or empty.", "sql");
-                    }
-                    
-                    if (UseTransaction && !Globals.NoRollbackOnFail)
-                    {
-                        cmd = new System.Data.Odbc.OdbcCommand(sql, Globals.ActiveDBConnection, Globals.ActiveDBTransaction);
-                    }
-                    else
-                    {
-                        cmd = new System.Data.Odbc.OdbcCommand(sql, Globals.ActiveDBConnectionNoTrans);
-                    }   // If (UseTransaction && !Globals.NoRollbackOnFail)
-
-                    cmd.CommandTimeout = Timeout;
-                    ReturnValue = cmd.ExecuteScalar();
-
-                    return true;
-                }
-                catch (Exception ex)
-                {
-                    ReturnValue = null;
-                    exc = ex;
-                    return false;
-                }
-                finally
-                {
-                    if (cmd != null) { try { cmd.Dispose(); } catch { } cmd = null; }
-                }   // Try
-            }
-
-            public static bool ExecuteQuery(string sql, int Timeout, out System.Data.DataTable ReturnValue, out Exception exc)
-            {
-                return ExecuteQuery(sql, Timeout, true, out ReturnValue, out exc);
-            }
-
-            public static bool ExecuteQuery(string sql, int Timeout, bool UseTransaction, out System.Data.DataTable ReturnValue, out Exception exc)
-            {
-                System.Data.Odbc.OdbcDataAdapter adapter = null;
-                try
-                {
-                    ReturnValue = null;
-                    exc = null;
-
-                    if (string.IsNullOrEmpty(sql))
-                    {
-                        throw new ArgumentException("sql is null or empty.", "sql");
-                    }
-
-                    if (UseTransaction && !Globals.NoRollbackOnFail)
-                    {
-                        adapter = new System.Data.Odbc.OdbcDataAdapter(sql, Globals.ActiveDBConnection);
-                        // The adapter constructor takes no transaction. ADO.NET rejects a command
-                        // on a connection with a pending transaction unless the command carries
-                        // that transaction.
-                        adapter.SelectCommand.Transaction = Globals.ActiveDBTransaction;
-                    }
-                    else
-                    {
-                        adapter = new System.Data.Odbc.OdbcDataAdapter(sql, Globals.ActiveDBConnectionNoTrans);
-                    }   // If (UseTransaction && !Globals.NoRollbackOnFail)
-
-                    adapter.SelectCommand.CommandTimeout = Timeout;
-                    // Fill adds the result columns and rows to this empty table.
-                    ReturnValue = new System.Data.DataTable();
-                    adapter.Fill(ReturnValue);
-
-                    return true;
-                }
-                catch (Exception ex)
-                {
-                    ReturnValue = null;
-                    exc = ex;
-                    return false;
-                }
-                finally
-                {
-                    if (adapter != null) { try { adapter.Dispose(); } catch { } adapter = null; }
-                }   // Try
+                // Uses the system ANSI code page, so characters outside it are written as '?'.
+                Byte[] strBytes = Encoding.Default.GetBytes(TextToWrite + "\r\n");
+                _debugLog.Write(strBytes, 0, strBytes.Length);
+                strBytes = null;
+                // Flushed on every write so the log is complete even if the process ends abruptly.
+                _debugLog.Flush();
             }
         }
-
-        public static class OutputWindow
-        {
-            public static void AppendLine(string strAppend)
-            {
-                // Lines returns a copy of the text box contents. The array is grown and written
-                // back whole, so each call costs time in proportion to the lines already shown.
-                string[] tmp = (string[])SafeInvokeHelper.Invoke(Program.MainForm.txtOutput, "get_Lines", new object[0]);
-
-                System.Array.Resize<string>(ref tmp, tmp.Length + 1);
-                tmp[tmp.Length - 1] = strAppend;
-
-                SafeInvokeHelper.Invoke(Program.MainForm.txtOutput, "set_Lines", new object[] { tmp });
-                tmp = null;
-            }
-        }
+        #endregion
     }
 }

@@ -1261,7 +1261,7 @@ namespace Infragistics.Web.UI.GridControls
     } // WebNumericEditProvider
 
 
-#if OTHER_COPY // built from Infragistics/Web.UI.v11.1/GridControls/igWebDataGridCellEditing.cs
+#if OTHER_COPY // built from Infragistics/Web.UI.v11.1/GridControls/CellEditing.cs
     /// <summary>
     /// Provides a WebCurrencyEdit control.
     /// </summary>
