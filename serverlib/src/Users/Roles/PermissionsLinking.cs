@@ -172,8 +172,7 @@ namespace serverlib.Users.Roles
                     drsRow = linkTable.Select("OverriderType = " + iOverrideeType + " AND OverriderVal = '" + serverlib.Database.UtilityFunctions.SmartFixStr(uuOverrideeVal, false) + "' AND OverrideeType = " + iOverriderType + " AND OverrideeVal = '" + serverlib.Database.UtilityFunctions.SmartFixStr(uuOverriderVal, false) + "'");
                     
 
-                    if (drsRow.Length > 0) throw new Exception("There is a circular dependency in the permission linking table. LinkId " + iPermLinkId.ToString() + ".  OverriderType = '" + iOverriderType + "' AND OverriderVal = '" + uuOverriderVal + "' AND OverrideeType = '" + iOverrideeType + "' AND OverrideeVal = '" + uuOverrideeVal + "'");
-                    if (this.HasOverriderPath(iOverriderType, uuOverriderVal, iOverrideeType, uuOverrideeVal)) throw new Exception("There is a circular dependency in the permission linking table. LinkId " + iPermLinkId.ToString() + ".  OverriderType = '" + iOverriderType + "' AND OverriderVal = '" + uuOverriderVal + "' AND OverrideeType = '" + iOverrideeType + "' AND OverrideeVal = '" + uuOverrideeVal + "'");
+                    if (drsRow.Length > 0 || this.HasOverriderPath(iOverriderType, uuOverriderVal, iOverrideeType, uuOverrideeVal)) throw new Exception("There is a circular dependency in the permission linking table. LinkId " + iPermLinkId.ToString() + ".  OverriderType = '" + iOverriderType + "' AND OverriderVal = '" + uuOverriderVal + "' AND OverrideeType = '" + iOverrideeType + "' AND OverrideeVal = '" + uuOverrideeVal + "'");
 
                     iPermLinkId = -1;
                     iOverriderType = -1;
