@@ -167,10 +167,6 @@ namespace LORNETIX_Service
                     // the 2nd 2000, and the 9th 256000. The 10th would be 512000, so it is capped
                     // at 300000 (5 minutes).
                     long exBackoff = (long)Math.Min(Math.Pow(2.0, nm.FailCounter) * 500, 300000);
-                    if (exBackoff > 300000)
-                    {
-                        exBackoff = 300000;
-                    }
                     HttpWebResponse resp = ex.Response as HttpWebResponse;
                     if (resp != null)
                     {
@@ -323,10 +319,6 @@ namespace LORNETIX_Service
                     // Same backoff curve as for HTTP failures, 500 * 2^FailCounter ms capped at
                     // 300000.
                     long exBackoff = (long)Math.Min(Math.Pow(2.0, nm.FailCounter) * 500, 300000);
-                    if (exBackoff > 300000)
-                    {
-                        exBackoff = 300000;
-                    }
                     nm.RetryTime = NotifyMessage.StopWatch.ElapsedMilliseconds + exBackoff;
                 }
                 return false;
