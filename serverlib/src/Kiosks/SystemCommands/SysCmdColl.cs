@@ -59,6 +59,22 @@ namespace serverlib.Kiosks.SystemCommands
         public bool IsServerWideCmd { get { return _isServerWideCmd; } set { _isServerWideCmd = value; } }
 
         /// <summary>
+        /// Throws unless the user may configure the command: a command of a site needs that site's
+        /// permission; a server-wide one needs the server permission and that of the site worked in.
+        /// </summary>
+        private static void CheckConfigPermission(Users.Roles.UserToken ut, bool ServerWide, int CmdSiteId, int SiteId)
+        {
+            if (ServerWide)
+            {
+                if (!ut.DoesTokenAllow(Users.Roles.RolePerms.ConfigAllSysCmds, 0, Users.Roles.RoleAccessType.Server))
+                    throw new Users.Roles.TokenPermissionException("You do not have permission to configure server-wide system commands.");
+            }
+
+            if (!ut.DoesTokenAllow(Users.Roles.RolePerms.ConfigSiteSysCmds, (ServerWide) ? SiteId : CmdSiteId, Users.Roles.RoleAccessType.Site))
+                throw new Users.Roles.TokenPermissionException("You do not have permissions to configure system commands on this Site.");
+        }
+
+        /// <summary>
         /// Deletes a command from the system.
         /// </summary>
         /// <param name="ut">The UserToken of the current user.</param>
@@ -69,15 +85,7 @@ namespace serverlib.Kiosks.SystemCommands
         {
             CmdItem myCmd = new CmdItem(SysCmdID);
          
-            if (myCmd.IsServerWideCmd)
-            {
-                if (!ut.DoesTokenAllow(Users.Roles.RolePerms.ConfigAllSysCmds, 0, Users.Roles.RoleAccessType.Server))
-                    throw new Users.Roles.TokenPermissionException("You do not have permission to configure server-wide system commands.");
-            }
-
-            int cmdSiteId = (myCmd.IsServerWideCmd) ? SiteId : myCmd.SiteId;
-            if (!ut.DoesTokenAllow(Users.Roles.RolePerms.ConfigSiteSysCmds, cmdSiteId, Users.Roles.RoleAccessType.Site))
-                throw new Users.Roles.TokenPermissionException("You do not have permissions to configure system commands on this Site.");
+            CheckConfigPermission(ut, myCmd.IsServerWideCmd, myCmd.SiteId, SiteId);
 
             string sql = "delete from tbl_syscmd where syscmd_id = " + SysCmdID.ToString();
             if (!SysCmdDir.EndsWith(@"\")) SysCmdDir += @"\";
@@ -114,14 +122,7 @@ namespace serverlib.Kiosks.SystemCommands
         /// <remarks>After creating this command, you must still upload the file.</remarks>
         public static CmdItem CreateNew(Users.Roles.UserToken ut, int SiteId, string Description, string Filename, string Command, bool ServerWide, int SiteID)
         {
-            if (ServerWide)
-            {
-                if (!ut.DoesTokenAllow(Users.Roles.RolePerms.ConfigAllSysCmds, 0, Users.Roles.RoleAccessType.Server))
-                    throw new Users.Roles.TokenPermissionException("You do not have permission to configure server-wide system commands.");
-            }
-
-            if (!ut.DoesTokenAllow(Users.Roles.RolePerms.ConfigSiteSysCmds, (ServerWide) ? SiteId : SiteID, Users.Roles.RoleAccessType.Site))
-                throw new Users.Roles.TokenPermissionException("You do not have permissions to configure system commands on this Site.");
+            CheckConfigPermission(ut, ServerWide, SiteID, SiteId);
 
             string sql = "insert into tbl_syscmd (syscmd_desc, syscmd_file, syscmd_command, site_id, isShipped) values ('" + serverlib.Database.UtilityFunctions.SmartFixStr(Description, false) + "', '" + serverlib.Database.UtilityFunctions.SmartFixStr(Filename, false) + "', '" + serverlib.Database.UtilityFunctions.SmartFixStr(Command, false) + "', ";
             sql += ((ServerWide) ? "NULL" : SiteID.ToString()) + ", 0)";
@@ -143,14 +144,7 @@ namespace serverlib.Kiosks.SystemCommands
         /// <param name="ut">The UserToken of the current user.</param>
         public void Save(Users.Roles.UserToken ut, int SiteId)
         {
-            if (this.IsServerWideCmd)
-            {
-                if (!ut.DoesTokenAllow(Users.Roles.RolePerms.ConfigAllSysCmds, 0, Users.Roles.RoleAccessType.Server))
-                    throw new Users.Roles.TokenPermissionException("You do not have permission to configure server-wide system commands.");
-            }
-
-            if (!ut.DoesTokenAllow(Users.Roles.RolePerms.ConfigSiteSysCmds, (this.IsServerWideCmd) ? SiteId : this.SiteId, Users.Roles.RoleAccessType.Site))
-                throw new Users.Roles.TokenPermissionException("You do not have permissions to configure system commands on this Site.");
+            CheckConfigPermission(ut, this.IsServerWideCmd, this.SiteId, SiteId);
 
             if (this.CmdId == 0) throw new Exception("The Command item has not yet been created. CreateNew() must be called first.");
             string sql = "update tbl_syscmd set syscmd_desc = '" + serverlib.Database.UtilityFunctions.SmartFixStr(this.Description, false) + "', syscmd_command = '" + serverlib.Database.UtilityFunctions.SmartFixStr(this.Command, false) + "', site_id = " + ((IsServerWideCmd) ? "NULL" : this.SiteId.ToString()) + " where syscmd_id = " + this.CmdId.ToString();
