@@ -226,12 +226,12 @@ namespace Infragistics.Web.UI.EditorControls
 
             double oldValue = _webRating.Value;
 
-            // The change is queued as an event carrying the new and old values, and is not applied
-            // to Value here. RaisePostDataChangedEvent raises Rated later.
+            // The change is queued as an event carrying the new and old values, and the new value
+            // is applied to Value. RaisePostDataChangedEvent raises Rated later.
             if (raiseValueChanged)
             {
                 this.EventList.Add(new Pair("value", new RatingRatedEventArgs(value, oldValue)));
-                _webRating.Value = oldValue;
+                _webRating.Value = value;
             }
         }
 
