@@ -105,6 +105,7 @@ namespace Infragistics.Web.UI.EditorControls
 		private CaptchaImageButton			_audioButton;
 		private bool						_isValid;
 		private Object[] _controlState;
+		private Dictionary<string,string> _dictionaryQuestions;
 		private static readonly RandomNumberGenerator _randomGenerator = RandomNumberGenerator.Create();
 		
 		#endregion
@@ -281,11 +282,11 @@ namespace Infragistics.Web.UI.EditorControls
 		{
 			get
 			{
-				return (Dictionary<string,string>)RunBot.GetValue("igc_cdq", null);
+				return _dictionaryQuestions;
 			}
 			set
 			{
-				RunBot.SetValue("igc_cdq", value);
+				_dictionaryQuestions = value;
 			}
 		}
 		#endregion DictionaryQuestions Property
@@ -349,11 +350,11 @@ namespace Infragistics.Web.UI.EditorControls
 		{
 			get
 			{
-				return RunBot.GetValue( "igc_value", string.Empty );
+				return this.Page.Session[ "igc_value" ] as string ?? string.Empty;
 			}
 			set
 			{
-				RunBot.SetValue( "igc_value", value );
+				this.Page.Session[ "igc_value" ] = value;
 			}
 		}
 		#endregion
@@ -1251,8 +1252,7 @@ namespace Infragistics.Web.UI.EditorControls
 			if ( savedState != null )
 			{
 				this._controlState = ( Object[] )savedState;
-				this.Value = ( string )this._controlState[0];
-				this.PreviousValue = ( string )this._controlState[ 1 ];
+				this.PreviousValue = ( string )this._controlState[ 0 ];
 			}
 		}
 		/// <summary>
@@ -1261,7 +1261,7 @@ namespace Infragistics.Web.UI.EditorControls
 		/// <returns></returns>
 		protected override object SaveControlState()
 		{
-			this._controlState = new Object[] { this.Value, this.PreviousValue };
+			this._controlState = new Object[] { this.PreviousValue };
 			return this._controlState;
 		}
 
