@@ -388,9 +388,7 @@ namespace Infragistics.Web.UI.DisplayControls
 		{
 			get
 			{
-				// The stored double is cast to int, so fractional thresholds are truncated when
-				// read back.
-				return (int)this.RunBot.GetValue((int)PropertyIds.AnimationThreshold, 5e0);
+				return (double)this.RunBot.GetValue((int)PropertyIds.AnimationThreshold, 5e0);
 			}
 			set
 			{
