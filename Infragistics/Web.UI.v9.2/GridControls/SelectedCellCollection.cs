@@ -51,14 +51,17 @@ namespace Infragistics.Web.UI.GridControls
 		/// <returns>Result of comparing two IDPairs.</returns>
         protected override bool EqualsIDPairs(Dictionary<string, object> itemA, Dictionary<string, object> itemB)
 		{
-			// Two cells match on field index and record index only; record keys are ignored here,
-			// unlike in the row and column collections.
+			// Two cells match on field index and, as in the row collection, on the record key when
+			// both records have one, otherwise on the record index.
 			ItemIDPair pairA = itemA as ItemIDPair;
 			ItemIDPair pairB = itemB as ItemIDPair;
 			if (pairA == null || pairB == null)
 				return false;
-			return pairA.FieldIDPair.Index == pairB.FieldIDPair.Index &&
-			   pairA.RecordIDPair.Index == pairB.RecordIDPair.Index;
+			if (pairA.FieldIDPair.Index != pairB.FieldIDPair.Index)
+				return false;
+			if (pairA.RecordIDPair.Key != null && pairB.RecordIDPair.Key != null)
+				return AreKeysEqual(pairA.RecordIDPair.Key, pairB.RecordIDPair.Key);
+			return pairA.RecordIDPair.Index == pairB.RecordIDPair.Index;
 		}
 	}
 	#endregion //SelectedCellCollection
