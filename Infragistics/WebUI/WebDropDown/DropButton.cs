@@ -316,13 +316,11 @@ namespace Infragistics.WebUI.WebDropDown
 		{
 			IsTrackingViewState = true;
 			if (viewState != null)
-			{
 				((System.Web.UI.IStateManager)viewState).TrackViewState();
-				if (style != null)
-					((System.Web.UI.IStateManager)Style).TrackViewState();
-				if (hoverStyle != null)
-					((System.Web.UI.IStateManager)HoverStyle).TrackViewState();
-			}
+			if (style != null)
+				((System.Web.UI.IStateManager)Style).TrackViewState();
+			if (hoverStyle != null)
+				((System.Web.UI.IStateManager)HoverStyle).TrackViewState();
 		}
 		#endregion
 	}
