@@ -185,13 +185,13 @@ namespace Infragistics.Web.UI.Framework.Data
         /// <remarks>Generic adapter supports IEnumerable and HierarchicalEnumerable, this needs to be overridden in concrete managers</remarks>
         protected virtual DataBot CreateDataBindingBot( WebControl control, object dataSource, DataSourceType type )
         {
-            // The base dispatch has no DataSet case. DataSet and any unlisted type return null,
-            // which DataBind turns into an InvalidOperationException.
+            // A DataSet binds as the IListSource it is. Any unlisted type returns null, which
+            // DataBind turns into an InvalidOperationException.
             if ( type == DataSourceType.DataSourceObject )
             {
                 return new DSDataBot( control, dataSource, this );
             }
-            else if ( type == DataSourceType.IListSource )
+            else if ( type == DataSourceType.IListSource || type == DataSourceType.DataSet )
             {
                 return new FlatDataBot( control, dataSource, this);
             }

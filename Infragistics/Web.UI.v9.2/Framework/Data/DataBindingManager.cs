@@ -214,11 +214,11 @@ namespace Infragistics.Web.UI.Framework.Data
 			// discover the type of data we are binding and then get the appropriate databind bot
 			if (type == DataSourceType.DataSourceObject)
 			{
-				// Each source type gets its own bot; DataSet and other types not listed fall to
-				// null and make DataBind throw.
+				// Each source type gets its own bot; a DataSet binds as the IListSource it is, and
+				// types not listed fall to null and make DataBind throw.
 				return new DSDataBot(control, dataSource, this);
 			}
-			else if (type == DataSourceType.IListSource)
+			else if (type == DataSourceType.IListSource || type == DataSourceType.DataSet)
 			{
 				return new FlatDataBot(control, dataSource, this);
 			}
