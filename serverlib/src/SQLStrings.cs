@@ -443,13 +443,15 @@ namespace serverlib
 			return sSQLStatusHistory + strColumn;
 		}
 
-		public static string GetStatusHistoryReasonSQL(int StatusHistId)
+		// Takes the status history id and the kiosk id as ? parameters, in that order.
+		public static string GetStatusHistoryReasonSQL()
 		{
 			string sSQL = null;
 
 			sSQL = "SELECT tbl_status_hist_det.statushist_id, tbl_status_hist_det.fail_count, tbl_failtypes.fail_hardoccur, tbl_failtypes.failtype_desc_short ";
-			sSQL += " FROM tbl_status_hist_det LEFT JOIN tbl_failtypes ON tbl_status_hist_det.failtype_id = tbl_failtypes.failtype_id ";
-			sSQL += " WHERE tbl_status_hist_det.statushist_id = " + StatusHistId.ToString();
+			sSQL += " FROM tbl_status_hist_det INNER JOIN tbl_status_hist ON tbl_status_hist_det.statushist_id = tbl_status_hist.statushist_id";
+			sSQL += " LEFT JOIN tbl_failtypes ON tbl_status_hist_det.failtype_id = tbl_failtypes.failtype_id ";
+			sSQL += " WHERE tbl_status_hist_det.statushist_id = ? AND tbl_status_hist.kiosk_id = ?";
 			sSQL += " AND tbl_status_hist_det.triggered > 0";
 
 			return sSQL;

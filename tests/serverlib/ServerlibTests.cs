@@ -107,6 +107,30 @@ namespace Tests.Serverlib
             }
         }
 
+        /// <summary>The failure reasons of a status change are given for the kiosk it belongs to, not for another kiosk.</summary>
+        [Fact]
+        public void StatusChangeReasonsAreGivenOnlyForTheKioskOfTheChange()
+        {
+            UserToken ut = Admin();
+            SiteSettings site = SiteSettings.CreateSite(ut, Unique("site"));
+            try
+            {
+                ProjectSettings proj = ProjectSettings.CreateProject(ut, site.SiteID, "Unassigned");
+                int k1 = KioskSettings.CreateKiosk(ut, proj.ProjectID, Unique("k"), "u", null).KioskID;
+                int k2 = KioskSettings.CreateKiosk(ut, proj.ProjectID, Unique("k"), "u", null).KioskID;
+                int hist;
+                using (var dbc = Db())
+                {
+                    Sql(dbc, "INSERT INTO tbl_status_hist (kiosk_id, severity_level, status_timestamp) VALUES (?, 2, NOW())", k2);
+                    hist = Convert.ToInt32(Sql(dbc, "SELECT LAST_INSERT_ID()"));
+                    Sql(dbc, "INSERT INTO tbl_status_hist_det (statushist_id, failtype_id, fail_count, triggered) VALUES (?, 1, 5, 1)", hist);
+                }
+                Assert.Equal(1, serverlib.Reports.FailureStatus.HistoryReport.GetHistoryReasonsDT(ut, k2, hist).Rows.Count);
+                Assert.Equal(0, serverlib.Reports.FailureStatus.HistoryReport.GetHistoryReasonsDT(ut, k1, hist).Rows.Count);
+            }
+            finally { SiteSettings.DeleteSite(ut, site.SiteID, null); }
+        }
+
         [Fact]
         public void UserWithoutPermissionGetsTokenPermissionException()
         {

@@ -61,10 +61,10 @@ namespace serverlib.Reports.FailureStatus
                 throw new TokenPermissionException("You do not have permission to view the status history for kiosks in this project.");
             }
 
-            // Reasons are fetched by StatusHistId only; KioskId is used only for the permission
-            // check.
-            string strSQL = SQLStrings.GetStatusHistoryReasonSQL(StatusHistId);
-            DataTable dt = Utils.GetDataTable(strSQL, dbc);
+            // Reasons are fetched only when StatusHistId belongs to the kiosk whose permission was
+            // checked.
+            string strSQL = SQLStrings.GetStatusHistoryReasonSQL();
+            DataTable dt = serverlib.Database.UtilityFunctions.GetDataTableWithValues(dbc, strSQL, StatusHistId, KioskId);
 
             return dt;
         }
