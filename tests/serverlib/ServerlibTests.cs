@@ -131,6 +131,35 @@ namespace Tests.Serverlib
             finally { SiteSettings.DeleteSite(ut, site.SiteID, null); }
         }
 
+        /// <summary>A revision two groups share (as a playlist's revision is) stays the download revision of the group it was not deleted from.</summary>
+        [Fact]
+        public void DeletingASharedRevisionFromOneGroupLeavesTheOtherGroupsDownloadRevision()
+        {
+            UserToken ut = Admin();
+            SiteSettings site = SiteSettings.CreateSite(ut, Unique("site"));
+            try
+            {
+                int g1 = serverlib.Groups.GroupSettings.CreateGroup(ut, site.SiteID, Unique("g"), serverlib.Groups.GroupItemType.Kiosks).GroupID;
+                int g2 = serverlib.Groups.GroupSettings.CreateGroup(ut, site.SiteID, Unique("g"), serverlib.Groups.GroupItemType.Kiosks).GroupID;
+                int rev = serverlib.ContentUpdate.GroupRevision.Create(ut, g1).RevisionId;
+                using (var dbc = Db())
+                {
+                    Sql(dbc, "INSERT INTO tbl_group_release (group_id, release_id) VALUES (?, ?)", g2, rev);
+                    Sql(dbc, "UPDATE tbl_group SET Dl_GroupRevId = ? WHERE group_id IN (?, ?)", rev, g1, g2);
+                }
+
+                new serverlib.ContentUpdate.GroupRevision(g1, rev).Delete(ut);
+
+                using (var dbc = Db())
+                {
+                    Assert.Equal(0L, Convert.ToInt64(Sql(dbc, "SELECT Dl_GroupRevId FROM tbl_group WHERE group_id = ?", g1)));
+                    Assert.Equal((long)rev, Convert.ToInt64(Sql(dbc, "SELECT Dl_GroupRevId FROM tbl_group WHERE group_id = ?", g2)));
+                    Assert.Equal(1L, Convert.ToInt64(Sql(dbc, "SELECT COUNT(*) FROM tbl_release WHERE ID = ?", rev)));
+                }
+            }
+            finally { SiteSettings.DeleteSite(ut, site.SiteID, null); }
+        }
+
         [Fact]
         public void UserWithoutPermissionGetsTokenPermissionException()
         {

@@ -658,11 +658,15 @@ namespace serverlib.ContentUpdate
             {
                 //setup list of sql we use to update
                 List<string> sql = new List<string>(3);
-                // Clears this revision from the current-revision and downloaded-revision pointers
-                // first, so no owner is left pointing at a revision that may be deleted below. The
-                // value 0 stands for "none" in those fields.
-                sql.Add("UPDATE " + CurRevTableName + " SET " + CurRevFieldName + " = 0 WHERE " + CurRevFieldName + " = " + revid.ToString());
-                sql.Add("UPDATE " + DlRevTableName + " SET " + DlRevFieldName + " = 0 WHERE " + DlRevFieldName + " = " + revid.ToString());
+                // Clears this revision from this owner's current-revision and downloaded-revision
+                // pointers first, so the owner is not left pointing at a revision it no longer maps;
+                // other owners still mapped to it keep theirs. A site group's pointers are on the
+                // kiosks of its site. The value 0 stands for "none" in those fields.
+                string ownerWhere = " AND " + (CurRevTableName == "tbl_kiosk" && MapOwnerIDFieldName == "group_id"
+                    ? "project_ID IN (SELECT Project_ID FROM tbl_project WHERE site_id IN (SELECT site_id FROM tbl_site WHERE group_id = " + ownerid + "))"
+                    : MapOwnerIDFieldName + " = " + ownerid);
+                sql.Add("UPDATE " + CurRevTableName + " SET " + CurRevFieldName + " = 0 WHERE " + CurRevFieldName + " = " + revid.ToString() + ownerWhere);
+                sql.Add("UPDATE " + DlRevTableName + " SET " + DlRevFieldName + " = 0 WHERE " + DlRevFieldName + " = " + revid.ToString() + ownerWhere);
                 // Removes only this owner's mapping row; other kiosks, projects or groups mapped
                 // to the same revision keep theirs, and the checks below decide whether the
                 // revision itself survives.
