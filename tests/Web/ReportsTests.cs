@@ -142,7 +142,7 @@ namespace Tests.Web
                 string[] row = b.Row("gvStats", kid.ToString());
                 Assert.Equal(new[] { kid.ToString(), "Rename", }, row.Take(2));
                 Assert.Equal(DateTime.Today, DateTime.Parse(row[2].Replace('\u00a0', ' '), CultureInfo.InvariantCulture).Date);
-                Assert.Equal("Unassigned", row[3]);
+                Assert.Equal(new[] { "Unassigned", "Unassigned" }, row.Skip(3).Take(2));
                 Assert.Equal(new[] { kiosk, renamed, "U1", "U1" }, row.Skip(5).Take(4));
 
                 string start = Day(new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1)), end = Day(DateTime.Today);

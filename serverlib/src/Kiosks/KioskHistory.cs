@@ -43,7 +43,7 @@ namespace serverlib.Kiosks
             public string unit_name = string.Empty;
             /// <summary>
             /// Unlike the other strings this starts as null and is filled only by Load or by the
-            /// caller. Compare and Clone both ignore it.
+            /// caller. Compare ignores it; Clone copies it.
             /// </summary>
             public string project_name;      // Only if owned by a project.
 
@@ -112,9 +112,8 @@ namespace serverlib.Kiosks
             }
 
             /// <summary>
-            /// project_name is not copied, so the clone has a null project until a caller sets it.
-            /// Record_MoveKiosk sets it, while the rename and nullable rev-change paths write the
-            /// new project as whatever null turns into after MSDBFixStr.
+            /// project_name is copied too, so the rename and nullable rev-change paths record the
+            /// kiosk's own project as the new one; Record_MoveKiosk then sets the new project.
             /// </summary>
             public Kiosk_Revisions Clone()
             {
@@ -134,6 +133,7 @@ namespace serverlib.Kiosks
                 k_new.kiosk_download_No   = this.kiosk_download_No;
                 k_new.kiosk_name          = this.kiosk_name;
                 k_new.unit_name           = this.unit_name;
+                k_new.project_name        = this.project_name;
 
                 return k_new;
             }
