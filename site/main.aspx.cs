@@ -35,12 +35,10 @@ namespace ASP {
         }
         
         protected void Page_Load(object sender, System.EventArgs e) {
-            if (!IsPostBack) {
-                // The permission check runs only on first load; postbacks rely on that first
-                // redirect having kept out users without read access to the overview report.
-                if (!GlobalProperties.cUsertoken.DoesTokenAllow(serverlib.Users.Roles.RolePerms.ViewSiteOverviewReport, GlobalProperties.cSiteID, serverlib.Users.Roles.RoleAccessType.Site)) {
-                    Response.Redirect("~/sitemgmt.aspx");
-                }
+            // The permission check runs on every request, postbacks included, so users without
+            // read access to the overview report are sent to the site menu.
+            if (!GlobalProperties.cUsertoken.DoesTokenAllow(serverlib.Users.Roles.RolePerms.ViewSiteOverviewReport, GlobalProperties.cSiteID, serverlib.Users.Roles.RoleAccessType.Site)) {
+                Response.Redirect("~/sitemgmt.aspx");
             }
 
             // Binding on every load, postbacks included, means rows and their client attributes

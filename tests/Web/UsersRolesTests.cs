@@ -115,6 +115,14 @@ namespace Tests.Web
                 b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("btnDelete"));
                 Assert.Null(b.OptionValue("ddlRoles", roleName));
                 Assert.Equal("", ConsoleSite.Sql("SELECT role_id FROM tbl_site_members m INNER JOIN tbl_user u ON u.user_id = m.user_id WHERE u.logon = ?", logon));
+
+                // signed in again without the role, the user lands on the site menu, and a post to
+                // the status overview sends them there too
+                var without = new Browser(_site);
+                without.SignIn(logon, "pw-" + logon);
+                Assert.Equal("/sitemgmt.aspx", without.Page);
+                without.Open("main.aspx", "__EVENTTARGET=&__EVENTARGUMENT=");
+                Assert.Equal("/sitemgmt.aspx", without.Page);
             }
             finally
             {
