@@ -39,12 +39,13 @@ public class FileManager : Page, System.Web.SessionState.IRequiresSessionState {
 
     protected void Page_Load(object sender, EventArgs e) {
 
-        // The permission and folder checks run only on the first load, not on postbacks.
-        if (IsPostBack) { return; }
-
-        // The site-edit permission is checked before any folder on disk is touched.
+        // The site-edit permission is checked on every request, postbacks included, before any
+        // folder on disk is touched.
         if (!GlobalProperties.cUsertoken.DoesTokenAllow(RolePerms.EditSiteConfig, GlobalProperties.cSiteID, RoleAccessType.Site))
             throw new TokenPermissionException();
+
+        // The folder checks run only on the first load, not on postbacks.
+        if (IsPostBack) { return; }
 
         SiteSettings ss = new SiteSettings(GlobalProperties.cSiteID, GlobalProperties.cDBConn);
 

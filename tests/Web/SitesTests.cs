@@ -281,14 +281,15 @@ namespace Tests.Web
         /// <summary>
         /// The file manager shows only where DormeRoServer.ini enables it, and checks the NTFS rights
         /// of the site's content folder before it opens it: Mono keeps no NTFS rights, so the check
-        /// answers as for a folder whose rights cannot be read, with the page's own message.
+        /// answers as for a folder whose rights cannot be read, with the page's own message. A user
+        /// without site-edit rights is refused the page.
         /// </summary>
         [Fact]
         public void TheFileManagerLinkFollowsTheIniSwitchAndThePageReportsTheFolderRightsItCannotRead()
         {
             string ini = Path.Combine(Environment.GetEnvironmentVariable("DORMERO_RUN") ?? Path.Combine(ConsoleSite.Top, ".run"), "etc", "DormeRoServer.ini");
             string iniBefore = File.ReadAllText(ini);
-            string folder = Unique("content-");
+            string folder = Unique("content-"), logon = KioskExample.NewName("u");
             string basePath = ConsoleSite.Sql("SELECT COALESCE(url_base_path, '') FROM tbl_site WHERE site_name = 'Default Site'");
             Directory.CreateDirectory(Path.Combine(ConsoleSite.Top, "site", folder));
             try
@@ -306,9 +307,21 @@ namespace Tests.Web
                 Assert.Equal(HttpStatusCode.OK, b.Click("btnFileManager"));
                 Assert.Equal("/filemanager.aspx", b.Page);
                 Assert.Contains("This web application does not have the proper permissions to manage files for this site.", b.Html);
+
+                // a user of the site without site-edit rights is refused the page, on a post too
+                UsersRolesTests.CreateUser(b, logon, "pw-" + logon);
+                var user = new Browser(_site);
+                user.SignIn(logon, "pw-" + logon);
+                foreach (string form in new[] { null, "__EVENTTARGET=&__EVENTARGUMENT=" })
+                {
+                    user.Open("filemanager.aspx?mode=1", form);
+                    Assert.Equal("/error.aspx", user.Page);
+                    Assert.Contains("The user token does not provide the necessary permissions.", user.Html);
+                }
             }
             finally
             {
+                UsersRolesTests.RemoveUser(logon);
                 File.WriteAllText(ini, iniBefore);
                 ConsoleSite.Sql("UPDATE tbl_site SET url_base_path = ? WHERE site_name = 'Default Site'", basePath);
                 Directory.Delete(Path.Combine(ConsoleSite.Top, "site", folder), true);
