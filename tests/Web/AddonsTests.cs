@@ -199,13 +199,15 @@ namespace Tests.Web
         public void ASiteUserIsAddedToABusinessAndListedAfterAReload()
         {
             var b = FromSiteMenu("tabSiteTools", "Business Management");
-            long bus = NewRetailer(b, KioskExample.NewName("bus"));
+            string name = KioskExample.NewName("bus") + " & Sons";
+            long bus = NewRetailer(b, name);
             try
             {
                 b.Post(NoFields, eventTarget: b.NameOf("ktabBusUsers_LinkButton1"));
                 Assert.DoesNotContain("<td>Server Administrator</td>", b.Html);
                 b.Press("kbtnAddBusUser");
                 Assert.Equal("/addons/businessmanagement/addbusinessuser.aspx", b.Page);
+                Assert.Contains("<b>Business:</b> " + WebUtility.HtmlEncode(name) + "<br/>", b.Html);
                 b.Press("kbtnSave", new Dictionary<string, string> { { b.NameOf("hdnChangeUserRows"), b.RowOf("gvUsers", ">Server Administrator<") + ";" } });
                 Assert.Equal("/addons/businessmanagement/businessdetail.aspx", b.Page);
 

@@ -236,7 +236,7 @@ public partial class Addons_BusinessManagement_AddBusinessUser : System.Web.UI.P
         if (BusId > 0)
         {
             Business busBusiness = new Business(this.DBConnString, BusId);
-            oHeaderText.Append("&nbsp;&nbsp;&nbsp;&nbsp;<b>Business:</b> ").Append(busBusiness.Name).Append("<br/>").Append("Add users to the business.");
+            oHeaderText.Append("&nbsp;&nbsp;&nbsp;&nbsp;<b>Business:</b> ").Append(HttpUtility.HtmlEncode(busBusiness.Name)).Append("<br/>").Append("Add users to the business.");
         }
 
         this.Head_panel1.Text = oHeaderText.ToString();
