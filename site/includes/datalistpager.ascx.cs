@@ -100,8 +100,9 @@ public partial class DataListPager : System.Web.UI.UserControl
                 FireEvent = !(this.SelectedPage == value);
                 Session[Request.Url.AbsolutePath + OwnerDataList.ClientID + "_CurrentPage"] = value;
 
-            // Check if the value is in the ddlPagesList
-            if (value == Convert.ToInt32(ddlPages.SelectedValue))
+            // Check if the value is in the ddlPagesList; its entries hold one-based page numbers,
+            // so the zero-based index is compared as value + 1.
+            if (value + 1 == Convert.ToInt32(ddlPages.SelectedValue))
             {
                 // Apparently the desired page is already selected
                 return;
@@ -110,9 +111,8 @@ public partial class DataListPager : System.Web.UI.UserControl
             // Find the total number of pages
             int pp = Convert.ToInt32(ddlPages.Items[0].Value); // this is the first entry. If it's 0, the pages listed are "0", "1". If it's 1, the pages listed are "1", "2"
             // The page dropdown items are built with one-based text and no separate value, so
-            // Items[0].Value is "1". A stored index of 0 therefore falls below it and selects the
-            // first entry.
-            if (value < pp)
+            // Items[0].Value is "1".
+            if (value + 1 < pp)
             {
                 ddlPages.SelectedIndex = 0;
                 return;
@@ -120,14 +120,14 @@ public partial class DataListPager : System.Web.UI.UserControl
 
             // Find what the last Page listed on the drop-down  is
             int lastpp = Convert.ToInt32(ddlPages.Items[ddlPages.Items.Count - 1].Value); // this is the number of pages
-            if (value > lastpp)
+            if (value + 1 > lastpp)
             {
                 ddlPages.SelectedIndex = (ddlPages.Items.Count - 1);
                 return;
             }
 
             // None of the above, find the desired position and use it
-            ListItem li = ddlPages.Items.FindByValue(value.ToString());
+            ListItem li = ddlPages.Items.FindByValue((value + 1).ToString());
             if (li != null)
             {
                 ddlPages.SelectedIndex = ddlPages.Items.IndexOf(li);
@@ -372,8 +372,8 @@ public partial class DataListPager : System.Web.UI.UserControl
 
     private bool ShouldBeVisible(PagedDataSource pds)
     {
-        // This throws when pds is null, for example when the owner's DataSource was null.
-        if (pds.DataSourceCount > Convert.ToInt32(ddlPageSize.Items[0].Value))
+        // A null pds (the owner's DataSource was null or not enumerable) hides the pager.
+        if (pds != null && pds.DataSourceCount > Convert.ToInt32(ddlPageSize.Items[0].Value))
         {
             return true;
         }
