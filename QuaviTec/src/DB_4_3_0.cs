@@ -355,19 +355,20 @@ namespace QuaviTec
             base.ActionList.Add(new ColumnAddAction(
                 "tbl_kiosk_email", new ColumnDef("email_address_id", COLTYPE.COLTYPE_INT, 0, true)));
             // Each kiosk/email row gets its address id from the distinct list. Rows whose address
-            // was filtered out of that list (empty, NULL, or an unknown kiosk) keep a NULL id.
+            // was filtered out of that list (empty, NULL) or whose kiosk is unknown keep a NULL id.
             base.ActionList.Add(new RowDataUpdate(
                 "tbl_kiosk_email",
                 "email_address_id",
-                "(select email_address_id from tbl_email_address ea where ea.email_address = tbl_kiosk_email.email_address)"));
-            // Insert all kiosk/email_address pairs
+                "(select email_address_id from tbl_email_address ea where ea.email_address = tbl_kiosk_email.email_address" +
+                " and tbl_kiosk_email.kiosk_id in (select kiosk_id from tbl_kiosk))"));
+            // Insert all kiosk/email_address pairs; rows with a NULL id are not carried over
             base.ActionList.Add(new RowDataInsertAction(
                 "tbl_email_kiosk",
                 new string[] { "kiosk_id", "email_address_id" },
-                "select kiosk_id, email_address_id from tbl_kiosk_email k group by kiosk_id, email_address_id"));
-            // Each old tbl_kiosk_email row becomes one rule row, linked through its kiosk/address
-            // pair. For example, two old rows for the same kiosk and address give one
-            // tbl_email_kiosk row and two rule rows pointing at it.
+                "select kiosk_id, email_address_id from tbl_kiosk_email k where email_address_id is not null group by kiosk_id, email_address_id"));
+            // Each old tbl_kiosk_email row with an address id becomes one rule row, linked through
+            // its kiosk/address pair. For example, two old rows for the same kiosk and address give
+            // one tbl_email_kiosk row and two rule rows pointing at it.
             base.ActionList.Add(new RowDataInsertAction(
                 "tbl_emailrules_kiosk",
                 new string[] { "email_kiosk_id", "use_string_match", "substring_match", "event_type_info",
@@ -376,7 +377,7 @@ namespace QuaviTec
                                                                     " and (ek.email_address_id = ke.email_address_id)), " +
                                 " use_string_match, substring_match, event_type_info, event_type_warning, " +
                                 " event_type_error, hb_miss, sms_device, statuschg_email " +
-                    "from tbl_kiosk_email ke"));
+                    "from tbl_kiosk_email ke where ke.email_address_id is not null"));
             // The old table is dropped only after both the address list and the rules have been
             // copied out of it.
             base.ActionList.Add(new TableDropAction(

@@ -132,6 +132,43 @@ namespace Tests.CreateDatabase
         }
 
         [Fact]
+        public void UpgradeTo430MovesTheKioskEmailRowsThatHaveAnAddressAndAKiosk()
+        {
+            const string db = "createdb_test_430";
+            Drop(db);
+            var (rc, _) = Tool("create", db, CreatedDatabase.User, CreatedDatabase.Pass, "config=" + ConfUpTo(4, 2, 0));
+            Assert.Equal(0, rc);
+            // One kiosk's rule for an address, beside rows with an empty and a NULL address and a
+            // row of the same address for a kiosk that was deleted.
+            int kiosk;
+            using (var dbc = Connect(db))
+            {
+                Func<string, object[], int> exec = (sql, args) =>
+                {
+                    using (var cmd = new OdbcCommand(sql, dbc))
+                    {
+                        foreach (object a in args) cmd.Parameters.AddWithValue("p" + cmd.Parameters.Count, a);
+                        cmd.ExecuteNonQuery();
+                    }
+                    using (var cmd = new OdbcCommand("SELECT LAST_INSERT_ID()", dbc))
+                        return Convert.ToInt32(cmd.ExecuteScalar());
+                };
+                int project = exec("INSERT INTO tbl_project (Project) VALUES ('p430')", new object[0]);
+                kiosk = exec("INSERT INTO tbl_kiosk (kiosk_name, unit_name, project_ID) VALUES ('k430', 'u1', ?)", new object[] { project });
+                foreach (object[] row in new[] { new object[] { kiosk, "ops@example.com" }, new object[] { kiosk, "" }, new object[] { kiosk, DBNull.Value }, new object[] { kiosk + 1000, "ops@example.com" } })
+                    exec("INSERT INTO tbl_kiosk_email (kiosk_id, email_address, hb_miss) VALUES (?, ?, 1)", row);
+            }
+
+            var (rc2, _) = Tool("upgrade", db, CreatedDatabase.User, CreatedDatabase.Pass, "config=" + ConfUpTo(4, 3, 0));
+            Assert.Equal(0, rc2);
+            Assert.Equal("4.3.0", DSVersion(db));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM `" + db + "`.tbl_email_kiosk"));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM `" + db + "`.tbl_emailrules_kiosk r INNER JOIN `" + db + "`.tbl_email_kiosk k ON r.email_kiosk_id = k.email_kiosk_id " +
+                "INNER JOIN `" + db + "`.tbl_email_address a ON k.email_address_id = a.email_address_id WHERE k.kiosk_id = ? AND a.email_address = 'ops@example.com'", kiosk));
+            Drop(db);
+        }
+
+        [Fact]
         public void FailedModuleShowsItsErrorAndLeavesRetry()
         {
             // An existing login (the administrator's) with another password than the settings hold.
