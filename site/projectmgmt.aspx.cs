@@ -233,10 +233,12 @@ public partial class projectmgmt : System.Web.UI.Page
            )
         {
             // Setting ActiveViewIndex raises ActiveViewChanged and the view's Activate event,
-            // which rebinds that view's content.
-            MV_Main.ActiveViewIndex = GlobalProperties.cTabIndex;
+            // which rebinds that view's content. It is set only when it differs, as Mono raises
+            // them for an unchanged index too, and that rebind would drop the posted pager.
+            if (MV_Main.ActiveViewIndex != GlobalProperties.cTabIndex)
+                MV_Main.ActiveViewIndex = GlobalProperties.cTabIndex;
         }
-        else
+        else if (MV_Main.ActiveViewIndex != 0)
         {
             MV_Main.ActiveViewIndex = 0;
         }

@@ -160,10 +160,12 @@ public partial class Sites : System.Web.UI.Page
         if ((GlobalProperties.cTabIndex < MV_Main.Views.Count) && !ResetTab)
         {
             // Setting ActiveViewIndex here raises ActiveViewChanged when the index differs. That
-            // writes the index back to cTabIndex, so a reset to 0 is remembered too.
-            MV_Main.ActiveViewIndex = GlobalProperties.cTabIndex;
+            // writes the index back to cTabIndex, so a reset to 0 is remembered too. Mono raises the
+            // events for an unchanged index as well, and the rebind would drop the posted pager.
+            if (MV_Main.ActiveViewIndex != GlobalProperties.cTabIndex)
+                MV_Main.ActiveViewIndex = GlobalProperties.cTabIndex;
         }
-        else
+        else if (MV_Main.ActiveViewIndex != 0)
         {
             MV_Main.ActiveViewIndex = 0;
         }

@@ -295,9 +295,9 @@ public partial class DataListPager : System.Web.UI.UserControl
     {
         // Don't do anything if it's already the last page
         bool PageChanged = false;
-        // Relies on _lastpds being set by an earlier bind in this session. If it is null, this
-        // line throws.
-        if (this.SelectedPage < (_lastpds.PageCount - 1))
+        // Relies on _lastpds being set by an earlier bind in this session; with none the page
+        // stays.
+        if (_lastpds != null && this.SelectedPage < (_lastpds.PageCount - 1))
         {
             PageChanged = true;
             SelectedPage += 1;
@@ -313,7 +313,7 @@ public partial class DataListPager : System.Web.UI.UserControl
         bool PageChanged = false;
         // With zero pages, PageCount - 1 is -1, and that value gets stored as the page.
         // GetPagedDataSourceFromOwnerDataList later raises it to 0.
-        if (SelectedPage != (_lastpds.PageCount - 1))
+        if (_lastpds != null && SelectedPage != (_lastpds.PageCount - 1))
         {
             PageChanged = true;
             SelectedPage = (_lastpds.PageCount - 1);
@@ -421,9 +421,9 @@ public partial class DataListPager : System.Web.UI.UserControl
             }
             pds.AllowPaging = true;
             pds.PageSize = SelectedPageSize;
-            // The index is not capped at PageCount, so a stored page beyond the end survives here.
-            // Only a negative index is corrected below.
-            pds.CurrentPageIndex = SelectedPage;
+            // A stored page beyond the end (a larger page size, or fewer rows) shows the last page;
+            // with no pages at all the index is -1 and is corrected below.
+            pds.CurrentPageIndex = Math.Min(SelectedPage, pds.PageCount - 1);
 
 
             // In case of underrun, by some reason the above doesn't catch (YET)
@@ -458,14 +458,14 @@ public partial class DataListPager : System.Web.UI.UserControl
 
         // So we're ready to rebuild the ddlPages
         this.ddlPages.Items.Clear();
-        // Items carry one-based text only, so ListItem.Value equals the text. SelectedPage is
+        // Items carry one-based text only, so ListItem.Value equals the text. The shown page is
         // compared against the zero-based i.
         for (int i = 0; i < pds.PageCount; i++)
         {
             // We add the dropdown contents
             ListItem li = new ListItem((i + 1).ToString());
             // If this is the current page, select it
-            if (i == this.SelectedPage)
+            if (i == pds.CurrentPageIndex)
                 li.Selected = true;
             this.ddlPages.Items.Add(li);
         }

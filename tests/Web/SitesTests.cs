@@ -216,6 +216,46 @@ namespace Tests.Web
         }
 
         [Fact]
+        public void AProjectListOnItsSecondPageShowsEveryProjectWhenMoreRowsPerPageArePicked()
+        {
+            var names = new List<string>();
+            for (int i = 0; i < 11; i++) names.Add(Unique("paged-"));
+            try
+            {
+                foreach (string name in names)
+                    ConsoleSite.Insert("INSERT INTO tbl_project (Project, site_id, active) VALUES (?, 1, 1)", name);
+                // The first project's kiosk list has two pages as well.
+                int project = int.Parse(ConsoleSite.Sql("SELECT Project_ID FROM tbl_project WHERE Project = ?", names[0]));
+                for (int i = 0; i < 11; i++)
+                    ConsoleSite.Insert("INSERT INTO tbl_kiosk (kiosk_name, unit_name, project_ID, active, platform_id, Timestamp) VALUES (?, 'u1', ?, 1, 100, NOW())", names[0] + "-k" + i, project);
+                var b = _site.SiteMenu();
+                b.Post(new Dictionary<string, string>(), eventTarget: b.NameOf("btnNextPage"));
+                Assert.Contains(">Unassigned</a>", b.Html);
+                var f = b.Fields();
+                f[b.NameOf("ddlPageSize")] = "25";
+                b.Post(f, eventTarget: b.NameOf("ddlPageSize"));
+                foreach (string name in names)
+                    Assert.Contains(">" + name + "</a>", b.Html);
+                Assert.Matches("<option selected=\"selected\" value=\"1\">1</option>", b.Html);
+
+                OpenProject(b, names[0]);
+                f = b.Fields();
+                f[b.NameOf("ddlPageSize")] = "25";
+                b.Post(f, eventTarget: b.NameOf("ddlPageSize"));
+                for (int i = 0; i < 11; i++)
+                    Assert.Contains(">" + names[0] + "-k" + i + " / u1</a>", b.Html);
+            }
+            finally
+            {
+                foreach (string name in names)
+                {
+                    ConsoleSite.Sql("DELETE FROM tbl_kiosk WHERE kiosk_name LIKE ?", name + "-k%");
+                    ConsoleSite.Sql("DELETE FROM tbl_project WHERE Project = ?", name);
+                }
+            }
+        }
+
+        [Fact]
         public void AKioskIsMovedToAnotherProject()
         {
             string kiosk = KioskExample.NewName("move-");
