@@ -40,10 +40,9 @@ namespace Infragistics.WebUI.WebDropDown
 		internal ITemplate _panelTemplate;
 		internal DropDownPanel _panel;
 		/// <summary>
-		/// The constructor is internal, so only code in this assembly can create the control
-		/// directly.
+		/// The constructor is public, so a page's markup can create the control.
 		/// </summary>
-		internal WebDropDown()
+		public WebDropDown()
 		{
 			// The defaults give a 200px by 22px box with a 2px inset border and black text on
 			// white. They are set on the shared style before Width and Height are copied, so both
