@@ -96,6 +96,21 @@ namespace Tests.CreateDatabase
 
         public static long Count(string sql, params object[] args) => Convert.ToInt64(Value(sql, args));
 
+        /// <summary>An INSERT on the given database (as the administrator), values as ? parameters; returns the id it made.</summary>
+        public static int Insert(string db, string sql, params object[] args)
+        {
+            using (var dbc = Connect(db))
+            {
+                using (var cmd = new OdbcCommand(sql, dbc))
+                {
+                    foreach (object a in args) cmd.Parameters.AddWithValue("p" + cmd.Parameters.Count, a);
+                    cmd.ExecuteNonQuery();
+                }
+                using (var cmd = new OdbcCommand("SELECT LAST_INSERT_ID()", dbc))
+                    return Convert.ToInt32(cmd.ExecuteScalar());
+            }
+        }
+
         public static void Drop(string db)
         {
             using (var dbc = Connect())

@@ -101,26 +101,13 @@ namespace Tests.CreateDatabase
             // Two kiosks with 5 missed heartbeats each (failure type 1); the first alerts at 3, the
             // second at 10.
             int[] kiosks = new int[2];
-            using (var dbc = Connect(db))
+            int project = Insert(db, "INSERT INTO tbl_project (Project) VALUES ('p441')");
+            for (int i = 0; i < 2; i++)
             {
-                Func<string, object[], int> exec = (sql, args) =>
-                {
-                    using (var cmd = new OdbcCommand(sql, dbc))
-                    {
-                        foreach (object a in args) cmd.Parameters.AddWithValue("p" + cmd.Parameters.Count, a);
-                        cmd.ExecuteNonQuery();
-                    }
-                    using (var cmd = new OdbcCommand("SELECT LAST_INSERT_ID()", dbc))
-                        return Convert.ToInt32(cmd.ExecuteScalar());
-                };
-                int project = exec("INSERT INTO tbl_project (Project) VALUES ('p441')", new object[0]);
-                for (int i = 0; i < 2; i++)
-                {
-                    kiosks[i] = exec("INSERT INTO tbl_kiosk (kiosk_name, unit_name, project_ID) VALUES (?, 'u1', ?)", new object[] { "k441-" + i, project });
-                    exec("INSERT INTO tbl_failalert_kiosk (kiosk_id, failtype_id, occur_count) VALUES (?, 1, ?)", new object[] { kiosks[i], i == 0 ? 3 : 10 });
-                    int hist = exec("INSERT INTO tbl_status_hist (kiosk_id, severity_level, status_timestamp) VALUES (?, 1, NOW())", new object[] { kiosks[i] });
-                    exec("INSERT INTO tbl_status_hist_det (statushist_id, failtype_id, fail_count) VALUES (?, 1, 5)", new object[] { hist });
-                }
+                kiosks[i] = Insert(db, "INSERT INTO tbl_kiosk (kiosk_name, unit_name, project_ID) VALUES (?, 'u1', ?)", "k441-" + i, project);
+                Insert(db, "INSERT INTO tbl_failalert_kiosk (kiosk_id, failtype_id, occur_count) VALUES (?, 1, ?)", kiosks[i], i == 0 ? 3 : 10);
+                int hist = Insert(db, "INSERT INTO tbl_status_hist (kiosk_id, severity_level, status_timestamp) VALUES (?, 1, NOW())", kiosks[i]);
+                Insert(db, "INSERT INTO tbl_status_hist_det (statushist_id, failtype_id, fail_count) VALUES (?, 1, 5)", hist);
             }
 
             var (rc2, _) = Tool("upgrade", db, CreatedDatabase.User, CreatedDatabase.Pass, "config=" + ConfUpTo(4, 4, 1));
@@ -140,24 +127,10 @@ namespace Tests.CreateDatabase
             Assert.Equal(0, rc);
             // One kiosk's rule for an address, beside rows with an empty and a NULL address and a
             // row of the same address for a kiosk that was deleted.
-            int kiosk;
-            using (var dbc = Connect(db))
-            {
-                Func<string, object[], int> exec = (sql, args) =>
-                {
-                    using (var cmd = new OdbcCommand(sql, dbc))
-                    {
-                        foreach (object a in args) cmd.Parameters.AddWithValue("p" + cmd.Parameters.Count, a);
-                        cmd.ExecuteNonQuery();
-                    }
-                    using (var cmd = new OdbcCommand("SELECT LAST_INSERT_ID()", dbc))
-                        return Convert.ToInt32(cmd.ExecuteScalar());
-                };
-                int project = exec("INSERT INTO tbl_project (Project) VALUES ('p430')", new object[0]);
-                kiosk = exec("INSERT INTO tbl_kiosk (kiosk_name, unit_name, project_ID) VALUES ('k430', 'u1', ?)", new object[] { project });
-                foreach (object[] row in new[] { new object[] { kiosk, "ops@example.com" }, new object[] { kiosk, "" }, new object[] { kiosk, DBNull.Value }, new object[] { kiosk + 1000, "ops@example.com" } })
-                    exec("INSERT INTO tbl_kiosk_email (kiosk_id, email_address, hb_miss) VALUES (?, ?, 1)", row);
-            }
+            int project = Insert(db, "INSERT INTO tbl_project (Project) VALUES ('p430')");
+            int kiosk = Insert(db, "INSERT INTO tbl_kiosk (kiosk_name, unit_name, project_ID) VALUES ('k430', 'u1', ?)", project);
+            foreach (object[] row in new[] { new object[] { kiosk, "ops@example.com" }, new object[] { kiosk, "" }, new object[] { kiosk, DBNull.Value }, new object[] { kiosk + 1000, "ops@example.com" } })
+                Insert(db, "INSERT INTO tbl_kiosk_email (kiosk_id, email_address, hb_miss) VALUES (?, ?, 1)", row);
 
             var (rc2, _) = Tool("upgrade", db, CreatedDatabase.User, CreatedDatabase.Pass, "config=" + ConfUpTo(4, 3, 0));
             Assert.Equal(0, rc2);
